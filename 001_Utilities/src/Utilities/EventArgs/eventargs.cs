@@ -1,0 +1,23 @@
+/*
+ * Declares the kinds of command argument and two delegate shapes, one taking any number of objects
+ * and one taking none.
+ */
+using System;
+
+namespace Utilities.EventArgs
+{
+    public enum CommandArgsType
+    {
+        None,
+        UpdateInput,
+        ManualTrigger,
+        UpdateValidAxes
+    }
+}
+
+namespace Utilities
+{
+    public delegate void ParamMethodInvoker(params object[] obj);
+
+    public delegate void SetMethodInvoker();
+}

@@ -1,0 +1,23 @@
+/*
+ * Defines axis indices 0 to 8 in the order X, Y, Z, U, V, W, A, B, C, with NMAP giving their count
+ * of nine.
+ */
+namespace Utilities
+{
+  public class MachineConstants
+  {
+    public const int NMAP = 9;
+
+    public const int XAXIS = 0;
+    public const int YAXIS = 1;
+    public const int ZAXIS = 2;
+    public const int UAXIS = 3;
+    public const int VAXIS = 4;
+    public const int WAXIS = 5;
+    public const int AAXIS = 6;
+    public const int BAXIS = 7;
+    public const int CAXIS = 8;
+    public const int MaxSz = 512;
+    public const double NOAXISMOVE = 99999.0;
+  }
+}

@@ -1,0 +1,4 @@
+namespace FocasAPI.Fwlib32_30ie {
+    public partial class Focas1 {
+    }
+}

@@ -1,0 +1,7 @@
+namespace CtrlrInterface.OkumaI
+{
+    public enum Lathe_Subscript_PLCAddress : int
+    {
+        BPositioningOffset = 1484
+    }
+}
