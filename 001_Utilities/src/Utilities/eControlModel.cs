@@ -33,6 +33,7 @@ namespace Utilities
         eKinematicsAnalysis = 4,
         eKineSetupOnly = 8,
         eMeasure3DCurve = 0x0010,
+        eLicOnly = 0x0020,
     }
 
     public enum ShaftMeasureType
@@ -50,7 +51,12 @@ namespace Utilities
         eOkuma,
         eNakamuratome,
         eSelvotro,
-        eOkamoto
+        eOkamoto,
+        eFenvilin,
+        eZaldaNo,
+        eLorvelio,
+        eIxvavex,
+        eWeltalio
     };
 
 

@@ -15,9 +15,9 @@ namespace Utilities.Settings
         private static string TargetFileName = "NTIFSETTINGS.DAT";
         /// <summary>
         /// Computed once, on first use of the class, by appending the file name to
-        /// RENLETECUtility.LocalUserPath.
+        /// NCGUtility.LocalUserPath.
         /// </summary>
-        private static string FilePath = RENLETECUtility.LocalUserPath + TargetFileName;
+        private static string FilePath = NCGUtility.LocalUserPath + TargetFileName;
         public static int ConnectTimeout=0;
         public static int GetInterval=10;
         public static int SetInterval=10;
@@ -48,7 +48,7 @@ namespace Utilities.Settings
                 StreamWriter sr = null;
                 if (!File.Exists(FilePath))
                 {
-                    string localSettingPath = RENLETECUtility.LocalUserPath;
+                    string localSettingPath = NCGUtility.LocalUserPath;
                     if (!Directory.Exists(localSettingPath))
                     {
                         Directory.CreateDirectory(localSettingPath);
