@@ -1,8 +1,10 @@
 /*
  * Holder of the current machine's settings, created once by NCGUtility and handed out through
- * NCGUtility.MachineSetup. No setting is kept here yet; the machine definition itself lives in the
- * controller interface part.
+ * NCGUtility.MachineSetup. The axis definitions read from the control are shared by every user of
+ * the class; the machine definition itself lives in the controller interface part.
  */
+using Utilities.Kinematics;
+
 namespace Utilities
 {
     public class MachineSettings
@@ -10,5 +12,10 @@ namespace Utilities
         public MachineSettings()
         {
         }
+
+        /// <summary>
+        /// Axis definitions of the connected machine, as read from the control after it is created.
+        /// </summary>
+        public static AxisDef[] AxesSettings { get; set; }
     }
 }

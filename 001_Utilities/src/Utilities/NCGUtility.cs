@@ -1096,5 +1096,43 @@ namespace Utilities
             }
             return false;
         }
+
+        #region Installation behaviour
+        private static IOEMBehavior _oemBehavior = null;
+
+        /// <summary>
+        /// Names that depend on the machine builder (product name, data file name); created on
+        /// first use.
+        /// </summary>
+        public static IOEMBehavior OEMBehavior
+        {
+            get
+            {
+                if (_oemBehavior == null)
+                    _oemBehavior = new OEMBehavior();
+                return _oemBehavior;
+            }
+        }
+
+        /// <summary>
+        /// Whether a licensed session is running: the application is running and at least one
+        /// licensed category has been granted. The result is also returned.
+        /// </summary>
+        public static bool IsLicenseRunning(ref bool sessionAllowed)
+        {
+            sessionAllowed = gAppRunning && m_LicensedCategory.Count > 0;
+            return sessionAllowed;
+        }
+
+        /// <summary>
+        /// Element names of the report format XML, indexed by (int)XML_ELEMENTS.
+        /// </summary>
+        public static readonly string[] XMLELEMENTS = new string[] { "Rows", "Columns" };
+
+        /// <summary>
+        /// Attribute names of the report format XML, indexed by (int)XML_ATTRIBS.
+        /// </summary>
+        public static readonly string[] XMLATTRIBS = new string[] { "Visible", "Index" };
+        #endregion
     }
 }

@@ -66,6 +66,10 @@ namespace Utilities
         public ReportTitle Title;
         public int Index;
         public bool Visible;
+        /// <summary>
+        /// Column width in characters; -1 for the shared default width.
+        /// </summary>
+        public int ReportWidth;
     }
 
     public enum TypeOfPointConstruction

@@ -111,6 +111,14 @@ namespace Utilities.EventArgs
         public bool HasSameSpindleID = false;
         public string machineName = string.Empty;
         /// <summary>
+        /// The machine builder's macro variables can be read, so they are used for the monitor.
+        /// </summary>
+        public bool UseMacroVariablesForMachineMaker = false;
+        /// <summary>
+        /// The monitor's macro variables could not be read (they conflict with the control's).
+        /// </summary>
+        public bool IsMacroConflict = false;
+        /// <summary>
         /// Each offset array is allocated with three elements and each limitation array with two.
         /// Readers can index them without a length check unless a sender replaces them.
         /// </summary>

@@ -18,6 +18,11 @@ namespace Utilities.Kinematics
         /// </summary>
         private double[] Axes = new double[9];
 
+        /// <summary>
+        /// Axis value meaning "not set"; compared with axis values to skip axes without a value.
+        /// </summary>
+        public const double UNINIT = -999999.0;
+
         public MachineAxes()
         {
             for (int idx = 0; idx < 9; idx++)

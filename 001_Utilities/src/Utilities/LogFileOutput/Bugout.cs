@@ -248,6 +248,16 @@ namespace Utilities.LogFileOutput
             }
         }
 
+        /// <summary>
+        /// Records the start of a worker thread: its name, the managed thread ID and the thread's
+        /// own name, under DbgLevelThreadState.
+        /// </summary>
+        public static void LogThread(string threadName)
+        {
+            WriteFile(DebugLevels.DbgLevelThreadState, string.Format("Thread {0} started, ThreadID {1} {2}",
+                threadName, Thread.CurrentThread.ManagedThreadId, Thread.CurrentThread.Name));
+        }
+
         public static void WriteFocasReturn(short status, string str)
         {
             // Status 0 is not logged; any other value is written whatever the debug mask holds,

@@ -22,6 +22,24 @@ namespace Utilities.Settings
         public static int GetInterval=10;
         public static int SetInterval=10;
         public static int GetSetInterval = 10;
+        /// <summary>
+        /// Retries of a control API call that timed out.
+        /// </summary>
+        public static int APIRetryTimes = 10;
+        /// <summary>
+        /// Time-out passed to the control when tool data is written.
+        /// </summary>
+        public static int SetTDTimeout = 10;
+        /// <summary>
+        /// First common macro variable of the machine builder's area, used for the persisted
+        /// monitor settings when the machine uses the builder's macro variables.
+        /// </summary>
+        public static int MKCmnAddress = 500;
+        /// <summary>
+        /// First local macro variable of the machine builder's area, used for the interactive
+        /// monitor variables when the machine uses the builder's macro variables.
+        /// </summary>
+        public static int MKLclAddress = 100;
 
         public static bool SettingEnabled
         {
