@@ -113,6 +113,14 @@ namespace Utilities.Kinematics
             return GetAxis((int)axis, ref val);
         }
 
+        /// <summary>
+        /// Sets the slot of the given axis; false for NONE.
+        /// </summary>
+        public bool SetAxis(MachineAxesEnum axis, double val)
+        {
+            return SetAxis((int)axis, val);
+        }
+
         public void GetAxes(ref double[] axes)
         {
             // The caller's array must hold at least nine elements, or ArgumentException is thrown.

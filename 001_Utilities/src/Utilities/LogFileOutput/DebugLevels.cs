@@ -9,11 +9,12 @@
  *   Warning    <- Issue, Warn
  *   Information<- Info, MESSAGE, Output, BASIC, Basic
  *   Important  <- Major, Production, Minimal, Level1, L1, LEVEL1_SubroutineName, Support1
- *   Debug      <- Debug1, INTERMEDIATE, MID, Medium, Detail, kDetail, DETAILEDMSG, Support2, Iface, Interface
+ *   Debug      <- Debug1, INTERMEDIATE, MID, Medium, Detail, kDetail, DETAILEDMSG, Support2
  *   Debug2     <- Low, Minor, NotImportant, Verbose, eTRACE, Info_full_trace, EXTENDED_DETAILEDMSG,
  *                 DebugAll, L4, kTemp, Sensitive, DLPOINADBUG, Frequent, Infrequent
  *   Command    <- API_COMMAND, DL_COMMAND_DETAILS, DL_CommandOutput, Execute, Probe
  *   ProgramDebug <- PROGRAM_FLOW, DIAGNOSTIC_LOGIC_FLOW_OUTPUT
+ *   CtrlrInterfaceLevel1 <- Iface, Interface
  *   Record_Interface <- Record_Insight, REMOTE_INTERFACE
  *   GageLogFile <- FILE_ONLY
  *   PersonalUse <- WriteToAll
