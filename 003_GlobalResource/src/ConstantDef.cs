@@ -74,6 +74,9 @@ namespace GlobalResource
         public static string CONFIG_CONTROLLER_SCHEMA            = @"Schema\NCData.xsd";
         public static string CONFIG_CONTROLLER_SCHEMA_LEGACY     = @"Schema\legacy\NCGageData.xsd";
         public static string CONFIG_CONTROLLER_SCHEMA_30LEGACY   = @"Schema\legacy30\NCData.xsd";
+        public static string CONFIG_CONTROLLER_SCHEMA_34LEGACY   = @"Schema\legacy34\NCData.xsd";
+        public static string CONFIG_CONTROLLER_SCHEMA_40LEGACY   = @"Schema\legacy40\NCData.xsd";
+        public static string CONFIG_CONTROLLER_SCHEMA_41LEGACY   = @"Schema\legacy41\NCData.xsd";
         public static string PCD_WRIST_CAL_DATA_SCHEMA_30LEGACY  = @"Schema\legacy30\WristCalData.xsd";
         public static string CONFIG_STYLESHEET_SCHEMA            = @"Schema\StyleSheet.xsd";
         public static string PCD_SETUP_FILE                      = "Setup.xml";      
@@ -128,6 +131,12 @@ namespace GlobalResource
         public static string PCD_OKUMA_SUB_SPINDLE_FILE_NAME  = "NCGSub.min";
         public static string PCD_OKUMA_MAIN_TCL_FILE_NAME     = "OkumaMain.tcl";
         public static string PCD_OKUMA_SUB_TCL_FILE_NAME      = "OkumaSub.tcl";
+        /// <summary>
+        /// Spindle macro files that are copied from the macros folder into the control's macro
+        /// folder, the sub-spindle one for a slave spindle and the main-spindle one otherwise.
+        /// </summary>
+        public static string PCD_LORVELIO_MAIN_SPINDLE_FILE_NAME = "LorvelioMain.mac";
+        public static string PCD_LORVELIO_SUB_SPINDLE_FILE_NAME  = "LorvelioSub.mac";
 
         /// <summary>
         /// Shares the TableCalData.xsd name with the schema paths above but sits under
@@ -149,6 +158,12 @@ namespace GlobalResource
         /// </summary>
         public static string NCG_GEAR_DATA_SRC_EXTENSION      = "XMDF";
         public static string NCG_GEAR_DATA_RESULT_EXTENSION   = "XMRS";
+
+        /// <summary>
+        /// Number of coordinates of a Cartesian point or vector (X, Y and Z), used as an array
+        /// length.
+        /// </summary>
+        public static int CARTESIAN_DIMENSION = 3;
 
     }
 }
