@@ -1109,7 +1109,7 @@ namespace Utilities
             get
             {
                 if (_oemBehavior == null)
-                    _oemBehavior = new OEMBehavior();
+                    _oemBehavior = new InstallationBehavior();
                 return _oemBehavior;
             }
         }

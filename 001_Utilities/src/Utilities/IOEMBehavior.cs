@@ -24,7 +24,7 @@ namespace Utilities
     /// Behaviour of an installation; every builder currently shares the product folder name and
     /// the data file name.
     /// </summary>
-    public class OEMBehavior : IOEMBehavior
+    public class InstallationBehavior : IOEMBehavior
     {
         /// <summary>
         /// Last part of the product folder, e.g. "...\Product" gives "Product".
