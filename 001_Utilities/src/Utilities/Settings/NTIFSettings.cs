@@ -15,13 +15,31 @@ namespace Utilities.Settings
         private static string TargetFileName = "NTIFSETTINGS.DAT";
         /// <summary>
         /// Computed once, on first use of the class, by appending the file name to
-        /// RENLETECUtility.LocalUserPath.
+        /// NCGUtility.LocalUserPath.
         /// </summary>
-        private static string FilePath = RENLETECUtility.LocalUserPath + TargetFileName;
+        private static string FilePath = NCGUtility.LocalUserPath + TargetFileName;
         public static int ConnectTimeout=0;
         public static int GetInterval=10;
         public static int SetInterval=10;
         public static int GetSetInterval = 10;
+        /// <summary>
+        /// Retries of a control API call that timed out.
+        /// </summary>
+        public static int APIRetryTimes = 10;
+        /// <summary>
+        /// Time-out passed to the control when tool data is written.
+        /// </summary>
+        public static int SetTDTimeout = 10;
+        /// <summary>
+        /// First common macro variable of the machine builder's area, used for the persisted
+        /// monitor settings when the machine uses the builder's macro variables.
+        /// </summary>
+        public static int MKCmnAddress = 500;
+        /// <summary>
+        /// First local macro variable of the machine builder's area, used for the interactive
+        /// monitor variables when the machine uses the builder's macro variables.
+        /// </summary>
+        public static int MKLclAddress = 100;
 
         public static bool SettingEnabled
         {
@@ -48,7 +66,7 @@ namespace Utilities.Settings
                 StreamWriter sr = null;
                 if (!File.Exists(FilePath))
                 {
-                    string localSettingPath = RENLETECUtility.LocalUserPath;
+                    string localSettingPath = NCGUtility.LocalUserPath;
                     if (!Directory.Exists(localSettingPath))
                     {
                         Directory.CreateDirectory(localSettingPath);
