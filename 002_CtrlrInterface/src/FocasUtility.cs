@@ -1,5 +1,4 @@
 using FocasAPI.Fwlib32_30ie;
-using Mivorio.MiCOTS.Kinematics.MachineHardware;
 
 namespace CtrlrInterface {
     /// <summary>

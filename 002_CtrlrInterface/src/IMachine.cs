@@ -2,8 +2,8 @@ namespace CtrlrInterface
 {
     using System.Collections;
     using System.Collections.Generic;
-    using Hexagon.Software.NCGage.HelperLib;
-    using Kinematics;
+    using Utilities.LogFileOutput;
+    using Utilities.Kinematics;
     using Utilities;
     using Utilities.CommandDef;
     using Utilities.EventArgs;

@@ -1,19 +1,18 @@
 namespace CtrlrInterface
 {
-    using Kinematics;
+    using Utilities.Kinematics;
     using System;
     using System.Collections;
     using System.Collections.Generic;
     using CtrlrInterface.CommMechanism;
     using CtrlrInterface.Interfaces;
     using GlobalResource;
-    using Hexagon.Software.NCGage.HelperLib;
+    using Utilities.LogFileOutput;
     using Utilities;
     using Utilities.CommandDef;
     using Utilities.EventArgs;
-    using Utilities.NCGUtility;
+    using static Utilities.NCGUtility;
     using Utilities.SupportInterface;
-    using Utility.NC.Metrology;
 
     /// <summary>
     /// Facade over one controller communication object (Comm): builds CmdMsg commands, runs them at

@@ -4,11 +4,10 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
 using GlobalResource;
 using Utilities;
-using Kinematics;
-using HelperLib.Constant;
+using Utilities.Kinematics;
 using CtrlrInterface.Schema;
 using System.Drawing;
 

@@ -1,7 +1,7 @@
 using System;
 
 using Utilities;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
 
 namespace CtrlrInterface
 {

@@ -1,7 +1,5 @@
 using GlobalResource;
-using Hexagon.Software.NCGage.HelperLib;
-using Hexagon.Software.NCGage.HelperLib.Constant;
-using Hexagon.Software.NCGage.HelperLib.MachineConfig;
+using Utilities.LogFileOutput;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,19 +7,16 @@ using System.Globalization;
 using System.Runtime.Remoting.Messaging;
 using System.Threading;
 
-using HelperConstants = Hexagon.Software.NCGage.HelperLib.Constants;
 
-using Kinematics;
+using Utilities.Kinematics;
 using System.Linq;
 using CtrlrInterface.Interfaces;
 using Utilities;
 using Utilities.MachineDefinition;
 
 using Utilities.CommandDef;
-using Hexagon.Software.NCGage.HelperLib.Measurement;
 using Utilities.EventArgs;
 using Utilities.MachineObject;
-using Utility.NC.Metrology;
 
 namespace CtrlrInterface.CommMechanism
 {
@@ -73,27 +68,27 @@ namespace CtrlrInterface.CommMechanism
         /// <summary>
         /// Variable to hold location information
         /// </summary>
-        protected Kinematics.KinematicsMachineAxes m_CurrentLocation;
+        protected KinematicsMachineAxes m_CurrentLocation;
 
         /// <summary>
         /// Variable to hold location information
         ///            
         /// </summary>
-        protected Kinematics.KinematicsMachineAxes m_DistanceToGo;
+        protected KinematicsMachineAxes m_DistanceToGo;
 
         /// <summary>
         ///  Variable to hold location information
         /// 
         /// </summary>
-        protected Kinematics.KinematicsMachineAxes m_Buffer;
+        protected KinematicsMachineAxes m_Buffer;
 
         /// <summary>
         /// Variable to hold location information
         ///            
         /// </summary>
-        protected Kinematics.KinematicsMachineAxes m_MachineLocation;
+        protected KinematicsMachineAxes m_MachineLocation;
 
-        protected Kinematics.eSpindleType ActiveSpindle{ get; set;}
+        protected eSpindleType ActiveSpindle{ get; set;}
 
         protected bool m_CnnStatus = false;
 

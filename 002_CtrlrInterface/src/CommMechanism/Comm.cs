@@ -1,8 +1,8 @@
 namespace CtrlrInterface.CommMechanism
 {
     using System.Collections.Generic;
-    using Hexagon.Software.NCGage.HelperLib;
-    using Kinematics;
+    using Utilities.LogFileOutput;
+    using Utilities.Kinematics;
     using Utilities;
     using Utilities.CommandDef;
     using CtrlrInterface.Interfaces;

@@ -1,6 +1,6 @@
 using Utilities;
 using Utilities.SupportInterface;
-using Kinematics;
+using Utilities.Kinematics;
 using CtrlrInterface.Focas;
 using CtrlrInterface.Interfaces.Pelvavel;
 

@@ -33,7 +33,7 @@ namespace CtrlrInterface.CommMechanism
         /// <summary>
         /// Always returns true; m_control must be set before this is called or it throws.
         /// </summary>
-        public override bool GetRotaryAxisDegreeIndex(Kinematics.MachineAxesEnum axisType, out int degreeIndex)
+        public override bool GetRotaryAxisDegreeIndex(MachineAxesEnum axisType, out int degreeIndex)
         {
             degreeIndex = m_control.CheckDegreeIndex(axisType); // Check the index based on the axis
             return true;

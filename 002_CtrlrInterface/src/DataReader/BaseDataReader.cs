@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using Utilities;
 using GlobalResource;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
 
 namespace CtrlrInterface.DataReader
 {
@@ -26,7 +26,7 @@ namespace CtrlrInterface.DataReader
         /// still reports upload OK, because nothing failed.
         /// </summary>
         public virtual bool Upload(string ctrlname, string cnntext, out string status, string filename = "", 
-                                Utilities.eCommType commType = Utilities.eCommType.NETWORK, string path = "", 
+                                Utilities.eCommType commType = Utilities.eCommType.Ethernet, string path = "", 
                                 int prognum = 0)
         {
             BaseInterrogate inter = GetInterrogate();
@@ -198,7 +198,7 @@ namespace CtrlrInterface.DataReader
         /// default empty prefix every type passes. A null ictrl after initialization counts as a
         /// failed connect.
         /// </summary>
-        public bool Connect(string ctrlrType, string connect, Utilities.eCommType commType = Utilities.eCommType.NETWORK, string vendorCode = "", string userPwd = "")
+        public bool Connect(string ctrlrType, string connect, Utilities.eCommType commType = Utilities.eCommType.Ethernet, string vendorCode = "", string userPwd = "")
         {
             bool res = false;
 
@@ -403,7 +403,7 @@ namespace CtrlrInterface.DataReader
         /// Always returns false, even after a degree index has been read. Callers that check the
         /// result never see success.
         /// </summary>
-        public virtual bool ReadAxisDegreeIndex(Kinematics.MachineAxesEnum axis, out int degreeIndex)
+        public virtual bool ReadAxisDegreeIndex(MachineAxesEnum axis, out int degreeIndex)
         {
             degreeIndex = ictrl.CheckDegreeIndex(axis);
             return false;

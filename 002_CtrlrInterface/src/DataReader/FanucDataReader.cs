@@ -3,7 +3,7 @@ using System.Collections;
 using Utilities;
 using CtrlrInterface.Focas;
 using System.IO;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
 
 namespace CtrlrInterface.DataReader
 {
@@ -17,7 +17,7 @@ namespace CtrlrInterface.DataReader
         {
             IMachine res = null;
             // Only NETWORK and HSSB are handled. Any other link type leaves res null.
-            if (commType == eCommType.NETWORK)
+            if (commType == eCommType.Ethernet)
             {
                 switch (ctlrtype)
                 {

@@ -30,7 +30,7 @@ namespace CtrlrInterface.DataReader
 
         protected override void InitializeInterface(string ctrlrType, Utilities.eCommType commType)
         {
-            if (commType == eCommType.NETWORK)
+            if (commType == eCommType.Ethernet)
             {
                 ictrl = new Interfaces.Mitsubishi.MitsubishiEthernet();
             }

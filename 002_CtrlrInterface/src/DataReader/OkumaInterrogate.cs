@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 
 using CtrlrInterface.Interfaces.Okuma;
-using Utility.NC.Metrology;
 using Utilities;
 using Utilities.EventArgs;
 
@@ -55,7 +54,7 @@ namespace CtrlrInterface.DataReader
         {
             return m_type.ToString();
         }
-        public override bool ReadAxisDegreeIndex(Kinematics.MachineAxesEnum axis, out int degreeIndex)
+        public override bool ReadAxisDegreeIndex(MachineAxesEnum axis, out int degreeIndex)
         {
             degreeIndex = ictrl.CheckDegreeIndex(axis);
             // Always succeeds; degreeIndex is whatever the control handle reports, so ictrl must

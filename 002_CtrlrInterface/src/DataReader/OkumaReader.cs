@@ -1,7 +1,7 @@
 using System.Collections;
 using Utilities;
 using CtrlrInterface.Interfaces;
-using Kinematics;
+using Utilities.Kinematics;
 
 namespace CtrlrInterface.DataReader
 {

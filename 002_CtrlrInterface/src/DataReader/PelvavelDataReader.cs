@@ -5,8 +5,8 @@ using System.IO;
 using GlobalResource;
 using Utilities;
 using CtrlrInterface.Interfaces.Pelvavel;
-using Hexagon.Software.NCGage.HelperLib;
-using Kinematics;
+using Utilities.LogFileOutput;
+using Utilities.Kinematics;
 
 namespace CtrlrInterface.DataReader
 {
@@ -110,7 +110,7 @@ namespace CtrlrInterface.DataReader
         }
 
         public override bool Upload(string ctrlname, string cnntext, out string status, string filename = "", 
-                                eCommType commType = eCommType.NETWORK, string path = "", int prognum = 0)
+                                eCommType commType = eCommType.Ethernet, string path = "", int prognum = 0)
         {
             BaseInterrogate inter = GetInterrogate();
             bool res = true;

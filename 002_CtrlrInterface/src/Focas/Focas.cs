@@ -2,8 +2,9 @@ using System;
 
 using Microsoft.Win32;
 
-using Hexagon.Software.NCGage.HelperLib;
-using Hexagon.Software.NCGage.Utilities;
+using Utilities.LogFileOutput;
+using Utilities;
+using Utilities;
 using FocasAPI.Fwlib32_e1;
 
 namespace CtrlrInterface.Focas

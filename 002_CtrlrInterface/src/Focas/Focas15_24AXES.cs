@@ -4,13 +4,19 @@ namespace CtrlrInterface.Focas
     using System;
     using FocasAPI.Fwlib32_15B_24AXES;
     using Utilities;
-    using Hexagon.Software.NCGage.HelperLib;
+    using Utilities.LogFileOutput;
+    using MachineObject = Utilities.MachineObject;
 
     /// <summary>
     /// Serie 15B FOCAS API implementation
     /// </summary>
     public class Focas15_24AXES : FocasInterface, IFocasInterfaceEthernet, IFocasCommonFunctions
     {
+        /// <summary>
+        /// Status code of a successful FOCAS call (EW_OK).
+        /// </summary>
+        private const short FOCAS_OK = 0;
+
         #region Constructors / Destructors
 
         /// <summary>

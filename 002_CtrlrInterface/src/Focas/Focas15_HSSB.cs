@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
-using Garrolor.Software.NCGage.HelperLib;
-using Garrolor.Software.NCGage.HelperLib.Constant;
-using Customization;
+using Utilities.LogFileOutput;
+using Utilities;
+using GlobalResource;
 using FocasAPI.Fwlib32_15B_24AXES_HSSB;
 
 namespace CtrlrInterface.Focas

@@ -1,15 +1,19 @@
 using System;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Utilities;
-using GlobalResource.DataValues;
 
 namespace CtrlrInterface.Focas
 {
     public class Focas15i : FocasInterface, IFocasInterfaceEthernet, IFocasCommonFunctions
     {
+        /// <summary>
+        /// Status code of a successful FOCAS call (EW_OK).
+        /// </summary>
+        private const short FocasOk = 0;
+
         #region Constructors
 
 

@@ -2,7 +2,8 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Security.Principal;
-using Garrolor.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
+using Utilities;
 
 namespace CtrlrInterface.Focas
 {

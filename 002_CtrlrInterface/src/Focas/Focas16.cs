@@ -1,7 +1,7 @@
 using System;
  
-using Hexagon.Software.NCGage.HelperLib;
-using Hexagon.Software.NCGage.HelperLib.Progress;
+using Utilities.LogFileOutput;
+using Utilities;
 
 namespace CtrlrInterface.Focas
 {

@@ -1,5 +1,6 @@
 using System;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
+using Utilities;
 
 namespace CtrlrInterface.Focas
 {

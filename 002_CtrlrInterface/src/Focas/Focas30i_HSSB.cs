@@ -1,12 +1,8 @@
 using System;
-using Hexagon.Software.NCGage.GlobalResource.Constants;
-using Hexagon.Software.NCGage.GlobalResource.Errors;
-using Hexagon.Software.NCGage.HelperLib;
-using Hexagon.Software.NCGage.GlobalResource;
-using Hexagon.Software.NCGage.GlobalResource.Environment;
-using Hexagon.Software.NCGage.GlobalResource.Encryption;
+using Utilities.LogFileOutput;
+using GlobalResource;
 
-using Hexagon.Software.NCGage.Utility.NC.Metrology;
+using Utilities;
 using FocasAPI.Fwlib32_30i_HSSB;
 
 namespace CtrlrInterface.Focas

@@ -1,7 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 using Okuma.CMCMDAPI;
-using HelperLib = Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
+using Utilities;
 
 namespace CtrlrInterface.Focas
 {
@@ -73,7 +74,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                HelperLib.Bugout.WriteFile(HelperLib.DebugLevels.Issue, "<cnc_rdmacro> is failed. Error Code: " + rv.ToString());
+                Bugout.WriteFile(DebugLevels.Issue, "<cnc_rdmacro> is failed. Error Code: " + rv.ToString());
             }
             return ret;
         }
@@ -113,13 +114,13 @@ namespace CtrlrInterface.Focas
             
             if (rv != 0)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_wrmacro> is failed. Error Code: " + rv.ToString());
             }
             // This line is logged on every call, success or not, at the Issue level.
-            HelperLib.Bugout.WriteFile(
-                HelperLib.DebugLevels.Issue, 
+            Bugout.WriteFile(
+                DebugLevels.Issue, 
                 string.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, rv));
 
             // The result reflects only the double conversion, not rv. A write the controller
@@ -165,8 +166,8 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<pmc_rdpmcrng> is failed. Error Code: " + rv.ToString());
             }
             return ret;
@@ -237,28 +238,28 @@ namespace CtrlrInterface.Focas
             // missing-DLL and handle-allocation errors. The raw code is still returned to the
             // caller.
             rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_allclibhndl3(ipaddr, port, 3, out handle);
-            if (rv == FocasAPI.Fwlib32_30ie.EW_SOCKET)
+            if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_SOCKET)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_allclibhndl3>: Socket communication error, Check the power supply of CNC, Ethernet I/F board, Ethernet connection cable.");
             }
-            else if (rv == FocasAPI.Fwlib32_30ie.EW_NODLL)
+            else if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_NODLL)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_allclibhndl3>: There is no DLL file for each CNC series. ");
             }
-            else if (rv == FocasAPI.Fwlib32_30ie.EW_HANDLE)
+            else if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_HANDLE)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_allclibhndl3>: Allocation of handle number is failed.");
             }
             else if (rv != 0)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_allclibhndl3> is failed. Error Code: " + rv.ToString());
             }
 
@@ -279,16 +280,16 @@ namespace CtrlrInterface.Focas
             rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_freelibhndl(handle);
             // EW_HANDLE here means the handle was already released. It is logged but returned like
             // any other code.
-            if (rv == FocasAPI.Fwlib32_30ie.EW_HANDLE)
+            if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_HANDLE)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_freelibhndl>: The library handle already has been freed and so it is not necessary to call this function again.");
             }
             else if (rv != 0)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_freelibhndl> is failed. Error Code: " + rv.ToString());
             }
 
@@ -327,11 +328,11 @@ namespace CtrlrInterface.Focas
                 rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_sysinfo(h, sysInfo);
                 if (rv != 0)
                 {
-                    HelperLib.Bugout.WriteFile(
-                        HelperLib.DebugLevels.Issue,
+                    Bugout.WriteFile(
+                        DebugLevels.Issue,
                         "<cnc_sysinfo> is failed. Error Code: " + rv.ToString());
                 }
-                if (rv != FocasAPI.Fwlib32_30ie.EW_BUSY)
+                if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_BUSY)
                 {
                     this.ExamineFocasReturn(h, false, rv, "cnc_rdtofs");
                     break;
@@ -348,8 +349,8 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_sysinfo> is failed. Error Code: " + rv.ToString());
                 // On failure the string outputs become a single space and the numbers zero, so
                 // callers never receive null.
@@ -376,8 +377,8 @@ namespace CtrlrInterface.Focas
             rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_reset(currentHandle());
             if (rv != 0)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_reset> is failed. Error Code: " + rv.ToString());
             }
 
@@ -398,8 +399,8 @@ namespace CtrlrInterface.Focas
             rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_rewind(currentHandle());
             if (rv != 0)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_rewind> is failed. Error Code: " + rv.ToString());
             }
             return rv;
@@ -427,10 +428,10 @@ namespace CtrlrInterface.Focas
             // be sized by the caller.
             short rv = -1;
             rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_getfigure(currentHandle(), opt, out maxValidFigs, decFigIn, decFigOut);
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_getfigure> is failed. Error Code: " + rv.ToString());
             }
 
@@ -455,14 +456,14 @@ namespace CtrlrInterface.Focas
             g_data = 0;
             FocasAPI.Fwlib32_30ie.ODBMDL_1 modal = new FocasAPI.Fwlib32_30ie.ODBMDL_1();
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_modal(h, type, block, modal);
-            if (rv == FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 g_data = modal.g_data;
             }
             else
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_modal> is failed. Error Code: " + rv.ToString());
             }
 
@@ -487,7 +488,7 @@ namespace CtrlrInterface.Focas
             // at least eight elements. Each name is the low character code of the reported axis
             // name.
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_rdaxisname(h, ref a, axisname);
-            if (rv == FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 axes[0] = ((char)axisname.data1.name).ToString();
                 axes[1] = ((char)axisname.data2.name).ToString();
@@ -500,8 +501,8 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_rdaxisname> is failed. Error Code: " + rv.ToString());
             }
 
@@ -516,15 +517,15 @@ namespace CtrlrInterface.Focas
             ushort h = currentHandle();
             FocasAPI.Fwlib32_30ie.ODBPRO progNum = new FocasAPI.Fwlib32_30ie.ODBPRO();
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_rdprgnum(h, progNum);
-            if (rv == FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 mainprgNum = progNum.mdata;
                 runningprgNum = progNum.data;
             }
             else
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_rdprgnum> is failed. Error Code: " + rv.ToString());
             }
 
@@ -589,7 +590,7 @@ namespace CtrlrInterface.Focas
             state = new FocasODBST();
             FocasAPI.Fwlib32_30ie.ODBST odbst = new FocasAPI.Fwlib32_30ie.ODBST();
             short ret;
-            if ((ret = FocasAPI.Fwlib32_30ie.Focas1.cnc_statinfo(h, odbst)) == FocasAPI.Fwlib32_30ie.EW_OK)
+            if ((ret = FocasAPI.Fwlib32_30ie.Focas1.cnc_statinfo(h, odbst)) == FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 state.aut = odbst.aut;
                 state.run = odbst.run;
@@ -602,8 +603,8 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_statinfo> is failed. Error Code: " + ret.ToString());
             }
 
@@ -638,7 +639,7 @@ namespace CtrlrInterface.Focas
                 }
                 System.Threading.Thread.Sleep(100);
             }
-            if (rv == FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 // The raw integer is scaled by the tool-offset decimal count of the first entry.
                 // For example, data 1500 with 3 decimals gives 1.5. dim stays 0 on failure.
@@ -646,7 +647,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                HelperLib.Bugout.WriteFile(HelperLib.DebugLevels.Issue, "<cnc_rdtofs> is failed. Error Code: " + rv.ToString());
+                Bugout.WriteFile(DebugLevels.Issue, "<cnc_rdtofs> is failed. Error Code: " + rv.ToString());
             }
 
             return rv;
@@ -685,10 +686,10 @@ namespace CtrlrInterface.Focas
                 System.Threading.Thread.Sleep(100);
             }
             
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_wrtofs> is failed. Error Code: " + rv.ToString());
             }
 
@@ -713,15 +714,15 @@ namespace CtrlrInterface.Focas
             use_no = (ofs_type = 0);
             FocasAPI.Fwlib32_30ie.ODBTLINF odbtlngrp = new FocasAPI.Fwlib32_30ie.ODBTLINF();
             short ret;
-            if ((ret = FocasAPI.Fwlib32_30ie.Focas1.cnc_rdtofsinfo(h, odbtlngrp)) == FocasAPI.Fwlib32_30ie.EW_OK)
+            if ((ret = FocasAPI.Fwlib32_30ie.Focas1.cnc_rdtofsinfo(h, odbtlngrp)) == FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 use_no = odbtlngrp.use_no;
                 ofs_type = odbtlngrp.ofs_type;
             }
             else
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_rdtofsinfo> is failed. Error Code: " + ret.ToString());
             }
 
@@ -763,10 +764,10 @@ namespace CtrlrInterface.Focas
                 System.Threading.Thread.Sleep(100);
             }
            
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_rdzofs> is failed. Error Code: " + rv.ToString());
             }
             // i reaches 10 only when all ten attempts were busy. In that case no data was read and
@@ -824,10 +825,10 @@ namespace CtrlrInterface.Focas
                 System.Threading.Thread.Sleep(100);
             }
            
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_wrzofs> is failed. Error Code: " + rv.ToString());
             }
 
@@ -848,7 +849,7 @@ namespace CtrlrInterface.Focas
         {
             ushort h = currentHandle();
             // A null or empty array returns EW_DATA without contacting the controller.
-            if (value == null || value.Length == 0) return FocasAPI.Fwlib32_30ie.EW_DATA;
+            if (value == null || value.Length == 0) return FocasAPI.Fwlib32_30ie.FWLIB.EW_DATA;
             FocasAPI.Fwlib32_30ie.IODBPSD_2 param = new FocasAPI.Fwlib32_30ie.IODBPSD_2();
             short length = 12;
             short rv = 0;
@@ -908,13 +909,13 @@ namespace CtrlrInterface.Focas
                 System.Threading.Thread.Sleep(100);
             }
             
-            if (rv == FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 value = param.ldata;
             }
             else
             {
-                HelperLib.Bugout.WriteFile(HelperLib.DebugLevels.Issue, "<cnc_rdparam_int> is failed. Error Code: " + rv.ToString());
+                Bugout.WriteFile(DebugLevels.Issue, "<cnc_rdparam_int> is failed. Error Code: " + rv.ToString());
             }
 
             return rv;
@@ -938,7 +939,7 @@ namespace CtrlrInterface.Focas
                 System.Threading.Thread.Sleep(100);
             }
             
-            if (rv == FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 // Scaled by the decimal count of the first axis. For example, 250000 with 4
                 // decimals gives 25.0.
@@ -946,7 +947,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                HelperLib.Bugout.WriteFile(HelperLib.DebugLevels.Issue, "<cnc_rdparam_double> is failed. Error Code: " + rv.ToString());
+                Bugout.WriteFile(DebugLevels.Issue, "<cnc_rdparam_double> is failed. Error Code: " + rv.ToString());
             }
 
             return rv;
@@ -987,10 +988,10 @@ namespace CtrlrInterface.Focas
                 System.Threading.Thread.Sleep(100);
             }
             
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_wrparam> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1010,10 +1011,10 @@ namespace CtrlrInterface.Focas
         public short CncRdzofsinfo(out short exWorkOffsetNumber)
         {
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_rdzofsinfo(currentHandle(), out exWorkOffsetNumber);
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_rdzofsinfo> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1035,7 +1036,7 @@ namespace CtrlrInterface.Focas
             FocasAPI.Fwlib32_30ie.ODBALM alarm = new FocasAPI.Fwlib32_30ie.ODBALM();
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_alarm(h, alarm);
             // A stale handle is refreshed and the read retried once, still using the same h value.
-            if (rv == FocasAPI.Fwlib32_30ie.EW_HANDLE)//needs to reload handle
+            if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_HANDLE)//needs to reload handle
             {
                 RefreshHandle(h);
                 rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_alarm(h, alarm);
@@ -1043,11 +1044,11 @@ namespace CtrlrInterface.Focas
             // bufData is taken from the structure even when the read failed, so it is then the
             // default value.
             bufData = alarm.data;
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 ExamineFocasReturn(h, false, rv, "");
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_alarm> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1069,10 +1070,10 @@ namespace CtrlrInterface.Focas
             ushort h = currentHandle();
             FocasAPI.Fwlib32_30ie.ODBERR alarmData = new FocasAPI.Fwlib32_30ie.ODBERR();
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_getdtailerr(h, alarmData);
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_getdtailerr> is failed. Error Code: " + rv.ToString());
             }
             // Outputs are copied even on failure and hold the structure's default values in that
@@ -1098,10 +1099,10 @@ namespace CtrlrInterface.Focas
         public short CncSearch(short progNumber)
         {
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_search(currentHandle(), progNumber);
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_search> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1121,10 +1122,10 @@ namespace CtrlrInterface.Focas
         public short CncDelete(short progNumber)
         {
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_delete(currentHandle(), progNumber);
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_delete> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1149,10 +1150,10 @@ namespace CtrlrInterface.Focas
         public short CncDownload3(ref int n, char[] lf)
         {
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_download3(currentHandle(), ref n, lf);
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_download3> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1179,10 +1180,10 @@ namespace CtrlrInterface.Focas
             // After a successful start, only the matching download and end calls may be issued
             // until the end call.
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_dwnstart3(currentHandle(), a);
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_dwnstart3> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1202,10 +1203,10 @@ namespace CtrlrInterface.Focas
         public short CncDwnend3()
         {
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_dwnend3(currentHandle());
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_dwnend3> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1267,10 +1268,10 @@ namespace CtrlrInterface.Focas
         public short CncDownload4(ref int n, char[] lf)
         {
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_download4(currentHandle(), ref n, lf);
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_download4> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1294,10 +1295,10 @@ namespace CtrlrInterface.Focas
             // Starts a download to the given directory. It must be paired with CncDownload4 and
             // CncDwnend4 on the same handle.
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_dwnstart4(currentHandle(), a, uploadDir);
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_dwnstart4> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1317,10 +1318,10 @@ namespace CtrlrInterface.Focas
         public short CncDwnend4()
         {
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_dwnend4(currentHandle());
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_dwnend4> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1343,10 +1344,10 @@ namespace CtrlrInterface.Focas
             Object a = null;
             // a is passed as null, so currentDirectory is set from that object after the call.
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_rdpdf_curdir(h, dir_kind, a);
-            if (rv != FocasAPI.Fwlib32_30ie.EW_OK)
+            if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
-                HelperLib.Bugout.WriteFile(
-                    HelperLib.DebugLevels.Issue, 
+                Bugout.WriteFile(
+                    DebugLevels.Issue, 
                     "<cnc_rdpdf_curdir> is failed. Error Code: " + rv.ToString());
             }
 

@@ -4,10 +4,10 @@
 
 using System;
 
-using Hexagon.Software.NCGage.HelperLib;
-using Hexagon.Software.NCGage.Kinematics;
+using Utilities.LogFileOutput;
+using Utilities;
+using Utilities.Kinematics;
 
-using CtrlrInterface.Utility;
 
 namespace CtrlrInterface.Focas
 {

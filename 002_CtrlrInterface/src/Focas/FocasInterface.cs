@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using CtrlrInterface.Interfaces;
-using Hexagon.Software.NCGage.HelperLib;
-using Kinematics;
+using Utilities.LogFileOutput;
+using Utilities.Kinematics;
 using Utilities;
 using Utilities.EventArgs;
 using Utilities.MachineObject;
@@ -677,7 +677,7 @@ namespace CtrlrInterface.Focas
                 Bugout.WriteFile(DebugLevels.Debug2, "Y after UnitsToMM is " + dery.ToString());
                 Bugout.WriteFile(DebugLevels.Debug2, "Z after UnitsToMM is " + dernm.ToString());
             
-                axes = new Kinematics.MachineAxes(derx, dery, dernm);
+                axes = new MachineAxes(derx, dery, dernm);
             }
 
             // The optional axes ignore earlier failures, but each read overwrites bres, so the

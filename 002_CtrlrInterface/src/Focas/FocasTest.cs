@@ -1,16 +1,15 @@
 using CtrlrInterface.Simulator;
-using Hexagon.Software.NCGage.HelperLib;
-using Kinematics;
+using Utilities.LogFileOutput;
+using Utilities.Kinematics;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using Utilities;
-using Utilities.System;
 using Utilities.ToolData;
 using Utilities.MachineDefinition;
-using Utilities.MachineDefinition.MachineTemplate;
 using Utilities.EventArgs;
 using Utilities.SupportInterface;
+using MachineObject = Utilities.MachineObject;
 
 namespace CtrlrInterface.Focas
 {
@@ -301,7 +300,7 @@ namespace CtrlrInterface.Focas
             return retval;
         }
 
-        public override bool SearchMoveRotaryTable(Kinematics.MachineAxesEnum AxisID, double Angle, double AngularSpeed)
+        public override bool SearchMoveRotaryTable(MachineAxesEnum AxisID, double Angle, double AngularSpeed)
         {
             bool retval = false;
             m_lastOP = 62;
@@ -318,7 +317,7 @@ namespace CtrlrInterface.Focas
             return retval;
         }
 
-        public override bool MoveRotaryTable(Kinematics.MachineAxesEnum AxisID, double Angle, double AngularSpeed)
+        public override bool MoveRotaryTable(MachineAxesEnum AxisID, double Angle, double AngularSpeed)
         {
             bool retval = false;
             m_lastOP = 53;
@@ -333,7 +332,7 @@ namespace CtrlrInterface.Focas
             return retval;
         }
 
-        public override bool MeasureRotary(Kinematics.MachineAxesEnum AxisID, double Angle, double AngularSpeed, bool bSearch)
+        public override bool MeasureRotary(MachineAxesEnum AxisID, double Angle, double AngularSpeed, bool bSearch)
         {
             bool retval = false;
             m_lastOP = 54;
@@ -348,8 +347,8 @@ namespace CtrlrInterface.Focas
             return retval;
         }
 
-        public override bool MoveWrist(Kinematics.MachineAxesEnum AxisID1, double Angle1,
-                               Kinematics.MachineAxesEnum AxisID2, double Angle2, double speed)
+        public override bool MoveWrist(MachineAxesEnum AxisID1, double Angle1,
+                               MachineAxesEnum AxisID2, double Angle2, double speed)
         {
             bool retval = false;
             m_lastOP = 6;
@@ -1337,10 +1336,10 @@ namespace CtrlrInterface.Focas
         #endregion
 
         #region check degree
-        public override int CheckDegreeIndex(Kinematics.MachineAxesEnum axis)
+        public override int CheckDegreeIndex(MachineAxesEnum axis)
         {
             // NBB machines use degree index 1; all others use 0.
-            if (NCGUtility.OEM == Utility.NC.Metrology.eOEMType.NBB)
+            if (NCGUtility.OEM == eOEMType.NBB)
             {
                 return 1;
             }

@@ -1,9 +1,8 @@
 using System;
 using System.Threading;
 using FocasAPI.Fwlib32_HSSB;
-using Hexagon.Software.NCGage.HelperLib;
-using Utility.NC;
-using Utility.NC.Metrology;
+using Utilities.LogFileOutput;
+using Utilities;
 
 namespace CtrlrInterface.Focas {
     /// <summary>

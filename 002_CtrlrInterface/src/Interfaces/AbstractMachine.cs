@@ -1,7 +1,7 @@
 using System;
 
-using Hexagon.Software.NCGage.HelperLib;
-using Kinematics;
+using Utilities.LogFileOutput;
+using Utilities.Kinematics;
 using Utilities;
 using Utilities.SupportInterface;
 

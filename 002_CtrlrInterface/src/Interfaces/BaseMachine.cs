@@ -2,14 +2,14 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
 using System.Threading;
 using Utilities;
-using Kinematics;
-using Utility.NC.Metrology;
+using Utilities.Kinematics;
 using Utilities.MachineDefinition;
 using Utilities.EventArgs;
 using Utilities.MachineObject;
+using SupportInterface = Utilities.SupportInterface;
 
 namespace CtrlrInterface.Interfaces
 {
@@ -1862,7 +1862,7 @@ namespace CtrlrInterface.Interfaces
             bool bRet = false;
             DroNProbe current = new DroNProbe();
 
-            Kinematics.MachineAxes position = new Kinematics.MachineAxes();
+            MachineAxes position = new MachineAxes();
             this.ReadPosition(ref position);
             position.CopyTo(ref current.axes);
 

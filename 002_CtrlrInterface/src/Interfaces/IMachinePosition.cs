@@ -1,4 +1,5 @@
-using Kinematics;
+using Utilities.Kinematics;
+using Utilities;
 
 namespace CtrlrInterface.Interfaces
 {
@@ -41,7 +42,7 @@ namespace CtrlrInterface.Interfaces
         /// </summary>
         bool ReadRemainDistance(ref MachineAxes axes);
 
-        bool ReadRemainDistance(Kinematics.KinematicsMachineAxes axes);
+        bool ReadRemainDistance(KinematicsMachineAxes axes);
 
         /// <summary>
         /// Gets the machine axes in current coordinate system of the user.

@@ -1,4 +1,5 @@
-using Kinematics;
+using Utilities.Kinematics;
+using Utilities;
 
 namespace CtrlrInterface.Interfaces
 {

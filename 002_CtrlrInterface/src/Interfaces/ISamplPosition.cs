@@ -1,6 +1,7 @@
 namespace CtrlrInterface.Interfaces
 {
     using System.Collections.Generic;
+    using Utilities;
 
     /// <summary>
     /// Sampling runs in order Start, then Read, then End; the control only produces results after

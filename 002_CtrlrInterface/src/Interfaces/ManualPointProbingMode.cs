@@ -1,8 +1,8 @@
 namespace CtrlrInterface.Interfaces
 {
-    using Hexagon.Software.NCGage.HelperLib;
+    using Utilities.LogFileOutput;
     using Utilities;
-    using Kinematics;
+    using Utilities.Kinematics;
     using Utilities.SupportInterface;
 
     /// <summary>

@@ -1,19 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
 using System.Threading;
 using Utilities;
-using Utilities.NCUTILITY.NCProgramming;
-using Utilities.NCUTILITY;
-using Utilities.NCGUtility;
+using static Utilities.NCGUtility;
 using CtrlrInterface.Interfaces;
 using Utilities.EventArgs;
 using GlobalResource;
 
 using Okuma.CMDATAPI.DataAPI;
 using Okuma.CMDATAPI.Enumerations;
-using Kinematics;
+using Utilities.Kinematics;
+using SupportInterface = Utilities.SupportInterface;
 
 namespace CtrlrInterface.OkumaI
 {

@@ -2,9 +2,8 @@
 
 using CtrlrInterface.Interfaces;
 using GlobalResource;
-using HelperLib.Constant;
-using Hexagon.Software.NCGage.HelperLib;
-using Kinematics;
+using Utilities.LogFileOutput;
+using Utilities.Kinematics;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,8 +12,7 @@ using System.Linq;
 using System.Text;
 using Utilities;
 using Utilities.EventArgs;
-using Utilities.NCGUtility;
-using Utilities.OSEngine;
+using static Utilities.NCGUtility;
 using Utilities.SupportInterface;
 
 #endregion Namespace

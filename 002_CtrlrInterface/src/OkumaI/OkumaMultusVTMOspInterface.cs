@@ -4,18 +4,18 @@ using System.Threading;
 using System.Collections.Generic;
 using System.IO;
 
-using Kinematics;
+using Utilities.Kinematics;
 using Utilities;
 using Utilities.EventArgs;
 using Utilities.SupportInterface;
-using Utilities.NCGUtility;
+using static Utilities.NCGUtility;
 
 using CtrlrInterface.Interfaces;
 
 // Generic library for bugout to output error file
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
 
-using HelperLib.Constant;
+using GlobalResource;
 
 
 namespace CtrlrInterface.OkumaI

@@ -1,8 +1,8 @@
 using System;
-using Kinematics;
+using Utilities.Kinematics;
 using Utilities;
 using System.Runtime;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
 using Utilities.SupportInterface;
 using Utilities.EventArgs;
 using Okuma.CLCMDAPI.CommandAPI;

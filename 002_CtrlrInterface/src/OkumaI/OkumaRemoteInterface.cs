@@ -1,5 +1,5 @@
-using Hexagon.Software.NCGage.HelperLib;
-using Kinematics;
+using Utilities.LogFileOutput;
+using Utilities.Kinematics;
 using Okuma.CMEBTAPI;
 using Okuma.CMEBTAPI.Enumerations;
 using System;
@@ -10,7 +10,7 @@ using System.Threading;
 using Utilities;
 using Utilities.EventArgs;
 using Utilities.MachineDefinition;
-using Utilities.NCGUtility;
+using static Utilities.NCGUtility;
 using Utilities.SupportInterface;
 
 namespace CtrlrInterface.OkumaI

@@ -9,7 +9,8 @@
  */
 using System;
 using System.Text;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
+using Utilities;
 
 namespace CtrlrInterface.OkumaI
 {

@@ -1,5 +1,6 @@
 namespace CtrlrInterface.Schema {
     using System.Xml.Serialization;
+    using Utilities;
     
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
@@ -63,7 +64,7 @@ namespace CtrlrInterface.Schema {
         {
             using (System.IO.MemoryStream stream = new System.IO.MemoryStream(GlobalResource.StringRes.DEFAULT_NCGAGE_DAT))
             {
-                Hexagon.Software.NCGage.HelperLib.XMLUtilities.Validate(stream, pathToXsd);
+                XMLUtilities.Validate(stream, pathToXsd);
 
                 XmlSerializer serializer = new XmlSerializer(typeof(NCData));
                 NCData data = (NCData)serializer.Deserialize(stream);
@@ -218,20 +219,20 @@ namespace CtrlrInterface.Schema {
             return memTypeNC;
         }
 
-        public static Kinematics.ePivotType Convert(PivotType pivottype)
+        public static ePivotType Convert(PivotType pivottype)
         {
-            Kinematics.ePivotType pivotTypeNC = Kinematics.ePivotType.WristCenter;
+            ePivotType pivotTypeNC = ePivotType.WristCenter;
             if (pivottype == PivotType.WristZero)
             {
-                pivotTypeNC = Kinematics.ePivotType.WristZero;
+                pivotTypeNC = ePivotType.WristZero;
             }
 
             return pivotTypeNC;
         }
-        public static PivotType Convert(Kinematics.ePivotType pivottype)
+        public static PivotType Convert(ePivotType pivottype)
         {
             PivotType pivotTypeNC = PivotType.WristZero;
-            if (pivottype == Kinematics.ePivotType.WristZero)
+            if (pivottype == ePivotType.WristZero)
             {
                 pivotTypeNC = PivotType.WristCenter;
             }
@@ -261,21 +262,21 @@ namespace CtrlrInterface.Schema {
             return tableTypeNC;
         }
 
-        public static Hexagon.Software.NCGage.HelperLib.MeasurementUnits Convert(UnitType unit)
+        public static MeasurementUnits Convert(UnitType unit)
         {
-            Hexagon.Software.NCGage.HelperLib.MeasurementUnits unitNC = Hexagon.Software.NCGage.HelperLib.MeasurementUnits.MM;
+            MeasurementUnits unitNC = MeasurementUnits.MM;
             if (unit == UnitType.Inch)
             {
-                unitNC = Hexagon.Software.NCGage.HelperLib.MeasurementUnits.Inch;
+                unitNC = MeasurementUnits.Inch;
             }
 
             return unitNC;
         }
 
-        public static UnitType Convert(Hexagon.Software.NCGage.HelperLib.MeasurementUnits unit)
+        public static UnitType Convert(MeasurementUnits unit)
         {
             UnitType unitNC = UnitType.MM;
-            if (unit == Hexagon.Software.NCGage.HelperLib.MeasurementUnits.Inch)
+            if (unit == MeasurementUnits.Inch)
             {
                 unitNC = UnitType.Inch;
             }
@@ -321,73 +322,73 @@ namespace CtrlrInterface.Schema {
             return commNC;
         }
 
-        public static Kinematics.MachineAxesEnum Convert(MachineAxesID memtype)
+        public static MachineAxesEnum Convert(MachineAxesID memtype)
         {
-            Kinematics.MachineAxesEnum memTypeNC = Kinematics.MachineAxesEnum.None;
+            MachineAxesEnum memTypeNC = MachineAxesEnum.None;
             switch (memtype)
             {
                 case MachineAxesID.X:
-                    memTypeNC = Kinematics.MachineAxesEnum.X;
+                    memTypeNC = MachineAxesEnum.X;
                     break;
                 case MachineAxesID.Y:
-                    memTypeNC = Kinematics.MachineAxesEnum.Y;
+                    memTypeNC = MachineAxesEnum.Y;
                     break;
                 case MachineAxesID.Z:
-                    memTypeNC = Kinematics.MachineAxesEnum.Z;
+                    memTypeNC = MachineAxesEnum.Z;
                     break;
                 case MachineAxesID.A:
-                    memTypeNC = Kinematics.MachineAxesEnum.A;
+                    memTypeNC = MachineAxesEnum.A;
                     break;
                 case MachineAxesID.B:
-                    memTypeNC = Kinematics.MachineAxesEnum.B;
+                    memTypeNC = MachineAxesEnum.B;
                     break;
                 case MachineAxesID.C:
-                    memTypeNC = Kinematics.MachineAxesEnum.C;
+                    memTypeNC = MachineAxesEnum.C;
                     break;
                 case MachineAxesID.U:
-                    memTypeNC = Kinematics.MachineAxesEnum.U;
+                    memTypeNC = MachineAxesEnum.U;
                     break;
                 case MachineAxesID.V:
-                    memTypeNC = Kinematics.MachineAxesEnum.V;
+                    memTypeNC = MachineAxesEnum.V;
                     break;
                 case MachineAxesID.W:
-                    memTypeNC = Kinematics.MachineAxesEnum.W;
+                    memTypeNC = MachineAxesEnum.W;
                     break;
             }
 
             return memTypeNC;
         }
 
-        public static MachineAxesID Convert(Kinematics.MachineAxesEnum memtype)
+        public static MachineAxesID Convert(MachineAxesEnum memtype)
         {
              MachineAxesID memTypeNC = MachineAxesID.NONE;
             switch (memtype)
             {
-                case Kinematics.MachineAxesEnum.X:
+                case MachineAxesEnum.X:
                     memTypeNC = MachineAxesID.X;
                     break;
-                case Kinematics.MachineAxesEnum.Y:
+                case MachineAxesEnum.Y:
                     memTypeNC = MachineAxesID.Y;
                     break;
-                case Kinematics.MachineAxesEnum.Z:
+                case MachineAxesEnum.Z:
                     memTypeNC = MachineAxesID.Z;
                     break;
-                case Kinematics.MachineAxesEnum.A:
+                case MachineAxesEnum.A:
                     memTypeNC = MachineAxesID.A;
                     break;
-                case Kinematics.MachineAxesEnum.B:
+                case MachineAxesEnum.B:
                     memTypeNC = MachineAxesID.B;
                     break;
-                case Kinematics.MachineAxesEnum.C:
+                case MachineAxesEnum.C:
                     memTypeNC = MachineAxesID.C;
                     break;
-                case Kinematics.MachineAxesEnum.U:
+                case MachineAxesEnum.U:
                     memTypeNC = MachineAxesID.U;
                     break;
-                case Kinematics.MachineAxesEnum.V:
+                case MachineAxesEnum.V:
                     memTypeNC = MachineAxesID.V;
                     break;
-                case Kinematics.MachineAxesEnum.W:
+                case MachineAxesEnum.W:
                     memTypeNC = MachineAxesID.W;
                     break;
             }
@@ -444,43 +445,43 @@ namespace CtrlrInterface.Schema {
             return vendorNC;
         }
 
-        public static Kinematics.AxisType Convert(AxisTypes type)
+        public static AxisType Convert(AxisTypes type)
         {
-            Kinematics.AxisType typeNC = Kinematics.AxisType.linear;
+            AxisType typeNC = AxisType.linear;
             switch (type)
             {
                 case AxisTypes.linear:
-                    typeNC = Kinematics.AxisType.linear;
+                    typeNC = AxisType.linear;
                     break;
                 case AxisTypes.rotary_table:
-                    typeNC = Kinematics.AxisType.rotary_table;
+                    typeNC = AxisType.rotary_table;
                     break;
                 case AxisTypes.wrist:
-                    typeNC = Kinematics.AxisType.wrist;
+                    typeNC = AxisType.wrist;
                     break;
                 case AxisTypes.None:
-                    typeNC = Kinematics.AxisType.None;
+                    typeNC = AxisType.None;
                     break;
             }
 
             return typeNC;
         }
 
-        public static AxisTypes Convert(Kinematics.AxisType type)
+        public static AxisTypes Convert(AxisType type)
         {
             AxisTypes typeNC = AxisTypes.linear;
             switch (type)
             {
-                case Kinematics.AxisType.linear:
+                case AxisType.linear:
                     typeNC = AxisTypes.linear;
                     break;
-                case Kinematics.AxisType.rotary_table:
+                case AxisType.rotary_table:
                     typeNC = AxisTypes.rotary_table;
                     break;
-                case Kinematics.AxisType.wrist:
+                case AxisType.wrist:
                     typeNC = AxisTypes.wrist;
                     break;
-                case Kinematics.AxisType.None:
+                case AxisType.None:
                     typeNC = AxisTypes.None;
                     break;
             }
@@ -488,37 +489,37 @@ namespace CtrlrInterface.Schema {
             return typeNC;
         }
 
-        public static Kinematics.eConnectType ConvertGroupType(GroupTypes type)
+        public static eConnectType ConvertGroupType(GroupTypes type)
         {
-            Kinematics.eConnectType typeNC = Kinematics.eConnectType.Main_Spindle;
+            eConnectType typeNC = eConnectType.Main_Spindle;
             switch (type)
             {
                 case GroupTypes.Main_Spindle:
-                    typeNC = Kinematics.eConnectType.Main_Spindle;
+                    typeNC = eConnectType.Main_Spindle;
                     break;
                 case GroupTypes.Sub_Spindle:
-                    typeNC = Kinematics.eConnectType.Sub_Spindle;
+                    typeNC = eConnectType.Sub_Spindle;
                     break;
                 case GroupTypes.Lower_Turret:
-                    typeNC = Kinematics.eConnectType.Lower_Turret;
+                    typeNC = eConnectType.Lower_Turret;
                     break;
                 case GroupTypes.Upper_Turret:
-                    typeNC = Kinematics.eConnectType.Upper_Turret;
+                    typeNC = eConnectType.Upper_Turret;
                     break;
                 case GroupTypes.Inter_Changeable_Head:
-                    typeNC = Kinematics.eConnectType.Inter_Changeable_Head;
+                    typeNC = eConnectType.Inter_Changeable_Head;
                     break;
                 case GroupTypes.Primary_Axis:
-                    typeNC = Kinematics.eConnectType.Primary_Axis;
+                    typeNC = eConnectType.Primary_Axis;
                     break;
                 case GroupTypes.Table:
-                    typeNC = Kinematics.eConnectType.Table;
+                    typeNC = eConnectType.Table;
                     break;
                 case GroupTypes.Auxiliary_Axis:
-                    typeNC = Kinematics.eConnectType.Auxiliary_Axis;
+                    typeNC = eConnectType.Auxiliary_Axis;
                     break;
                 default:
-                    typeNC = Kinematics.eConnectType.Unknown;
+                    typeNC = eConnectType.Unknown;
                     break;
 
             }
@@ -526,36 +527,36 @@ namespace CtrlrInterface.Schema {
             return typeNC;
         }
 
-        public static GroupTypes ConvertGroupType(Kinematics.eConnectType type)
+        public static GroupTypes ConvertGroupType(eConnectType type)
         {
             GroupTypes typeNC = GroupTypes.Main_Spindle;
             switch (type)
             {
-                case Kinematics.eConnectType.Main_Spindle:
+                case eConnectType.Main_Spindle:
                     typeNC = GroupTypes.Main_Spindle;
                     break;
-                case Kinematics.eConnectType.Sub_Spindle:
+                case eConnectType.Sub_Spindle:
                     typeNC = GroupTypes.Sub_Spindle;
                     break;
-                case Kinematics.eConnectType.Lower_Turret:
+                case eConnectType.Lower_Turret:
                     typeNC = GroupTypes.Lower_Turret;
                     break;
-                case Kinematics.eConnectType.Upper_Turret:
+                case eConnectType.Upper_Turret:
                     typeNC = GroupTypes.Upper_Turret;
                     break;
-                case Kinematics.eConnectType.Inter_Changeable_Head:
+                case eConnectType.Inter_Changeable_Head:
                     typeNC = GroupTypes.Inter_Changeable_Head;
                     break;
-                case Kinematics.eConnectType.Primary_Axis:
+                case eConnectType.Primary_Axis:
                     typeNC = GroupTypes.Primary_Axis;
                     break;
-                case Kinematics.eConnectType.Table:
+                case eConnectType.Table:
                     typeNC = GroupTypes.Table;
                     break;
-                case Kinematics.eConnectType.Auxiliary_Axis:
+                case eConnectType.Auxiliary_Axis:
                     typeNC = GroupTypes.Auxiliary_Axis;
                     break;
-                case Kinematics.eConnectType.Unknown:
+                case eConnectType.Unknown:
                     typeNC = GroupTypes.Unknown;
                     break;
             }
@@ -563,37 +564,37 @@ namespace CtrlrInterface.Schema {
             return typeNC;
         }
 
-        public static Kinematics.eTableType ConvertTableType(TableTypes type)
+        public static eTableType ConvertTableType(TableTypes type)
         {
-            Kinematics.eTableType typeNC = Kinematics.eTableType.Single_Table;
+            eTableType typeNC = eTableType.Single_Table;
             switch (type)
             {
                 case TableTypes.Single_Table:
-                    typeNC = Kinematics.eTableType.Single_Table;
+                    typeNC = eTableType.Single_Table;
                     break;
                 case TableTypes.Stacked_Table:
-                    typeNC = Kinematics.eTableType.Stacked_Table;
+                    typeNC = eTableType.Stacked_Table;
                     break;
                 case TableTypes.Dual_Table:
-                    typeNC = Kinematics.eTableType.Dual_Table;
+                    typeNC = eTableType.Dual_Table;
                     break;
             }
 
             return typeNC;
         }
 
-        public static TableTypes ConvertTableType(Kinematics.eTableType type)
+        public static TableTypes ConvertTableType(eTableType type)
         {
             TableTypes typeNC = TableTypes.Single_Table;
             switch (type)
             {
-                case Kinematics.eTableType.Single_Table:
+                case eTableType.Single_Table:
                     typeNC = TableTypes.Single_Table;
                     break;
-                case Kinematics.eTableType.Stacked_Table:
+                case eTableType.Stacked_Table:
                     typeNC = TableTypes.Stacked_Table;
                     break;
-                case Kinematics.eTableType.Dual_Table:
+                case eTableType.Dual_Table:
                     typeNC = TableTypes.Dual_Table;
                     break;
             }
@@ -601,31 +602,31 @@ namespace CtrlrInterface.Schema {
             return typeNC;
         }
 
-        public static Kinematics.eTablePosition ConvertTablePosition(TablePositions type)
+        public static eTablePosition ConvertTablePosition(TablePositions type)
         {
-            Kinematics.eTablePosition typeNC = Kinematics.eTablePosition.Upper;
+            eTablePosition typeNC = eTablePosition.Upper;
             switch (type)
             {
                 case TablePositions.Upper:
-                    typeNC = Kinematics.eTablePosition.Upper;
+                    typeNC = eTablePosition.Upper;
                     break;
                 case TablePositions.Lower:
-                    typeNC = Kinematics.eTablePosition.Lower;
+                    typeNC = eTablePosition.Lower;
                     break;
             }
 
             return typeNC;
         }
 
-        public static TablePositions ConvertTablePosition(Kinematics.eTablePosition type)
+        public static TablePositions ConvertTablePosition(eTablePosition type)
         {
             TablePositions typeNC = TablePositions.Upper;
             switch (type)
             {
-                case Kinematics.eTablePosition.Upper:
+                case eTablePosition.Upper:
                     typeNC = TablePositions.Upper;
                     break;
-                case Kinematics.eTablePosition.Lower:
+                case eTablePosition.Lower:
                     typeNC = TablePositions.Lower;
                     break;
             }

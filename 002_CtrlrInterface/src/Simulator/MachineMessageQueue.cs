@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Threading;
-using Kinematics;
+using Utilities.Kinematics;
 using Utilities;
 
 namespace CtrlrInterface.Simulator

@@ -1,8 +1,8 @@
 using System;
 using System.Globalization;
-using Kinematics;
+using Utilities.Kinematics;
 using Utilities;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
 
 namespace CtrlrInterface.Simulator
 {

@@ -3,9 +3,9 @@ using System.Net.Sockets;
 using System.IO;
 using System.Threading;
 using Utilities;
-using Kinematics;
+using Utilities.Kinematics;
 using Utilities.SupportInterface;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
 using System.Collections.Generic;
 using System.Globalization;
 

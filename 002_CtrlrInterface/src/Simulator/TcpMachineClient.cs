@@ -1,12 +1,11 @@
 using System;
 using CommonTypes = Utilities;
 
-using HelperLib.ClearCut;
 using System.Collections.Generic;
-using Kinematics;
+using Utilities.Kinematics;
 using Utilities;
-using Hexagon.Software.NCGage.HelperLib;
-using Hexagon.Software.NCGage.GlobalResource;
+using Utilities.LogFileOutput;
+using GlobalResource;
 namespace CtrlrInterface.Simulator
 {
     /// <summary>

@@ -1,4 +1,4 @@
-using Utility.NC.Metrology;
+using Utilities;
 
 namespace CtrlrInterface.Interfaces.Mitsubishi
 {

@@ -6,13 +6,15 @@ using System.Windows;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using System.Threading;
-using Hexagon.Software.NCGage.Kinematics;
-using Hexagon.Software.NCGage.Utilities;
-using Hexagon.Software.NCGage.Utilities.EventArgs;
-using Hexagon.Software.NCGage.Utilities.MachineObject;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.Kinematics;
+using Utilities;
+using Utilities;
+using Utilities.EventArgs;
+using Utilities.MachineObject;
+using Utilities.LogFileOutput;
 using CtrlrInterface.Interfaces.Controller;
-using CCRMonitor;
+using SupportInterface = Utilities.SupportInterface;
+using Settings = Utilities.Settings;
 
 namespace CtrlrInterface.Interfaces.Pelvavel
 {
@@ -105,7 +107,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 			return controller.WriteMacroVariableDbl(start, end, dval);
 		}
 
-		public override bool GetPosition(ref Hexagon.Software.NCGage.Kinematics.MachineAxes axes)
+		public override bool GetPosition(ref MachineAxes axes)
 		{
 			return ReadPosition(ref axes);
 		}
@@ -121,7 +123,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 			return false;
 		}
 
-		public override bool GetPosition(Hexagon.Software.NCGage.Kinematics.KinematicsMachineAxes axes)
+		public override bool GetPosition(KinematicsMachineAxes axes)
 		{
 			return ReadPosition(axes);
 		}
@@ -1271,12 +1273,12 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 
 			try
 			{
-                Hexagon.Software.NCGage.Utilities.MachineData.Pelvavel.OperationMode runmode;
+                Utilities.MachineData.Pelvavel.OperationMode runmode;
                 bret = controller.GetRunningMode(out runmode);
 				if (bret)
 					state.operationMode = (eMachineOperationMode)EnumTypeConvert.MazOpMode_To_eMachineOperationMode(runmode);
 
-                Hexagon.Software.NCGage.Utilities.MachineData.Pelvavel.RunStatus runstatus;
+                Utilities.MachineData.Pelvavel.RunStatus runstatus;
                 bret = controller.GetRunningStatus(out runstatus);
 				if (bret)
 					state.runningStatus = EnumTypeConvert.MazRunStatus_To_eRunningStatus(runstatus);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Garrolor.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
+using Utilities;
 using Utilities.EventArgs;
 using GlobalResource;
 

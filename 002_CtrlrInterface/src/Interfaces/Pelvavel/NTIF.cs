@@ -14,12 +14,10 @@ using Utilities.SupportInterface;
 
 using CtrlrInterface.Interfaces.Controller;
 
-using Hexagon.Software.NCGage.HelperLib.Logging;
-using Hexagon.Software.NCGage.HelperLib.Macros;
-using Kinematics;
+using Utilities.Kinematics;
 
 using System.Threading;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
 
 namespace CtrlrInterface.Interfaces.Pelvavel
 {
@@ -41,8 +39,8 @@ namespace CtrlrInterface.Interfaces.Pelvavel
         private MazRotaryAxisBase m_RotaryAxes;
         private Maz_ttpcMacType m_RotaryAxisType;
         private const int MAZ_AXISMAX = 16;
-        private Kinematics.KinematicsMachineAxes _kineAxes = null;
-        public Kinematics.KinematicsMachineAxes KineAxes
+        private KinematicsMachineAxes _kineAxes = null;
+        public KinematicsMachineAxes KineAxes
         {
             private get { return _kineAxes; }
             set { _kineAxes = value; }
@@ -269,8 +267,8 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 
         ~NTIF()
         {
-            Hexagon.Software.NCGage.HelperLib.Bugout.WriteFile(
-                Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "NTIF destructor Handle: " + hPelvavelApi.ToString(), false);
+            Bugout.WriteFile(
+                DebugLevels.CtrlrInterfaceLevel1, "NTIF destructor Handle: " + hPelvavelApi.ToString(), false);
         }
 
         public short GetToolEntryCount()
@@ -582,7 +580,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
             m_RotaryAxisType = (Maz_ttpcMacType)Enum.Parse(typeof(Maz_ttpcMacType), ttpcMacType.ToString());
             Maz_gCodeType gCodeType1 = (Maz_gCodeType)Enum.Parse(typeof(Maz_gCodeType), gCodeType.ToString());
             Maz_tableType tableType1 = (Maz_tableType)Enum.Parse(typeof(Maz_tableType), tableType.ToString());
-            Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "Pelvavel-PopulateAxesParameters", false);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel-PopulateAxesParameters", false);
             // Each machine type fills its own subclass of the rotary axis model; Basic and any
             // other type use the base class.
             switch (m_RotaryAxisType)
@@ -590,7 +588,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                 case Maz_ttpcMacType.Mixture:
                     MazMixed millTurnObj = new MazMixed(gCodeType1, tableType1, headAxisName.ToString());
                     retVal = PopulateAxesParameters(ref millTurnObj);
-                    Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "Pelvavel-PopulateAxesParameters is {0}", retVal);
+                    Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel-PopulateAxesParameters is {0}", retVal);
                     m_RotaryAxes = millTurnObj;
                     break;
 
@@ -619,7 +617,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
             // The axis list is read only after the rotary parameters have been read successfully.
             if (retVal != 0)
                 return false;
-            Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "Pelvavel-GetAllAxes", false);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel-GetAllAxes", false);
             retVal = GetAllAxes(ref m_RotaryAxes);
             return (retVal == 0) ? true : false;
         }
@@ -690,12 +688,12 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                                                          offsetComp1st_H, offsetComp2nd_H, ref offsetCompBToffset, ref runoutB, ref distanceB,
                                                          ref offsetRunoutB, ref offsetDistanceB, rotTableCenter_J, upSurfTiltTable_H, rotTiltTable_H, rotTable2nd_J);
             m_apiError.ExaminekMazReturn(retVal, "Get_Rot_Axis_Comp");
-            Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "Pelvavel-Get_Rot_Axis_Comp return {0}", retVal);
-            Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "[Pelvavel]-Get_Rot_Axis_Comp return the below information:", false);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel-Get_Rot_Axis_Comp return {0}", retVal);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Pelvavel]-Get_Rot_Axis_Comp return the below information:", false);
             millturnObj.FirstRotaryIndex = rotAxisNo1st;
             // Only the third component of the first rotary's offset is kept as the pivot height.
             millturnObj.HeightAxisCenterOffset_1stRotary = offset1st_H[2];
-            Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- 1st Rotary Index: {0}, Pivot offset: {1}", rotAxisNo1st, offset1st_H[2]);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- 1st Rotary Index: {0}, Pivot offset: {1}", rotAxisNo1st, offset1st_H[2]);
             millturnObj.SecondRotaryIndex = rotAxisNo2nd;
             // Only the X and Y components of the second rotary's offset are copied; the third
             // entry stays 0.
@@ -703,17 +701,17 @@ namespace CtrlrInterface.Interfaces.Pelvavel
             tempObj[0] = offset2nd_H[0];
             tempObj[1] = offset2nd_H[1];
             millturnObj.RotaryCenterXY_2ndRotary = tempObj;
-            Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- 2nd Rotary Index: {0}, RotaryCenterXY: ({1}, {2})", rotAxisNo2nd, tempObj[0], tempObj[1]);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- 2nd Rotary Index: {0}, RotaryCenterXY: ({1}, {2})", rotAxisNo2nd, tempObj[0], tempObj[1]);
             millturnObj.BCenterShift = runoutB;
             millturnObj.BCenterShiftComp = offsetRunoutB;
             millturnObj.BSpindleFaceOffset = distanceB;
             millturnObj.BSpindleFaceOffsetComp = offsetDistanceB;
             millturnObj.CompOffsetOfPivot = offsetCompBToffset;
-            Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- BCenterShift: {0}, BCenterShiftComp: {1}, BSpindleFaceOffset: {2}, BSpindleFaceOffsetComp: {3}, offsetCompHeightTtpc: {4}", runoutB, offsetRunoutB, distanceB, offsetDistanceB, offsetCompBToffset);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- BCenterShift: {0}, BCenterShiftComp: {1}, BSpindleFaceOffset: {2}, BSpindleFaceOffsetComp: {3}, offsetCompHeightTtpc: {4}", runoutB, offsetRunoutB, distanceB, offsetDistanceB, offsetCompBToffset);
             millturnObj.RotaryTableCenter = rotTableCenter_J;
-            Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- RotaryTableCenter: {0}", rotTableCenter_J);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- RotaryTableCenter: {0}", rotTableCenter_J);
             millturnObj.RotaryCenter_2ndTable = rotTable2nd_J;
-            Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- RotaryTableCenter of 2nd Table: {0}", rotTable2nd_J);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- RotaryTableCenter of 2nd Table: {0}", rotTable2nd_J);
             return retVal;
         }
 
@@ -761,13 +759,13 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                                                          offsetComp1st_J, offsetComp2nd_J, ref offsetCompHeightTtpc, ref runoutB, ref distanceB,
                                                          ref offsetRunoutB, ref offsetDistanceB, rotTableCenter_J, upSurfTiltTable_J, rotTiltTable_J, rotTable2nd_J);
             m_apiError.ExaminekMazReturn(retVal, "Get_Rot_Axis_Comp");
-            Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "Pelvavel-Get_Rot_Axis_Comp return {0}", retVal);
-            Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "[Pelvavel]-Get_Rot_Axis_Comp return the below information:", false);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel-Get_Rot_Axis_Comp return {0}", retVal);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Pelvavel]-Get_Rot_Axis_Comp return the below information:", false);
             VrxObj.FirstRotaryIndex = rotAxisNo1st;
             VrxObj.SecondRotaryIndex = rotAxisNo2nd;
-            Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- 1st Rotary Index: {0}, 2nd Rotary Index: {1}", rotAxisNo1st, rotAxisNo2nd);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- 1st Rotary Index: {0}, 2nd Rotary Index: {1}", rotAxisNo1st, rotAxisNo2nd);
             VrxObj.RotaryTableCenter = rotTableCenter_J;
-            Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- RotaryTableCenter: {0}", rotTableCenter_J);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine Settings]- RotaryTableCenter: {0}", rotTableCenter_J);
             return retVal;
         }
 
@@ -1646,7 +1644,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
             }
             else
             {
-                Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1,
+                Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1,
                     "<Pelvavel NTIF> GetRunningStatus doesn't recognize the running status number <{0}>", stsnum);
             }
 
@@ -1654,7 +1652,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
             // log.
             if (this._SavedStatus != status)
             {
-                Bugout.WriteFile(Hexagon.Software.NCGage.HelperLib.DebugLevels.CtrlrInterfaceLevel1,
+                Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1,
                     "<pelvavel NTIF>Get_Running_Status -> ret:{0}, Running Status:{1}", retVal.ToString(), status.ToString());
                 this._SavedStatus = status;
             }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
-using Garrolor.Software.NCGage.HelperLib;
+using Utilities.LogFileOutput;
+using Utilities;
 
 namespace CtrlrInterface.Interfaces.Pelvavel
 {

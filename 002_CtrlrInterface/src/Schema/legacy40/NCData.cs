@@ -6,9 +6,9 @@ using System.Xml.Schema;
 using System.Xml;
 using System.ComponentModel;
 using System.Windows.Forms;
-using UtilityLib;
 using Utilities.Security;
-using HelperLib;
+using Utilities.LogFileOutput;
+using Utilities;
 
 
 namespace CtrlrInterface.Schema.legacy40

@@ -3,9 +3,9 @@ using System.Xml.Serialization;
 using System.CodeDom.Compiler;
 using System.Xml.Schema;
 using System.Windows.Forms;
-using UtilityLib;
 using Utilities.Security;
-using HelperLib;
+using Utilities.LogFileOutput;
+using Utilities;
 
 namespace CtrlrInterface.Schema.legacy41
 {

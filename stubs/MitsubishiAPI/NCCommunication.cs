@@ -1,0 +1,114 @@
+// Stand-in for the Mitsubishi NC communication API object (the vendor's NC data-access library,
+// which cannot be had here). Only the members the project's Mitsubishi driver calls are present.
+// It keeps plain in-memory state: the open connection, files written to the NC, the axis names,
+// the current tool and the tool offsets, so a value written can be read back.
+using System;
+using System.Collections.Generic;
+
+namespace MitsubishiAPI
+{
+    /// <summary>
+    /// One NC connection: files, axis names, tools and tool offsets of the control.
+    /// </summary>
+    public class NCCommunication
+    {
+        #region Fields
+        private bool m_open = false;
+        private string m_openFile = null;
+        private readonly Dictionary<string, string> m_files = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly List<string> m_axisNames = new List<string> { "X", "Y", "Z" };
+        private readonly Dictionary<int, double> m_toolOffsets = new Dictionary<int, double>();
+        private int m_currentTool = 0;
+        #endregion
+
+        /// <summary>
+        /// Host the connection was opened to.
+        /// </summary>
+        public string Host { get; private set; }
+
+        public bool IsOpen { get { return m_open; } }
+
+        /// <summary>
+        /// Opens the connection to the control.
+        /// </summary>
+        public bool Open(string host, int port)
+        {
+            Host = host;
+            m_open = true;
+            return true;
+        }
+
+        /// <summary>
+        /// Closes the connection and any open file.
+        /// </summary>
+        public bool Close()
+        {
+            CloseFile();
+            m_open = false;
+            return true;
+        }
+
+        /// <summary>
+        /// Closes the file opened on the NC, if any.
+        /// </summary>
+        public void CloseFile()
+        {
+            m_openFile = null;
+        }
+
+        /// <summary>
+        /// Copies a local file to the NC path.
+        /// </summary>
+        public bool WriteFile(string file, string ncPath)
+        {
+            if (!System.IO.File.Exists(file))
+                return false;
+            m_openFile = ncPath;
+            m_files[ncPath] = System.IO.File.ReadAllText(file);
+            CloseFile();
+            return true;
+        }
+
+        /// <summary>
+        /// Name of the axis with the 1-based number axis.
+        /// </summary>
+        public bool GetAxisName(int axis, ref string name)
+        {
+            if (axis < 1 || axis > m_axisNames.Count)
+                return false;
+            name = m_axisNames[axis - 1];
+            return true;
+        }
+
+        /// <summary>
+        /// Resets the control: no program runs afterwards.
+        /// </summary>
+        public bool Reset()
+        {
+            m_openFile = null;
+            return m_open;
+        }
+
+        public bool GetCurrentTool(ref int tool)
+        {
+            tool = m_currentTool;
+            return m_open;
+        }
+
+        public bool GetToolOffset(int number, ref double value)
+        {
+            if (!m_open)
+                return false;
+            m_toolOffsets.TryGetValue(number, out value);
+            return true;
+        }
+
+        public bool SetToolOffset(int number, double value)
+        {
+            if (!m_open)
+                return false;
+            m_toolOffsets[number] = value;
+            return true;
+        }
+    }
+}
