@@ -19,7 +19,7 @@ namespace CtrlrInterface
     /// once when the Comm lists them as immediate, otherwise queues them, and relays Comm events to
     /// its own subscribers.
     /// </summary>
-    public class MachineAPI
+    public partial class MachineAPI
     {
         /// <summary>
         /// Static, so every MachineAPI instance and the static helpers share one machine
@@ -83,7 +83,7 @@ namespace CtrlrInterface
             {
                 var errArgs = new ErrorReportArgs();
                 var iret = _machineDef.LoadActiveMachineDef();
-                if (FailureReason.Success == iret)
+                if (FailureReason.None == iret)
                 {
                     // The result of InitiateComm is ignored, so this still returns true for a
                     // controller type with no Comm; CreateMachineAPI then reports NOT_INITIALIZED.
@@ -92,7 +92,7 @@ namespace CtrlrInterface
                 }
                 else
                 {
-                    if (iret == FailureReason.MissingDataFile)
+                    if (iret == FailureReason.MachineConfigureFileNotFound)
                         errArgs.errmsg = string.Format(StringRes.ERROR_FAILE_MISSING_FILE, NCGUtility.OEMBehavior.DataFileName());
                     else
                     {
@@ -126,8 +126,10 @@ namespace CtrlrInterface
         /// An instance created through the constructor but not yet loaded is returned without
         /// loading.
         /// </summary>
-        public static MachineDef get_MachineDef()
+        public static MachineDef MachineDef
         {
+            get
+            {
             try
             {
                 if (_machineDef == null)
@@ -141,6 +143,7 @@ namespace CtrlrInterface
                 Bugout.CreateException(ex);
             }
             return _machineDef;
+            }
         }
 
         /// <summary>
@@ -170,7 +173,7 @@ namespace CtrlrInterface
         {
             try
             {
-                if (m_Comm == null) return ErrorCode.NOT_INITIALIZED;
+                if (m_Comm == null) return ErrorCode.no_machine;
 
                 m_Comm.hResponseCallback += m_Comm_hResponseCallback;
                 m_Comm.hErrorReport += m_Comm_hErrorReport;
@@ -185,13 +188,13 @@ namespace CtrlrInterface
                 // Handlers are attached before processing starts so that no early response or
                 // event is lost.
                 m_Comm.StartProcessing();
-                return ErrorCode.SUCCESSFUL;
+                return ErrorCode.ok;
             }
             catch (Exception ex)
             {
                 Bugout.CreateException(ex);
             }
-            return ErrorCode.NOT_INITIALIZED;
+            return ErrorCode.no_machine;
         }
 
         /// <summary>
@@ -206,50 +209,50 @@ namespace CtrlrInterface
             {
                 switch (ctrlrtype)
                 {
-                    case tagControllerType.FANUC_16_I_18_I_21_I_F:
-                    case tagControllerType.FANUC_30_i_31_i_32_i:
-                    case tagControllerType.FANUC_16_iB_18_iB_21_iB:
-                    case tagControllerType.FANUC_30_iB_31_iB_32_iB:
-                    case tagControllerType.FANUC_16_iC_18_iC_21_iC:
-                    case tagControllerType.FANUC_30_iC_31_iC:
-                    case tagControllerType.FANUC_16_iD_18_iD_21_iD:
-                    case tagControllerType.FANUC_30_iD_31_iD:
-                    case tagControllerType.FANUC_16PC_18PC_21PC:
-                    case tagControllerType.FANUC_16_i_18_i_21_i:
-                    case tagControllerType.FANUC_16_iE_18_iE_21_iE:
-                    case tagControllerType.FANUC_30_iE_31_iE_32_iE:
-                    case tagControllerType.FANUC_0_iF:
-                    case tagControllerType.FANUC_35IMATE_TC:
+                    case tagControllerType.fanuc0im:
+                    case tagControllerType.fanuc15m:
+                    case tagControllerType.fanuc15im:
+                    case tagControllerType.fanuc15m_24axes:
+                    case tagControllerType.fanuc16m:
+                    case tagControllerType.fanuc18m:
+                    case tagControllerType.fanuc16im:
+                    case tagControllerType.fanuc18im:
+                    case tagControllerType.fanuc21im:
+                    case tagControllerType.fanuc30im:
+                    case tagControllerType.fanuc31im:
+                    case tagControllerType.fanuc32im:
+                    case tagControllerType.fanuc31it:
+                    case tagControllerType.fanucTest:
                         m_Comm = new FanucComm();
                         break;
-                    case tagControllerType.SINUMERIK_828D:
-                    case tagControllerType.SINUMERIK_840D_810D_Rel_7:
-                    case tagControllerType.SINUMERIK_840D_810D_Rel_8:
-                    case tagControllerType.SINUMERIK_840DSL_810DSL:
+                    case tagControllerType.siemensA2100:
+                    case tagControllerType.siemens810:
+                    case tagControllerType.siemens840d:
+                    case tagControllerType.siemens840di:
                         m_Comm = new SiemensComm();
                         break;
-                    case tagControllerType.OKUMA_OSP_P100:
-                    case tagControllerType.OKUMA_OSP_P200:
-                    case tagControllerType.OKUMA_OSP_P200A:
-                    case tagControllerType.OKUMA_OSP_P200L:
-                    case tagControllerType.OKUMA_OSP_P200LA:
-                    case tagControllerType.OKUMA_OSP_P300:
-                    case tagControllerType.OKUMA_OSP_P300S:
+                    case tagControllerType.okumaMachiningCenterThinc:
+                    case tagControllerType.okumaRemote:
+                    case tagControllerType.okumaMachineCenter:
+                    case tagControllerType.okumaVTMThinc:
+                    case tagControllerType.okumaMultusThinc:
+                    case tagControllerType.okumaVTMOSP:
+                    case tagControllerType.okumaMultusOSP:
                         m_Comm = new OkumaComm();
                         break;
-                    case tagControllerType.Mitsubishi_70:
-                    case tagControllerType.Mitsubishi_700V:
-                    case tagControllerType.Mitsubishi_800V:
-                    case tagControllerType.Mitsubishi_800VW:
-                    case tagControllerType.Mitsubishi_900V:
+                    case tagControllerType.mitsubishiM700:
+                    case tagControllerType.mitsubishiM730:
+                    case tagControllerType.mitsubishiM750:
+                    case tagControllerType.mitsubishi730bm:
+                    case tagControllerType.mitsubishi750bm:
                         m_Comm = new MitsubishiComm();
                         break;
-                    case tagControllerType.PELVAVEL_SMOOTH_CM64:
-                    case tagControllerType.PELVAVEL_SMOOTH_CM32:
-                    case tagControllerType.PELVAVEL_SMOOTH_CM8:
-                    case tagControllerType.PELVAVEL_SMOOTH_CM16:
-                    case tagControllerType.PELVAVEL_SMOOTH_CM128:
-                    case tagControllerType.PELVAVEL_C_MATE_MAZATROL_SMOOTH_C_CM32:
+                    case tagControllerType.pelvavel:
+                    case tagControllerType.pelvavelSmoothMachiningCenter:
+                    case tagControllerType.pelvavelMATRIXMachiningCenter:
+                    case tagControllerType.pelvavelSmoothMultiTasking:
+                    case tagControllerType.pelvavelMATRIXMultiTasking:
+                    case tagControllerType.pelvavelSMART:
                         m_Comm = new PelvavelComm();
                         break;
                 }
@@ -495,7 +498,7 @@ namespace CtrlrInterface
                 {
                     axes = new MachineAxes();
                     // Tag -1 marks an internal request that is not tied to a caller's tag.
-                    CmdMsg command = new CmdMsg(-1, eCommand.GetCounters, new object[] { axes }, null);
+                    CmdMsg command = new CmdMsg(-1, eCommand.getcounters, new object[] { axes }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         // Counters are copied back only when the command succeeded, so on failure
@@ -509,7 +512,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -532,18 +535,18 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(-1, eCommand.Exit, null, null);
+                    CmdMsg command = new CmdMsg(-1, eCommand.disconnect, null, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         if (m_Comm.ProcessImmediateCommand(ref command) == true)
                         {
-                            ret = ErrorCode.SUCCESSFUL;
+                            ret = ErrorCode.ok;
                         }
                     }
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -563,18 +566,18 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(-1, eCommand.DisconnectMonitor, null, null);
+                    CmdMsg command = new CmdMsg(-1, eCommand.disconnectMonitor, null, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         if (m_Comm.ProcessImmediateCommand(ref command) == true)
                         {
-                            ret = ErrorCode.SUCCESSFUL;
+                            ret = ErrorCode.ok;
                         }
                     }
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -599,7 +602,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.GetPosition, new object[] { axes }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.getposition, new object[] { axes }, null);
                     if (m_Comm.LookupImmediateMap(command) || tag < 0)
                     {
                         if (m_Comm.ProcessImmediateCommand(ref command) == true && (Object[])command.Parameters != null)
@@ -611,7 +614,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -635,7 +638,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.GetUnits, new object[] { MeasurementUnits.mm }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.getUnit, new object[] { MeasurementUnits.mm }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         // The unit is read whatever the command returned; the Result shows whether
@@ -650,7 +653,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -685,7 +688,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    var command = new CmdMsg(tag, eCommand.ChangeStateVariableValue, new object[] { state }, null);
+                    var command = new CmdMsg(tag, eCommand.changeSlaveStateVariableValue, new object[] { state }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -694,7 +697,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -714,7 +717,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.ExecuteableProgramForSlaveMode, new object[] { programName }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.checkExecuteProgramForSlaveMode, new object[] { programName }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -727,7 +730,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -751,7 +754,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.GetCurrentTool, new object[] { toolPocket }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.getCurrentTool, new object[] { toolPocket }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -764,7 +767,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -787,7 +790,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.GetWorkOffset, new object[] { gcode, axes }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.getworkoffset, new object[] { gcode, axes }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -800,7 +803,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -821,7 +824,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.GetWorkOffsetShift, new object[] { axes }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.getworkoffsetShift, new object[] { axes }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -834,7 +837,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -854,7 +857,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.ActiveWorkOffset, new object[] { gcode }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.activeworkoffset, new object[] { gcode }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -863,7 +866,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -884,7 +887,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.GetCurrentWorkOffset, new object[] { gcode }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.getcurrentworkoffset, new object[] { gcode }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -898,7 +901,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -922,7 +925,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.SetWorkOffset, new object[] { gcode, axes }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.setworkoffset, new object[] { gcode, axes }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -935,7 +938,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -960,7 +963,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.SetG68,
+                    CmdMsg command = new CmdMsg(tag, eCommand.setg68,
                                                 new Object[] { plane, majorVal, minorVal, rotationVal },
                                                 null);
                     if (m_Comm.LookupImmediateMap(command))
@@ -971,7 +974,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -991,7 +994,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.Move, new object[] { axes, speed }, cmdinfo);
+                    CmdMsg command = new CmdMsg(tag, eCommand.move, new object[] { axes, speed }, cmdinfo);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1000,7 +1003,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1020,7 +1023,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.MoveAxis,
+                    CmdMsg command = new CmdMsg(tag, eCommand.moveaxis,
                                                 new Object[] { axisId, value, speed },
                                                 null);
                     if (m_Comm.LookupImmediateMap(command))
@@ -1031,7 +1034,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1051,7 +1054,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.Measure, new object[] { axes, retractSpeed }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.measure, new object[] { axes, retractSpeed }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1060,7 +1063,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1080,7 +1083,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.ProbeRotation, new object[] { angle }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.rotprobe, new object[] { angle }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1089,7 +1092,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1111,7 +1114,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.PrehitMeasure, new object[] { prehitaxes, axes, movespeed }, cmdinfo);
+                    CmdMsg command = new CmdMsg(tag, eCommand.prehitmeasure, new object[] { prehitaxes, axes, movespeed }, cmdinfo);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1120,7 +1123,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1138,7 +1141,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.SearchMeasure, new object[] { prehitaxes, axes, movespeed }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.searchMeasure, new object[] { prehitaxes, axes, movespeed }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1147,7 +1150,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1169,7 +1172,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.CircularPrehitMeasure, new object[] { currentpos, prehitpos, axes, movespeed, measurespeed }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.circularprehitmeasure, new object[] { currentpos, prehitpos, axes, movespeed, measurespeed }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1178,7 +1181,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1212,7 +1215,7 @@ namespace CtrlrInterface
                 var parameters = new object[] { toolNumber };
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.LoadProbe, parameters, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.loadprobe, parameters, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1221,7 +1224,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1240,7 +1243,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.EnableProbe, null, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.enableprobe, null, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1249,7 +1252,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1269,7 +1272,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.DisableProbe, null, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.disableprobe, null, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1278,7 +1281,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1298,7 +1301,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.ExitMonitor, null, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.exitmonitor, null, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1307,7 +1310,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1330,7 +1333,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.SuspendMonitor, null, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.suspendmonitor, null, null);
                     if (m_Comm.LookupImmediateMap(command) || tag < 0)
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1340,7 +1343,7 @@ namespace CtrlrInterface
                     {
                         Bugout.WriteFile(DebugLevels.Debug, "Machine API :Suspend monitor added to command queue", false);
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1360,7 +1363,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.MoveWrist,
+                    CmdMsg command = new CmdMsg(tag, eCommand.movewrist,
                                                 new Object[] { AxisID1, Angle1, AxisID2, Angle2, speed },
                                                 null);
                     if (m_Comm.LookupImmediateMap(command))
@@ -1371,7 +1374,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1391,7 +1394,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.MoveRotaryTable,
+                    CmdMsg command = new CmdMsg(tag, eCommand.moverotarytable,
                                                 new Object[] { AxisID, Angle, AngularSpeed },
                                                 cmdinfo);
                     if (m_Comm.LookupImmediateMap(command))
@@ -1402,7 +1405,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1421,7 +1424,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.SearchMoveRotaryTable,
+                    CmdMsg command = new CmdMsg(tag, eCommand.searchMoveRotaryTable,
                                                 new Object[] { AxisID, Angle, AngularSpeed },
                                                 null);
                     if (m_Comm.LookupImmediateMap(command))
@@ -1432,7 +1435,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1451,7 +1454,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.MeasureRotary,
+                    CmdMsg command = new CmdMsg(tag, eCommand.measureRotary,
                                                 new Object[] { AxisID, Angle, AngularSpeed, bSearch },
                                                 null);
                     if (m_Comm.LookupImmediateMap(command))
@@ -1462,7 +1465,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1481,7 +1484,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.ManualMeasure, null, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.manualmeasure, null, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1490,7 +1493,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1509,7 +1512,7 @@ namespace CtrlrInterface
                 if (m_Comm != null)
                 {
                     // The trailing null is an output slot that the Comm fills.
-                    CmdMsg command = new CmdMsg(tag, eCommand.UpdateWorkOffset, new object[] { gCode, axes, null }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.updateworkoffset, new object[] { gCode, axes, null }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1518,7 +1521,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1538,7 +1541,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.WriteMacroVariable,
+                    CmdMsg command = new CmdMsg(tag, eCommand.writeVariable,
                                                 new object[] { macNumber, val }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
@@ -1548,7 +1551,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1567,7 +1570,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.WriteMonitorControlVariable,
+                    CmdMsg command = new CmdMsg(tag, eCommand.writeControlVariable,
                                                 new object[] { macNumber, val }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
@@ -1577,7 +1580,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1596,7 +1599,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.WriteMacroVariableBlock, new object[] { valList }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.writeVariableBlock, new object[] { valList }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1605,7 +1608,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1628,7 +1631,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.ReadMacroVariable, new object[] { macNumber, null }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.readVariable, new object[] { macNumber, null }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1641,7 +1644,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1665,7 +1668,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.ReadMacroVariableBlock,
+                    CmdMsg command = new CmdMsg(tag, eCommand.readVariableBlock,
                                                 new object[] { start, end, new ArrayList() }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
@@ -1681,7 +1684,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1702,7 +1705,7 @@ namespace CtrlrInterface
                 {
                     // Slot 0 returns the count as an int, and the int cast throws if the Comm
                     // stores another type. Slots 1 and 2 are extra output slots.
-                    CmdMsg command = new CmdMsg(tag, eCommand.GetToolOffsetTableInfo, new object[] { 0, null, null }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.getToolOffsetNumber, new object[] { 0, null, null }, null);
                     Bugout.WriteFile(DebugLevels.Debug, "[PC-DMIS NC] MachineAPI GetToolOffsetNumber ", false);
                     if (m_Comm.LookupImmediateMap(command))
                     {
@@ -1717,7 +1720,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                         Bugout.WriteFile(DebugLevels.Debug, "[PC-DMIS NC] MachineAPI GetToolOffset,Add command ret is: {0} ", ret);
                     }
                 }
@@ -1752,7 +1755,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.ReadToolOffset, new object[] { tableType, tofsData }, null);
+                    CmdMsg command = new CmdMsg(tag, eCommand.getToolOffset, new object[] { tableType, tofsData }, null);
                     Bugout.WriteFile(DebugLevels.Debug, "[PC-DMIS NC] MachineAPI GetToolOffset,tableType is {0}, tofsData is {1} ", tableType, tofsData);
                     if (m_Comm.LookupImmediateMap(command))
                     {
@@ -1769,7 +1772,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                         Bugout.WriteFile(DebugLevels.Debug, "[PC-DMIS NC] MachineAPI GetToolOffset,Add command ret is: {0} ", ret);
                     }
                 }
@@ -1790,7 +1793,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    CmdMsg command = new CmdMsg(tag, eCommand.UpdateToolOffset,
+                    CmdMsg command = new CmdMsg(tag, eCommand.updateToolOffset,
                                                 new object[] { tableType, tofsType, tofsData }, null);
                     Bugout.WriteFile(DebugLevels.Debug, "[PC-DMIS NC] MachineAPI UpdateToolOffset,tableType is {0},tofsType is {1}, tofsData is {2} ", tableType, tofsType, tofsData);
                     if (m_Comm.LookupImmediateMap(command))
@@ -1802,7 +1805,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                         Bugout.WriteFile(DebugLevels.Debug, "[PC-DMIS NC] MachineAPI UpdateToolOffset,Add command ret is: {0} ", ret);
                     }
                 }
@@ -1828,7 +1831,7 @@ namespace CtrlrInterface
                 if (m_Comm != null)
                 {
                     var parameters = new Object[] { val };
-                    CmdMsg command = new CmdMsg(-1, eCommand.GetAxisOffset, parameters, null);
+                    CmdMsg command = new CmdMsg(-1, eCommand.ReadAxisOffset, parameters, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -1845,7 +1848,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -1989,7 +1992,7 @@ namespace CtrlrInterface
         /// </summary>
         public VariableNumberCheck CheckVariableRanges(int startBlock, int endBlock)
         {
-            var ret = VariableNumberCheck.VariableNumberOk;
+            var ret = VariableNumberCheck.Okay;
 
             try
             {
@@ -2005,14 +2008,14 @@ namespace CtrlrInterface
                 {
                     if (i >= macroBase && i <= endMacroRange)
                     {
-                        return VariableNumberCheck.Using_Macro_R_Variable;
+                        return VariableNumberCheck.Warning;
                     }
 
                     // don't encourage users to use these two variables groups
                     if ((i >= startInit && i <= endInit)
                         || (i >= settingsBase && i <= endSettingsRange))
                     {
-                        ret = VariableNumberCheck.VariableABeingUsed;
+                        ret = VariableNumberCheck.Error;
                     }
                 }
             }
@@ -2126,7 +2129,7 @@ namespace CtrlrInterface
 
         public eSpindleType GetMachineSpindle()
         {
-            var ret = eSpindleType.UNKNOW_SPINDLE;
+            var ret = eSpindleType.None;
             try
             {
                 if (m_Comm != null)
@@ -2313,7 +2316,7 @@ namespace CtrlrInterface
             {
                 if (m_Comm != null)
                 {
-                    var command = new CmdMsg(tag, eCommand.ReadPCDMonitorStatus, new object[] { values }, null);
+                    var command = new CmdMsg(tag, eCommand.PCDVariableStatus, new object[] { values }, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -2326,7 +2329,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -2351,7 +2354,7 @@ namespace CtrlrInterface
                 if (m_Comm != null)
                 {
                     object[] parameters = new Object[] { filepath, filename, bOverwrite, controlPath, null };
-                    CmdMsg command = new CmdMsg(-1, eCommand.UploadMacroProgram, parameters, null);
+                    CmdMsg command = new CmdMsg(-1, eCommand.uploadMacroProgram, parameters, null);
                     if (m_Comm.LookupImmediateMap(command))
                     {
                         m_Comm.ProcessImmediateCommand(ref command);
@@ -2363,7 +2366,7 @@ namespace CtrlrInterface
                     else
                     {
                         m_Comm.AddCommand(command);
-                        ret = ErrorCode.WAIT_RESPONSE;
+                        ret = ErrorCode.adding_to_queue;
                     }
                 }
             }
@@ -2372,7 +2375,7 @@ namespace CtrlrInterface
                 Bugout.CreateException(ex);
                 return R.Fail(ex.Message);
             }
-            if (ret != ErrorCode.SUCCESSFUL)
+            if (ret != ErrorCode.ok)
             {
                 return R.Fail(errmsg);
             }

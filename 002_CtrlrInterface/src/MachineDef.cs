@@ -141,7 +141,7 @@ namespace CtrlrInterface
             axfield.MaptoNCGAxisID = (MachineAxesEnum)Enum.Parse(typeof(MachineAxesEnum), axes[axisno].AxisID);
             // An empty MacroAxis falls back to the axis ID name, unless the axis is Undefined.
             // Undefined keeps the stored value.
-            axfield.MacroAxis = String.IsNullOrEmpty(axes[axisno].MacroAxis) && axfield.MaptoNCGAxisID != MachineAxesEnum.Undefined ? 
+            axfield.MacroAxis = String.IsNullOrEmpty(axes[axisno].MacroAxis) && axfield.MaptoNCGAxisID != MachineAxesEnum.NONE ? 
                                                                  axfield.MaptoNCGAxisID.ToString() : axes[axisno].MacroAxis;
             axfield.ControlAxisIndex = axes[axisno].ControlAxisIndex;
             axfield.AxisEnabled = axes[axisno].Enabled;
@@ -157,11 +157,11 @@ namespace CtrlrInterface
 
             // Rotary data is only read for enabled, non-linear axes. For other axes the rotary
             // fields keep AxisDef's own defaults.
-            if ((axes[axisno].Enabled == true) && (axes[axisno].Type != AxisTypes.linear_axis))
+            if ((axes[axisno].Enabled == true) && (axes[axisno].Type != AxisTypes.linear))
             {
                 // The cast assumes a calibration time is stored for every enabled rotary axis.
                 axfield.CalibratedTime = (DateTime)(axes[axisno].Rotary.CalibratedTime);
-                axfield.RotateDirection = axes[axisno].Rotary.Clockwise == true ? RotaryDirection.Clockwise : RotaryDirection.CounterClockwise;
+                axfield.RotateDirection = axes[axisno].Rotary.Clockwise == true ? RotaryDirection.ClockWise : RotaryDirection.AntiClockWise;
                 axfield.PivotXYZ = NCConvert.StringToVector(axes[axisno].Rotary.PivotPosition);
                 // Pivot positions are stored in file units and returned in millimetres. Example: a
                 // stored 2 inch pivot X comes back as 50.8.
@@ -243,7 +243,7 @@ namespace CtrlrInterface
             axes[axisno].GroupType = NCData.ConvertGroupType(connectType);
             axes[axisno].DIAx = bDiam;
 
-            if ((enabled == true) && (type != AxisType.Linear))
+            if ((enabled == true) && (type != AxisType.linear))
             {
                 // A new rotary block replaces the old one, so rotary fields not set here are
                 // dropped.
@@ -259,7 +259,7 @@ namespace CtrlrInterface
                 }
                 rotary.PivotPosition = NCConvert.VectorToString(pivotpos);
                 rotary.RotVector = NCConvert.VectorToString(rotvector);
-                if (type == AxisType.RotaryTable)
+                if (type == AxisType.rotary_table)
                 {
                     rotary.TableType = NCData.ConvertTableType(tableType);
                     rotary.TablePosition = NCData.ConvertTablePosition(tablePosition);
@@ -293,7 +293,7 @@ namespace CtrlrInterface
                     axfield.MacroLock,
                     axfield.MacroUnlock,
                     axfield.CalibratedTime,
-                    axfield.RotateDirection == RotaryDirection.Clockwise ? true : false,
+                    axfield.RotateDirection == RotaryDirection.ClockWise ? true : false,
                     axfield.PivotXYZ,
                     axfield.RotationIJK,
                     axfield.DisplayedName,
@@ -1528,7 +1528,7 @@ namespace CtrlrInterface
                 {
                     Bugout.WriteFile(DebugLevels.Basic, "NcGage.dat file is not found.", false);
                     NCGUtility.InfoManager.AddInformation(StringRes.ERROR_FAILE__ACQUIRE_MACHINE_CONFIG_INFORMATION);
-                    return FailureReason.CannotFindConfigurationFile;
+                    return FailureReason.MachineConfigureFileNotFound;
                 }
 
                 // Validate XML by scheme and version
@@ -1630,7 +1630,7 @@ namespace CtrlrInterface
                 System.Console.WriteLine("NcGage.dat Read Failure {0}", ex.ToString());
                 Bugout.WriteException(ex);
                 Bugout.CreateException(ex);
-                successCode = FailureReason.Exception;
+                successCode = FailureReason.MachineConfigureFileCorrupt;
             }
 
             // This is logged on every path that reaches here, including the exception path.
@@ -1788,7 +1788,7 @@ namespace CtrlrInterface
             // there is none.
             foreach (AxisDef aAxis in this.GetAvailableAxis())
             {
-                if ((aAxis.GroupedPart == eConnectType.Slide) && (aAxis.KinematicsType == AxisType.Linear))
+                if ((aAxis.GroupedPart == eConnectType.Slide) && (aAxis.KinematicsType == AxisType.linear))
                 {
                     return aAxis;
                 }

@@ -16,7 +16,7 @@ namespace CtrlrInterface
         /// </summary>
         public tagControllerType ParseCtrlr(ref string ctrlrType)
         {
-            tagControllerType ctrlrId = tagControllerType.fsIllegalControlType;
+            tagControllerType ctrlrId = tagControllerType.none;
 
             // All spaces are removed and the result lowercased, so "Fanuc 31i M" and "FANUC31IM"
             // both match the "fanuc31im" case. The input must not be null; a null reference throws
@@ -25,80 +25,80 @@ namespace CtrlrInterface
             switch (type)
             {
                 case "generic":
-                    ctrlrId = tagControllerType.fsGeneric;
+                    ctrlrId = tagControllerType.generic;
                     break;
                 case "acramatic950":
-                    ctrlrId = tagControllerType.fsACRAmatic950;
+                    ctrlrId = tagControllerType.acramatic950;
                     break;
                 case "fanuc0im":
-                    ctrlrId = tagControllerType.fsFanuc0iM;
+                    ctrlrId = tagControllerType.fanuc0im;
                     break;
                 case "fanuc15m":
-                    ctrlrId = tagControllerType.fsFanuc15M;
+                    ctrlrId = tagControllerType.fanuc15m;
                     break;
                 case "fanuc15im":
-                    ctrlrId = tagControllerType.fsFanuc15iM;
+                    ctrlrId = tagControllerType.fanuc15im;
                     break;
                 case "fanuc16im":
-                    ctrlrId = tagControllerType.fsFanuc16iM;
+                    ctrlrId = tagControllerType.fanuc16im;
                     break;
                 case "fanuc18im":
-                    ctrlrId = tagControllerType.fsFanuc18iM;
+                    ctrlrId = tagControllerType.fanuc18im;
                     break;
                 case "fanuc21im":
-                    ctrlrId = tagControllerType.fsFanuc21iM;
+                    ctrlrId = tagControllerType.fanuc21im;
                     break;
                 case "fanuc30im":
-                    ctrlrId = tagControllerType.fsFanuc30iM;
+                    ctrlrId = tagControllerType.fanuc30im;
                     break;
                 case "fanuc31im":
-                    ctrlrId = tagControllerType.fsFanuc31iM;
+                    ctrlrId = tagControllerType.fanuc31im;
                     break;
                 case "fanuc31it":
-                    ctrlrId = tagControllerType.fsFanuc31iT;
+                    ctrlrId = tagControllerType.fanuc31it;
                     break;
                 case "fanuc32im":
-                    ctrlrId = tagControllerType.fsFanuc32iM;
+                    ctrlrId = tagControllerType.fanuc32im;
                     break;
                 case "fanuc15m24axes":
-                    ctrlrId = tagControllerType.fsFanuc15M24Axes;
+                    ctrlrId = tagControllerType.fanuc15m_24axes;
                     break;
                 case "fanuctest":
-                    ctrlrId = tagControllerType.fsFanucTest;
+                    ctrlrId = tagControllerType.fanucTest;
                     break;
                 case "okumatest":
-                    ctrlrId = tagControllerType.fsOkumaTest;
+                    ctrlrId = tagControllerType.okumaTest;
                     break;
                 case "mazaktest":
-                    ctrlrId = tagControllerType.fsPelvavelTest;
+                    ctrlrId = tagControllerType.pelvavelDemo;
                     break;
                 case "siemenstest":
-                    ctrlrId = tagControllerType.fsSiemensTest;
+                    ctrlrId = tagControllerType.siemensTest;
                     break;
                 case "haas":
-                    ctrlrId = tagControllerType.fsHaas;
+                    ctrlrId = tagControllerType.haas;
                     break;
                 case "siemens810":
-                    ctrlrId = tagControllerType.fsSiemens810;
+                    ctrlrId = tagControllerType.siemens810;
                     break;
                 case "siemens840d":
-                    ctrlrId = tagControllerType.fsSiemens840D;
+                    ctrlrId = tagControllerType.siemens840d;
                     break;
                 case "siemens840di":
-                    ctrlrId = tagControllerType.fsSiemens840DI;
+                    ctrlrId = tagControllerType.siemens840di;
                     break;
                 case "heidenhain":
-                    ctrlrId = tagControllerType.fsHeidenhain;
+                    ctrlrId = tagControllerType.heidenhain;
                     break;
                 // This name maps to fsMitsubishi; the key string and the enum member differ, so
                 // keep them paired when editing.
                 case "ospp200mthinc":
-                    ctrlrId = tagControllerType.fsMitsubishi;
+                    ctrlrId = tagControllerType.mitsubishiM700;
                     break;
                 // Any name not listed above, including an empty string, ends up here.
                 default:
                     {
-                        ctrlrId = tagControllerType.fsIllegalControlType;
+                        ctrlrId = tagControllerType.none;
                         Bugout.WriteFile(DebugLevels.BugError, string.Format("CtrlrInterface.ParseCtrlrType.ParseCtrlr Error. The type {0} is illegal ", type), false);
                         break;
                     }

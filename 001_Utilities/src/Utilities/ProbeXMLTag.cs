@@ -64,7 +64,18 @@ namespace Utilities
             searchMoveRotaryTable = 62,
             PCDVariableStatus = 63,
             uploadMacroProgram = 64,
-            invalidcmd = 100
+            invalidcmd = 100,
+
+		    // Members the controller layer uses
+		    getToolOffsetNumber = 65,
+		    writeControlVariable = 66,
+		    setAutoCenter = 67,
+		    writeWorkOffsetToMonitor = 68,
+		    setUnit = 69,
+		    disconnectMonitor = 70,
+		    setFastPollMode = 71,
+		    updateCounters = 72,
+		    resetMachine = 73,
 	    }
 
     	public enum eCommType
@@ -83,7 +94,12 @@ namespace Utilities
             InterChangeableHead = (4),
             PrimaryAxis = (5),
             Table = (6),
-            Unknown	= (7)
+            Unknown	= (7),
+
+		    // Members the controller layer uses
+		    AuxiliaryAxis = (8),
+		    SubSpindle2 = (9),
+		    Slide = (10),
 	    }
         public enum eTablePosition
         {
@@ -228,7 +244,23 @@ namespace Utilities
 	selvotroDemo,
 	selvotroProfessionalSeries,
 	lastcontrol,
-    none
+    none,
+
+	// Members the controller layer uses
+	fanuc16m,
+	fanuc18m,
+	fanuc31iLathe,
+	fanuc30im_5axes,
+	fanuc30im_6axes,
+	fanuc15mTest,
+	fanuc0it,
+	fanuc16it,
+	fanuc30it,
+	fanuc30iL,
+	fanuc0iPlus,
+	pathfinderLType,
+	pelvavelPartnerE1,
+	pelvavelPartnerE2,
 	}
 
     public enum tagMacroType

@@ -38,6 +38,11 @@ namespace Utilities
         /// E
         /// </summary>
         E = 5,
+
+        // Members the controller layer uses
+        None = 0,
+        File = 6,
+        FromControl = 7,
     }
 
     #endregion
@@ -63,6 +68,9 @@ namespace Utilities
         /// </summary>		
         rotary_table,
         wrist = 3,
+
+        // Members the controller layer uses
+        Any = 4,
     };
 
     #endregion
@@ -388,7 +396,10 @@ namespace Utilities
         W = 5,
         A = 6,
         B = 7,
-        C = 8
+        C = 8,
+
+        // Members the controller layer uses
+        max_axis = 9,
     }
 
     #endregion
@@ -892,7 +903,11 @@ namespace Utilities
         /// </summary>
         path_obstructed = -75,
         point_not_found = -76,
-        out_multitouch_deviationRange = -77
+        out_multitouch_deviationRange = -77,
+
+        // Members the controller layer uses
+        NOT_SUPPORT_COMMAND = -17,
+        NO_LOCATE = -18,
     };
 
     #endregion
@@ -1055,7 +1070,13 @@ namespace Utilities
         RotarySearch_Failed,
         ActiveSpindleNotMatch,
         StrokeEndPositionforSubspindleNotMatch,
-        None
+        None,
+
+        // Members the controller layer uses
+        GetLastHitPositionFailed,
+        CtrlrConnectionFailed,
+        VNLSpindleNotMatch,
+        MachineConfigurationChanged,
     }
 
     #endregion

@@ -50,7 +50,12 @@ namespace Utilities
         eOkuma,
         eNakamuratome,
         eSelvotro,
-        eOkamoto
+        eOkamoto,
+
+        // Members the controller layer uses
+        eVNL,
+        eNBB,
+        eMeasuringCellManufacturer,
     };
 
 
@@ -64,7 +69,10 @@ namespace Utilities
         START = 0,
         EXECUTE,
         DONE,
-        ERROR
+        ERROR,
+
+        // Members the controller layer uses
+        EXIT = 4,
     }
 
 
@@ -170,7 +178,10 @@ namespace Utilities
     {
         SingleTable,
         StackedTable,
-        DualTable
+        DualTable,
+
+        // Members the controller layer uses
+        TiltTable,
     };
 
     public enum ePivotType
@@ -186,7 +197,10 @@ namespace Utilities
         /// </summary>
         None = -1,
         Main = 0,
-        Sub = 1
+        Sub = 1,
+
+        // Members the controller layer uses
+        Wrist = 2,
     }
 
     public enum eParameterGetMethod
@@ -256,7 +270,11 @@ namespace Utilities
         CuttingFeed,
         MDI,
         Edit,
-        Teachin
+        Teachin,
+
+        // Members the controller layer uses
+        Jog,
+        Handle,
     }
 
     public enum eMachineState

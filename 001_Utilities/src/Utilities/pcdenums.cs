@@ -204,7 +204,12 @@ namespace Utilities
         VerticalAxisLimits,
         DecimalPlaces,
         FiveAxisDefinition,
-        Version
+        Version,
+
+        // Members the controller layer uses
+        UseMacroVariables,
+        IsSpindleOrientationNeeded,
+        MachineType,
     };
 
     public enum ToolOffsetType
@@ -232,6 +237,17 @@ namespace Utilities
         LengthB,
         Diameter,
         LengthA,
+
+        // Members the controller layer uses
+        All,
+        LengthX,
+        LengthY,
+        LengthZ,
+        PositionB,
+        PositionC,
+        ShankLength,
+        ShankDiameter,
+        FlutLength,
     }
 }
 

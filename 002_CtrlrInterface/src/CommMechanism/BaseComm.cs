@@ -234,9 +234,9 @@ namespace CtrlrInterface.CommMechanism
             DefineCallbackCmdMap();
             IsInitialized = false;
             startTime = DateTime.Now;
-            m_machinedef = MachineAPI.get_MachineDef();
+            m_machinedef = MachineAPI.MachineDef;
             m_control = CreateControlHandle(m_machinedef);
-            ActiveSpindle = eSpindleType.Empty;
+            ActiveSpindle = eSpindleType.None;
             InitPosition();
             RegisiterEventArgsDictionary();
         }
@@ -280,72 +280,72 @@ namespace CtrlrInterface.CommMechanism
             m_immediatecmdsmap = new List<eCommand>();
 
             //Get Active Work Offset Cordinate            
-            m_immediatecmdsmap.Add( eCommand.cmdGetActiveWorkOffset);
+            m_immediatecmdsmap.Add( eCommand.getcurrentworkoffset);
 
             //Get work offset
-            m_immediatecmdsmap.Add(eCommand.cmdGetWorkOffset);
+            m_immediatecmdsmap.Add(eCommand.getworkoffset);
 
             //Get Tool ID, Offset
-            m_immediatecmdsmap.Add(eCommand.cmdGetToolOffsetData);
+            m_immediatecmdsmap.Add(eCommand.getToolOffset);
 
             //GetToolOffsetNumber
-            m_immediatecmdsmap.Add(eCommand.cmdGetToolOffsetNumber);
+            m_immediatecmdsmap.Add(eCommand.getToolOffsetNumber);
 
             //Update current work offset via specified axes
-            m_immediatecmdsmap.Add(eCommand.cmdUpdateWorkOffset);
+            m_immediatecmdsmap.Add(eCommand.updateworkoffset);
 
             //Update ToolOffset
-            m_immediatecmdsmap.Add(eCommand.cmdUpdateToolOffset);
+            m_immediatecmdsmap.Add(eCommand.updateToolOffset);
 
             //Write Macro variable
-            m_immediatecmdsmap.Add(eCommand.cmdWriteMacroVariable);
+            m_immediatecmdsmap.Add(eCommand.writeVariable);
 
             //Current position
-            m_immediatecmdsmap.Add(eCommand.cmdReadCurrentPosition);
+            m_immediatecmdsmap.Add(eCommand.getcounters);
 
             //Exit monitor program
-            m_immediatecmdsmap.Add(eCommand.cmdExitMonitor);
+            m_immediatecmdsmap.Add(eCommand.exitmonitor);
 
             //Set WorkOffSet
-            m_immediatecmdsmap.Add(eCommand.cmdSetWorkOffset);
+            m_immediatecmdsmap.Add(eCommand.setworkoffset);
 
-            m_immediatecmdsmap.Add(eCommand.cmdSetG68);
+            m_immediatecmdsmap.Add(eCommand.setg68);
 
             //Get unit
-            m_immediatecmdsmap.Add(eCommand.cmdGetUnit);
+            m_immediatecmdsmap.Add(eCommand.getUnit);
 
             //Get Current Master Tool Number
-            m_immediatecmdsmap.Add(eCommand.cmdGetCurrentToolNumber);
+            m_immediatecmdsmap.Add(eCommand.getCurrentTool);
 
             //Check Execute Program For SlaveMode
-            m_immediatecmdsmap.Add(eCommand.cmdCheckForSlaveMode);
+            m_immediatecmdsmap.Add(eCommand.checkExecuteProgramForSlaveMode);
 
             //Change Slave State Command variable's value
-            m_immediatecmdsmap.Add(eCommand.cmdChangeSlaveState);
+            m_immediatecmdsmap.Add(eCommand.changeSlaveStateVariableValue);
 
             //Get axis offset
-            m_immediatecmdsmap.Add(eCommand.cmdGetAxisOffset);
+            m_immediatecmdsmap.Add(eCommand.ReadAxisOffset);
 
             //Write block Macro variable
-            m_immediatecmdsmap.Add(eCommand.cmdWriteMacroVariableBlock);
+            m_immediatecmdsmap.Add(eCommand.writeVariableBlock);
 
             //Get WorkOffset Zero
-            m_immediatecmdsmap.Add(eCommand.cmdGetWorkOffsetZeroMachine);
+            m_immediatecmdsmap.Add(eCommand.getworkoffsetShift);
 
             //Read Macro variable
-            m_immediatecmdsmap.Add(eCommand.cmdReadMacroVariable);
+            m_immediatecmdsmap.Add(eCommand.readVariable);
 
             //Read block Macro variable
-            m_immediatecmdsmap.Add(eCommand.cmdReadMacroVariableBlock);
+            m_immediatecmdsmap.Add(eCommand.readVariableBlock);
 
             //MonitorVariableStatus
-            m_immediatecmdsmap.Add(eCommand.cmdGetMonitorVariableStatus);
+            m_immediatecmdsmap.Add(eCommand.PCDVariableStatus);
 
             //UploadMacroProgram
-            m_immediatecmdsmap.Add(eCommand.cmdUploadMacroProgram);
+            m_immediatecmdsmap.Add(eCommand.uploadMacroProgram);
 
             //WriteControlVariable
-            m_immediatecmdsmap.Add(eCommand.cmdWriteControlVariable);
+            m_immediatecmdsmap.Add(eCommand.writeControlVariable);
             DefineAdditionalImmediateCmds();
 
             #endregion
@@ -359,52 +359,52 @@ namespace CtrlrInterface.CommMechanism
             m_callbackcmdsmap = new List<eCommand>();
 
             //Move
-            m_callbackcmdsmap.Add(eCommand.cmdMove);
+            m_callbackcmdsmap.Add(eCommand.move);
 
             //moves the axis according to the axes
-            m_callbackcmdsmap.Add(eCommand.cmdMoveAxis);
+            m_callbackcmdsmap.Add(eCommand.moveaxis);
 
             //AutoCenter
-            m_callbackcmdsmap.Add(eCommand.cmdSetAutoCenter);
+            m_callbackcmdsmap.Add(eCommand.setAutoCenter);
 
             //Measure
-            m_callbackcmdsmap.Add(eCommand.cmdMeasure);
+            m_callbackcmdsmap.Add(eCommand.measure);
 
             //PrehitMeasure
-            m_callbackcmdsmap.Add(eCommand.cmdPrehitMeasure);
+            m_callbackcmdsmap.Add(eCommand.prehitmeasure);
 
             //Search Measure
-            m_callbackcmdsmap.Add(eCommand.cmdSearchMeasure);
+            m_callbackcmdsmap.Add(eCommand.searchMeasure);
 
             //CircularProbing
-            m_callbackcmdsmap.Add(eCommand.cmdCircularProbing);
+            m_callbackcmdsmap.Add(eCommand.circularprehitmeasure);
 
             //Set active work offset
-            m_callbackcmdsmap.Add(eCommand.cmdSetActiveWorkOffset);
+            m_callbackcmdsmap.Add(eCommand.activeworkoffset);
 
             //MoveRotaryTable
-            m_callbackcmdsmap.Add(eCommand.cmdMoveRotaryTable);
+            m_callbackcmdsmap.Add(eCommand.moverotarytable);
 
             //Probe Rotation
-            m_callbackcmdsmap.Add(eCommand.cmdProbeRotation);
+            m_callbackcmdsmap.Add(eCommand.rotprobe);
 
             //Disable probe
-            m_callbackcmdsmap.Add(eCommand.cmdDisableProbe);
+            m_callbackcmdsmap.Add(eCommand.disableprobe);
 
             //Enable Probe
-            m_callbackcmdsmap.Add(eCommand.cmdEnableProbe);
+            m_callbackcmdsmap.Add(eCommand.enableprobe);
 
             //Load Probe
-            m_callbackcmdsmap.Add(eCommand.cmdLoadProbe);
+            m_callbackcmdsmap.Add(eCommand.loadprobe);
 
             //MeasureRotary
-            m_callbackcmdsmap.Add(eCommand.cmdMeasureRotary);
+            m_callbackcmdsmap.Add(eCommand.measureRotary);
 
             //MoveWrist
-            m_callbackcmdsmap.Add(eCommand.cmdMoveWrist);
+            m_callbackcmdsmap.Add(eCommand.movewrist);
 
             //SearchMoveRotaryTable
-            m_callbackcmdsmap.Add(eCommand.cmdSearchMoveRotaryTable);
+            m_callbackcmdsmap.Add(eCommand.searchMoveRotaryTable);
 
             DefineAdditionalCallbackCmds();
             #endregion
@@ -426,7 +426,7 @@ namespace CtrlrInterface.CommMechanism
         protected virtual bool IsNeedMonitorRunning(eCommand cmdType)
         {
             bool isNeedMonitorRunning = true;
-            if (cmdType == eCommand.cmdManualMeasure)
+            if (cmdType == eCommand.manualmeasure)
                 isNeedMonitorRunning = false;
 
             return isNeedMonitorRunning;
@@ -651,7 +651,7 @@ namespace CtrlrInterface.CommMechanism
 
             if (m_control != null)
             {
-                if (NCGUtility.OEM != eOEMType.Okuma)
+                if (NCGUtility.OEM != eOEMType.eOkuma)
                 {
                     ResetMonitor();
                     Bugout.WriteFile(DebugLevels.Output, "[BaseComm] Reset Monitor to clear the macro variables to 0. and reset control.");
@@ -752,18 +752,18 @@ namespace CtrlrInterface.CommMechanism
             {
                 #region Monitor
 
-                case eCommand.cmdExitMonitor:
+                case eCommand.exitmonitor:
                     ret = ctrlrHandle.ExitMonitor();
                     break;
 
-                case eCommand.cmdSuspendMonitor:
+                case eCommand.suspendmonitor:
                     ret = ctrlrHandle.SuspendMonitor();
                     break;
 
                 #endregion
 
                 #region Get state
-                case eCommand.cmdReadPosition:
+                case eCommand.getposition:
                     // Only this read checks for missing parameters. Every other case assumes the
                     // array exists and has enough slots.
                     if (msg.Parameters != null)
@@ -774,7 +774,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdReadCurrentPosition:
+                case eCommand.getcounters:
                     {
                         MachineAxes axes = ((object[])msg.Parameters)[0] as MachineAxes;
                         ret = ((IMachinePosition)ctrlrHandle).ReadPosition(ref axes);
@@ -786,7 +786,7 @@ namespace CtrlrInterface.CommMechanism
 
                 #region Motion
 
-                case eCommand.cmdMove:
+                case eCommand.move:
                     {
                         MachineAxes axes = (MachineAxes)((object[])msg.Parameters)[0];
                         double speed = (double)((object[])msg.Parameters)[1];
@@ -795,7 +795,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdMoveAxis:
+                case eCommand.moveaxis:
                     {
                         MachineAxesEnum type = (MachineAxesEnum)((object[])msg.Parameters)[0];
                         double position = (double)((object[])msg.Parameters)[1];
@@ -805,7 +805,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdMoveRotaryTable:
+                case eCommand.moverotarytable:
                     {
                         MachineAxesEnum type = (MachineAxesEnum)((object[])msg.Parameters)[0];
                         double position = (double)((object[])msg.Parameters)[1];
@@ -814,7 +814,7 @@ namespace CtrlrInterface.CommMechanism
                         ret = ctrlrHandle.MoveRotaryTable(type, position, speed);
                     }
                     break;
-                case eCommand.cmdSearchMoveRotaryTable:
+                case eCommand.searchMoveRotaryTable:
                     {
                         MachineAxesEnum type = (MachineAxesEnum)((object[])msg.Parameters)[0];
                         double position = (double)((object[])msg.Parameters)[1];
@@ -822,7 +822,7 @@ namespace CtrlrInterface.CommMechanism
                         ret = ctrlrHandle.SearchMoveRotaryTable(type, position, speed);
                     }
                     break;
-                case eCommand.cmdMeasureRotary:
+                case eCommand.measureRotary:
                     {
                         MachineAxesEnum type = (MachineAxesEnum)((object[])msg.Parameters)[0];
                         double Angle = (double)((object[])msg.Parameters)[1];
@@ -831,7 +831,7 @@ namespace CtrlrInterface.CommMechanism
                         ret = (ctrlrHandle as IPhysicalMachine).MeasureRotary(type, Angle, Speed, measureAway);
                     }
                     break;
-                case eCommand.cmdMoveWrist:
+                case eCommand.movewrist:
                     {
                         MachineAxesEnum type_Main = (MachineAxesEnum)((object[])msg.Parameters)[0];
                         double Pos_Main = (double)((object[])msg.Parameters)[1];
@@ -846,7 +846,7 @@ namespace CtrlrInterface.CommMechanism
 
                 #region Measure
 
-                case eCommand.cmdMeasure:
+                case eCommand.measure:
                     {
                         MachineAxes axes = (MachineAxes)((object[])msg.Parameters)[0];
                         double speed = (double)((object[])msg.Parameters)[1];
@@ -855,7 +855,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdSearchMeasure:
+                case eCommand.searchMeasure:
                     {
                         MachineAxes prehitPoint = (MachineAxes)((object[])msg.Parameters)[0];
                         MachineAxes Targetpoint = (MachineAxes)((object[])msg.Parameters)[1];
@@ -867,7 +867,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdPrehitMeasure:
+                case eCommand.prehitmeasure:
                     {
                         MachineAxes prehitPoint = (MachineAxes)((object[])msg.Parameters)[0];
                         MachineAxes measurePoint = (MachineAxes)((object[])msg.Parameters)[1];
@@ -880,7 +880,7 @@ namespace CtrlrInterface.CommMechanism
 
                     break;
 
-                case eCommand.cmdCircularProbing:
+                case eCommand.circularprehitmeasure:
                     {
                         MachineAxes FromPoint = (MachineAxes)((object[])msg.Parameters)[0];
                         MachineAxes ArcCentre = (MachineAxes)((object[])msg.Parameters)[1];
@@ -896,7 +896,7 @@ namespace CtrlrInterface.CommMechanism
 
                 #region Work Offset
 
-                case eCommand.cmdSetActiveWorkOffset:
+                case eCommand.activeworkoffset:
                     {
                         string value = ((object[])msg.Parameters)[0].ToString();
                         NCGUtility.InfoManager.AddBasicInformation("Setting Active Work Offset {0}", value);
@@ -904,7 +904,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdUpdateWorkOffset:
+                case eCommand.updateworkoffset:
                     {
                         String value = ((object[])msg.Parameters)[0].ToString();
                         MachineAxes axes = ((object[])msg.Parameters)[1] as MachineAxes;
@@ -914,7 +914,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdSetWorkOffset:
+                case eCommand.setworkoffset:
                     {
                         string value = ((object[])msg.Parameters)[0].ToString();
                         MachineAxes axes = ((object[])msg.Parameters)[1] as MachineAxes;
@@ -922,7 +922,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdGetWorkOffsetZeroMachine:
+                case eCommand.getworkoffsetShift:
                     {
                         MachineAxes axes = ((object[])msg.Parameters)[0] as MachineAxes;
                         ret = ((IMachineWorkOffset)ctrlrHandle).GetWorkOffsetZero(ref axes);
@@ -930,7 +930,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdGetActiveWorkOffset:
+                case eCommand.getcurrentworkoffset:
                     {
                         string value = ((object[])msg.Parameters)[0].ToString();
                         ret = ctrlrHandle.GetActiveWorkOffset(ref value);
@@ -938,7 +938,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdGetWorkOffset:
+                case eCommand.getworkoffset:
                     {
                         string workOffsetCoordinate = ((object[])msg.Parameters)[0].ToString();
                         MachineAxes axes = ((object[])msg.Parameters)[1] as MachineAxes;
@@ -949,12 +949,12 @@ namespace CtrlrInterface.CommMechanism
 
                 // These types are accepted but do nothing. Because ret stays false, they always
                 // count as failures.
-                case eCommand.cmdWriteWorkOffsetToMonitor:
+                case eCommand.writeWorkOffsetToMonitor:
                     break;
                 #endregion
 
                 #region Unit
-                case eCommand.cmdGetUnit:
+                case eCommand.getUnit:
                     {
                         MeasurementUnit unit = new MeasurementUnit();
                         ret = ctrlrHandle.GetUnit(ref unit);
@@ -965,12 +965,12 @@ namespace CtrlrInterface.CommMechanism
                             ((object[])msg.Parameters)[0] = unit;
                     }
                     break;
-                case eCommand.cmdSetUnit:
+                case eCommand.setUnit:
                     break;
                 #endregion
 
                 #region Tool Offset
-                case eCommand.cmdGetCurrentToolNumber:
+                case eCommand.getCurrentTool:
                     {
                         // Preset to -1 so a value the controller never sets comes back as -1 in
                         // slot 0.
@@ -980,7 +980,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdGetToolOffsetData:
+                case eCommand.getToolOffset:
                     {
                         eToolTableType toolTableType = (eToolTableType)((object[])msg.Parameters)[0];
                         Utilities.SupportInterface.ToolOffsetData data = (Utilities.SupportInterface.ToolOffsetData)((object[])msg.Parameters)[1];
@@ -990,7 +990,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdGetToolOffsetNumber:
+                case eCommand.getToolOffsetNumber:
                 {
                     int offsetNumber = 0;
                     ret = ctrlrHandle.GetToolOffsetNumber(ref offsetNumber);
@@ -998,7 +998,7 @@ namespace CtrlrInterface.CommMechanism
                 }
                 break;
                 
-                case eCommand.cmdUpdateToolOffset:
+                case eCommand.updateToolOffset:
                     {
                         eToolTableType toolTableType = (eToolTableType)((object[])msg.Parameters)[0];
                         ToolOffsetType type = (ToolOffsetType)((object[])msg.Parameters)[1];
@@ -1011,7 +1011,7 @@ namespace CtrlrInterface.CommMechanism
                 #endregion
 
                 #region Read Macro
-                case eCommand.cmdReadMacroVariable:
+                case eCommand.readVariable:
                     {                        
                         string parameter = (string)((object[])msg.Parameters)[0];
                         string val =null;
@@ -1020,7 +1020,7 @@ namespace CtrlrInterface.CommMechanism
                         ((object[])msg.Parameters)[1] = val;                        
                     }
                     break;
-                case eCommand.cmdReadMacroVariableBlock:
+                case eCommand.readVariableBlock:
                     {
                         short startVar = (short)((object[])msg.Parameters)[0];
                         short endVar = (short)((object[])msg.Parameters)[1];
@@ -1043,14 +1043,14 @@ namespace CtrlrInterface.CommMechanism
                 #endregion
 
                 #region Write Macro
-                case eCommand.cmdWriteMacroVariableBlock:
+                case eCommand.writeVariableBlock:
                     {
                         ArrayList parameter = (ArrayList)((object[])msg.Parameters)[0];
                         ret = ctrlrHandle.WriteMacroVariableBlock(parameter);
                     }
                     break;
 
-                case eCommand.cmdWriteMacroVariable:
+                case eCommand.writeVariable:
                     {
                         short index = (short)((object[])msg.Parameters)[0];
                         double dataValue = (double)((object[])msg.Parameters)[1];
@@ -1062,7 +1062,7 @@ namespace CtrlrInterface.CommMechanism
                 #endregion
 
                 #region CNC
-                case eCommand.cmdCheckForSlaveMode:
+                case eCommand.checkExecuteProgramForSlaveMode:
                     {
                         string errorMsg = ""; 
                         ret = ctrlrHandle.CheckExecuteProgramForSlaveMode(ref errorMsg);
@@ -1070,14 +1070,14 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdChangeSlaveState:
+                case eCommand.changeSlaveStateVariableValue:
                     {
                         SlaveState newState = (SlaveState)((object[])msg.Parameters)[0];
                         ret = ctrlrHandle.ChangeSlaveStateVariableValue(newState);
                     }
                     break;
 
-                case eCommand.cmdSetG68:
+                case eCommand.setg68:
                     {
                         int mode = (int)((object[])msg.Parameters)[0];
                         double abscissa = (double)((object[])msg.Parameters)[1];
@@ -1092,17 +1092,17 @@ namespace CtrlrInterface.CommMechanism
 
                 #region Probe Ext Controller
 
-                case eCommand.cmdEnableProbe:
+                case eCommand.enableprobe:
                     NCGUtility.InfoManager.AddBasicInformation("Enabling Probe");
                     ret = (ctrlrHandle as IPhysicalMachine).EnableProbe();
                     break;
 
-                case eCommand.cmdDisableProbe:
+                case eCommand.disableprobe:
                     NCGUtility.InfoManager.AddBasicInformation("Disabling Probe");
                     ret = (ctrlrHandle as IPhysicalMachine).DisableProbe();
                     break;
 
-                case eCommand.cmdLoadProbe:
+                case eCommand.loadprobe:
                     {
                         UInt16 pocketNumber = (UInt16)((object[])msg.Parameters)[0];
                         NCGUtility.InfoManager.AddBasicInformation("Loading Probe, Tool Number Is {0}", pocketNumber);
@@ -1110,14 +1110,14 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdProbeRotation:
+                case eCommand.rotprobe:
                     {
                         double angle = (double)((object[])msg.Parameters)[0];
                         ret = ctrlrHandle.ProbeRotation(angle);
                     }
                     break;
 
-                case eCommand.cmdManualMeasure:
+                case eCommand.manualmeasure:
                     ret = ctrlrHandle.ManualMeasure();
                     // Flushes the receive queue when a manual measure is issued.
                     m_receiveList.RemoveAll();
@@ -1127,7 +1127,7 @@ namespace CtrlrInterface.CommMechanism
 
 
                 #region Sentry
-                case eCommand.cmdGetAxisOffset:
+                case eCommand.ReadAxisOffset:
                     {
                         double result = 0;
                         ret = (ctrlrHandle as IPhysicalMachine).GetAxisOffset(out result);
@@ -1137,7 +1137,7 @@ namespace CtrlrInterface.CommMechanism
                 #endregion                             
 
                 #region Monitor control
-                case eCommand.cmdGetMonitorVariableStatus:
+                case eCommand.PCDVariableStatus:
                     {
                         ArrayList monitor_variable = ((object[])msg.Parameters)[0] as ArrayList;
                         ret = (ctrlrHandle as IPCDMonitor).GetMonitorVariableStatus(ref monitor_variable);
@@ -1145,7 +1145,7 @@ namespace CtrlrInterface.CommMechanism
 
                     }
                     break;
-                case eCommand.cmdUploadMacroProgram:
+                case eCommand.uploadMacroProgram:
                     {
                         string name = (string)((object[])msg.Parameters)[0];
                         string programContent = (string)((object[])msg.Parameters)[1];
@@ -1157,11 +1157,11 @@ namespace CtrlrInterface.CommMechanism
                         ((object[])msg.Parameters)[4] = ret_type.ErrorMessage;
                         // This case sets Result itself, but ret stays false, so the common tail
                         // below overwrites Result with Unknown and the message ends up Aborted.
-                        msg.Result = ret_type.IsSuccess ? ErrorCode.Success : (ErrorCode)ErrorCode.UploadMacroProgram;
+                        msg.Result = ret_type.IsSuccess ? ErrorCode.ok : (ErrorCode)ErrorCode.Failed_to_uploade_macro_program;
                     }
                     break;
 
-                case eCommand.cmdWriteControlVariable:
+                case eCommand.writeControlVariable:
                     {
                         short index = (short)((object[])msg.Parameters)[0];
                         double value = (double)((object[])msg.Parameters)[1];
@@ -1172,7 +1172,7 @@ namespace CtrlrInterface.CommMechanism
                     break;
                 #endregion
 
-                case eCommand.cmdDisconnectMonitor:
+                case eCommand.disconnectMonitor:
                     NCGUtility.InfoManager.AddBasicInformation("Disconnect Monitor connection");
                     ret = ctrlrHandle.DisconnectMonitor();
                     break;
@@ -1180,15 +1180,15 @@ namespace CtrlrInterface.CommMechanism
             }
             // The status is overwritten here for every command. Callers move it on to Executing or
             // Done afterwards.
-            msg.Status = eExecuteStatus.Pending;
+            msg.Status = eExecuteStatus.pending;
             if (!ret)
             {
-                msg.Status = eExecuteStatus.Aborted;
-                msg.Result = ErrorCode.Unknown;
+                msg.Status = eExecuteStatus.error;
+                msg.Result = ErrorCode.Failed_to_execute_command;
             }
             else
             {
-                msg.Result = ErrorCode.Success;
+                msg.Result = ErrorCode.ok;
             }
             return ret;
         }
@@ -1219,7 +1219,7 @@ namespace CtrlrInterface.CommMechanism
                 if (m_control.Connect(m_machinedef.CnnString, m_machinedef.VenderCode, m_machinedef.NCGagePwd))
                 {
                     b_isthreadconnected = true;
-                    ReportMessage(ErrorLevel.Information, FailureReason.NoError, StringRes.MSG_CONNECTED);
+                    ReportMessage(ErrorLevel.Info, FailureReason.None, StringRes.MSG_CONNECTED);
                     // The position and state polling threads start only after a successful
                     // connect.
                     RaiseTimer(true);
@@ -1237,7 +1237,7 @@ namespace CtrlrInterface.CommMechanism
 
                     // Okuma skips zeroing the monitor variables, which matches the skipped monitor
                     // reset in Destroy.
-                    if (NCGUtility.OEM == eOEMType.Okuma)
+                    if (NCGUtility.OEM == eOEMType.eOkuma)
                         break;
 
                     ZeroUsedVariables();
@@ -1299,12 +1299,12 @@ namespace CtrlrInterface.CommMechanism
                 // controller library handle.
                 while (b_threadRequest && m_control != null && NCGUtility.ApplicationRunning)
                 {
-                    if (NCGUtility.OEM == eOEMType.VNL)
+                    if (NCGUtility.OEM == eOEMType.eVNL)
                     {
                         // An Empty active spindle is never compared. A mismatch is reported once
                         // per run of mismatches, because errorCount is only reset after the
                         // spindles agree again.
-                        if ((ActiveSpindle != eSpindleType.Empty) && (ActiveSpindle != GetMachineSpindle()))
+                        if ((ActiveSpindle != eSpindleType.None) && (ActiveSpindle != GetMachineSpindle()))
                         {
                             if (errorCount == 0)
                             {
@@ -1387,40 +1387,40 @@ namespace CtrlrInterface.CommMechanism
         {
             bool ret = true;
             long lastop = 0;
-            ErrorCode error = ErrorCode.Success;
+            ErrorCode error = ErrorCode.ok;
 
             if (m_control.GetCmdStatus(ref lastop))
             {
                 if (lastop < 0)
                 {
                     // Negative codes outside the three listed cases still abort and flush the
-                    // queues, but the message goes out with ErrorCode.Success and no report is
+                    // queues, but the message goes out with ErrorCode.ok and no report is
                     // made.
                     switch (lastop)
                     {
                         case (long)eManualProbingError.PointNotFound:
-                            ReportMessage(ErrorLevel.Warning, FailureReason.ManualProbPointNotFound,
+                            ReportMessage(ErrorLevel.Warning, FailureReason.PointNotFoundError,
                                            StringRes.ERROR_POINT_NOT_FOUND);
-                            error = ErrorCode.ManaulProbPointNotFound;
+                            error = ErrorCode.point_not_found;
                             break;
 
                         case (long)eManualProbingError.Pathobstruction:
-                            ReportMessage(ErrorLevel.Warning, FailureReason.ManualProbPathObstruction,
+                            ReportMessage(ErrorLevel.Warning, FailureReason.PathObstructedError,
                                            StringRes.ERROR_PATH_OBSTRUCTION);
-                            error = ErrorCode.ManaulProbPathObstruction;
+                            error = ErrorCode.path_obstructed;
                             break;
 
                         case (long)eManualProbingError.DeviationRangeProbingError:
-                            ReportMessage(ErrorLevel.Warning, FailureReason.ManualProbDeviationError,
+                            ReportMessage(ErrorLevel.Warning, FailureReason.OutofMultiTouchDeviationRange,
                                            StringRes.ERROR_OUT_MULTI_TOUCH_DEVIATION_RANGE);
-                            error = ErrorCode.ManaulProbDeviationError;
+                            error = ErrorCode.out_multitouch_deviationRange;
                             break;
                     }
 
                     CmdMsg error_msg = m_receiveList.GetHead();
                     if (error_msg != null)
                     {
-                        error_msg.Status = eExecuteStatus.Aborted;
+                        error_msg.Status = eExecuteStatus.error;
                         error_msg.Result = error;
                         SendResponse(error_msg);
                     }
@@ -1450,9 +1450,9 @@ namespace CtrlrInterface.CommMechanism
             CmdMsg msg = m_receiveList.GetHead();
             if (msg != null)
             {
-                if (msg.Status == eExecuteStatus.Executing)
+                if (msg.Status == eExecuteStatus.executing)
                 {
-                    if (msg.Type == eCommand.cmdManualMeasure)
+                    if (msg.Type == eCommand.manualmeasure)
                         ret = this.CheckManualCommand(msg);
                     else
                     {
@@ -1479,8 +1479,8 @@ namespace CtrlrInterface.CommMechanism
                             // Only the probing commands carry a hit position back. A failed read
                             // aborts the message here and leaves it in the receive queue, and the
                             // flow returns before the last-op is cleared.
-                            if (msg.Type == eCommand.cmdMeasure || msg.Type == eCommand.cmdSearchMeasure ||
-                                msg.Type == eCommand.cmdPrehitMeasure || msg.Type == eCommand.cmdMeasureRotary)
+                            if (msg.Type == eCommand.measure || msg.Type == eCommand.searchMeasure ||
+                                msg.Type == eCommand.prehitmeasure || msg.Type == eCommand.measureRotary)
                             {
                                 MachineAxes MeasureLocation = new MachineAxes();
 
@@ -1492,8 +1492,8 @@ namespace CtrlrInterface.CommMechanism
                                 else
                                 {
                                     NCGUtility.InfoManager.AddBasicInformation("{0} - Probing Error.", msg.getMessageID());
-                                    msg.Status = eExecuteStatus.Aborted;
-                                    msg.Result = ErrorCode.ProbingError;
+                                    msg.Status = eExecuteStatus.error;
+                                    msg.Result = ErrorCode.Failed_to_get_last_hit_position;
                                     SendResponse(msg);
                                     ReportMessage(ErrorLevel.Warning, FailureReason.GetLastHitPositionFailed, StringRes.ERROR_FAILE_GET_LAST_HIT_POSITION);
                                     ret = false;
@@ -1506,8 +1506,8 @@ namespace CtrlrInterface.CommMechanism
                             if (lastMonitorOperation != 0)
                                 m_control.PutLastOp(0);
 
-                            msg.Status = eExecuteStatus.Done;
-                            msg.Result = ErrorCode.Success;
+                            msg.Status = eExecuteStatus.completed;
+                            msg.Result = ErrorCode.ok;
                             // The message leaves the queue before listeners are notified, so a
                             // response handler sees the queue without it.
                             m_receiveList.Remove(msg);
@@ -1541,8 +1541,8 @@ namespace CtrlrInterface.CommMechanism
             {
                 //Check if it's manual command. Set found manual point to last operation.
                 m_control.PutLastOp(0);
-                msg.Status = eExecuteStatus.Done;
-                msg.Result = ErrorCode.Success;
+                msg.Status = eExecuteStatus.completed;
+                msg.Result = ErrorCode.ok;
 
                 MachineAxes MeasureLoaction = new MachineAxes();
                 MachineVector vector = new MachineVector();
@@ -1556,8 +1556,8 @@ namespace CtrlrInterface.CommMechanism
                 }
                 else
                 {
-                    msg.Status = eExecuteStatus.Aborted;
-                    msg.Result = ErrorCode.ManualMeasureError;
+                    msg.Status = eExecuteStatus.error;
+                    msg.Result = ErrorCode.Failed_to_get_last_manual_point;
                     SendResponse(msg);
                     ReportMessage(ErrorLevel.Warning, FailureReason.GetLastHitPositionFailed, StringRes.ERROR_FAILE_GET_LAST_MANUAL_POINT);
                     isCommandResponseSucess = false;
@@ -1610,7 +1610,7 @@ namespace CtrlrInterface.CommMechanism
                 {
                     // An axis move is held back while any callback command is still outstanding,
                     // which keeps it from overlapping an unfinished motion or probe.
-                    if (msg.Type == eCommand.cmdMoveAxis && m_receiveList != null && m_receiveList.GetCount() > 0)
+                    if (msg.Type == eCommand.moveaxis && m_receiveList != null && m_receiveList.GetCount() > 0)
                         return true;
 
                     if(execute(m_control, ref msg))
@@ -1620,7 +1620,7 @@ namespace CtrlrInterface.CommMechanism
                         // done once execute returns.
                         if (LookupCallbackMap(msg))
                         {
-                            msg.Status = eExecuteStatus.Executing;
+                            msg.Status = eExecuteStatus.executing;
                             m_receiveList.Add(msg);
                             System.Console.WriteLine($"BaseComm.cs - Add motion request to receive list ({msg.getMessageID()} - {msg.Tag}), m_receiveList={this.m_receiveList.GetCount()}");
                         }
@@ -1631,7 +1631,7 @@ namespace CtrlrInterface.CommMechanism
                         InvokeObjectExecutionChangeEvent(msg);
                     }
                     else
-                        if (msg.Type == eCommand.cmdSuspendMonitor)
+                        if (msg.Type == eCommand.suspendmonitor)
                         {
                             m_cmdList.Remove(msg);
                             System.Console.WriteLine($"BaseComm.cs - Remove a request ({msg.getMessageID()} - {msg.Tag}), m_cmdList={this.m_cmdList.GetCount()}");
@@ -1640,8 +1640,8 @@ namespace CtrlrInterface.CommMechanism
                     {
                         NCGUtility.InfoManager.AddBasicInformation("{0} - failed", msg.getMessageID());
                         ret = false;
-                        msg.Status = eExecuteStatus.Aborted;
-                        msg.Result = ErrorCode.Unknown;
+                        msg.Status = eExecuteStatus.error;
+                        msg.Result = ErrorCode.Failed_to_execute_command;
                         InvokeObjectExecutionChangeEvent(msg);
                         SendResponse(msg);
                         ReportMessage(ErrorLevel.Warning, FailureReason.GetLastHitPositionFailed, 
@@ -1670,9 +1670,9 @@ namespace CtrlrInterface.CommMechanism
             {
                 bStatus = execute(m_control, ref msg);
                 if (bStatus)
-                    msg.Status = eExecuteStatus.Done;
+                    msg.Status = eExecuteStatus.completed;
                 else
-                    msg.Status = eExecuteStatus.Aborted;
+                    msg.Status = eExecuteStatus.error;
             }
             return bStatus;
         }
@@ -1721,7 +1721,7 @@ namespace CtrlrInterface.CommMechanism
         private KinematicsMachineAxes CreateKinematicsMachineAxes()
         {
             AxisDef[] machineAxes = m_machinedef.GetAvailableAxis().ToArray();
-            return new KinematicsMachineAxes(ActiveSpindle == eSpindleType.Empty ? default(eSpindleType) : ActiveSpindle, machineAxes);
+            return new KinematicsMachineAxes(ActiveSpindle == eSpindleType.None ? default(eSpindleType) : ActiveSpindle, machineAxes);
         }
 
         /// <summary>
@@ -1836,7 +1836,7 @@ namespace CtrlrInterface.CommMechanism
         /// </summary>
         public eSpindleType GetMachineSpindle()
         {
-            eSpindleType ret = eSpindleType.Sentry;
+            eSpindleType ret = eSpindleType.None;
             m_control.GetMachineSpindle(out ret);
             return ret;
         }
@@ -2165,7 +2165,7 @@ namespace CtrlrInterface.CommMechanism
                     MachineStateArgs args = e as MachineStateArgs ;
                     MachineState tmp = new MachineState();
                     args.state = tmp;
-                    tmp.machineState = Utilities.eMachineState.OffLine;
+                    tmp.machineState = Utilities.eMachineState.offline;
 
                     this.InvokeMachineStateEvent(args);
                 }

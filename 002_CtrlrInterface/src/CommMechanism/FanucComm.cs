@@ -27,8 +27,8 @@ namespace CtrlrInterface.CommMechanism
         /// </summary>
         protected override void DefineAdditionalCallbackCmds()
         {
-            m_callbackcmdsmap.Add(eCommand.SET_FAST_POLL_MODE);
-            m_callbackcmdsmap.Add(eCommand.UPDATE_COUNTERS);    // single window keep showing event
+            m_callbackcmdsmap.Add(eCommand.setFastPollMode);
+            m_callbackcmdsmap.Add(eCommand.updateCounters);    // single window keep showing event
         }
 
         /// <summary>
@@ -46,40 +46,40 @@ namespace CtrlrInterface.CommMechanism
                     {
                         // TYPE_FANUC_15 has a case but creates no driver, so it yields null on
                         // Ethernet and on HSSB.
-                        case tagControllerType.TYPE_FANUC_15:
+                        case tagControllerType.fanuc15m:
                             break;
-                        case tagControllerType.TYPE_FANUC_15i:
+                        case tagControllerType.fanuc15im:
                             c = new Focas15i();
                             break;
-                        case tagControllerType.TYPE_FANUC_15_24AXES:
+                        case tagControllerType.fanuc15m_24axes:
                             c = new Focas15_24AXES();
                             break;
                         // These three models share one Ethernet driver; the same grouping is
                         // repeated under HSSB.
-                        case tagControllerType.TYPE_FANUC_16:
-                        case tagControllerType.TYPE_FANUC_18:
-                        case tagControllerType.TYPE_FANUC_31i_LATHE:
+                        case tagControllerType.fanuc16m:
+                        case tagControllerType.fanuc18m:
+                        case tagControllerType.fanuc31iLathe:
                             c = new Focas.Focas();
                             break;
-                        case tagControllerType.TYPE_FANUC_16i:
-                        case tagControllerType.TYPE_FANUC_18i:
+                        case tagControllerType.fanuc16im:
+                        case tagControllerType.fanuc18im:
                             c = new Focas16();
                             break;
-                        case tagControllerType.FANUC_30i:
-                        case tagControllerType.TYPE_FANUC_30i_5AXES:
-                        case tagControllerType.TYPE_FANUC_30i_6AXES:
+                        case tagControllerType.fanuc30im:
+                        case tagControllerType.fanuc30im_5axes:
+                        case tagControllerType.fanuc30im_6axes:
                             c = new Focas30ie();
                             break;
-                        case tagControllerType.TYPE_FANUC_31it:
+                        case tagControllerType.fanuc31it:
                             c = new Focas31it();
                             break;
                         // Test controller types build the same simulated driver on either
                         // connection, given the controller type so it can act as that model.
-                        case tagControllerType.TYPE_TEST_FANUC_15:
-                        case tagControllerType.TYPE_TEST_FANUC_30i:
+                        case tagControllerType.fanuc15mTest:
+                        case tagControllerType.fanucTest:
                             c = new FocasTest(def.CtrlrType);
                             break;
-                        case tagControllerType.TYPE_TEST_PELVAVEL:
+                        case tagControllerType.pelvavelDemo:
                             c = new PelvavelTest(def.CtrlrType);
                             break;
                     }
@@ -89,37 +89,37 @@ namespace CtrlrInterface.CommMechanism
                 case eCommType.HSSB:
                     switch (def.CtrlrType)
                     {
-                        case tagControllerType.TYPE_FANUC_15:
+                        case tagControllerType.fanuc15m:
                             break;
-                        case tagControllerType.TYPE_FANUC_15i:
+                        case tagControllerType.fanuc15im:
                             c = new Focas15i_HSSB();
                             break;
-                        case tagControllerType.TYPE_FANUC_15_24AXES:
+                        case tagControllerType.fanuc15m_24axes:
                             c = new Focas15_HSSB();
                             break;
-                        case tagControllerType.TYPE_FANUC_16:
-                        case tagControllerType.TYPE_FANUC_18:
-                        case tagControllerType.TYPE_FANUC_31i_LATHE:
+                        case tagControllerType.fanuc16m:
+                        case tagControllerType.fanuc18m:
+                        case tagControllerType.fanuc31iLathe:
                             c = new Focas_HSSB();
                             break;
-                        case tagControllerType.TYPE_FANUC_16i:
-                        case tagControllerType.TYPE_FANUC_18i:
+                        case tagControllerType.fanuc16im:
+                        case tagControllerType.fanuc18im:
                             c = new Focas16_HSSB();
                             break;
-                        case tagControllerType.TYPE_FANUC_31it:
+                        case tagControllerType.fanuc31it:
                             c = new Focas31it_HSSB();
                             break;
-                        case tagControllerType.FANUC_30i:
-                        case tagControllerType.TYPE_FANUC_30i_5AXES:
-                        case tagControllerType.TYPE_FANUC_30i_6AXES:
+                        case tagControllerType.fanuc30im:
+                        case tagControllerType.fanuc30im_5axes:
+                        case tagControllerType.fanuc30im_6axes:
 
                             c = new Focas30i_HSSB();
                             break;
-                        case tagControllerType.TYPE_TEST_FANUC_15:
-                        case tagControllerType.TYPE_TEST_FANUC_30i:
+                        case tagControllerType.fanuc15mTest:
+                        case tagControllerType.fanucTest:
                             c = new FocasTest(def.CtrlrType);
                             break;
-                        case tagControllerType.TYPE_TEST_PELVAVEL:
+                        case tagControllerType.pelvavelDemo:
                             c = new PelvavelTest(def.CtrlrType);
                             break;
                     }

@@ -19,8 +19,8 @@ namespace CtrlrInterface.CommMechanism
 
         protected override void DefineAdditionalCallbackCmds()
         {
-            m_callbackcmdsmap.Add(eCommand.SET_FAST_POLL_MODE);
-            m_callbackcmdsmap.Add(eCommand.UPDATE_COUNTERS);    // single window keep showing event
+            m_callbackcmdsmap.Add(eCommand.setFastPollMode);
+            m_callbackcmdsmap.Add(eCommand.updateCounters);    // single window keep showing event
         }
 
 
@@ -32,11 +32,11 @@ namespace CtrlrInterface.CommMechanism
             // other connection types and unlisted models all give null.
             switch (ctrlr)
             {
-                case tagControllerType.TYPE_MITSUBISHI:
-                case tagControllerType.TYPE_MITSUBISHI_GENERIC:
-                case tagControllerType.TYPE_MITSUBISHI_WEB:
-                case tagControllerType.TYPE_MITSUBISHI_5AXIS:
-                case tagControllerType.TYPE_MITSUBISHI_511:
+                case tagControllerType.mitsubishiM700:
+                case tagControllerType.mitsubishiM730:
+                case tagControllerType.mitsubishiM750:
+                case tagControllerType.mitsubishi730bm:
+                case tagControllerType.mitsubishi750bm:
                     if (def.CommType == eCommType.Ethernet)
                     {
                         c = new MitsubishiEthernet();

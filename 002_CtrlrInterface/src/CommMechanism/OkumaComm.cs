@@ -17,12 +17,12 @@ namespace CtrlrInterface.CommMechanism
         /// </summary>
         protected override void DefineAdditionalImmediateCmds()
         {
-            m_immediatecmdsmap.Add(eCommand.UPDATE_COUNTERS);
+            m_immediatecmdsmap.Add(eCommand.updateCounters);
         }
 
         protected override void DefineAdditionalCallbackCmds()
         {
-            m_callbackcmdsmap.Add(eCommand.SET_FAST_POLL_MODE);
+            m_callbackcmdsmap.Add(eCommand.setFastPollMode);
         }
 
         public override IMachine CreateControlHandle(MachineDef def)

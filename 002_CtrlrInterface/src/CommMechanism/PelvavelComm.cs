@@ -21,13 +21,13 @@ namespace CtrlrInterface.CommMechanism
         /// </summary>
         protected override void DefineAdditionalImmediateCmds()
         {
-            m_immediatecmdsmap.Remove(eCommand.RESET_MACHINE);
+            m_immediatecmdsmap.Remove(eCommand.resetMachine);
         }
 
         protected override void DefineAdditionalCallbackCmds()
         {
-            m_callbackcmdsmap.Add(eCommand.UPDATE_COUNTERS);    // single window keep showing event
-            m_callbackcmdsmap.Add(eCommand.RESET_MACHINE);
+            m_callbackcmdsmap.Add(eCommand.updateCounters);    // single window keep showing event
+            m_callbackcmdsmap.Add(eCommand.resetMachine);
         }
 
         /// <summary>

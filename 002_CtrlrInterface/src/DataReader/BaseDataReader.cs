@@ -14,7 +14,7 @@ namespace CtrlrInterface.DataReader
     /// </summary>
     public class BaseDataReader
     {
-        private Utilities.tagControllerType m_ControlType = Utilities.tagControllerType.InValidCtrlr;
+        private Utilities.tagControllerType m_ControlType = Utilities.tagControllerType.none;
         public Utilities.tagControllerType ControlType
         {
             get { return m_ControlType; }
@@ -176,7 +176,7 @@ namespace CtrlrInterface.DataReader
     {
         protected IMachine ictrl;
         protected bool IsConnected = false;
-        private Utilities.tagControllerType m_controlType = Utilities.tagControllerType.InValidCtrlr;
+        private Utilities.tagControllerType m_controlType = Utilities.tagControllerType.none;
         public Utilities.tagControllerType ControlType
         {
             get { return m_controlType; }
@@ -255,29 +255,29 @@ namespace CtrlrInterface.DataReader
             {
                 AddVal("toolOffsetType", info.toolOffsetMemoryType.ToString(), vals);
                 // This flag is inverted: "0" means inch and "1" means any other unit.
-                AddVal("inches", info.unit == MeasurementUnits.INCH ? "0" : "1", vals);
+                AddVal("inches", info.unit == MeasurementUnits.Inch ? "0" : "1", vals);
                 AddVal("CONTROLNAME", DecodeControl(ref info), vals);
                 AddVal(eMachineSettingsItems.IsSpindleOrientationNeeded.ToString(), info.LoadProbeWithM423 ? "1" : "0", vals);
                 // This mapping is the reverse of its neighbours: HasSubSpindle true gives "0".
-                AddVal(eMachineSettingsItems.HAS_SUB_SPINDLE.ToString(), info.HasSubSpindle ? "0" : "1", vals);
-                AddVal(eMachineSettingsItems.MACHINE_TWO_TURRETS.ToString(), info.IsTwoTurrets ? "1" : "0", vals);
-                AddVal(eMachineSettingsItems.MACHINE_SAME_SPINDLE_ID.ToString(), info.HasSameSpindleID ? "1" : "0", vals);
-                AddVal(eMachineSettingsItems.MACHINE_AXIS_X_RADIUS_DIAM.ToString(), info.isAxisXRadius? "1" : "0", vals);
+                AddVal(eMachineSettingsItems.HasSubSpindle.ToString(), info.HasSubSpindle ? "0" : "1", vals);
+                AddVal(eMachineSettingsItems.IsTwoTurrets.ToString(), info.IsTwoTurrets ? "1" : "0", vals);
+                AddVal(eMachineSettingsItems.HasSameSpindleID.ToString(), info.HasSameSpindleID ? "1" : "0", vals);
+                AddVal(eMachineSettingsItems.IsAxisXRadius.ToString(), info.isAxisXRadius? "1" : "0", vals);
 
-                AddArray(eMachineSettingsItems.MASTER_SPINDLE_ZERO_OFFSETS.ToString(), info.RefZeroOffsets, vals);
-                AddArray(eMachineSettingsItems.SUB_SPINDLE_ZERO_OFFSETS.ToString(), info.SubRefZeroOffsets, vals);
+                AddArray(eMachineSettingsItems.RefZeroOffsets.ToString(), info.RefZeroOffsets, vals);
+                AddArray(eMachineSettingsItems.SubRefZeroOffsets.ToString(), info.SubRefZeroOffsets, vals);
 
-                AddArray(eMachineSettingsItems.MASTER_SPINDLE_ZERO_OFFSETS_ABC.ToString(), info.RefZeroOffsetABC, vals);
-                AddArray(eMachineSettingsItems.SUB_SPINDLE_ZERO_OFFSETS_ABC.ToString(), info.SubRefZeroOffsetABC, vals);
+                AddArray(eMachineSettingsItems.RefZeroOffsetABC.ToString(), info.RefZeroOffsetABC, vals);
+                AddArray(eMachineSettingsItems.SubRefZeroOffsetABC.ToString(), info.SubRefZeroOffsetABC, vals);
 
-                AddVal(eMachineSettingsItems.PIVOT_LENGTH.ToString(), info.pivotLength.ToString(), vals);
-                AddArray(eMachineSettingsItems.MASTER_TABLE_ROTARY_CENTER.ToString(), info.RotationSettings.rotCenter, vals);
-                AddVal(eMachineSettingsItems.MACHINE_READ_OK_FROM_CONTROLLER.ToString(), info.RotationSettings.ReadOKFromController ? "1" : "0", vals);
-                AddArray(eMachineSettingsItems.READ_TABLE_OFFSET.ToString(), info.RotationSettings.rotCenterOffset, vals);
-                AddArray(eMachineSettingsItems.SUB_TABLE_ROTARY_CENTER.ToString(), info.RotationSettings.rotCenterSubSpindle, vals);
-                AddVal(eMachineSettingsItems.MACHINE_NAME.ToString(), info.machineName, vals);
-                AddVal(eMachineSettingsItems.DECIMAL_PLACES.ToString(), info.decimalPlaces.ToString(), vals);
-                AddVal(eMachineSettingsItems.USE_MACRO_VARIABLES.ToString(), info.UseMacroVariablesForMachineMaker ? "1" : "0", vals);
+                AddVal(eMachineSettingsItems.PivotLength.ToString(), info.pivotLength.ToString(), vals);
+                AddArray(eMachineSettingsItems.RotCenterVals.ToString(), info.RotationSettings.rotCenter, vals);
+                AddVal(eMachineSettingsItems.IsReadCenterOK.ToString(), info.RotationSettings.ReadOKFromController ? "1" : "0", vals);
+                AddArray(eMachineSettingsItems.OffsetRotCenter.ToString(), info.RotationSettings.rotCenterOffset, vals);
+                AddArray(eMachineSettingsItems.RotCenterValsSubSpindle.ToString(), info.RotationSettings.rotCenterSubSpindle, vals);
+                AddVal(eMachineSettingsItems.MachineName.ToString(), info.machineName, vals);
+                AddVal(eMachineSettingsItems.DecimalPlaces.ToString(), info.decimalPlaces.ToString(), vals);
+                AddVal(eMachineSettingsItems.UseMacroVariables.ToString(), info.UseMacroVariablesForMachineMaker ? "1" : "0", vals);
 
                 // Controller-specific values go after the common ones and before the axis entries,
                 // which come last.

@@ -21,37 +21,37 @@ namespace CtrlrInterface.DataReader
             {
                 switch (ctlrtype)
                 {
-                    case tagControllerType.Fanuc15i_M:
+                    case tagControllerType.fanuc15im:
                         {
                             res = new CtrlrInterface.Focas.Focas15i(false);
                         }
                         break;
-		            case tagControllerType.Fanuc15icc:
+		            case tagControllerType.fanuc15m_24axes:
                         res = new CtrlrInterface.Focas.Focas15_24AXES(false);
                         break;
-                    case tagControllerType.Fanuc0i_M:
-                    case tagControllerType.Fanuc0i_T:
-                    case tagControllerType.Fanuc160ic_M:
+                    case tagControllerType.fanuc0im:
+                    case tagControllerType.fanuc0it:
+                    case tagControllerType.fanuc16m:
                         {
                             res = new CtrlrInterface.Focas.Focas(false);
                         }
                         break;
 
-                    case tagControllerType.Fanuc16i_M:
-                    case tagControllerType.Fanuc16i_T:
+                    case tagControllerType.fanuc16im:
+                    case tagControllerType.fanuc16it:
                         {
                             res = new CtrlrInterface.Focas.Focas16(false);
                         }
                         break;
 
-                    case tagControllerType.Fanuc30i_M:
-                    case tagControllerType.Fanuc30i_T:
-                    case tagControllerType.Fanuc30i_L:
+                    case tagControllerType.fanuc30im:
+                    case tagControllerType.fanuc30it:
+                    case tagControllerType.fanuc30iL:
                         {
                             res = new CtrlrInterface.Focas.Focas30ie(false);
                         }
                         break;
-                    case tagControllerType.Fanuc31i_T:
+                    case tagControllerType.fanuc31it:
                         {
                             res = new CtrlrInterface.Focas.Focas31it(false);
                         }
@@ -59,14 +59,14 @@ namespace CtrlrInterface.DataReader
 
 				    // The test types use the same handle on both links, and they get the
 				    // controller type passed in.
-				    case tagControllerType.Fast_Ethernet_M:
-                    case tagControllerType.Fast_Ethernet_T:
+				    case tagControllerType.fanucTest:
+                    case tagControllerType.fanuc15mTest:
                         {
                             res = new CtrlrInterface.Focas.FocasTest(false, ctlrtype);
                         }
                         break;
 
-					case tagControllerType.Pelvavel_M:
+					case tagControllerType.pelvavelDemo:
 						{
 							res = new CtrlrInterface.Interfaces.Pelvavel.PelvavelTest(false, ctlrtype);
 						}
@@ -80,24 +80,24 @@ namespace CtrlrInterface.DataReader
             {
                 switch (ctlrtype)
                 {
-                    case tagControllerType.Fanuc15i_M:
+                    case tagControllerType.fanuc15im:
                         {
                             res = new CtrlrInterface.Focas.Focas15i_HSSB(false);
                         }
                         break;
-                    case tagControllerType.Fanuc15icc:
+                    case tagControllerType.fanuc15m_24axes:
                         res = new CtrlrInterface.Focas.Focas15_HSSB(false);
                         break;
-                    case tagControllerType.Fanuc0i_M:
-                    case tagControllerType.Fanuc0i_T:
-                    case tagControllerType.Fanuc160ic_M:
+                    case tagControllerType.fanuc0im:
+                    case tagControllerType.fanuc0it:
+                    case tagControllerType.fanuc16m:
                         {
                             res = new CtrlrInterface.Focas.Focas_HSSB(false);
                         }
                         break;
 
-                    case tagControllerType.Fanuc16i_M:
-                    case tagControllerType.Fanuc16i_T:
+                    case tagControllerType.fanuc16im:
+                    case tagControllerType.fanuc16it:
                         {
                             res = new CtrlrInterface.Focas.Focas16_HSSB(false);
                         }
@@ -105,33 +105,33 @@ namespace CtrlrInterface.DataReader
 
                     // On HSSB the 30i, 31i and 30i-L types all share one handle class. On the
                     // network the 31i has its own class.
-                    case tagControllerType.Fanuc30i_M:
-                    case tagControllerType.Fanuc30i_T:
+                    case tagControllerType.fanuc30im:
+                    case tagControllerType.fanuc30it:
                         {
                             res = new CtrlrInterface.Focas.Focas30i_HSSB(false);
                         }
                         break;
 
-                    case tagControllerType.Fanuc31i_T:
+                    case tagControllerType.fanuc31it:
                         {
                             res = new CtrlrInterface.Focas.Focas30i_HSSB(false);
                         }
                         break;
 
-                    case tagControllerType.Fanuc30i_L:
+                    case tagControllerType.fanuc30iL:
                         {
                             res = new CtrlrInterface.Focas.Focas30i_HSSB(false);
                         }
                         break;
 
-					case tagControllerType.Fast_Ethernet_M:
-                    case tagControllerType.Fast_Ethernet_T:
+					case tagControllerType.fanucTest:
+                    case tagControllerType.fanuc15mTest:
                         {
                             res = new CtrlrInterface.Focas.FocasTest(false, ctlrtype);
                         }
                         break;
 
-					case tagControllerType.Pelvavel_M:
+					case tagControllerType.pelvavelDemo:
 						{
 							res = new CtrlrInterface.Interfaces.Pelvavel.PelvavelTest(false, ctlrtype);
 						}
@@ -190,7 +190,7 @@ namespace CtrlrInterface.DataReader
         {
             AddVal("GSystemType", sysinfo.gSystemType.ToString(), vals);
             AddVal("ShiftAxisValue", sysinfo.shiftAxisValue.ToString(), vals);
-            AddVal(Utilities.eMachineSettingsItems.MACHINE_TYPE.ToString(), sysinfo.machineType.ToString(), vals);
+            AddVal(Utilities.eMachineSettingsItems.MachineType.ToString(), sysinfo.machineType.ToString(), vals);
         }
 
         protected override bool TryUpload(string filename, string controlPath)

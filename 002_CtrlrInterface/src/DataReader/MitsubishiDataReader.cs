@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using GlobalResource;
 using Utilities;
 using CtrlrInterface.Interfaces;
+using CtrlrInterface.Interfaces.Mitsubishi;
 
 namespace CtrlrInterface.DataReader
 {

@@ -13,7 +13,7 @@ namespace CtrlrInterface.DataReader
         /// Stays OSP until InitializeInterface parses a controller type, so DecodeControl reports
         /// OSP before initialisation.
         /// </summary>
-        tagControllerType m_type = tagControllerType.OSP;
+        tagControllerType m_type = tagControllerType.okumaMachineCenter;
 
         /// <summary>
         /// Designated constructor
@@ -44,9 +44,9 @@ namespace CtrlrInterface.DataReader
         }
         protected override void AddControllerSpecificSettings(ArrayList vals, Utilities.EventArgs.MachineSysInfo sysinfo)
         {
-            AddArray(eMachineSettingsItems.HorizontalStrokeLimitation.ToString(),
+            AddArray(eMachineSettingsItems.HorizontalStrokeLimits.ToString(),
                 sysinfo.HorizontalStrokeLimitation, vals);
-            AddArray(eMachineSettingsItems.VerticalAxisLimitation.ToString(),
+            AddArray(eMachineSettingsItems.VerticalAxisLimits.ToString(),
                 sysinfo.VerticalAxisLimitation, vals);
         }
 

@@ -187,7 +187,7 @@ namespace CtrlrInterface.DataReader
 			}
 			if (info.cnctype == "pelvavel")
 			{
-				mm_tt_type = Utilities.tagControllerType.Pelvavel_M.ToString();
+				mm_tt_type = Utilities.tagControllerType.pelvavelDemo.ToString();
 			}
 			else
 			{
@@ -220,8 +220,8 @@ namespace CtrlrInterface.DataReader
                 // position in ctrlAxes.
                 int axix = 0;
                 // for table-table, use default value, master, table type
-                eTablePosition tablePos = eTablePosition.MASTER;
-                eTableType tableType = eTableType.TABLE_TABLE;
+                eTablePosition tablePos = eTablePosition.Upper;
+                eTableType tableType = eTableType.StackedTable;
 
                 // Never reset inside the loop. Once a rotary axis sets it to 0, later axes keep
                 // that 0 until another check runs.
@@ -242,21 +242,21 @@ namespace CtrlrInterface.DataReader
                             {
                                 // table table is the default, so only do this if it is tilt table
                                 
-                                tableType = eTableType.TILT_TABLE;
+                                tableType = eTableType.TiltTable;
                                 // The rotary indexes are 1-based, so axix + 1 is compared.
                                 if (axix + 1 == firstRotaryAxisIndex)
                                 {
-                                    tablePos = eTablePosition.MASTER;
+                                    tablePos = eTablePosition.Upper;
                                 }
                                 else if (axix + 1 == secondRotaryAxisIndex)
                                 {
-                                    tablePos = eTablePosition.SUB;
+                                    tablePos = eTablePosition.Lower;
                                 }
                             }
                             // only need for turn mill, but table tilt could be combined too
-                            if ((ControlType == Utilities.tagControllerType.Pelvavel_T ||
-                                ControlType == Utilities.tagControllerType.Pelvavel_MultyGenMT  ||
-                                ControlType == Utilities.tagControllerType.Pelvavel_MultiTurn )
+                            if ((ControlType == Utilities.tagControllerType.pelvavelSmoothMachiningCenterVTC ||
+                                ControlType == Utilities.tagControllerType.pelvavelSmoothMultiTasking  ||
+                                ControlType == Utilities.tagControllerType.pelvavelMATRIXMultiTasking )
                                 && maztype != Maz_ttpcMacType.TableTilt)
                             {
                                 Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel validate milling spindle] - control type ={0}, axis type = {1}, ttpcMacType = {2}", ControlType.ToString(), axis.MazAxisType.ToString(), maztype.ToString());
@@ -285,7 +285,7 @@ namespace CtrlrInterface.DataReader
                             );
                         // tableType stays TILT_TABLE once any rotary sets it, so the position
                         // field is added to every later axis too.
-                        if (tableType == eTableType.TILT_TABLE)
+                        if (tableType == eTableType.TiltTable)
                         {
                             val = val + "^" + tablePos;
                         }
@@ -354,7 +354,7 @@ namespace CtrlrInterface.DataReader
 
 		protected override void AddControllerSpecificSettings(ArrayList vals, Utilities.EventArgs.MachineSysInfo sysinfo)
 		{
-			AddVal(Utilities.eMachineSettingsItems.MACHINE_TYPE.ToString(), sysinfo.machineType.ToString(), vals);
+			AddVal(Utilities.eMachineSettingsItems.MachineType.ToString(), sysinfo.machineType.ToString(), vals);
 		}
 
 	}

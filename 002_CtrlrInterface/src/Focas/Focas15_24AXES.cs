@@ -1231,22 +1231,22 @@ namespace CtrlrInterface.Focas
                     switch (odb.aut)
                     {
                         case 0: //MDI
-                            state.operationMode = eMachineOperationMode.MDI_RUN;
+                            state.operationMode = eMachineOperationMode.MDI;
                             break;
                         case 1: //Memory
-                            state.operationMode = eMachineOperationMode.AUTO_RUN;
+                            state.operationMode = eMachineOperationMode.Automatic;
                             break;
                         case 2: //Manual
-                            state.operationMode = eMachineOperationMode.JOG_RUN;
+                            state.operationMode = eMachineOperationMode.Jog;
                             break;
                         case 3: //MDI
-                            state.operationMode = eMachineOperationMode.MANUAL;
+                            state.operationMode = eMachineOperationMode.Jog;
                             break;
                         case 4: //Teach in JOG
-                            state.operationMode = eMachineOperationMode.TEACH_JOG;
+                            state.operationMode = eMachineOperationMode.Teachin;
                             break;
                         case 5: //Teach in Handle
-                            state.operationMode = eMachineOperationMode.TEACH_HANDLE;
+                            state.operationMode = eMachineOperationMode.Handle;
                             break;
                     }
 
@@ -1254,19 +1254,19 @@ namespace CtrlrInterface.Focas
                     switch (odb.run)
                     {
                         case 0: //STOP
-                            state.runningStatus = eRunningStatus.STOPPED;
+                            state.runningStatus = eRunningStatus.Stop;
                             break;
                         case 1: //HOLD
-                            state.runningStatus = eRunningStatus.HELD;
+                            state.runningStatus = eRunningStatus.Hold;
                             break;
                         case 2: //STARTING
-                            state.runningStatus = eRunningStatus.MOVING;
+                            state.runningStatus = eRunningStatus.Start;
                             break;
                         case 3: //RUNNING
-                            state.runningStatus = eRunningStatus.RUNNING;
+                            state.runningStatus = eRunningStatus.AutoRun;
                             break;
                         case 5: //RESET
-                            state.runningStatus = eRunningStatus.RESET;
+                            state.runningStatus = eRunningStatus.NoStart;
                             break;
                     }
 
@@ -1276,7 +1276,7 @@ namespace CtrlrInterface.Focas
 
                     short alarm = odb.alarm;
                     if (alarm == 1)
-                        state.machineState = eMachineState.ALARMED;
+                        state.machineState = eMachineState.Alarm;
                 }
 
                 // The method returns true whenever no exception occurs, even when there is no

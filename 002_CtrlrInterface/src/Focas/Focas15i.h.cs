@@ -1174,20 +1174,20 @@ namespace CtrlrInterface.Focas
                     //Determine Machine Operation Mode
                     switch (statInfo.aut)
                     {
-                        case 0: state.operationMode = eMachineOperationMode.MDIMode;                break;  //MDI
-                        case 1: state.operationMode = eMachineOperationMode.ProgramEditMode;        break;  //EDIT
-                        case 2: state.operationMode = eMachineOperationMode.ManualMode;             break;  //Manual
-                        case 3: state.operationMode = eMachineOperationMode.AutoMode;               break;  //Auto Mode: Memory
-                        case 4: state.operationMode = eMachineOperationMode.ManualDataInputMode;    break;  //MDI
-                        case 5: state.operationMode = eMachineOperationMode.HandwheelFeedMode;      break;  //Handle
+                        case 0: state.operationMode = eMachineOperationMode.MDI;                break;  //MDI
+                        case 1: state.operationMode = eMachineOperationMode.Edit;        break;  //EDIT
+                        case 2: state.operationMode = eMachineOperationMode.Jog;             break;  //Manual
+                        case 3: state.operationMode = eMachineOperationMode.Automatic;               break;  //Auto Mode: Memory
+                        case 4: state.operationMode = eMachineOperationMode.MDI;    break;  //MDI
+                        case 5: state.operationMode = eMachineOperationMode.Handle;      break;  //Handle
                     }
                     switch (statInfo.run)
                     {
                         case 0: state.runningStatus = eRunningStatus.Stop;      break;
                         case 1: state.runningStatus = eRunningStatus.Hold;      break;
                         case 2: state.runningStatus = eRunningStatus.Start;     break;
-                        case 3: state.runningStatus = eRunningStatus.Running;   break;
-                        case 5: state.runningStatus = eRunningStatus.Waiting;   break;
+                        case 3: state.runningStatus = eRunningStatus.AutoRun;   break;
+                        case 5: state.runningStatus = eRunningStatus.Hold;   break;
                     }
 
                     // The overall state is derived first, then an alarm flag of 1 overrides it, so
@@ -1196,7 +1196,7 @@ namespace CtrlrInterface.Focas
 
                     short alarmInfo = statInfo.alarm;
                     if (alarmInfo == 1)
-                        state.machineState = eMachineState.AlarmState;                 
+                        state.machineState = eMachineState.Alarm;                 
                 }
                 // success becomes true here whenever no exception is thrown, even when the handle
                 // is 0 or the status read failed.

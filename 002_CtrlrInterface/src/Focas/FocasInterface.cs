@@ -126,7 +126,7 @@ namespace CtrlrInterface.Focas
 
         public override void ClearMachineError()
         {
-            m_machineError = ErrorCode.NONE;
+            m_machineError = ErrorCode.ok;
         }
 
         //------------------------------------------
@@ -147,32 +147,32 @@ namespace CtrlrInterface.Focas
             double y_value = 0.0;
             double z_value = 0.0;
 
-            if (axisId == MachineAxesEnum.x)
+            if (axisId == MachineAxesEnum.X)
             {
                 x_value = value;
                 bres = false;
-                if (ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.y)]), ref y_value)
-                    && ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.z)]), ref z_value))
+                if (ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.Y)]), ref y_value)
+                    && ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.Z)]), ref z_value))
                 {
                     bres = true;
                 }
             }
-            else if (axisId == MachineAxesEnum.y)
+            else if (axisId == MachineAxesEnum.Y)
             {
                 y_value = value;
                 bres = false;
-                if (ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.x)]), ref x_value)
-                    && ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.z)]), ref z_value))
+                if (ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.X)]), ref x_value)
+                    && ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.Z)]), ref z_value))
                 {
                     bres = true;
                 }
             }
-            else if (axisId == MachineAxesEnum.z)
+            else if (axisId == MachineAxesEnum.Z)
             {
                 z_value = value;
                 bres = false;
-                if (ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.x)]), ref x_value)
-                    && ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.y)]), ref y_value))
+                if (ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.X)]), ref x_value)
+                    && ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.Y)]), ref y_value))
                 {
                     bres = true;
                 }
@@ -291,31 +291,31 @@ namespace CtrlrInterface.Focas
 
             // Values at or below -1e6 mean "leave this axis alone". A map entry of 0 means the
             // axis is not configured. Either one skips the write.
-            if (axes.X > -1e+06 && m_axesMap[(int)(MachineAxesEnum.x)] > 0)
+            if (axes.X > -1e+06 && m_axesMap[(int)(MachineAxesEnum.X)] > 0)
             {
                 x = axes.X;
                 MMToUnits(ref x);
-                if (!WriteMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.x)]), x))
+                if (!WriteMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.X)]), x))
                 {
                     return false;
                 }
             }
 
-            if (axes.Y > -1e+06 && m_axesMap[(int)(MachineAxesEnum.y)] > 0)
+            if (axes.Y > -1e+06 && m_axesMap[(int)(MachineAxesEnum.Y)] > 0)
             {
                 y = axes.Y;
                 MMToUnits(ref y);
-                if (!WriteMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.y)]), y))
+                if (!WriteMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.Y)]), y))
                 {
                     return false;
                 }
             }
 
-            if (axes.Z > -1e+06 && m_axesMap[(int)(MachineAxesEnum.z)] > 0)
+            if (axes.Z > -1e+06 && m_axesMap[(int)(MachineAxesEnum.Z)] > 0)
             {
                 z = axes.Z;
                 MMToUnits(ref z);
-                if (!WriteMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.z)]), z))
+                if (!WriteMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.Z)]), z))
                 {
                     return false;
                 }
@@ -323,28 +323,28 @@ namespace CtrlrInterface.Focas
 
             // Rotary values are written as given: only the linear axes X, Y and Z go through
             // MMToUnits.
-            if (axes.A > -1e+06 && m_axesMap[(int)(MachineAxesEnum.a)] > 0)
+            if (axes.A > -1e+06 && m_axesMap[(int)(MachineAxesEnum.A)] > 0)
             {
                 double a = axes.A;
-                if (!WriteMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.a)]), a))
+                if (!WriteMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.A)]), a))
                 {
                     return false;
                 }
             }
 
-            if (axes.B > -1e+06 && m_axesMap[(int)(MachineAxesEnum.b)] > 0)
+            if (axes.B > -1e+06 && m_axesMap[(int)(MachineAxesEnum.B)] > 0)
             {
                 double b = axes.B;
-                if (!WriteMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.b)]), b))
+                if (!WriteMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.B)]), b))
                 {
                     return false;
                 }
             }
 
-            if (axes.C > -1e+06 && m_axesMap[(int)(MachineAxesEnum.c)] > 0)
+            if (axes.C > -1e+06 && m_axesMap[(int)(MachineAxesEnum.C)] > 0)
             {
                 double c = axes.C;
-                if (!WriteMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.c)]), c))
+                if (!WriteMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.C)]), c))
                 {
                     return false;
                 }
@@ -368,7 +368,7 @@ namespace CtrlrInterface.Focas
 
             int baseaddr = 4120;
 
-            MachineDef mDef = MachineAPI.get_MachineDef();
+            MachineDef mDef = MachineAPI.MachineDef;
             if (mDef != null)
             {
                 bool b;
@@ -653,19 +653,19 @@ namespace CtrlrInterface.Focas
             // X, Y and Z are read in a chain that stops at the first failure, and the axes are
             // built only when all three succeed. If X is not mapped, bres stays false and the
             // linear axes are skipped.
-            if (m_axesMap[(int)(MachineAxesEnum.x)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.X)] != 0)
             {
-                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.x)]), ref derx);
+                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.X)]), ref derx);
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.y)] != 0 && bres)
+            if (m_axesMap[(int)(MachineAxesEnum.Y)] != 0 && bres)
             {
-                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.y)]), ref dery);
+                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.Y)]), ref dery);
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.z)] != 0 && bres)
+            if (m_axesMap[(int)(MachineAxesEnum.Z)] != 0 && bres)
             {
-                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.z)]), ref dernm);
+                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.Z)]), ref dernm);
             }
 
             if (bres)
@@ -682,9 +682,9 @@ namespace CtrlrInterface.Focas
 
             // The optional axes ignore earlier failures, but each read overwrites bres, so the
             // return value reflects the last mapped axis read.
-            if (m_axesMap[(int)(MachineAxesEnum.u)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.U)] != 0)
             {
-                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.u)]), ref derx);
+                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.U)]), ref derx);
                 if (bres)
                 {
                     UnitsToMM(ref derx);
@@ -692,9 +692,9 @@ namespace CtrlrInterface.Focas
                 }
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.v)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.V)] != 0)
             {
-                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.v)]), ref derx);
+                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.V)]), ref derx);
                 if (bres)
                 {
                     UnitsToMM(ref derx);
@@ -702,9 +702,9 @@ namespace CtrlrInterface.Focas
                 }
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.w)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.W)] != 0)
             {
-                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.w)]), ref derx);
+                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.W)]), ref derx);
                 if (bres)
                 {
                     UnitsToMM(ref derx);
@@ -712,27 +712,27 @@ namespace CtrlrInterface.Focas
                 }
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.a)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.A)] != 0)
             {
-                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.a)]), ref derx);
+                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.A)]), ref derx);
                 if (bres)
                 {
                     axes.A = derx;
                 }
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.b)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.B)] != 0)
             {
-                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.b)]), ref derx);
+                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.B)]), ref derx);
                 if (bres)
                 {
                     axes.B = derx;
                 }
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.c)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.C)] != 0)
             {
-                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.c)]), ref derx);
+                bres = ReadMacroVariableDbl((Int16)(macroAddrOfs + m_axesMap[(int)(MachineAxesEnum.C)]), ref derx);
                 if (bres)
                 {
                     axes.C = derx;
@@ -815,13 +815,13 @@ namespace CtrlrInterface.Focas
 
             bool bres = false;
 
-            if (m_axesMap[(int)(MachineAxesEnum.x)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.X)] != 0)
             {
                 // The second read overwrites bres, so only a failed work-coordinate read prevents
                 // the axis from being set. Each offset is the machine coordinate minus the work
                 // coordinate.
-                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.x)]), ref MacCoord);
-                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.x)]), ref WorkCoord);
+                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.X)]), ref MacCoord);
+                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.X)]), ref WorkCoord);
                 UnitsToMM(ref MacCoord);
                 UnitsToMM(ref WorkCoord);
                 if (bres)
@@ -830,10 +830,10 @@ namespace CtrlrInterface.Focas
                 }
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.y)] != 0 && bres)
+            if (m_axesMap[(int)(MachineAxesEnum.Y)] != 0 && bres)
             {
-                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.y)]), ref MacCoord);
-                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.y)]), ref WorkCoord);
+                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.Y)]), ref MacCoord);
+                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.Y)]), ref WorkCoord);
                 UnitsToMM(ref MacCoord);
                 UnitsToMM(ref WorkCoord);
                 if (bres)
@@ -842,10 +842,10 @@ namespace CtrlrInterface.Focas
                 }
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.z)] != 0 && bres)
+            if (m_axesMap[(int)(MachineAxesEnum.Z)] != 0 && bres)
             {
-                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.z)]), ref MacCoord);
-                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.z)]), ref WorkCoord);
+                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.Z)]), ref MacCoord);
+                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.Z)]), ref WorkCoord);
                 UnitsToMM(ref MacCoord);
                 UnitsToMM(ref WorkCoord);
                 if (bres)
@@ -861,40 +861,40 @@ namespace CtrlrInterface.Focas
                 return false;
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.a)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.A)] != 0)
             {
-                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.a)]), ref MacCoord);
-                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.a)]), ref WorkCoord);
+                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.A)]), ref MacCoord);
+                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.A)]), ref WorkCoord);
                 if (bres)
                 {
                     axes.A = MacCoord - WorkCoord;
                 }
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.b)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.B)] != 0)
             {
-                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.b)]), ref MacCoord);
-                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.b)]), ref WorkCoord);
+                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.B)]), ref MacCoord);
+                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.B)]), ref WorkCoord);
                 if (bres)
                 {
                     axes.B = MacCoord - WorkCoord;
                 }
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.c)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.C)] != 0)
             {
-                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.c)]), ref MacCoord);
-                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.c)]), ref WorkCoord);
+                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.C)]), ref MacCoord);
+                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.C)]), ref WorkCoord);
                 if (bres)
                 {
                     axes.C = MacCoord - WorkCoord;
                 }
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.u)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.U)] != 0)
             {
-                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.u)]), ref MacCoord);
-                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.u)]), ref WorkCoord);
+                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.U)]), ref MacCoord);
+                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.U)]), ref WorkCoord);
                 UnitsToMM(ref MacCoord);
                 UnitsToMM(ref WorkCoord);
                 if (bres)
@@ -903,10 +903,10 @@ namespace CtrlrInterface.Focas
                 }
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.v)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.V)] != 0)
             {
-                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.v)]), ref MacCoord);
-                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.v)]), ref WorkCoord);
+                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.V)]), ref MacCoord);
+                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.V)]), ref WorkCoord);
                 UnitsToMM(ref MacCoord);
                 UnitsToMM(ref WorkCoord);
                 if (bres)
@@ -915,10 +915,10 @@ namespace CtrlrInterface.Focas
                 }
             }
 
-            if (m_axesMap[(int)(MachineAxesEnum.w)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.W)] != 0)
             {
-                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.w)]), ref MacCoord);
-                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.w)]), ref WorkCoord);
+                bres = ReadMacroVariableDbl((Int16)(MacCoordAddr + m_axesMap[(int)(MachineAxesEnum.W)]), ref MacCoord);
+                bres = ReadMacroVariableDbl((Int16)(WorkCoordAddr + m_axesMap[(int)(MachineAxesEnum.W)]), ref WorkCoord);
                 UnitsToMM(ref MacCoord);
                 UnitsToMM(ref WorkCoord);
                 if (bres)
@@ -951,7 +951,7 @@ namespace CtrlrInterface.Focas
                 UInt16 mask = 1;
                 // Bit 0 of modal group 5 selects the unit: set means millimetres and clear means
                 // inches. The detected unit is also cached in m_droUnit for later conversions.
-                m_droUnit = unit = new MeasurementUnit(MeasurementUnits.Millimeter, 1.0);
+                m_droUnit = unit = new MeasurementUnit(MeasurementUnits.mm, 1.0);
                 if ((mdal & mask) == 0)
                 {
                     m_droUnit = unit = new MeasurementUnit(MeasurementUnits.Inch, 1.0);
@@ -1009,10 +1009,10 @@ namespace CtrlrInterface.Focas
             Int16 rv = 0;
             switch (type)
             {
-                case ToolOffsetType.RADIUS: rv = WEAR_RADIUS_CODE; break;
-                case ToolOffsetType.HEIGHT: rv = GEO_RADIUS_CODE; break;
-                case ToolOffsetType.XN: rv = WEAR_LENGTH_CODE; break;
-                case ToolOffsetType.XF: rv = GEO_LENGTH_CODE; break;
+                case ToolOffsetType.WearRadius: rv = WEAR_RADIUS_CODE; break;
+                case ToolOffsetType.GeoRadius: rv = GEO_RADIUS_CODE; break;
+                case ToolOffsetType.WearLength: rv = WEAR_LENGTH_CODE; break;
+                case ToolOffsetType.GeoLength: rv = GEO_LENGTH_CODE; break;
             }
             return rv;
         }
@@ -1024,15 +1024,15 @@ namespace CtrlrInterface.Focas
             if (tofsData is FanucToolOffsetTypeA)
             {
                 double wearRadius = 0.0;
-                result = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.RADIUS, ref wearRadius);
+                result = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.WearRadius, ref wearRadius);
                 (tofsData as FanucToolOffsetTypeA).WearRadius = wearRadius;
             }
             else if (tofsData is FanucToolOffsetTypeB)
             {
                 double geomRadius = 0.0;
                 double wearRadius = 0.0;
-                bool tStat = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.RADIUS, ref wearRadius);
-                bool gStat = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.HEIGHT, ref geomRadius);
+                bool tStat = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.WearRadius, ref wearRadius);
+                bool gStat = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.GeoRadius, ref geomRadius);
                 FanucToolOffsetTypeB tofsdat = tofsData as FanucToolOffsetTypeB;
                 tofsdat.WearRadius = wearRadius;
                 tofsdat.GeomRadius = geomRadius;
@@ -1043,10 +1043,10 @@ namespace CtrlrInterface.Focas
             {
                 FanucToolOffsetTypeC tofsdat = tofsData as FanucToolOffsetTypeC;
                 double geomLength = 0.0, wearLength = 0.0, geomRadius = 0.0, wearRadius = 0.0;
-                bool tStat = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.XF, ref geomLength);
-                bool tStat2 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.XN, ref wearLength);
-                bool tStat3 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.HEIGHT, ref geomRadius);
-                bool tStat4 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.RADIUS, ref wearRadius);
+                bool tStat = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.GeoLength, ref geomLength);
+                bool tStat2 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.WearLength, ref wearLength);
+                bool tStat3 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.GeoRadius, ref geomRadius);
+                bool tStat4 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.WearRadius, ref wearRadius);
                 tofsdat.GeomLength = geomLength;
                 tofsdat.WearLength = wearLength;
                 tofsdat.GeomRadius = geomRadius;
@@ -1085,7 +1085,7 @@ namespace CtrlrInterface.Focas
             }
 
 
-            if (type == ToolOffsetType.ALL)
+            if (type == ToolOffsetType.All)
             {
                 if (tofsData is FanucToolOffsetTypeA)
                 {
@@ -1173,7 +1173,7 @@ namespace CtrlrInterface.Focas
         {
             bool bres = false;
             Int16 rv = 0;
-            MachineDef mDef = MachineAPI.get_MachineDef();
+            MachineDef mDef = MachineAPI.MachineDef;
             ArrayList list = new ArrayList();
 
             list.Clear();
@@ -1222,7 +1222,7 @@ namespace CtrlrInterface.Focas
                 }
             }
 
-            MemoryType memoryType = MemoryType.TYPE_A;
+            MemoryType memoryType = MemoryType.A;
             Int16 typeNum = 0;
             
             Bugout.WriteFile(DebugLevels.Debug2, "GetMachineSettings FocasCommon.CncRdtofsinfo");
@@ -1231,13 +1231,13 @@ namespace CtrlrInterface.Focas
                 switch (typeNum)  //本来はtypeNumにA(0), B(1), C(2)が入る。
                 {
                     case 0:
-                        memoryType = MemoryType.TYPE_A;
+                        memoryType = MemoryType.A;
                         break;
                     case 1:
-                        memoryType = MemoryType.TYPE_B;
+                        memoryType = MemoryType.B;
                         break;
                     case 2:
-                        memoryType = MemoryType.TYPE_C;
+                        memoryType = MemoryType.C;
                         break;
                 }
 
@@ -1296,15 +1296,15 @@ namespace CtrlrInterface.Focas
             int val2 = val & 192;
             switch (val2)
             {
-                case 64: sysInfo.gSystemType = eGSystemType.type2; break;
-                case 128: sysInfo.gSystemType = eGSystemType.type3; break;
-                default: sysInfo.gSystemType = eGSystemType.type1; break;
+                case 64: sysInfo.gSystemType = eGSystemType.B; break;
+                case 128: sysInfo.gSystemType = eGSystemType.C; break;
+                default: sysInfo.gSystemType = eGSystemType.A; break;
             }
             Bugout.WriteFile(DebugLevels.Debug1, "Read Parameter #3401 = {0} and G code system value is {1}, type is {2} ", val, val2, sysInfo.gSystemType);
 
             double shiftAxisValue = 0.0;
             Int16 shiftAxisPara = 0;
-            if (mDef != null && mDef.CtrlrType == tagControllerType.FanucOiPlus && mDef.UseShiftAxis && mDef.ShiftAxisParameter > 0)
+            if (mDef != null && mDef.CtrlrType == tagControllerType.fanuc0iPlus && mDef.UseShiftAxis && mDef.ShiftAxisParameter > 0)
             {
                 shiftAxisPara = (Int16)mDef.ShiftAxisParameter;
                 if ((rv = FocasCommon.CncRdParam(shiftAxisPara, ref shiftAxisValue)) != EW_OK)
@@ -1899,11 +1899,11 @@ namespace CtrlrInterface.Focas
 
             if (rv == EW_OK)
             {
-                m_machineError = ErrorCode.NONE;
+                m_machineError = ErrorCode.ok;
             } 
             else if (rv == EW_SOCKET)
             {
-                m_machineError = ErrorCode.CONNECTION_LOST;
+                m_machineError = ErrorCode.interface_disconnected;
                 m_bConnected = false;
                 if (tryReconnect)
                 {
@@ -1920,7 +1920,7 @@ namespace CtrlrInterface.Focas
             }
             else if (rv == EW_HANDLE)
             {
-                m_machineError = ErrorCode.INVALID_HANDLE;
+                m_machineError = ErrorCode.invalid_interfaceHandle;
                 if (h > 0)
                 {
                     ReleaseCtrlrLibHandle(h);
@@ -2399,43 +2399,43 @@ namespace CtrlrInterface.Focas
             double v = 0.0;
             double w = 0.0;
 
-            if (m_axesMap[(int)(MachineAxesEnum.x)] != 0)
+            if (m_axesMap[(int)(MachineAxesEnum.X)] != 0)
             {
-                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.x)]), ref x);
+                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.X)]), ref x);
             }
-            if (m_axesMap[(int)(MachineAxesEnum.y)] != 0 && success)
+            if (m_axesMap[(int)(MachineAxesEnum.Y)] != 0 && success)
             {
-                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.y)]), ref y);
+                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.Y)]), ref y);
             }
-            if (m_axesMap[(int)(MachineAxesEnum.z)] != 0 && success)
+            if (m_axesMap[(int)(MachineAxesEnum.Z)] != 0 && success)
             {
-                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.z)]), ref z);
+                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.Z)]), ref z);
             }
-            if (m_axesMap[(int)(MachineAxesEnum.a)] != 0 && success)
+            if (m_axesMap[(int)(MachineAxesEnum.A)] != 0 && success)
             {
-                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.a)]), ref a);
+                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.A)]), ref a);
             }
-            if (m_axesMap[(int)(MachineAxesEnum.b)] != 0 && success)
+            if (m_axesMap[(int)(MachineAxesEnum.B)] != 0 && success)
             {
-                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.b)]), ref b);
+                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.B)]), ref b);
             }
-            if (m_axesMap[(int)(MachineAxesEnum.c)] != 0 && success)
+            if (m_axesMap[(int)(MachineAxesEnum.C)] != 0 && success)
             {
-                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.c)]), ref c);
+                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.C)]), ref c);
             }
-            if (m_axesMap[(int)(MachineAxesEnum.u)] != 0 && success)
+            if (m_axesMap[(int)(MachineAxesEnum.U)] != 0 && success)
             {
-                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.u)]), ref u);
+                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.U)]), ref u);
                 UnitsToMM(ref u);
             }
-            if (m_axesMap[(int)(MachineAxesEnum.v)] != 0 && success)
+            if (m_axesMap[(int)(MachineAxesEnum.V)] != 0 && success)
             {
-                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.v)]), ref v);
+                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.V)]), ref v);
                 UnitsToMM(ref v);
             }
-            if (m_axesMap[(int)(MachineAxesEnum.w)] != 0 && success)
+            if (m_axesMap[(int)(MachineAxesEnum.W)] != 0 && success)
             {
-                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.w)]), ref w);
+                success = ReadMacroVariableDbl((Int16)(baseaddress + m_axesMap[(int)(MachineAxesEnum.W)]), ref w);
                 UnitsToMM(ref w);
             }
 
@@ -2600,7 +2600,7 @@ namespace CtrlrInterface.Focas
                             state.operationMode = eMachineOperationMode.Edit;
                             break;
                         case 1: 
-                            state.operationMode = eMachineOperationMode.Memory;
+                            state.operationMode = eMachineOperationMode.Automatic;
                             break;
                         case 2: 
                             state.operationMode = eMachineOperationMode.MDI;
@@ -2612,17 +2612,17 @@ namespace CtrlrInterface.Focas
                             state.operationMode = eMachineOperationMode.Handle;
                             break;
                         case 5: 
-                            state.operationMode = eMachineOperationMode.RemoteJog;
+                            state.operationMode = eMachineOperationMode.Tape;
                             break;
                     }
 
                     switch (sts.run)
                     {
                         case 0: 
-                            state.runningStatus = eRunningStatus.Reset;
+                            state.runningStatus = eRunningStatus.NoStart;
                             break;
                         case 1: 
-                            state.runningStatus = eRunningStatus.Run;
+                            state.runningStatus = eRunningStatus.AutoRun;
                             break;
                         case 2: 
                             state.runningStatus = eRunningStatus.Hold;
@@ -2631,7 +2631,7 @@ namespace CtrlrInterface.Focas
                             state.runningStatus = eRunningStatus.Stop;
                             break;
                         case 4:
-                            state.runningStatus = eRunningStatus.MStrobeFinish;
+                            state.runningStatus = eRunningStatus.MSTR;
                             break;
                     }
                     state.DetermineMachineState();
@@ -2735,7 +2735,7 @@ namespace CtrlrInterface.Focas
 
         public virtual bool GetMemoryOffsetTypeWhenMillingAndTurningBothOn(ref MemoryType memoryType)
         {
-            memoryType = MemoryType.TYPE_A;
+            memoryType = MemoryType.A;
             return false;
         }
 

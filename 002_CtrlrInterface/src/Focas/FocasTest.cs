@@ -62,7 +62,7 @@ namespace CtrlrInterface.Focas
             short[] tmp = new short[] { 1, 1, 1 };
             SetAxesMap(3, tmp);
 
-            if (type == tagControllerType.PATHFINDERLTYPE)
+            if (type == tagControllerType.pathfinderLType)
             {
                 m_supportManualPoint = false;
             }
@@ -95,7 +95,7 @@ namespace CtrlrInterface.Focas
                 }
                 else
                 {
-                    if (m_tcpMachine.Connect(tcpip) == ErrorCode.SUCCESS)
+                    if (m_tcpMachine.Connect(tcpip) == ErrorCode.ok)
                         retval = true;
                 }
 
@@ -139,7 +139,7 @@ namespace CtrlrInterface.Focas
         protected override bool WriteMacroVariableDbl(short macNumber, double dval)
         {
             bool retval = false;
-            if (m_tcpMachine.WriteCncVar(tag(), macNumber, dval) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.WriteCncVar(tag(), macNumber, dval) == ErrorCode.ok)
                 retval = true;
             return retval;
         }
@@ -147,7 +147,7 @@ namespace CtrlrInterface.Focas
         protected override bool ReadMacroVariableDbl(short macNumber, ref double val)
         {
             val = 0;
-            if (m_tcpMachine.ReadCncVar(tag(), macNumber, ref val) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.ReadCncVar(tag(), macNumber, ref val) == ErrorCode.ok)
             {
                 return true;
             }
@@ -171,8 +171,8 @@ namespace CtrlrInterface.Focas
             bool retval = false;
             // G21 selects metric and G20 inch; m_lastUnit keeps the number so it can be sent as
             // "G21" or "G20".
-            this.m_lastUnit = (uint)(unit == MeasurementUnits.eMM ? 21 : 20);
-            if (m_tcpMachine.SetUnit(tag(), "G" + m_lastUnit) == ErrorCode.SUCCESS)
+            this.m_lastUnit = (uint)(unit == MeasurementUnits.mm ? 21 : 20);
+            if (m_tcpMachine.SetUnit(tag(), "G" + m_lastUnit) == ErrorCode.ok)
             {
                 retval = true;
             }
@@ -206,7 +206,7 @@ namespace CtrlrInterface.Focas
             // Speed must be set on the client before the command is queued, because the command
             // itself carries only the axes.
             m_tcpMachine.SetMeasureSpeed(measurespeed);
-            if (m_tcpMachine.Measure(tag(), axes) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.Measure(tag(), axes) == ErrorCode.ok)
                 retval = true;
             Bugout.WriteFile(DebugLevels.eTRACE,
                               "Measure {0},{1},{2}", axes.X, axes.Y, axes.Z);
@@ -230,7 +230,7 @@ namespace CtrlrInterface.Focas
 
             m_tcpMachine.SetMoveSpeed(movespeed);
             m_tcpMachine.SetMeasureSpeed(measurespeed);
-            if (m_tcpMachine.PrehitMeasure(tag(), prehitaxes, targetaxes) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.PrehitMeasure(tag(), prehitaxes, targetaxes) == ErrorCode.ok)
                 retval = true;
             Bugout.WriteFile(DebugLevels.eTRACE,
                                "PrehitMeasure {0},{1},{2} -> {3},{4},{5}",
@@ -258,7 +258,7 @@ namespace CtrlrInterface.Focas
 
             m_tcpMachine.SetMoveSpeed(movespeed);
             m_tcpMachine.SetMeasureSpeed(measurespeed);
-            if (m_tcpMachine.SearchMeasure(tag(), prehitaxes, targetaxes) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.SearchMeasure(tag(), prehitaxes, targetaxes) == ErrorCode.ok)
                 retval = true;
             Bugout.WriteFile(DebugLevels.eTRACE,
                                "PrehitMeasure {0},{1},{2} -> {3},{4},{5}",
@@ -278,7 +278,7 @@ namespace CtrlrInterface.Focas
             Bugout.WriteFile(DebugLevels.eTRACE,
                               "Move {0},{1},{2}", axes.X, axes.Y, axes.Z);
             m_tcpMachine.SetMoveSpeed(speed);
-            if (m_tcpMachine.Move(tag(), axes) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.Move(tag(), axes) == ErrorCode.ok)
                 retval = true;
             return retval;
         }
@@ -295,7 +295,7 @@ namespace CtrlrInterface.Focas
                               "MoveAxis AxisId: {0} Value: {1}",
                               axisId, value);
             m_tcpMachine.SetMoveSpeed(speed);
-            if (m_tcpMachine.MoveOneAxis(tag(), axisId, value) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.MoveOneAxis(tag(), axisId, value) == ErrorCode.ok)
                 retval = true;
             return retval;
         }
@@ -312,7 +312,7 @@ namespace CtrlrInterface.Focas
                               "SearchMoveRotaryTable AxisId: {0} angle: {1}  speed {2}",
                               AxisID, Angle, AngularSpeed);
             m_tcpMachine.SetRotarySpeed(AngularSpeed);
-            if (m_tcpMachine.SearchMoveRotaryTable(tag(), AxisID, Angle) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.SearchMoveRotaryTable(tag(), AxisID, Angle) == ErrorCode.ok)
                 retval = true;
             return retval;
         }
@@ -327,7 +327,7 @@ namespace CtrlrInterface.Focas
                               "MoveRotaryTable AxisId: {0} angle: {1}  speed {2}",
                               AxisID, Angle, AngularSpeed);
             m_tcpMachine.SetRotarySpeed(AngularSpeed);
-            if (m_tcpMachine.MoveRotaryTable(tag(), AxisID, Angle) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.MoveRotaryTable(tag(), AxisID, Angle) == ErrorCode.ok)
                 retval = true;
             return retval;
         }
@@ -342,7 +342,7 @@ namespace CtrlrInterface.Focas
                               "MeasureRotary AxisId: {0} angle: {1}  speed {2}",
                               AxisID, Angle, AngularSpeed);
             m_tcpMachine.SetRotarySpeed(AngularSpeed);
-            if (m_tcpMachine.MeasureRotary(tag(), AxisID, Angle) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.MeasureRotary(tag(), AxisID, Angle) == ErrorCode.ok)
                 retval = true;
             return retval;
         }
@@ -358,7 +358,7 @@ namespace CtrlrInterface.Focas
                               "Move Wrist AxisId1: {0} angle1: {1}  AxisId2: {2} angle1: {3} speed {4} ",
                               AxisID1, Angle1, AxisID2, Angle2, speed);
             m_tcpMachine.SetRotarySpeed(speed);
-            if (m_tcpMachine.MoveWrist(tag(), AxisID1, Angle1, AxisID2, Angle2) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.MoveWrist(tag(), AxisID1, Angle1, AxisID2, Angle2) == ErrorCode.ok)
                 retval = true;
             return retval;
         }
@@ -370,7 +370,7 @@ namespace CtrlrInterface.Focas
             bool retval = false;
             m_lastOP = 50;
             m_probeDone = false;
-            if (m_tcpMachine.ManualMeasure(tag()) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.ManualMeasure(tag()) == ErrorCode.ok)
                 retval = true;
             return retval;
         }
@@ -379,7 +379,7 @@ namespace CtrlrInterface.Focas
         {
             bool retval = false;
             m_lastOP = 21;
-            if (m_tcpMachine.LoadProbe(tag(), toolNumber) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.LoadProbe(tag(), toolNumber) == ErrorCode.ok)
                 retval = true;
             Bugout.WriteFile(DebugLevels.eTRACE,
                               "Load Probe : {0}", retval.ToString());
@@ -400,7 +400,7 @@ namespace CtrlrInterface.Focas
             this.MMToUnits(ref rotatespeed);
 
             m_tcpMachine.SetRotarySpeed(rotatespeed);
-            if (m_tcpMachine.RotProbe(tag(), angle) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.RotProbe(tag(), angle) == ErrorCode.ok)
                 retval = true;
             Bugout.WriteFile(DebugLevels.eTRACE,
                               "Probe Rotation Request {0}", angle);
@@ -422,7 +422,7 @@ namespace CtrlrInterface.Focas
             this.GetCurrentTool(ref curtool);
             sysInfo.exgNumber = (ushort)48;
             sysInfo.toolOffsetnumber = (ushort)m_toolMaxNumber;
-            sysInfo.toolOffsetMemoryType = MemoryType.TYPE_B;
+            sysInfo.toolOffsetMemoryType = MemoryType.B;
             sysInfo.unit = m_unit.unit;
             sysInfo.cnctype = "fanuc ";
             sysInfo.mttype = "Test";
@@ -436,10 +436,10 @@ namespace CtrlrInterface.Focas
         public override bool GetUnit(ref MeasurementUnit unit)
         {
             Bugout.WriteFile(DebugLevels.eTRACE, "GetUnit");
-            MeasurementUnits measure_unit = MeasurementUnits.eMM;
+            MeasurementUnits measure_unit = MeasurementUnits.mm;
             // Blocks until the simulator answers successfully, retrying every 10 ms; there is no
             // timeout, so a machine that never replies hangs the caller here.
-            while (m_tcpMachine.GetUnit(-1, ref measure_unit) != ErrorCode.SUCCESS)
+            while (m_tcpMachine.GetUnit(-1, ref measure_unit) != ErrorCode.ok)
             {
                 System.Threading.Thread.Sleep(0x0A);
             }
@@ -468,7 +468,7 @@ namespace CtrlrInterface.Focas
         public override bool GetPosition(ref MachineAxes axes)
         {
             bool retval = false;
-            if (m_tcpMachine.GetPosition(tag(), ref axes) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.GetPosition(tag(), ref axes) == ErrorCode.ok)
             {
                 this.UnitsToMM(ref axes);
 
@@ -513,7 +513,7 @@ namespace CtrlrInterface.Focas
         {
             bool retval = false;
             Int64 data = 0;
-            if (m_tcpMachine.GetOpcodei(-1, ref data) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.GetOpcodei(-1, ref data) == ErrorCode.ok)
             {
                 retval = true;
                 val = data;
@@ -564,7 +564,7 @@ namespace CtrlrInterface.Focas
             if (!m_tcpMachine.GetResponse(ref msg))
                 return false;
             error = msg.GetResponseCode();
-            if (error == ErrorCode.SUCCESS)
+            if (error == ErrorCode.ok)
             {
                 // Only probing commands carry hit coordinates, so only these update the last hit
                 // and set m_probeDone.
@@ -581,17 +581,17 @@ namespace CtrlrInterface.Focas
                 lastOp = commFuncToOpcode(msg.Command);
                 Console.WriteLine("Tag" + msg.Tag + " Cmd " + msg.Command);
             }
-            else if (error == ErrorCode.ERR_APPLICATION)
+            else if (error == ErrorCode.Failed_to_execute_command)
             {
-                m_CmdStatus = (int)ErrorCode.ERR_APPLICATION;
+                m_CmdStatus = (int)ErrorCode.Failed_to_execute_command;
             }
-            else if (error == ErrorCode.ERR_PROBE_HIT)
+            else if (error == ErrorCode.path_obstructed)
             {
-                m_CmdStatus = (int)ErrorCode.ERR_PROBE_HIT;
+                m_CmdStatus = (int)ErrorCode.path_obstructed;
             }
-            else if (error == ErrorCode.ERR_NO_PROBE_HIT)
+            else if (error == ErrorCode.point_not_found)
             {
-                m_CmdStatus = (int)ErrorCode.ERR_NO_PROBE_HIT;
+                m_CmdStatus = (int)ErrorCode.point_not_found;
             }
             return retval;
         }
@@ -600,7 +600,7 @@ namespace CtrlrInterface.Focas
             Bugout.WriteFile(DebugLevels.eTRACE, "CheckExecuteProgramForSlaveMode");
             bool retval = false;
             programName = "";
-            if (m_tcpMachine.CheckExecuteProgramForSlaveMode(-1, ref programName) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.CheckExecuteProgramForSlaveMode(-1, ref programName) == ErrorCode.ok)
                 retval = true;
 
             Bugout.WriteFile(DebugLevels.eTRACE,
@@ -610,7 +610,7 @@ namespace CtrlrInterface.Focas
         public override bool ChangeSlaveStateVariableValue(Utilities.SlaveState state)
         {
             bool retval = false;
-            if (m_tcpMachine.ChangeSlaveStateVariableValue(tag(), state) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.ChangeSlaveStateVariableValue(tag(), state) == ErrorCode.ok)
                 retval = true;
             return retval;
         }
@@ -621,7 +621,7 @@ namespace CtrlrInterface.Focas
         {
             Bugout.WriteFile(DebugLevels.eTRACE, "GetCurrentTool");
             bool retval = false;
-            if (m_tcpMachine.GetCurrentTool(-1, ref pocketNumber) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.GetCurrentTool(-1, ref pocketNumber) == ErrorCode.ok)
                 retval = true;
             Bugout.WriteFile(DebugLevels.eTRACE,
                              "GetCurrentTool pocket number is : {0}", pocketNumber);
@@ -644,7 +644,7 @@ namespace CtrlrInterface.Focas
 
                 if (m_tcpMachine.GetToolOffset(-1, tmpToolOffsetNumber,
                                     ref type_b.GeomLength, ref type_b.WearLength,
-                                    ref type_b.GeomRadius, ref type_b.WearRadius) == ErrorCode.SUCCESS)
+                                    ref type_b.GeomRadius, ref type_b.WearRadius) == ErrorCode.ok)
                 {
                     retval = true;
                 }
@@ -661,7 +661,7 @@ namespace CtrlrInterface.Focas
 
                 if (m_tcpMachine.GetToolOffset(-1, tmpToolOffsetNumber,
                                     ref tmpGeometryLength, ref tmpWearLength,
-                                    ref tmpGeometryRadius, ref tmpWearRadius) == ErrorCode.SUCCESS)
+                                    ref tmpGeometryRadius, ref tmpWearRadius) == ErrorCode.ok)
                 {
                     // Only the radius values are copied back for this type; the length values that
                     // were read are not stored.
@@ -689,7 +689,7 @@ namespace CtrlrInterface.Focas
             // The value is converted in place, so tofsData.Value holds machine units after this
             // call.
             this.MMToUnits(ref tofsData.Value);
-            if (m_tcpMachine.UpdateToolOffset(-1, (int)tofsData.toolOffsetNumber, type, tofsData.Value) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.UpdateToolOffset(-1, (int)tofsData.toolOffsetNumber, type, tofsData.Value) == ErrorCode.ok)
                 retval = true;
             Bugout.WriteFile(DebugLevels.eTRACE,
                               "SetToolOffset T{0}{1} toolOffset value={2} ret={3}",
@@ -750,7 +750,7 @@ namespace CtrlrInterface.Focas
             Bugout.WriteFile(DebugLevels.eTRACE,
                               "work x addr base is " + (tmpAddr + m_axesMap[0]).ToString());
 
-            if (m_tcpMachine.GetWorkOffset(tag(), gcode, ref axes) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.GetWorkOffset(tag(), gcode, ref axes) == ErrorCode.ok)
             {
                 retval = true;
                 this.UnitsToMM(ref axes);
@@ -779,7 +779,7 @@ namespace CtrlrInterface.Focas
             // The simulator takes the axes in reverse order, from C down to X.
             if (m_tcpMachine.SetWorkOffset(tag(), gcode,
                                             axes.C, axes.B, axes.A, axes.Z, axes.Y, axes.X)
-                 != ErrorCode.SUCCESS)
+                 != ErrorCode.ok)
             {
                 return false;
             }
@@ -790,7 +790,7 @@ namespace CtrlrInterface.Focas
         {
             bool retval = false;
             m_lastOP = 30;
-            if (m_tcpMachine.ActiveWorkOffset(tag(), gcode) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.ActiveWorkOffset(tag(), gcode) == ErrorCode.ok)
                 retval = true;
 
             return retval;
@@ -800,7 +800,7 @@ namespace CtrlrInterface.Focas
         {
             m_lastOP = 36;
             if (m_tcpMachine.SetG68(tag(), plane, majorVal, minorVal, rotationVal)
-               != ErrorCode.SUCCESS)
+               != ErrorCode.ok)
             {
                 return false;
             }
@@ -828,7 +828,7 @@ namespace CtrlrInterface.Focas
         public override bool IsMonitorRunning()
         {
             bool isrunning = false;
-            if (m_tcpMachine.GetMonitorRunningStatus(-1, ref isrunning) != ErrorCode.SUCCESS)
+            if (m_tcpMachine.GetMonitorRunningStatus(-1, ref isrunning) != ErrorCode.ok)
                 isrunning = false;
             Bugout.WriteFile(DebugLevels.eTRACE,
                              "Focas Test >>IsMonitorRunning {0}", isrunning.ToString());
@@ -837,14 +837,14 @@ namespace CtrlrInterface.Focas
         public override bool SuspendMonitor()
         {
             bool retval = false;
-            if (m_tcpMachine.SuspendMonitor(tag()) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.SuspendMonitor(tag()) == ErrorCode.ok)
                 retval = true;
             return retval;
         }
         public override bool ExitMonitor()
         {
             bool retval = false;
-            if (m_tcpMachine.ExitMonitor(tag()) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.ExitMonitor(tag()) == ErrorCode.ok)
                 retval = true;
             return retval;
         }
@@ -855,7 +855,7 @@ namespace CtrlrInterface.Focas
         public override bool ResetCnc()
         {
             bool retval = false;
-            if (m_tcpMachine.ResetCnc(tag()) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.ResetCnc(tag()) == ErrorCode.ok)
                 retval = true;
             return retval;
         }
@@ -967,7 +967,7 @@ namespace CtrlrInterface.Focas
         public short CncAllclibhndl3(String ipaddr, ushort port, out ushort handle)
         {
             handle = 0;
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         internal override bool GetCtrlrLibHandle(out ushort handle)
         {
@@ -1006,7 +1006,7 @@ namespace CtrlrInterface.Focas
         }
         public short CncFreelibhndl(ushort handle)
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
 
         public short CncSysinfo(out string cncType, out string mtType, out string axes, out int maxAxis, out int addInfo)
@@ -1016,25 +1016,25 @@ namespace CtrlrInterface.Focas
             axes = (" ").PadRight(1);
             maxAxis = 0;
             addInfo = 0;
-            return (int)ErrorCode.SUCCESS;
+            return (int)ErrorCode.ok;
         }
         public short CncReset()
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncRewindF()
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncGetfigure(Int16 opt, out Int16 maxValidFigs, Int16[] decFigIn, Int16[] decFigOut)
         {
             maxValidFigs = (short)0;
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncModal(Int16 type, Int16 block, out Byte g_data)
         {
             g_data = (Byte)0;
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         /// <summary>
         /// The axes array must already have room for at least three entries; it is not resized
@@ -1046,32 +1046,32 @@ namespace CtrlrInterface.Focas
             axes[0] = "X";
             axes[1] = "Y";
             axes[2] = "Z";
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncRdprgnum(ref int progNum)
         {
             progNum = 0;
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncRdRunningprgnum(out int progNum)
         {
             progNum = 0;
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncStatinfo(out FocasODBST state)
         {
             state = new FocasODBST();
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
 
         public short CncRdtofs(Int16 toolNum, Int16 b, Int16 c, out double dim)
         {
             dim = (short)0.0;
-            return (int)ErrorCode.SUCCESS;
+            return (int)ErrorCode.ok;
         }
         public short CncWrtofs(Int16 toolNum, Int16 b, Int16 c, double dim)
         {
-            return (int)ErrorCode.SUCCESS;
+            return (int)ErrorCode.ok;
         }
         public short CncRdtofsinfo(out Int16 use_no, out Int16 ofs_type)
         {
@@ -1080,7 +1080,7 @@ namespace CtrlrInterface.Focas
             Int16 t = (Int16)toolTypeC;
             ofs_type = (Int16)t;
             use_no = toolNum; 
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         /// <summary>
         /// The values array must hold at least nine entries; all are set to zero.
@@ -1090,85 +1090,85 @@ namespace CtrlrInterface.Focas
             int i = 0;
             for (i = 0; i < 9; i++)
                 values[i] = 0.0;
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncWrzofs(Int16 offNum, double[] values)
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncRdParam(Int16 addr, ref Int32[] value)
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncRdParam(Int16 addr, ref double value)
         {
             value = 0.001;
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncRdParam(Int16 addr, ref Int32 value)
         {
             value = 3;
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncWrParam(Int16 addr, double value)
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncRdzofsinfo(out Int16 exWorkOffsetNumber)
         {
             // Fanuc control always use extended work offset.
             exWorkOffsetNumber = 48;
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncAlarm(ref UInt16 bufData)
         {
             bufData = 0;
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncGetdtailerr(ref Int16 err_dtno, ref Int16 err_no)
         {
             err_dtno = 0;
             err_no = 0;
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncSearch(short progNumber)
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncDelete(short progNumber)
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncDownload3(ref int n, char[] lf)
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncDwnstart3(short a)
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
 
         public short CncDownload4(ref int n, char[] lf)
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncDwnstart4(Int16 a, String uploadDir)
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncDwnend4()
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
         public short CncDwnend3()
         {
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
 
         public short CncRdpdfcurdir(Int16 dir_kind, ref String currentDirectory)
         {
             currentDirectory = "One Directory";
-            return (short)ErrorCode.SUCCESS;
+            return (short)ErrorCode.ok;
         }
 
         #endregion
@@ -1219,7 +1219,7 @@ namespace CtrlrInterface.Focas
         {
             bool result = false;
 
-            if (m_tcpMachine.GetMachineSpindle(-1, out spindle) == ErrorCode.SUCCESS)
+            if (m_tcpMachine.GetMachineSpindle(-1, out spindle) == ErrorCode.ok)
             {
                 Bugout.WriteFile(DebugLevels.eTRACE,
                         "GetMachineSpindle {0}", spindle.ToString());
@@ -1234,7 +1234,7 @@ namespace CtrlrInterface.Focas
             strokeEndPosition = 0;
             // A stroke end position exists only for the wrist spindle; it is taken from the W axis
             // of the current position.
-            if (this.ActiveSpindle != eSpindleType.eWRIST)
+            if (this.ActiveSpindle != eSpindleType.Wrist)
                 return false;
 
             MachineAxes axes = new MachineAxes();
@@ -1339,7 +1339,7 @@ namespace CtrlrInterface.Focas
         public override int CheckDegreeIndex(MachineAxesEnum axis)
         {
             // NBB machines use degree index 1; all others use 0.
-            if (NCGUtility.OEM == eOEMType.NBB)
+            if (NCGUtility.OEM == eOEMType.eNBB)
             {
                 return 1;
             }

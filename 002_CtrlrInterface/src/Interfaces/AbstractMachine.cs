@@ -24,7 +24,7 @@ namespace CtrlrInterface.Interfaces
 
 		protected	double				m_lastMoveSpeed			= -100.0;
 		protected	double				m_lastMeasureSpeed		= -100.0;
-		protected	MemoryType			m_memoryType			= MemoryType.TOOL;
+		protected	MemoryType			m_memoryType			= MemoryType.None;
 
 		protected	bool				m_bConnected;
 
@@ -45,7 +45,7 @@ namespace CtrlrInterface.Interfaces
         /// <param name="value">out quantity</param>
         protected virtual void UnitsToMM(ref double value)
         {
-            if (m_droUnit.unit == MeasurementUnits.INCH)
+            if (m_droUnit.unit == MeasurementUnits.Inch)
             {
                 value *= 25.4;
             }
@@ -63,7 +63,7 @@ namespace CtrlrInterface.Interfaces
         {
             // The value -1e+20 is passed through the inch step unchanged, though it is still
             // divided by unitFactor below.
-            if (m_droUnit.unit == MeasurementUnits.INCH &&
+            if (m_droUnit.unit == MeasurementUnits.Inch &&
                 value != -1e+20)
             {
                 value /= 25.4;
@@ -126,7 +126,7 @@ namespace CtrlrInterface.Interfaces
                 double value = axesItem.Value;
 
                 // Only linear axes carry lengths; other axis types keep their value unchanged.
-                if (axesItem.Axis.KinematicsType == AxisType.LINEAR)
+                if (axesItem.Axis.KinematicsType == AxisType.linear)
                 {
                     this.UnitsToMM(ref value);
                 }
@@ -170,7 +170,7 @@ namespace CtrlrInterface.Interfaces
             {
                 double value = axesItem.Value;
 
-                if (axesItem.Axis.KinematicsType == AxisType.LINEAR)
+                if (axesItem.Axis.KinematicsType == AxisType.linear)
                 {
                     this.MMToUnits(ref value);
                 }

@@ -36,7 +36,7 @@ namespace CtrlrInterface.Interfaces
         protected int m_InteractiveVariablesBase = 100;
         protected int m_PersistedSettingsBase = 600;
         protected string m_ProbeBitString = "X0004.7 H";
-        protected tagControllerType m_ctrlrType = tagControllerType.Ctrlr_NONE;
+        protected tagControllerType m_ctrlrType = tagControllerType.none;
 
         /// <summary>
         /// Current machine make.
@@ -175,7 +175,7 @@ namespace CtrlrInterface.Interfaces
                 if (bRet)
                 {
                     this.m_bConnected = true;
-                    if (NCGUtility.OEM != eOEMType.Hexagon)
+                    if (NCGUtility.OEM != eOEMType.eSelvotro)
                     {
                         // At most three tries are made. Random.Next's upper bound is exclusive, so
                         // the value is 1 to 9999, never 0, because 0 means "no sentry". A failed
@@ -652,7 +652,7 @@ namespace CtrlrInterface.Interfaces
         {
             // Metric is stored as code 20 and anything else as 21. That code, not the enum, goes
             // to the persisted unit variable.
-            m_lastUnit = (uint)(unit == MeasurementUnits.Metric ? 20 : 21);
+            m_lastUnit = (uint)(unit == MeasurementUnits.mm ? 20 : 21);
 
             bool bRet = WriteMacroVariableDbl(
                 (short)(this.m_PersistedSettingsBase + (int)NTIFOffset.UNIT_CODE),
@@ -896,7 +896,7 @@ namespace CtrlrInterface.Interfaces
         protected KinematicsMachineAxes CreateKinematicsMachineAxes(double defaultValue = 0.0)
         {
             AxisDef[] availableAxes = MachineAPI.MachineDef.GetAvailableAxis().ToArray();
-            return new KinematicsMachineAxes(this.ActiveSpindle == eSpindleType.Undefined ? eSpindleType.Spindle1 : this.ActiveSpindle, availableAxes, defaultValue);
+            return new KinematicsMachineAxes(this.ActiveSpindle == eSpindleType.None ? eSpindleType.Main : this.ActiveSpindle, availableAxes, defaultValue);
         }
 
         /// <summary>
@@ -1095,19 +1095,19 @@ namespace CtrlrInterface.Interfaces
             
             // Only the named linear axis gets the new target. The other two keep the position just
             // read, so the move stays on one axis.
-            if (axisId == MachineAxesEnum.X_AXIS)
+            if (axisId == MachineAxesEnum.X)
             {
                 x = value;
                 MMToUnits(ref x);
                 bRet = true;
             }
-            else if (axisId == MachineAxesEnum.Y_AXIS)
+            else if (axisId == MachineAxesEnum.Y)
             {
                 y = value;
                 MMToUnits(ref y);
                 bRet = true;
             }
-            else if (axisId == MachineAxesEnum.Z_AXIS)
+            else if (axisId == MachineAxesEnum.Z)
             {
                 z = value;
                 MMToUnits(ref z);
@@ -1137,22 +1137,22 @@ namespace CtrlrInterface.Interfaces
 
             // Rotary targets share the linear move variables: A uses MOVE_POSX, B uses MOVE_POSX+1
             // and C uses MOVE_POSX+2. Axes below A_AXIS, such as no_AXIS, are skipped.
-            if (bRet && ((int)AxisID1 >= (int)MachineAxesEnum.A_AXIS))
+            if (bRet && ((int)AxisID1 >= (int)MachineAxesEnum.A))
             {
                 bRet = WriteMacroVariableDbl(
-                    (short)(m_InteractiveVariablesBase + (int)NTIFOffset.MOVE_POSX + (int)AxisID1 - (int)MachineAxesEnum.A_AXIS),
+                    (short)(m_InteractiveVariablesBase + (int)NTIFOffset.MOVE_POSX + (int)AxisID1 - (int)MachineAxesEnum.A),
                     Angle1);
             }
 
-            if (bRet && ((int)AxisID2 >= (int)MachineAxesEnum.A_AXIS))
+            if (bRet && ((int)AxisID2 >= (int)MachineAxesEnum.A))
             {
                 bRet = WriteMacroVariableDbl(
-                    (short)(m_InteractiveVariablesBase + (int)NTIFOffset.MOVE_POSX + (int)AxisID2 - (int)MachineAxesEnum.A_AXIS),
+                    (short)(m_InteractiveVariablesBase + (int)NTIFOffset.MOVE_POSX + (int)AxisID2 - (int)MachineAxesEnum.A),
                     Angle2);
             }
 
             int i = 0;
-            int startID = (int)MachineAxesEnum.A_AXIS;
+            int startID = (int)MachineAxesEnum.A;
             List<MachineAxesEnum> temp = new List<MachineAxesEnum>();
             // Every rotary axis among A, B and C that is not being moved gets 9999 in its slot, so
             // values left from an earlier request are not used as targets.
@@ -1173,10 +1173,10 @@ namespace CtrlrInterface.Interfaces
             i = 0;
             foreach (MachineAxesEnum axis in temp)
             {
-                if (bRet && ((int)axis >= (int)MachineAxesEnum.A_AXIS))
+                if (bRet && ((int)axis >= (int)MachineAxesEnum.A))
                 {
                     bRet = WriteMacroVariableDbl(
-                        (short)(m_InteractiveVariablesBase + (int)NTIFOffset.MOVE_POSX + (int)axis - (int)MachineAxesEnum.A_AXIS),
+                        (short)(m_InteractiveVariablesBase + (int)NTIFOffset.MOVE_POSX + (int)axis - (int)MachineAxesEnum.A),
                         9999);
                 }
             }
@@ -1207,7 +1207,7 @@ namespace CtrlrInterface.Interfaces
         public virtual bool MoveRotaryTable(MachineAxesEnum AxisID, double Angle, double AngularSpeed)
         {
             int opcode = (int)NTIFOpCodes.TSEARCH_TABLE;
-            return MoveRotaryAxis(opcode, AxisID, Angle, MachineAxesEnum.no_AXIS, 0, AngularSpeed);
+            return MoveRotaryAxis(opcode, AxisID, Angle, MachineAxesEnum.NONE, 0, AngularSpeed);
         }
 
         /// <summary>
@@ -1218,7 +1218,7 @@ namespace CtrlrInterface.Interfaces
         public virtual bool SearchMoveRotaryTable(MachineAxesEnum AxisID, double Angle, double AngularSpeed)
         {
             int opcode = (int)NTIFOpCodes.SEARCH_TABLE;
-            return MoveRotaryAxis(opcode, AxisID, Angle, MachineAxesEnum.no_AXIS, 0, AngularSpeed);
+            return MoveRotaryAxis(opcode, AxisID, Angle, MachineAxesEnum.NONE, 0, AngularSpeed);
         }
         #endregion
 
@@ -1655,7 +1655,7 @@ namespace CtrlrInterface.Interfaces
                     ref status);
                 // A busy slave program is not interrupted, and false is returned without writing
                 // the opcode.
-                if (status == (int)SlaveState.BUSY)
+                if (status == (int)SlaveState.EXECUTE)
                 {
                     return false;
                 }
@@ -2114,7 +2114,7 @@ namespace CtrlrInterface.Interfaces
         #region Tool Offset
 
         // MachineErrors - PR511SW
-        protected Utilities.ErrorCode m_machineError = Utilities.ErrorCode.None;
+        protected Utilities.ErrorCode m_machineError = Utilities.ErrorCode.ok;
         public Utilities.ErrorCode MachineError { get { return m_machineError; } set { m_machineError = value; } }
 
         public bool SupportManualPoint
@@ -2310,7 +2310,7 @@ namespace CtrlrInterface.Interfaces
             {
                 if (isMilli)
                 {
-                    unit.unit = MeasurementUnits.Metric;
+                    unit.unit = MeasurementUnits.mm;
                 }
                 else
                 {
@@ -2422,7 +2422,7 @@ namespace CtrlrInterface.Interfaces
                 bRet = true;
             }
 
-            MemoryType memType = MemoryType.ZeroOffset2;
+            MemoryType memType = MemoryType.None;
             GetToolSettings(ref memType);
             this.m_memoryType = memType;
             Bugout.WriteFile(DebugLevels.Information,
@@ -2539,7 +2539,7 @@ namespace CtrlrInterface.Interfaces
             int op_code = bSearch ? -1 : 1; // If true (-1 = BSEARCH, 1 = MEASURE)
 
             bool bRet = WriteMacroVariableDbl(
-                (short)(this.m_InteractiveVariablesBase + (int)NTIFOffset.MOVE_POSX + (int)AxisID - (int)MachineAxesEnum.A_AXIS),
+                (short)(this.m_InteractiveVariablesBase + (int)NTIFOffset.MOVE_POSX + (int)AxisID - (int)MachineAxesEnum.A),
                 angle);
 
             if (bRet)
@@ -2564,7 +2564,7 @@ namespace CtrlrInterface.Interfaces
         protected void CleanUnusedRotaryAxes(MachineAxesEnum AxisID)
         {
             int i = 0;
-            int startID = (int)MachineAxesEnum.A_AXIS;
+            int startID = (int)MachineAxesEnum.A;
             List<MachineAxesEnum> temp = new List<MachineAxesEnum>();
             while (i < 3)
             {
@@ -2584,10 +2584,10 @@ namespace CtrlrInterface.Interfaces
             {
                 // Each rotary slot other than the measured axis gets 9999, using the same slot
                 // layout as MoveRotaryAxis.
-                if ((int)axis >= (int)MachineAxesEnum.A_AXIS)
+                if ((int)axis >= (int)MachineAxesEnum.A)
                 {
                     WriteMacroVariableDbl(
-                        (short)(m_InteractiveVariablesBase + (int)NTIFOffset.MOVE_POSX + (int)axis - (int)MachineAxesEnum.A_AXIS),
+                        (short)(m_InteractiveVariablesBase + (int)NTIFOffset.MOVE_POSX + (int)axis - (int)MachineAxesEnum.A),
                         9999);
                 }
             }
@@ -2612,7 +2612,7 @@ namespace CtrlrInterface.Interfaces
 
         public virtual bool GetMachineSpindle(out eSpindleType spindle)
         {
-            spindle = eSpindleType.Spindle1;
+            spindle = eSpindleType.Main;
             return false;
         }
 

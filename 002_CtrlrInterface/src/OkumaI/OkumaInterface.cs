@@ -40,7 +40,7 @@ namespace CtrlrInterface.OkumaI
         /// </summary>
         public OkumaInterface()
         {
-            MachineDef mdef = MachineAPI.get_MachineDef();
+            MachineDef mdef = MachineAPI.MachineDef;
             if (mdef != null) 
             {
                 m_monitorMacro = mdef.MonitorMacro;
@@ -181,7 +181,7 @@ namespace CtrlrInterface.OkumaI
             unit = new MeasurementUnit();
 
             double factor = 1;
-            MeasurementUnits myUnits = MeasurementUnits.Millimeter;
+            MeasurementUnits myUnits = MeasurementUnits.mm;
             int reported = -1;
             try
             {
@@ -198,19 +198,19 @@ namespace CtrlrInterface.OkumaI
             {
                 case 0:
                     factor = 1.0;
-                    myUnits = MeasurementUnits.Millimeter;
+                    myUnits = MeasurementUnits.mm;
                     break;
                 case 1:
                     factor = 0.01;
-                    myUnits = MeasurementUnits.Millimeter;
+                    myUnits = MeasurementUnits.mm;
                     break;
                 case 2:
                     factor = 0.001;
-                    myUnits = MeasurementUnits.Millimeter;
+                    myUnits = MeasurementUnits.mm;
                     break;
                 case 3:
                     factor = 0.0001;
-                    myUnits = MeasurementUnits.Millimeter;
+                    myUnits = MeasurementUnits.mm;
                     break;
                 case 4:
                     myUnits = MeasurementUnits.Inch;
@@ -459,16 +459,16 @@ namespace CtrlrInterface.OkumaI
             {
                 switch (type)
                 {
-                    case ToolOffsetType.WearLen:
+                    case ToolOffsetType.WearLength:
                         value = tools.GetToolLengthWearOffset(toolNumber);
                         break;
-                    case ToolOffsetType.GeomRad:
+                    case ToolOffsetType.GeoRadius:
                         value = tools.GetCutterRCompOffset(toolNumber);
                         break;
-                    case ToolOffsetType.GeomLen:
+                    case ToolOffsetType.GeoLength:
                         value = tools.GetToolLengthOffset(toolNumber);
                         break;
-                    case ToolOffsetType.WearRad:
+                    case ToolOffsetType.WearRadius:
                         value = tools.GetCutterRCompWearOffset(toolNumber);
                         break;
                 }
@@ -493,8 +493,8 @@ namespace CtrlrInterface.OkumaI
             double wearLen = 0.0;
             double geomRad = 0.0;
             double wearRad = 0.0;
-            bool success1 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.GeomLen, ref geomLen);
-            bool success2 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.WearLen, ref wearLen);
+            bool success1 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.GeoLength, ref geomLen);
+            bool success2 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.WearLength, ref wearLen);
             SupportInterface.ToolOffsetTypeB typeB = (SupportInterface.ToolOffsetTypeB)tofsData;
             typeB.GeomLength = geomLen;
             typeB.WearLength = wearLen;
@@ -526,16 +526,16 @@ namespace CtrlrInterface.OkumaI
             {
                 switch (type)
                 {
-                    case ToolOffsetType.WearLen:
+                    case ToolOffsetType.WearLength:
                         tools.SetToolLengthWearOffset(toolnumberI, tofsData.Value);
                         break;
-                    case ToolOffsetType.GeomRad:
+                    case ToolOffsetType.GeoRadius:
                         tools.SetCutterRCompOffset(toolnumberI, tofsData.Value);
                         break;
-                    case ToolOffsetType.GeomLen:
+                    case ToolOffsetType.GeoLength:
                         tools.SetToolLengthOffset(toolnumberI, tofsData.Value);
                         break;
-                    case ToolOffsetType.WearRad:
+                    case ToolOffsetType.WearRadius:
                         tools.SetCutterRCompWearOffset(toolnumberI, tofsData.Value);
                         break;
                 }

@@ -148,7 +148,7 @@ namespace CtrlrInterface.OkumaI
             double unitFactor = 1.0;
 
             // Metric is the fallback reported when the read throws.
-            MeasurementUnits tempUnit = MeasurementUnits.Metric;
+            MeasurementUnits tempUnit = MeasurementUnits.mm;
 
             double value = 0;
 
@@ -233,7 +233,7 @@ namespace CtrlrInterface.OkumaI
             // takes the vertical path.
             GetMachineName(out sysInfo.machineName);
 
-            sysInfo.toolOffsetMemoryType = MemoryType.file;
+            sysInfo.toolOffsetMemoryType = MemoryType.File;
 
             // This must run after GetMachineName, because the horizontal or vertical choice
             // depends on sysInfo.machineName.
@@ -1266,13 +1266,13 @@ namespace CtrlrInterface.OkumaI
                 //78 = Rotary Table XX Angle Degree Index
                 switch (axis)
                 {
-                    case MachineAxesEnum.roa:
+                    case MachineAxesEnum.A:
                         subScript = 2;
                         break;
-                    case MachineAxesEnum.rob:
+                    case MachineAxesEnum.B:
                         subScript = 3;
                         break;
-                    case MachineAxesEnum.roc:
+                    case MachineAxesEnum.C:
                         subScript = 4;
                         break;
                 }

@@ -132,7 +132,7 @@ namespace CtrlrInterface.OkumaI
             unit = new MeasurementUnit();
 
             double unitFactor = 1.0;
-            MeasurementUnits unitValue = MeasurementUnits.Millimeters;
+            MeasurementUnits unitValue = MeasurementUnits.mm;
 
             double tmpUit = 0;
             try
@@ -1055,11 +1055,11 @@ namespace CtrlrInterface.OkumaI
                 // value untouched but still returns true.
                 switch (type)
                 {
-                    case ToolOffsetType.WearLengthZ:
+                    case ToolOffsetType.WearZ:
                         majorIndex = 3803;
                         value = m_ospApiData.GetByStringToDouble((short)tmpFlag, majorIndex, subIndex, style, minorIndex);
                         break;
-                    case ToolOffsetType.GeometryLengthZ:
+                    case ToolOffsetType.GeoZ:
                         majorIndex = 3616;
                         value = m_ospApiData.GetByStringToDouble((short)tmpFlag, majorIndex, subIndex, style, minorIndex);
                         break;
@@ -1084,9 +1084,9 @@ namespace CtrlrInterface.OkumaI
         public override bool GetToolOffset(eToolTableType tableType, ref ToolOffsetData tofsData)
         {
             double l = 0, r = 0;
-            bool ret1 = this.GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.GeometryLengthZ, ref l);
+            bool ret1 = this.GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.GeoZ, ref l);
 
-            bool ret = this.GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.WearLengthZ, ref r);
+            bool ret = this.GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.WearZ, ref r);
 
             // tofsData must be a ToolOffsetTypeB, or this cast throws. Radius fields are forced to
             // 0 because only the length is used on this axis.
@@ -1123,11 +1123,11 @@ namespace CtrlrInterface.OkumaI
                 short minorIndex = 3;
                 switch (type)
                 {
-                    case ToolOffsetType.WearLengthZ:
+                    case ToolOffsetType.WearZ:
                         majorIndex = 3803;
                         m_ospApiData.SetByStringByDouble((short)tmpFlag, majorIndex, subIndex, style, minorIndex, tofsData.Value);
                         break;
-                    case ToolOffsetType.GeometryLengthZ:
+                    case ToolOffsetType.GeoZ:
                         // Geometry writes are skipped on purpose. The method still returns true,
                         // so callers cannot tell from the result that nothing was written.
                         break;  //  reserved for vmt - don't allow geometry sets

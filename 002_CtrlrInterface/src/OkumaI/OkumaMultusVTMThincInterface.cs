@@ -118,7 +118,7 @@ namespace CtrlrInterface.OkumaI
             bool ret = false;
             unit = new MeasurementUnit();
             double unitFactor = 1.0;
-            MeasurementUnits thisUnit = MeasurementUnits.INCH;
+            MeasurementUnits thisUnit = MeasurementUnits.Inch;
             int u = -1;
             try
             {
@@ -136,35 +136,35 @@ namespace CtrlrInterface.OkumaI
             {
                 case 0:
                     unitFactor = 1.0;
-                    thisUnit = MeasurementUnits.INCH;
+                    thisUnit = MeasurementUnits.Inch;
                     break;
                 // Code 1 maps to INCH with factor 0.01. Codes 2 and 3 shrink the factor by ten
                 // each step, down to 0.0001.
                 case 1:
                     unitFactor = 0.01;
-                    thisUnit = MeasurementUnits.INCH;
+                    thisUnit = MeasurementUnits.Inch;
                     break;
                 case 2:
                     unitFactor = 0.001;
-                    thisUnit = MeasurementUnits.INCH;
+                    thisUnit = MeasurementUnits.Inch;
                     break;
                 case 3:
                     unitFactor = 0.0001;
-                    thisUnit = MeasurementUnits.INCH;
+                    thisUnit = MeasurementUnits.Inch;
                     break;
                 case 4:
                     unitFactor = 1.0;
-                    thisUnit = MeasurementUnits.MM;
+                    thisUnit = MeasurementUnits.mm;
                     break;
                 // The metric codes 5 and 6 use factors 0.0001 and 0.00001. There is no 0.01 or
                 // 0.001 metric step.
                 case 5:
                     unitFactor = 0.0001;
-                    thisUnit = MeasurementUnits.MM;
+                    thisUnit = MeasurementUnits.mm;
                     break;
                 case 6:
                     unitFactor = 0.00001;
-                    thisUnit = MeasurementUnits.MM;
+                    thisUnit = MeasurementUnits.mm;
                     break;
                 default:
                     ret = false;
@@ -446,10 +446,10 @@ namespace CtrlrInterface.OkumaI
                 // Types other than WEAR and GEOM leave value untouched but still return true.
                 switch (type)
                 {
-                    case ToolOffsetType.WEAR:
+                    case ToolOffsetType.WearLength:
                         value = m_toolsObj.GetToolWearOffset(toolNum, ToolWearOffsetAxisIndexEnum.AxisZInToolOffsetCoord, ToolEdgeEnum.Default, ToolCuttingPositionEnum.Default);
                         break;
-                    case ToolOffsetType.GEOM:
+                    case ToolOffsetType.GeoLength:
                         value = m_toolsObj.GetToolOffset(toolNum, ToolOffsetAxisIndexEnum.AxisZInToolOffsetCoord, ToolEdgeEnum.Default, ToolCuttingPositionEnum.Default);
                         break;
                     default:
@@ -471,8 +471,8 @@ namespace CtrlrInterface.OkumaI
             double geom = 0.0, wear = 0.0;
             // Both geometry and wear are read even if the first read fails. The result is true
             // only when both succeed.
-            bool ret1 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.GEOM, ref geom);
-            bool ret2 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.WEAR, ref wear);
+            bool ret1 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.GeoLength, ref geom);
+            bool ret2 = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.WearLength, ref wear);
             // This cast throws InvalidCastException unless tofsData is really a ToolOffsetTypeB.
             ToolOffsetTypeB tofsData2 = (ToolOffsetTypeB)tofsData;
             tofsData2.GeomLength = geom;
@@ -497,10 +497,10 @@ namespace CtrlrInterface.OkumaI
                 // Types other than WEAR and GEOM write nothing but still return true.
                 switch (type)
                 {
-                    case ToolOffsetType.WEAR:
+                    case ToolOffsetType.WearLength:
                         m_toolsObj.SetToolWearOffset(toolNum, ToolWearOffsetAxisIndexEnum.AxisZInToolOffsetCoord, ToolEdgeEnum.Default, ToolCuttingPositionEnum.Default, tofsData.Value);
                         break;
-                    case ToolOffsetType.GEOM:
+                    case ToolOffsetType.GeoLength:
                         m_toolsObj.SetToolOffset(toolNum, ToolOffsetAxisIndexEnum.AxisZInToolOffsetCoord, ToolEdgeEnum.Default, ToolCuttingPositionEnum.Default, tofsData.Value);
                         break;
                     default:

@@ -47,7 +47,7 @@ namespace CtrlrInterface.OkumaI
 
         public OkumaRemoteInterface()
         {
-            MachineDef machineDef = MachineDef.MachineAPI.get_MachineDef();
+            MachineDef machineDef = MachineAPI.MachineDef;
             if (machineDef != null)
             {
                 this.m_monitorMacro = machineDef.MonitorMacro;
@@ -280,15 +280,15 @@ namespace CtrlrInterface.OkumaI
                     break;
                 case 4:
                     num = 1.0;
-                    none = MeasurementUnits.inch;
+                    none = MeasurementUnits.Inch;
                     break;
                 case 5:
                     num = 0.0001;
-                    none = MeasurementUnits.inch;
+                    none = MeasurementUnits.Inch;
                     break;
                 case 6:
                     num = 1E-05;
-                    none = MeasurementUnits.inch;
+                    none = MeasurementUnits.Inch;
                     break;
                 default:
                     flag = false;
@@ -510,10 +510,10 @@ namespace CtrlrInterface.OkumaI
                     case ToolOffsetType.WearLength:
                         value = m_toolsObj.GetToolLengthWearOffset(num);
                         break;
-                    case ToolOffsetType.GeomRadius:
+                    case ToolOffsetType.GeoRadius:
                         value = m_toolsObj.GetCutterRCompOffset(num);
                         break;
-                    case ToolOffsetType.GeomLength:
+                    case ToolOffsetType.GeoLength:
                         value = m_toolsObj.GetToolLengthOffset(num);
                         break;
                     case ToolOffsetType.WearRadius:
@@ -536,7 +536,7 @@ namespace CtrlrInterface.OkumaI
             // The value returned by the GeomLength read is stored into GeomLength, and the
             // WearLength read into WearLength. Radius values are always reported as 0. The cast
             // requires tofsData to actually be a ToolOffsetTypeB, otherwise it throws.
-            bool rad = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.GeomLength, ref wearlen);
+            bool rad = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.GeoLength, ref wearlen);
             bool len = GetToolOffset(tofsData.toolOffsetNumber, ToolOffsetType.WearLength, ref radius);
             ToolOffsetTypeB tofs = (ToolOffsetTypeB)tofsData;
             tofs.GeomLength = wearlen;
@@ -565,10 +565,10 @@ namespace CtrlrInterface.OkumaI
                     case ToolOffsetType.WearLength:
                         m_toolsObj.SetToolLengthWearOffset(portNum, tofsData.Value);
                         break;
-                    case ToolOffsetType.GeomRadius:
+                    case ToolOffsetType.GeoRadius:
                         m_toolsObj.SetCutterRCompOffset(portNum, tofsData.Value);
                         break;
-                    case ToolOffsetType.GeomLength:
+                    case ToolOffsetType.GeoLength:
                         m_toolsObj.SetToolLengthOffset(portNum, tofsData.Value);
                         break;
                     case ToolOffsetType.WearRadius:

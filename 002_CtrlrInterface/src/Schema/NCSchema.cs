@@ -242,7 +242,7 @@ namespace CtrlrInterface.Schema {
 
         public static Utilities.eToolTableType Convert(ToolTableType tabletype)
         {
-            Utilities.eToolTableType tableTypeNC = Utilities.eToolTableType.ToolOffset;
+            Utilities.eToolTableType tableTypeNC = Utilities.eToolTableType.EIAToolOffset;
             if (tabletype == ToolTableType.MazatrolToolData)
             {
                 tableTypeNC = Utilities.eToolTableType.MazatrolToolData;
@@ -264,7 +264,7 @@ namespace CtrlrInterface.Schema {
 
         public static MeasurementUnits Convert(UnitType unit)
         {
-            MeasurementUnits unitNC = MeasurementUnits.MM;
+            MeasurementUnits unitNC = MeasurementUnits.mm;
             if (unit == UnitType.Inch)
             {
                 unitNC = MeasurementUnits.Inch;
@@ -324,7 +324,7 @@ namespace CtrlrInterface.Schema {
 
         public static MachineAxesEnum Convert(MachineAxesID memtype)
         {
-            MachineAxesEnum memTypeNC = MachineAxesEnum.None;
+            MachineAxesEnum memTypeNC = MachineAxesEnum.NONE;
             switch (memtype)
             {
                 case MachineAxesID.X:
@@ -460,7 +460,7 @@ namespace CtrlrInterface.Schema {
                     typeNC = AxisType.wrist;
                     break;
                 case AxisTypes.None:
-                    typeNC = AxisType.None;
+                    typeNC = AxisType.none;
                     break;
             }
 
@@ -481,7 +481,7 @@ namespace CtrlrInterface.Schema {
                 case AxisType.wrist:
                     typeNC = AxisTypes.wrist;
                     break;
-                case AxisType.None:
+                case AxisType.none:
                     typeNC = AxisTypes.None;
                     break;
             }
@@ -491,32 +491,32 @@ namespace CtrlrInterface.Schema {
 
         public static eConnectType ConvertGroupType(GroupTypes type)
         {
-            eConnectType typeNC = eConnectType.Main_Spindle;
+            eConnectType typeNC = eConnectType.MainSpindle;
             switch (type)
             {
                 case GroupTypes.Main_Spindle:
-                    typeNC = eConnectType.Main_Spindle;
+                    typeNC = eConnectType.MainSpindle;
                     break;
                 case GroupTypes.Sub_Spindle:
-                    typeNC = eConnectType.Sub_Spindle;
+                    typeNC = eConnectType.SubSpindle;
                     break;
                 case GroupTypes.Lower_Turret:
-                    typeNC = eConnectType.Lower_Turret;
+                    typeNC = eConnectType.LowerTurret;
                     break;
                 case GroupTypes.Upper_Turret:
-                    typeNC = eConnectType.Upper_Turret;
+                    typeNC = eConnectType.UpperTurret;
                     break;
                 case GroupTypes.Inter_Changeable_Head:
-                    typeNC = eConnectType.Inter_Changeable_Head;
+                    typeNC = eConnectType.InterChangeableHead;
                     break;
                 case GroupTypes.Primary_Axis:
-                    typeNC = eConnectType.Primary_Axis;
+                    typeNC = eConnectType.PrimaryAxis;
                     break;
                 case GroupTypes.Table:
                     typeNC = eConnectType.Table;
                     break;
                 case GroupTypes.Auxiliary_Axis:
-                    typeNC = eConnectType.Auxiliary_Axis;
+                    typeNC = eConnectType.AuxiliaryAxis;
                     break;
                 default:
                     typeNC = eConnectType.Unknown;
@@ -532,28 +532,28 @@ namespace CtrlrInterface.Schema {
             GroupTypes typeNC = GroupTypes.Main_Spindle;
             switch (type)
             {
-                case eConnectType.Main_Spindle:
+                case eConnectType.MainSpindle:
                     typeNC = GroupTypes.Main_Spindle;
                     break;
-                case eConnectType.Sub_Spindle:
+                case eConnectType.SubSpindle:
                     typeNC = GroupTypes.Sub_Spindle;
                     break;
-                case eConnectType.Lower_Turret:
+                case eConnectType.LowerTurret:
                     typeNC = GroupTypes.Lower_Turret;
                     break;
-                case eConnectType.Upper_Turret:
+                case eConnectType.UpperTurret:
                     typeNC = GroupTypes.Upper_Turret;
                     break;
-                case eConnectType.Inter_Changeable_Head:
+                case eConnectType.InterChangeableHead:
                     typeNC = GroupTypes.Inter_Changeable_Head;
                     break;
-                case eConnectType.Primary_Axis:
+                case eConnectType.PrimaryAxis:
                     typeNC = GroupTypes.Primary_Axis;
                     break;
                 case eConnectType.Table:
                     typeNC = GroupTypes.Table;
                     break;
-                case eConnectType.Auxiliary_Axis:
+                case eConnectType.AuxiliaryAxis:
                     typeNC = GroupTypes.Auxiliary_Axis;
                     break;
                 case eConnectType.Unknown:
@@ -566,17 +566,17 @@ namespace CtrlrInterface.Schema {
 
         public static eTableType ConvertTableType(TableTypes type)
         {
-            eTableType typeNC = eTableType.Single_Table;
+            eTableType typeNC = eTableType.SingleTable;
             switch (type)
             {
                 case TableTypes.Single_Table:
-                    typeNC = eTableType.Single_Table;
+                    typeNC = eTableType.SingleTable;
                     break;
                 case TableTypes.Stacked_Table:
-                    typeNC = eTableType.Stacked_Table;
+                    typeNC = eTableType.StackedTable;
                     break;
                 case TableTypes.Dual_Table:
-                    typeNC = eTableType.Dual_Table;
+                    typeNC = eTableType.DualTable;
                     break;
             }
 
@@ -588,13 +588,13 @@ namespace CtrlrInterface.Schema {
             TableTypes typeNC = TableTypes.Single_Table;
             switch (type)
             {
-                case eTableType.Single_Table:
+                case eTableType.SingleTable:
                     typeNC = TableTypes.Single_Table;
                     break;
-                case eTableType.Stacked_Table:
+                case eTableType.StackedTable:
                     typeNC = TableTypes.Stacked_Table;
                     break;
-                case eTableType.Dual_Table:
+                case eTableType.DualTable:
                     typeNC = TableTypes.Dual_Table;
                     break;
             }
@@ -637,17 +637,17 @@ namespace CtrlrInterface.Schema {
 
         public static Utilities.eGSystemType Convert(GSystemType gCode)
         {
-            Utilities.eGSystemType gSystem = Utilities.eGSystemType.G_A;
+            Utilities.eGSystemType gSystem = Utilities.eGSystemType.A;
             switch (gCode)
             {
                 case GSystemType.A:
-                    gSystem = Utilities.eGSystemType.G_A;
+                    gSystem = Utilities.eGSystemType.A;
                     break;
                 case GSystemType.B:
-                    gSystem = Utilities.eGSystemType.G_B;
+                    gSystem = Utilities.eGSystemType.B;
                     break;
                 case GSystemType.C:
-                    gSystem = Utilities.eGSystemType.G_C;
+                    gSystem = Utilities.eGSystemType.C;
                     break;
             }
 
@@ -658,13 +658,13 @@ namespace CtrlrInterface.Schema {
             GSystemType gSystem = GSystemType.A;
             switch (gCode)
             {
-                case Utilities.eGSystemType.G_A:
+                case Utilities.eGSystemType.A:
                     gSystem = GSystemType.A;
                     break;
-                case Utilities.eGSystemType.G_B:
+                case Utilities.eGSystemType.B:
                     gSystem = GSystemType.B;
                     break;
-                case Utilities.eGSystemType.G_C:
+                case Utilities.eGSystemType.C:
                     gSystem = GSystemType.C;
                     break;
             }

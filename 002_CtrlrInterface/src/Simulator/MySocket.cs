@@ -137,7 +137,7 @@ namespace CtrlrInterface.Simulator
             int iCount = toolOffsetLine.Length;
             for (int i = 0; i < 13; i++)
             {
-                if (iCount > i + 1 && NCConvert.StringToInt(toolOffsetLine[i + 1], out bStatus) == (int)ErrorCode.None)
+                if (iCount > i + 1 && NCConvert.StringToInt(toolOffsetLine[i + 1], out bStatus) == (int)ErrorCode.ok)
                     toolDatas[i] = Convert.ToDouble(toolOffsetLine[i + 1], CultureInfo.InvariantCulture);
                 else
                     toolDatas[i] = 0;
@@ -178,19 +178,19 @@ namespace CtrlrInterface.Simulator
                 double[] toolDatas = GetToolOffset();
                 if (IsMonitorOn)
                 {
-                    toolValues.Add(ToolOffsetType.Geometry, toolDatas[0]);
-                    toolValues.Add(ToolOffsetType.Wear, toolDatas[1]);
+                    toolValues.Add(ToolOffsetType.GeoLength, toolDatas[0]);
+                    toolValues.Add(ToolOffsetType.WearLength, toolDatas[1]);
                     toolValues.Add(ToolOffsetType.GeoRadius, toolDatas[2]);
                     toolValues.Add(ToolOffsetType.WearRadius, toolDatas[3]);
-                    toolValues.Add(ToolOffsetType.PositionX, toolDatas[4]);
-                    toolValues.Add(ToolOffsetType.PositionY, toolDatas[5]);
-                    toolValues.Add(ToolOffsetType.PositionZ, toolDatas[6]);
+                    toolValues.Add(ToolOffsetType.GeoX, toolDatas[4]);
+                    toolValues.Add(ToolOffsetType.GeoY, toolDatas[5]);
+                    toolValues.Add(ToolOffsetType.GeoZ, toolDatas[6]);
                     toolValues.Add(ToolOffsetType.PositionB, toolDatas[7]);
                     toolValues.Add(ToolOffsetType.PositionC, toolDatas[8]);
                     toolValues.Add(ToolOffsetType.ShankLength, toolDatas[9]);
                     toolValues.Add(ToolOffsetType.ShankDiameter, toolDatas[10]);
                     toolValues.Add(ToolOffsetType.FlutLength, toolDatas[11]);
-                    toolValues.Add(ToolOffsetType.ToolLength, toolDatas[12]);
+                    toolValues.Add(ToolOffsetType.Length, toolDatas[12]);
                 }
             }
             return IsMonitorOn;
@@ -377,7 +377,7 @@ namespace CtrlrInterface.Simulator
         string m_readBuffer = "";
         int ReadCount = 500;
         int m_waitTime = 1000;
-        eMachineState m_MachineState = eMachineState.READY;
+        eMachineState m_MachineState = eMachineState.idle;
         string m_activeGCode = string.Empty;
         public bool SendLine(string line)
         {
@@ -703,11 +703,11 @@ namespace CtrlrInterface.Simulator
                                                 // State 0 is read as ready, 1 and 2 as running, and
                                                 // any other value as non-running.
                                                 if (status == 0)
-                                                    m_MachineState = eMachineState.READY;
+                                                    m_MachineState = eMachineState.idle;
                                                 else if (status == 1 || status == 2)
-                                                    m_MachineState = eMachineState.RUNNING;
+                                                    m_MachineState = eMachineState.Running;
                                                 else
-                                                    m_MachineState = eMachineState.NONRUN;
+                                                    m_MachineState = eMachineState.idle;
                                                 Monitor.Pulse(lockObject);
                                             }
                                         }
@@ -721,8 +721,8 @@ namespace CtrlrInterface.Simulator
                                         {
                                             // The first field is an error code. The value in the
                                             // second field is kept only when that code is
-                                            // ErrorCode.None, and -1 is stored otherwise.
-                                            if (NCConvert.StringToInt(lastOpLine[0], out bSuccess) == (int)ErrorCode.None)
+                                            // ErrorCode.ok, and -1 is stored otherwise.
+                                            if (NCConvert.StringToInt(lastOpLine[0], out bSuccess) == (int)ErrorCode.ok)
                                                 m_lastop = NCConvert.StringToInt(lastOpLine[1], out bSuccess);
                                             else
                                                 m_lastop = -1;
@@ -736,7 +736,7 @@ namespace CtrlrInterface.Simulator
                                         string[] opcodeline = msg.Text.Split(' ');
                                         lock (lockObject)
                                         {
-                                            if (NCConvert.StringToInt(opcodeline[0], out bSuccess) == (int)ErrorCode.None)
+                                            if (NCConvert.StringToInt(opcodeline[0], out bSuccess) == (int)ErrorCode.ok)
                                                 m_opcode = NCConvert.StringToInt(opcodeline[1], out bSuccess);
                                             else
                                                 m_opcode = -1;
@@ -750,7 +750,7 @@ namespace CtrlrInterface.Simulator
                                         string[] statusline = msg.Text.Split(' ');
                                         lock (lockObject)
                                         {
-                                            if (NCConvert.StringToInt(statusline[0], out bSuccess) == (int)ErrorCode.None)        // Read and store the status
+                                            if (NCConvert.StringToInt(statusline[0], out bSuccess) == (int)ErrorCode.ok)        // Read and store the status
                                                 m_status = NCConvert.StringToInt(statusline[1], out bSuccess);
                                             else
                                                 m_status = -1;
@@ -823,14 +823,14 @@ namespace CtrlrInterface.Simulator
                                 case CommFunc.readVariable:
                                     {
                                         bool bSuccess;
-                                        ErrorCode errorCode = ErrorCode.None;
+                                        ErrorCode errorCode = ErrorCode.ok;
                                         char[] seperators = {' '};
                                         string[] variableLine = msg.Text.Split(seperators);
                                         errorCode = (ErrorCode)NCConvert.StringToInt(variableLine[0], out bSuccess);
                                         // A failed read or an error code stores nothing. These
                                         // replies never pulse lockObject, so a waiting
                                         // GetMacroVarible wakes only on some other reply.
-                                        if (!bSuccess || errorCode != ErrorCode.None)
+                                        if (!bSuccess || errorCode != ErrorCode.ok)
                                             break;
                                         int variableIndex = Convert.ToInt32(variableLine[1]);
                                         m_ReadVariable = Convert.ToDouble(variableLine[2], format);

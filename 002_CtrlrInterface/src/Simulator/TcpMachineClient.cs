@@ -104,7 +104,7 @@ namespace CtrlrInterface.Simulator
         /// <returns></returns>
         public ErrorCode Connect(string connstg)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
 
             // An existing connected socket is reused. A socket that exists but is not connected is
             // closed before a new one is built, so only one socket is ever held.
@@ -112,7 +112,7 @@ namespace CtrlrInterface.Simulator
             {
                 if (m_pSocket.Connected)
                 {
-                    return CommonTypes.ErrorCode.NO_ERROR;
+                    return CommonTypes.ErrorCode.ok;
                 }
                 m_pSocket.Disconnect();
             }
@@ -134,7 +134,7 @@ namespace CtrlrInterface.Simulator
             {
                 if (m_pSocket.Connected)
                 {
-                    r = CommonTypes.ErrorCode.NO_ERROR;
+                    r = CommonTypes.ErrorCode.ok;
                     break;
                 }
                 else
@@ -143,7 +143,7 @@ namespace CtrlrInterface.Simulator
                     System.Threading.Thread.Sleep(200);
                 }
             }
-            if (r != CommonTypes.ErrorCode.NO_ERROR)
+            if (r != CommonTypes.ErrorCode.ok)
             {
                 m_pSocket.Disconnect();
             }
@@ -174,7 +174,7 @@ namespace CtrlrInterface.Simulator
                 // and makes a second Disconnect do nothing.
                 m_pSocket = null;
             }
-            return ErrorCode.NO_ERROR;
+            return ErrorCode.ok;
         }
 
         public bool IsConnected()
@@ -198,7 +198,7 @@ namespace CtrlrInterface.Simulator
 
         public ErrorCode GetStatus(int tag, ref int status)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             MachineMsg msg = new MachineMsg(CommFunc.status, tag, "");
             // m_pSocket is used here without a null check. Calling this before Connect throws
             // NullReferenceException, as do most senders below. Only a few methods
@@ -206,7 +206,7 @@ namespace CtrlrInterface.Simulator
             // state getters) check for null.
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             // The reply is read even when the send failed. In that case status keeps whatever the
             // socket reports, while the return value stays ERROR.
@@ -216,41 +216,41 @@ namespace CtrlrInterface.Simulator
 
         public ErrorCode GetMonitorRunningStatus(int tag, ref bool isRunning)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
 
             MachineMsg msg = new MachineMsg(CommFunc.getMonitorRunningStatus, tag, "");
             if (m_pSocket != null && m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             if (m_pSocket != null && m_pSocket.GetMonitorRunningStatus(ref isRunning))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
 
         public ErrorCode GetUnit(int tag, ref MeasurementUnits unit)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             long Rval = -1;
             MachineMsg msg = new MachineMsg(CommFunc.inchMMStatus, tag, "");
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
-            if (r == CommonTypes.ErrorCode.NO_ERROR)
+            if (r == CommonTypes.ErrorCode.ok)
             {
                 if (m_pSocket.GetUnit(ref Rval))
                 {
                     // A reply of 0 means metric, and any other value means inch. unit is left
                     // unchanged if the reply cannot be read.
-                    unit = (Rval == 0) ? MeasurementUnits.METRIC : MeasurementUnits.INCH;
-                    r = CommonTypes.ErrorCode.NO_ERROR;
+                    unit = (Rval == 0) ? MeasurementUnits.mm : MeasurementUnits.Inch;
+                    r = CommonTypes.ErrorCode.ok;
                 }
                 else
                 {
-                    r = CommonTypes.ErrorCode.ERROR;
+                    r = CommonTypes.ErrorCode.Failed_to_execute_command;
                 }
             }
             return r;
@@ -258,12 +258,12 @@ namespace CtrlrInterface.Simulator
 
         public ErrorCode GetCurrentTool(int tag, ref int toolPocket)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             int pocket = -1;
             MachineMsg msg = new MachineMsg(CommFunc.getCurrentTool, tag, "");
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             if (m_pSocket.GetCurrentTool(ref pocket))
             {
@@ -272,7 +272,7 @@ namespace CtrlrInterface.Simulator
                 if (pocket > -1)
                 {
                     toolPocket = pocket;
-                    r = CommonTypes.ErrorCode.NO_ERROR;
+                    r = CommonTypes.ErrorCode.ok;
                 }
             }
             return r;
@@ -280,14 +280,14 @@ namespace CtrlrInterface.Simulator
 
         public ErrorCode CheckExecuteProgramForSlaveMode(int tag, ref string programName)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
 
             string name = "";
             programName = "";
             MachineMsg msg = new MachineMsg(CommFunc.checkExecuteProgramForSlaveMode, tag, "");
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             if (m_pSocket.CheckExecuteProgramForSlaveMode(ref name))
             { // name is empty string "" if nothing running
@@ -296,7 +296,7 @@ namespace CtrlrInterface.Simulator
                 if (name != "")
                 {  // should be an actual program name
                     programName = name;
-                    r = CommonTypes.ErrorCode.NO_ERROR;
+                    r = CommonTypes.ErrorCode.ok;
                 }
             }
             return r;
@@ -304,30 +304,30 @@ namespace CtrlrInterface.Simulator
 
         public ErrorCode GetOpcodei(int tag, ref long val)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             MachineMsg msg = new MachineMsg(CommFunc.getOpcodei, tag, "");
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             if (m_pSocket.GetOpcodei(ref val))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
 
         public ErrorCode GetLastOp(int tag, ref long val)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             MachineMsg msg = new MachineMsg(CommFunc.getLastOp, tag, "");
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             if (m_pSocket.GetLastOp(ref val))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
@@ -340,7 +340,7 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.getPosition, tag, "");
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             m_pSocket.GetPosition(ref axes);
             return r;
@@ -352,7 +352,7 @@ namespace CtrlrInterface.Simulator
 
         public ErrorCode GetWorkOffset(int tag, string gcode, ref MachineAxes axes)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             string updateFsWorkOffsetParams = "";
             // The trailing space ends the single work-offset argument for the remote parser.
             updateFsWorkOffsetParams = Convert2SiemenseWorkOffset(gcode) + " ";
@@ -360,7 +360,7 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.getWorkOffset, tag, updateFsWorkOffsetParams);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             m_pSocket.GetWorkOffset(ref axes);
             return r;
@@ -368,7 +368,7 @@ namespace CtrlrInterface.Simulator
 
         public ErrorCode GetToolOffset(int tag, int toolNum, ref double geoLength, ref double wearLength, ref double geoRadius, ref double wearRadius)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             // The tool-offset commands use the same CommFunc and differ only in this leading type
             // number: 0 Standard, 1 PelvavelEIA, 2 MazatrolSmooth. The enum order is part of the
             // message format.
@@ -378,7 +378,7 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.toolOffset, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             m_pSocket.GetToolOffset(ref geoLength, ref wearLength, ref geoRadius, ref wearRadius);
             return r;
@@ -386,14 +386,14 @@ namespace CtrlrInterface.Simulator
 
         public CommonTypes.ErrorCode GetPelvavelEIAToolOffset(int tag, int toolNum, out Dictionary<ToolOffsetType, double> toolValues)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             int toolOffsetType = (int)MultiToolType.PelvavelEIA;
             string args;
             args = String.Format("{0} {1} ", toolOffsetType, toolNum);
             MachineMsg msg = new MachineMsg(CommFunc.toolOffset, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             m_pSocket.GetPelvavelEIAToolOffset(out toolValues);
             return r;
@@ -401,7 +401,7 @@ namespace CtrlrInterface.Simulator
        
         public CommonTypes.ErrorCode GetMazatrolToolOffset(int tag, int toolNum, out List<Utilities.SupportInterface.MazatrolToolDataItem> items)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             items = new List<Utilities.SupportInterface.MazatrolToolDataItem>();
             int toolOffsetType = (int)MultiToolType.MazatrolSmooth;
             string args;
@@ -409,7 +409,7 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.toolOffset, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             m_pSocket.GetMazatrolToolOffset(out items);
             return r;
@@ -417,7 +417,7 @@ namespace CtrlrInterface.Simulator
 
         public CommonTypes.ErrorCode UpdateToolOffset(int tag, int toolNum, ToolOffsetType type, double value)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             int toolOffsetType = (int)MultiToolType.Standard;
             // -1 fills the entry-number field for tables that have no entries. Only the Mazatrol
             // update sends a real entry number.
@@ -429,7 +429,7 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.updateToolOffset, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
 
@@ -437,7 +437,7 @@ namespace CtrlrInterface.Simulator
 
         public CommonTypes.ErrorCode UpdatePelvavelEIAToolOffset(int tag, int toolNum, ToolOffsetType type, double value)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             int toolOffsetType = (int)MultiToolType.PelvavelEIA;
             int entryNum = -1;
             string args = String.Format("{0} {1} {2} {3} {4}", toolOffsetType, toolNum, type.ToString(), value, entryNum);
@@ -445,20 +445,20 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.updateToolOffset, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
         public CommonTypes.ErrorCode UpdateMazatrolToolOffset(int tag, int toolNum, ToolOffsetType type, double value, int entryNum)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
              int toolOffsetType = (int)MultiToolType.MazatrolSmooth;           
             string args = String.Format("{0} {1} {2} {3} {4}", toolOffsetType, toolNum, type.ToString(), value, entryNum);
            
             MachineMsg msg = new MachineMsg(CommFunc.updateToolOffset, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
@@ -476,19 +476,19 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.checkProbeSeated, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
 
         public ErrorCode PutLastOp(int tag, long Val)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             MachineMsg msg = new MachineMsg(CommFunc.putlastop, tag, Val.ToString());
             
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             // The 50 ms pause gives the controller time to take the command before the next one is
             // sent.
@@ -502,12 +502,12 @@ namespace CtrlrInterface.Simulator
             CommonTypes.ErrorCode r = CommonTypes.ErrorCode.NO_LOCATE;
             if (m_pSocket == null)
             {
-                return CommonTypes.ErrorCode.ERROR;
+                return CommonTypes.ErrorCode.Failed_to_execute_command;
             }
             MachineMsg msg = new MachineMsg(CommFunc.resetCnc, tag, "");
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             System.Threading.Thread.Sleep(50);
             // Drops any reply left queued after the reset, so the next read does not pick up a
@@ -526,12 +526,12 @@ namespace CtrlrInterface.Simulator
             CommonTypes.ErrorCode r = CommonTypes.ErrorCode.NO_LOCATE;
             if (m_pSocket == null)
             {
-                return CommonTypes.ErrorCode.ERROR;
+                return CommonTypes.ErrorCode.Failed_to_execute_command;
             }
             MachineMsg msg = new MachineMsg(CommFunc.suspendMonitor, tag, "");
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             System.Threading.Thread.Sleep(50);
             m_pSocket.ClearResponse();
@@ -552,7 +552,7 @@ namespace CtrlrInterface.Simulator
             // connected.
             if (m_pSocket != null && m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             System.Threading.Thread.Sleep(50);
             if (m_pSocket != null)
@@ -577,7 +577,7 @@ namespace CtrlrInterface.Simulator
         public ErrorCode SetRotarySpeed(double AngularSpeed)
         {
             m_rotarySpeed = AngularSpeed;
-            return CommonTypes.ErrorCode.NO_ERROR;
+            return CommonTypes.ErrorCode.ok;
         }
 
         public ErrorCode PrehitMeasure(int tag, MachineAxes prehitaxes, MachineAxes targetaxes)
@@ -593,7 +593,7 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.prehitMeasure, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
@@ -607,7 +607,7 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.searchMeasure, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
@@ -618,7 +618,7 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.manualmeasure, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
@@ -639,7 +639,7 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.measure, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
@@ -651,7 +651,7 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.move, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
@@ -665,7 +665,7 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.moveOneAxis, Tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
@@ -674,98 +674,98 @@ namespace CtrlrInterface.Simulator
 
         public ErrorCode RotProbe(int tag, double Angle1)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             string args = "";
             args = Angle1.ToString(m_provider) + " " + m_rotarySpeed.ToString(m_provider);
             MachineMsg msg = new MachineMsg(CommFunc.rotProbe, tag, args);
 
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
 
         public ErrorCode SetUnit(int tag, string unit)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
 
             MachineMsg msg = new MachineMsg(CommFunc.setUnit, tag, unit);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
         public ErrorCode LoadProbe(int tag, ushort toolNumber)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             string args = "";
             args = toolNumber.ToString();
 
             MachineMsg msg = new MachineMsg(CommFunc.loadProbe, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
         public ErrorCode EnableProbe(int tag)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             string args = "";
 
             MachineMsg msg = new MachineMsg(CommFunc.enableProbe, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
         public ErrorCode DisableProbe(int tag)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             string args = "";
 
             MachineMsg msg = new MachineMsg(CommFunc.probeDisable, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
 
         public ErrorCode ActiveWorkOffset(int tag, string gcode)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             string args = "";
             args = Convert2SiemenseWorkOffset(gcode);
 
             MachineMsg msg = new MachineMsg(CommFunc.activeWorkOffset, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
 
         public ErrorCode ChangeSlaveStateVariableValue(int tag, SlaveState state)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             string args = "";
             args = ((int)state).ToString();
 
             MachineMsg msg = new MachineMsg(CommFunc.changeSlaveStateVariableValue, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
 
         public ErrorCode SearchMoveRotaryTable(int tag,  MachineAxesEnum AxisId, double angle1)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             string args = "";
             // The fixed "0" sits between the angle and the rotary speed, in the same four-field
             // layout used by the rotary move and measure commands.
@@ -774,49 +774,49 @@ namespace CtrlrInterface.Simulator
 
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
 
         public ErrorCode MoveRotaryTable(int tag,  MachineAxesEnum AxisId, double angle1)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             string args = "";
             args = AxisId.ToString() + " " + angle1.ToString(m_provider) + " " + "0" + " " + m_rotarySpeed.ToString(m_provider);
             MachineMsg msg = new MachineMsg(CommFunc.moveRotary, tag, args);
 
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
         public ErrorCode MeasureRotary(int tag, MachineAxesEnum AxisId, double angle1)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             string args = "";
             args = AxisId.ToString() + " " + angle1.ToString(m_provider) + " " + "0" + " " + m_rotarySpeed.ToString(m_provider);
             MachineMsg msg = new MachineMsg(CommFunc.measureRotary, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
         public ErrorCode MoveWrist(int tag, MachineAxesEnum AxisId1, double Angle1, MachineAxesEnum AxisId2, double Angle2)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             string args = "";
             // "N" tells the remote side that this wrist axis is not used. It replaces the name of
-            // MachineAxesEnum.NA.
+            // MachineAxesEnum.NONE.
             string axis1 = "N";
             string axis2 = "N";
-            if (AxisId1 != MachineAxesEnum.NA)
+            if (AxisId1 != MachineAxesEnum.NONE)
             {
                 axis1 = AxisId1.ToString();
             }
-            if (AxisId2 != MachineAxesEnum.NA)
+            if (AxisId2 != MachineAxesEnum.NONE)
             {
                 axis2 = AxisId2.ToString();
             }
@@ -824,25 +824,25 @@ namespace CtrlrInterface.Simulator
             MachineMsg msg = new MachineMsg(CommFunc.moveWrist, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
         public ErrorCode SetG68(int tag, int plane, double majorVal, double minorVal, double rotationVal)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             string args = "";
             args = plane.ToString() + " " + majorVal.ToString(m_provider) + " " + minorVal.ToString(m_provider) + " " + rotationVal.ToString(m_provider);
             MachineMsg msg = new MachineMsg(CommFunc.setG68, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
         public ErrorCode SetWorkOffset(int tag, string gcode, double rz, double ry, double rx, double dz, double dy, double dx)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
              string updateFsWorkOffsetParams = "";
             bool persistentOffset = true;
             // The order is offset code, rz, ry, rx, dz, dy, dx, then a persistence flag. The flag
@@ -852,7 +852,7 @@ namespace CtrlrInterface.Simulator
             
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             // The pause lets the controller apply the offset before another command is sent.
             System.Threading.Thread.Sleep(50);
@@ -922,14 +922,14 @@ namespace CtrlrInterface.Simulator
         /// <param name="val"></param>
         public ErrorCode WriteCncVar(int tag, int Index, double val)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             string args = "";
             // The trailing space ends the argument list.
             args = Index.ToString() + " " + val.ToString(m_provider) + " ";
             MachineMsg msg = new MachineMsg(CommFunc.writeVariable, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
@@ -943,17 +943,17 @@ namespace CtrlrInterface.Simulator
         public ErrorCode ReadCncVar(int tag, int Index, ref double pVar)
         {
 
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             MachineMsg msg = new MachineMsg(CommFunc.readVariable, tag, Index.ToString());
             
             if (m_pSocket.SendLine(msg.Encode()))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             // The value is read back by index, so the reply is matched to the variable asked for.
             if (m_pSocket.GetMacroVarible(Index,ref pVar))
             {
-                r = CommonTypes.ErrorCode.NO_ERROR;
+                r = CommonTypes.ErrorCode.ok;
             }
             return r;
         }
@@ -966,9 +966,9 @@ namespace CtrlrInterface.Simulator
         /// <returns></returns>
         public ErrorCode GetMachineSpindle(int tag, out eSpindleType spindle)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             // These defaults are returned when there is no socket or the reply cannot be read.
-            spindle = eSpindleType.SpindleStopped;
+            spindle = eSpindleType.None;
 
            
             if (m_pSocket != null)
@@ -977,7 +977,7 @@ namespace CtrlrInterface.Simulator
                 MachineMsg msg = new MachineMsg(CommFunc.machineSpindle, tag, "");
                 if (m_pSocket.SendLine(msg.Encode()))
                 {
-                    r = CommonTypes.ErrorCode.NO_ERROR;
+                    r = CommonTypes.ErrorCode.ok;
                 }
                 if (m_pSocket.GetMachineSpindle(ref spindle))
                 {
@@ -985,7 +985,7 @@ namespace CtrlrInterface.Simulator
                     // depends only on whether the request was sent.
                     if (returnVal > -1)
                     {
-                        r = CommonTypes.ErrorCode.NO_ERROR;
+                        r = CommonTypes.ErrorCode.ok;
                     }
                 }
             }
@@ -997,15 +997,15 @@ namespace CtrlrInterface.Simulator
 
         public ErrorCode GetMachineState(int tag, out eMachineState state)
         {
-            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.ERROR;
-            state = eMachineState.eSTOP;
+            CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
+            state = eMachineState.Alarm;
             if (m_pSocket != null)
             {
                 int returnVal = -1;
                 MachineMsg msg = new MachineMsg(CommFunc.getCommandStatus, tag, "");
                 if (m_pSocket.SendLine(msg.Encode()))
                 {
-                    r = CommonTypes.ErrorCode.NO_ERROR;
+                    r = CommonTypes.ErrorCode.ok;
                 }
                 if (m_pSocket.GetMachineState(ref state))
                 {
@@ -1013,7 +1013,7 @@ namespace CtrlrInterface.Simulator
                     // still takes the value read from the socket.
                     if (returnVal > -1)
                     {
-                        r = CommonTypes.ErrorCode.NO_ERROR;
+                        r = CommonTypes.ErrorCode.ok;
                     }
                 }
             }

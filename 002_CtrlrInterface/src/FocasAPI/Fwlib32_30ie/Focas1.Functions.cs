@@ -117,7 +117,7 @@ namespace FocasAPI.Fwlib32_30ie
         [DllImport(Fwlib, EntryPoint = "cnc_dwnend4")]
         public static extern short cnc_dwnend4(ushort FlibHndl);
         [DllImport(Fwlib, EntryPoint = "cnc_rdpdf_curdir")]
-        public static extern short cnc_rdpdf_curdir(ushort FlibHndl, short type, [Out] char[] dir);
+        public static extern short cnc_rdpdf_curdir(ushort FlibHndl, short type, [Out, MarshalAs(UnmanagedType.AsAny)] object dir);
         #endregion
 
     }

@@ -20,6 +20,20 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 {
 	public class IPelvavel : BaseMachine
 	{
+		/// <summary>
+		/// Controller type that means "take the type from the machine definition".
+		/// </summary>
+		public static readonly tagControllerType MAZATROL_AUTO_DETECT = tagControllerType.pelvavel;
+		/// <summary>
+		/// Partner E1/E2 controls connect with the process name and a password.
+		/// </summary>
+		public static readonly tagControllerType MAZATROL_PARTNER_E1 = tagControllerType.pelvavelPartnerE1;
+		public static readonly tagControllerType MAZATROL_PARTNER_E2 = tagControllerType.pelvavelPartnerE2;
+		/// <summary>
+		/// Tolerance for comparing axis values.
+		/// </summary>
+		private const double DOUBLE_TOLERANCE = 0.0001;
+
 		private static readonly object _lockReadRemainDist = new object();
 		private ushort hNCCollectPelvavelApi = 0;
 		private int m_numofExtWorkoffset = 0;
@@ -156,8 +170,8 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 
 		public override bool ReadRemainDistance(ref MachineAxes axes)
 		{
-            double[] dists = new double[(int)MachineAxesEnum.NumberOfAxes];
-            double[] tmp = new double[(int)MachineAxesEnum.NumberOfAxes];
+            double[] dists = new double[(int)MachineAxesEnum.max_axis];
+            double[] tmp = new double[(int)MachineAxesEnum.max_axis];
 
 			bool bRet = ((this.m_ctrlr as NTIF).ReadPosition(m_axesMap, tmp, tmp, tmp, dists));
 			if (bRet)
@@ -203,10 +217,10 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 		public override bool GetAllPositions(ref MachineAxes curpos, ref MachineAxes macpos,
 											 ref MachineAxes buffer, ref MachineAxes remain)
 		{
-            double[] dists = new double[(int)MachineAxesEnum.NumberOfAxes];
-            double[] tmps = new double[(int)MachineAxesEnum.NumberOfAxes];
-            double[] tmpb = new double[(int)MachineAxesEnum.NumberOfAxes];
-            double[] tmpr = new double[(int)MachineAxesEnum.NumberOfAxes];
+            double[] dists = new double[(int)MachineAxesEnum.max_axis];
+            double[] tmps = new double[(int)MachineAxesEnum.max_axis];
+            double[] tmpb = new double[(int)MachineAxesEnum.max_axis];
+            double[] tmpr = new double[(int)MachineAxesEnum.max_axis];
 
 			// The mutex covers only the controller read, keeping this read from running at the
 			// same time as other code that holds gMutex.
@@ -265,13 +279,13 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 			bool bRet = false;
 
 			Bugout.WriteFile(DebugLevels.Interface, "Pelvavel GetToolOffset, Table type: {0}, Memory type: {1}, Offset number: {2}", tableType.ToString(), m_memoryType.ToString(), tofsData.toolOffsetNumber);
-			if (tableType == eToolTableType.Offset)
+			if (tableType == eToolTableType.EIAToolOffset)
 			{
 				bRet = this.m_ctrlr.GetToolOffset(m_memoryType, ref tofsData);
 				UnitsToMM(ref tofsData);
 				Bugout.WriteFile(DebugLevels.Iface, "PelvavelInterface GetToolOffset, retval is : {0},Memory type: {1},ctrl:{2}", bRet, m_memoryType, m_ctrlr);
 			}
-			else if (tableType == eToolTableType.MZToolTable)
+			else if (tableType == eToolTableType.MazatrolToolData)
 			{
 				bRet = controller.GetToolList(ref tofsData);
 				Bugout.WriteFile(DebugLevels.Iface, "PelvavelInterface GetToolOffset, MazatrolToolData retval is : {0}, offset number: {1},ctrl:{2}", bRet, tofsData.toolOffsetNumber, controller);
@@ -288,11 +302,11 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 			double dVal = tofsData.Value;
 			MMToUnits(ref dVal);
 			Bugout.WriteFile(DebugLevels.Interface, "Pelvavel SetToolOffset, Table type: {0}, Memory type: {1}, Offset number: {2}, Target update Type: {3}, Target value: {4}, Turret: {5}", tableType.ToString(), m_memoryType.ToString(), tofsData.toolOffsetNumber, toolOffsetType.ToString(),dVal,tofsData.PelvavelTurretIndex);
-			if (tableType == eToolTableType.Offset)
+			if (tableType == eToolTableType.EIAToolOffset)
 			{
 				bRet = ((m_ctrlr) as IToolOffsets).SetToolOffset(m_memoryType, tofsData.toolOffsetNumber, toolOffsetType, dVal, tofsData.PelvavelTurretIndex);
 			}
-			else if (tableType == eToolTableType.MZToolTable)
+			else if (tableType == eToolTableType.MazatrolToolData)
 			{
 				SupportInterface.MazatrolToolData td = (SupportInterface.MazatrolToolData)tofsData;
 				SupportInterface.MazatrolToolDataItem di = td.ActiveDataItem;
@@ -726,7 +740,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			{
 				// This subtracts the common zero offset from each given axis, so the offset that
 				// is written is relative to it.
-				for (int i = (int) MachineAxesEnum.X; i <= (int) MachineAxesEnum.B2; i++)
+				for (int i = (int) MachineAxesEnum.X; i <= (int) MachineAxesEnum.C; i++)
 				{
 					double axesval = 0;
 					if (axes.GetAxis(i, ref axesval))
@@ -741,7 +755,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			// FROM HERE APPLIES TO ANY MACHINE
 
 			// Make an axes validity array to select the right machine variables to modify
-			for (int i = (int) MachineAxesEnum.X; i <= (int) MachineAxesEnum.B2; i++)
+			for (int i = (int) MachineAxesEnum.X; i <= (int) MachineAxesEnum.C; i++)
 			{
 				// If the system axes index is 0, the axes cannot be found
 				// If the passed in value is this invalid flag, that axis has no measured value
@@ -882,7 +896,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 						if (hasSubSpindle && isSameSpindleID)
 						{
 							// Set work offset for Subspindle(B axes) when both spindles share the same axis name.
-							if (okumaAxis.GroupedPart == eConnectType.Subspindle2 &&
+							if (okumaAxis.GroupedPart == eConnectType.SubSpindle2 &&
 								okumaAxis.KinematicsType == AxisType.Any)
 							{
 								// When both spindles share an axis name, the real address is
@@ -1120,7 +1134,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			{
 				// The extra axis details are worked out only for mixed machines with more than
 				// five axes; otherwise the method returns false and every flag stays false.
-				if (machineType == eMechanicalUnitType.Mixture && machineAxes.Count > 5)
+				if (machineType == eMechanicalUnitType.WristTable && machineAxes.Count > 5)
 				{
 					string axisName = string.Empty;
 					int pCount = 0;
@@ -1283,7 +1297,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 				if (bret)
 					state.runningStatus = EnumTypeConvert.MazRunStatus_To_eRunningStatus(runstatus);
 				else
-					state.runningStatus = eRunningStatus.None;
+					state.runningStatus = eRunningStatus.Unknown;
 
 				state.DetermineMachineState();
 

@@ -291,7 +291,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                             Bugout.WriteFile(DebugLevels.FILE_ONLY,"[PelvavelAPI Error]{0}", message);
                             // Every reported API error is raised as fatal; the event args do not
                             // carry the message text, which only reaches the log.
-                            errEvent.warningLevel = Utilities.ErrorLevel.FATAL_ERROR;
+                            errEvent.warningLevel = Utilities.ErrorLevel.Fatal;
                             this.hMazErrorReport(this, errEvent);
                         }
                     }

@@ -404,10 +404,10 @@ namespace CtrlrInterface.Interfaces.Pelvavel
         private ushort GetDefaultMachineTimeout()
         {
             ushort timeout = 2; // default timeout
-            MachineDef mc = MachineAPI.get_MachineDef();
+            MachineDef mc = MachineAPI.MachineDef;
             if (mc != null)
             {
-                if (mc.CtrlrType == tagControllerType.PELVAVEL_SMOOTH_M || mc.CtrlrType == tagControllerType.PELVAVEL_SMOOTH_T || mc.CtrlrType == tagControllerType.PELVAVEL_SMOOTH_MT)
+                if (mc.CtrlrType == tagControllerType.pelvavelSmoothMachiningCenter || mc.CtrlrType == tagControllerType.pelvavelSmoothMachiningCenterVTC || mc.CtrlrType == tagControllerType.pelvavelSmoothMultiTasking)
                 {
                     timeout = 2;
                 }
@@ -798,21 +798,21 @@ namespace CtrlrInterface.Interfaces.Pelvavel
             {
                 case Maz_ttpcMacType.Mixture:
                     {
-                        rotaryAxisType = eMechanicalUnitType.Maz_MillTurn;
+                        rotaryAxisType = eMechanicalUnitType.WristTable;
                         break;
                     }
                 case Maz_ttpcMacType.TableTilt:
                     {
-                        rotaryAxisType = eMechanicalUnitType.Maz_TableTilt;
+                        rotaryAxisType = eMechanicalUnitType.StackedTables;
                         break;
                     }
                 case Maz_ttpcMacType.ToolTilt:
                     {
-                        rotaryAxisType = eMechanicalUnitType.Maz_ToolTilt;
+                        rotaryAxisType = eMechanicalUnitType.DualWrists;
                         break;
                     }
                 default:
-                    rotaryAxisType = eMechanicalUnitType.Unknown;
+                    rotaryAxisType = eMechanicalUnitType.NotAvailable;
                     break;
             }
 
@@ -1229,19 +1229,19 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                 case ToolOffsetType.LengthX:
                 case ToolOffsetType.LengthY:
                 case ToolOffsetType.LengthZ:
-                case ToolOffsetType.LengthComp:
+                case ToolOffsetType.LengthA:
                 case ToolOffsetType.Length:
                     outputType = 1;
                     break;
-                case ToolOffsetType.Radius:
-                case ToolOffsetType.WearComp:
+                case ToolOffsetType.GeoRadius:
+                case ToolOffsetType.WearR:
                     outputType = 2;
                     break;
                 case ToolOffsetType.LengthB:
                 case ToolOffsetType.WearLength:
                     outputType = 3;
                     break;
-                case ToolOffsetType.Diam:
+                case ToolOffsetType.Diameter:
                 case ToolOffsetType.WearRadius:
                     outputType = 4;
                     break;
@@ -1251,22 +1251,22 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                 case ToolOffsetType.WearZ:
                     outputType = 6;
                     break;
-                case ToolOffsetType.ToolsetOffsetX:
+                case ToolOffsetType.ToolSetX:
                     outputType = 7;
                     break;
-                case ToolOffsetType.ToolsetOffsetZ:
+                case ToolOffsetType.ToolSetZ:
                     outputType = 8;
                     break;
-                case ToolOffsetType.GeometryX:
+                case ToolOffsetType.GeoX:
                     outputType = 9;
                     break;
                 case ToolOffsetType.WearX:
                     outputType = 10;
                     break;
-                case ToolOffsetType.Y:
+                case ToolOffsetType.GeoY:
                     outputType = 11;
                     break;
-                case ToolOffsetType.Z:
+                case ToolOffsetType.GeoZ:
                     outputType = 12;
                     break;
             }
@@ -1410,7 +1410,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                     // order as the kinematics axes; rotary axes are always scaled as metric.
                     if (this.KineAxes != null && this.KineAxes.AxesItems[i] != null)
                     {
-                        bkinetype = (this.KineAxes.AxesItems[i].Axis.KinematicsType == AxisType.Rotary || this.KineAxes.AxesItems[i].Axis.KinematicsType == AxisType.RoundRotary);
+                        bkinetype = (this.KineAxes.AxesItems[i].Axis.KinematicsType == AxisType.rotary_table || this.KineAxes.AxesItems[i].Axis.KinematicsType == AxisType.rotary_table);
                     }
                     dest[i] = (int)to_Pelvavel_Value(workvals[i], bkinetype);
                 }

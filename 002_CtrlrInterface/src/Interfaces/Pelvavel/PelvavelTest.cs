@@ -44,38 +44,38 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                 return false;
 
             int adr = tofsData.toolOffsetNumber;
-            if (tableType == Utilities.eToolTableType.EIA)
+            if (tableType == Utilities.eToolTableType.EIAToolOffset)
             {
                 Dictionary<Utilities.ToolOffsetType, double> values;
 
                 // The result is recorded, but the fields below are still filled in even when the
                 // call failed, so the caller must check the return value before trusting them.
-                retVar = m_tcpMachine.GetPelvavelEIAToolOffset(-1, adr, out values) == Utilities.ErrorCode.SUCCESS;
+                retVar = m_tcpMachine.GetPelvavelEIAToolOffset(-1, adr, out values) == Utilities.ErrorCode.ok;
                 // The concrete offset class decides which keys are read: A has one geometry value,
                 // B has length and radius, C/D have X, Y, Z and R for both geometry and wear.
                 if (tofsData is Utilities.SupportInterface.ToolOffsetTypeA)
                 {
-                    (tofsData as Utilities.SupportInterface.ToolOffsetTypeA).offset = GetToolOffset(values, Utilities.ToolOffsetType.OFFSET_GEOMETRY);
+                    (tofsData as Utilities.SupportInterface.ToolOffsetTypeA).offset = GetToolOffset(values, Utilities.ToolOffsetType.GeoLength);
                 }
                 else if (tofsData is Utilities.SupportInterface.ToolOffsetTypeB)
                 {
                     Utilities.SupportInterface.ToolOffsetTypeB tfofsB = tofsData as Utilities.SupportInterface.ToolOffsetTypeB;
-                    tfofsB.GeomLength = GetToolOffset(values, Utilities.ToolOffsetType.OFFSET_GEOMETRY_LENGTH);
-                    tfofsB.GeomRadius = GetToolOffset(values, Utilities.ToolOffsetType.OFFSET_GEOMETRY_RADIUS);
-                    tfofsB.WearLength = GetToolOffset(values, Utilities.ToolOffsetType.OFFSET_WEAR_LENGTH);
-                    tfofsB.WearRadius = GetToolOffset(values, Utilities.ToolOffsetType.OFFSET_WEAR_RADIUS);
+                    tfofsB.GeomLength = GetToolOffset(values, Utilities.ToolOffsetType.GeoLength);
+                    tfofsB.GeomRadius = GetToolOffset(values, Utilities.ToolOffsetType.GeoRadius);
+                    tfofsB.WearLength = GetToolOffset(values, Utilities.ToolOffsetType.WearLength);
+                    tfofsB.WearRadius = GetToolOffset(values, Utilities.ToolOffsetType.WearRadius);
                 }
                 else if (tofsData is Utilities.SupportInterface.ToolOffsetTypeCD)
                 {
                     Utilities.SupportInterface.ToolOffsetTypeCD tfofsCD = tofsData as Utilities.SupportInterface.ToolOffsetTypeCD;
-                    tfofsCD.GeomOffsetX = GetToolOffset(values, Utilities.ToolOffsetType.OFFSET_GEOMETRY_X);
-                    tfofsCD.GeomOffsetY = GetToolOffset(values, Utilities.ToolOffsetType.OFFSET_GEOMETRY_Y);
-                    tfofsCD.GeomOffsetZ = GetToolOffset(values, Utilities.ToolOffsetType.OFFSET_GEOMETRY_Z);
-                    tfofsCD.GeomOffsetR = GetToolOffset(values, Utilities.ToolOffsetType.OFFSET_GEOMETRY_R);
-                    tfofsCD.WearCompX = GetToolOffset(values, Utilities.ToolOffsetType.OFFSET_WEAR_X);
-                    tfofsCD.WearCompY = GetToolOffset(values, Utilities.ToolOffsetType.OFFSET_WEAR_Y);
-                    tfofsCD.WearCompZ = GetToolOffset(values, Utilities.ToolOffsetType.OFFSET_WEAR_Z);
-                    tfofsCD.WearCompR = GetToolOffset(values, Utilities.ToolOffsetType.OFFSET_WEAR_R);
+                    tfofsCD.GeomOffsetX = GetToolOffset(values, Utilities.ToolOffsetType.GeoX);
+                    tfofsCD.GeomOffsetY = GetToolOffset(values, Utilities.ToolOffsetType.GeoY);
+                    tfofsCD.GeomOffsetZ = GetToolOffset(values, Utilities.ToolOffsetType.GeoZ);
+                    tfofsCD.GeomOffsetR = GetToolOffset(values, Utilities.ToolOffsetType.GeoR);
+                    tfofsCD.WearCompX = GetToolOffset(values, Utilities.ToolOffsetType.WearX);
+                    tfofsCD.WearCompY = GetToolOffset(values, Utilities.ToolOffsetType.WearY);
+                    tfofsCD.WearCompZ = GetToolOffset(values, Utilities.ToolOffsetType.WearZ);
+                    tfofsCD.WearCompR = GetToolOffset(values, Utilities.ToolOffsetType.WearR);
                 }
                 else
                 {
@@ -90,7 +90,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
             else
             {
                 List<Utilities.SupportInterface.MazatrolToolDataItem> msd;
-                retVar = (m_tcpMachine.GetMazatrolToolOffset(-1, adr, out msd) == Utilities.ErrorCode.SUCCESS);
+                retVar = (m_tcpMachine.GetMazatrolToolOffset(-1, adr, out msd) == Utilities.ErrorCode.ok);
                 if (retVar)
                 {
                     // Items are appended, not replaced, so a reused MazatrolToolData keeps entries
@@ -122,9 +122,9 @@ namespace CtrlrInterface.Interfaces.Pelvavel
             double offset = tofsData.Value;
             MMToUnits(ref offset);
 
-            if (tableType == Utilities.eToolTableType.EIA)
+            if (tableType == Utilities.eToolTableType.EIAToolOffset)
             {
-                if (m_tcpMachine.UpdatePelvavelEIAToolOffset(-1, tofsData.toolOffsetNumber, type, offset) == Utilities.ErrorCode.SUCCESS)
+                if (m_tcpMachine.UpdatePelvavelEIAToolOffset(-1, tofsData.toolOffsetNumber, type, offset) == Utilities.ErrorCode.ok)
                 {
                     retVar = true;
                 }
@@ -135,7 +135,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                 // tofsData must be a MazatrolToolData here or the cast throws.
                 Utilities.SupportInterface.MazatrolToolDataItem mtdi = ((Utilities.SupportInterface.MazatrolToolData)tofsData).ActiveDataItem;
                 Bugout.WriteFile(DebugLevels.MESSAGE, "Pelvavel SetToolOffset MazatrolToolData tofsData is :{0}", offset);
-                retVar = m_tcpMachine.UpdateMazatrolToolOffset(-1, tofsData.toolOffsetNumber, type, offset, mtdi.ToolEntryNumber) == Utilities.ErrorCode.SUCCESS;
+                retVar = m_tcpMachine.UpdateMazatrolToolOffset(-1, tofsData.toolOffsetNumber, type, offset, mtdi.ToolEntryNumber) == Utilities.ErrorCode.ok;
                 Bugout.WriteFile(DebugLevels.MESSAGE, "Pelvavel SetToolOffset, Target Update value: {0}, retval = {1}", offset, retVar);
 
             }

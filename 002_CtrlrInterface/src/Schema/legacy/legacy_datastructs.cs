@@ -444,7 +444,7 @@ namespace CtrlrInterface.Schema.legacy
 
             settings.OutputFile = legacy.OutputFile.Name;
             settings.SpindlePosition = legacy.SpindlePosition.Text;
-            settings.Unit = legacy.Unit.IsInch ? UnitType.IN : UnitType.MM;
+            settings.Unit = legacy.Unit.IsInch ? UnitType.Inch : UnitType.MM;
         }
 
         private static void MigrateSubroutinesData(NCDataMachine mach, ControlModel ctrlr)
