@@ -33,6 +33,7 @@ namespace Utilities
         eKinematicsAnalysis = 4,
         eKineSetupOnly = 8,
         eMeasure3DCurve = 0x0010,
+        eLicOnly = 0x0020,
     }
 
     public enum ShaftMeasureType
@@ -51,6 +52,11 @@ namespace Utilities
         eNakamuratome,
         eSelvotro,
         eOkamoto,
+        eFenvilin,
+        eZaldaNo,
+        eLorvelio,
+        eIxvavex,
+        eWeltalio,
 
         // Members the controller layer uses
         eVNL,

@@ -18,6 +18,11 @@ namespace Utilities.Kinematics
         /// </summary>
         private double[] Axes = new double[9];
 
+        /// <summary>
+        /// Axis value meaning "not set"; compared with axis values to skip axes without a value.
+        /// </summary>
+        public const double UNINIT = -999999.0;
+
         public MachineAxes()
         {
             for (int idx = 0; idx < 9; idx++)
@@ -106,6 +111,14 @@ namespace Utilities.Kinematics
         public bool GetAxis(MachineAxesEnum axis, ref double val)
         {
             return GetAxis((int)axis, ref val);
+        }
+
+        /// <summary>
+        /// Sets the slot of the given axis; false for NONE.
+        /// </summary>
+        public bool SetAxis(MachineAxesEnum axis, double val)
+        {
+            return SetAxis((int)axis, val);
         }
 
         public void GetAxes(ref double[] axes)
