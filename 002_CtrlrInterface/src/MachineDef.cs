@@ -8,6 +8,7 @@ using Utilities.LogFileOutput;
 using GlobalResource;
 using Utilities;
 using Utilities.Kinematics;
+using Utilities.Security;
 using CtrlrInterface.Schema;
 using System.Drawing;
 
@@ -1519,14 +1520,14 @@ namespace CtrlrInterface
         {
             FailureReason successCode = FailureReason.None;
 
-            Bugout.WriteFile(DebugLevels.Basic, "NcGage.dat file Load, Path: " + path, false);
+            Bugout.WriteFile(DebugLevels.Information, "NcGage.dat file Load, Path: " + path, false);
             try
             {
                 // A missing file is reported as its own failure code, and the in-memory defaults
                 // from the constructor stay in place.
                 if (!File.Exists(path))
                 {
-                    Bugout.WriteFile(DebugLevels.Basic, "NcGage.dat file is not found.", false);
+                    Bugout.WriteFile(DebugLevels.Information, "NcGage.dat file is not found.", false);
                     NCGUtility.InfoManager.AddInformation(StringRes.ERROR_FAILE__ACQUIRE_MACHINE_CONFIG_INFORMATION);
                     return FailureReason.MachineConfigureFileNotFound;
                 }
@@ -1634,7 +1635,7 @@ namespace CtrlrInterface
             }
 
             // This is logged on every path that reaches here, including the exception path.
-            Bugout.WriteFile(DebugLevels.Basic, "NcGage.dat file Load OK", false);
+            Bugout.WriteFile(DebugLevels.Information, "NcGage.dat file Load OK", false);
             return successCode;
         }
 

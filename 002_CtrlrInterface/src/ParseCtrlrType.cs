@@ -99,7 +99,7 @@ namespace CtrlrInterface
                 default:
                     {
                         ctrlrId = tagControllerType.none;
-                        Bugout.WriteFile(DebugLevels.BugError, string.Format("CtrlrInterface.ParseCtrlrType.ParseCtrlr Error. The type {0} is illegal ", type), false);
+                        Bugout.WriteFile(DebugLevels.Error, string.Format("CtrlrInterface.ParseCtrlrType.ParseCtrlr Error. The type {0} is illegal ", type), false);
                         break;
                     }
             }

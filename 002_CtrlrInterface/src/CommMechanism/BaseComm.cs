@@ -568,7 +568,7 @@ namespace CtrlrInterface.CommMechanism
         public void StartProcessing()
         {
             InitProcessing();
-            NCGThreadPool.Instance.CreateThread(ref thread_ProcessCommandList, ProcessingCommand, "BaseComm ProcessingCommand", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
+            NCGUtility.CreateThread(ref thread_ProcessCommandList, ProcessingCommand, "BaseComm ProcessingCommand", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
         }
 
         protected virtual void InitProcessing()
@@ -616,7 +616,7 @@ namespace CtrlrInterface.CommMechanism
             if (m_control != null)
                 m_control.ResetMonitorProgram();
 
-            Bugout.WriteFile(DebugLevels.Output, "ResetMonitor called");
+            Bugout.WriteFile(DebugLevels.Information, "ResetMonitor called");
           
         }
 
@@ -654,10 +654,10 @@ namespace CtrlrInterface.CommMechanism
                 if (NCGUtility.OEM != eOEMType.eOkuma)
                 {
                     ResetMonitor();
-                    Bugout.WriteFile(DebugLevels.Output, "[BaseComm] Reset Monitor to clear the macro variables to 0. and reset control.");
+                    Bugout.WriteFile(DebugLevels.Information, "[BaseComm] Reset Monitor to clear the macro variables to 0. and reset control.");
 
                     ResetControl();
-                    Bugout.WriteFile(DebugLevels.Output, "[BaseComm] After ResetControl MonitorX.");                    
+                    Bugout.WriteFile(DebugLevels.Information, "[BaseComm] After ResetControl MonitorX.");                    
                 }
 
                 m_control.Destroy();
@@ -731,7 +731,7 @@ namespace CtrlrInterface.CommMechanism
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.Output, "<BaseComm.cs> IsSlaveMonitorRunning return False");
+                Bugout.WriteFile(DebugLevels.Information, "<BaseComm.cs> IsSlaveMonitorRunning return False");
                 return false;
             }
         }
@@ -986,7 +986,7 @@ namespace CtrlrInterface.CommMechanism
                         Utilities.SupportInterface.ToolOffsetData data = (Utilities.SupportInterface.ToolOffsetData)((object[])msg.Parameters)[1];
                         ret = ctrlrHandle.GetToolOffset(toolTableType, ref data);
                         ((object[])msg.Parameters)[1] = data;
-                        Bugout.WriteFile(DebugLevels.Output, "<BaseComm.cs> execute gettooloffset tabletype:{0},tofsdata:{1},ctl:{2}", toolTableType,data.toolOffsetNumber.ToString(),ctrlrHandle.ToString());
+                        Bugout.WriteFile(DebugLevels.Information, "<BaseComm.cs> execute gettooloffset tabletype:{0},tofsdata:{1},ctl:{2}", toolTableType,data.toolOffsetNumber.ToString(),ctrlrHandle.ToString());
                     }
                     break;
 
@@ -1207,7 +1207,7 @@ namespace CtrlrInterface.CommMechanism
             int count = 0;
             bool controllerTypeAndDriverTypeAreMatch = true;
 
-            Bugout.WriteFile(DebugLevels.Errors, "BaseComm connect machine");
+            Bugout.WriteFile(DebugLevels.Error, "BaseComm connect machine");
 
             NCGUtility.InfoManager.AddInformation(StringRes.MSG_ATTEMPT_CONNECT_MACHINE_CTLTYPE_ADDR,
                 m_machinedef.CtrlrType.ToString(), m_machinedef.CnnString);
@@ -1223,7 +1223,7 @@ namespace CtrlrInterface.CommMechanism
                     // The position and state polling threads start only after a successful
                     // connect.
                     RaiseTimer(true);
-                    Bugout.WriteFile(DebugLevels.Errors, "BaseComm Get Machine Settings");
+                    Bugout.WriteFile(DebugLevels.Error, "BaseComm Get Machine Settings");
                     MachineSysInfo  info = new MachineSysInfo();
                     if (m_control.GetMachineSettings(ref info))
                     {
@@ -1286,7 +1286,7 @@ namespace CtrlrInterface.CommMechanism
         {
             try
             {
-                NCGThreadPool.Instance.IncremetalThread();
+                NCGUtility.IncremetalThread();
                 Bugout.LogThread("[BaseComm]ProcessingCommand");
                 bool isProcessingOk = false;
                 int errorCount = 0;
@@ -1308,7 +1308,7 @@ namespace CtrlrInterface.CommMechanism
                         {
                             if (errorCount == 0)
                             {
-                                Bugout.WriteFile(DebugLevels.Output, "<ProcessingCommand> {0}", string.Format(GlobalResource.StringRes.WARN_ACTIVE_SPINDLE_NOT_MATCH_MACHINE, NCGUtility.OEMBehavior.ProductName()));
+                                Bugout.WriteFile(DebugLevels.Information, "<ProcessingCommand> {0}", string.Format(GlobalResource.StringRes.WARN_ACTIVE_SPINDLE_NOT_MATCH_MACHINE, NCGUtility.OEMBehavior.ProductName()));
                                 ReportMessage(ErrorLevel.Error, FailureReason.VNLSpindleNotMatch,
                                              string.Format(StringRes.WARN_ACTIVE_SPINDLE_NOT_MATCH_MACHINE, NCGUtility.OEMBehavior.ProductName()));
                                 errorCount++;
@@ -1353,7 +1353,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     else
                     {
-                        Bugout.WriteFile(DebugLevels.Errors, "BaseComm try to connect machine");
+                        Bugout.WriteFile(DebugLevels.Error, "BaseComm try to connect machine");
                         // ConnectMachine blocks with its own retry loop. IsInitialized is set only
                         // once a connect succeeds, and it is never cleared afterwards.
                         isProcessingOk = ConnectMachine();
@@ -1365,7 +1365,7 @@ namespace CtrlrInterface.CommMechanism
                 }
 
                 ReleaseCtrlrLibHandle();
-                Bugout.WriteFile(DebugLevels.Output, "##### BaseComm.ProcessingCommand Thread is Ending " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
+                Bugout.WriteFile(DebugLevels.Information, "##### BaseComm.ProcessingCommand Thread is Ending " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
             }
             catch (Exception ex)
             {
@@ -1373,7 +1373,7 @@ namespace CtrlrInterface.CommMechanism
             }
             finally
             {
-                NCGThreadPool.Instance.DecrementalThread();
+                NCGUtility.DecrementalThread();
             }
 
         }
@@ -1474,7 +1474,7 @@ namespace CtrlrInterface.CommMechanism
                                 string mismatchmsg = "Mismatch ops msgOp = " + msg.Type.ToString() + " tag = " +
                                       msg.Tag.ToString() + " lastOp = " + lastMonitorOperation.ToString();
                                 System.Console.WriteLine(mismatchmsg);
-                                Bugout.WriteFile(DebugLevels.Errors, mismatchmsg);
+                                Bugout.WriteFile(DebugLevels.Error, mismatchmsg);
                             }
                             // Only the probing commands carry a hit position back. A failed read
                             // aborts the message here and leaves it in the receive queue, and the
@@ -1515,7 +1515,7 @@ namespace CtrlrInterface.CommMechanism
                             SendResponse(msg);
                             NCGUtility.InfoManager.AddBasicInformation("{0} - done.", msg.getMessageID());
                             InvokeObjectExecutionChangeEvent(msg);
-                            Bugout.WriteFile(DebugLevels.Errors, string.Format("BaseComm ProcessReceiveCommand: {0}, {1}, {2} ", msg.Status, msg.Result, msg.Type));
+                            Bugout.WriteFile(DebugLevels.Error, string.Format("BaseComm ProcessReceiveCommand: {0}, {1}, {2} ", msg.Status, msg.Result, msg.Type));
                         }
                     }
                 }
@@ -1590,7 +1590,7 @@ namespace CtrlrInterface.CommMechanism
                 {
                     System.Console.WriteLine("The current motion request ----{0}-{1}, {2}, {3}", 
                         msg.Type,msg.Tag,msg.Status,msg.Result);
-                    Bugout.WriteFile(DebugLevels.Output, "The current motion request ----{0}-{1}, {2}, {3}",
+                    Bugout.WriteFile(DebugLevels.Information, "The current motion request ----{0}-{1}, {2}, {3}",
                         msg.Type, msg.Tag, msg.Status, msg.Result);
 
                     testCurrentTag = msg.Tag;
@@ -1601,7 +1601,7 @@ namespace CtrlrInterface.CommMechanism
                 bool bMachineReady = m_control.IsMachineReady();
                 string teststring =string.Format("Process RC0 {0},{1},{2}",bMonitorRunningRequired,isMonitorRunning,bMachineReady);
                 // Logged at error level on every pass, even while the command is only waiting.
-                Bugout.WriteFile(DebugLevels.Errors, teststring);
+                Bugout.WriteFile(DebugLevels.Error, teststring);
 
                 // Bitwise & evaluates all three flags, but all of them are already computed bools,
                 // so the result matches &&.
@@ -1691,9 +1691,9 @@ namespace CtrlrInterface.CommMechanism
             {
                 m_bLocationRequest = true;
                 m_bRunningEventPool = true;
-                NCGThreadPool.Instance.CreateThread(ref m_LocationRequest, Timer_LocationRequest, "BaseComm Timer_LocationRequest", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
+                NCGUtility.CreateThread(ref m_LocationRequest, Timer_LocationRequest, "BaseComm Timer_LocationRequest", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
 
-                NCGThreadPool.Instance.CreateThread(ref m_RunningEventPoolThread, StartRunningEventPool, "BaseComm StartRunningEventPool", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
+                NCGUtility.CreateThread(ref m_RunningEventPoolThread, StartRunningEventPool, "BaseComm StartRunningEventPool", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
 
             }
             else // end the probe location polling thread:
@@ -1734,7 +1734,7 @@ namespace CtrlrInterface.CommMechanism
         {
             try
             {
-                NCGThreadPool.Instance.IncremetalThread();
+                NCGUtility.IncremetalThread();
                 Bugout.LogThread("[BaseComm]Timer_LocationRequest");
                 while (m_bLocationRequest && NCGUtility.ApplicationRunning)
                 {
@@ -1778,7 +1778,7 @@ namespace CtrlrInterface.CommMechanism
             }
             finally
             {
-                NCGThreadPool.Instance.DecrementalThread();
+                NCGUtility.DecrementalThread();
             }
         }
         #region properties
@@ -2001,7 +2001,7 @@ namespace CtrlrInterface.CommMechanism
         /// </summary>
         private void StartRunningEventPool()
         {
-            NCGThreadPool.Instance.IncremetalThread();
+            NCGUtility.IncremetalThread();
             Bugout.LogThread("[BaseComm]StartRunningEventPool");
             try
             {
@@ -2009,16 +2009,16 @@ namespace CtrlrInterface.CommMechanism
                 {
                     try
                     {
-                        Bugout.WriteFile(DebugLevels.Output, "[BaseComm] ListenMachineState");
+                        Bugout.WriteFile(DebugLevels.Information, "[BaseComm] ListenMachineState");
                         this.ListenMachineState(LookforArgsInDictionary(typeof(MachineStateArgs)));
 
-                        Bugout.WriteFile(DebugLevels.Output, "[BaseComm] ListenProgram");
+                        Bugout.WriteFile(DebugLevels.Information, "[BaseComm] ListenProgram");
                         this.ListenProgram(LookforArgsInDictionary(typeof(ProgramStatusArgs)));
 
-                        Bugout.WriteFile(DebugLevels.Output, "[BaseComm] ListenWorkOffset");
+                        Bugout.WriteFile(DebugLevels.Information, "[BaseComm] ListenWorkOffset");
                         this.ListenWorkOffset(LookforArgsInDictionary(typeof(WorkoffsetChangeArgs)));
 
-                        Bugout.WriteFile(DebugLevels.Output, "[BaseComm] ListenTool");
+                        Bugout.WriteFile(DebugLevels.Information, "[BaseComm] ListenTool");
                         this.ListenTool(LookforArgsInDictionary(typeof(ToolChangeArgs)));
                     }
                     catch (Exception ex)
@@ -2031,7 +2031,7 @@ namespace CtrlrInterface.CommMechanism
             }
             finally
             {
-                NCGThreadPool.Instance.DecrementalThread();
+                NCGUtility.DecrementalThread();
             }
         }
 

@@ -219,7 +219,7 @@ namespace CtrlrInterface.DataReader
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.ERROR_ONLY, "Interrogate Connect Failed");
+                Bugout.WriteFile(DebugLevels.Error, "Interrogate Connect Failed");
             }
 
             return res;

@@ -72,7 +72,7 @@ namespace CtrlrInterface.DataReader
 						}
 						break;
 					default:
-                        Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, string.Format("FanucDataReader.FanucControl.CreateControlHandle Error. The type is {0}", ctlrtype));
+                        Bugout.WriteFile(DebugLevels.ProgramDebug, string.Format("FanucDataReader.FanucControl.CreateControlHandle Error. The type is {0}", ctlrtype));
                         break;
                 }
             }
@@ -138,7 +138,7 @@ namespace CtrlrInterface.DataReader
 						break;
 				
 					default:
-                        Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, string.Format("FanucDataReader.FanucControl.CreateControlHandle Error. The type is {0}", ctlrtype));
+                        Bugout.WriteFile(DebugLevels.ProgramDebug, string.Format("FanucDataReader.FanucControl.CreateControlHandle Error. The type is {0}", ctlrtype));
                         break;
                 }
             }

@@ -200,7 +200,7 @@ namespace CtrlrInterface.DataReader
             bool res = false;
             List<Maz_Axis> ctrlAxes = new List<Maz_Axis>();
             res = (ictrl as IPelvavel).GetMachineControlledAxes(ref ctrlAxes);
-            Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel] - AddAxisEnableLetters, ctrl Handle = {0}, GetMachineControlledAxes = {1}", ictrl.ToString(), ctrlAxes.Count);
+            Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel] - AddAxisEnableLetters, ctrl Handle = {0}, GetMachineControlledAxes = {1}", ictrl.ToString(), ctrlAxes.Count);
 
             if (res && ctrlAxes.Count > 0)
             {
@@ -213,7 +213,7 @@ namespace CtrlrInterface.DataReader
                 {
                     return false;
                 }
-                Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel] - GetRotaryAxisIndex, machineType = {0}, tableType = {1}, firstRotary={2},secondRotary={3}",
+                Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel] - GetRotaryAxisIndex, machineType = {0}, tableType = {1}, firstRotary={2},secondRotary={3}",
                     maztype.ToString(), maztableType.ToString(), firstRotaryAxisIndex, secondRotaryAxisIndex);
 
                 // axix counts only valid axes. It is the output index, so it can differ from the
@@ -259,12 +259,12 @@ namespace CtrlrInterface.DataReader
                                 ControlType == Utilities.tagControllerType.pelvavelMATRIXMultiTasking )
                                 && maztype != Maz_ttpcMacType.TableTilt)
                             {
-                                Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel validate milling spindle] - control type ={0}, axis type = {1}, ttpcMacType = {2}", ControlType.ToString(), axis.MazAxisType.ToString(), maztype.ToString());
+                                Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel validate milling spindle] - control type ={0}, axis type = {1}, ttpcMacType = {2}", ControlType.ToString(), axis.MazAxisType.ToString(), maztype.ToString());
                                 isValidRotary = ValidateRotaryAxisOnMillingSpindle(axix) ? 1 : 0;
                             }
                             else
                             {
-                                Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel validate milling spindle] - skipped axis={0} because ControlType={1}, machineType={2}",
+                                Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel validate milling spindle] - skipped axis={0} because ControlType={1}, machineType={2}",
                                     axis.MazAxisName, ControlType.ToString(), maztype.ToString());
                             }
 
@@ -290,8 +290,8 @@ namespace CtrlrInterface.DataReader
                             val = val + "^" + tablePos;
                         }
                         
-                        Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel] - axisLetter no={0}, val = {1}", axix, val);
-                        Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel  Add axis Enable] - MazAxisName={0}", axis.MazAxisName);
+                        Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel] - axisLetter no={0}, val = {1}", axix, val);
+                        Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel  Add axis Enable] - MazAxisName={0}", axis.MazAxisName);
                         // An "SU" axis is still listed but is marked disabled.
                         if (axis.MazAxisName.ToUpper() == "SU")
                         {
@@ -322,7 +322,7 @@ namespace CtrlrInterface.DataReader
             {
                 if (!(ictrl as IPelvavel).controller.CheckCAxisOnMillingSpindle(axisno, out isValidAxis))
                 {
-                    Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel interrogate]CheckCAxisOnMillingSpindle return false");
+                    Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel interrogate]CheckCAxisOnMillingSpindle return false");
                 }
             }
             catch (Exception ex)
@@ -342,7 +342,7 @@ namespace CtrlrInterface.DataReader
                 ret = (ictrl as IPelvavel).controller.GetAxisLimits(axisno, out low, out high);
                 if (!ret )
                 {
-                    Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel interrogate]CheckCAxisOnMillingSpindle return false");
+                    Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel interrogate]CheckCAxisOnMillingSpindle return false");
                 }
             }
             catch (Exception ex)

@@ -89,7 +89,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_rdmacro> is failed. Error Code: " + rv.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_rdmacro> is failed. Error Code: " + rv.ToString(), false);
             }
             return ret;
         }
@@ -141,11 +141,11 @@ namespace CtrlrInterface.Focas
 
             if (rv != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_wrmacro> is failed. Error Code: " + rv.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_wrmacro> is failed. Error Code: " + rv.ToString(), false);
             }
 
             // some approved code doesn't always ignore the return value - to determine the source of the errors, this error is logged
-            Bugout.WriteFile(DebugLevels.WriteToAll, String.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, rv), false);
+            Bugout.WriteFile(DebugLevels.PersonalUse, String.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, rv), false);
 
             // The result reflects only the conversion. A controller error in rv is logged but
             // still returns true.
@@ -198,7 +198,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<pmc_rdpmcrng> is failed. Error Code: " + rv.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<pmc_rdpmcrng> is failed. Error Code: " + rv.ToString(), false);
             }
             return ret;
         }
@@ -298,16 +298,16 @@ namespace CtrlrInterface.Focas
                 case Focas1.EW_OK:
                     break;
                 case Focas1.EW_SOCKET:
-                    Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_allclibhndl3>: Socket communication error, Check the power supply of CNC, Ethernet I/F board, Ethernet connection cable.", false);
+                    Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_allclibhndl3>: Socket communication error, Check the power supply of CNC, Ethernet I/F board, Ethernet connection cable.", false);
                     break;
                 case Focas1.EW_NODLL:
-                    Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_allclibhndl3>: There is no DLL file for each CNC series. ", false);
+                    Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_allclibhndl3>: There is no DLL file for each CNC series. ", false);
                     break;
                 case Focas1.EW_HANDLE:
-                    Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_allclibhndl3>: Allocation of handle number is failed.", false);
+                    Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_allclibhndl3>: Allocation of handle number is failed.", false);
                     break;
                 default:
-                    Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_allclibhndl3> is failed. Error Code: " + ret.ToString(), false);
+                    Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_allclibhndl3> is failed. Error Code: " + ret.ToString(), false);
                     break;
             }
 
@@ -332,10 +332,10 @@ namespace CtrlrInterface.Focas
                 // failure.
                 case Focas1.EW_HANDLE:
                     // This is not error. This message indicates the handle has released.
-                    Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_freelibhndl>: Library handle " + handle + " already has been freed and so it is not necessary to call this function again.", false);
+                    Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_freelibhndl>: Library handle " + handle + " already has been freed and so it is not necessary to call this function again.", false);
                     break;
                 default:
-                    Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_freelibhndl> is failed. Error Code: " + ret.ToString(), false);
+                    Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_freelibhndl> is failed. Error Code: " + ret.ToString(), false);
                     break;
             }
             return ret;
@@ -372,7 +372,7 @@ namespace CtrlrInterface.Focas
                 // decision is made.
                 if (rv != 0)
                 {
-                    Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_sysinfo> is failed. Error Code: " + rv.ToString(), false);
+                    Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_sysinfo> is failed. Error Code: " + rv.ToString(), false);
                 }
 
                 if (rv != -1)
@@ -393,7 +393,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_sysinfo> is failed. Error Code: " + rv.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_sysinfo> is failed. Error Code: " + rv.ToString(), false);
                 // On failure the string outputs are single spaces and the counts are zero, so
                 // callers always receive usable values.
                 cncType = new String(' ', 1);
@@ -415,7 +415,7 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.cnc_reset(currentHandle());
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_reset> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_reset> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -429,7 +429,7 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.cnc_rewind(currentHandle());
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_rewind> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_rewind> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -451,7 +451,7 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.cnc_getfigure(currentHandle(), opt, out maxValidFigs, decFigIn, decFigOut);
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_getfigure> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_getfigure> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -477,7 +477,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_modal> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_modal> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -508,7 +508,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_rdaxisname> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_rdaxisname> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -527,7 +527,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_rdprgnum> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_rdprgnum> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -583,7 +583,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_statinfo> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_statinfo> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -625,7 +625,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_rdtofs> is failed. Error Code: " + rv.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_rdtofs> is failed. Error Code: " + rv.ToString(), false);
             }
             return rv;
         }
@@ -666,7 +666,7 @@ namespace CtrlrInterface.Focas
             
             if (rv != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_wrtofs> is failed. Error Code: " + rv.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_wrtofs> is failed. Error Code: " + rv.ToString(), false);
             }
             return rv;
         }
@@ -698,7 +698,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_rdtofsinfo> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_rdtofsinfo> is failed. Error Code: " + ret.ToString(), false);
             }
 
             return ret;
@@ -746,7 +746,7 @@ namespace CtrlrInterface.Focas
             }
             if (rv != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_rdzofs> is failed. Error Code: " + rv.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_rdzofs> is failed. Error Code: " + rv.ToString(), false);
             }
             // The retry loop only reaches 10 if every attempt returned -1. In that case zeroOffset
             // holds no data and the scaling step is skipped.
@@ -814,7 +814,7 @@ namespace CtrlrInterface.Focas
 
             if (rv != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_wrzofs> is failed. Error Code: " + rv.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_wrzofs> is failed. Error Code: " + rv.ToString(), false);
             }
             return rv;
         }
@@ -898,7 +898,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_rdparam> is failed. Error Code: " + rv.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_rdparam> is failed. Error Code: " + rv.ToString(), false);
             }
             return rv;
         }
@@ -938,7 +938,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_rdparam> is failed. Error Code: " + rv.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_rdparam> is failed. Error Code: " + rv.ToString(), false);
             }
             return rv;
         }
@@ -977,7 +977,7 @@ namespace CtrlrInterface.Focas
 
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_wrparam> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_wrparam> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -992,7 +992,7 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.cnc_rdzofsinfo(currentHandle(), out exWorkOffsetNumber);
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_rdzofsinfo> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_rdzofsinfo> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -1021,7 +1021,7 @@ namespace CtrlrInterface.Focas
             if (ret != 0)
             {
                 ExamineFocasReturn(handle, false, ret, "");
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_alarm> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_alarm> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -1040,7 +1040,7 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.cnc_getdtailerr(handle, alarm);
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_getdtailerr> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_getdtailerr> is failed. Error Code: " + ret.ToString(), false);
             }
             // The outputs are copied whatever the return code.
             err_dtno = alarm.err_dtno;
@@ -1058,7 +1058,7 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.cnc_search(currentHandle(), progNumber);
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_search> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_search> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -1073,7 +1073,7 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.cnc_delete(currentHandle(), progNumber);
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_delete> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_delete> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -1089,7 +1089,7 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.cnc_download3(currentHandle(), ref n, lf);
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_download3> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_download3> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -1104,7 +1104,7 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.cnc_dwnstart3(currentHandle(), a);
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_dwnstart3> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_dwnstart3> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -1119,7 +1119,7 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.cnc_dwnend3(currentHandle());
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_dwnend3> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_dwnend3> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -1135,7 +1135,7 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.cnc_download4(currentHandle(), ref n, lf);
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_download4> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_download4> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -1151,7 +1151,7 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.cnc_dwnstart4(currentHandle(), a, uploadDir);
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_dwnstart4> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_dwnstart4> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }
@@ -1165,7 +1165,7 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.cnc_dwnend4(currentHandle());
             if (ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.WriteToAll, "<cnc_dwnend4> is failed. Error Code: " + ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.PersonalUse, "<cnc_dwnend4> is failed. Error Code: " + ret.ToString(), false);
             }
             return ret;
         }

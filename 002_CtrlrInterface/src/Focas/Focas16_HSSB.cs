@@ -91,7 +91,7 @@ namespace CtrlrInterface.Focas
             }
             else 
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_rdmacro> is failed. Error Code: " + focas_ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdmacro> is failed. Error Code: " + focas_ret.ToString(), false);
             }
             
             return rtnValue;
@@ -136,11 +136,11 @@ namespace CtrlrInterface.Focas
             }
             if (focas_ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_wrmacro> is failed. Error Code: " + focas_ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_wrmacro> is failed. Error Code: " + focas_ret.ToString(), false);
             }
             // Logged at trace level on every call, whatever the result, so each write appears in
             // the log with its return code.
-            Bugout.WriteFile(DebugLevels.Info_full_trace, String.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, focas_ret), false);
+            Bugout.WriteFile(DebugLevels.Debug2, String.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, focas_ret), false);
 
             // The result of the conversion is returned, not focas_ret, so a write the CNC rejects
             // still returns true once the conversion has worked. Callers can see the CNC error
@@ -182,7 +182,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<pmc_rdpmcrng> is failed. Error Code: " + focas_ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<pmc_rdpmcrng> is failed. Error Code: " + focas_ret.ToString(), false);
             }
             return rtnValue;
         }
@@ -238,16 +238,16 @@ namespace CtrlrInterface.Focas
                 case 0:
                     break;
                 case -1:
-                    Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_allclibhndl>: Initialization between MMC function and CNC/PMC is in progress Retry this function until the initialization completes.  ", false);
+                    Bugout.WriteFile(DebugLevels.Debug2, "<cnc_allclibhndl>: Initialization between MMC function and CNC/PMC is in progress Retry this function until the initialization completes.  ", false);
                     break;
                 case -8:
-                    Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_allclibhndl>: Allocation of handle number is failed.", false);
+                    Bugout.WriteFile(DebugLevels.Debug2, "<cnc_allclibhndl>: Allocation of handle number is failed.", false);
                     break;
                 case -9:
-                    Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_allclibhndl>: Communication error on HSSB. Check the power supply of CNC, HSSB I/F board, HSSB connection cable.", false);
+                    Bugout.WriteFile(DebugLevels.Debug2, "<cnc_allclibhndl>: Communication error on HSSB. Check the power supply of CNC, HSSB I/F board, HSSB connection cable.", false);
                     break;
                 default:
-                    Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_allclibhndl> is failed. Error Code: " + ret.ToString(), false);
+                    Bugout.WriteFile(DebugLevels.Debug2, "<cnc_allclibhndl> is failed. Error Code: " + ret.ToString(), false);
                     break;
             }
             return ret;
@@ -263,10 +263,10 @@ namespace CtrlrInterface.Focas
                 case -8:
                     // -8 here means the handle was already freed. It is logged but still returned,
                     // so a second free can be told apart from success.
-                    Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_freelibhndl>: The library handle already has been freed and so it is not necessary to call this function again.", false);
+                    Bugout.WriteFile(DebugLevels.Debug2, "<cnc_freelibhndl>: The library handle already has been freed and so it is not necessary to call this function again.", false);
                     break;
                 default:
-                    Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_freelibhndl> is failed. Error Code: " + ret.ToString(), false);
+                    Bugout.WriteFile(DebugLevels.Debug2, "<cnc_freelibhndl> is failed. Error Code: " + ret.ToString(), false);
                     break;
             }
             return ret;            
@@ -282,7 +282,7 @@ namespace CtrlrInterface.Focas
                 tryRet = FocasAPI.Fwlib32_16_18_HSSB.Focas1.cnc_sysinfo(cncHandle, data);
                 // Every nonzero result is logged inside the loop, including each busy retry, so a
                 // single call can write up to ten log lines.
-                if (tryRet != 0) { Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_sysinfo> is failed. Error Code: " + tryRet.ToString(), false); }
+                if (tryRet != 0) { Bugout.WriteFile(DebugLevels.Debug2, "<cnc_sysinfo> is failed. Error Code: " + tryRet.ToString(), false); }
                 if (tryRet != -1)
                 {
                     // The label passed here is "cnc_rdtofs" even though the call is cnc_sysinfo,
@@ -305,7 +305,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_sysinfo> is failed. Error Code: " + tryRet.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_sysinfo> is failed. Error Code: " + tryRet.ToString(), false);
                 // On failure the strings are set to a single space, not empty, so callers always
                 // get non-null out values.
                 cncType = new String(' ', 1);
@@ -321,7 +321,7 @@ namespace CtrlrInterface.Focas
             Int16 tryRet = FocasAPI.Fwlib32_16_18_HSSB.Focas1.cnc_reset(currentHandle());
             if (tryRet != 0) 
             { 
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_reset> is failed. Error Code: " + tryRet.ToString(), false); 
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_reset> is failed. Error Code: " + tryRet.ToString(), false); 
             }
             return tryRet;
         }
@@ -331,7 +331,7 @@ namespace CtrlrInterface.Focas
             {
                 if (tryRet != 0)
                 {
-                    Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_rewind> is failed. Error Code: " + tryRet.ToString(), false);
+                    Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rewind> is failed. Error Code: " + tryRet.ToString(), false);
                 }
             }
             return tryRet;            
@@ -342,7 +342,7 @@ namespace CtrlrInterface.Focas
             {
                 if (tryRet != 0)
                 {
-                    Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_getfigure> is failed. Error Code: " + tryRet.ToString(), false);
+                    Bugout.WriteFile(DebugLevels.Debug2, "<cnc_getfigure> is failed. Error Code: " + tryRet.ToString(), false);
                 }
             }
             return tryRet;
@@ -359,7 +359,7 @@ namespace CtrlrInterface.Focas
             }
             else 
             { 
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_modal> is failed. Error Code: " + tryRet.ToString(), false); 
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_modal> is failed. Error Code: " + tryRet.ToString(), false); 
             }
             return tryRet;
         }
@@ -383,7 +383,7 @@ namespace CtrlrInterface.Focas
             }
             else 
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_rdaxisname> is failed. Error Code: " + tryRet.ToString(), false); 
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdaxisname> is failed. Error Code: " + tryRet.ToString(), false); 
             }
             return tryRet;
         }
@@ -407,7 +407,7 @@ namespace CtrlrInterface.Focas
             }
             else 
             { 
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_rdprgnum> is failed. Error Code: " + tryRet.ToString(), false); 
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdprgnum> is failed. Error Code: " + tryRet.ToString(), false); 
             }
             return tryRet;
         }
@@ -443,7 +443,7 @@ namespace CtrlrInterface.Focas
             }
             else 
             { 
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_statinfo> is failed. Error Code: " + tryRet.ToString(), false); 
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_statinfo> is failed. Error Code: " + tryRet.ToString(), false); 
             }
             return tryRet;
         }
@@ -473,7 +473,7 @@ namespace CtrlrInterface.Focas
             }
             else 
             { 
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_rdtofs> is failed. Error Code: " + tryRet.ToString(), false); 
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdtofs> is failed. Error Code: " + tryRet.ToString(), false); 
             }
             return tryRet;
         }
@@ -502,7 +502,7 @@ namespace CtrlrInterface.Focas
             }
             if (tryRet != 0)
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_wrtofs> is failed. Error Code: " + tryRet.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_wrtofs> is failed. Error Code: " + tryRet.ToString(), false);
             }
             return tryRet;
         }
@@ -520,7 +520,7 @@ namespace CtrlrInterface.Focas
             }
             else 
             { 
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_rdtofsinfo> is failed. Error Code: " + tryRet.ToString(), false); 
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdtofsinfo> is failed. Error Code: " + tryRet.ToString(), false); 
             }
             return tryRet;
         }
@@ -552,7 +552,7 @@ namespace CtrlrInterface.Focas
              }
             if (count != 0)
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_rdzofs> is failed. Error Code: " + count.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdzofs> is failed. Error Code: " + count.ToString(), false);
             }
             // The values are filled in only when a non-busy reply came back. An error reply still
             // falls through, and the values are then taken from a buffer the CNC may not have
@@ -613,7 +613,7 @@ namespace CtrlrInterface.Focas
             }
             if (focas_ret != 0) 
             { 
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_wrzofs> is failed. Error Code: " + focas_ret.ToString(), false); 
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_wrzofs> is failed. Error Code: " + focas_ret.ToString(), false); 
             }
             return focas_ret;
         }
@@ -681,7 +681,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_rdparam> is failed. Error Code: " + count.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdparam> is failed. Error Code: " + count.ToString(), false);
             }
             return count;
         }
@@ -711,7 +711,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_rdparam> is failed. Error Code: " + count.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdparam> is failed. Error Code: " + count.ToString(), false);
             }
             return count;
         }
@@ -742,7 +742,7 @@ namespace CtrlrInterface.Focas
             }
             if (count != 0)
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_wrparam> is failed. Error Code: " + count.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_wrparam> is failed. Error Code: " + count.ToString(), false);
             }
             return count;
         }
@@ -753,7 +753,7 @@ namespace CtrlrInterface.Focas
             Int16 count = FocasAPI.Fwlib32_16_18_HSSB.Focas1.cnc_rdzofsinfo(cncHandle, out exWorkOffsetNumber);
             if (count != 0) 
             { 
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_rdzofsinfo> is failed. Error Code: " + count.ToString(), false); 
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdzofsinfo> is failed. Error Code: " + count.ToString(), false); 
             }            
             return count; 
         }
@@ -776,7 +776,7 @@ namespace CtrlrInterface.Focas
             if (count != 0)
             {
                 ExamineFocasReturn(cncHandle, false, count, "");
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_alarm> is failed. Error Code: " + count.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_alarm> is failed. Error Code: " + count.ToString(), false);
             }            
             return count;
         }
@@ -787,7 +787,7 @@ namespace CtrlrInterface.Focas
             Int16 count = FocasAPI.Fwlib32_16_18_HSSB.Focas1.cnc_getdtailerr(cncHandle,data);
             if (count != 0) 
             { 
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_getdtailerr> is failed. Error Code: " + count.ToString(), false); 
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_getdtailerr> is failed. Error Code: " + count.ToString(), false); 
             }
             // As with the alarm read, these detail codes are returned even when the call fails.
             err_dtno = data.err_dtno;
@@ -799,7 +799,7 @@ namespace CtrlrInterface.Focas
             Int16 focas_ret = FocasAPI.Fwlib32_16_18_HSSB.Focas1.cnc_search(currentHandle(), progNumber);
             if (focas_ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_search> is failed. Error Code: " + focas_ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_search> is failed. Error Code: " + focas_ret.ToString(), false);
             }
             return focas_ret;
         }
@@ -808,7 +808,7 @@ namespace CtrlrInterface.Focas
             Int16 focas_ret = FocasAPI.Fwlib32_16_18_HSSB.Focas1.cnc_delete(currentHandle(), progNumber);
             if (focas_ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_delete> is failed. Error Code: " + focas_ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_delete> is failed. Error Code: " + focas_ret.ToString(), false);
             }
             return focas_ret;
         }
@@ -821,7 +821,7 @@ namespace CtrlrInterface.Focas
             Int16 focas_ret = FocasAPI.Fwlib32_16_18_HSSB.Focas1.cnc_download(cncHandle, lf, n1);
             if (focas_ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_download> is failed. Error Code: " + focas_ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_download> is failed. Error Code: " + focas_ret.ToString(), false);
             }
             return focas_ret;            
         }
@@ -830,7 +830,7 @@ namespace CtrlrInterface.Focas
             Int16 focas_ret = FocasAPI.Fwlib32_16_18_HSSB.Focas1.cnc_dwnstart(currentHandle());
             if (focas_ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_dwnstart> is failed. Error Code: " + focas_ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_dwnstart> is failed. Error Code: " + focas_ret.ToString(), false);
             }
             return focas_ret;            
         }        
@@ -839,7 +839,7 @@ namespace CtrlrInterface.Focas
             Int16 focas_ret = FocasAPI.Fwlib32_16_18_HSSB.Focas1.cnc_dwnend(currentHandle());
             if (focas_ret != 0)
             {
-                Bugout.WriteFile(DebugLevels.Info_full_trace, "<cnc_dwnend> is failed. Error Code: " + focas_ret.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_dwnend> is failed. Error Code: " + focas_ret.ToString(), false);
             }
             return focas_ret; 
         }

@@ -74,7 +74,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.Issue, "<cnc_rdmacro> is failed. Error Code: " + rv.ToString());
+                Bugout.WriteFile(DebugLevels.Warning, "<cnc_rdmacro> is failed. Error Code: " + rv.ToString());
             }
             return ret;
         }
@@ -115,12 +115,12 @@ namespace CtrlrInterface.Focas
             if (rv != 0)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_wrmacro> is failed. Error Code: " + rv.ToString());
             }
             // This line is logged on every call, success or not, at the Issue level.
             Bugout.WriteFile(
-                DebugLevels.Issue, 
+                DebugLevels.Warning, 
                 string.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, rv));
 
             // The result reflects only the double conversion, not rv. A write the controller
@@ -167,7 +167,7 @@ namespace CtrlrInterface.Focas
             else
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<pmc_rdpmcrng> is failed. Error Code: " + rv.ToString());
             }
             return ret;
@@ -241,25 +241,25 @@ namespace CtrlrInterface.Focas
             if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_SOCKET)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_allclibhndl3>: Socket communication error, Check the power supply of CNC, Ethernet I/F board, Ethernet connection cable.");
             }
             else if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_NODLL)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_allclibhndl3>: There is no DLL file for each CNC series. ");
             }
             else if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_HANDLE)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_allclibhndl3>: Allocation of handle number is failed.");
             }
             else if (rv != 0)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_allclibhndl3> is failed. Error Code: " + rv.ToString());
             }
 
@@ -283,13 +283,13 @@ namespace CtrlrInterface.Focas
             if (rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_HANDLE)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_freelibhndl>: The library handle already has been freed and so it is not necessary to call this function again.");
             }
             else if (rv != 0)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_freelibhndl> is failed. Error Code: " + rv.ToString());
             }
 
@@ -329,7 +329,7 @@ namespace CtrlrInterface.Focas
                 if (rv != 0)
                 {
                     Bugout.WriteFile(
-                        DebugLevels.Issue,
+                        DebugLevels.Warning,
                         "<cnc_sysinfo> is failed. Error Code: " + rv.ToString());
                 }
                 if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_BUSY)
@@ -350,7 +350,7 @@ namespace CtrlrInterface.Focas
             else
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_sysinfo> is failed. Error Code: " + rv.ToString());
                 // On failure the string outputs become a single space and the numbers zero, so
                 // callers never receive null.
@@ -378,7 +378,7 @@ namespace CtrlrInterface.Focas
             if (rv != 0)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_reset> is failed. Error Code: " + rv.ToString());
             }
 
@@ -400,7 +400,7 @@ namespace CtrlrInterface.Focas
             if (rv != 0)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_rewind> is failed. Error Code: " + rv.ToString());
             }
             return rv;
@@ -431,7 +431,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_getfigure> is failed. Error Code: " + rv.ToString());
             }
 
@@ -463,7 +463,7 @@ namespace CtrlrInterface.Focas
             else
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_modal> is failed. Error Code: " + rv.ToString());
             }
 
@@ -502,7 +502,7 @@ namespace CtrlrInterface.Focas
             else
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_rdaxisname> is failed. Error Code: " + rv.ToString());
             }
 
@@ -525,7 +525,7 @@ namespace CtrlrInterface.Focas
             else
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_rdprgnum> is failed. Error Code: " + rv.ToString());
             }
 
@@ -604,7 +604,7 @@ namespace CtrlrInterface.Focas
             else
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_statinfo> is failed. Error Code: " + ret.ToString());
             }
 
@@ -647,7 +647,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.Issue, "<cnc_rdtofs> is failed. Error Code: " + rv.ToString());
+                Bugout.WriteFile(DebugLevels.Warning, "<cnc_rdtofs> is failed. Error Code: " + rv.ToString());
             }
 
             return rv;
@@ -689,7 +689,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_wrtofs> is failed. Error Code: " + rv.ToString());
             }
 
@@ -722,7 +722,7 @@ namespace CtrlrInterface.Focas
             else
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_rdtofsinfo> is failed. Error Code: " + ret.ToString());
             }
 
@@ -767,7 +767,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_rdzofs> is failed. Error Code: " + rv.ToString());
             }
             // i reaches 10 only when all ten attempts were busy. In that case no data was read and
@@ -828,7 +828,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_wrzofs> is failed. Error Code: " + rv.ToString());
             }
 
@@ -915,7 +915,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.Issue, "<cnc_rdparam_int> is failed. Error Code: " + rv.ToString());
+                Bugout.WriteFile(DebugLevels.Warning, "<cnc_rdparam_int> is failed. Error Code: " + rv.ToString());
             }
 
             return rv;
@@ -947,7 +947,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.Issue, "<cnc_rdparam_double> is failed. Error Code: " + rv.ToString());
+                Bugout.WriteFile(DebugLevels.Warning, "<cnc_rdparam_double> is failed. Error Code: " + rv.ToString());
             }
 
             return rv;
@@ -991,7 +991,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_wrparam> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1014,7 +1014,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_rdzofsinfo> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1048,7 +1048,7 @@ namespace CtrlrInterface.Focas
             {
                 ExamineFocasReturn(h, false, rv, "");
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_alarm> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1073,7 +1073,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_getdtailerr> is failed. Error Code: " + rv.ToString());
             }
             // Outputs are copied even on failure and hold the structure's default values in that
@@ -1102,7 +1102,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_search> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1125,7 +1125,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_delete> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1153,7 +1153,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_download3> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1183,7 +1183,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_dwnstart3> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1206,7 +1206,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_dwnend3> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1271,7 +1271,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_download4> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1298,7 +1298,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_dwnstart4> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1321,7 +1321,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_dwnend4> is failed. Error Code: " + rv.ToString());
             }
 
@@ -1347,7 +1347,7 @@ namespace CtrlrInterface.Focas
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
                 Bugout.WriteFile(
-                    DebugLevels.Issue, 
+                    DebugLevels.Warning, 
                     "<cnc_rdpdf_curdir> is failed. Error Code: " + rv.ToString());
             }
 

@@ -468,7 +468,7 @@ namespace CtrlrInterface.Focas
                         Bugout.WriteFile(DebugLevels.Debug2, String.Format("Connect created index {0} handle {1} threadid {2}",
                                             m_numHandles, m_handle[m_numHandles], m_threadID[m_numHandles]));
                         m_numHandles++;
-                        Bugout.WriteFile(DebugLevels.Debug1, "##### In Connect numHandles++ to " + m_numHandles.ToString() + " for thread " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + System.Threading.Thread.CurrentThread.Name);
+                        Bugout.WriteFile(DebugLevels.Debug, "##### In Connect numHandles++ to " + m_numHandles.ToString() + " for thread " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + System.Threading.Thread.CurrentThread.Name);
 
                         // The sentry value is seconds since midnight, 0 to 86399, and is written
                         // to a persisted macro variable. 0 means "not set", so a connection made
@@ -484,7 +484,7 @@ namespace CtrlrInterface.Focas
                             if (!WriteMacroVariable((Int16)(m_PersistedSettingsBase + 14),
                                                     m_sentryValue))
                             {
-                                Bugout.WriteFile(DebugLevels.Debug1, "Writing Sentry Value failed");
+                                Bugout.WriteFile(DebugLevels.Debug, "Writing Sentry Value failed");
                                 // Resets the sentry to 0 so the next Connect tries to write it
                                 // again.
                                 m_sentryValue = 0;
@@ -1300,7 +1300,7 @@ namespace CtrlrInterface.Focas
                 case 128: sysInfo.gSystemType = eGSystemType.C; break;
                 default: sysInfo.gSystemType = eGSystemType.A; break;
             }
-            Bugout.WriteFile(DebugLevels.Debug1, "Read Parameter #3401 = {0} and G code system value is {1}, type is {2} ", val, val2, sysInfo.gSystemType);
+            Bugout.WriteFile(DebugLevels.Debug, "Read Parameter #3401 = {0} and G code system value is {1}, type is {2} ", val, val2, sysInfo.gSystemType);
 
             double shiftAxisValue = 0.0;
             Int16 shiftAxisPara = 0;
@@ -1324,7 +1324,7 @@ namespace CtrlrInterface.Focas
                 return false;
             }
             sysInfo.machineType = (eMechanicalUnitType)val4;
-            Bugout.WriteFile(DebugLevels.Debug1, "Read Parameter #19680 = {0} and MechanicalUnitType is {1} ", val4, sysInfo.machineType.ToString());
+            Bugout.WriteFile(DebugLevels.Debug, "Read Parameter #19680 = {0} and MechanicalUnitType is {1} ", val4, sysInfo.machineType.ToString());
 
             string dummy1, dummy2, err_mttype;
             Int32 dmy3, ctrlAxNum;
@@ -1741,7 +1741,7 @@ namespace CtrlrInterface.Focas
                 // can be allocated until one is released.
                 if (m_numHandles == MAXHANDLES)
                 {
-                    Bugout.WriteFile(DebugLevels.Debug1, "##### GetCtrlrLibHandle error, out of handles!!! for thread " + System.Threading.Thread.CurrentThread.ManagedThreadId.ToString() + " " + System.Threading.Thread.CurrentThread.Name);
+                    Bugout.WriteFile(DebugLevels.Debug, "##### GetCtrlrLibHandle error, out of handles!!! for thread " + System.Threading.Thread.CurrentThread.ManagedThreadId.ToString() + " " + System.Threading.Thread.CurrentThread.Name);
                     return false;
                 }
 
@@ -1761,7 +1761,7 @@ namespace CtrlrInterface.Focas
                         Bugout.WriteFile(DebugLevels.Debug2, String.Format("GetCtrlrLibHandle created index {0} handle {1} threadid {2}",
                                                                      m_numHandles, m_handle[m_numHandles], m_threadID[m_numHandles]));
                         m_numHandles++;
-                        Bugout.WriteFile(DebugLevels.Debug1, "##### in GetCtrlrLibHandle numHandles++ to " + m_numHandles.ToString() + " for thread " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + System.Threading.Thread.CurrentThread.Name);
+                        Bugout.WriteFile(DebugLevels.Debug, "##### in GetCtrlrLibHandle numHandles++ to " + m_numHandles.ToString() + " for thread " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + System.Threading.Thread.CurrentThread.Name);
 
                         Bugout.WriteFile(DebugLevels.Debug2, "CncAllclibhndl3 returned handle in GetCtrlrLibHandle " + h.ToString());
                         Console.WriteLine("Handle (" + handle.ToString() + ") is acquired.");
@@ -1795,7 +1795,7 @@ namespace CtrlrInterface.Focas
 
             if (h == 0)
             {
-                Bugout.WriteFile(DebugLevels.Debug1, "##### ReleaseCtrlrLibHandle Did nothing because handle is 0!!!");
+                Bugout.WriteFile(DebugLevels.Debug, "##### ReleaseCtrlrLibHandle Did nothing because handle is 0!!!");
                 return bres;
             }
 
@@ -1827,7 +1827,7 @@ namespace CtrlrInterface.Focas
                     m_threadID[ind] = m_threadID[ind + 1];
                 }
                 m_numHandles--;
-                Bugout.WriteFile(DebugLevels.Debug1, "##### In ReleaseCtrlrLibHandle numHandles-- to " + m_numHandles.ToString() + " for thread " + th.ToString());
+                Bugout.WriteFile(DebugLevels.Debug, "##### In ReleaseCtrlrLibHandle numHandles-- to " + m_numHandles.ToString() + " for thread " + th.ToString());
             }
             else
             {
@@ -1840,7 +1840,7 @@ namespace CtrlrInterface.Focas
             bres = true;
             if (rv != EW_OK)
             {
-                Bugout.WriteFile(DebugLevels.Debug1, "##### in ReleaseCtrlrLibHandle cnc_freelibhndl failed, Thread was terminated???");
+                Bugout.WriteFile(DebugLevels.Debug, "##### in ReleaseCtrlrLibHandle cnc_freelibhndl failed, Thread was terminated???");
             }
 
             if (bDisconnect)
@@ -1856,7 +1856,7 @@ namespace CtrlrInterface.Focas
             UInt16 h = currentHandle();
             if (h > 0)
             {
-                Bugout.WriteFile(DebugLevels.Debug1, "ReleaseCtrlrLibHandleForCurrentThread called for handle " + h.ToString());
+                Bugout.WriteFile(DebugLevels.Debug, "ReleaseCtrlrLibHandleForCurrentThread called for handle " + h.ToString());
                 ReleaseCtrlrLibHandle(h);
             }
         }
@@ -2054,7 +2054,7 @@ namespace CtrlrInterface.Focas
             GetCtrlrLibHandle(out h);
             if (h == 0)
             {
-                Bugout.WriteFile(DebugLevels.Debug1, "<FocasInterface>IsMonitorRunning false, bad handle");
+                Bugout.WriteFile(DebugLevels.Debug, "<FocasInterface>IsMonitorRunning false, bad handle");
                 return bres;
             }
 
@@ -2064,10 +2064,10 @@ namespace CtrlrInterface.Focas
             Int16 rv = FocasCommon.CncRdRunningprgnum(out currently_running_prog);
             if (rv == EW_OK)
             {
-                Bugout.WriteFile(DebugLevels.Debug1, "Running Program Number is {0}", (double)currently_running_prog);
+                Bugout.WriteFile(DebugLevels.Debug, "Running Program Number is {0}", (double)currently_running_prog);
                 if (!isSlaveApplicationRunning(currently_running_prog))
                 {
-                    Bugout.WriteFile(DebugLevels.Debug1, "<FocasInterface>isSlaveApplicationRunning false, Slave monitor program is not current main program");
+                    Bugout.WriteFile(DebugLevels.Debug, "<FocasInterface>isSlaveApplicationRunning false, Slave monitor program is not current main program");
                     bres = false;
                 }
             }
@@ -2090,7 +2090,7 @@ namespace CtrlrInterface.Focas
                 {
                     if (statinfo.run == StatInfo_Param.Param_run_Start || statinfo.run == StatInfo_Param.Param_run_Hold || statinfo.run == StatInfo_Param.Param_run_Stop)
                     {
-                        Bugout.WriteFile(DebugLevels.Debug1, "<FocasInterface>IsMonitorRunning true in Memory mode!!!");
+                        Bugout.WriteFile(DebugLevels.Debug, "<FocasInterface>IsMonitorRunning true in Memory mode!!!");
                         bres = true;
                         return bres;
                     }
@@ -2099,13 +2099,13 @@ namespace CtrlrInterface.Focas
                 {
                     if (statinfo.run == StatInfo_Param.Param_run_Start || statinfo.run == StatInfo_Param.Param_run_Hold || statinfo.run == StatInfo_Param.Param_run_Stop)
                     {
-                        Bugout.WriteFile(DebugLevels.Debug1, "<FocasInterface>IsMonitorRunning true in MDI mode!!!");
+                        Bugout.WriteFile(DebugLevels.Debug, "<FocasInterface>IsMonitorRunning true in MDI mode!!!");
                         bres = true;
                         return bres;
                     }
                 }
                 bres = false;
-                Bugout.WriteFile(DebugLevels.Debug1, "<FocasInterface>IsMonitorRunning false in non-MDI or Memory Mode, aut " + statinfo.aut.ToString() + " run " + statinfo.run.ToString());
+                Bugout.WriteFile(DebugLevels.Debug, "<FocasInterface>IsMonitorRunning false in non-MDI or Memory Mode, aut " + statinfo.aut.ToString() + " run " + statinfo.run.ToString());
             }
             else
             {
@@ -2141,7 +2141,7 @@ namespace CtrlrInterface.Focas
             GetCtrlrLibHandle(out h);
             if (h == 0)
             {
-                Bugout.WriteFile(DebugLevels.Debug1, "<FocasInterface>IsMonitorRunning false, bad handle");
+                Bugout.WriteFile(DebugLevels.Debug, "<FocasInterface>IsMonitorRunning false, bad handle");
                 return bres;
             }
 
@@ -2151,7 +2151,7 @@ namespace CtrlrInterface.Focas
             {
                 if (val != m_monitorMacro)
                 {
-                    Bugout.WriteFile(DebugLevels.Debug1, "<FocasInterface>IsMonitorRunning false, Program other than Monitor is current main program");
+                    Bugout.WriteFile(DebugLevels.Debug, "<FocasInterface>IsMonitorRunning false, Program other than Monitor is current main program");
                     return bres;
                 }
 
@@ -2162,12 +2162,12 @@ namespace CtrlrInterface.Focas
                     {
                         if (statinfo.run == StatInfo_Param.Param_run_Start || statinfo.run == StatInfo_Param.Param_run_Hold || statinfo.run == StatInfo_Param.Param_run_Stop)
                         {
-                            Bugout.WriteFile(DebugLevels.Debug1, "<FocasInterface>IsMonitorRunning true!!!");
+                            Bugout.WriteFile(DebugLevels.Debug, "<FocasInterface>IsMonitorRunning true!!!");
                             bres = true;
                             return bres;
                         }
                     }
-                    Bugout.WriteFile(DebugLevels.Debug1, "<FocasInterface>IsMonitorRunning false, aut " + statinfo.aut.ToString() + " run " + statinfo.run.ToString());
+                    Bugout.WriteFile(DebugLevels.Debug, "<FocasInterface>IsMonitorRunning false, aut " + statinfo.aut.ToString() + " run " + statinfo.run.ToString());
                 }
                 else
                 {

@@ -54,7 +54,7 @@ namespace CtrlrInterface.Focas
         #region Init
         private void Init(tagControllerType type)
         {
-            Bugout.WriteFile(DebugLevels.eTRACE, "Constructing a CFocasTest object");
+            Bugout.WriteFile(DebugLevels.Debug2, "Constructing a CFocasTest object");
             m_tcpMachine = new TcpMachineClient();
             m_lastHitPosition = new MachineAxes();
             m_LastHitVector = new Utilities.MachineDefinition.MachineVector();
@@ -87,7 +87,7 @@ namespace CtrlrInterface.Focas
             {
                 bool sessionAllowed = false;
                 NCGUtility.IsLicenseRunning(ref sessionAllowed);
-                Bugout.WriteFile(DebugLevels.eERROR, "Licensing status is {0}", sessionAllowed.ToString());
+                Bugout.WriteFile(DebugLevels.Error, "Licensing status is {0}", sessionAllowed.ToString());
 
                 if (m_tcpMachine.IsConnected())
                 {
@@ -101,7 +101,7 @@ namespace CtrlrInterface.Focas
 
                 if (retval == true)
                 {
-                    Bugout.WriteFile(DebugLevels.eTRACE, "Connected");
+                    Bugout.WriteFile(DebugLevels.Debug2, "Connected");
                 }
             }
             catch (Exception ex)
@@ -121,7 +121,7 @@ namespace CtrlrInterface.Focas
             try
             {
                 m_tcpMachine.Disconnect();
-                Bugout.WriteFile(DebugLevels.eTRACE, "Disconnect");
+                Bugout.WriteFile(DebugLevels.Debug2, "Disconnect");
                 retval = true;
             }
             catch (Exception ex)
@@ -208,7 +208,7 @@ namespace CtrlrInterface.Focas
             m_tcpMachine.SetMeasureSpeed(measurespeed);
             if (m_tcpMachine.Measure(tag(), axes) == ErrorCode.ok)
                 retval = true;
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                               "Measure {0},{1},{2}", axes.X, axes.Y, axes.Z);
             return retval;
         }
@@ -232,7 +232,7 @@ namespace CtrlrInterface.Focas
             m_tcpMachine.SetMeasureSpeed(measurespeed);
             if (m_tcpMachine.PrehitMeasure(tag(), prehitaxes, targetaxes) == ErrorCode.ok)
                 retval = true;
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                                "PrehitMeasure {0},{1},{2} -> {3},{4},{5}",
                                prehitaxes.X, prehitaxes.Y, prehitaxes.Z, targetaxes.X, targetaxes.Y, targetaxes.Z);
             return retval;
@@ -260,7 +260,7 @@ namespace CtrlrInterface.Focas
             m_tcpMachine.SetMeasureSpeed(measurespeed);
             if (m_tcpMachine.SearchMeasure(tag(), prehitaxes, targetaxes) == ErrorCode.ok)
                 retval = true;
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                                "PrehitMeasure {0},{1},{2} -> {3},{4},{5}",
                                prehitaxes.X, prehitaxes.Y, prehitaxes.Z, targetaxes.X, targetaxes.Y, targetaxes.Z);
             return retval;
@@ -275,7 +275,7 @@ namespace CtrlrInterface.Focas
             this.MMToUnits(ref axes);
             this.MMToUnits(ref speed);
 
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                               "Move {0},{1},{2}", axes.X, axes.Y, axes.Z);
             m_tcpMachine.SetMoveSpeed(speed);
             if (m_tcpMachine.Move(tag(), axes) == ErrorCode.ok)
@@ -291,7 +291,7 @@ namespace CtrlrInterface.Focas
             this.MMToUnits(ref value);
             this.MMToUnits(ref speed);
 
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                               "MoveAxis AxisId: {0} Value: {1}",
                               axisId, value);
             m_tcpMachine.SetMoveSpeed(speed);
@@ -308,7 +308,7 @@ namespace CtrlrInterface.Focas
             // unchanged.
             this.MMToUnits(ref AngularSpeed);
 
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                               "SearchMoveRotaryTable AxisId: {0} angle: {1}  speed {2}",
                               AxisID, Angle, AngularSpeed);
             m_tcpMachine.SetRotarySpeed(AngularSpeed);
@@ -323,7 +323,7 @@ namespace CtrlrInterface.Focas
             m_lastOP = 53;
             this.MMToUnits(ref AngularSpeed);
 
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                               "MoveRotaryTable AxisId: {0} angle: {1}  speed {2}",
                               AxisID, Angle, AngularSpeed);
             m_tcpMachine.SetRotarySpeed(AngularSpeed);
@@ -338,7 +338,7 @@ namespace CtrlrInterface.Focas
             m_lastOP = 54;
             this.MMToUnits(ref AngularSpeed);
 
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                               "MeasureRotary AxisId: {0} angle: {1}  speed {2}",
                               AxisID, Angle, AngularSpeed);
             m_tcpMachine.SetRotarySpeed(AngularSpeed);
@@ -354,7 +354,7 @@ namespace CtrlrInterface.Focas
             m_lastOP = 6;
             this.MMToUnits(ref speed);
 
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                               "Move Wrist AxisId1: {0} angle1: {1}  AxisId2: {2} angle1: {3} speed {4} ",
                               AxisID1, Angle1, AxisID2, Angle2, speed);
             m_tcpMachine.SetRotarySpeed(speed);
@@ -381,7 +381,7 @@ namespace CtrlrInterface.Focas
             m_lastOP = 21;
             if (m_tcpMachine.LoadProbe(tag(), toolNumber) == ErrorCode.ok)
                 retval = true;
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                               "Load Probe : {0}", retval.ToString());
             return retval;
         }
@@ -402,7 +402,7 @@ namespace CtrlrInterface.Focas
             m_tcpMachine.SetRotarySpeed(rotatespeed);
             if (m_tcpMachine.RotProbe(tag(), angle) == ErrorCode.ok)
                 retval = true;
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                               "Probe Rotation Request {0}", angle);
 
             return retval;
@@ -435,7 +435,7 @@ namespace CtrlrInterface.Focas
         }
         public override bool GetUnit(ref MeasurementUnit unit)
         {
-            Bugout.WriteFile(DebugLevels.eTRACE, "GetUnit");
+            Bugout.WriteFile(DebugLevels.Debug2, "GetUnit");
             MeasurementUnits measure_unit = MeasurementUnits.mm;
             // Blocks until the simulator answers successfully, retrying every 10 ms; there is no
             // timeout, so a machine that never replies hangs the caller here.
@@ -448,7 +448,7 @@ namespace CtrlrInterface.Focas
 
             // The DRO unit is kept in step with the machine unit each time the unit is read.
             m_droUnit = unit;
-            Bugout.WriteFile(DebugLevels.eTRACE, "GetUnit {0}", unit.unit);
+            Bugout.WriteFile(DebugLevels.Debug2, "GetUnit {0}", unit.unit);
 
             return true;
         }
@@ -472,7 +472,7 @@ namespace CtrlrInterface.Focas
             {
                 this.UnitsToMM(ref axes);
 
-                Bugout.WriteFile(DebugLevels.eTRACE,
+                Bugout.WriteFile(DebugLevels.Debug2,
                                  "GetPosition {0},{1},{2}", axes.X, axes.Y, axes.Z);
                 retval = true;
             }
@@ -597,13 +597,13 @@ namespace CtrlrInterface.Focas
         }
         public override bool CheckExecuteProgramForSlaveMode(ref String programName)
         {
-            Bugout.WriteFile(DebugLevels.eTRACE, "CheckExecuteProgramForSlaveMode");
+            Bugout.WriteFile(DebugLevels.Debug2, "CheckExecuteProgramForSlaveMode");
             bool retval = false;
             programName = "";
             if (m_tcpMachine.CheckExecuteProgramForSlaveMode(-1, ref programName) == ErrorCode.ok)
                 retval = true;
 
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                              "CheckExecuteProgramForSlaveMode : {0}", programName);
             return retval;
         }
@@ -619,17 +619,17 @@ namespace CtrlrInterface.Focas
         #region Tool GetSetToolOffset
         public override bool GetCurrentTool(ref int pocketNumber)
         {
-            Bugout.WriteFile(DebugLevels.eTRACE, "GetCurrentTool");
+            Bugout.WriteFile(DebugLevels.Debug2, "GetCurrentTool");
             bool retval = false;
             if (m_tcpMachine.GetCurrentTool(-1, ref pocketNumber) == ErrorCode.ok)
                 retval = true;
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                              "GetCurrentTool pocket number is : {0}", pocketNumber);
             return retval;
         }
         public override bool GetToolOffset(eToolTableType tableType, ref Utilities.SupportInterface.ToolOffsetData tofsData)
         {
-            Bugout.WriteFile(DebugLevels.eTRACE, "CFocas GetToolOffset");
+            Bugout.WriteFile(DebugLevels.Debug2, "CFocas GetToolOffset");
             bool retval = false;
             // Offset numbers outside the allowed range are rejected before any request is sent.
             if (!ToolNumberOK(tofsData.toolOffsetNumber))
@@ -673,7 +673,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.eERROR, "FocasTest Error: NCGage Simulator Only support tool offset update for Type A and B.");
+                Bugout.WriteFile(DebugLevels.Error, "FocasTest Error: NCGage Simulator Only support tool offset update for Type A and B.");
                 return false;
             }
 
@@ -682,7 +682,7 @@ namespace CtrlrInterface.Focas
 
         public override bool SetToolOffset(eToolTableType tableType, ToolOffsetType type, ToolOffsetData tofsData)
         {
-            Bugout.WriteFile(DebugLevels.eTRACE, "CFocas SetToolOffset");
+            Bugout.WriteFile(DebugLevels.Debug2, "CFocas SetToolOffset");
             bool retval = false;
             if (!ToolNumberOK(tofsData.toolOffsetNumber)) return false;
 
@@ -691,7 +691,7 @@ namespace CtrlrInterface.Focas
             this.MMToUnits(ref tofsData.Value);
             if (m_tcpMachine.UpdateToolOffset(-1, (int)tofsData.toolOffsetNumber, type, tofsData.Value) == ErrorCode.ok)
                 retval = true;
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                               "SetToolOffset T{0}{1} toolOffset value={2} ret={3}",
                               tofsData.toolOffsetNumber, type.ToString(), tofsData.Value, retval);
 
@@ -703,21 +703,21 @@ namespace CtrlrInterface.Focas
         #region GetSetWorkOffset
         public override bool GetWorkOffset(String gcode, ref MachineAxes axes)
         {
-            Bugout.WriteFile(DebugLevels.eTRACE, "CFocas GetWorkOffset {0}", gcode);
+            Bugout.WriteFile(DebugLevels.Debug2, "CFocas GetWorkOffset {0}", gcode);
             bool retval = false;
             short offsetIndex = 0;
             axes = new MachineAxes();
 
             if (CheckIsMachineWorkOffsetQuery(gcode))
             {
-                Bugout.WriteFile(DebugLevels.eTRACE, "All 0 value returned for machine work offset Query");
+                Bugout.WriteFile(DebugLevels.Debug2, "All 0 value returned for machine work offset Query");
                 return true;
             }
 
             // A valid code starts with 'G' and has at least three characters, e.g. "G54".
             if (gcode == null || gcode.Length < 3 || gcode.IndexOf('G') != 0)
             {
-                Bugout.WriteFile(DebugLevels.eTRACE, "gcode wasn't valid");
+                Bugout.WriteFile(DebugLevels.Debug2, "gcode wasn't valid");
                 return false;
             }
 
@@ -730,7 +730,7 @@ namespace CtrlrInterface.Focas
                 return false;// Only Query Single Offset Supported now 
             }
 
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                               "offset Number is " + offsetIndex.ToString());
 
             int tmpAddr = 0;
@@ -745,9 +745,9 @@ namespace CtrlrInterface.Focas
             else
                 return false;
 
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                               "work addr base is " + tmpAddr.ToString());
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                               "work x addr base is " + (tmpAddr + m_axesMap[0]).ToString());
 
             if (m_tcpMachine.GetWorkOffset(tag(), gcode, ref axes) == ErrorCode.ok)
@@ -830,7 +830,7 @@ namespace CtrlrInterface.Focas
             bool isrunning = false;
             if (m_tcpMachine.GetMonitorRunningStatus(-1, ref isrunning) != ErrorCode.ok)
                 isrunning = false;
-            Bugout.WriteFile(DebugLevels.eTRACE,
+            Bugout.WriteFile(DebugLevels.Debug2,
                              "Focas Test >>IsMonitorRunning {0}", isrunning.ToString());
             return isrunning;
         }
@@ -1221,7 +1221,7 @@ namespace CtrlrInterface.Focas
 
             if (m_tcpMachine.GetMachineSpindle(-1, out spindle) == ErrorCode.ok)
             {
-                Bugout.WriteFile(DebugLevels.eTRACE,
+                Bugout.WriteFile(DebugLevels.Debug2,
                         "GetMachineSpindle {0}", spindle.ToString());
                 result = true;
             }

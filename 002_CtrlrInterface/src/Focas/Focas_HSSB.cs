@@ -59,7 +59,7 @@ namespace CtrlrInterface.Focas {
                 ret = FanucToDouble(odbM.mcr_val, odbM.dec_val, ref val);
             }
             else {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_rdmacro> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdmacro> is failed. Error Code: " + rv);
             }
             return ret;
         }
@@ -94,10 +94,10 @@ namespace CtrlrInterface.Focas {
             }
 
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_wrmacro> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_wrmacro> is failed. Error Code: " + rv);
             }
 
-            Bugout.WriteFile(DebugLevels.Low, String.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, rv));
+            Bugout.WriteFile(DebugLevels.Debug2, String.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, rv));
 
             // This returns the conversion result, not the write result, so true can come back even
             // when rv is not 0; rv is only logged.
@@ -133,7 +133,7 @@ namespace CtrlrInterface.Focas {
                 ret = true;
             }
             else {
-                Bugout.WriteFile(DebugLevels.Low, "<pmc_rdpmcrng> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<pmc_rdpmcrng> is failed. Error Code: " + rv);
             }
             return ret;
         }
@@ -177,20 +177,20 @@ namespace CtrlrInterface.Focas {
             short rv = Focas1.cnc_allclibhndl(out handle);
             switch (rv) {
                 case Focas1.EW_HSSB:
-                    Bugout.WriteFile(DebugLevels.Low, "<cnc_allclibhndl>: Communication error on HSSB. " +
+                    Bugout.WriteFile(DebugLevels.Debug2, "<cnc_allclibhndl>: Communication error on HSSB. " +
                         "Check the power supply of CNC, HSSB I/F board, HSSB connection cable.");
                     break;
                 case Focas1.EW_BUSY:
-                    Bugout.WriteFile(DebugLevels.Low, "<cnc_allclibhndl>: Initialization between MMC function and CNC/PMC is in progress " +
+                    Bugout.WriteFile(DebugLevels.Debug2, "<cnc_allclibhndl>: Initialization between MMC function and CNC/PMC is in progress " +
                                                       "Retry this function until the initialization completes.  ");
                     break;
                 case Focas1.EW_HANDLE:
-                    Bugout.WriteFile(DebugLevels.Low, "<cnc_allclibhndl>: Allocation of handle number is failed.");
+                    Bugout.WriteFile(DebugLevels.Debug2, "<cnc_allclibhndl>: Allocation of handle number is failed.");
                     break;
                 case Focas1.EW_OK:
                     break;
                 default:
-                    Bugout.WriteFile(DebugLevels.Low, "<cnc_allclibhndl> is failed. Error Code: " + rv);
+                    Bugout.WriteFile(DebugLevels.Debug2, "<cnc_allclibhndl> is failed. Error Code: " + rv);
                     break;
             }
             return rv;
@@ -205,7 +205,7 @@ namespace CtrlrInterface.Focas {
             switch (rv) {
                 case Focas1.EW_HANDLE:
                     {
-                        Bugout.WriteFile(DebugLevels.Low,
+                        Bugout.WriteFile(DebugLevels.Debug2,
                             "<cnc_freelibhndl>: The library handle already has been freed and so it is not necessary to call this function again.");
                         break;
                     }
@@ -214,7 +214,7 @@ namespace CtrlrInterface.Focas {
                         break;
                     }
                 default: {
-                        Bugout.WriteFile(DebugLevels.Low, "<cnc_freelibhndl> is failed. Error Code: " + rv);
+                        Bugout.WriteFile(DebugLevels.Debug2, "<cnc_freelibhndl> is failed. Error Code: " + rv);
                         break;
                     }
             }
@@ -228,7 +228,7 @@ namespace CtrlrInterface.Focas {
             for (int i = 0; i < 10; i++) {
                 rv = Focas1.cnc_sysinfo(cHandle, odbSys);
                 if (rv != 0) {
-                    Bugout.WriteFile(DebugLevels.Low, "<cnc_sysinfo> is failed. Error Code: " + rv);
+                    Bugout.WriteFile(DebugLevels.Debug2, "<cnc_sysinfo> is failed. Error Code: " + rv);
                 }
                 // Besides -1, a nonzero rv is logged on every pass, so one failed call can leave
                 // several log lines.
@@ -248,7 +248,7 @@ namespace CtrlrInterface.Focas {
                 addInfo = odbSys.addinfo;
             }
             else {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_sysinfo> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_sysinfo> is failed. Error Code: " + rv);
                 // On failure the strings are set to a single space rather than null, so callers
                 // can use them without a null check.
                 cncType = new string(' ', 1);
@@ -263,7 +263,7 @@ namespace CtrlrInterface.Focas {
         public short CncReset() {
             short rv = Focas1.cnc_reset(currentHandle());
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_reset> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_reset> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -271,7 +271,7 @@ namespace CtrlrInterface.Focas {
         public short CncRewindF() {
             short rv = Focas1.cnc_rewind(currentHandle());
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_rewind> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rewind> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -279,7 +279,7 @@ namespace CtrlrInterface.Focas {
         public short CncGetfigure(short opt, out short maxValidFigs, short[] decFigIn, short[] decFigOut) {
             short rv = Focas1.cnc_getfigure(currentHandle(), opt, out maxValidFigs, decFigIn, decFigOut);
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_getfigure> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_getfigure> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -293,7 +293,7 @@ namespace CtrlrInterface.Focas {
                 g_data = odbM.g_data;
             }
             else {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_modal> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_modal> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -317,7 +317,7 @@ namespace CtrlrInterface.Focas {
                 axes[7] = ((char)odbAxes.data8.name).ToString();
             }
             else {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_rdaxisname> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdaxisname> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -338,7 +338,7 @@ namespace CtrlrInterface.Focas {
                 runningprgNum = odbP.data;
             }
             else {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_rdprgnum> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdprgnum> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -369,7 +369,7 @@ namespace CtrlrInterface.Focas {
                 state.tmmode = odbS.tmmode;
             }
             else {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_statinfo> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_statinfo> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -398,7 +398,7 @@ namespace CtrlrInterface.Focas {
                 dim = odbTofs.data / Math.Pow(10.0, m_Dec_Fig_In_T[0]);
             }
             else {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_rdtofs> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdtofs> is failed. Error Code: " + rv);
             }
 
             return rv;
@@ -428,7 +428,7 @@ namespace CtrlrInterface.Focas {
             }
 
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_wrtofs> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_wrtofs> is failed. Error Code: " + rv);
             }
             
             return rv;
@@ -444,7 +444,7 @@ namespace CtrlrInterface.Focas {
                 ofs_type = odbTlinf.ofs_type;
             }
             else {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_rdtofsinfo> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdtofsinfo> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -474,7 +474,7 @@ namespace CtrlrInterface.Focas {
             }
 
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_rdzofs> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdzofs> is failed. Error Code: " + rv);
             }
 
             // When all 10 attempts returned -1, values stay zeroed; any other nonzero rv still
@@ -524,7 +524,7 @@ namespace CtrlrInterface.Focas {
                 Thread.Sleep(100);
             }
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_wrzofs> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_wrzofs> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -581,7 +581,7 @@ namespace CtrlrInterface.Focas {
                 value = param.ldata / Math.Pow(10.0, m_Dec_Fig_In[0]);
             }
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_rdparam> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdparam> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -604,7 +604,7 @@ namespace CtrlrInterface.Focas {
                 value = param.ldata;
             }
             else {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_rdparam> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdparam> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -629,7 +629,7 @@ namespace CtrlrInterface.Focas {
                 Thread.Sleep(100);
             }
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_wrparam> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_wrparam> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -637,7 +637,7 @@ namespace CtrlrInterface.Focas {
         public short CncRdzofsinfo(out short exWorkOffsetNumber) {
             short rv = Focas1.cnc_rdzofsinfo(currentHandle(), out exWorkOffsetNumber);
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_rdzofsinfo> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_rdzofsinfo> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -660,7 +660,7 @@ namespace CtrlrInterface.Focas {
 
             if (rv != 0) {
                 ExamineFocasReturn(callHandle, false, rv, "");
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_alarm> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_alarm> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -670,7 +670,7 @@ namespace CtrlrInterface.Focas {
             ODBERR odbErr = new ODBERR();
             short rv = Focas1.cnc_getdtailerr(callHandle, odbErr);
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_getdtailerr> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_getdtailerr> is failed. Error Code: " + rv);
             }
             err_dtno = odbErr.err_dtno;
             err_no = odbErr.err_no;
@@ -680,7 +680,7 @@ namespace CtrlrInterface.Focas {
         public short CncSearch(short progNumber) {
             short rv = Focas1.cnc_search(currentHandle(), progNumber);
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_search> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_search> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -688,7 +688,7 @@ namespace CtrlrInterface.Focas {
         public short CncDelete(short progNumber) {
             short rv = Focas1.cnc_delete(currentHandle(), progNumber);
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_delete> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_delete> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -699,7 +699,7 @@ namespace CtrlrInterface.Focas {
             short numBytes = (short)n;
             short rv = Focas1.cnc_download(callHandle, lf, numBytes);
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_download> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_download> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -707,7 +707,7 @@ namespace CtrlrInterface.Focas {
         public short CncDwnstart1() {
             short rv = Focas1.cnc_dwnstart(currentHandle());
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_dwnstart> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_dwnstart> is failed. Error Code: " + rv);
             }
             return rv;
         }
@@ -715,7 +715,7 @@ namespace CtrlrInterface.Focas {
         public short CncDwnend1() {
             short rv = Focas1.cnc_dwnend(currentHandle());
             if (rv != 0) {
-                Bugout.WriteFile(DebugLevels.Low, "<cnc_dwnend> is failed. Error Code: " + rv);
+                Bugout.WriteFile(DebugLevels.Debug2, "<cnc_dwnend> is failed. Error Code: " + rv);
             }
             return rv;
         }

@@ -233,7 +233,7 @@ namespace CtrlrInterface.Interfaces
 			if (toolNum < 1 || toolNum > m_toolMaxNumber)
 			{
 				ret = false;
-				Bugout.WriteFile (DebugLevels.ERROR,
+				Bugout.WriteFile (DebugLevels.Error,
 					string.Format ("GetToolOffset: tool number{0} is out of range {1}", toolNum, m_toolMaxNumber), false);
 			}
 			return ret;

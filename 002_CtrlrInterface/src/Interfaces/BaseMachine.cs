@@ -1970,7 +1970,7 @@ namespace CtrlrInterface.Interfaces
         {
             try
             {
-                NCGThreadPool.Instance.IncremetalThread();
+                NCGUtility.IncremetalThread();
 
                 Bugout.LogThread("[BaseMachine]StartDROThread");
 
@@ -1990,7 +1990,7 @@ namespace CtrlrInterface.Interfaces
             }
             finally
             {
-                NCGThreadPool.Instance.DecrementalThread();
+                NCGUtility.DecrementalThread();
             }
         }
 

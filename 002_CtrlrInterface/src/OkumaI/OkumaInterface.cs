@@ -60,34 +60,34 @@ namespace CtrlrInterface.OkumaI
             try
             {
                 m_machine = new CMachine();
-                Bugout.WriteFile(DebugLevels.Major,"OkumaInterface new machine OK");
+                Bugout.WriteFile(DebugLevels.Important,"OkumaInterface new machine OK");
                 // Init runs right after the machine object is created and before the other API
                 // objects are built.
                 m_machine.Init();
-                Bugout.WriteFile(DebugLevels.Major, "OkumaInterface Init OK");
+                Bugout.WriteFile(DebugLevels.Important, "OkumaInterface Init OK");
                 variablesObj = new CVariables();
-                Bugout.WriteFile(DebugLevels.Major, "variablesObj Init OK");
+                Bugout.WriteFile(DebugLevels.Important, "variablesObj Init OK");
                 axisObj = new CAxis();
-                Bugout.WriteFile(DebugLevels.Major, "axisObj Init OK");
+                Bugout.WriteFile(DebugLevels.Important, "axisObj Init OK");
                 workPiece = new CWorkpiece();
-                Bugout.WriteFile(DebugLevels.Major,"workPieceObj Init OK");
+                Bugout.WriteFile(DebugLevels.Important,"workPieceObj Init OK");
                 tools = new CTools();
-                Bugout.WriteFile(DebugLevels.Major, "toolsObj Init OK");
+                Bugout.WriteFile(DebugLevels.Important, "toolsObj Init OK");
                 m_CommandAPI_ProgramObj = new Okuma.CMCMDAPI.CommandAPI.CProgram();
-                Bugout.WriteFile(DebugLevels.Major, "CommandAPI_ProgramObj Init OK");
+                Bugout.WriteFile(DebugLevels.Important, "CommandAPI_ProgramObj Init OK");
                 programObj = new CProgram();
-                Bugout.WriteFile(DebugLevels.Major, "programObj Init OK");
+                Bugout.WriteFile(DebugLevels.Important, "programObj Init OK");
                 m_OptionalParameter = new COptionalParameter();
-                Bugout.WriteFile(DebugLevels.Major, "OptionalParameterObj Init OK");
+                Bugout.WriteFile(DebugLevels.Important, "OptionalParameterObj Init OK");
                 m_spec = new CSpec();
-                Bugout.WriteFile(DebugLevels.Major, "specObj Init OK");
+                Bugout.WriteFile(DebugLevels.Important, "specObj Init OK");
                 // This is set only when every object above was created without an exception.
                 m_bAPIInitOK = true;
 
             }
             catch (Exception ex)
             {
-                Bugout.WriteFile(DebugLevels.Major, ex.Message);
+                Bugout.WriteFile(DebugLevels.Important, ex.Message);
                 InfoManager.AddInformation(StringRes.MSG_FAILED_TO_CONNECT + " : " + ex.Message);
             }
 
@@ -107,11 +107,11 @@ namespace CtrlrInterface.OkumaI
             {
                 variablesObj.SetCommonVariableValue(macNumber, dval);
                 success = true;
-                Bugout.WriteFile(DebugLevels.Major, String.Format(" WriteMacroVariable index={0} double={1} workDone={2}", macNumber, dval, success));
+                Bugout.WriteFile(DebugLevels.Important, String.Format(" WriteMacroVariable index={0} double={1} workDone={2}", macNumber, dval, success));
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.Message);
+                Bugout.WriteFile(DebugLevels.Important, e.Message);
             }
             return success;
         }
@@ -130,11 +130,11 @@ namespace CtrlrInterface.OkumaI
             {
                 val = variablesObj.GetCommonVariableValue(macNumber);
                 success = true;
-                Bugout.WriteFile(DebugLevels.Major, String.Format(" ReadMacroVariableiable index={0} double={1} workDone={2}", macNumber, val, success));
+                Bugout.WriteFile(DebugLevels.Important, String.Format(" ReadMacroVariableiable index={0} double={1} workDone={2}", macNumber, val, success));
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.Message);
+                Bugout.WriteFile(DebugLevels.Important, e.Message);
             }
             return success;
         }
@@ -151,7 +151,7 @@ namespace CtrlrInterface.OkumaI
             }
             else
                 m_bConnected = false;
-            Bugout.WriteFile(DebugLevels.Major, String.Format("OkumaInterface::Connected? :{0} ", m_bConnected));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("OkumaInterface::Connected? :{0} ", m_bConnected));
             return m_bConnected;
         }
         public override bool Disconnect()
@@ -189,7 +189,7 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, String.Format("OkumaInterface::GetUnit exception {0}", e.Message));
+                Bugout.WriteFile(DebugLevels.Important, String.Format("OkumaInterface::GetUnit exception {0}", e.Message));
             }
             // If the read threw, reported stays -1 and falls to the default case. The method then
             // returns false, but m_droUnit is still overwritten with millimetres and factor 1.
@@ -231,7 +231,7 @@ namespace CtrlrInterface.OkumaI
             // m_droUnit is updated on every call, including failed ones.
             unit = new MeasurementUnit(myUnits, factor);
             m_droUnit = unit;
-            Bugout.WriteFile(DebugLevels.Major, String.Format("OkumaInterfacel::GetUnit] ret= [{0}] unit [{1}] factor [{2}]", success, unit.unit, unit.unitFactor));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("OkumaInterfacel::GetUnit] ret= [{0}] unit [{1}] factor [{2}]", success, unit.unit, unit.unitFactor));
             return success;
 
         }
@@ -267,11 +267,11 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.Message);
+                Bugout.WriteFile(DebugLevels.Important, e.Message);
             }
             // If reading throws after axes was replaced, the partial values are still logged and
             // left in axes.
-            Bugout.WriteFile(DebugLevels.Major, String.Format("Get Position succeed: {0} and returning {1}", success, axes.XYZDisplayString));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("Get Position succeed: {0} and returning {1}", success, axes.XYZDisplayString));
             return success;
 
         }
@@ -293,9 +293,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.Message);
+                Bugout.WriteFile(DebugLevels.Important, e.Message);
             }
-            Bugout.WriteFile(DebugLevels.Major, String.Format("Get Current work offset succeed: {0} and returning work offset H {1}", success, gcode));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("Get Current work offset succeed: {0} and returning work offset H {1}", success, gcode));
             return success;
         }
 
@@ -307,17 +307,17 @@ namespace CtrlrInterface.OkumaI
         public override bool SetActiveWorkOffset(string gcode)
         {
             bool success = false;
-            Bugout.WriteFile(DebugLevels.Major, String.Format("Active Work offset {0}", gcode));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("Active Work offset {0}", gcode));
             bool convert;
             // Strips every "H" before parsing, so "H3" and "3" both give 3.
             int workNumber = NCConvert.StringToInt(gcode.Replace("H", "").Trim(), out convert);
-            Bugout.WriteFile(DebugLevels.Major, String.Format("Active Work offset {0}", workNumber));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("Active Work offset {0}", workNumber));
             success = WriteMacroVariableDbl((short)(m_InteractiveVariablesBase + 8), (double)workNumber);
             if (success)
             {
                 success = WriteMacroVariable((short)(m_InteractiveVariablesBase + 7), 30.0);
             }
-            Bugout.WriteFile(DebugLevels.Major, String.Format("Active Work offset Request: H{0}", workNumber));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("Active Work offset Request: H{0}", workNumber));
             return success;
 
         }
@@ -336,13 +336,13 @@ namespace CtrlrInterface.OkumaI
             axes = new MachineAxes();
             if (CheckIsMachineWorkOffsetQuery(gcode))
             {
-                Bugout.WriteFile(DebugLevels.Major, String.Format("All 0 value returned for machine work offset Query"));
+                Bugout.WriteFile(DebugLevels.Important, String.Format("All 0 value returned for machine work offset Query"));
                 return true;
             }
             
             if (gcode == null || gcode.Length < 2 || gcode.IndexOf('H') != 0)
             {
-                Bugout.WriteFile(DebugLevels.Major, "gcode wasn't valid");
+                Bugout.WriteFile(DebugLevels.Important, "gcode wasn't valid");
                 return false;
             }
             try
@@ -368,10 +368,10 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.Message);
+                Bugout.WriteFile(DebugLevels.Important, e.Message);
             }
-            Bugout.WriteFile(DebugLevels.Major, Thread.CurrentThread.Name);
-            Bugout.WriteFile(DebugLevels.Major, String.Format("Get work offset {0} succeed: {1} and returning {2}", gcode, success, axes.XYZDisplayString));
+            Bugout.WriteFile(DebugLevels.Important, Thread.CurrentThread.Name);
+            Bugout.WriteFile(DebugLevels.Important, String.Format("Get work offset {0} succeed: {1} and returning {2}", gcode, success, axes.XYZDisplayString));
             return success;
 
         }
@@ -391,8 +391,8 @@ namespace CtrlrInterface.OkumaI
             {
                 bool convert;
                 int workNumber = NCConvert.StringToInt(gcode.Replace("H", "").Trim(), out convert);
-                Bugout.WriteFile(DebugLevels.Minor, "<Okuma  Interface> Set work offset - target XYZ values {0}", axes.XYZ);
-                Bugout.WriteFile(DebugLevels.Minor, "<Okuma  Interface> Set work offset - target ABC values {0}", axes.ABC);
+                Bugout.WriteFile(DebugLevels.Debug2, "<Okuma  Interface> Set work offset - target XYZ values {0}", axes.XYZ);
+                Bugout.WriteFile(DebugLevels.Debug2, "<Okuma  Interface> Set work offset - target ABC values {0}", axes.ABC);
                 // A value at or below -1000000 is taken as "leave this axis unchanged". An axis
                 // with map value 0 is also skipped, so callers can update a subset of axes.
                 if (axes.X > -1000000.0 && m_axesMap[(int)MachineAxesEnum.X] > 0)
@@ -431,9 +431,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.Message);
+                Bugout.WriteFile(DebugLevels.Important, e.Message);
             }
-            Bugout.WriteFile(DebugLevels.Major, String.Format("SetWorkOffset succeed: {0} ", success));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("SetWorkOffset succeed: {0} ", success));
             return success;
         }
 
@@ -476,9 +476,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.Message);
+                Bugout.WriteFile(DebugLevels.Important, e.Message);
             }
-            Bugout.WriteFile(DebugLevels.Major, String.Format("GetToolOffset pocket is {0}, type is {1},value is {2} result is {3}", pocketNumber, type.ToString(), value, success));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("GetToolOffset pocket is {0}, type is {1},value is {2} result is {3}", pocketNumber, type.ToString(), value, success));
             return success;
         }
 
@@ -543,10 +543,10 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.Message);
+                Bugout.WriteFile(DebugLevels.Important, e.Message);
             }
 
-            Bugout.WriteFile(DebugLevels.Major, String.Format("UpdateToolOffset {0}, type is {1},value is {2}", toolnumberI, type.ToString(), tofsData.Value));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("UpdateToolOffset {0}, type is {1},value is {2}", toolnumberI, type.ToString(), tofsData.Value));
             return success;
         }
 
@@ -564,9 +564,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.Message);
+                Bugout.WriteFile(DebugLevels.Important, e.Message);
             }
-            Bugout.WriteFile(DebugLevels.Major, String.Format("Get Current Tool succeed: {0} and returning pocket number {1}", success, pocketNumber));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("Get Current Tool succeed: {0} and returning pocket number {1}", success, pocketNumber));
             return success;
         }
         protected bool GetToolNumber(ref int num)
@@ -583,9 +583,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.Message);
+                Bugout.WriteFile(DebugLevels.Important, e.Message);
             }
-            Bugout.WriteFile(DebugLevels.Major, String.Format("Get Tool number succeed: {0} and returning tool number {1}", success, num));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("Get Tool number succeed: {0} and returning tool number {1}", success, num));
             return success;
         }
         /// <summary>
@@ -602,7 +602,7 @@ namespace CtrlrInterface.OkumaI
             m_lastMoveSpeed = -100.0;
             m_lastMeasureSpeed = -100.0;
             bool success = true;
-            Bugout.WriteFile(DebugLevels.Major, String.Format("Reset cnc succeed: {0} ", success));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("Reset cnc succeed: {0} ", success));
             return success;
         }
         public override bool isSlaveMonitorRunning()
@@ -629,9 +629,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.Message);
+                Bugout.WriteFile(DebugLevels.Important, e.Message);
             }
-            Bugout.WriteFile(DebugLevels.Major, String.Format("Load Monitor succeed: {0}", success));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("Load Monitor succeed: {0}", success));
 
             return success;
         }
@@ -656,13 +656,13 @@ namespace CtrlrInterface.OkumaI
                 // comparison.
                 if (!(programObj.GetExecuteBlock(ExecuteBlockTypeEnum.MainProgram).Replace(" ", "").Equals(string.Empty)) && !subProgramName.Equals("RTMDI"))
                 {
-                    Bugout.WriteFile(DebugLevels.Minor, "IsMonitorRunning true!!!");
+                    Bugout.WriteFile(DebugLevels.Debug2, "IsMonitorRunning true!!!");
                     success = true;
                 }
             }
             catch (Exception ex)
             {
-                Bugout.WriteFile(DebugLevels.Minor, "IsMonitorRunning false" + ex.Message);
+                Bugout.WriteFile(DebugLevels.Debug2, "IsMonitorRunning false" + ex.Message);
                 return success;
             }
 
@@ -683,19 +683,19 @@ namespace CtrlrInterface.OkumaI
                 // example, "O7000" becomes "7000", which is compared with m_monitorMacro.
                 mainProgramName = mainProgramName.Replace('O', ' ');
                 mainProgramName = mainProgramName.Trim();
-                Bugout.WriteFile(DebugLevels.Major, String.Format("CheckMonitorProgram : {0} ", mainProgramName));
+                Bugout.WriteFile(DebugLevels.Important, String.Format("CheckMonitorProgram : {0} ", mainProgramName));
                 if (mainProgramName == m_monitorMacro.ToString())
                 {
                     success = true;
                 }
                 else
                 {
-                    Bugout.WriteFile(DebugLevels.Minor, "CheckMonitorProgram : false, Program other than Monitor is current main program");
+                    Bugout.WriteFile(DebugLevels.Debug2, "CheckMonitorProgram : false, Program other than Monitor is current main program");
                 }
             }
             catch (Exception ex)
             {
-                Bugout.WriteFile(DebugLevels.Minor, "CheckMonitorProgram " + ex.Message);
+                Bugout.WriteFile(DebugLevels.Debug2, "CheckMonitorProgram " + ex.Message);
             }
             return success;
         }
@@ -712,9 +712,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.Message);
+                Bugout.WriteFile(DebugLevels.Important, e.Message);
             }
-            Bugout.WriteFile(DebugLevels.Major, String.Format("Okuma interface Get work offset number {0}", number));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("Okuma interface Get work offset number {0}", number));
             return success;
         }
         /// <summary>
@@ -763,7 +763,7 @@ namespace CtrlrInterface.OkumaI
             if (!success)
                 return false;
             success = false;
-            Bugout.WriteFile(DebugLevels.Major, string.Format("MoveAxis {0},{1},{2} one axis {3}", newX, newY, newZ, axisId.ToString()));
+            Bugout.WriteFile(DebugLevels.Important, string.Format("MoveAxis {0},{1},{2} one axis {3}", newX, newY, newZ, axisId.ToString()));
             // The coordinates go to base+8..10 and the command value goes last to base+7. The &&
             // chain stops at the first failed write, so the command is never written with
             // incomplete coordinates.
@@ -837,9 +837,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.StackTrace);
+                Bugout.WriteFile(DebugLevels.Important, e.StackTrace);
             }
-            Bugout.WriteFile(DebugLevels.Major, String.Format("GetMachineSerialNumber : {0} ", serialnumber));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("GetMachineSerialNumber : {0} ", serialnumber));
             return success;
         }
 
@@ -861,9 +861,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.Major, e.Message);
+                Bugout.WriteFile(DebugLevels.Important, e.Message);
             }
-            Bugout.WriteFile(DebugLevels.Major, String.Format("Okuma interface ReadPMCBit {0}.{1} : {2}", addr, bitnum, bit));
+            Bugout.WriteFile(DebugLevels.Important, String.Format("Okuma interface ReadPMCBit {0}.{1} : {2}", addr, bitnum, bit));
 
             return success;
         }

@@ -977,8 +977,8 @@ namespace CtrlrInterface.OkumaI
                 short subIndex = (short)(Utilities.NCConvert.StringToInt(gcode.Substring(1)) - 1);
                 short style = 3;
 
-                Bugout.WriteFile(DebugLevels.Record_Insight, "<Okuma OSP Interface> Set work offset - target XYZ values {0}", axes.XYZ);
-                Bugout.WriteFile(DebugLevels.Record_Insight, "<Okuma OSP Interface> Set work offset - target ABC values {0}", axes.ABC);
+                Bugout.WriteFile(DebugLevels.Record_Interface, "<Okuma OSP Interface> Set work offset - target XYZ values {0}", axes.XYZ);
+                Bugout.WriteFile(DebugLevels.Record_Interface, "<Okuma OSP Interface> Set work offset - target ABC values {0}", axes.ABC);
 
                 // okuma's way to write diameter is to write the diameter value, rather than double the diameter value to have a radius value
                 if (axes.X > -1e+06 && m_axesMap[0] > 0)

@@ -44,28 +44,28 @@ namespace CtrlrInterface.OkumaI
             try
             {
                 m_machine = new Okuma.CLDATAPI.DataAPI.CMachine();
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, "OkumaMillTurnInterface new machine OK", false);
+                Bugout.WriteFile(DebugLevels.Debug, "OkumaMillTurnInterface new machine OK", false);
                 m_machine.Init();
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, "OkumaMillTurnInterface Init OK", false);
+                Bugout.WriteFile(DebugLevels.Debug, "OkumaMillTurnInterface Init OK", false);
                 m_variablesObj = new Okuma.CLDATAPI.DataAPI.CVariables();
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, "variablesObj Init OK", false);
+                Bugout.WriteFile(DebugLevels.Debug, "variablesObj Init OK", false);
                 m_axisObj = new Okuma.CLDATAPI.DataAPI.CAxis();
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, "axisObj Init OK", false);
+                Bugout.WriteFile(DebugLevels.Debug, "axisObj Init OK", false);
                 m_workPieceObj = new Okuma.CLDATAPI.DataAPI.CWorkpiece();
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, "workPieceObj Init OK", false);
+                Bugout.WriteFile(DebugLevels.Debug, "workPieceObj Init OK", false);
                 m_toolsObj = new Okuma.CLDATAPI.DataAPI.CTools(Okuma.CLDATAPI.Enumerations.SubSystemEnum.Lathe);
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, "toolsObj Init OK", false);
+                Bugout.WriteFile(DebugLevels.Debug, "toolsObj Init OK", false);
                 m_cmdProgramObj = new Okuma.CLCMDAPI.CommandAPI.CProgram();
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, "prgObj Init OK", false);
+                Bugout.WriteFile(DebugLevels.Debug, "prgObj Init OK", false);
                 m_dataProgramObj = new Okuma.CLDATAPI.DataAPI.CProgram();
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, "programObj Init OK", false);
+                Bugout.WriteFile(DebugLevels.Debug, "programObj Init OK", false);
                 m_spec = new Okuma.CLDATAPI.DataAPI.CSpec();
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, "specObj Init OK", false);
+                Bugout.WriteFile(DebugLevels.Debug, "specObj Init OK", false);
                 m_bAPIInitOK = true;
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
                 Utilities.NCGUtility.InfoManager.AddInformation(StringRes.MSG_FAILED_TO_CONNECT + " : " + e.Message);
             }
         }
@@ -86,7 +86,7 @@ namespace CtrlrInterface.OkumaI
             {
                 m_bConnected = false;
             }
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("OkumaMillTurnInterface::Connected? :{0} ", m_bConnected), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("OkumaMillTurnInterface::Connected? :{0} ", m_bConnected), false);
             return GetConnected();
         }
 
@@ -98,7 +98,7 @@ namespace CtrlrInterface.OkumaI
         public override bool GetConnected()
         {
             bool bConn = m_bConnected;
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("OkumaMillTurnInterface::GetConnected? :{0} ", bConn), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("OkumaMillTurnInterface::GetConnected? :{0} ", bConn), false);
             return (bConn);		
         }
 
@@ -126,7 +126,7 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("OkumaMillTurnInterface::GetUnit exception {0}", e.Message), false);
+                Bugout.WriteFile(DebugLevels.Debug, string.Format("OkumaMillTurnInterface::GetUnit exception {0}", e.Message), false);
             }
 
             // ret starts as true and is cleared only by the default case. If the API throws, u
@@ -174,7 +174,7 @@ namespace CtrlrInterface.OkumaI
             // INCH with factor 1.0.
             unit = new MeasurementUnit(thisUnit, unitFactor);
             m_droUnit = unit;
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("OkumaMillTurnInterfacel::GetUnit] ret= [{0}] unit [{1}] factor [{2}]", ret, unit.unit, unit.unitFactor), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("OkumaMillTurnInterfacel::GetUnit] ret= [{0}] unit [{1}] factor [{2}]", ret, unit.unit, unit.unitFactor), false);
             return ret;
         }
 
@@ -215,11 +215,11 @@ namespace CtrlrInterface.OkumaI
             {
                 m_variablesObj.SetCommonVariableValue(macNumber, dval);
                 bRet = true;
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format(" WriteMacroVariable index={0} double={1} workDone={2}", macNumber, dval, bRet), false);
+                Bugout.WriteFile(DebugLevels.Debug, string.Format(" WriteMacroVariable index={0} double={1} workDone={2}", macNumber, dval, bRet), false);
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
             }
             return bRet;
         }
@@ -232,11 +232,11 @@ namespace CtrlrInterface.OkumaI
             {
                 val = m_variablesObj.GetCommonVariableValue(macNumber);
                 bRet = true;
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format(" ReadMacroVariableiable index={0} double={1} workDone={2}", macNumber, val, bRet), false);
+                Bugout.WriteFile(DebugLevels.Debug, string.Format(" ReadMacroVariableiable index={0} double={1} workDone={2}", macNumber, val, bRet), false);
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
             }
             return bRet;
         }
@@ -254,7 +254,7 @@ namespace CtrlrInterface.OkumaI
                 bRet = ReadPosition_XZC(ref axes);
             }
             
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Get Position succeed: {0} and returning {1}", bRet, axes.AxesString), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("Get Position succeed: {0} and returning {1}", bRet, axes.AxesString), false);
             return bRet;
         }
 
@@ -274,7 +274,7 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
             }
             return bRet;
         }
@@ -299,12 +299,12 @@ namespace CtrlrInterface.OkumaI
                 // This axis is read in program coordinates and scaled by ten. A reading of 9.0 is
                 // reported as B = 90.0.
                 axes.B = m_axisObj.GetActualPositionProgramCoord(AxisIndex1Enum.VirtualR1AxisBInPCSMill) * 10;
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Get Machine Coords Position succeed: {0} and returning {1}", bRet, axes.AxesString), false);
+                Bugout.WriteFile(DebugLevels.Debug, string.Format("Get Machine Coords Position succeed: {0} and returning {1}", bRet, axes.AxesString), false);
                 bRet = true;
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
             }
             return bRet;
         }
@@ -321,9 +321,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
             }
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Okuma interface Get work offset number {0}", number), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("Okuma interface Get work offset number {0}", number), false);
 
             return bRet;
         }
@@ -333,19 +333,19 @@ namespace CtrlrInterface.OkumaI
 
             bool bRet = false;
             //clear to remove all leading 0's
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Active Work offset {0}", gcode), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("Active Work offset {0}", gcode), false);
 
             bool bConv;
             // The leading "H" is stripped before conversion. For example "H03" becomes 3.
             int gnum = NCConvert.StringToInt(gcode.Replace("H", "").Trim(), out bConv);
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Active Work offset {0}", gnum), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("Active Work offset {0}", gnum), false);
             // The offset number goes into base+8 first. The value 30.0 is written to base+7 only
             // after that write succeeds, so base+7 never signals a request without its number in
             // place.
             bRet = WriteMacroVariableDbl((short)(m_InteractiveVariablesBase + 8), gnum);
             if (bRet) bRet = WriteMacroVariable((short)(m_InteractiveVariablesBase + 7), 30.0);
           
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Active Work offset Request: H{0}", gnum), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("Active Work offset Request: H{0}", gnum), false);
 
             return bRet;
         }
@@ -369,16 +369,16 @@ namespace CtrlrInterface.OkumaI
                 axes.Z = macAxes.Z;
                 axes.C = macAxes.C;
 
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Get Work Offset succeed: {0} and returning {1}", bRet, axes.AxesString), false);
+                Bugout.WriteFile(DebugLevels.Debug, string.Format("Get Work Offset succeed: {0} and returning {1}", bRet, axes.AxesString), false);
                 bRet = true;
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
             }
      
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, Thread.CurrentThread.Name, false);
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Get work offset {0} succeed: {1} and returning {2}", gcode, bRet, axes.AxesString), false);
+            Bugout.WriteFile(DebugLevels.Debug, Thread.CurrentThread.Name, false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("Get work offset {0} succeed: {1} and returning {2}", gcode, bRet, axes.AxesString), false);
             return bRet;
         }
 
@@ -389,8 +389,8 @@ namespace CtrlrInterface.OkumaI
             try
             {
                 // Machine co-ordinates
-                Bugout.WriteFile(DebugLevels.BASIC, "<Okuma MT Interface> Set work offset - target XYZ values {0}", axes.XYZ);
-                Bugout.WriteFile(DebugLevels.BASIC, "<Okuma MT Interface> Set work offset - target ABC values {0}", axes.ABC);
+                Bugout.WriteFile(DebugLevels.Information, "<Okuma MT Interface> Set work offset - target XYZ values {0}", axes.XYZ);
+                Bugout.WriteFile(DebugLevels.Information, "<Okuma MT Interface> Set work offset - target ABC values {0}", axes.ABC);
                 
                 // An axis is written only when its value is above -1E6 and its entry in m_axesMap
                 // is positive. Passing -1E6 or lower leaves that controller offset untouched. C is
@@ -426,9 +426,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
             }
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("SetWorkOffset succeed: {0} ", bRet), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("SetWorkOffset succeed: {0} ", bRet), false);
             return bRet;
         }
 
@@ -459,9 +459,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
             }
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Get ToolOffset {0}, type is {1},value is {2}", pocketNumber, type.ToString(), value), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("Get ToolOffset {0}, type is {1},value is {2}", pocketNumber, type.ToString(), value), false);
             return bRet;
         }
 
@@ -510,9 +510,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
             }
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("UpdateToolOffset {0}, type is {1},value is {2}", toolNum, type.ToString(), tofsData.Value), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("UpdateToolOffset {0}, type is {1},value is {2}", toolNum, type.ToString(), tofsData.Value), false);
             return bRet;
         }
 
@@ -530,9 +530,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
             }
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Get Current Tool succeed: {0} and returning pocket number {1}", bRet, pocketNumber), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("Get Current Tool succeed: {0} and returning pocket number {1}", bRet, pocketNumber), false);
             return bRet;
         }
 
@@ -548,9 +548,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
             }
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Get Tool number succeed: {0} and returning tool number {1}", bRet, num), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("Get Tool number succeed: {0} and returning tool number {1}", bRet, num), false);
             return bRet;
         }
 
@@ -563,7 +563,7 @@ namespace CtrlrInterface.OkumaI
             m_lastMoveSpeed = -100;
             m_lastMeasureSpeed = -100;
             bool bRet = true;
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Reset cnc succeed: {0} ", bRet), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("Reset cnc succeed: {0} ", bRet), false);
             return bRet;
         }
 
@@ -580,9 +580,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
             }
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Load Monitor succeed: {0}", bRet), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("Load Monitor succeed: {0}", bRet), false);
 
             return bRet;
         }
@@ -606,13 +606,13 @@ namespace CtrlrInterface.OkumaI
                 // exception returns false.
                 if (!m_dataProgramObj.GetExecuteBlock().Replace(" ","").Equals(String.Empty))
                 {
-                    Bugout.WriteFile(DebugLevels.BASIC, "IsMonitorRunning true!!!", false);
+                    Bugout.WriteFile(DebugLevels.Information, "IsMonitorRunning true!!!", false);
                     monProgrunning = true;
                 }              
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.BASIC, "IsMonitorRunning false" + e.Message, false);
+                Bugout.WriteFile(DebugLevels.Information, "IsMonitorRunning false" + e.Message, false);
                 return false;
             }
             return monProgrunning;
@@ -633,7 +633,7 @@ namespace CtrlrInterface.OkumaI
                 // "7000", which is then compared as text with m_monitorMacro.
                 active = active.Replace('O', ' ');
                 active = active.Trim();
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("CheckMonitorProgram : {0} ", active), false);
+                Bugout.WriteFile(DebugLevels.Debug, string.Format("CheckMonitorProgram : {0} ", active), false);
                 //check for specific argument in the program name to determine whether Monitor program or other program is loaded
                 if (active == m_monitorMacro.ToString())
                 {
@@ -641,12 +641,12 @@ namespace CtrlrInterface.OkumaI
                 }
                 else
                 {
-                    Bugout.WriteFile(DebugLevels.BASIC, "CheckMonitorProgram : false, Program other than Monitor is current main program", false);
+                    Bugout.WriteFile(DebugLevels.Information, "CheckMonitorProgram : false, Program other than Monitor is current main program", false);
                 }
             }
             catch (Exception e)
             {
-                Bugout.WriteFile(DebugLevels.BASIC, "CheckMonitorProgram " + e.Message, false);
+                Bugout.WriteFile(DebugLevels.Information, "CheckMonitorProgram " + e.Message, false);
             }
             return bRet;
         }
@@ -671,9 +671,9 @@ namespace CtrlrInterface.OkumaI
             catch (Exception e)
             {
                 // Display message
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.Message, false);
+                Bugout.WriteFile(DebugLevels.Debug, e.Message, false);
             }
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("Okuma interface ReadPMCBit {0}.{1} : {2}", addr, bitnum, bit), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("Okuma interface ReadPMCBit {0}.{1} : {2}", addr, bitnum, bit), false);
             return b;
         }
 
@@ -794,9 +794,9 @@ namespace CtrlrInterface.OkumaI
             }
             catch (Exception e)
             {              
-                Bugout.WriteFile(DebugLevels.INTERMEDIATE, e.StackTrace, false);                
+                Bugout.WriteFile(DebugLevels.Debug, e.StackTrace, false);                
             }
-            Bugout.WriteFile(DebugLevels.INTERMEDIATE, string.Format("GetMachineSerialNumber : {0} ", serialnumber), false);
+            Bugout.WriteFile(DebugLevels.Debug, string.Format("GetMachineSerialNumber : {0} ", serialnumber), false);
 
             return bRet;
         }

@@ -99,7 +99,7 @@ namespace CtrlrInterface.OkumaI
                 // This runs on success, on a nonzero status and on an exception alike. After an
                 // exception the log holds only the input part, because "<Output>" is appended only
                 // once the call returns.
-                Bugout.WriteFile(DebugLevels.REMOTE_INTERFACE, sb.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Record_Interface, sb.ToString(), false);
             }
             return Result;
         }
@@ -137,7 +137,7 @@ namespace CtrlrInterface.OkumaI
             }
             finally
             {
-                Bugout.WriteFile(DebugLevels.REMOTE_INTERFACE, sb.ToString(), false);
+                Bugout.WriteFile(DebugLevels.Record_Interface, sb.ToString(), false);
             }
             return Result;
         }

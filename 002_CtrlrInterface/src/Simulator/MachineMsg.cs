@@ -136,7 +136,7 @@ namespace CtrlrInterface.Simulator
             if (cnt > 10) cnt = 10;
             IFormatProvider invC = System.Globalization.CultureInfo.InvariantCulture;
             
-            Bugout.WriteFile(DebugLevels.BugError, "Decode Axes Working On [" + m_Text + "]", false);
+            Bugout.WriteFile(DebugLevels.Error, "Decode Axes Working On [" + m_Text + "]", false);
 
             for (ii = 1; ii < cnt; ii++)
             {

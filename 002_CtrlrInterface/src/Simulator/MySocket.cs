@@ -54,7 +54,7 @@ namespace CtrlrInterface.Simulator
             this.isRunClientWorking = true;
             // The reader thread starts here and connects on its own. SendLine returns false until
             // that thread sets bConnected.
-            NCGThreadPool.Instance.CreateThread(ref this.readThread, new ThreadStart(this.RunClient), "MySocket RunClient(Simulator)",
+            NCGUtility.CreateThread(ref this.readThread, new ThreadStart(this.RunClient), "MySocket RunClient(Simulator)",
                     System.Globalization.CultureInfo.CurrentUICulture, System.Globalization.CultureInfo.CurrentCulture);
 
             System.Console.WriteLine("MySocket_RunClient() Current Culture: {0}",System.Threading.Thread.CurrentThread.CurrentUICulture.ToString());
@@ -435,11 +435,11 @@ namespace CtrlrInterface.Simulator
 
         public void RunClient()
         {
-            NCGThreadPool.Instance.IncremetalThread();
+            NCGUtility.IncremetalThread();
             Bugout.LogThread("[MySocket]RunClient");
 
             this.m_ReadLoopTimeOut = this.ReadCount;
-            Bugout.WriteFile(DebugLevels.Infrequent, "##### MySocket.RunClient Thread Started " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
+            Bugout.WriteFile(DebugLevels.Debug2, "##### MySocket.RunClient Thread Started " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
             this.bRunReader = true;
             try
             {
@@ -570,7 +570,7 @@ namespace CtrlrInterface.Simulator
                     Thread.Sleep(10);
 
                 } while (this.bRunReader && this.isRunClientWorking && NCGUtility.ApplicationRunning);
-                Bugout.WriteFile(DebugLevels.Infrequent, "##### MySocket.RunClient Thread Is Ending " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
+                Bugout.WriteFile(DebugLevels.Debug2, "##### MySocket.RunClient Thread Is Ending " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
 
                 this.bConnected = false;
                 if (writer != null) { writer.Close(); }
@@ -584,7 +584,7 @@ namespace CtrlrInterface.Simulator
             }
             finally
             {
-                NCGThreadPool.Instance.DecrementalThread();
+                NCGUtility.DecrementalThread();
             }
         }
         private void ParseInput(string s)
@@ -629,7 +629,7 @@ namespace CtrlrInterface.Simulator
                                 case CommFunc.areYouThere:  // Record the encoders
                                     {
                                         msg.DecodeAxes(ref this.m_counters);
-                                        Bugout.WriteFile(DebugLevels.Frequent, "AreYouThere Decode [" + msg.m_Text + "] -> " + this.m_counters.AxesString);
+                                        Bugout.WriteFile(DebugLevels.Debug2, "AreYouThere Decode [" + msg.m_Text + "] -> " + this.m_counters.AxesString);
                                         if (!this.m_savedAxes.Equals(this.m_counters))
                                         {
                                             System.Diagnostics.Debug.WriteLine("<<[{0}] {1}", msg.Command, this.m_counters.AxesString);

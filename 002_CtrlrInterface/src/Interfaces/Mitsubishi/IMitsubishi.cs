@@ -33,7 +33,7 @@ namespace CtrlrInterface.Interfaces.Mitsubishi
         {
             if (!m_bConnected)
                 return false;
-            Bugout.WriteFile(DebugLevels.Interface, "Cnc is reset.");
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Cnc is reset.");
             return controller.Reset();
         }
 

@@ -90,11 +90,11 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 				{
 					Process P = Process.GetCurrentProcess();
 					m_appName = P.ProcessName.ToUpper();
-					Bugout.WriteFile(DebugLevels.Iface, "Connect_s to Pelvavel controller. username:{0}", m_appName);
+					Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Connect_s to Pelvavel controller. username:{0}", m_appName);
 					return this.controller.Connect_s(m_ipaddr, (int)m_iport, m_vendorCode, m_appName, m_userPwd);
 				}
 			}
-			Bugout.WriteFile(DebugLevels.Iface, "Connect_sp to Pelvavel controller. ");
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Connect_sp to Pelvavel controller. ");
 			return this.controller.Connect_sp(m_ipaddr, (int)m_iport, m_vendorCode);
 		}
 
@@ -278,17 +278,17 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 		{
 			bool bRet = false;
 
-			Bugout.WriteFile(DebugLevels.Interface, "Pelvavel GetToolOffset, Table type: {0}, Memory type: {1}, Offset number: {2}", tableType.ToString(), m_memoryType.ToString(), tofsData.toolOffsetNumber);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel GetToolOffset, Table type: {0}, Memory type: {1}, Offset number: {2}", tableType.ToString(), m_memoryType.ToString(), tofsData.toolOffsetNumber);
 			if (tableType == eToolTableType.EIAToolOffset)
 			{
 				bRet = this.m_ctrlr.GetToolOffset(m_memoryType, ref tofsData);
 				UnitsToMM(ref tofsData);
-				Bugout.WriteFile(DebugLevels.Iface, "PelvavelInterface GetToolOffset, retval is : {0},Memory type: {1},ctrl:{2}", bRet, m_memoryType, m_ctrlr);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "PelvavelInterface GetToolOffset, retval is : {0},Memory type: {1},ctrl:{2}", bRet, m_memoryType, m_ctrlr);
 			}
 			else if (tableType == eToolTableType.MazatrolToolData)
 			{
 				bRet = controller.GetToolList(ref tofsData);
-				Bugout.WriteFile(DebugLevels.Iface, "PelvavelInterface GetToolOffset, MazatrolToolData retval is : {0}, offset number: {1},ctrl:{2}", bRet, tofsData.toolOffsetNumber, controller);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "PelvavelInterface GetToolOffset, MazatrolToolData retval is : {0}, offset number: {1},ctrl:{2}", bRet, tofsData.toolOffsetNumber, controller);
 				UnitsToMM(ref tofsData);
 			}
 
@@ -301,7 +301,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 
 			double dVal = tofsData.Value;
 			MMToUnits(ref dVal);
-			Bugout.WriteFile(DebugLevels.Interface, "Pelvavel SetToolOffset, Table type: {0}, Memory type: {1}, Offset number: {2}, Target update Type: {3}, Target value: {4}, Turret: {5}", tableType.ToString(), m_memoryType.ToString(), tofsData.toolOffsetNumber, toolOffsetType.ToString(),dVal,tofsData.PelvavelTurretIndex);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel SetToolOffset, Table type: {0}, Memory type: {1}, Offset number: {2}, Target update Type: {3}, Target value: {4}, Turret: {5}", tableType.ToString(), m_memoryType.ToString(), tofsData.toolOffsetNumber, toolOffsetType.ToString(),dVal,tofsData.PelvavelTurretIndex);
 			if (tableType == eToolTableType.EIAToolOffset)
 			{
 				bRet = ((m_ctrlr) as IToolOffsets).SetToolOffset(m_memoryType, tofsData.toolOffsetNumber, toolOffsetType, dVal, tofsData.PelvavelTurretIndex);
@@ -311,10 +311,10 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 				SupportInterface.MazatrolToolData td = (SupportInterface.MazatrolToolData)tofsData;
 				SupportInterface.MazatrolToolDataItem di = td.ActiveDataItem;
 
-				Bugout.WriteFile(DebugLevels.Interface, "Pelvavel SetToolOffset MazatrolToolData tofsData is :{0}", dVal);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel SetToolOffset MazatrolToolData tofsData is :{0}", dVal);
 				bRet = controller.SetToolData(td.toolOffsetNumber, di.ToolEntryNumber, toolOffsetType, dVal, (short)td.PelvavelTurretIndex);
 			}
-			Bugout.WriteFile(DebugLevels.Interface, "Pelvavel SetToolOffset, Target Update value: {0}, retval = {1}", dVal, bRet);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel SetToolOffset, Target Update value: {0}, retval = {1}", dVal, bRet);
 			return bRet;
 		}
 		
@@ -339,17 +339,17 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 			int iStatusNumber = 0;
 			if (controller.GetRunningProgram(out iStatusNumber))
 			{
-				Bugout.WriteFile(DebugLevels.Iface, "Pelvavel Running Program Number is {0}", (double)iStatusNumber);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel Running Program Number is {0}", (double)iStatusNumber);
 				if (!isSlaveApplicationRunning(iStatusNumber))
 				{
-					Bugout.WriteFile(DebugLevels.Iface, "<Pelvavel>Slave monitor program is not current main program");
+					Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "<Pelvavel>Slave monitor program is not current main program");
 					bRet = false;	// This check will only succeed if the program is called through our
 									// DCM monitor program execution process in EDUP (for Okuma and Fanuc machines).
 				}
 			}
 			else
 			{
-				Bugout.WriteFile(DebugLevels.Interface, "<GetRunningProgram> --- Failed, program number is {0}", (double)iStatusNumber);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "<GetRunningProgram> --- Failed, program number is {0}", (double)iStatusNumber);
 				    bRet = false;
 			}
 
@@ -376,7 +376,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 
 		public override bool ResetMonitorProgram()
 		{
-			Bugout.WriteFile(DebugLevels.Iface, "<ResetMonitorProgram> initializes the variables for Pelvavel.");
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "<ResetMonitorProgram> initializes the variables for Pelvavel.");
 			CleanSlaveProgram();
 			// This clears the interactive variables from base+6 through base+23 to 0.
 			return InitMacroVariables((short) (m_InteractiveVariablesBase + 6), 
@@ -398,7 +398,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 			m_lastMeasureSpeed = -100;
 			if (selection != 0)
 			{
-				Bugout.WriteFile(DebugLevels.Interface, "Cnc is reset.");
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Cnc is reset.");
 			}
 			return ExitMonitor();
 		}
@@ -623,7 +623,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 
 		protected override bool WriteMacroVariableDbl(short macNumber, double dval)
 		{
-			Bugout.WriteFile(DebugLevels.Iface, "[PelvavelInterface] WriteMacroVariableDbl - macNumber: {0}, dval: {1}", macNumber, dval);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[PelvavelInterface] WriteMacroVariableDbl - macNumber: {0}, dval: {1}", macNumber, dval);
 			controller.WriteMacroVariableDbl(macNumber, dval);
 			return true;
 		}
@@ -637,7 +637,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 		public override bool ReadMacroVariableSingle(int startAddress, ref double value)
 		{
 			bool bret = controller.ReadMacroVariableDbl((short) startAddress, ref value);
-			Bugout.WriteFile(DebugLevels.Iface, "[PelvavelInterface] ReadMacroVariableSingle - macNumber: {0}, dval: {1} ret={2}", startAddress, value,bret);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[PelvavelInterface] ReadMacroVariableSingle - macNumber: {0}, dval: {1} ret={2}", startAddress, value,bret);
 			return bret;
 		}
 
@@ -671,7 +671,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			}
 			// The first three entries are logged, so axes must expose at least three axis indexes
 			// or this line throws.
-			Bugout.WriteFile(DebugLevels.Interface, "Workpiece Offset Zero: {0} {1} {2}", currworkoffset[0], currworkoffset[1], currworkoffset[2]);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Workpiece Offset Zero: {0} {1} {2}", currworkoffset[0], currworkoffset[1], currworkoffset[2]);
 			UnitsToMM(axes);
 			return bget;
 		}
@@ -701,12 +701,12 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			// A machine-coordinate query returns true and leaves axes as they came in.
 			if ( CheckIsMachineWorkOffsetQuery( gcode ))
 			{
-				Bugout.WriteFile( DebugLevels.Interface, string.Format("All 0 value returned for machine work offset Query"));
+				Bugout.WriteFile( DebugLevels.CtrlrInterfaceLevel1, string.Format("All 0 value returned for machine work offset Query"));
 				return true;
 			}
 			if ( !GetOffsetNumber( gcode, ref isExtended, ref idx ) )
 			{
-				Bugout.WriteFile( DebugLevels.Interface, "Offset decode failed:offset is " + gcode );
+				Bugout.WriteFile( DebugLevels.CtrlrInterfaceLevel1, "Offset decode failed:offset is " + gcode );
 				return false;
 			}
 			
@@ -717,7 +717,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			{
 				axes.SetValue( machaxesindex, currworkoffset);
 			}
-            Bugout.WriteFile(DebugLevels.Interface, "GetWorkOffset {0} ret {1} WorkOffset {2} {3} {4}", gcode, bget, currworkoffset[0], currworkoffset[1], currworkoffset[2]);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "GetWorkOffset {0} ret {1} WorkOffset {2} {3} {4}", gcode, bget, currworkoffset[0], currworkoffset[1], currworkoffset[2]);
 			UnitsToMM(axes);
 			return bget;
 		}
@@ -767,8 +767,8 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			// Convert buffer values to machine units
 			MMToUnits(ref axes);
 
-				Bugout.WriteFile(DebugLevels.Iface, "<Pelvavel Interface> Set work offset - target XYZ values {0}", axes.XYZ);
-				Bugout.WriteFile(DebugLevels.Iface, "<Pelvavel Interface> Set work offset - target ABC values {0}", axes.ABC);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "<Pelvavel Interface> Set work offset - target XYZ values {0}", axes.XYZ);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "<Pelvavel Interface> Set work offset - target ABC values {0}", axes.ABC);
 
 			return true;
 		}
@@ -816,7 +816,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 	
 			// Convert buffer values to machine units
 			MMToUnits(axes);
-			Bugout.WriteFile(DebugLevels.Interface, "<Pelvavel Interface> Set work offset - {0}", axes.DisplayString);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "<Pelvavel Interface> Set work offset - {0}", axes.DisplayString);
 		// The result of the zero-offset read is returned, so a failed read makes callers stop
 		// before writing.
 		return ret;
@@ -834,7 +834,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
      		if (controller == null)
 				return false;
 
-			Bugout.WriteFile(DebugLevels.Iface, "[Pelvavel] - Update work offset Beginning.");
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Pelvavel] - Update work offset Beginning.");
 			KinematicsMachineAxes kaxes = CreateKinematicsMachineAxes( MachineAxes.UNINIT);
 			kaxes.SetValue( axes );
 			bool bget, ret;
@@ -849,7 +849,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 				return ret;
 			}
 
-			Bugout.WriteFile(DebugLevels.Iface, "[Pelvavel] - Update work offset - Complete CalcWorkoffset.");
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Pelvavel] - Update work offset - Complete CalcWorkoffset.");
 
 			int baseAddress = 5220;
 			int workOffsetAddress = 0;
@@ -871,7 +871,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			bool bLowerTurret;
 			bool isSameSpindleID;
 			ret = GetMixedAxesStatus(out mType, out hasSubSpindle, out bLowerTurret, out isSameSpindleID);
-			Bugout.WriteFile(DebugLevels.Iface, "[Pelvavel] - Update work offset - GetMixedAxesStatus - ret={0}, etype={1}, hasSubspindle={2}, bLowerTurret={3}, bSameId={4}",
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Pelvavel] - Update work offset - GetMixedAxesStatus - ret={0}, etype={1}, hasSubspindle={2}, bLowerTurret={3}, bSameId={4}",
 				ret, mType.ToString(), hasSubSpindle, bLowerTurret, isSameSpindleID);
 			//The for loop is to discard the invalid values and write the variables
 			int variableAdd = 0;
@@ -906,7 +906,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 								variableAdd = 1;//set address 1
 							}
 						}
-						Bugout.WriteFile(DebugLevels.Interface, "[Update Work Offset] {0} -- Axis Index: {1} -- System Address: {2} -- Axis Value: {3}", gCode, i, variableAdd, tmpPosVal);
+						Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Update Work Offset] {0} -- Axis Index: {1} -- System Address: {2} -- Axis Value: {3}", gCode, i, variableAdd, tmpPosVal);
 						wVar[wVarCnt] = variableAdd;
 						wAddr[wVarCnt] = tmpPosVal;
 						wVarCnt++;
@@ -967,7 +967,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 		{
 			bool bRet = WriteMacroVariableDbl((short) (m_PersistedSettingsBase + 24), MeasureSpeed);
 
-			Bugout.WriteFile(DebugLevels.Interface, string.Format("[Pelvavel]  SetMeasureRotarySpeed {0}={1}", (m_PersistedSettingsBase + 24), MeasureSpeed));
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, string.Format("[Pelvavel]  SetMeasureRotarySpeed {0}={1}", (m_PersistedSettingsBase + 24), MeasureSpeed));
 			return bRet;
 		}
 
@@ -975,7 +975,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 		{
 			bool bRet = WriteMacroVariableDbl((short) (m_PersistedSettingsBase + 6), AngularSpeed);
 
-			Bugout.WriteFile(DebugLevels.Interface, string.Format("[Pelvavel]  SetRotarySpeed {0}={1}", (m_PersistedSettingsBase + 6), AngularSpeed));
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, string.Format("[Pelvavel]  SetRotarySpeed {0}={1}", (m_PersistedSettingsBase + 6), AngularSpeed));
 			return bRet;
 		}
 
@@ -989,7 +989,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 				return false;
 			}
 			m_droUnit = mu;
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Machine Unit: {0}", mu.ToString());
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Machine Unit: {0}", mu.ToString());
 
 			ArrayList temp = new ArrayList();
 			temp.Clear();
@@ -1006,17 +1006,17 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 				}
 				ret = true;
 			}
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Number Of Extended Workoffset: {0}", (double)exod);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Number Of Extended Workoffset: {0}", (double)exod);
 
 
 			MemoryType mtype = MemoryType.None;
 			GetToolSettings(ref mtype);
 			m_memoryType = mtype;
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Pelvavel Tool Settings MemoryType: {0}", mtype.ToString());
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Pelvavel Tool Settings MemoryType: {0}", mtype.ToString());
 
 			if (!controller.GetMachineInfo())
 			{
-				Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Pelvavel GetMachineInfo is failed, please check and fix it.");
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Pelvavel GetMachineInfo is failed, please check and fix it.");
 				return false;
 			}
 
@@ -1027,8 +1027,8 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 				sysInfo.RotationSettings = new RotationSettings(true,kcenter,kcenterOff);
 				// The sub-spindle rotation center starts with the same values as the main center.
 				kcenter.CopyTo(sysInfo.RotationSettings.rotCenterSubSpindle, 0);
-				Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Kinematics Center: {0}", kcenter);
-				Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Kinematics Offset Center: {0}", kcenterOff);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Kinematics Center: {0}", kcenter);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Kinematics Offset Center: {0}", kcenterOff);
 			}
 			else
 			{
@@ -1038,7 +1038,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			double pivotLen = 0;
 			if (controller.GetPivotLength(ref pivotLen))
 			{
-				Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Pivot Length: {0}", pivotLen);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Pivot Length: {0}", pivotLen);
 				sysInfo.pivotLength = pivotLen;
 			}
 			else
@@ -1051,30 +1051,30 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			{
 				return false;
 			}
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Total Number of Axes: {0}", (double)numAxes);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Total Number of Axes: {0}", (double)numAxes);
 			if (!controller.GetNcAxes(ref numControlAxes))
 			{
 				return false;
 			}
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - NC Axes: {0}",(double)numControlAxes);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - NC Axes: {0}",(double)numControlAxes);
 
 			string sMachType = "";
 			if (!controller.GetMachineType(ref sMachType))
 			{
 				return false;
 			}
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Machine Type: {0}",sMachType);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Machine Type: {0}",sMachType);
 
 			string sControlType = "";
 			if (!controller.GetControllerType(ref sControlType))
 			{
 				return false;
 			}
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Controller Type: {0}", sControlType);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Controller Type: {0}", sControlType);
 
 			string sVersion = string.Empty;
 			GetVersion(out sVersion);
-			Bugout.WriteFile(DebugLevels.Interface, string.Format("[Machine settings] - API Version : {0} ", sVersion));
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, string.Format("[Machine settings] - API Version : {0} ", sVersion));
 
 			eMechanicalUnitType machineType;
 			GetMixedAxesStatus(out machineType, out sysInfo.HasSubSpindle, out sysInfo.IsTwoTurrets, out sysInfo.HasSameSpindleID);
@@ -1084,7 +1084,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			sysInfo.UseMacroVariablesForMachineMaker = ReadMacroVariableSingle(Settings.NTIFSettings.MKLclAddress, ref macVal);
 			if (!ReadMacroVariableSingle(m_InteractiveVariablesBase, ref macVal))
 			{
-				Bugout.WriteFile(DebugLevels.Interface, "[Machine settings ReadMacroVariableSingle] - Base Address: {0}", (double)m_InteractiveVariablesBase);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings ReadMacroVariableSingle] - Base Address: {0}", (double)m_InteractiveVariablesBase);
 				sysInfo.IsMacroConflict = true;
 			}
 
@@ -1144,7 +1144,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 					{
 						if(!string.IsNullOrEmpty(ax.MazAxisName))
 						{
-							Bugout.WriteFile(DebugLevels.Iface, "[TEST] GetMixedAxesStatus- Axis name: {0}", ax.MazAxisName);
+							Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[TEST] GetMixedAxesStatus- Axis name: {0}", ax.MazAxisName);
 							// Only the first letter of the name is used, so numbered axes such as
 							// X2 count as X.
 							axisName = ax.MazAxisName.Substring(0,1);
@@ -1190,7 +1190,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 		{
 			bool bRet = WriteMacroVariableDbl((short)(m_PersistedSettingsBase + 25), (spindle == eSpindleType.Main) ? 0 : 1);
 
-			Bugout.WriteFile(DebugLevels.Interface, string.Format("Write Active Spindle {0} : {1}", 
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, string.Format("Write Active Spindle {0} : {1}", 
 													m_PersistedSettingsBase + 25, spindle.ToString()));
 			return bRet;
 		}
@@ -1210,7 +1210,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 					m_sentryValue = rand.Next(1, 10000);
 					if ( ! WriteMacroVariable((short) (m_PersistedSettingsBase + 14), m_sentryValue) )
 					{
-						Bugout.WriteFile(DebugLevels.Iface, "PelvavelInterface Writing Sentry Value failed");
+						Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "PelvavelInterface Writing Sentry Value failed");
 						m_sentryValue = 0;
 						ret = false;
 					}
@@ -1277,7 +1277,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			// The machine may return "0" as program name; treat it as no target program.
 			if (programName == "0" || string.IsNullOrEmpty(programName))
 				bret = false; 
-			Bugout.WriteFile(DebugLevels.Interface, string.Format("<Pelvavel>Target Program Name of DCM Mode - {0}", programName));
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, string.Format("<Pelvavel>Target Program Name of DCM Mode - {0}", programName));
 			return bret;		
 		}
 
@@ -1450,10 +1450,10 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 		{
 			if (m_ctrlrType == IPelvavel.MAZATROL_PARTNER_E1 || m_ctrlrType == IPelvavel.MAZATROL_PARTNER_E2)
 			{
-				Bugout.WriteFile(DebugLevels.Iface, "Create new Connect_s to Pelvavel controller. username:{0}", m_appName);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Create new Connect_s to Pelvavel controller. username:{0}", m_appName);
 				return this.controller.Connect_s(ref handle, m_ipaddr, (int)m_iport, m_vendorCode, m_appName, m_userPwd);
 			}
-			Bugout.WriteFile(DebugLevels.Iface, "Create new Connect_sp to Pelvavel controller. ");
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Create new Connect_sp to Pelvavel controller. ");
 			return this.controller.Connect_sp(ref handle, m_ipaddr, (int)m_iport, m_vendorCode);
 		}
 
@@ -1474,7 +1474,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			}
 
 			bool bwrite = controller.WriteMacroVariableDbl(ref this.hNCCollectPelvavelApi, macNumber, val);
-			Bugout.WriteFile(DebugLevels.Interface, string.Format("[PelvavelInterface]- WriteMonitorControlVariable var={0} double={1} ", macNumber, val ));
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, string.Format("[PelvavelInterface]- WriteMonitorControlVariable var={0} double={1} ", macNumber, val ));
 			return bwrite;		
 		}
 		

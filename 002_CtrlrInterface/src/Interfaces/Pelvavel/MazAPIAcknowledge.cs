@@ -276,7 +276,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
             {
                 if (AddError(errCode, apiName, errDescription, solution))
                 {
-                    Bugout.WriteFile(DebugLevels.FILE_ONLY,
+                    Bugout.WriteFile(DebugLevels.GageLogFile,
                                  "[PelvavelAPI Error]Function-<{0}>, return <{1}>, Description: {2}, Solution: {3}",apiName, errCode, errDescription, solution);
                     string message;
                     // Dequeues right after enqueuing, so each accepted error is consumed here and
@@ -288,7 +288,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                         if (this.hMazErrorReport != null)
                         {
                             ErrorReportArgs errEvent = new ErrorReportArgs();
-                            Bugout.WriteFile(DebugLevels.FILE_ONLY,"[PelvavelAPI Error]{0}", message);
+                            Bugout.WriteFile(DebugLevels.GageLogFile,"[PelvavelAPI Error]{0}", message);
                             // Every reported API error is raised as fatal; the event args do not
                             // carry the message text, which only reaches the log.
                             errEvent.warningLevel = Utilities.ErrorLevel.Fatal;

@@ -37,7 +37,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
         /// </summary>
         public override bool GetToolOffset(Utilities.eToolTableType tableType, ref Utilities.SupportInterface.ToolOffsetData tofsData)
         {
-            Bugout.WriteFile(DebugLevels.MESSAGE, "Pelvavel GetToolOffset");
+            Bugout.WriteFile(DebugLevels.Information, "Pelvavel GetToolOffset");
             bool retVar = false;
             // Out-of-range tool numbers are rejected before any controller traffic.
             if (!ToolNumberOK(tofsData.toolOffsetNumber))
@@ -80,7 +80,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                 else
                 {
                     // Any other offset class returns false without converting units.
-                    Bugout.WriteFile(DebugLevels.FILE_ONLY, "Error: NCGage Simulator Only support tool offset update for Type A/B/C/D.");
+                    Bugout.WriteFile(DebugLevels.GageLogFile, "Error: NCGage Simulator Only support tool offset update for Type A/B/C/D.");
                     return false;
                 }
                 // Values come back in controller units and are converted to millimetres in place,
@@ -112,7 +112,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
         /// </summary>
         public override bool SetToolOffset(Utilities.eToolTableType tableType, Utilities.ToolOffsetType type, Utilities.SupportInterface.ToolOffsetData tofsData)
         {
-            Bugout.WriteFile(DebugLevels.MESSAGE, "Pelvavel SetToolOffset");
+            Bugout.WriteFile(DebugLevels.Information, "Pelvavel SetToolOffset");
             bool retVar = false;
             if (!ToolNumberOK(tofsData.toolOffsetNumber))
                 return false;
@@ -134,14 +134,14 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                 // Mazatrol writes target one entry of the tool, taken from ActiveDataItem;
                 // tofsData must be a MazatrolToolData here or the cast throws.
                 Utilities.SupportInterface.MazatrolToolDataItem mtdi = ((Utilities.SupportInterface.MazatrolToolData)tofsData).ActiveDataItem;
-                Bugout.WriteFile(DebugLevels.MESSAGE, "Pelvavel SetToolOffset MazatrolToolData tofsData is :{0}", offset);
+                Bugout.WriteFile(DebugLevels.Information, "Pelvavel SetToolOffset MazatrolToolData tofsData is :{0}", offset);
                 retVar = m_tcpMachine.UpdateMazatrolToolOffset(-1, tofsData.toolOffsetNumber, type, offset, mtdi.ToolEntryNumber) == Utilities.ErrorCode.ok;
-                Bugout.WriteFile(DebugLevels.MESSAGE, "Pelvavel SetToolOffset, Target Update value: {0}, retval = {1}", offset, retVar);
+                Bugout.WriteFile(DebugLevels.Information, "Pelvavel SetToolOffset, Target Update value: {0}, retval = {1}", offset, retVar);
 
             }
             // Logs the millimetre value as supplied by the caller, not the converted one that was
             // sent.
-            Bugout.WriteFile(DebugLevels.MESSAGE, string.Format("T{0}{1} toolOffset value={2} ret={3}", tofsData.toolOffsetNumber, type.ToString(), tofsData.Value, retVar));
+            Bugout.WriteFile(DebugLevels.Information, string.Format("T{0}{1} toolOffset value={2} ret={3}", tofsData.toolOffsetNumber, type.ToString(), tofsData.Value, retVar));
             return retVar;
         }
     }
