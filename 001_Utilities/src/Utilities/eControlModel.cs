@@ -56,7 +56,12 @@ namespace Utilities
         eZaldaNo,
         eLorvelio,
         eIxvavex,
-        eWeltalio
+        eWeltalio,
+
+        // Members the controller layer uses
+        eVNL,
+        eNBB,
+        eMeasuringCellManufacturer,
     };
 
 
@@ -70,7 +75,10 @@ namespace Utilities
         START = 0,
         EXECUTE,
         DONE,
-        ERROR
+        ERROR,
+
+        // Members the controller layer uses
+        EXIT = 4,
     }
 
 
@@ -176,7 +184,10 @@ namespace Utilities
     {
         SingleTable,
         StackedTable,
-        DualTable
+        DualTable,
+
+        // Members the controller layer uses
+        TiltTable,
     };
 
     public enum ePivotType
@@ -192,7 +203,10 @@ namespace Utilities
         /// </summary>
         None = -1,
         Main = 0,
-        Sub = 1
+        Sub = 1,
+
+        // Members the controller layer uses
+        Wrist = 2,
     }
 
     public enum eParameterGetMethod
@@ -262,7 +276,11 @@ namespace Utilities
         CuttingFeed,
         MDI,
         Edit,
-        Teachin
+        Teachin,
+
+        // Members the controller layer uses
+        Jog,
+        Handle,
     }
 
     public enum eMachineState

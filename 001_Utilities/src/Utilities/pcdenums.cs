@@ -208,7 +208,12 @@ namespace Utilities
         VerticalAxisLimits,
         DecimalPlaces,
         FiveAxisDefinition,
-        Version
+        Version,
+
+        // Members the controller layer uses
+        UseMacroVariables,
+        IsSpindleOrientationNeeded,
+        MachineType,
     };
 
     public enum ToolOffsetType
@@ -236,6 +241,17 @@ namespace Utilities
         LengthB,
         Diameter,
         LengthA,
+
+        // Members the controller layer uses
+        All,
+        LengthX,
+        LengthY,
+        LengthZ,
+        PositionB,
+        PositionC,
+        ShankLength,
+        ShankDiameter,
+        FlutLength,
     }
 }
 

@@ -1,7 +1,5 @@
 using GlobalResource;
-using Hexagon.Software.NCGage.HelperLib;
-using Hexagon.Software.NCGage.HelperLib.Constant;
-using Hexagon.Software.NCGage.HelperLib.MachineConfig;
+using Utilities.LogFileOutput;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,19 +7,16 @@ using System.Globalization;
 using System.Runtime.Remoting.Messaging;
 using System.Threading;
 
-using HelperConstants = Hexagon.Software.NCGage.HelperLib.Constants;
 
-using Kinematics;
+using Utilities.Kinematics;
 using System.Linq;
 using CtrlrInterface.Interfaces;
 using Utilities;
 using Utilities.MachineDefinition;
 
 using Utilities.CommandDef;
-using Hexagon.Software.NCGage.HelperLib.Measurement;
 using Utilities.EventArgs;
 using Utilities.MachineObject;
-using Utility.NC.Metrology;
 
 namespace CtrlrInterface.CommMechanism
 {
@@ -73,27 +68,27 @@ namespace CtrlrInterface.CommMechanism
         /// <summary>
         /// Variable to hold location information
         /// </summary>
-        protected Kinematics.KinematicsMachineAxes m_CurrentLocation;
+        protected KinematicsMachineAxes m_CurrentLocation;
 
         /// <summary>
         /// Variable to hold location information
         ///            
         /// </summary>
-        protected Kinematics.KinematicsMachineAxes m_DistanceToGo;
+        protected KinematicsMachineAxes m_DistanceToGo;
 
         /// <summary>
         ///  Variable to hold location information
         /// 
         /// </summary>
-        protected Kinematics.KinematicsMachineAxes m_Buffer;
+        protected KinematicsMachineAxes m_Buffer;
 
         /// <summary>
         /// Variable to hold location information
         ///            
         /// </summary>
-        protected Kinematics.KinematicsMachineAxes m_MachineLocation;
+        protected KinematicsMachineAxes m_MachineLocation;
 
-        protected Kinematics.eSpindleType ActiveSpindle{ get; set;}
+        protected eSpindleType ActiveSpindle{ get; set;}
 
         protected bool m_CnnStatus = false;
 
@@ -239,9 +234,9 @@ namespace CtrlrInterface.CommMechanism
             DefineCallbackCmdMap();
             IsInitialized = false;
             startTime = DateTime.Now;
-            m_machinedef = MachineAPI.get_MachineDef();
+            m_machinedef = MachineAPI.MachineDef;
             m_control = CreateControlHandle(m_machinedef);
-            ActiveSpindle = eSpindleType.Empty;
+            ActiveSpindle = eSpindleType.None;
             InitPosition();
             RegisiterEventArgsDictionary();
         }
@@ -285,72 +280,72 @@ namespace CtrlrInterface.CommMechanism
             m_immediatecmdsmap = new List<eCommand>();
 
             //Get Active Work Offset Cordinate            
-            m_immediatecmdsmap.Add( eCommand.cmdGetActiveWorkOffset);
+            m_immediatecmdsmap.Add( eCommand.getcurrentworkoffset);
 
             //Get work offset
-            m_immediatecmdsmap.Add(eCommand.cmdGetWorkOffset);
+            m_immediatecmdsmap.Add(eCommand.getworkoffset);
 
             //Get Tool ID, Offset
-            m_immediatecmdsmap.Add(eCommand.cmdGetToolOffsetData);
+            m_immediatecmdsmap.Add(eCommand.getToolOffset);
 
             //GetToolOffsetNumber
-            m_immediatecmdsmap.Add(eCommand.cmdGetToolOffsetNumber);
+            m_immediatecmdsmap.Add(eCommand.getToolOffsetNumber);
 
             //Update current work offset via specified axes
-            m_immediatecmdsmap.Add(eCommand.cmdUpdateWorkOffset);
+            m_immediatecmdsmap.Add(eCommand.updateworkoffset);
 
             //Update ToolOffset
-            m_immediatecmdsmap.Add(eCommand.cmdUpdateToolOffset);
+            m_immediatecmdsmap.Add(eCommand.updateToolOffset);
 
             //Write Macro variable
-            m_immediatecmdsmap.Add(eCommand.cmdWriteMacroVariable);
+            m_immediatecmdsmap.Add(eCommand.writeVariable);
 
             //Current position
-            m_immediatecmdsmap.Add(eCommand.cmdReadCurrentPosition);
+            m_immediatecmdsmap.Add(eCommand.getcounters);
 
             //Exit monitor program
-            m_immediatecmdsmap.Add(eCommand.cmdExitMonitor);
+            m_immediatecmdsmap.Add(eCommand.exitmonitor);
 
             //Set WorkOffSet
-            m_immediatecmdsmap.Add(eCommand.cmdSetWorkOffset);
+            m_immediatecmdsmap.Add(eCommand.setworkoffset);
 
-            m_immediatecmdsmap.Add(eCommand.cmdSetG68);
+            m_immediatecmdsmap.Add(eCommand.setg68);
 
             //Get unit
-            m_immediatecmdsmap.Add(eCommand.cmdGetUnit);
+            m_immediatecmdsmap.Add(eCommand.getUnit);
 
             //Get Current Master Tool Number
-            m_immediatecmdsmap.Add(eCommand.cmdGetCurrentToolNumber);
+            m_immediatecmdsmap.Add(eCommand.getCurrentTool);
 
             //Check Execute Program For SlaveMode
-            m_immediatecmdsmap.Add(eCommand.cmdCheckForSlaveMode);
+            m_immediatecmdsmap.Add(eCommand.checkExecuteProgramForSlaveMode);
 
             //Change Slave State Command variable's value
-            m_immediatecmdsmap.Add(eCommand.cmdChangeSlaveState);
+            m_immediatecmdsmap.Add(eCommand.changeSlaveStateVariableValue);
 
             //Get axis offset
-            m_immediatecmdsmap.Add(eCommand.cmdGetAxisOffset);
+            m_immediatecmdsmap.Add(eCommand.ReadAxisOffset);
 
             //Write block Macro variable
-            m_immediatecmdsmap.Add(eCommand.cmdWriteMacroVariableBlock);
+            m_immediatecmdsmap.Add(eCommand.writeVariableBlock);
 
             //Get WorkOffset Zero
-            m_immediatecmdsmap.Add(eCommand.cmdGetWorkOffsetZeroMachine);
+            m_immediatecmdsmap.Add(eCommand.getworkoffsetShift);
 
             //Read Macro variable
-            m_immediatecmdsmap.Add(eCommand.cmdReadMacroVariable);
+            m_immediatecmdsmap.Add(eCommand.readVariable);
 
             //Read block Macro variable
-            m_immediatecmdsmap.Add(eCommand.cmdReadMacroVariableBlock);
+            m_immediatecmdsmap.Add(eCommand.readVariableBlock);
 
             //MonitorVariableStatus
-            m_immediatecmdsmap.Add(eCommand.cmdGetMonitorVariableStatus);
+            m_immediatecmdsmap.Add(eCommand.PCDVariableStatus);
 
             //UploadMacroProgram
-            m_immediatecmdsmap.Add(eCommand.cmdUploadMacroProgram);
+            m_immediatecmdsmap.Add(eCommand.uploadMacroProgram);
 
             //WriteControlVariable
-            m_immediatecmdsmap.Add(eCommand.cmdWriteControlVariable);
+            m_immediatecmdsmap.Add(eCommand.writeControlVariable);
             DefineAdditionalImmediateCmds();
 
             #endregion
@@ -364,52 +359,52 @@ namespace CtrlrInterface.CommMechanism
             m_callbackcmdsmap = new List<eCommand>();
 
             //Move
-            m_callbackcmdsmap.Add(eCommand.cmdMove);
+            m_callbackcmdsmap.Add(eCommand.move);
 
             //moves the axis according to the axes
-            m_callbackcmdsmap.Add(eCommand.cmdMoveAxis);
+            m_callbackcmdsmap.Add(eCommand.moveaxis);
 
             //AutoCenter
-            m_callbackcmdsmap.Add(eCommand.cmdSetAutoCenter);
+            m_callbackcmdsmap.Add(eCommand.setAutoCenter);
 
             //Measure
-            m_callbackcmdsmap.Add(eCommand.cmdMeasure);
+            m_callbackcmdsmap.Add(eCommand.measure);
 
             //PrehitMeasure
-            m_callbackcmdsmap.Add(eCommand.cmdPrehitMeasure);
+            m_callbackcmdsmap.Add(eCommand.prehitmeasure);
 
             //Search Measure
-            m_callbackcmdsmap.Add(eCommand.cmdSearchMeasure);
+            m_callbackcmdsmap.Add(eCommand.searchMeasure);
 
             //CircularProbing
-            m_callbackcmdsmap.Add(eCommand.cmdCircularProbing);
+            m_callbackcmdsmap.Add(eCommand.circularprehitmeasure);
 
             //Set active work offset
-            m_callbackcmdsmap.Add(eCommand.cmdSetActiveWorkOffset);
+            m_callbackcmdsmap.Add(eCommand.activeworkoffset);
 
             //MoveRotaryTable
-            m_callbackcmdsmap.Add(eCommand.cmdMoveRotaryTable);
+            m_callbackcmdsmap.Add(eCommand.moverotarytable);
 
             //Probe Rotation
-            m_callbackcmdsmap.Add(eCommand.cmdProbeRotation);
+            m_callbackcmdsmap.Add(eCommand.rotprobe);
 
             //Disable probe
-            m_callbackcmdsmap.Add(eCommand.cmdDisableProbe);
+            m_callbackcmdsmap.Add(eCommand.disableprobe);
 
             //Enable Probe
-            m_callbackcmdsmap.Add(eCommand.cmdEnableProbe);
+            m_callbackcmdsmap.Add(eCommand.enableprobe);
 
             //Load Probe
-            m_callbackcmdsmap.Add(eCommand.cmdLoadProbe);
+            m_callbackcmdsmap.Add(eCommand.loadprobe);
 
             //MeasureRotary
-            m_callbackcmdsmap.Add(eCommand.cmdMeasureRotary);
+            m_callbackcmdsmap.Add(eCommand.measureRotary);
 
             //MoveWrist
-            m_callbackcmdsmap.Add(eCommand.cmdMoveWrist);
+            m_callbackcmdsmap.Add(eCommand.movewrist);
 
             //SearchMoveRotaryTable
-            m_callbackcmdsmap.Add(eCommand.cmdSearchMoveRotaryTable);
+            m_callbackcmdsmap.Add(eCommand.searchMoveRotaryTable);
 
             DefineAdditionalCallbackCmds();
             #endregion
@@ -431,7 +426,7 @@ namespace CtrlrInterface.CommMechanism
         protected virtual bool IsNeedMonitorRunning(eCommand cmdType)
         {
             bool isNeedMonitorRunning = true;
-            if (cmdType == eCommand.cmdManualMeasure)
+            if (cmdType == eCommand.manualmeasure)
                 isNeedMonitorRunning = false;
 
             return isNeedMonitorRunning;
@@ -573,7 +568,7 @@ namespace CtrlrInterface.CommMechanism
         public void StartProcessing()
         {
             InitProcessing();
-            NCGThreadPool.Instance.CreateThread(ref thread_ProcessCommandList, ProcessingCommand, "BaseComm ProcessingCommand", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
+            NCGUtility.CreateThread(ref thread_ProcessCommandList, ProcessingCommand, "BaseComm ProcessingCommand", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
         }
 
         protected virtual void InitProcessing()
@@ -621,7 +616,7 @@ namespace CtrlrInterface.CommMechanism
             if (m_control != null)
                 m_control.ResetMonitorProgram();
 
-            Bugout.WriteFile(DebugLevels.Output, "ResetMonitor called");
+            Bugout.WriteFile(DebugLevels.Information, "ResetMonitor called");
           
         }
 
@@ -656,13 +651,13 @@ namespace CtrlrInterface.CommMechanism
 
             if (m_control != null)
             {
-                if (NCGUtility.OEM != eOEMType.Okuma)
+                if (NCGUtility.OEM != eOEMType.eOkuma)
                 {
                     ResetMonitor();
-                    Bugout.WriteFile(DebugLevels.Output, "[BaseComm] Reset Monitor to clear the macro variables to 0. and reset control.");
+                    Bugout.WriteFile(DebugLevels.Information, "[BaseComm] Reset Monitor to clear the macro variables to 0. and reset control.");
 
                     ResetControl();
-                    Bugout.WriteFile(DebugLevels.Output, "[BaseComm] After ResetControl MonitorX.");                    
+                    Bugout.WriteFile(DebugLevels.Information, "[BaseComm] After ResetControl MonitorX.");                    
                 }
 
                 m_control.Destroy();
@@ -736,7 +731,7 @@ namespace CtrlrInterface.CommMechanism
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.Output, "<BaseComm.cs> IsSlaveMonitorRunning return False");
+                Bugout.WriteFile(DebugLevels.Information, "<BaseComm.cs> IsSlaveMonitorRunning return False");
                 return false;
             }
         }
@@ -757,18 +752,18 @@ namespace CtrlrInterface.CommMechanism
             {
                 #region Monitor
 
-                case eCommand.cmdExitMonitor:
+                case eCommand.exitmonitor:
                     ret = ctrlrHandle.ExitMonitor();
                     break;
 
-                case eCommand.cmdSuspendMonitor:
+                case eCommand.suspendmonitor:
                     ret = ctrlrHandle.SuspendMonitor();
                     break;
 
                 #endregion
 
                 #region Get state
-                case eCommand.cmdReadPosition:
+                case eCommand.getposition:
                     // Only this read checks for missing parameters. Every other case assumes the
                     // array exists and has enough slots.
                     if (msg.Parameters != null)
@@ -779,7 +774,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdReadCurrentPosition:
+                case eCommand.getcounters:
                     {
                         MachineAxes axes = ((object[])msg.Parameters)[0] as MachineAxes;
                         ret = ((IMachinePosition)ctrlrHandle).ReadPosition(ref axes);
@@ -791,7 +786,7 @@ namespace CtrlrInterface.CommMechanism
 
                 #region Motion
 
-                case eCommand.cmdMove:
+                case eCommand.move:
                     {
                         MachineAxes axes = (MachineAxes)((object[])msg.Parameters)[0];
                         double speed = (double)((object[])msg.Parameters)[1];
@@ -800,7 +795,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdMoveAxis:
+                case eCommand.moveaxis:
                     {
                         MachineAxesEnum type = (MachineAxesEnum)((object[])msg.Parameters)[0];
                         double position = (double)((object[])msg.Parameters)[1];
@@ -810,7 +805,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdMoveRotaryTable:
+                case eCommand.moverotarytable:
                     {
                         MachineAxesEnum type = (MachineAxesEnum)((object[])msg.Parameters)[0];
                         double position = (double)((object[])msg.Parameters)[1];
@@ -819,7 +814,7 @@ namespace CtrlrInterface.CommMechanism
                         ret = ctrlrHandle.MoveRotaryTable(type, position, speed);
                     }
                     break;
-                case eCommand.cmdSearchMoveRotaryTable:
+                case eCommand.searchMoveRotaryTable:
                     {
                         MachineAxesEnum type = (MachineAxesEnum)((object[])msg.Parameters)[0];
                         double position = (double)((object[])msg.Parameters)[1];
@@ -827,7 +822,7 @@ namespace CtrlrInterface.CommMechanism
                         ret = ctrlrHandle.SearchMoveRotaryTable(type, position, speed);
                     }
                     break;
-                case eCommand.cmdMeasureRotary:
+                case eCommand.measureRotary:
                     {
                         MachineAxesEnum type = (MachineAxesEnum)((object[])msg.Parameters)[0];
                         double Angle = (double)((object[])msg.Parameters)[1];
@@ -836,7 +831,7 @@ namespace CtrlrInterface.CommMechanism
                         ret = (ctrlrHandle as IPhysicalMachine).MeasureRotary(type, Angle, Speed, measureAway);
                     }
                     break;
-                case eCommand.cmdMoveWrist:
+                case eCommand.movewrist:
                     {
                         MachineAxesEnum type_Main = (MachineAxesEnum)((object[])msg.Parameters)[0];
                         double Pos_Main = (double)((object[])msg.Parameters)[1];
@@ -851,7 +846,7 @@ namespace CtrlrInterface.CommMechanism
 
                 #region Measure
 
-                case eCommand.cmdMeasure:
+                case eCommand.measure:
                     {
                         MachineAxes axes = (MachineAxes)((object[])msg.Parameters)[0];
                         double speed = (double)((object[])msg.Parameters)[1];
@@ -860,7 +855,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdSearchMeasure:
+                case eCommand.searchMeasure:
                     {
                         MachineAxes prehitPoint = (MachineAxes)((object[])msg.Parameters)[0];
                         MachineAxes Targetpoint = (MachineAxes)((object[])msg.Parameters)[1];
@@ -872,7 +867,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdPrehitMeasure:
+                case eCommand.prehitmeasure:
                     {
                         MachineAxes prehitPoint = (MachineAxes)((object[])msg.Parameters)[0];
                         MachineAxes measurePoint = (MachineAxes)((object[])msg.Parameters)[1];
@@ -885,7 +880,7 @@ namespace CtrlrInterface.CommMechanism
 
                     break;
 
-                case eCommand.cmdCircularProbing:
+                case eCommand.circularprehitmeasure:
                     {
                         MachineAxes FromPoint = (MachineAxes)((object[])msg.Parameters)[0];
                         MachineAxes ArcCentre = (MachineAxes)((object[])msg.Parameters)[1];
@@ -901,7 +896,7 @@ namespace CtrlrInterface.CommMechanism
 
                 #region Work Offset
 
-                case eCommand.cmdSetActiveWorkOffset:
+                case eCommand.activeworkoffset:
                     {
                         string value = ((object[])msg.Parameters)[0].ToString();
                         NCGUtility.InfoManager.AddBasicInformation("Setting Active Work Offset {0}", value);
@@ -909,7 +904,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdUpdateWorkOffset:
+                case eCommand.updateworkoffset:
                     {
                         String value = ((object[])msg.Parameters)[0].ToString();
                         MachineAxes axes = ((object[])msg.Parameters)[1] as MachineAxes;
@@ -919,7 +914,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdSetWorkOffset:
+                case eCommand.setworkoffset:
                     {
                         string value = ((object[])msg.Parameters)[0].ToString();
                         MachineAxes axes = ((object[])msg.Parameters)[1] as MachineAxes;
@@ -927,7 +922,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdGetWorkOffsetZeroMachine:
+                case eCommand.getworkoffsetShift:
                     {
                         MachineAxes axes = ((object[])msg.Parameters)[0] as MachineAxes;
                         ret = ((IMachineWorkOffset)ctrlrHandle).GetWorkOffsetZero(ref axes);
@@ -935,7 +930,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdGetActiveWorkOffset:
+                case eCommand.getcurrentworkoffset:
                     {
                         string value = ((object[])msg.Parameters)[0].ToString();
                         ret = ctrlrHandle.GetActiveWorkOffset(ref value);
@@ -943,7 +938,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdGetWorkOffset:
+                case eCommand.getworkoffset:
                     {
                         string workOffsetCoordinate = ((object[])msg.Parameters)[0].ToString();
                         MachineAxes axes = ((object[])msg.Parameters)[1] as MachineAxes;
@@ -954,12 +949,12 @@ namespace CtrlrInterface.CommMechanism
 
                 // These types are accepted but do nothing. Because ret stays false, they always
                 // count as failures.
-                case eCommand.cmdWriteWorkOffsetToMonitor:
+                case eCommand.writeWorkOffsetToMonitor:
                     break;
                 #endregion
 
                 #region Unit
-                case eCommand.cmdGetUnit:
+                case eCommand.getUnit:
                     {
                         MeasurementUnit unit = new MeasurementUnit();
                         ret = ctrlrHandle.GetUnit(ref unit);
@@ -970,12 +965,12 @@ namespace CtrlrInterface.CommMechanism
                             ((object[])msg.Parameters)[0] = unit;
                     }
                     break;
-                case eCommand.cmdSetUnit:
+                case eCommand.setUnit:
                     break;
                 #endregion
 
                 #region Tool Offset
-                case eCommand.cmdGetCurrentToolNumber:
+                case eCommand.getCurrentTool:
                     {
                         // Preset to -1 so a value the controller never sets comes back as -1 in
                         // slot 0.
@@ -985,17 +980,17 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdGetToolOffsetData:
+                case eCommand.getToolOffset:
                     {
                         eToolTableType toolTableType = (eToolTableType)((object[])msg.Parameters)[0];
                         Utilities.SupportInterface.ToolOffsetData data = (Utilities.SupportInterface.ToolOffsetData)((object[])msg.Parameters)[1];
                         ret = ctrlrHandle.GetToolOffset(toolTableType, ref data);
                         ((object[])msg.Parameters)[1] = data;
-                        Bugout.WriteFile(DebugLevels.Output, "<BaseComm.cs> execute gettooloffset tabletype:{0},tofsdata:{1},ctl:{2}", toolTableType,data.toolOffsetNumber.ToString(),ctrlrHandle.ToString());
+                        Bugout.WriteFile(DebugLevels.Information, "<BaseComm.cs> execute gettooloffset tabletype:{0},tofsdata:{1},ctl:{2}", toolTableType,data.toolOffsetNumber.ToString(),ctrlrHandle.ToString());
                     }
                     break;
 
-                case eCommand.cmdGetToolOffsetNumber:
+                case eCommand.getToolOffsetNumber:
                 {
                     int offsetNumber = 0;
                     ret = ctrlrHandle.GetToolOffsetNumber(ref offsetNumber);
@@ -1003,7 +998,7 @@ namespace CtrlrInterface.CommMechanism
                 }
                 break;
                 
-                case eCommand.cmdUpdateToolOffset:
+                case eCommand.updateToolOffset:
                     {
                         eToolTableType toolTableType = (eToolTableType)((object[])msg.Parameters)[0];
                         ToolOffsetType type = (ToolOffsetType)((object[])msg.Parameters)[1];
@@ -1016,7 +1011,7 @@ namespace CtrlrInterface.CommMechanism
                 #endregion
 
                 #region Read Macro
-                case eCommand.cmdReadMacroVariable:
+                case eCommand.readVariable:
                     {                        
                         string parameter = (string)((object[])msg.Parameters)[0];
                         string val =null;
@@ -1025,7 +1020,7 @@ namespace CtrlrInterface.CommMechanism
                         ((object[])msg.Parameters)[1] = val;                        
                     }
                     break;
-                case eCommand.cmdReadMacroVariableBlock:
+                case eCommand.readVariableBlock:
                     {
                         short startVar = (short)((object[])msg.Parameters)[0];
                         short endVar = (short)((object[])msg.Parameters)[1];
@@ -1048,14 +1043,14 @@ namespace CtrlrInterface.CommMechanism
                 #endregion
 
                 #region Write Macro
-                case eCommand.cmdWriteMacroVariableBlock:
+                case eCommand.writeVariableBlock:
                     {
                         ArrayList parameter = (ArrayList)((object[])msg.Parameters)[0];
                         ret = ctrlrHandle.WriteMacroVariableBlock(parameter);
                     }
                     break;
 
-                case eCommand.cmdWriteMacroVariable:
+                case eCommand.writeVariable:
                     {
                         short index = (short)((object[])msg.Parameters)[0];
                         double dataValue = (double)((object[])msg.Parameters)[1];
@@ -1067,7 +1062,7 @@ namespace CtrlrInterface.CommMechanism
                 #endregion
 
                 #region CNC
-                case eCommand.cmdCheckForSlaveMode:
+                case eCommand.checkExecuteProgramForSlaveMode:
                     {
                         string errorMsg = ""; 
                         ret = ctrlrHandle.CheckExecuteProgramForSlaveMode(ref errorMsg);
@@ -1075,14 +1070,14 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdChangeSlaveState:
+                case eCommand.changeSlaveStateVariableValue:
                     {
                         SlaveState newState = (SlaveState)((object[])msg.Parameters)[0];
                         ret = ctrlrHandle.ChangeSlaveStateVariableValue(newState);
                     }
                     break;
 
-                case eCommand.cmdSetG68:
+                case eCommand.setg68:
                     {
                         int mode = (int)((object[])msg.Parameters)[0];
                         double abscissa = (double)((object[])msg.Parameters)[1];
@@ -1097,17 +1092,17 @@ namespace CtrlrInterface.CommMechanism
 
                 #region Probe Ext Controller
 
-                case eCommand.cmdEnableProbe:
+                case eCommand.enableprobe:
                     NCGUtility.InfoManager.AddBasicInformation("Enabling Probe");
                     ret = (ctrlrHandle as IPhysicalMachine).EnableProbe();
                     break;
 
-                case eCommand.cmdDisableProbe:
+                case eCommand.disableprobe:
                     NCGUtility.InfoManager.AddBasicInformation("Disabling Probe");
                     ret = (ctrlrHandle as IPhysicalMachine).DisableProbe();
                     break;
 
-                case eCommand.cmdLoadProbe:
+                case eCommand.loadprobe:
                     {
                         UInt16 pocketNumber = (UInt16)((object[])msg.Parameters)[0];
                         NCGUtility.InfoManager.AddBasicInformation("Loading Probe, Tool Number Is {0}", pocketNumber);
@@ -1115,14 +1110,14 @@ namespace CtrlrInterface.CommMechanism
                     }
                     break;
 
-                case eCommand.cmdProbeRotation:
+                case eCommand.rotprobe:
                     {
                         double angle = (double)((object[])msg.Parameters)[0];
                         ret = ctrlrHandle.ProbeRotation(angle);
                     }
                     break;
 
-                case eCommand.cmdManualMeasure:
+                case eCommand.manualmeasure:
                     ret = ctrlrHandle.ManualMeasure();
                     // Flushes the receive queue when a manual measure is issued.
                     m_receiveList.RemoveAll();
@@ -1132,7 +1127,7 @@ namespace CtrlrInterface.CommMechanism
 
 
                 #region Sentry
-                case eCommand.cmdGetAxisOffset:
+                case eCommand.ReadAxisOffset:
                     {
                         double result = 0;
                         ret = (ctrlrHandle as IPhysicalMachine).GetAxisOffset(out result);
@@ -1142,7 +1137,7 @@ namespace CtrlrInterface.CommMechanism
                 #endregion                             
 
                 #region Monitor control
-                case eCommand.cmdGetMonitorVariableStatus:
+                case eCommand.PCDVariableStatus:
                     {
                         ArrayList monitor_variable = ((object[])msg.Parameters)[0] as ArrayList;
                         ret = (ctrlrHandle as IPCDMonitor).GetMonitorVariableStatus(ref monitor_variable);
@@ -1150,7 +1145,7 @@ namespace CtrlrInterface.CommMechanism
 
                     }
                     break;
-                case eCommand.cmdUploadMacroProgram:
+                case eCommand.uploadMacroProgram:
                     {
                         string name = (string)((object[])msg.Parameters)[0];
                         string programContent = (string)((object[])msg.Parameters)[1];
@@ -1162,11 +1157,11 @@ namespace CtrlrInterface.CommMechanism
                         ((object[])msg.Parameters)[4] = ret_type.ErrorMessage;
                         // This case sets Result itself, but ret stays false, so the common tail
                         // below overwrites Result with Unknown and the message ends up Aborted.
-                        msg.Result = ret_type.IsSuccess ? ErrorCode.Success : (ErrorCode)ErrorCode.UploadMacroProgram;
+                        msg.Result = ret_type.IsSuccess ? ErrorCode.ok : (ErrorCode)ErrorCode.Failed_to_uploade_macro_program;
                     }
                     break;
 
-                case eCommand.cmdWriteControlVariable:
+                case eCommand.writeControlVariable:
                     {
                         short index = (short)((object[])msg.Parameters)[0];
                         double value = (double)((object[])msg.Parameters)[1];
@@ -1177,7 +1172,7 @@ namespace CtrlrInterface.CommMechanism
                     break;
                 #endregion
 
-                case eCommand.cmdDisconnectMonitor:
+                case eCommand.disconnectMonitor:
                     NCGUtility.InfoManager.AddBasicInformation("Disconnect Monitor connection");
                     ret = ctrlrHandle.DisconnectMonitor();
                     break;
@@ -1185,15 +1180,15 @@ namespace CtrlrInterface.CommMechanism
             }
             // The status is overwritten here for every command. Callers move it on to Executing or
             // Done afterwards.
-            msg.Status = eExecuteStatus.Pending;
+            msg.Status = eExecuteStatus.pending;
             if (!ret)
             {
-                msg.Status = eExecuteStatus.Aborted;
-                msg.Result = ErrorCode.Unknown;
+                msg.Status = eExecuteStatus.error;
+                msg.Result = ErrorCode.Failed_to_execute_command;
             }
             else
             {
-                msg.Result = ErrorCode.Success;
+                msg.Result = ErrorCode.ok;
             }
             return ret;
         }
@@ -1212,7 +1207,7 @@ namespace CtrlrInterface.CommMechanism
             int count = 0;
             bool controllerTypeAndDriverTypeAreMatch = true;
 
-            Bugout.WriteFile(DebugLevels.Errors, "BaseComm connect machine");
+            Bugout.WriteFile(DebugLevels.Error, "BaseComm connect machine");
 
             NCGUtility.InfoManager.AddInformation(StringRes.MSG_ATTEMPT_CONNECT_MACHINE_CTLTYPE_ADDR,
                 m_machinedef.CtrlrType.ToString(), m_machinedef.CnnString);
@@ -1224,11 +1219,11 @@ namespace CtrlrInterface.CommMechanism
                 if (m_control.Connect(m_machinedef.CnnString, m_machinedef.VenderCode, m_machinedef.NCGagePwd))
                 {
                     b_isthreadconnected = true;
-                    ReportMessage(ErrorLevel.Information, FailureReason.NoError, StringRes.MSG_CONNECTED);
+                    ReportMessage(ErrorLevel.Info, FailureReason.None, StringRes.MSG_CONNECTED);
                     // The position and state polling threads start only after a successful
                     // connect.
                     RaiseTimer(true);
-                    Bugout.WriteFile(DebugLevels.Errors, "BaseComm Get Machine Settings");
+                    Bugout.WriteFile(DebugLevels.Error, "BaseComm Get Machine Settings");
                     MachineSysInfo  info = new MachineSysInfo();
                     if (m_control.GetMachineSettings(ref info))
                     {
@@ -1242,7 +1237,7 @@ namespace CtrlrInterface.CommMechanism
 
                     // Okuma skips zeroing the monitor variables, which matches the skipped monitor
                     // reset in Destroy.
-                    if (NCGUtility.OEM == eOEMType.Okuma)
+                    if (NCGUtility.OEM == eOEMType.eOkuma)
                         break;
 
                     ZeroUsedVariables();
@@ -1291,7 +1286,7 @@ namespace CtrlrInterface.CommMechanism
         {
             try
             {
-                NCGThreadPool.Instance.IncremetalThread();
+                NCGUtility.IncremetalThread();
                 Bugout.LogThread("[BaseComm]ProcessingCommand");
                 bool isProcessingOk = false;
                 int errorCount = 0;
@@ -1304,16 +1299,16 @@ namespace CtrlrInterface.CommMechanism
                 // controller library handle.
                 while (b_threadRequest && m_control != null && NCGUtility.ApplicationRunning)
                 {
-                    if (NCGUtility.OEM == eOEMType.VNL)
+                    if (NCGUtility.OEM == eOEMType.eVNL)
                     {
                         // An Empty active spindle is never compared. A mismatch is reported once
                         // per run of mismatches, because errorCount is only reset after the
                         // spindles agree again.
-                        if ((ActiveSpindle != eSpindleType.Empty) && (ActiveSpindle != GetMachineSpindle()))
+                        if ((ActiveSpindle != eSpindleType.None) && (ActiveSpindle != GetMachineSpindle()))
                         {
                             if (errorCount == 0)
                             {
-                                Bugout.WriteFile(DebugLevels.Output, "<ProcessingCommand> {0}", string.Format(GlobalResource.StringRes.WARN_ACTIVE_SPINDLE_NOT_MATCH_MACHINE, NCGUtility.OEMBehavior.ProductName()));
+                                Bugout.WriteFile(DebugLevels.Information, "<ProcessingCommand> {0}", string.Format(GlobalResource.StringRes.WARN_ACTIVE_SPINDLE_NOT_MATCH_MACHINE, NCGUtility.OEMBehavior.ProductName()));
                                 ReportMessage(ErrorLevel.Error, FailureReason.VNLSpindleNotMatch,
                                              string.Format(StringRes.WARN_ACTIVE_SPINDLE_NOT_MATCH_MACHINE, NCGUtility.OEMBehavior.ProductName()));
                                 errorCount++;
@@ -1358,7 +1353,7 @@ namespace CtrlrInterface.CommMechanism
                     }
                     else
                     {
-                        Bugout.WriteFile(DebugLevels.Errors, "BaseComm try to connect machine");
+                        Bugout.WriteFile(DebugLevels.Error, "BaseComm try to connect machine");
                         // ConnectMachine blocks with its own retry loop. IsInitialized is set only
                         // once a connect succeeds, and it is never cleared afterwards.
                         isProcessingOk = ConnectMachine();
@@ -1370,7 +1365,7 @@ namespace CtrlrInterface.CommMechanism
                 }
 
                 ReleaseCtrlrLibHandle();
-                Bugout.WriteFile(DebugLevels.Output, "##### BaseComm.ProcessingCommand Thread is Ending " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
+                Bugout.WriteFile(DebugLevels.Information, "##### BaseComm.ProcessingCommand Thread is Ending " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
             }
             catch (Exception ex)
             {
@@ -1378,7 +1373,7 @@ namespace CtrlrInterface.CommMechanism
             }
             finally
             {
-                NCGThreadPool.Instance.DecrementalThread();
+                NCGUtility.DecrementalThread();
             }
 
         }
@@ -1392,40 +1387,40 @@ namespace CtrlrInterface.CommMechanism
         {
             bool ret = true;
             long lastop = 0;
-            ErrorCode error = ErrorCode.Success;
+            ErrorCode error = ErrorCode.ok;
 
             if (m_control.GetCmdStatus(ref lastop))
             {
                 if (lastop < 0)
                 {
                     // Negative codes outside the three listed cases still abort and flush the
-                    // queues, but the message goes out with ErrorCode.Success and no report is
+                    // queues, but the message goes out with ErrorCode.ok and no report is
                     // made.
                     switch (lastop)
                     {
                         case (long)eManualProbingError.PointNotFound:
-                            ReportMessage(ErrorLevel.Warning, FailureReason.ManualProbPointNotFound,
+                            ReportMessage(ErrorLevel.Warning, FailureReason.PointNotFoundError,
                                            StringRes.ERROR_POINT_NOT_FOUND);
-                            error = ErrorCode.ManaulProbPointNotFound;
+                            error = ErrorCode.point_not_found;
                             break;
 
                         case (long)eManualProbingError.Pathobstruction:
-                            ReportMessage(ErrorLevel.Warning, FailureReason.ManualProbPathObstruction,
+                            ReportMessage(ErrorLevel.Warning, FailureReason.PathObstructedError,
                                            StringRes.ERROR_PATH_OBSTRUCTION);
-                            error = ErrorCode.ManaulProbPathObstruction;
+                            error = ErrorCode.path_obstructed;
                             break;
 
                         case (long)eManualProbingError.DeviationRangeProbingError:
-                            ReportMessage(ErrorLevel.Warning, FailureReason.ManualProbDeviationError,
+                            ReportMessage(ErrorLevel.Warning, FailureReason.OutofMultiTouchDeviationRange,
                                            StringRes.ERROR_OUT_MULTI_TOUCH_DEVIATION_RANGE);
-                            error = ErrorCode.ManaulProbDeviationError;
+                            error = ErrorCode.out_multitouch_deviationRange;
                             break;
                     }
 
                     CmdMsg error_msg = m_receiveList.GetHead();
                     if (error_msg != null)
                     {
-                        error_msg.Status = eExecuteStatus.Aborted;
+                        error_msg.Status = eExecuteStatus.error;
                         error_msg.Result = error;
                         SendResponse(error_msg);
                     }
@@ -1455,9 +1450,9 @@ namespace CtrlrInterface.CommMechanism
             CmdMsg msg = m_receiveList.GetHead();
             if (msg != null)
             {
-                if (msg.Status == eExecuteStatus.Executing)
+                if (msg.Status == eExecuteStatus.executing)
                 {
-                    if (msg.Type == eCommand.cmdManualMeasure)
+                    if (msg.Type == eCommand.manualmeasure)
                         ret = this.CheckManualCommand(msg);
                     else
                     {
@@ -1479,13 +1474,13 @@ namespace CtrlrInterface.CommMechanism
                                 string mismatchmsg = "Mismatch ops msgOp = " + msg.Type.ToString() + " tag = " +
                                       msg.Tag.ToString() + " lastOp = " + lastMonitorOperation.ToString();
                                 System.Console.WriteLine(mismatchmsg);
-                                Bugout.WriteFile(DebugLevels.Errors, mismatchmsg);
+                                Bugout.WriteFile(DebugLevels.Error, mismatchmsg);
                             }
                             // Only the probing commands carry a hit position back. A failed read
                             // aborts the message here and leaves it in the receive queue, and the
                             // flow returns before the last-op is cleared.
-                            if (msg.Type == eCommand.cmdMeasure || msg.Type == eCommand.cmdSearchMeasure ||
-                                msg.Type == eCommand.cmdPrehitMeasure || msg.Type == eCommand.cmdMeasureRotary)
+                            if (msg.Type == eCommand.measure || msg.Type == eCommand.searchMeasure ||
+                                msg.Type == eCommand.prehitmeasure || msg.Type == eCommand.measureRotary)
                             {
                                 MachineAxes MeasureLocation = new MachineAxes();
 
@@ -1497,8 +1492,8 @@ namespace CtrlrInterface.CommMechanism
                                 else
                                 {
                                     NCGUtility.InfoManager.AddBasicInformation("{0} - Probing Error.", msg.getMessageID());
-                                    msg.Status = eExecuteStatus.Aborted;
-                                    msg.Result = ErrorCode.ProbingError;
+                                    msg.Status = eExecuteStatus.error;
+                                    msg.Result = ErrorCode.Failed_to_get_last_hit_position;
                                     SendResponse(msg);
                                     ReportMessage(ErrorLevel.Warning, FailureReason.GetLastHitPositionFailed, StringRes.ERROR_FAILE_GET_LAST_HIT_POSITION);
                                     ret = false;
@@ -1511,8 +1506,8 @@ namespace CtrlrInterface.CommMechanism
                             if (lastMonitorOperation != 0)
                                 m_control.PutLastOp(0);
 
-                            msg.Status = eExecuteStatus.Done;
-                            msg.Result = ErrorCode.Success;
+                            msg.Status = eExecuteStatus.completed;
+                            msg.Result = ErrorCode.ok;
                             // The message leaves the queue before listeners are notified, so a
                             // response handler sees the queue without it.
                             m_receiveList.Remove(msg);
@@ -1520,7 +1515,7 @@ namespace CtrlrInterface.CommMechanism
                             SendResponse(msg);
                             NCGUtility.InfoManager.AddBasicInformation("{0} - done.", msg.getMessageID());
                             InvokeObjectExecutionChangeEvent(msg);
-                            Bugout.WriteFile(DebugLevels.Errors, string.Format("BaseComm ProcessReceiveCommand: {0}, {1}, {2} ", msg.Status, msg.Result, msg.Type));
+                            Bugout.WriteFile(DebugLevels.Error, string.Format("BaseComm ProcessReceiveCommand: {0}, {1}, {2} ", msg.Status, msg.Result, msg.Type));
                         }
                     }
                 }
@@ -1546,8 +1541,8 @@ namespace CtrlrInterface.CommMechanism
             {
                 //Check if it's manual command. Set found manual point to last operation.
                 m_control.PutLastOp(0);
-                msg.Status = eExecuteStatus.Done;
-                msg.Result = ErrorCode.Success;
+                msg.Status = eExecuteStatus.completed;
+                msg.Result = ErrorCode.ok;
 
                 MachineAxes MeasureLoaction = new MachineAxes();
                 MachineVector vector = new MachineVector();
@@ -1561,8 +1556,8 @@ namespace CtrlrInterface.CommMechanism
                 }
                 else
                 {
-                    msg.Status = eExecuteStatus.Aborted;
-                    msg.Result = ErrorCode.ManualMeasureError;
+                    msg.Status = eExecuteStatus.error;
+                    msg.Result = ErrorCode.Failed_to_get_last_manual_point;
                     SendResponse(msg);
                     ReportMessage(ErrorLevel.Warning, FailureReason.GetLastHitPositionFailed, StringRes.ERROR_FAILE_GET_LAST_MANUAL_POINT);
                     isCommandResponseSucess = false;
@@ -1595,7 +1590,7 @@ namespace CtrlrInterface.CommMechanism
                 {
                     System.Console.WriteLine("The current motion request ----{0}-{1}, {2}, {3}", 
                         msg.Type,msg.Tag,msg.Status,msg.Result);
-                    Bugout.WriteFile(DebugLevels.Output, "The current motion request ----{0}-{1}, {2}, {3}",
+                    Bugout.WriteFile(DebugLevels.Information, "The current motion request ----{0}-{1}, {2}, {3}",
                         msg.Type, msg.Tag, msg.Status, msg.Result);
 
                     testCurrentTag = msg.Tag;
@@ -1606,7 +1601,7 @@ namespace CtrlrInterface.CommMechanism
                 bool bMachineReady = m_control.IsMachineReady();
                 string teststring =string.Format("Process RC0 {0},{1},{2}",bMonitorRunningRequired,isMonitorRunning,bMachineReady);
                 // Logged at error level on every pass, even while the command is only waiting.
-                Bugout.WriteFile(DebugLevels.Errors, teststring);
+                Bugout.WriteFile(DebugLevels.Error, teststring);
 
                 // Bitwise & evaluates all three flags, but all of them are already computed bools,
                 // so the result matches &&.
@@ -1615,7 +1610,7 @@ namespace CtrlrInterface.CommMechanism
                 {
                     // An axis move is held back while any callback command is still outstanding,
                     // which keeps it from overlapping an unfinished motion or probe.
-                    if (msg.Type == eCommand.cmdMoveAxis && m_receiveList != null && m_receiveList.GetCount() > 0)
+                    if (msg.Type == eCommand.moveaxis && m_receiveList != null && m_receiveList.GetCount() > 0)
                         return true;
 
                     if(execute(m_control, ref msg))
@@ -1625,7 +1620,7 @@ namespace CtrlrInterface.CommMechanism
                         // done once execute returns.
                         if (LookupCallbackMap(msg))
                         {
-                            msg.Status = eExecuteStatus.Executing;
+                            msg.Status = eExecuteStatus.executing;
                             m_receiveList.Add(msg);
                             System.Console.WriteLine($"BaseComm.cs - Add motion request to receive list ({msg.getMessageID()} - {msg.Tag}), m_receiveList={this.m_receiveList.GetCount()}");
                         }
@@ -1636,7 +1631,7 @@ namespace CtrlrInterface.CommMechanism
                         InvokeObjectExecutionChangeEvent(msg);
                     }
                     else
-                        if (msg.Type == eCommand.cmdSuspendMonitor)
+                        if (msg.Type == eCommand.suspendmonitor)
                         {
                             m_cmdList.Remove(msg);
                             System.Console.WriteLine($"BaseComm.cs - Remove a request ({msg.getMessageID()} - {msg.Tag}), m_cmdList={this.m_cmdList.GetCount()}");
@@ -1645,8 +1640,8 @@ namespace CtrlrInterface.CommMechanism
                     {
                         NCGUtility.InfoManager.AddBasicInformation("{0} - failed", msg.getMessageID());
                         ret = false;
-                        msg.Status = eExecuteStatus.Aborted;
-                        msg.Result = ErrorCode.Unknown;
+                        msg.Status = eExecuteStatus.error;
+                        msg.Result = ErrorCode.Failed_to_execute_command;
                         InvokeObjectExecutionChangeEvent(msg);
                         SendResponse(msg);
                         ReportMessage(ErrorLevel.Warning, FailureReason.GetLastHitPositionFailed, 
@@ -1675,9 +1670,9 @@ namespace CtrlrInterface.CommMechanism
             {
                 bStatus = execute(m_control, ref msg);
                 if (bStatus)
-                    msg.Status = eExecuteStatus.Done;
+                    msg.Status = eExecuteStatus.completed;
                 else
-                    msg.Status = eExecuteStatus.Aborted;
+                    msg.Status = eExecuteStatus.error;
             }
             return bStatus;
         }
@@ -1696,9 +1691,9 @@ namespace CtrlrInterface.CommMechanism
             {
                 m_bLocationRequest = true;
                 m_bRunningEventPool = true;
-                NCGThreadPool.Instance.CreateThread(ref m_LocationRequest, Timer_LocationRequest, "BaseComm Timer_LocationRequest", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
+                NCGUtility.CreateThread(ref m_LocationRequest, Timer_LocationRequest, "BaseComm Timer_LocationRequest", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
 
-                NCGThreadPool.Instance.CreateThread(ref m_RunningEventPoolThread, StartRunningEventPool, "BaseComm StartRunningEventPool", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
+                NCGUtility.CreateThread(ref m_RunningEventPoolThread, StartRunningEventPool, "BaseComm StartRunningEventPool", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
 
             }
             else // end the probe location polling thread:
@@ -1726,7 +1721,7 @@ namespace CtrlrInterface.CommMechanism
         private KinematicsMachineAxes CreateKinematicsMachineAxes()
         {
             AxisDef[] machineAxes = m_machinedef.GetAvailableAxis().ToArray();
-            return new KinematicsMachineAxes(ActiveSpindle == eSpindleType.Empty ? default(eSpindleType) : ActiveSpindle, machineAxes);
+            return new KinematicsMachineAxes(ActiveSpindle == eSpindleType.None ? default(eSpindleType) : ActiveSpindle, machineAxes);
         }
 
         /// <summary>
@@ -1739,7 +1734,7 @@ namespace CtrlrInterface.CommMechanism
         {
             try
             {
-                NCGThreadPool.Instance.IncremetalThread();
+                NCGUtility.IncremetalThread();
                 Bugout.LogThread("[BaseComm]Timer_LocationRequest");
                 while (m_bLocationRequest && NCGUtility.ApplicationRunning)
                 {
@@ -1783,7 +1778,7 @@ namespace CtrlrInterface.CommMechanism
             }
             finally
             {
-                NCGThreadPool.Instance.DecrementalThread();
+                NCGUtility.DecrementalThread();
             }
         }
         #region properties
@@ -1841,7 +1836,7 @@ namespace CtrlrInterface.CommMechanism
         /// </summary>
         public eSpindleType GetMachineSpindle()
         {
-            eSpindleType ret = eSpindleType.Sentry;
+            eSpindleType ret = eSpindleType.None;
             m_control.GetMachineSpindle(out ret);
             return ret;
         }
@@ -2006,7 +2001,7 @@ namespace CtrlrInterface.CommMechanism
         /// </summary>
         private void StartRunningEventPool()
         {
-            NCGThreadPool.Instance.IncremetalThread();
+            NCGUtility.IncremetalThread();
             Bugout.LogThread("[BaseComm]StartRunningEventPool");
             try
             {
@@ -2014,16 +2009,16 @@ namespace CtrlrInterface.CommMechanism
                 {
                     try
                     {
-                        Bugout.WriteFile(DebugLevels.Output, "[BaseComm] ListenMachineState");
+                        Bugout.WriteFile(DebugLevels.Information, "[BaseComm] ListenMachineState");
                         this.ListenMachineState(LookforArgsInDictionary(typeof(MachineStateArgs)));
 
-                        Bugout.WriteFile(DebugLevels.Output, "[BaseComm] ListenProgram");
+                        Bugout.WriteFile(DebugLevels.Information, "[BaseComm] ListenProgram");
                         this.ListenProgram(LookforArgsInDictionary(typeof(ProgramStatusArgs)));
 
-                        Bugout.WriteFile(DebugLevels.Output, "[BaseComm] ListenWorkOffset");
+                        Bugout.WriteFile(DebugLevels.Information, "[BaseComm] ListenWorkOffset");
                         this.ListenWorkOffset(LookforArgsInDictionary(typeof(WorkoffsetChangeArgs)));
 
-                        Bugout.WriteFile(DebugLevels.Output, "[BaseComm] ListenTool");
+                        Bugout.WriteFile(DebugLevels.Information, "[BaseComm] ListenTool");
                         this.ListenTool(LookforArgsInDictionary(typeof(ToolChangeArgs)));
                     }
                     catch (Exception ex)
@@ -2036,7 +2031,7 @@ namespace CtrlrInterface.CommMechanism
             }
             finally
             {
-                NCGThreadPool.Instance.DecrementalThread();
+                NCGUtility.DecrementalThread();
             }
         }
 
@@ -2170,7 +2165,7 @@ namespace CtrlrInterface.CommMechanism
                     MachineStateArgs args = e as MachineStateArgs ;
                     MachineState tmp = new MachineState();
                     args.state = tmp;
-                    tmp.machineState = Utilities.eMachineState.OffLine;
+                    tmp.machineState = Utilities.eMachineState.offline;
 
                     this.InvokeMachineStateEvent(args);
                 }

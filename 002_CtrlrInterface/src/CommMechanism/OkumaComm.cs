@@ -17,12 +17,12 @@ namespace CtrlrInterface.CommMechanism
         /// </summary>
         protected override void DefineAdditionalImmediateCmds()
         {
-            m_immediatecmdsmap.Add(eCommand.UPDATE_COUNTERS);
+            m_immediatecmdsmap.Add(eCommand.updateCounters);
         }
 
         protected override void DefineAdditionalCallbackCmds()
         {
-            m_callbackcmdsmap.Add(eCommand.SET_FAST_POLL_MODE);
+            m_callbackcmdsmap.Add(eCommand.setFastPollMode);
         }
 
         public override IMachine CreateControlHandle(MachineDef def)
@@ -33,7 +33,7 @@ namespace CtrlrInterface.CommMechanism
         /// <summary>
         /// Always returns true; m_control must be set before this is called or it throws.
         /// </summary>
-        public override bool GetRotaryAxisDegreeIndex(Kinematics.MachineAxesEnum axisType, out int degreeIndex)
+        public override bool GetRotaryAxisDegreeIndex(MachineAxesEnum axisType, out int degreeIndex)
         {
             degreeIndex = m_control.CheckDegreeIndex(axisType); // Check the index based on the axis
             return true;

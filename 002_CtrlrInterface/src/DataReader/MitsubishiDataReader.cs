@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using GlobalResource;
 using Utilities;
 using CtrlrInterface.Interfaces;
+using CtrlrInterface.Interfaces.Mitsubishi;
 
 namespace CtrlrInterface.DataReader
 {
@@ -30,7 +31,7 @@ namespace CtrlrInterface.DataReader
 
         protected override void InitializeInterface(string ctrlrType, Utilities.eCommType commType)
         {
-            if (commType == eCommType.NETWORK)
+            if (commType == eCommType.Ethernet)
             {
                 ictrl = new Interfaces.Mitsubishi.MitsubishiEthernet();
             }

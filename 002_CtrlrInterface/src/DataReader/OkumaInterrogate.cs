@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 
 using CtrlrInterface.Interfaces.Okuma;
-using Utility.NC.Metrology;
 using Utilities;
 using Utilities.EventArgs;
 
@@ -14,7 +13,7 @@ namespace CtrlrInterface.DataReader
         /// Stays OSP until InitializeInterface parses a controller type, so DecodeControl reports
         /// OSP before initialisation.
         /// </summary>
-        tagControllerType m_type = tagControllerType.OSP;
+        tagControllerType m_type = tagControllerType.okumaMachineCenter;
 
         /// <summary>
         /// Designated constructor
@@ -45,9 +44,9 @@ namespace CtrlrInterface.DataReader
         }
         protected override void AddControllerSpecificSettings(ArrayList vals, Utilities.EventArgs.MachineSysInfo sysinfo)
         {
-            AddArray(eMachineSettingsItems.HorizontalStrokeLimitation.ToString(),
+            AddArray(eMachineSettingsItems.HorizontalStrokeLimits.ToString(),
                 sysinfo.HorizontalStrokeLimitation, vals);
-            AddArray(eMachineSettingsItems.VerticalAxisLimitation.ToString(),
+            AddArray(eMachineSettingsItems.VerticalAxisLimits.ToString(),
                 sysinfo.VerticalAxisLimitation, vals);
         }
 
@@ -55,7 +54,7 @@ namespace CtrlrInterface.DataReader
         {
             return m_type.ToString();
         }
-        public override bool ReadAxisDegreeIndex(Kinematics.MachineAxesEnum axis, out int degreeIndex)
+        public override bool ReadAxisDegreeIndex(MachineAxesEnum axis, out int degreeIndex)
         {
             degreeIndex = ictrl.CheckDegreeIndex(axis);
             // Always succeeds; degreeIndex is whatever the control handle reports, so ictrl must

@@ -5,8 +5,8 @@ using System.IO;
 using GlobalResource;
 using Utilities;
 using CtrlrInterface.Interfaces.Pelvavel;
-using Hexagon.Software.NCGage.HelperLib;
-using Kinematics;
+using Utilities.LogFileOutput;
+using Utilities.Kinematics;
 
 namespace CtrlrInterface.DataReader
 {
@@ -110,7 +110,7 @@ namespace CtrlrInterface.DataReader
         }
 
         public override bool Upload(string ctrlname, string cnntext, out string status, string filename = "", 
-                                eCommType commType = eCommType.NETWORK, string path = "", int prognum = 0)
+                                eCommType commType = eCommType.Ethernet, string path = "", int prognum = 0)
         {
             BaseInterrogate inter = GetInterrogate();
             bool res = true;
@@ -187,7 +187,7 @@ namespace CtrlrInterface.DataReader
 			}
 			if (info.cnctype == "pelvavel")
 			{
-				mm_tt_type = Utilities.tagControllerType.Pelvavel_M.ToString();
+				mm_tt_type = Utilities.tagControllerType.pelvavelDemo.ToString();
 			}
 			else
 			{
@@ -200,7 +200,7 @@ namespace CtrlrInterface.DataReader
             bool res = false;
             List<Maz_Axis> ctrlAxes = new List<Maz_Axis>();
             res = (ictrl as IPelvavel).GetMachineControlledAxes(ref ctrlAxes);
-            Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel] - AddAxisEnableLetters, ctrl Handle = {0}, GetMachineControlledAxes = {1}", ictrl.ToString(), ctrlAxes.Count);
+            Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel] - AddAxisEnableLetters, ctrl Handle = {0}, GetMachineControlledAxes = {1}", ictrl.ToString(), ctrlAxes.Count);
 
             if (res && ctrlAxes.Count > 0)
             {
@@ -213,15 +213,15 @@ namespace CtrlrInterface.DataReader
                 {
                     return false;
                 }
-                Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel] - GetRotaryAxisIndex, machineType = {0}, tableType = {1}, firstRotary={2},secondRotary={3}",
+                Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel] - GetRotaryAxisIndex, machineType = {0}, tableType = {1}, firstRotary={2},secondRotary={3}",
                     maztype.ToString(), maztableType.ToString(), firstRotaryAxisIndex, secondRotaryAxisIndex);
 
                 // axix counts only valid axes. It is the output index, so it can differ from the
                 // position in ctrlAxes.
                 int axix = 0;
                 // for table-table, use default value, master, table type
-                eTablePosition tablePos = eTablePosition.MASTER;
-                eTableType tableType = eTableType.TABLE_TABLE;
+                eTablePosition tablePos = eTablePosition.Upper;
+                eTableType tableType = eTableType.StackedTable;
 
                 // Never reset inside the loop. Once a rotary axis sets it to 0, later axes keep
                 // that 0 until another check runs.
@@ -242,29 +242,29 @@ namespace CtrlrInterface.DataReader
                             {
                                 // table table is the default, so only do this if it is tilt table
                                 
-                                tableType = eTableType.TILT_TABLE;
+                                tableType = eTableType.TiltTable;
                                 // The rotary indexes are 1-based, so axix + 1 is compared.
                                 if (axix + 1 == firstRotaryAxisIndex)
                                 {
-                                    tablePos = eTablePosition.MASTER;
+                                    tablePos = eTablePosition.Upper;
                                 }
                                 else if (axix + 1 == secondRotaryAxisIndex)
                                 {
-                                    tablePos = eTablePosition.SUB;
+                                    tablePos = eTablePosition.Lower;
                                 }
                             }
                             // only need for turn mill, but table tilt could be combined too
-                            if ((ControlType == Utilities.tagControllerType.Pelvavel_T ||
-                                ControlType == Utilities.tagControllerType.Pelvavel_MultyGenMT  ||
-                                ControlType == Utilities.tagControllerType.Pelvavel_MultiTurn )
+                            if ((ControlType == Utilities.tagControllerType.pelvavelSmoothMachiningCenterVTC ||
+                                ControlType == Utilities.tagControllerType.pelvavelSmoothMultiTasking  ||
+                                ControlType == Utilities.tagControllerType.pelvavelMATRIXMultiTasking )
                                 && maztype != Maz_ttpcMacType.TableTilt)
                             {
-                                Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel validate milling spindle] - control type ={0}, axis type = {1}, ttpcMacType = {2}", ControlType.ToString(), axis.MazAxisType.ToString(), maztype.ToString());
+                                Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel validate milling spindle] - control type ={0}, axis type = {1}, ttpcMacType = {2}", ControlType.ToString(), axis.MazAxisType.ToString(), maztype.ToString());
                                 isValidRotary = ValidateRotaryAxisOnMillingSpindle(axix) ? 1 : 0;
                             }
                             else
                             {
-                                Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel validate milling spindle] - skipped axis={0} because ControlType={1}, machineType={2}",
+                                Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel validate milling spindle] - skipped axis={0} because ControlType={1}, machineType={2}",
                                     axis.MazAxisName, ControlType.ToString(), maztype.ToString());
                             }
 
@@ -285,13 +285,13 @@ namespace CtrlrInterface.DataReader
                             );
                         // tableType stays TILT_TABLE once any rotary sets it, so the position
                         // field is added to every later axis too.
-                        if (tableType == eTableType.TILT_TABLE)
+                        if (tableType == eTableType.TiltTable)
                         {
                             val = val + "^" + tablePos;
                         }
                         
-                        Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel] - axisLetter no={0}, val = {1}", axix, val);
-                        Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel  Add axis Enable] - MazAxisName={0}", axis.MazAxisName);
+                        Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel] - axisLetter no={0}, val = {1}", axix, val);
+                        Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel  Add axis Enable] - MazAxisName={0}", axis.MazAxisName);
                         // An "SU" axis is still listed but is marked disabled.
                         if (axis.MazAxisName.ToUpper() == "SU")
                         {
@@ -322,7 +322,7 @@ namespace CtrlrInterface.DataReader
             {
                 if (!(ictrl as IPelvavel).controller.CheckCAxisOnMillingSpindle(axisno, out isValidAxis))
                 {
-                    Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel interrogate]CheckCAxisOnMillingSpindle return false");
+                    Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel interrogate]CheckCAxisOnMillingSpindle return false");
                 }
             }
             catch (Exception ex)
@@ -342,7 +342,7 @@ namespace CtrlrInterface.DataReader
                 ret = (ictrl as IPelvavel).controller.GetAxisLimits(axisno, out low, out high);
                 if (!ret )
                 {
-                    Bugout.WriteFile(DebugLevels.PROGRAM_FLOW, "[Pelvavel interrogate]CheckCAxisOnMillingSpindle return false");
+                    Bugout.WriteFile(DebugLevels.ProgramDebug, "[Pelvavel interrogate]CheckCAxisOnMillingSpindle return false");
                 }
             }
             catch (Exception ex)
@@ -354,7 +354,7 @@ namespace CtrlrInterface.DataReader
 
 		protected override void AddControllerSpecificSettings(ArrayList vals, Utilities.EventArgs.MachineSysInfo sysinfo)
 		{
-			AddVal(Utilities.eMachineSettingsItems.MACHINE_TYPE.ToString(), sysinfo.machineType.ToString(), vals);
+			AddVal(Utilities.eMachineSettingsItems.MachineType.ToString(), sysinfo.machineType.ToString(), vals);
 		}
 
 	}

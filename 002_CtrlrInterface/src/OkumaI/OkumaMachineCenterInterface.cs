@@ -2,9 +2,8 @@
 
 using CtrlrInterface.Interfaces;
 using GlobalResource;
-using HelperLib.Constant;
-using Hexagon.Software.NCGage.HelperLib;
-using Kinematics;
+using Utilities.LogFileOutput;
+using Utilities.Kinematics;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,8 +12,7 @@ using System.Linq;
 using System.Text;
 using Utilities;
 using Utilities.EventArgs;
-using Utilities.NCGUtility;
-using Utilities.OSEngine;
+using static Utilities.NCGUtility;
 using Utilities.SupportInterface;
 
 #endregion Namespace
@@ -150,7 +148,7 @@ namespace CtrlrInterface.OkumaI
             double unitFactor = 1.0;
 
             // Metric is the fallback reported when the read throws.
-            MeasurementUnits tempUnit = MeasurementUnits.Metric;
+            MeasurementUnits tempUnit = MeasurementUnits.mm;
 
             double value = 0;
 
@@ -235,7 +233,7 @@ namespace CtrlrInterface.OkumaI
             // takes the vertical path.
             GetMachineName(out sysInfo.machineName);
 
-            sysInfo.toolOffsetMemoryType = MemoryType.file;
+            sysInfo.toolOffsetMemoryType = MemoryType.File;
 
             // This must run after GetMachineName, because the horizontal or vertical choice
             // depends on sysInfo.machineName.
@@ -1268,13 +1266,13 @@ namespace CtrlrInterface.OkumaI
                 //78 = Rotary Table XX Angle Degree Index
                 switch (axis)
                 {
-                    case MachineAxesEnum.roa:
+                    case MachineAxesEnum.A:
                         subScript = 2;
                         break;
-                    case MachineAxesEnum.rob:
+                    case MachineAxesEnum.B:
                         subScript = 3;
                         break;
-                    case MachineAxesEnum.roc:
+                    case MachineAxesEnum.C:
                         subScript = 4;
                         break;
                 }

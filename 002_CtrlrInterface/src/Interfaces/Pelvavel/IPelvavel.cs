@@ -6,18 +6,34 @@ using System.Windows;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using System.Threading;
-using Hexagon.Software.NCGage.Kinematics;
-using Hexagon.Software.NCGage.Utilities;
-using Hexagon.Software.NCGage.Utilities.EventArgs;
-using Hexagon.Software.NCGage.Utilities.MachineObject;
-using Hexagon.Software.NCGage.HelperLib;
+using Utilities.Kinematics;
+using Utilities;
+using Utilities;
+using Utilities.EventArgs;
+using Utilities.MachineObject;
+using Utilities.LogFileOutput;
 using CtrlrInterface.Interfaces.Controller;
-using CCRMonitor;
+using SupportInterface = Utilities.SupportInterface;
+using Settings = Utilities.Settings;
 
 namespace CtrlrInterface.Interfaces.Pelvavel
 {
 	public class IPelvavel : BaseMachine
 	{
+		/// <summary>
+		/// Controller type that means "take the type from the machine definition".
+		/// </summary>
+		public static readonly tagControllerType MAZATROL_AUTO_DETECT = tagControllerType.pelvavel;
+		/// <summary>
+		/// Partner E1/E2 controls connect with the process name and a password.
+		/// </summary>
+		public static readonly tagControllerType MAZATROL_PARTNER_E1 = tagControllerType.pelvavelPartnerE1;
+		public static readonly tagControllerType MAZATROL_PARTNER_E2 = tagControllerType.pelvavelPartnerE2;
+		/// <summary>
+		/// Tolerance for comparing axis values.
+		/// </summary>
+		private const double DOUBLE_TOLERANCE = 0.0001;
+
 		private static readonly object _lockReadRemainDist = new object();
 		private ushort hNCCollectPelvavelApi = 0;
 		private int m_numofExtWorkoffset = 0;
@@ -74,11 +90,11 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 				{
 					Process P = Process.GetCurrentProcess();
 					m_appName = P.ProcessName.ToUpper();
-					Bugout.WriteFile(DebugLevels.Iface, "Connect_s to Pelvavel controller. username:{0}", m_appName);
+					Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Connect_s to Pelvavel controller. username:{0}", m_appName);
 					return this.controller.Connect_s(m_ipaddr, (int)m_iport, m_vendorCode, m_appName, m_userPwd);
 				}
 			}
-			Bugout.WriteFile(DebugLevels.Iface, "Connect_sp to Pelvavel controller. ");
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Connect_sp to Pelvavel controller. ");
 			return this.controller.Connect_sp(m_ipaddr, (int)m_iport, m_vendorCode);
 		}
 
@@ -105,7 +121,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 			return controller.WriteMacroVariableDbl(start, end, dval);
 		}
 
-		public override bool GetPosition(ref Hexagon.Software.NCGage.Kinematics.MachineAxes axes)
+		public override bool GetPosition(ref MachineAxes axes)
 		{
 			return ReadPosition(ref axes);
 		}
@@ -121,7 +137,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 			return false;
 		}
 
-		public override bool GetPosition(Hexagon.Software.NCGage.Kinematics.KinematicsMachineAxes axes)
+		public override bool GetPosition(KinematicsMachineAxes axes)
 		{
 			return ReadPosition(axes);
 		}
@@ -154,8 +170,8 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 
 		public override bool ReadRemainDistance(ref MachineAxes axes)
 		{
-            double[] dists = new double[(int)MachineAxesEnum.NumberOfAxes];
-            double[] tmp = new double[(int)MachineAxesEnum.NumberOfAxes];
+            double[] dists = new double[(int)MachineAxesEnum.max_axis];
+            double[] tmp = new double[(int)MachineAxesEnum.max_axis];
 
 			bool bRet = ((this.m_ctrlr as NTIF).ReadPosition(m_axesMap, tmp, tmp, tmp, dists));
 			if (bRet)
@@ -201,10 +217,10 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 		public override bool GetAllPositions(ref MachineAxes curpos, ref MachineAxes macpos,
 											 ref MachineAxes buffer, ref MachineAxes remain)
 		{
-            double[] dists = new double[(int)MachineAxesEnum.NumberOfAxes];
-            double[] tmps = new double[(int)MachineAxesEnum.NumberOfAxes];
-            double[] tmpb = new double[(int)MachineAxesEnum.NumberOfAxes];
-            double[] tmpr = new double[(int)MachineAxesEnum.NumberOfAxes];
+            double[] dists = new double[(int)MachineAxesEnum.max_axis];
+            double[] tmps = new double[(int)MachineAxesEnum.max_axis];
+            double[] tmpb = new double[(int)MachineAxesEnum.max_axis];
+            double[] tmpr = new double[(int)MachineAxesEnum.max_axis];
 
 			// The mutex covers only the controller read, keeping this read from running at the
 			// same time as other code that holds gMutex.
@@ -262,17 +278,17 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 		{
 			bool bRet = false;
 
-			Bugout.WriteFile(DebugLevels.Interface, "Pelvavel GetToolOffset, Table type: {0}, Memory type: {1}, Offset number: {2}", tableType.ToString(), m_memoryType.ToString(), tofsData.toolOffsetNumber);
-			if (tableType == eToolTableType.Offset)
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel GetToolOffset, Table type: {0}, Memory type: {1}, Offset number: {2}", tableType.ToString(), m_memoryType.ToString(), tofsData.toolOffsetNumber);
+			if (tableType == eToolTableType.EIAToolOffset)
 			{
 				bRet = this.m_ctrlr.GetToolOffset(m_memoryType, ref tofsData);
 				UnitsToMM(ref tofsData);
-				Bugout.WriteFile(DebugLevels.Iface, "PelvavelInterface GetToolOffset, retval is : {0},Memory type: {1},ctrl:{2}", bRet, m_memoryType, m_ctrlr);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "PelvavelInterface GetToolOffset, retval is : {0},Memory type: {1},ctrl:{2}", bRet, m_memoryType, m_ctrlr);
 			}
-			else if (tableType == eToolTableType.MZToolTable)
+			else if (tableType == eToolTableType.MazatrolToolData)
 			{
 				bRet = controller.GetToolList(ref tofsData);
-				Bugout.WriteFile(DebugLevels.Iface, "PelvavelInterface GetToolOffset, MazatrolToolData retval is : {0}, offset number: {1},ctrl:{2}", bRet, tofsData.toolOffsetNumber, controller);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "PelvavelInterface GetToolOffset, MazatrolToolData retval is : {0}, offset number: {1},ctrl:{2}", bRet, tofsData.toolOffsetNumber, controller);
 				UnitsToMM(ref tofsData);
 			}
 
@@ -285,20 +301,20 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 
 			double dVal = tofsData.Value;
 			MMToUnits(ref dVal);
-			Bugout.WriteFile(DebugLevels.Interface, "Pelvavel SetToolOffset, Table type: {0}, Memory type: {1}, Offset number: {2}, Target update Type: {3}, Target value: {4}, Turret: {5}", tableType.ToString(), m_memoryType.ToString(), tofsData.toolOffsetNumber, toolOffsetType.ToString(),dVal,tofsData.PelvavelTurretIndex);
-			if (tableType == eToolTableType.Offset)
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel SetToolOffset, Table type: {0}, Memory type: {1}, Offset number: {2}, Target update Type: {3}, Target value: {4}, Turret: {5}", tableType.ToString(), m_memoryType.ToString(), tofsData.toolOffsetNumber, toolOffsetType.ToString(),dVal,tofsData.PelvavelTurretIndex);
+			if (tableType == eToolTableType.EIAToolOffset)
 			{
 				bRet = ((m_ctrlr) as IToolOffsets).SetToolOffset(m_memoryType, tofsData.toolOffsetNumber, toolOffsetType, dVal, tofsData.PelvavelTurretIndex);
 			}
-			else if (tableType == eToolTableType.MZToolTable)
+			else if (tableType == eToolTableType.MazatrolToolData)
 			{
 				SupportInterface.MazatrolToolData td = (SupportInterface.MazatrolToolData)tofsData;
 				SupportInterface.MazatrolToolDataItem di = td.ActiveDataItem;
 
-				Bugout.WriteFile(DebugLevels.Interface, "Pelvavel SetToolOffset MazatrolToolData tofsData is :{0}", dVal);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel SetToolOffset MazatrolToolData tofsData is :{0}", dVal);
 				bRet = controller.SetToolData(td.toolOffsetNumber, di.ToolEntryNumber, toolOffsetType, dVal, (short)td.PelvavelTurretIndex);
 			}
-			Bugout.WriteFile(DebugLevels.Interface, "Pelvavel SetToolOffset, Target Update value: {0}, retval = {1}", dVal, bRet);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel SetToolOffset, Target Update value: {0}, retval = {1}", dVal, bRet);
 			return bRet;
 		}
 		
@@ -323,17 +339,17 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 			int iStatusNumber = 0;
 			if (controller.GetRunningProgram(out iStatusNumber))
 			{
-				Bugout.WriteFile(DebugLevels.Iface, "Pelvavel Running Program Number is {0}", (double)iStatusNumber);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel Running Program Number is {0}", (double)iStatusNumber);
 				if (!isSlaveApplicationRunning(iStatusNumber))
 				{
-					Bugout.WriteFile(DebugLevels.Iface, "<Pelvavel>Slave monitor program is not current main program");
+					Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "<Pelvavel>Slave monitor program is not current main program");
 					bRet = false;	// This check will only succeed if the program is called through our
 									// DCM monitor program execution process in EDUP (for Okuma and Fanuc machines).
 				}
 			}
 			else
 			{
-				Bugout.WriteFile(DebugLevels.Interface, "<GetRunningProgram> --- Failed, program number is {0}", (double)iStatusNumber);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "<GetRunningProgram> --- Failed, program number is {0}", (double)iStatusNumber);
 				    bRet = false;
 			}
 
@@ -360,7 +376,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 
 		public override bool ResetMonitorProgram()
 		{
-			Bugout.WriteFile(DebugLevels.Iface, "<ResetMonitorProgram> initializes the variables for Pelvavel.");
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "<ResetMonitorProgram> initializes the variables for Pelvavel.");
 			CleanSlaveProgram();
 			// This clears the interactive variables from base+6 through base+23 to 0.
 			return InitMacroVariables((short) (m_InteractiveVariablesBase + 6), 
@@ -382,7 +398,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 			m_lastMeasureSpeed = -100;
 			if (selection != 0)
 			{
-				Bugout.WriteFile(DebugLevels.Interface, "Cnc is reset.");
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Cnc is reset.");
 			}
 			return ExitMonitor();
 		}
@@ -607,7 +623,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 
 		protected override bool WriteMacroVariableDbl(short macNumber, double dval)
 		{
-			Bugout.WriteFile(DebugLevels.Iface, "[PelvavelInterface] WriteMacroVariableDbl - macNumber: {0}, dval: {1}", macNumber, dval);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[PelvavelInterface] WriteMacroVariableDbl - macNumber: {0}, dval: {1}", macNumber, dval);
 			controller.WriteMacroVariableDbl(macNumber, dval);
 			return true;
 		}
@@ -621,7 +637,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 		public override bool ReadMacroVariableSingle(int startAddress, ref double value)
 		{
 			bool bret = controller.ReadMacroVariableDbl((short) startAddress, ref value);
-			Bugout.WriteFile(DebugLevels.Iface, "[PelvavelInterface] ReadMacroVariableSingle - macNumber: {0}, dval: {1} ret={2}", startAddress, value,bret);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[PelvavelInterface] ReadMacroVariableSingle - macNumber: {0}, dval: {1} ret={2}", startAddress, value,bret);
 			return bret;
 		}
 
@@ -655,7 +671,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			}
 			// The first three entries are logged, so axes must expose at least three axis indexes
 			// or this line throws.
-			Bugout.WriteFile(DebugLevels.Interface, "Workpiece Offset Zero: {0} {1} {2}", currworkoffset[0], currworkoffset[1], currworkoffset[2]);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Workpiece Offset Zero: {0} {1} {2}", currworkoffset[0], currworkoffset[1], currworkoffset[2]);
 			UnitsToMM(axes);
 			return bget;
 		}
@@ -685,12 +701,12 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			// A machine-coordinate query returns true and leaves axes as they came in.
 			if ( CheckIsMachineWorkOffsetQuery( gcode ))
 			{
-				Bugout.WriteFile( DebugLevels.Interface, string.Format("All 0 value returned for machine work offset Query"));
+				Bugout.WriteFile( DebugLevels.CtrlrInterfaceLevel1, string.Format("All 0 value returned for machine work offset Query"));
 				return true;
 			}
 			if ( !GetOffsetNumber( gcode, ref isExtended, ref idx ) )
 			{
-				Bugout.WriteFile( DebugLevels.Interface, "Offset decode failed:offset is " + gcode );
+				Bugout.WriteFile( DebugLevels.CtrlrInterfaceLevel1, "Offset decode failed:offset is " + gcode );
 				return false;
 			}
 			
@@ -701,7 +717,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			{
 				axes.SetValue( machaxesindex, currworkoffset);
 			}
-            Bugout.WriteFile(DebugLevels.Interface, "GetWorkOffset {0} ret {1} WorkOffset {2} {3} {4}", gcode, bget, currworkoffset[0], currworkoffset[1], currworkoffset[2]);
+            Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "GetWorkOffset {0} ret {1} WorkOffset {2} {3} {4}", gcode, bget, currworkoffset[0], currworkoffset[1], currworkoffset[2]);
 			UnitsToMM(axes);
 			return bget;
 		}
@@ -724,7 +740,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			{
 				// This subtracts the common zero offset from each given axis, so the offset that
 				// is written is relative to it.
-				for (int i = (int) MachineAxesEnum.X; i <= (int) MachineAxesEnum.B2; i++)
+				for (int i = (int) MachineAxesEnum.X; i <= (int) MachineAxesEnum.C; i++)
 				{
 					double axesval = 0;
 					if (axes.GetAxis(i, ref axesval))
@@ -739,7 +755,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			// FROM HERE APPLIES TO ANY MACHINE
 
 			// Make an axes validity array to select the right machine variables to modify
-			for (int i = (int) MachineAxesEnum.X; i <= (int) MachineAxesEnum.B2; i++)
+			for (int i = (int) MachineAxesEnum.X; i <= (int) MachineAxesEnum.C; i++)
 			{
 				// If the system axes index is 0, the axes cannot be found
 				// If the passed in value is this invalid flag, that axis has no measured value
@@ -751,8 +767,8 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			// Convert buffer values to machine units
 			MMToUnits(ref axes);
 
-				Bugout.WriteFile(DebugLevels.Iface, "<Pelvavel Interface> Set work offset - target XYZ values {0}", axes.XYZ);
-				Bugout.WriteFile(DebugLevels.Iface, "<Pelvavel Interface> Set work offset - target ABC values {0}", axes.ABC);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "<Pelvavel Interface> Set work offset - target XYZ values {0}", axes.XYZ);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "<Pelvavel Interface> Set work offset - target ABC values {0}", axes.ABC);
 
 			return true;
 		}
@@ -800,7 +816,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 	
 			// Convert buffer values to machine units
 			MMToUnits(axes);
-			Bugout.WriteFile(DebugLevels.Interface, "<Pelvavel Interface> Set work offset - {0}", axes.DisplayString);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "<Pelvavel Interface> Set work offset - {0}", axes.DisplayString);
 		// The result of the zero-offset read is returned, so a failed read makes callers stop
 		// before writing.
 		return ret;
@@ -818,7 +834,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
      		if (controller == null)
 				return false;
 
-			Bugout.WriteFile(DebugLevels.Iface, "[Pelvavel] - Update work offset Beginning.");
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Pelvavel] - Update work offset Beginning.");
 			KinematicsMachineAxes kaxes = CreateKinematicsMachineAxes( MachineAxes.UNINIT);
 			kaxes.SetValue( axes );
 			bool bget, ret;
@@ -833,7 +849,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 				return ret;
 			}
 
-			Bugout.WriteFile(DebugLevels.Iface, "[Pelvavel] - Update work offset - Complete CalcWorkoffset.");
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Pelvavel] - Update work offset - Complete CalcWorkoffset.");
 
 			int baseAddress = 5220;
 			int workOffsetAddress = 0;
@@ -855,7 +871,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			bool bLowerTurret;
 			bool isSameSpindleID;
 			ret = GetMixedAxesStatus(out mType, out hasSubSpindle, out bLowerTurret, out isSameSpindleID);
-			Bugout.WriteFile(DebugLevels.Iface, "[Pelvavel] - Update work offset - GetMixedAxesStatus - ret={0}, etype={1}, hasSubspindle={2}, bLowerTurret={3}, bSameId={4}",
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Pelvavel] - Update work offset - GetMixedAxesStatus - ret={0}, etype={1}, hasSubspindle={2}, bLowerTurret={3}, bSameId={4}",
 				ret, mType.ToString(), hasSubSpindle, bLowerTurret, isSameSpindleID);
 			//The for loop is to discard the invalid values and write the variables
 			int variableAdd = 0;
@@ -880,7 +896,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 						if (hasSubSpindle && isSameSpindleID)
 						{
 							// Set work offset for Subspindle(B axes) when both spindles share the same axis name.
-							if (okumaAxis.GroupedPart == eConnectType.Subspindle2 &&
+							if (okumaAxis.GroupedPart == eConnectType.SubSpindle2 &&
 								okumaAxis.KinematicsType == AxisType.Any)
 							{
 								// When both spindles share an axis name, the real address is
@@ -890,7 +906,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 								variableAdd = 1;//set address 1
 							}
 						}
-						Bugout.WriteFile(DebugLevels.Interface, "[Update Work Offset] {0} -- Axis Index: {1} -- System Address: {2} -- Axis Value: {3}", gCode, i, variableAdd, tmpPosVal);
+						Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Update Work Offset] {0} -- Axis Index: {1} -- System Address: {2} -- Axis Value: {3}", gCode, i, variableAdd, tmpPosVal);
 						wVar[wVarCnt] = variableAdd;
 						wAddr[wVarCnt] = tmpPosVal;
 						wVarCnt++;
@@ -951,7 +967,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 		{
 			bool bRet = WriteMacroVariableDbl((short) (m_PersistedSettingsBase + 24), MeasureSpeed);
 
-			Bugout.WriteFile(DebugLevels.Interface, string.Format("[Pelvavel]  SetMeasureRotarySpeed {0}={1}", (m_PersistedSettingsBase + 24), MeasureSpeed));
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, string.Format("[Pelvavel]  SetMeasureRotarySpeed {0}={1}", (m_PersistedSettingsBase + 24), MeasureSpeed));
 			return bRet;
 		}
 
@@ -959,7 +975,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 		{
 			bool bRet = WriteMacroVariableDbl((short) (m_PersistedSettingsBase + 6), AngularSpeed);
 
-			Bugout.WriteFile(DebugLevels.Interface, string.Format("[Pelvavel]  SetRotarySpeed {0}={1}", (m_PersistedSettingsBase + 6), AngularSpeed));
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, string.Format("[Pelvavel]  SetRotarySpeed {0}={1}", (m_PersistedSettingsBase + 6), AngularSpeed));
 			return bRet;
 		}
 
@@ -973,7 +989,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 				return false;
 			}
 			m_droUnit = mu;
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Machine Unit: {0}", mu.ToString());
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Machine Unit: {0}", mu.ToString());
 
 			ArrayList temp = new ArrayList();
 			temp.Clear();
@@ -990,17 +1006,17 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 				}
 				ret = true;
 			}
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Number Of Extended Workoffset: {0}", (double)exod);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Number Of Extended Workoffset: {0}", (double)exod);
 
 
 			MemoryType mtype = MemoryType.None;
 			GetToolSettings(ref mtype);
 			m_memoryType = mtype;
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Pelvavel Tool Settings MemoryType: {0}", mtype.ToString());
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Pelvavel Tool Settings MemoryType: {0}", mtype.ToString());
 
 			if (!controller.GetMachineInfo())
 			{
-				Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Pelvavel GetMachineInfo is failed, please check and fix it.");
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Pelvavel GetMachineInfo is failed, please check and fix it.");
 				return false;
 			}
 
@@ -1011,8 +1027,8 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 				sysInfo.RotationSettings = new RotationSettings(true,kcenter,kcenterOff);
 				// The sub-spindle rotation center starts with the same values as the main center.
 				kcenter.CopyTo(sysInfo.RotationSettings.rotCenterSubSpindle, 0);
-				Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Kinematics Center: {0}", kcenter);
-				Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Kinematics Offset Center: {0}", kcenterOff);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Kinematics Center: {0}", kcenter);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Kinematics Offset Center: {0}", kcenterOff);
 			}
 			else
 			{
@@ -1022,7 +1038,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			double pivotLen = 0;
 			if (controller.GetPivotLength(ref pivotLen))
 			{
-				Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Pivot Length: {0}", pivotLen);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Pivot Length: {0}", pivotLen);
 				sysInfo.pivotLength = pivotLen;
 			}
 			else
@@ -1035,30 +1051,30 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			{
 				return false;
 			}
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Total Number of Axes: {0}", (double)numAxes);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Total Number of Axes: {0}", (double)numAxes);
 			if (!controller.GetNcAxes(ref numControlAxes))
 			{
 				return false;
 			}
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - NC Axes: {0}",(double)numControlAxes);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - NC Axes: {0}",(double)numControlAxes);
 
 			string sMachType = "";
 			if (!controller.GetMachineType(ref sMachType))
 			{
 				return false;
 			}
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Machine Type: {0}",sMachType);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Machine Type: {0}",sMachType);
 
 			string sControlType = "";
 			if (!controller.GetControllerType(ref sControlType))
 			{
 				return false;
 			}
-			Bugout.WriteFile(DebugLevels.Interface, "[Machine settings] - Controller Type: {0}", sControlType);
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings] - Controller Type: {0}", sControlType);
 
 			string sVersion = string.Empty;
 			GetVersion(out sVersion);
-			Bugout.WriteFile(DebugLevels.Interface, string.Format("[Machine settings] - API Version : {0} ", sVersion));
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, string.Format("[Machine settings] - API Version : {0} ", sVersion));
 
 			eMechanicalUnitType machineType;
 			GetMixedAxesStatus(out machineType, out sysInfo.HasSubSpindle, out sysInfo.IsTwoTurrets, out sysInfo.HasSameSpindleID);
@@ -1068,7 +1084,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			sysInfo.UseMacroVariablesForMachineMaker = ReadMacroVariableSingle(Settings.NTIFSettings.MKLclAddress, ref macVal);
 			if (!ReadMacroVariableSingle(m_InteractiveVariablesBase, ref macVal))
 			{
-				Bugout.WriteFile(DebugLevels.Interface, "[Machine settings ReadMacroVariableSingle] - Base Address: {0}", (double)m_InteractiveVariablesBase);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[Machine settings ReadMacroVariableSingle] - Base Address: {0}", (double)m_InteractiveVariablesBase);
 				sysInfo.IsMacroConflict = true;
 			}
 
@@ -1118,7 +1134,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			{
 				// The extra axis details are worked out only for mixed machines with more than
 				// five axes; otherwise the method returns false and every flag stays false.
-				if (machineType == eMechanicalUnitType.Mixture && machineAxes.Count > 5)
+				if (machineType == eMechanicalUnitType.WristTable && machineAxes.Count > 5)
 				{
 					string axisName = string.Empty;
 					int pCount = 0;
@@ -1128,7 +1144,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 					{
 						if(!string.IsNullOrEmpty(ax.MazAxisName))
 						{
-							Bugout.WriteFile(DebugLevels.Iface, "[TEST] GetMixedAxesStatus- Axis name: {0}", ax.MazAxisName);
+							Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[TEST] GetMixedAxesStatus- Axis name: {0}", ax.MazAxisName);
 							// Only the first letter of the name is used, so numbered axes such as
 							// X2 count as X.
 							axisName = ax.MazAxisName.Substring(0,1);
@@ -1174,7 +1190,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 		{
 			bool bRet = WriteMacroVariableDbl((short)(m_PersistedSettingsBase + 25), (spindle == eSpindleType.Main) ? 0 : 1);
 
-			Bugout.WriteFile(DebugLevels.Interface, string.Format("Write Active Spindle {0} : {1}", 
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, string.Format("Write Active Spindle {0} : {1}", 
 													m_PersistedSettingsBase + 25, spindle.ToString()));
 			return bRet;
 		}
@@ -1194,7 +1210,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 					m_sentryValue = rand.Next(1, 10000);
 					if ( ! WriteMacroVariable((short) (m_PersistedSettingsBase + 14), m_sentryValue) )
 					{
-						Bugout.WriteFile(DebugLevels.Iface, "PelvavelInterface Writing Sentry Value failed");
+						Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "PelvavelInterface Writing Sentry Value failed");
 						m_sentryValue = 0;
 						ret = false;
 					}
@@ -1261,7 +1277,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			// The machine may return "0" as program name; treat it as no target program.
 			if (programName == "0" || string.IsNullOrEmpty(programName))
 				bret = false; 
-			Bugout.WriteFile(DebugLevels.Interface, string.Format("<Pelvavel>Target Program Name of DCM Mode - {0}", programName));
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, string.Format("<Pelvavel>Target Program Name of DCM Mode - {0}", programName));
 			return bret;		
 		}
 
@@ -1271,17 +1287,17 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 
 			try
 			{
-                Hexagon.Software.NCGage.Utilities.MachineData.Pelvavel.OperationMode runmode;
+                Utilities.MachineData.Pelvavel.OperationMode runmode;
                 bret = controller.GetRunningMode(out runmode);
 				if (bret)
 					state.operationMode = (eMachineOperationMode)EnumTypeConvert.MazOpMode_To_eMachineOperationMode(runmode);
 
-                Hexagon.Software.NCGage.Utilities.MachineData.Pelvavel.RunStatus runstatus;
+                Utilities.MachineData.Pelvavel.RunStatus runstatus;
                 bret = controller.GetRunningStatus(out runstatus);
 				if (bret)
 					state.runningStatus = EnumTypeConvert.MazRunStatus_To_eRunningStatus(runstatus);
 				else
-					state.runningStatus = eRunningStatus.None;
+					state.runningStatus = eRunningStatus.Unknown;
 
 				state.DetermineMachineState();
 
@@ -1434,10 +1450,10 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 		{
 			if (m_ctrlrType == IPelvavel.MAZATROL_PARTNER_E1 || m_ctrlrType == IPelvavel.MAZATROL_PARTNER_E2)
 			{
-				Bugout.WriteFile(DebugLevels.Iface, "Create new Connect_s to Pelvavel controller. username:{0}", m_appName);
+				Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Create new Connect_s to Pelvavel controller. username:{0}", m_appName);
 				return this.controller.Connect_s(ref handle, m_ipaddr, (int)m_iport, m_vendorCode, m_appName, m_userPwd);
 			}
-			Bugout.WriteFile(DebugLevels.Iface, "Create new Connect_sp to Pelvavel controller. ");
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Create new Connect_sp to Pelvavel controller. ");
 			return this.controller.Connect_sp(ref handle, m_ipaddr, (int)m_iport, m_vendorCode);
 		}
 
@@ -1458,7 +1474,7 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 			}
 
 			bool bwrite = controller.WriteMacroVariableDbl(ref this.hNCCollectPelvavelApi, macNumber, val);
-			Bugout.WriteFile(DebugLevels.Interface, string.Format("[PelvavelInterface]- WriteMonitorControlVariable var={0} double={1} ", macNumber, val ));
+			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, string.Format("[PelvavelInterface]- WriteMonitorControlVariable var={0} double={1} ", macNumber, val ));
 			return bwrite;		
 		}
 		
