@@ -71,7 +71,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Controller connect failed.
+        ///   Looks up a localized string similar to Could not connect to the controller..
         /// </summary>
         public static string CONFIG_CONTROLLER_CONNECT_FAILED {
             get {
@@ -80,7 +80,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Controller readfailed.
+        ///   Looks up a localized string similar to Reading the settings from the controller failed..
         /// </summary>
         public static string CONFIG_CONTROLLER_READFAILED {
             get {
@@ -89,7 +89,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Controller readok.
+        ///   Looks up a localized string similar to Settings were read from the controller..
         /// </summary>
         public static string CONFIG_CONTROLLER_READOK {
             get {
@@ -98,7 +98,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Macro address ok.
+        ///   Looks up a localized string similar to The macro variable addresses are valid..
         /// </summary>
         public static string CONFIG_MACRO_ADDRESS_OK {
             get {
@@ -107,7 +107,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Macro conflicted.
+        ///   Looks up a localized string similar to The macro variable addresses overlap. Choose addresses that  ....
         /// </summary>
         public static string CONFIG_MACRO_CONFLICTED {
             get {
@@ -116,7 +116,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Uploadfailed.
+        ///   Looks up a localized string similar to Uploading the settings to the controller failed..
         /// </summary>
         public static string CONFIG_UPLOADFAILED {
             get {
@@ -125,7 +125,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Uploadok.
+        ///   Looks up a localized string similar to Settings were uploaded to the controller..
         /// </summary>
         public static string CONFIG_UPLOADOK {
             get {
@@ -174,7 +174,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to 5axes prg not support.
+        ///   Looks up a localized string similar to This program uses rotary axes, which this machine does not s ....
         /// </summary>
         public static string ERROR_5AXES_PRG_NOT_SUPPORT {
             get {
@@ -183,7 +183,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Faile connected.
+        ///   Looks up a localized string similar to Failed to connect to the machine. Attempts: .
         /// </summary>
         public static string ERROR_FAILE_CONNECTED {
             get {
@@ -192,7 +192,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Faile corrupt file {0}.
+        ///   Looks up a localized string similar to The file {0} is corrupt. The default settings are used..
         /// </summary>
         public static string ERROR_FAILE_CORRUPT_FILE {
             get {
@@ -201,7 +201,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Faile execute command.
+        ///   Looks up a localized string similar to Failed to execute the command {0}..
         /// </summary>
         public static string ERROR_FAILE_EXECUTE_COMMAND {
             get {
@@ -210,7 +210,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Faile get last hit position.
+        ///   Looks up a localized string similar to Failed to get the last probe hit position from the machine..
         /// </summary>
         public static string ERROR_FAILE_GET_LAST_HIT_POSITION {
             get {
@@ -219,7 +219,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Faile get last manual point.
+        ///   Looks up a localized string similar to Failed to get the last manually taken point from the machine ....
         /// </summary>
         public static string ERROR_FAILE_GET_LAST_MANUAL_POINT {
             get {
@@ -228,7 +228,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Faile missing file {0}.
+        ///   Looks up a localized string similar to The file {0} is missing..
         /// </summary>
         public static string ERROR_FAILE_MISSING_FILE {
             get {
@@ -237,7 +237,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Faile  acquire machine config information.
+        ///   Looks up a localized string similar to Failed to get the machine configuration information..
         /// </summary>
         public static string ERROR_FAILE__ACQUIRE_MACHINE_CONFIG_INFORMATION {
             get {
@@ -246,7 +246,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Monitor stopped.
+        ///   Looks up a localized string similar to The machine monitor program has stopped..
         /// </summary>
         public static string ERROR_MONITOR_STOPPED {
             get {
@@ -255,7 +255,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Out multi touch deviation range.
+        ///   Looks up a localized string similar to The repeated touches differ by more than the allowed range..
         /// </summary>
         public static string ERROR_OUT_MULTI_TOUCH_DEVIATION_RANGE {
             get {
@@ -264,7 +264,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Path obstruction.
+        ///   Looks up a localized string similar to The probe touched something before reaching the target (path ....
         /// </summary>
         public static string ERROR_PATH_OBSTRUCTION {
             get {
@@ -273,7 +273,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Point not found.
+        ///   Looks up a localized string similar to No surface was found: the probe reached the end of its trave ....
         /// </summary>
         public static string ERROR_POINT_NOT_FOUND {
             get {
@@ -282,7 +282,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Program use different unit.
+        ///   Looks up a localized string similar to The program uses a different measurement unit than the curre ....
         /// </summary>
         public static string ERROR_PROGRAM_USE_DIFFERENT_UNIT {
             get {
@@ -291,7 +291,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fmt not found probe file {0}.
+        ///   Looks up a localized string similar to Probe file not found: {0}.
         /// </summary>
         public static string ERR_FMT_NOT_FOUND_PROBE_FILE {
             get {
@@ -300,7 +300,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cone form.
+        ///   Looks up a localized string similar to Cone Form.
         /// </summary>
         public static string FORM_ConeForm {
             get {
@@ -318,7 +318,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Default.
+        ///   Looks up a localized string similar to Form.
         /// </summary>
         public static string FORM_Default {
             get {
@@ -363,7 +363,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Language ja.
+        ///   Looks up a localized string similar to japanese.
         /// </summary>
         public static string LANGUAGE_JA {
             get {
@@ -372,7 +372,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bad format request new.
+        ///   Looks up a localized string similar to The license has a bad format. Please request a new license..
         /// </summary>
         public static string LIC_BAD_FORMAT_REQUEST_NEW {
             get {
@@ -381,7 +381,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Demo less than a day.
+        ///   Looks up a localized string similar to less than one day.
         /// </summary>
         public static string LIC_DEMO_LESS_THAN_A_DAY {
             get {
@@ -390,7 +390,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fmt allowed times {0}.
+        ///   Looks up a localized string similar to Allowed number of uses: {0}.
         /// </summary>
         public static string LIC_FMT_ALLOWED_TIMES {
             get {
@@ -399,7 +399,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fmt current version {0}.
+        ///   Looks up a localized string similar to Current version: {0}.
         /// </summary>
         public static string LIC_FMT_CURRENT_VERSION {
             get {
@@ -408,7 +408,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fmt demo left days {0}.
+        ///   Looks up a localized string similar to Trial days left: {0}.
         /// </summary>
         public static string LIC_FMT_DEMO_LEFT_DAYS {
             get {
@@ -417,7 +417,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fmt effective date {0}.
+        ///   Looks up a localized string similar to Effective from: {0}.
         /// </summary>
         public static string LIC_FMT_EFFECTIVE_DATE {
             get {
@@ -426,7 +426,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fmt expired date {0}.
+        ///   Looks up a localized string similar to Expires on: {0}.
         /// </summary>
         public static string LIC_FMT_EXPIRED_DATE {
             get {
@@ -435,7 +435,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fmt expired for version {0}.
+        ///   Looks up a localized string similar to The license has expired for version {0}..
         /// </summary>
         public static string LIC_FMT_EXPIRED_FOR_VERSION {
             get {
@@ -444,7 +444,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fmt free upgrade {0}.
+        ///   Looks up a localized string similar to Free upgrade period: {0} days.
         /// </summary>
         public static string LIC_FMT_FREE_UPGRADE {
             get {
@@ -453,7 +453,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fmt free upgrade left {0}.
+        ///   Looks up a localized string similar to Free upgrade days left: {0}.
         /// </summary>
         public static string LIC_FMT_FREE_UPGRADE_LEFT {
             get {
@@ -462,7 +462,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fmt left times {0}.
+        ///   Looks up a localized string similar to Uses left: {0}.
         /// </summary>
         public static string LIC_FMT_LEFT_TIMES {
             get {
@@ -471,7 +471,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fmt limited version {0}.
+        ///   Looks up a localized string similar to Licensed up to version: {0}.
         /// </summary>
         public static string LIC_FMT_LIMITED_VERSION {
             get {
@@ -480,7 +480,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Func item extra axis.
+        ///   Looks up a localized string similar to Extra axis.
         /// </summary>
         public static string LIC_FUNC_ITEM_EXTRA_AXIS {
             get {
@@ -489,7 +489,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Func item kinematics analysis.
+        ///   Looks up a localized string similar to Kinematics analysis.
         /// </summary>
         public static string LIC_FUNC_ITEM_KINEMATICS_ANALYSIS {
             get {
@@ -498,7 +498,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Func item kine only.
+        ///   Looks up a localized string similar to Kinematics only.
         /// </summary>
         public static string LIC_FUNC_ITEM_KINE_ONLY {
             get {
@@ -507,7 +507,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Func item measure 3d curve.
+        ///   Looks up a localized string similar to 3D curve measurement.
         /// </summary>
         public static string LIC_FUNC_ITEM_MEASURE_3D_CURVE {
             get {
@@ -516,7 +516,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Func item three axis only.
+        ///   Looks up a localized string similar to Three axes only.
         /// </summary>
         public static string LIC_FUNC_ITEM_THREE_AXIS_ONLY {
             get {
@@ -525,7 +525,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Msg authorized option {0}.
+        ///   Looks up a localized string similar to Option enabled: {0}.
         /// </summary>
         public static string LIC_MSG_AUTHORIZED_OPTION {
             get {
@@ -534,7 +534,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Msg demo expired.
+        ///   Looks up a localized string similar to The demo period has expired..
         /// </summary>
         public static string LIC_MSG_DEMO_EXPIRED {
             get {
@@ -543,7 +543,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Msg disabled option {0}.
+        ///   Looks up a localized string similar to Option disabled: {0}.
         /// </summary>
         public static string LIC_MSG_DISABLED_OPTION {
             get {
@@ -552,7 +552,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Msg free upgrade expired.
+        ///   Looks up a localized string similar to The free upgrade period of the license has expired..
         /// </summary>
         public static string LIC_MSG_FREE_UPGRADE_EXPIRED {
             get {
@@ -561,7 +561,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Msg free year.
+        ///   Looks up a localized string similar to Free upgrades for one year..
         /// </summary>
         public static string LIC_MSG_FREE_YEAR {
             get {
@@ -570,7 +570,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Msg free year expired.
+        ///   Looks up a localized string similar to The one-year free upgrade period has expired for this versio ....
         /// </summary>
         public static string LIC_MSG_FREE_YEAR_EXPIRED {
             get {
@@ -579,7 +579,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Msg lic required.
+        ///   Looks up a localized string similar to A license is required..
         /// </summary>
         public static string LIC_MSG_LIC_REQUIRED {
             get {
@@ -588,7 +588,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Msg need update.
+        ///   Looks up a localized string similar to The license system file must be updated..
         /// </summary>
         public static string LIC_MSG_NEED_UPDATE {
             get {
@@ -597,7 +597,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Msg pc not match.
+        ///   Looks up a localized string similar to The license does not belong to this computer..
         /// </summary>
         public static string LIC_MSG_PC_NOT_MATCH {
             get {
@@ -606,7 +606,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Msg trial expired.
+        ///   Looks up a localized string similar to The trial period has expired..
         /// </summary>
         public static string LIC_MSG_TRIAL_EXPIRED {
             get {
@@ -615,7 +615,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Option disabled.
+        ///   Looks up a localized string similar to Disabled.
         /// </summary>
         public static string LIC_OPTION_DISABLED {
             get {
@@ -624,7 +624,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Option enabled.
+        ///   Looks up a localized string similar to Enabled.
         /// </summary>
         public static string LIC_OPTION_ENABLED {
             get {
@@ -633,7 +633,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type full.
+        ///   Looks up a localized string similar to License type: Full.
         /// </summary>
         public static string LIC_TYPE_FULL {
             get {
@@ -642,7 +642,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type limited.
+        ///   Looks up a localized string similar to License type: Limited.
         /// </summary>
         public static string LIC_TYPE_LIMITED {
             get {
@@ -651,7 +651,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type trial.
+        ///   Looks up a localized string similar to License type: Trial.
         /// </summary>
         public static string LIC_TYPE_TRIAL {
             get {
@@ -660,7 +660,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Line feature.
+        ///   Looks up a localized string similar to Line.
         /// </summary>
         public static string LINE_FEATURE {
             get {
@@ -669,7 +669,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Arg description.
+        ///   Looks up a localized string similar to Input parameter error..
         /// </summary>
         public static string MAZERR_ARG_DESCRIPTION {
             get {
@@ -678,7 +678,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Arg solution.
+        ///   Looks up a localized string similar to Check the parameters sent to the controller..
         /// </summary>
         public static string MAZERR_ARG_SOLUTION {
             get {
@@ -687,7 +687,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Axis description.
+        ///   Looks up a localized string similar to The axis flag was declined by the controller..
         /// </summary>
         public static string MAZERR_AXIS_DESCRIPTION {
             get {
@@ -696,7 +696,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Axis solution.
+        ///   Looks up a localized string similar to Check the axis configuration of the machine..
         /// </summary>
         public static string MAZERR_AXIS_SOLUTION {
             get {
@@ -705,7 +705,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Busy description.
+        ///   Looks up a localized string similar to The communication device or controller server is busy..
         /// </summary>
         public static string MAZERR_BUSY_DESCRIPTION {
             get {
@@ -714,7 +714,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Busy solution.
+        ///   Looks up a localized string similar to Wait a moment and try again..
         /// </summary>
         public static string MAZERR_BUSY_SOLUTION {
             get {
@@ -723,7 +723,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Certify description.
+        ///   Looks up a localized string similar to The flag exists, but part of the data is uncertain..
         /// </summary>
         public static string MAZERR_CERTIFY_DESCRIPTION {
             get {
@@ -732,7 +732,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Certify solution.
+        ///   Looks up a localized string similar to Read the data again..
         /// </summary>
         public static string MAZERR_CERTIFY_SOLUTION {
             get {
@@ -741,7 +741,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Climax description.
+        ///   Looks up a localized string similar to The maximum number of concurrent clients was exceeded..
         /// </summary>
         public static string MAZERR_CLIMAX_DESCRIPTION {
             get {
@@ -750,7 +750,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Climax solution.
+        ///   Looks up a localized string similar to Close other connections to the controller and try again..
         /// </summary>
         public static string MAZERR_CLIMAX_SOLUTION {
             get {
@@ -759,7 +759,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Display description.
+        ///   Looks up a localized string similar to The display cannot be changed..
         /// </summary>
         public static string MAZERR_DISPLAY_DESCRIPTION {
             get {
@@ -768,7 +768,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Display solution.
+        ///   Looks up a localized string similar to Check the controller screen and try again..
         /// </summary>
         public static string MAZERR_DISPLAY_SOLUTION {
             get {
@@ -777,7 +777,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Edit description.
+        ///   Looks up a localized string similar to The program cannot be edited..
         /// </summary>
         public static string MAZERR_EDIT_DESCRIPTION {
             get {
@@ -786,7 +786,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Edit solution.
+        ///   Looks up a localized string similar to Make sure the program is not running or protected..
         /// </summary>
         public static string MAZERR_EDIT_SOLUTION {
             get {
@@ -795,7 +795,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to File size description.
+        ///   Looks up a localized string similar to File size error while running the NC program..
         /// </summary>
         public static string MAZERR_FILE_SIZE_DESCRIPTION {
             get {
@@ -804,7 +804,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to File size solution.
+        ///   Looks up a localized string similar to Reduce the size of the program file..
         /// </summary>
         public static string MAZERR_FILE_SIZE_SOLUTION {
             get {
@@ -813,7 +813,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Func description.
+        ///   Looks up a localized string similar to This function is not supported on this model..
         /// </summary>
         public static string MAZERR_FUNC_DESCRIPTION {
             get {
@@ -822,7 +822,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Func solution.
+        ///   Looks up a localized string similar to Check the controller model and its options..
         /// </summary>
         public static string MAZERR_FUNC_SOLUTION {
             get {
@@ -831,7 +831,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Hndl description.
+        ///   Looks up a localized string similar to Invalid connection handle..
         /// </summary>
         public static string MAZERR_HNDL_DESCRIPTION {
             get {
@@ -840,7 +840,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Hndl solution.
+        ///   Looks up a localized string similar to Reconnect to the controller..
         /// </summary>
         public static string MAZERR_HNDL_SOLUTION {
             get {
@@ -849,7 +849,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Interfering description.
+        ///   Looks up a localized string similar to Interference check setting error..
         /// </summary>
         public static string MAZERR_INTERFERING_DESCRIPTION {
             get {
@@ -858,7 +858,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Interfering solution.
+        ///   Looks up a localized string similar to Check the interference check settings on the controller..
         /// </summary>
         public static string MAZERR_INTERFERING_SOLUTION {
             get {
@@ -867,7 +867,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Mem cap exc description.
+        ///   Looks up a localized string similar to The memory capacity has been exceeded..
         /// </summary>
         public static string MAZERR_MEM_CAP_EXC_DESCRIPTION {
             get {
@@ -876,7 +876,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Mem cap exc solution.
+        ///   Looks up a localized string similar to Delete unused programs from the controller memory..
         /// </summary>
         public static string MAZERR_MEM_CAP_EXC_SOLUTION {
             get {
@@ -885,7 +885,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to None description.
+        ///   Looks up a localized string similar to This program number is not supported..
         /// </summary>
         public static string MAZERR_NONE_DESCRIPTION {
             get {
@@ -894,7 +894,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to None solution.
+        ///   Looks up a localized string similar to Use a different program number..
         /// </summary>
         public static string MAZERR_NONE_SOLUTION {
             get {
@@ -903,7 +903,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Ok description.
+        ///   Looks up a localized string similar to Success..
         /// </summary>
         public static string MAZERR_OK_DESCRIPTION {
             get {
@@ -912,7 +912,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Option description.
+        ///   Looks up a localized string similar to Option setting error..
         /// </summary>
         public static string MAZERR_OPTION_DESCRIPTION {
             get {
@@ -921,7 +921,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Option solution.
+        ///   Looks up a localized string similar to Check the option settings on the controller..
         /// </summary>
         public static string MAZERR_OPTION_SOLUTION {
             get {
@@ -930,7 +930,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Over description.
+        ///   Looks up a localized string similar to This program number is not supported..
         /// </summary>
         public static string MAZERR_OVER_DESCRIPTION {
             get {
@@ -939,7 +939,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Over solution.
+        ///   Looks up a localized string similar to Use a program number within the supported range..
         /// </summary>
         public static string MAZERR_OVER_SOLUTION {
             get {
@@ -948,7 +948,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Pronum description.
+        ///   Looks up a localized string similar to The program number does not match..
         /// </summary>
         public static string MAZERR_PRONUM_DESCRIPTION {
             get {
@@ -957,7 +957,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Pronum solution.
+        ///   Looks up a localized string similar to Check the program number..
         /// </summary>
         public static string MAZERR_PRONUM_SOLUTION {
             get {
@@ -966,7 +966,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Prosize description.
+        ///   Looks up a localized string similar to The program size exceeds the capacity..
         /// </summary>
         public static string MAZERR_PROSIZE_DESCRIPTION {
             get {
@@ -975,7 +975,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Prosize solution.
+        ///   Looks up a localized string similar to Reduce the program size or free controller memory..
         /// </summary>
         public static string MAZERR_PROSIZE_SOLUTION {
             get {
@@ -984,7 +984,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Restartseach description.
+        ///   Looks up a localized string similar to Restart search is not possible now..
         /// </summary>
         public static string MAZERR_RESTARTSEACH_DESCRIPTION {
             get {
@@ -993,7 +993,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Restartseach solution.
+        ///   Looks up a localized string similar to Try again when the machine is stopped..
         /// </summary>
         public static string MAZERR_RESTARTSEACH_SOLUTION {
             get {
@@ -1002,7 +1002,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Runmode description.
+        ///   Looks up a localized string similar to The controller is in the wrong operation mode..
         /// </summary>
         public static string MAZERR_RUNMODE_DESCRIPTION {
             get {
@@ -1011,7 +1011,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Runmode solution.
+        ///   Looks up a localized string similar to Switch the controller to the required operation mode..
         /// </summary>
         public static string MAZERR_RUNMODE_SOLUTION {
             get {
@@ -1020,7 +1020,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Running description.
+        ///   Looks up a localized string similar to Machining is in progress..
         /// </summary>
         public static string MAZERR_RUNNING_DESCRIPTION {
             get {
@@ -1029,7 +1029,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Running solution.
+        ///   Looks up a localized string similar to Wait until machining has finished..
         /// </summary>
         public static string MAZERR_RUNNING_SOLUTION {
             get {
@@ -1038,7 +1038,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Servermax description.
+        ///   Looks up a localized string similar to The request buffer of the controller server overflowed..
         /// </summary>
         public static string MAZERR_SERVERMAX_DESCRIPTION {
             get {
@@ -1047,7 +1047,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Servermax solution.
+        ///   Looks up a localized string similar to Wait a moment and try again..
         /// </summary>
         public static string MAZERR_SERVERMAX_SOLUTION {
             get {
@@ -1056,7 +1056,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set tdata description.
+        ///   Looks up a localized string similar to Tool data error while editing the program..
         /// </summary>
         public static string MAZERR_SET_TDATA_DESCRIPTION {
             get {
@@ -1065,7 +1065,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set tdata solution.
+        ///   Looks up a localized string similar to Check the tool data on the controller..
         /// </summary>
         public static string MAZERR_SET_TDATA_SOLUTION {
             get {
@@ -1074,7 +1074,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sock description.
+        ///   Looks up a localized string similar to The communication device could not be initialized..
         /// </summary>
         public static string MAZERR_SOCK_DESCRIPTION {
             get {
@@ -1083,7 +1083,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sock solution.
+        ///   Looks up a localized string similar to Check the network connection and settings..
         /// </summary>
         public static string MAZERR_SOCK_SOLUTION {
             get {
@@ -1092,7 +1092,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sys description.
+        ///   Looks up a localized string similar to Controller internal error..
         /// </summary>
         public static string MAZERR_SYS_DESCRIPTION {
             get {
@@ -1101,7 +1101,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sys solution.
+        ///   Looks up a localized string similar to Restart the controller. If the error remains, contact servic ....
         /// </summary>
         public static string MAZERR_SYS_SOLUTION {
             get {
@@ -1110,7 +1110,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Timeout description.
+        ///   Looks up a localized string similar to Timed out waiting for the controller response..
         /// </summary>
         public static string MAZERR_TIMEOUT_DESCRIPTION {
             get {
@@ -1119,7 +1119,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Timeout solution.
+        ///   Looks up a localized string similar to Check the connection and try again..
         /// </summary>
         public static string MAZERR_TIMEOUT_SOLUTION {
             get {
@@ -1128,7 +1128,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type description.
+        ///   Looks up a localized string similar to User variable type error..
         /// </summary>
         public static string MAZERR_TYPE_DESCRIPTION {
             get {
@@ -1137,7 +1137,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type solution.
+        ///   Looks up a localized string similar to Check the type of the user variable..
         /// </summary>
         public static string MAZERR_TYPE_SOLUTION {
             get {
@@ -1146,7 +1146,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unknown.
+        ///   Looks up a localized string similar to Unknown error..
         /// </summary>
         public static string MAZERR_UNKNOWN {
             get {
@@ -1155,7 +1155,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Value description.
+        ///   Looks up a localized string similar to Setting value error..
         /// </summary>
         public static string MAZERR_VALUE_DESCRIPTION {
             get {
@@ -1164,7 +1164,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Value solution.
+        ///   Looks up a localized string similar to Check the value that was sent to the controller..
         /// </summary>
         public static string MAZERR_VALUE_SOLUTION {
             get {
@@ -1173,7 +1173,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Maz api comm error.
+        ///   Looks up a localized string similar to Controller communication error.
         /// </summary>
         public static string MAZ_API_COMM_ERROR {
             get {
@@ -1380,7 +1380,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Attempt connect machine ctltype addr {0} {1}.
+        ///   Looks up a localized string similar to Connecting to the {0} machine at {1}....
         /// </summary>
         public static string MSG_ATTEMPT_CONNECT_MACHINE_CTLTYPE_ADDR {
             get {
@@ -1389,7 +1389,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bad calibration height.
+        ///   Looks up a localized string similar to The calibration height is too low..
         /// </summary>
         public static string MSG_BAD_CALIBRATION_HEIGHT {
             get {
@@ -1398,7 +1398,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bad calibration height too high.
+        ///   Looks up a localized string similar to The calibration height is too high..
         /// </summary>
         public static string MSG_BAD_CALIBRATION_HEIGHT_TOO_HIGH {
             get {
@@ -1407,7 +1407,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bad calibration position {0}.
+        ///   Looks up a localized string similar to The probe must be within {0} {1} of the calibration position ....
         /// </summary>
         public static string MSG_BAD_CALIBRATION_POSITION {
             get {
@@ -1416,7 +1416,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bad command.
+        ///   Looks up a localized string similar to The selected features cannot be used for this command..
         /// </summary>
         public static string MSG_BAD_COMMAND {
             get {
@@ -1425,7 +1425,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cancel prg exec.
+        ///   Looks up a localized string similar to Program execution was canceled..
         /// </summary>
         public static string MSG_CANCEL_PRG_EXEC {
             get {
@@ -1434,7 +1434,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Circle bore position center.
+        ///   Looks up a localized string similar to Position the probe in the center of the bore..
         /// </summary>
         public static string MSG_CIRCLE_BORE_POSITION_CENTER {
             get {
@@ -1443,7 +1443,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Circle bore position edge or execute.
+        ///   Looks up a localized string similar to Position the probe at the bore edge, or press Execute..
         /// </summary>
         public static string MSG_CIRCLE_BORE_POSITION_EDGE_OR_EXECUTE {
             get {
@@ -1452,7 +1452,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Circle bore work offset edge or execute.
+        ///   Looks up a localized string similar to Position the probe at the bore edge, or press Execute to set ....
         /// </summary>
         public static string MSG_CIRCLE_BORE_WORK_OFFSET_EDGE_OR_EXECUTE {
             get {
@@ -1461,7 +1461,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Circle boss measure edge.
+        ///   Looks up a localized string similar to Measure a point on the boss edge..
         /// </summary>
         public static string MSG_CIRCLE_BOSS_MEASURE_EDGE {
             get {
@@ -1470,7 +1470,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Circle boss measure top.
+        ///   Looks up a localized string similar to Measure a point on top of the boss..
         /// </summary>
         public static string MSG_CIRCLE_BOSS_MEASURE_TOP {
             get {
@@ -1479,7 +1479,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Circle boss position edge.
+        ///   Looks up a localized string similar to Position the probe beside the boss edge..
         /// </summary>
         public static string MSG_CIRCLE_BOSS_POSITION_EDGE {
             get {
@@ -1488,7 +1488,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Circle shaft position.
+        ///   Looks up a localized string similar to Position the probe beside the shaft..
         /// </summary>
         public static string MSG_CIRCLE_SHAFT_POSITION {
             get {
@@ -1497,7 +1497,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Circle shaft position side.
+        ///   Looks up a localized string similar to Position the probe at the side of the shaft..
         /// </summary>
         public static string MSG_CIRCLE_SHAFT_POSITION_SIDE {
             get {
@@ -1506,7 +1506,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Circle shaft position top.
+        ///   Looks up a localized string similar to Position the probe above the shaft..
         /// </summary>
         public static string MSG_CIRCLE_SHAFT_POSITION_TOP {
             get {
@@ -1515,7 +1515,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cone inside position bottom.
+        ///   Looks up a localized string similar to Position the probe at the bottom level..
         /// </summary>
         public static string MSG_CONE_INSIDE_POSITION_BOTTOM {
             get {
@@ -1524,7 +1524,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cone inside position top.
+        ///   Looks up a localized string similar to Position the probe at the top level..
         /// </summary>
         public static string MSG_CONE_INSIDE_POSITION_TOP {
             get {
@@ -1533,7 +1533,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cone outside measure bottom level.
+        ///   Looks up a localized string similar to Measure a point at the bottom level..
         /// </summary>
         public static string MSG_CONE_OUTSIDE_MEASURE_BOTTOM_LEVEL {
             get {
@@ -1542,7 +1542,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cone outside measure top center.
+        ///   Looks up a localized string similar to Measure a point on top at the center..
         /// </summary>
         public static string MSG_CONE_OUTSIDE_MEASURE_TOP_CENTER {
             get {
@@ -1551,7 +1551,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cone outside measure top level.
+        ///   Looks up a localized string similar to Measure a point at the top level..
         /// </summary>
         public static string MSG_CONE_OUTSIDE_MEASURE_TOP_LEVEL {
             get {
@@ -1560,7 +1560,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cone outside position bottom level.
+        ///   Looks up a localized string similar to Position the probe beside the bottom level..
         /// </summary>
         public static string MSG_CONE_OUTSIDE_POSITION_BOTTOM_LEVEL {
             get {
@@ -1569,7 +1569,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cone outside position top level.
+        ///   Looks up a localized string similar to Position the probe beside the top level..
         /// </summary>
         public static string MSG_CONE_OUTSIDE_POSITION_TOP_LEVEL {
             get {
@@ -1578,7 +1578,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Config usb port.
+        ///   Looks up a localized string similar to Configure the USB port {0} first..
         /// </summary>
         public static string MSG_CONFIG_USB_PORT {
             get {
@@ -1587,7 +1587,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Connected.
+        ///   Looks up a localized string similar to Connected..
         /// </summary>
         public static string MSG_CONNECTED {
             get {
@@ -1596,7 +1596,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Connected to machine type {0}.
+        ///   Looks up a localized string similar to Connected to the {0} machine..
         /// </summary>
         public static string MSG_CONNECTED_TO_MACHINE_TYPE {
             get {
@@ -1605,7 +1605,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Consisted feature not learned.
+        ///   Looks up a localized string similar to A feature this command is built from has not been learned..
         /// </summary>
         public static string MSG_CONSISTED_FEATURE_NOT_LEARNED {
             get {
@@ -1614,7 +1614,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Construction failed.
+        ///   Looks up a localized string similar to The construction failed..
         /// </summary>
         public static string MSG_CONSTRUCTION_FAILED {
             get {
@@ -1623,7 +1623,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Corner measure first side first point.
+        ///   Looks up a localized string similar to Measure the first point on the first side..
         /// </summary>
         public static string MSG_CORNER_MEASURE_FIRST_SIDE_FIRST_POINT {
             get {
@@ -1632,7 +1632,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Corner measure first side second point.
+        ///   Looks up a localized string similar to Measure the second point on the first side..
         /// </summary>
         public static string MSG_CORNER_MEASURE_FIRST_SIDE_SECOND_POINT {
             get {
@@ -1641,7 +1641,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Corner measure second side first point.
+        ///   Looks up a localized string similar to Measure the first point on the second side..
         /// </summary>
         public static string MSG_CORNER_MEASURE_SECOND_SIDE_FIRST_POINT {
             get {
@@ -1650,7 +1650,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Corner measure second side second point.
+        ///   Looks up a localized string similar to Measure the second point on the second side..
         /// </summary>
         public static string MSG_CORNER_MEASURE_SECOND_SIDE_SECOND_POINT {
             get {
@@ -1659,7 +1659,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Corner position first side first point.
+        ///   Looks up a localized string similar to Position the probe at the first point on the first side..
         /// </summary>
         public static string MSG_CORNER_POSITION_FIRST_SIDE_FIRST_POINT {
             get {
@@ -1668,7 +1668,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Corner position first side first point1 for wrist.
+        ///   Looks up a localized string similar to Rotate the wrist to the measuring angle, then position the p ....
         /// </summary>
         public static string MSG_CORNER_POSITION_FIRST_SIDE_FIRST_POINT1_FOR_WRIST {
             get {
@@ -1677,7 +1677,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Corner position first side second point.
+        ///   Looks up a localized string similar to Position the probe at the second point on the first side..
         /// </summary>
         public static string MSG_CORNER_POSITION_FIRST_SIDE_SECOND_POINT {
             get {
@@ -1686,7 +1686,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Corner position second side first point.
+        ///   Looks up a localized string similar to Position the probe at the first point on the second side..
         /// </summary>
         public static string MSG_CORNER_POSITION_SECOND_SIDE_FIRST_POINT {
             get {
@@ -1695,7 +1695,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Corner position second side second point.
+        ///   Looks up a localized string similar to Position the probe at the second point on the second side..
         /// </summary>
         public static string MSG_CORNER_POSITION_SECOND_SIDE_SECOND_POINT {
             get {
@@ -1704,7 +1704,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cylinder bore position bottom edge or execute.
+        ///   Looks up a localized string similar to Position the probe at the bottom edge of the bore, or press  ....
         /// </summary>
         public static string MSG_CYLINDER_BORE_POSITION_BOTTOM_EDGE_OR_EXECUTE {
             get {
@@ -1713,7 +1713,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cylinder boss measure bottom level.
+        ///   Looks up a localized string similar to Measure a point at the bottom level of the boss..
         /// </summary>
         public static string MSG_CYLINDER_BOSS_MEASURE_BOTTOM_LEVEL {
             get {
@@ -1722,7 +1722,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cylinder boss measure top level.
+        ///   Looks up a localized string similar to Measure a point at the top level of the boss..
         /// </summary>
         public static string MSG_CYLINDER_BOSS_MEASURE_TOP_LEVEL {
             get {
@@ -1731,7 +1731,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cylinder boss position bottom level.
+        ///   Looks up a localized string similar to Position the probe beside the boss at the bottom level..
         /// </summary>
         public static string MSG_CYLINDER_BOSS_POSITION_BOTTOM_LEVEL {
             get {
@@ -1740,7 +1740,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cylinder boss position top level.
+        ///   Looks up a localized string similar to Position the probe beside the boss at the top level..
         /// </summary>
         public static string MSG_CYLINDER_BOSS_POSITION_TOP_LEVEL {
             get {
@@ -1749,7 +1749,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Default probe file not exist.
+        ///   Looks up a localized string similar to The default probe file does not exist..
         /// </summary>
         public static string MSG_DEFAULT_PROBE_FILE_NOT_EXIST {
             get {
@@ -1758,7 +1758,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Drive not found {0}.
+        ///   Looks up a localized string similar to Drive {0} was not found..
         /// </summary>
         public static string MSG_DRIVE_NOT_FOUND {
             get {
@@ -1767,7 +1767,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Error rotary search failed.
+        ///   Looks up a localized string similar to The rotary search failed..
         /// </summary>
         public static string MSG_ERROR_ROTARY_SEARCH_FAILED {
             get {
@@ -1776,7 +1776,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Error wrist have changed.
+        ///   Looks up a localized string similar to The wrist angles have changed since the feature was learned..
         /// </summary>
         public static string MSG_ERROR_WRIST_HAVE_CHANGED {
             get {
@@ -1785,7 +1785,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Err serialization {0} {1} {2}.
+        ///   Looks up a localized string similar to Error reading the {0} command "{1}": {2}.
         /// </summary>
         public static string MSG_ERR_SERIALIZATION {
             get {
@@ -1794,7 +1794,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Executing.
+        ///   Looks up a localized string similar to Executing....
         /// </summary>
         public static string MSG_EXECUTING {
             get {
@@ -1803,7 +1803,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Failed to connect {0} {1}.
+        ///   Looks up a localized string similar to Failed to connect to the machine..
         /// </summary>
         public static string MSG_FAILED_TO_CONNECT {
             get {
@@ -1812,7 +1812,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Feature frame learn1.
+        ///   Looks up a localized string similar to Move the rotary axes to the required angles..
         /// </summary>
         public static string MSG_FEATURE_FRAME_LEARN1 {
             get {
@@ -1821,7 +1821,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Feature frame learn2.
+        ///   Looks up a localized string similar to Press Execute to save the rotary axes position..
         /// </summary>
         public static string MSG_FEATURE_FRAME_LEARN2 {
             get {
@@ -1830,7 +1830,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Flat learn.
+        ///   Looks up a localized string similar to Measure points on the flat..
         /// </summary>
         public static string MSG_FLAT_LEARN {
             get {
@@ -1839,7 +1839,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fmt upgrade period expired from {0}.
+        ///   Looks up a localized string similar to The free upgrade period expired on {0}..
         /// </summary>
         public static string MSG_FMT_UPGRADE_PERIOD_EXPIRED_FROM {
             get {
@@ -1848,7 +1848,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Go execute key.
+        ///   Looks up a localized string similar to Press Execute to measure the key..
         /// </summary>
         public static string MSG_GO_EXECUTE_KEY {
             get {
@@ -1857,7 +1857,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Go measure.
+        ///   Looks up a localized string similar to Measure the next point..
         /// </summary>
         public static string MSG_GO_MEASURE {
             get {
@@ -1866,7 +1866,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Go measure execute.
+        ///   Looks up a localized string similar to Measure a point, or press Execute..
         /// </summary>
         public static string MSG_GO_MEASURE_EXECUTE {
             get {
@@ -1875,7 +1875,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Init machine obj failed.
+        ///   Looks up a localized string similar to Failed to initialize the machine..
         /// </summary>
         public static string MSG_INIT_MACHINE_OBJ_FAILED {
             get {
@@ -1884,7 +1884,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Inset correct usb.
+        ///   Looks up a localized string similar to Insert the USB device into port {0}..
         /// </summary>
         public static string MSG_INSET_CORRECT_USB {
             get {
@@ -1893,7 +1893,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalidclearanceheight.
+        ///   Looks up a localized string similar to The clearance height is not valid..
         /// </summary>
         public static string MSG_INVALIDCLEARANCEHEIGHT {
             get {
@@ -1902,7 +1902,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalidclearanceplane.
+        ///   Looks up a localized string similar to The clearance plane is not valid..
         /// </summary>
         public static string MSG_INVALIDCLEARANCEPLANE {
             get {
@@ -1911,7 +1911,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Keyway learn.
+        ///   Looks up a localized string similar to Measure points on both sides of the keyway..
         /// </summary>
         public static string MSG_KEYWAY_LEARN {
             get {
@@ -1920,7 +1920,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Key position align.
+        ///   Looks up a localized string similar to Align the probe with the key. .
         /// </summary>
         public static string MSG_KEY_POSITION_ALIGN {
             get {
@@ -1929,7 +1929,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Key position side.
+        ///   Looks up a localized string similar to Position the probe at the first side of the key..
         /// </summary>
         public static string MSG_KEY_POSITION_SIDE {
             get {
@@ -1938,7 +1938,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Key position side2.
+        ///   Looks up a localized string similar to Position the probe at the second side of the key..
         /// </summary>
         public static string MSG_KEY_POSITION_SIDE2 {
             get {
@@ -1947,7 +1947,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Learning.
+        ///   Looks up a localized string similar to Learning....
         /// </summary>
         public static string MSG_LEARNING {
             get {
@@ -1956,7 +1956,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Learn clearance plane.
+        ///   Looks up a localized string similar to Move the probe to the clearance plane height..
         /// </summary>
         public static string MSG_LEARN_CLEARANCE_PLANE {
             get {
@@ -1965,7 +1965,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Learn cylinder clearance plane diameter.
+        ///   Looks up a localized string similar to Move the probe to the clearance cylinder diameter..
         /// </summary>
         public static string MSG_LEARN_CYLINDER_CLEARANCE_PLANE_DIAMETER {
             get {
@@ -1974,7 +1974,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Learn cylinder clearance plane height.
+        ///   Looks up a localized string similar to Move the probe to the clearance cylinder height..
         /// </summary>
         public static string MSG_LEARN_CYLINDER_CLEARANCE_PLANE_HEIGHT {
             get {
@@ -1983,7 +1983,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Learn move point.
+        ///   Looks up a localized string similar to Move the probe to the target point..
         /// </summary>
         public static string MSG_LEARN_MOVE_POINT {
             get {
@@ -1992,7 +1992,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Learn safe point.
+        ///   Looks up a localized string similar to Move the probe to a safe point..
         /// </summary>
         public static string MSG_LEARN_SAFE_POINT {
             get {
@@ -2001,7 +2001,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to License expired.
+        ///   Looks up a localized string similar to The license has expired..
         /// </summary>
         public static string MSG_LICENSE_EXPIRED {
             get {
@@ -2010,7 +2010,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Lic code invalid.
+        ///   Looks up a localized string similar to The license key code is not valid..
         /// </summary>
         public static string MSG_LIC_CODE_INVALID {
             get {
@@ -2019,7 +2019,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Lic failed get serial number.
+        ///   Looks up a localized string similar to Failed to read the serial number of this computer..
         /// </summary>
         public static string MSG_LIC_FAILED_GET_SERIAL_NUMBER {
             get {
@@ -2028,7 +2028,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Lic file corrupted.
+        ///   Looks up a localized string similar to The license file is missing or corrupted..
         /// </summary>
         public static string MSG_LIC_FILE_CORRUPTED {
             get {
@@ -2037,7 +2037,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Lic not match sys.
+        ///   Looks up a localized string similar to The license does not match the system file..
         /// </summary>
         public static string MSG_LIC_NOT_MATCH_SYS {
             get {
@@ -2046,7 +2046,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Lic type unsupported.
+        ///   Looks up a localized string similar to This license type is not supported..
         /// </summary>
         public static string MSG_LIC_TYPE_UNSUPPORTED {
             get {
@@ -2055,7 +2055,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Line alignment zero.
+        ///   Looks up a localized string similar to The line sets the zero angle of the alignment..
         /// </summary>
         public static string MSG_LINE_ALIGNMENT_ZERO {
             get {
@@ -2064,7 +2064,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Line measure first.
+        ///   Looks up a localized string similar to Measure the first point on the line..
         /// </summary>
         public static string MSG_LINE_MEASURE_FIRST {
             get {
@@ -2073,7 +2073,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Line measure second.
+        ///   Looks up a localized string similar to Measure the second point on the line..
         /// </summary>
         public static string MSG_LINE_MEASURE_SECOND {
             get {
@@ -2082,7 +2082,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Line position direction.
+        ///   Looks up a localized string similar to Position the probe in the direction of the line..
         /// </summary>
         public static string MSG_LINE_POSITION_DIRECTION {
             get {
@@ -2091,7 +2091,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Line position first.
+        ///   Looks up a localized string similar to Position the probe at the first point on the line..
         /// </summary>
         public static string MSG_LINE_POSITION_FIRST {
             get {
@@ -2100,7 +2100,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Line position second.
+        ///   Looks up a localized string similar to Position the probe at the second point on the line..
         /// </summary>
         public static string MSG_LINE_POSITION_SECOND {
             get {
@@ -2109,7 +2109,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Load probe file error.
+        ///   Looks up a localized string similar to Error loading the probe file..
         /// </summary>
         public static string MSG_LOAD_PROBE_FILE_ERROR {
             get {
@@ -2118,7 +2118,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Local clearance plane not support for arclearn.
+        ///   Looks up a localized string similar to A local clearance plane is not supported for arc learning..
         /// </summary>
         public static string MSG_LOCAL_CLEARANCE_PLANE_NOT_SUPPORT_FOR_ARCLEARN {
             get {
@@ -2127,7 +2127,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Logo missing.
+        ///   Looks up a localized string similar to The logo image file is missing..
         /// </summary>
         public static string MSG_LOGO_MISSING {
             get {
@@ -2136,7 +2136,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Matherror.
+        ///   Looks up a localized string similar to Math error: the fit could not be calculated..
         /// </summary>
         public static string MSG_MATHERROR {
             get {
@@ -2154,7 +2154,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Notenoughpoints.
+        ///   Looks up a localized string similar to Not enough points..
         /// </summary>
         public static string MSG_NOTENOUGHPOINTS {
             get {
@@ -2163,7 +2163,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Not same work plane.
+        ///   Looks up a localized string similar to The features are not in the same work plane..
         /// </summary>
         public static string MSG_NOT_SAME_WORK_PLANE {
             get {
@@ -2172,7 +2172,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Ok to save.
+        ///   Looks up a localized string similar to Press Execute to save..
         /// </summary>
         public static string MSG_OK_TO_SAVE {
             get {
@@ -2181,7 +2181,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Over feature count.
+        ///   Looks up a localized string similar to Too many features are selected..
         /// </summary>
         public static string MSG_OVER_FEATURE_COUNT {
             get {
@@ -2190,7 +2190,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Param bad wrist for shaft.
+        ///   Looks up a localized string similar to The wrist angle is not valid for a shaft..
         /// </summary>
         public static string MSG_PARAM_BAD_WRIST_FOR_SHAFT {
             get {
@@ -2199,7 +2199,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plane measure first grid.
+        ///   Looks up a localized string similar to Measure the first grid point..
         /// </summary>
         public static string MSG_PLANE_MEASURE_FIRST_GRID {
             get {
@@ -2208,7 +2208,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plane measure first pnt on circle.
+        ///   Looks up a localized string similar to Measure the first point on the circle..
         /// </summary>
         public static string MSG_PLANE_MEASURE_FIRST_PNT_ON_CIRCLE {
             get {
@@ -2217,7 +2217,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plane measure opposite pnt on circle.
+        ///   Looks up a localized string similar to Measure the opposite point on the circle..
         /// </summary>
         public static string MSG_PLANE_MEASURE_OPPOSITE_PNT_ON_CIRCLE {
             get {
@@ -2226,7 +2226,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plane measure second grid.
+        ///   Looks up a localized string similar to Measure the second grid point..
         /// </summary>
         public static string MSG_PLANE_MEASURE_SECOND_GRID {
             get {
@@ -2235,7 +2235,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plane measure second pnt on circle.
+        ///   Looks up a localized string similar to Measure the second point on the circle..
         /// </summary>
         public static string MSG_PLANE_MEASURE_SECOND_PNT_ON_CIRCLE {
             get {
@@ -2244,7 +2244,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plane measure third grid.
+        ///   Looks up a localized string similar to Measure the third grid point..
         /// </summary>
         public static string MSG_PLANE_MEASURE_THIRD_GRID {
             get {
@@ -2253,7 +2253,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plane position first grid.
+        ///   Looks up a localized string similar to Position the probe above the first grid point..
         /// </summary>
         public static string MSG_PLANE_POSITION_FIRST_GRID {
             get {
@@ -2262,7 +2262,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plane position first pnt on circle.
+        ///   Looks up a localized string similar to Position the probe above the first point on the circle..
         /// </summary>
         public static string MSG_PLANE_POSITION_FIRST_PNT_ON_CIRCLE {
             get {
@@ -2271,7 +2271,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plane position opposite pnt on circle.
+        ///   Looks up a localized string similar to Position the probe above the opposite point on the circle..
         /// </summary>
         public static string MSG_PLANE_POSITION_OPPOSITE_PNT_ON_CIRCLE {
             get {
@@ -2280,7 +2280,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plane position second grid.
+        ///   Looks up a localized string similar to Position the probe above the second grid point..
         /// </summary>
         public static string MSG_PLANE_POSITION_SECOND_GRID {
             get {
@@ -2289,7 +2289,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plane position second pnt on circle.
+        ///   Looks up a localized string similar to Position the probe above the second point on the circle..
         /// </summary>
         public static string MSG_PLANE_POSITION_SECOND_PNT_ON_CIRCLE {
             get {
@@ -2298,7 +2298,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plane position third grid.
+        ///   Looks up a localized string similar to Position the probe above the third grid point..
         /// </summary>
         public static string MSG_PLANE_POSITION_THIRD_GRID {
             get {
@@ -2316,7 +2316,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Point measure.
+        ///   Looks up a localized string similar to Measure the point..
         /// </summary>
         public static string MSG_POINT_MEASURE {
             get {
@@ -2325,7 +2325,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Point position.
+        ///   Looks up a localized string similar to Position the probe near the point..
         /// </summary>
         public static string MSG_POINT_POSITION {
             get {
@@ -2334,7 +2334,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Probe cali datetime type {0} {1}.
+        ///   Looks up a localized string similar to Probe calibrated at {0}, type {1}..
         /// </summary>
         public static string MSG_PROBE_CALI_DATETIME_TYPE {
             get {
@@ -2343,7 +2343,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Probe not calibrated.
+        ///   Looks up a localized string similar to The probe is not calibrated..
         /// </summary>
         public static string MSG_PROBE_NOT_CALIBRATED {
             get {
@@ -2352,7 +2352,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Program not exist.
+        ///   Looks up a localized string similar to The program does not exist..
         /// </summary>
         public static string MSG_PROGRAM_NOT_EXIST {
             get {
@@ -2370,7 +2370,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Ring calibration jog.
+        ///   Looks up a localized string similar to Jog the probe into the center of the ring, then press Execut ....
         /// </summary>
         public static string MSG_RING_CALIBRATION_JOG {
             get {
@@ -2379,7 +2379,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Ring cal find center.
+        ///   Looks up a localized string similar to Press Execute to find the ring center..
         /// </summary>
         public static string MSG_RING_CAL_FIND_CENTER {
             get {
@@ -2388,7 +2388,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Rotate head learn.
+        ///   Looks up a localized string similar to Rotate the head to the required angle..
         /// </summary>
         public static string MSG_ROTATE_HEAD_LEARN {
             get {
@@ -2397,7 +2397,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Save command start new.
+        ///   Looks up a localized string similar to Command saved. Start a new command..
         /// </summary>
         public static string MSG_SAVE_COMMAND_START_NEW {
             get {
@@ -2406,7 +2406,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Serialization problem {0}.
+        ///   Looks up a localized string similar to Error reading the program: {0}.
         /// </summary>
         public static string MSG_SERIALIZATION_PROBLEM {
             get {
@@ -2415,7 +2415,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set tool length guide1.
+        ///   Looks up a localized string similar to Position the probe above the tool length reference surface..
         /// </summary>
         public static string MSG_SET_TOOL_LENGTH_GUIDE1 {
             get {
@@ -2424,7 +2424,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Skewed point measure2.
+        ///   Looks up a localized string similar to Measure the second point..
         /// </summary>
         public static string MSG_SKEWED_POINT_MEASURE2 {
             get {
@@ -2433,7 +2433,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Skewed point pos1.
+        ///   Looks up a localized string similar to Position the probe at the first point..
         /// </summary>
         public static string MSG_SKEWED_POINT_POS1 {
             get {
@@ -2442,7 +2442,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Skewed point pos2.
+        ///   Looks up a localized string similar to Position the probe at the second point..
         /// </summary>
         public static string MSG_SKEWED_POINT_POS2 {
             get {
@@ -2460,7 +2460,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sphere calibration jog.
+        ///   Looks up a localized string similar to Jog the probe above the center of the sphere, then press Exe ....
         /// </summary>
         public static string MSG_SPHERE_CALIBRATION_JOG {
             get {
@@ -2469,7 +2469,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sphere cal find center.
+        ///   Looks up a localized string similar to Press Execute to find the sphere center..
         /// </summary>
         public static string MSG_SPHERE_CAL_FIND_CENTER {
             get {
@@ -2478,7 +2478,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sphere position top.
+        ///   Looks up a localized string similar to Position the probe above the sphere..
         /// </summary>
         public static string MSG_SPHERE_POSITION_TOP {
             get {
@@ -2487,7 +2487,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sphere position top wrist find center.
+        ///   Looks up a localized string similar to Position the probe above the sphere to find its center..
         /// </summary>
         public static string MSG_SPHERE_POSITION_TOP_WRIST_FIND_CENTER {
             get {
@@ -2496,7 +2496,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sphere upper angle not 90degree.
+        ///   Looks up a localized string similar to The upper angle of the sphere must be 90 degrees..
         /// </summary>
         public static string MSG_SPHERE_UPPER_ANGLE_NOT_90DEGREE {
             get {
@@ -2505,7 +2505,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sph tool read stem dir.
+        ///   Looks up a localized string similar to Point the probe along the stem direction of the sphere..
         /// </summary>
         public static string MSG_SPH_TOOL_READ_STEM_DIR {
             get {
@@ -2514,7 +2514,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Stop check restart {0}.
+        ///   Looks up a localized string similar to Close {0}, check the machine connection and start it again..
         /// </summary>
         public static string MSG_STOP_CHECK_RESTART {
             get {
@@ -2523,7 +2523,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sys file changed.
+        ///   Looks up a localized string similar to The system file has been changed..
         /// </summary>
         public static string MSG_SYS_FILE_CHANGED {
             get {
@@ -2532,7 +2532,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sys file missing.
+        ///   Looks up a localized string similar to The system file is missing..
         /// </summary>
         public static string MSG_SYS_FILE_MISSING {
             get {
@@ -2541,7 +2541,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sys time need change {0}.
+        ///   Looks up a localized string similar to The system time is wrong. Set the date to {0} or later..
         /// </summary>
         public static string MSG_SYS_TIME_NEED_CHANGE {
             get {
@@ -2550,7 +2550,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Table wrong pos under ffm.
+        ///   Looks up a localized string similar to The rotary table is not at the position the program was lear ....
         /// </summary>
         public static string MSG_TABLE_WRONG_POS_UNDER_FFM {
             get {
@@ -2559,7 +2559,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Trial expired drop basic.
+        ///   Looks up a localized string similar to The trial has expired. The program falls back to the basic v ....
         /// </summary>
         public static string MSG_TRIAL_EXPIRED_DROP_BASIC {
             get {
@@ -2568,7 +2568,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Trial expired drop to basic.
+        ///   Looks up a localized string similar to The trial has expired. Switched to the basic version..
         /// </summary>
         public static string MSG_TRIAL_EXPIRED_DROP_TO_BASIC {
             get {
@@ -2577,7 +2577,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unknown.
+        ///   Looks up a localized string similar to Unknown command status.
         /// </summary>
         public static string MSG_UNKNOWN {
             get {
@@ -2586,7 +2586,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Use trial version report.
+        ///   Looks up a localized string similar to Report created with a trial version..
         /// </summary>
         public static string MSG_USE_TRIAL_VERSION_REPORT {
             get {
@@ -2622,7 +2622,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Web position first side second point.
+        ///   Looks up a localized string similar to Position width points.
         /// </summary>
         public static string MSG_WEB_POSITION_FIRST_SIDE_SECOND_POINT {
             get {
@@ -2640,7 +2640,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wrist find center position top.
+        ///   Looks up a localized string similar to Position the probe above the sphere to find the center..
         /// </summary>
         public static string MSG_WRIST_FIND_CENTER_POSITION_TOP {
             get {
@@ -2649,7 +2649,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wrist find center wrist to angle.
+        ///   Looks up a localized string similar to Rotate the wrist to the required angle..
         /// </summary>
         public static string MSG_WRIST_FIND_CENTER_WRIST_TO_ANGLE {
             get {
@@ -2658,7 +2658,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to W position wrong under move axes.
+        ///   Looks up a localized string similar to The W axis is not at the stroke end position the program use ....
         /// </summary>
         public static string MSG_W_POSITION_WRONG_UNDER_MOVE_AXES {
             get {
@@ -2667,7 +2667,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Category module.
+        ///   Looks up a localized string similar to Module.
         /// </summary>
         public static string OPT_LIC_CATEGORY_MODULE {
             get {
@@ -2676,7 +2676,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Power advanced.
+        ///   Looks up a localized string similar to Advanced.
         /// </summary>
         public static string OPT_LIC_POWER_ADVANCED {
             get {
@@ -2685,7 +2685,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Power basic.
+        ///   Looks up a localized string similar to Basic.
         /// </summary>
         public static string OPT_LIC_POWER_BASIC {
             get {
@@ -2694,7 +2694,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Add command.
+        ///   Looks up a localized string similar to Press Execute to add the command..
         /// </summary>
         public static string PCD_ADD_COMMAND {
             get {
@@ -2712,7 +2712,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Angle to x.
+        ///   Looks up a localized string similar to Angle to X.
         /// </summary>
         public static string PCD_ANGLE_TO_X {
             get {
@@ -2721,7 +2721,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Angle to y.
+        ///   Looks up a localized string similar to Angle to Y.
         /// </summary>
         public static string PCD_ANGLE_TO_Y {
             get {
@@ -2730,7 +2730,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Angle to z.
+        ///   Looks up a localized string similar to Angle to Z.
         /// </summary>
         public static string PCD_ANGLE_TO_Z {
             get {
@@ -2748,7 +2748,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Axis type liner.
+        ///   Looks up a localized string similar to Linear.
         /// </summary>
         public static string PCD_AXIS_TYPE_LINER {
             get {
@@ -2757,7 +2757,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Axis type wrist.
+        ///   Looks up a localized string similar to Wrist.
         /// </summary>
         public static string PCD_AXIS_TYPE_WRIST {
             get {
@@ -2775,7 +2775,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Circles with different angle.
+        ///   Looks up a localized string similar to The circles do not have the same normal direction..
         /// </summary>
         public static string PCD_CIRCLES_WITH_DIFFERENT_ANGLE {
             get {
@@ -2784,7 +2784,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Circles with different diameter.
+        ///   Looks up a localized string similar to The circles have different diameters..
         /// </summary>
         public static string PCD_CIRCLES_WITH_DIFFERENT_DIAMETER {
             get {
@@ -2793,7 +2793,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Clearance plane.
+        ///   Looks up a localized string similar to Clearance Plane.
         /// </summary>
         public static string PCD_CLEARANCE_PLANE {
             get {
@@ -2811,7 +2811,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cone.
+        ///   Looks up a localized string similar to CONE.
         /// </summary>
         public static string PCD_CONE {
             get {
@@ -2820,7 +2820,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Corner.
+        ///   Looks up a localized string similar to CORNER.
         /// </summary>
         public static string PCD_CORNER {
             get {
@@ -2829,7 +2829,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Curve.
+        ///   Looks up a localized string similar to CURVE.
         /// </summary>
         public static string PCD_CURVE {
             get {
@@ -2838,7 +2838,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cylinder.
+        ///   Looks up a localized string similar to CYL.
         /// </summary>
         public static string PCD_CYLINDER {
             get {
@@ -2847,7 +2847,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cylinder clearance plane.
+        ///   Looks up a localized string similar to CLEARANCE CYL.
         /// </summary>
         public static string PCD_CYLINDER_CLEARANCE_PLANE {
             get {
@@ -2856,7 +2856,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Dual table.
+        ///   Looks up a localized string similar to Dual Table.
         /// </summary>
         public static string PCD_DUAL_TABLE {
             get {
@@ -2865,7 +2865,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Eiatool offset.
+        ///   Looks up a localized string similar to EIA Tool Offset.
         /// </summary>
         public static string PCD_EIAToolOffset {
             get {
@@ -2892,7 +2892,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Flat.
+        ///   Looks up a localized string similar to FLAT.
         /// </summary>
         public static string PCD_FLAT {
             get {
@@ -2901,7 +2901,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Geo length.
+        ///   Looks up a localized string similar to Geometry Length.
         /// </summary>
         public static string PCD_GeoLength {
             get {
@@ -2910,7 +2910,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Geo r.
+        ///   Looks up a localized string similar to Geometry R.
         /// </summary>
         public static string PCD_GeoR {
             get {
@@ -2919,7 +2919,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Geo radius.
+        ///   Looks up a localized string similar to Geometry Radius.
         /// </summary>
         public static string PCD_GeoRadius {
             get {
@@ -2928,7 +2928,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Geo x.
+        ///   Looks up a localized string similar to Geometry X.
         /// </summary>
         public static string PCD_GeoX {
             get {
@@ -2937,7 +2937,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Geo y.
+        ///   Looks up a localized string similar to Geometry Y.
         /// </summary>
         public static string PCD_GeoY {
             get {
@@ -2946,7 +2946,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Geo z.
+        ///   Looks up a localized string similar to Geometry Z.
         /// </summary>
         public static string PCD_GeoZ {
             get {
@@ -2955,7 +2955,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Inter changeable head.
+        ///   Looks up a localized string similar to Interchangeable Head.
         /// </summary>
         public static string PCD_INTER_CHANGEABLE_HEAD {
             get {
@@ -2982,7 +2982,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Keyway.
+        ///   Looks up a localized string similar to KEYWAY.
         /// </summary>
         public static string PCD_KEYWAY {
             get {
@@ -3000,7 +3000,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Lower turret.
+        ///   Looks up a localized string similar to Lower Turret.
         /// </summary>
         public static string PCD_LOWER_TURRET {
             get {
@@ -3009,7 +3009,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Length b.
+        ///   Looks up a localized string similar to Length B.
         /// </summary>
         public static string PCD_LengthB {
             get {
@@ -3018,7 +3018,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Machine coords.
+        ///   Looks up a localized string similar to Machine Coordinates.
         /// </summary>
         public static string PCD_MACHINE_COORDS {
             get {
@@ -3027,7 +3027,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Machine state alarm.
+        ///   Looks up a localized string similar to Alarm.
         /// </summary>
         public static string PCD_MACHINE_STATE_ALARM {
             get {
@@ -3036,7 +3036,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Machine state idle.
+        ///   Looks up a localized string similar to Idle.
         /// </summary>
         public static string PCD_MACHINE_STATE_IDLE {
             get {
@@ -3045,7 +3045,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Machine state offline.
+        ///   Looks up a localized string similar to Offline.
         /// </summary>
         public static string PCD_MACHINE_STATE_OFFLINE {
             get {
@@ -3054,7 +3054,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Machine state running.
+        ///   Looks up a localized string similar to Running.
         /// </summary>
         public static string PCD_MACHINE_STATE_RUNNING {
             get {
@@ -3063,7 +3063,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Main spindle.
+        ///   Looks up a localized string similar to Main Spindle.
         /// </summary>
         public static string PCD_MAIN_SPINDLE {
             get {
@@ -3072,7 +3072,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Move.
+        ///   Looks up a localized string similar to MOVE.
         /// </summary>
         public static string PCD_MOVE {
             get {
@@ -3081,7 +3081,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Move rotary axes.
+        ///   Looks up a localized string similar to MOVE ROTARY.
         /// </summary>
         public static string PCD_MOVE_ROTARY_AXES {
             get {
@@ -3099,7 +3099,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Learning.
+        ///   Looks up a localized string similar to Learning....
         /// </summary>
         public static string PCD_MSG_LEARNING {
             get {
@@ -3144,7 +3144,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Rotate probe along machine axis.
+        ///   Looks up a localized string similar to Rotate the probe to point along the machine axis. .
         /// </summary>
         public static string PCD_MSG_ROTATE_PROBE_ALONG_MACHINE_AXIS {
             get {
@@ -3153,7 +3153,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Runoutcenterline.
+        ///   Looks up a localized string similar to Runout.
         /// </summary>
         public static string PCD_MSG_RUNOUTCENTERLINE {
             get {
@@ -3162,7 +3162,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Mazatrol tool data.
+        ///   Looks up a localized string similar to Mazatrol Tool Data.
         /// </summary>
         public static string PCD_MazatrolToolData {
             get {
@@ -3171,7 +3171,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name bore.
+        ///   Looks up a localized string similar to _BORE.
         /// </summary>
         public static string PCD_NAME_BORE {
             get {
@@ -3180,7 +3180,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name boss.
+        ///   Looks up a localized string similar to _BOSS.
         /// </summary>
         public static string PCD_NAME_BOSS {
             get {
@@ -3189,7 +3189,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name circle.
+        ///   Looks up a localized string similar to CIR.
         /// </summary>
         public static string PCD_NAME_CIRCLE {
             get {
@@ -3198,7 +3198,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name circle constructed.
+        ///   Looks up a localized string similar to _CONST.
         /// </summary>
         public static string PCD_NAME_CIRCLE_CONSTRUCTED {
             get {
@@ -3207,7 +3207,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name distance.
+        ///   Looks up a localized string similar to Distance.
         /// </summary>
         public static string PCD_NAME_DISTANCE {
             get {
@@ -3216,7 +3216,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name g68.
+        ///   Looks up a localized string similar to G68_.
         /// </summary>
         public static string PCD_NAME_G68 {
             get {
@@ -3225,7 +3225,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name inside.
+        ///   Looks up a localized string similar to _IN.
         /// </summary>
         public static string PCD_NAME_INSIDE {
             get {
@@ -3234,7 +3234,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name not available.
+        ///   Looks up a localized string similar to Program not available:.
         /// </summary>
         public static string PCD_NAME_NOT_AVAILABLE {
             get {
@@ -3243,7 +3243,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name outside.
+        ///   Looks up a localized string similar to _OUT.
         /// </summary>
         public static string PCD_NAME_OUTSIDE {
             get {
@@ -3252,7 +3252,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name shaft.
+        ///   Looks up a localized string similar to _SHAFT.
         /// </summary>
         public static string PCD_NAME_SHAFT {
             get {
@@ -3261,7 +3261,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name update work offset.
+        ///   Looks up a localized string similar to WORK_OFFSET_.
         /// </summary>
         public static string PCD_NAME_UPDATE_WORK_OFFSET {
             get {
@@ -3270,7 +3270,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name write var.
+        ///   Looks up a localized string similar to WRITE_VAR_.
         /// </summary>
         public static string PCD_NAME_WRITE_VAR {
             get {
@@ -3279,7 +3279,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Nc gage license manager.
+        ///   Looks up a localized string similar to License Manager.
         /// </summary>
         public static string PCD_NC_GAGE_LICENSE_MANAGER {
             get {
@@ -3288,7 +3288,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Nc gage license request.
+        ///   Looks up a localized string similar to License Request.
         /// </summary>
         public static string PCD_NC_GAGE_LICENSE_REQUEST {
             get {
@@ -3315,7 +3315,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to None value.
+        ///   Looks up a localized string similar to none.
         /// </summary>
         public static string PCD_NONE_VALUE {
             get {
@@ -3324,7 +3324,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Notool.
+        ///   Looks up a localized string similar to Machine (no tool).
         /// </summary>
         public static string PCD_NOTOOL {
             get {
@@ -3342,7 +3342,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Pivot wrist center.
+        ///   Looks up a localized string similar to Wrist Center.
         /// </summary>
         public static string PCD_PIVOT_WRIST_CENTER {
             get {
@@ -3351,7 +3351,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Pivot wrist zero.
+        ///   Looks up a localized string similar to Wrist Zero.
         /// </summary>
         public static string PCD_PIVOT_WRIST_ZERO {
             get {
@@ -3360,7 +3360,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plane.
+        ///   Looks up a localized string similar to PLANE.
         /// </summary>
         public static string PCD_PLANE {
             get {
@@ -3369,7 +3369,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Point number.
+        ///   Looks up a localized string similar to Point.
         /// </summary>
         public static string PCD_POINT_NUMBER {
             get {
@@ -3378,7 +3378,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Positional tolerance.
+        ///   Looks up a localized string similar to Position.
         /// </summary>
         public static string PCD_POSITIONAL_TOLERANCE {
             get {
@@ -3387,7 +3387,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Primary axis.
+        ///   Looks up a localized string similar to Primary Axis.
         /// </summary>
         public static string PCD_PRIMARY_AXIS {
             get {
@@ -3396,7 +3396,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Probe.
+        ///   Looks up a localized string similar to PROBE.
         /// </summary>
         public static string PCD_PROBE {
             get {
@@ -3405,7 +3405,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Report align.
+        ///   Looks up a localized string similar to Align.
         /// </summary>
         public static string PCD_REPORT_ALIGN {
             get {
@@ -3414,7 +3414,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Report comment info {0}.
+        ///   Looks up a localized string similar to Comment: {0}.
         /// </summary>
         public static string PCD_REPORT_COMMENT_INFO {
             get {
@@ -3423,7 +3423,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Report d.
+        ///   Looks up a localized string similar to D.
         /// </summary>
         public static string PCD_REPORT_D {
             get {
@@ -3432,7 +3432,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Report i.
+        ///   Looks up a localized string similar to I.
         /// </summary>
         public static string PCD_REPORT_I {
             get {
@@ -3441,7 +3441,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Report j.
+        ///   Looks up a localized string similar to J.
         /// </summary>
         public static string PCD_REPORT_J {
             get {
@@ -3450,7 +3450,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Report k.
+        ///   Looks up a localized string similar to K.
         /// </summary>
         public static string PCD_REPORT_K {
             get {
@@ -3459,7 +3459,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Report name format {0} {1} {2}.
+        ///   Looks up a localized string similar to {0} ({1} - {2}).
         /// </summary>
         public static string PCD_REPORT_NAME_FORMAT {
             get {
@@ -3468,7 +3468,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Report prg name {0}.
+        ///   Looks up a localized string similar to Program: {0}.
         /// </summary>
         public static string PCD_REPORT_PRG_NAME {
             get {
@@ -3477,7 +3477,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Report unit info {0}.
+        ///   Looks up a localized string similar to Unit: {0}.
         /// </summary>
         public static string PCD_REPORT_UNIT_INFO {
             get {
@@ -3486,7 +3486,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Rotary table.
+        ///   Looks up a localized string similar to Rotary Table.
         /// </summary>
         public static string PCD_ROTARY_TABLE {
             get {
@@ -3495,7 +3495,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Rotate head.
+        ///   Looks up a localized string similar to ROTATE HEAD.
         /// </summary>
         public static string PCD_ROTATE_HEAD {
             get {
@@ -3504,7 +3504,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Rotate table.
+        ///   Looks up a localized string similar to ROTATE TABLE.
         /// </summary>
         public static string PCD_ROTATE_TABLE {
             get {
@@ -3513,7 +3513,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Rottable calibration.
+        ///   Looks up a localized string similar to ROTARY TABLE CALIBRATION.
         /// </summary>
         public static string PCD_ROTTABLE_CALIBRATION {
             get {
@@ -3540,7 +3540,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Select features to construct.
+        ///   Looks up a localized string similar to Select the features to construct from..
         /// </summary>
         public static string PCD_SELECT_FEATURES_TO_CONSTRUCT {
             get {
@@ -3549,7 +3549,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sel features define g68.
+        ///   Looks up a localized string similar to Select the features that define the G68 coordinate system..
         /// </summary>
         public static string PCD_SEL_FEATURES_DEFINE_G68 {
             get {
@@ -3558,7 +3558,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Single table.
+        ///   Looks up a localized string similar to Single Table.
         /// </summary>
         public static string PCD_SINGLE_TABLE {
             get {
@@ -3567,7 +3567,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Stacked table.
+        ///   Looks up a localized string similar to Stacked Table.
         /// </summary>
         public static string PCD_STACKED_TABLE {
             get {
@@ -3576,7 +3576,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Start angle.
+        ///   Looks up a localized string similar to Start Angle.
         /// </summary>
         public static string PCD_START_ANGLE {
             get {
@@ -3585,7 +3585,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to String active spindle.
+        ///   Looks up a localized string similar to ACTIVE SPINDLE.
         /// </summary>
         public static string PCD_STRING_ACTIVE_SPINDLE {
             get {
@@ -3594,7 +3594,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to String measurement time.
+        ///   Looks up a localized string similar to Measurement Time.
         /// </summary>
         public static string PCD_STRING_MEASUREMENT_TIME {
             get {
@@ -3603,7 +3603,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to String program name.
+        ///   Looks up a localized string similar to Program Name.
         /// </summary>
         public static string PCD_STRING_PROGRAM_NAME {
             get {
@@ -3612,7 +3612,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to String spindle type.
+        ///   Looks up a localized string similar to Spindle.
         /// </summary>
         public static string PCD_STRING_SPINDLE_TYPE {
             get {
@@ -3621,7 +3621,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sub spindle.
+        ///   Looks up a localized string similar to Sub Spindle.
         /// </summary>
         public static string PCD_SUB_SPINDLE {
             get {
@@ -3639,7 +3639,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Tipcenter.
+        ///   Looks up a localized string similar to Tip Center.
         /// </summary>
         public static string PCD_TIPCENTER {
             get {
@@ -3648,7 +3648,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Tip continue.
+        ///   Looks up a localized string similar to Continue.
         /// </summary>
         public static string PCD_TIP_CONTINUE {
             get {
@@ -3657,7 +3657,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Title mill turn prb cal.
+        ///   Looks up a localized string similar to MILL-TURN PROBE CALIBRATION.
         /// </summary>
         public static string PCD_TITLE_MILL_TURN_PRB_CAL {
             get {
@@ -3666,7 +3666,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Title ring calibration.
+        ///   Looks up a localized string similar to RING CALIBRATION.
         /// </summary>
         public static string PCD_TITLE_RING_CALIBRATION {
             get {
@@ -3675,7 +3675,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Title sphere calibration.
+        ///   Looks up a localized string similar to SPHERE CALIBRATION.
         /// </summary>
         public static string PCD_TITLE_SPHERE_CALIBRATION {
             get {
@@ -3684,7 +3684,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Title update tool offset.
+        ///   Looks up a localized string similar to TOOL_OFFSET_.
         /// </summary>
         public static string PCD_TITLE_UPDATE_TOOL_OFFSET {
             get {
@@ -3693,7 +3693,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Toolend.
+        ///   Looks up a localized string similar to Tool End.
         /// </summary>
         public static string PCD_TOOLEND {
             get {
@@ -3702,7 +3702,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Tool diameter.
+        ///   Looks up a localized string similar to Tool Diameter.
         /// </summary>
         public static string PCD_TOOL_DIAMETER {
             get {
@@ -3711,7 +3711,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Tool length.
+        ///   Looks up a localized string similar to Tool Length.
         /// </summary>
         public static string PCD_TOOL_LENGTH {
             get {
@@ -3720,7 +3720,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Tool lengtha.
+        ///   Looks up a localized string similar to Tool Length A.
         /// </summary>
         public static string PCD_TOOL_LENGTHA {
             get {
@@ -3729,7 +3729,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Tool set x.
+        ///   Looks up a localized string similar to Tool Set X.
         /// </summary>
         public static string PCD_TOOL_SET_X {
             get {
@@ -3738,7 +3738,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Tool set z.
+        ///   Looks up a localized string similar to Tool Set Z.
         /// </summary>
         public static string PCD_TOOL_SET_Z {
             get {
@@ -3747,7 +3747,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type main spindle.
+        ///   Looks up a localized string similar to Main Spindle.
         /// </summary>
         public static string PCD_TYPE_MAIN_SPINDLE {
             get {
@@ -3756,7 +3756,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type of distance 3d.
+        ///   Looks up a localized string similar to 3D.
         /// </summary>
         public static string PCD_TYPE_OF_DISTANCE_3D {
             get {
@@ -3765,7 +3765,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type of distance xy.
+        ///   Looks up a localized string similar to XY.
         /// </summary>
         public static string PCD_TYPE_OF_DISTANCE_XY {
             get {
@@ -3774,7 +3774,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type of distance xz.
+        ///   Looks up a localized string similar to XZ.
         /// </summary>
         public static string PCD_TYPE_OF_DISTANCE_XZ {
             get {
@@ -3783,7 +3783,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type of distance yz.
+        ///   Looks up a localized string similar to YZ.
         /// </summary>
         public static string PCD_TYPE_OF_DISTANCE_YZ {
             get {
@@ -3792,7 +3792,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type of point intersection.
+        ///   Looks up a localized string similar to Intersection.
         /// </summary>
         public static string PCD_TYPE_OF_POINT_INTERSECTION {
             get {
@@ -3801,7 +3801,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type of point midpoint.
+        ///   Looks up a localized string similar to Midpoint.
         /// </summary>
         public static string PCD_TYPE_OF_POINT_MIDPOINT {
             get {
@@ -3810,7 +3810,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type of point offsetpoint.
+        ///   Looks up a localized string similar to Offset Point.
         /// </summary>
         public static string PCD_TYPE_OF_POINT_OFFSETPOINT {
             get {
@@ -3819,7 +3819,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type of point projection.
+        ///   Looks up a localized string similar to Projection.
         /// </summary>
         public static string PCD_TYPE_OF_POINT_PROJECTION {
             get {
@@ -3828,7 +3828,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type sub spindle.
+        ///   Looks up a localized string similar to Sub Spindle.
         /// </summary>
         public static string PCD_TYPE_SUB_SPINDLE {
             get {
@@ -3837,7 +3837,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type unknown.
+        ///   Looks up a localized string similar to Unknown.
         /// </summary>
         public static string PCD_TYPE_UNKNOWN {
             get {
@@ -3855,7 +3855,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Upper turret.
+        ///   Looks up a localized string similar to Upper Turret.
         /// </summary>
         public static string PCD_UPPER_TURRET {
             get {
@@ -3864,7 +3864,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Web.
+        ///   Looks up a localized string similar to WEB.
         /// </summary>
         public static string PCD_WEB {
             get {
@@ -3882,7 +3882,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Work offset.
+        ///   Looks up a localized string similar to WORK OFFSET.
         /// </summary>
         public static string PCD_WORK_OFFSET {
             get {
@@ -3891,7 +3891,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wrist head.
+        ///   Looks up a localized string similar to Wrist Head.
         /// </summary>
         public static string PCD_WRIST_HEAD {
             get {
@@ -3900,7 +3900,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wv item number checked.
+        ///   Looks up a localized string similar to Number of checked items.
         /// </summary>
         public static string PCD_WV_ITEM_NUMBER_CHECKED {
             get {
@@ -3909,7 +3909,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wv item number outofspec.
+        ///   Looks up a localized string similar to Number of out-of-spec items.
         /// </summary>
         public static string PCD_WV_ITEM_NUMBER_OUTOFSPEC {
             get {
@@ -3918,7 +3918,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wear length.
+        ///   Looks up a localized string similar to Wear Length.
         /// </summary>
         public static string PCD_WearLength {
             get {
@@ -3927,7 +3927,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wear r.
+        ///   Looks up a localized string similar to Wear R.
         /// </summary>
         public static string PCD_WearR {
             get {
@@ -3936,7 +3936,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wear radius.
+        ///   Looks up a localized string similar to Wear Radius.
         /// </summary>
         public static string PCD_WearRadius {
             get {
@@ -3945,7 +3945,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wear x.
+        ///   Looks up a localized string similar to Wear X.
         /// </summary>
         public static string PCD_WearX {
             get {
@@ -3954,7 +3954,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wear y.
+        ///   Looks up a localized string similar to Wear Y.
         /// </summary>
         public static string PCD_WearY {
             get {
@@ -3963,7 +3963,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wear z.
+        ///   Looks up a localized string similar to Wear Z.
         /// </summary>
         public static string PCD_WearZ {
             get {
@@ -3972,7 +3972,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to X minus.
+        ///   Looks up a localized string similar to X-.
         /// </summary>
         public static string PCD_X_MINUS {
             get {
@@ -3981,7 +3981,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to X plus.
+        ///   Looks up a localized string similar to X+.
         /// </summary>
         public static string PCD_X_PLUS {
             get {
@@ -3999,7 +3999,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Y minus.
+        ///   Looks up a localized string similar to Y-.
         /// </summary>
         public static string PCD_Y_MINUS {
             get {
@@ -4008,7 +4008,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Y plus.
+        ///   Looks up a localized string similar to Y+.
         /// </summary>
         public static string PCD_Y_PLUS {
             get {
@@ -4017,7 +4017,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Z minus.
+        ///   Looks up a localized string similar to Z-.
         /// </summary>
         public static string PCD_Z_MINUS {
             get {
@@ -4026,7 +4026,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Z plus.
+        ///   Looks up a localized string similar to Z+.
         /// </summary>
         public static string PCD_Z_PLUS {
             get {
@@ -4035,7 +4035,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Deviation.
+        ///   Looks up a localized string similar to DEV.
         /// </summary>
         public static string TOL_DEVIATION {
             get {
@@ -4044,7 +4044,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Measured.
+        ///   Looks up a localized string similar to MEAS.
         /// </summary>
         public static string TOL_MEASURED {
             get {
@@ -4053,7 +4053,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Minustol.
+        ///   Looks up a localized string similar to -TOL.
         /// </summary>
         public static string TOL_MINUSTOL {
             get {
@@ -4062,7 +4062,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Nominal.
+        ///   Looks up a localized string similar to NOMINAL.
         /// </summary>
         public static string TOL_NOMINAL {
             get {
@@ -4071,7 +4071,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Outoftol.
+        ///   Looks up a localized string similar to OUTTOL.
         /// </summary>
         public static string TOL_OUTOFTOL {
             get {
@@ -4080,7 +4080,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plustol.
+        ///   Looks up a localized string similar to +TOL.
         /// </summary>
         public static string TOL_PLUSTOL {
             get {
@@ -4089,7 +4089,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Active spindle not match machine {0}.
+        ///   Looks up a localized string similar to The active spindle in {0} does not match the active spindle  ....
         /// </summary>
         public static string WARN_ACTIVE_SPINDLE_NOT_MATCH_MACHINE {
             get {
@@ -4098,7 +4098,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bad wrist angle calibration.
+        ///   Looks up a localized string similar to The wrist angle calibration is not valid..
         /// </summary>
         public static string WARN_BAD_WRIST_ANGLE_CALIBRATION {
             get {
@@ -4107,7 +4107,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Last later than system.
+        ///   Looks up a localized string similar to The last recorded use is later than the system time..
         /// </summary>
         public static string WARN_LAST_LATER_THAN_SYSTEM {
             get {
@@ -4116,7 +4116,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Missed install info.
+        ///   Looks up a localized string similar to Installation information is missing..
         /// </summary>
         public static string WARN_MISSED_INSTALL_INFO {
             get {
@@ -4125,7 +4125,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Msg probe at centerline.
+        ///   Looks up a localized string similar to The probe is at the centerline..
         /// </summary>
         public static string WARN_MSG_PROBE_AT_CENTERLINE {
             get {
@@ -4134,7 +4134,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Not support probe direction in set work offset.
+        ///   Looks up a localized string similar to This probe direction is not supported for setting a work off ....
         /// </summary>
         public static string WARN_NOT_SUPPORT_PROBE_DIRECTION_IN_SET_WORK_OFFSET {
             get {
@@ -4143,7 +4143,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Reinstall ncg.
+        ///   Looks up a localized string similar to Please reinstall the software..
         /// </summary>
         public static string WARN_REINSTALL_NCG {
             get {
@@ -4152,7 +4152,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Rough align not close 2target.
+        ///   Looks up a localized string similar to The rough alignment is not close enough to the target..
         /// </summary>
         public static string WARN_ROUGH_ALIGN_NOT_CLOSE_2TARGET {
             get {
