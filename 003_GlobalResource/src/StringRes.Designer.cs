@@ -1578,7 +1578,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Configure the USB port {0} first..
+        ///   Looks up a localized string similar to No USB port is configured for {0}..
         /// </summary>
         public static string MSG_CONFIG_USB_PORT {
             get {
@@ -1884,7 +1884,7 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Insert the USB device into port {0}..
+        ///   Looks up a localized string similar to Insert the USB memory into the port configured for {0}..
         /// </summary>
         public static string MSG_INSET_CORRECT_USB {
             get {
