@@ -8,9 +8,8 @@
  */
 using System;
 using System.Collections.Generic;
-using NCLiteCore.MathClasses;
 using NCLiteCore.MathRoutines;
-using Kinematics;
+using Utilities.Kinematics;
 using Utilities;
 
 namespace NCLiteCore

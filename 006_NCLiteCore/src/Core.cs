@@ -11,12 +11,12 @@ using System.Diagnostics;
 
 using Utilities;
 using Utilities.CommandDef;
-using Utilities.GlobalResource;
 
 using NCLiteCore;
 using NCLiteCore.Errors;
 using NCLiteCore.ExecuteManager;
 using NCLiteCore.ReportAxesManager;
+using LogFileOutput = Utilities.LogFileOutput;
 
 
 
@@ -548,9 +548,9 @@ namespace NCLiteCore
         /// Get the current ProgramsManager
         /// </summary>
         /// <returns>the current ProgramsManager</returns>
-        public static ProgramsManager get_ProgramsManager()
+        public static ProgramsManager ProgramsManager
         {
-            return _programsManager;
+            get { return _programsManager; }
         }
         #endregion
 
@@ -559,16 +559,16 @@ namespace NCLiteCore
        /// Get the current TipManager
        /// </summary>
        /// <returns>the current TipManager</returns>
-        public static TipManager get_TipManager()
+        public static TipManager TipManager
         {
-            return _tipManager;
+            get { return _tipManager; }
         }
         /// <summary>
         /// Set the current TipManager
         /// </summary>
         /// <param name="newProbeObj"></param>
         /// <returns>the current TipManager</returns>
-        public static void set_TipManager(TipManager newProbeObj)
+        public static void SetTipManager(TipManager newProbeObj)
         {
             // Replaces the shared tip manager for every caller of get_TipManager. The new object
             // is stored as given, without the init call that Init makes on the original.
@@ -582,9 +582,9 @@ namespace NCLiteCore
         /// Get the current MachineManager
         /// </summary>
         /// <returns>the current MachineManager</returns>
-        public static MachineManager get_MachineManager()
+        public static MachineManager MachineManager
         {
-            return _machineManager;
+            get { return _machineManager; }
         }
         #endregion
 
@@ -593,9 +593,9 @@ namespace NCLiteCore
         /// Get the current ExecuteManager
         /// </summary>
         /// <returns>the current ExecuteManager</returns>
-        public static ExecuteManagerClass get_ExecuteManager()
+        public static ExecuteManagerClass ExecuteManager
         {
-            return _executeManager;
+            get { return _executeManager; }
         }
         #endregion
 
@@ -604,17 +604,17 @@ namespace NCLiteCore
         /// Get the current GlobalManager
         /// </summary>
         /// <returns>the current GlobalManager</returns>
-        public static GlobalManager get_GlobalManager()
+        public static GlobalManager GlobalManager
         {
-            return _globalManager;
+            get { return _globalManager; }
         }
         #endregion
 
         #region defaultSetting
 
-        public static DefaultSetting get_DefaultSetting()
+        public static DefaultSetting DefaultSetting
         {
-            return _defaultSetting;
+            get { return _defaultSetting; }
         }
         #endregion
 
@@ -623,9 +623,9 @@ namespace NCLiteCore
         /// Get the current ReportManager
         /// </summary>
         /// <returns>the current ReportManager</returns>
-        public static ReportManager get_ReportManager()
+        public static ReportManager ReportManager
         {
-            return _reportManager;
+            get { return _reportManager; }
         }
         #endregion
 
@@ -635,14 +635,14 @@ namespace NCLiteCore
         /// Get the current ErrorManager
         /// </summary>
         /// <returns> the current ErrorManager</returns>
-        public static ErrorManager get_ErrorManager() { return _errorManager; }
+        public static ErrorManager ErrorManager { get { return _errorManager; } }
 
         #endregion
 
         #region ReportAxesManager
-        public static NCLiteCore.ReportAxesManager.ReportAxesManager get_ReportAxesManager()
+        public static NCLiteCore.ReportAxesManager.ReportAxesManager ReportAxesManager
         {
-            return _reportAxesManager;
+            get { return _reportAxesManager; }
         }
         #endregion
         //PUBLIC SHARED FUNCTIONS

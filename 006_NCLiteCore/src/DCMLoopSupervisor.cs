@@ -10,14 +10,12 @@ using System;
 using System.Text;
 using System.IO;
 using Utilities.LogFileOutput;
-using Utilities.Communication;
 using Utilities;
 using Utilities.EventArgs;
 using GlobalResource;
-using NCLiteCore.Languages;
-using NCLiteCore.MachineConfiguration;
 using NCLiteCore.Errors;
-using Kinematics;
+using Utilities.Kinematics;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore
 {

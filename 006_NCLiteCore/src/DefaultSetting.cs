@@ -16,6 +16,7 @@ using System.IO;
 
 using Utilities;
 using GlobalResource;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore
 {

@@ -21,13 +21,12 @@ using NCLiteCore.MathRoutines;
 using NCLiteCore.Errors;
 using NCLiteCore.Commands;
 using NCLiteCore.Commands.ConstructedFeature;
-using NCLiteCore.Commands.CNCMove;
 using NCLiteCore.Commands.Move;
 using Utilities.Kinematics;
 using Utilities.LogFileOutput;
 using NCLiteCore.Features;
-using Utilities.Measure;
 using GlobalResource;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore
 {

@@ -124,12 +124,12 @@ namespace NCLiteCore
         {
             // The wrist file is loaded only on machines with at least one wrist; GetWrist is still
             // called otherwise and may leave wrist null, which isWristCalibrated retries later.
-            if ((Core.get_MachineManager()).NumWrists > 0)
+            if ((Core.MachineManager).NumWrists > 0)
             {
                 wristDataProvider.LoadFile();
             }
-            (Core.get_MachineManager()).GetWristAxis(ref axisID);
-            var spindleType = (Core.get_GlobalManager()).SaveSpindleType;
+            (Core.MachineManager).GetWristAxis(ref axisID);
+            var spindleType = (Core.GlobalManager).SaveSpindleType;
             wrist = wristDataProvider.GetWrist(axisID, spindleType);
         }
 
@@ -153,7 +153,7 @@ namespace NCLiteCore
             m_dtCalibrated = GlobalConstParameters.DateTime_InitCalibration;
             m_TipObjects.Clear();
             m_CurrentTipObj = null;
-            GlobalManager gm = Core.get_GlobalManager();
+            GlobalManager gm = Core.GlobalManager;
             m_prehit = gm.PreHit;
             m_feedRate = gm.TraverseFeedRate;
         }
@@ -245,7 +245,7 @@ namespace NCLiteCore
             get
             {
                 bool retVal = false;
-                MachineManager mm = Core.get_MachineManager();
+                MachineManager mm = Core.MachineManager;
                 MachineAxesEnum axisID = MachineAxesEnum.INVALIDAXIS;
                 if (mm.GetWristAxis(ref axisID))
                 {
@@ -334,12 +334,12 @@ namespace NCLiteCore
         /// </summary>
         public bool IsTipMatchSpindle()
         {
-            MachineManager machineManager = Core.get_MachineManager();
+            MachineManager machineManager = Core.MachineManager;
             if (String.IsNullOrEmpty(m_strFileName) || machineManager.ControlModel != eControlModel.LatheMode)
                 return true;
 
             int probeSpindleType = SpindleUntity.IsSubSpindleProbeFile(m_strFileName) ? 1 : 0;
-            eSpindleType currentType = Core.get_GlobalManager().SaveSpindleType;
+            eSpindleType currentType = Core.GlobalManager.SaveSpindleType;
 
             return probeSpindleType == (int)currentType;
         }
@@ -352,11 +352,11 @@ namespace NCLiteCore
         {
             get 
             {
-                var spindleType = (Core.get_GlobalManager()).SaveSpindleType;
+                var spindleType = (Core.GlobalManager).SaveSpindleType;
                 // A probe file that belongs to the other spindle looks up that spindle's wrist
                 // instead of the saved spindle's.
                 if (!IsTipMatchSpindle())
-                    spindleType = (Core.get_GlobalManager()).SaveSpindleType == eSpindleType.MainSpindle ? eSpindleType.SubSpindle : eSpindleType.MainSpindle;
+                    spindleType = (Core.GlobalManager).SaveSpindleType == eSpindleType.MainSpindle ? eSpindleType.SubSpindle : eSpindleType.MainSpindle;
 
                 // The lookup runs only while wrist is null, so once a record is cached the spindle
                 // choice above has no further effect.
@@ -425,7 +425,7 @@ namespace NCLiteCore
         {
             get 
             {
-                MachineManager mm = Core.get_MachineManager();
+                MachineManager mm = Core.MachineManager;
                 if (mm != null)
                 {
                     m_pivotDistance = mm.PivotDistance;
@@ -575,7 +575,7 @@ namespace NCLiteCore
         public double[] ComputeThePivotOffsetsWith0_90Angles(double[] tipoffset0, double[] tipoffset1)
         {
             double[] results = new double[3] { 0, 0, 0 };
-            int wxIndex = Core.get_MachineManager().GetWristAxisIndex();            
+            int wxIndex = Core.MachineManager.GetWristAxisIndex();            
             // A negative index means the machine reported no usable wrist axis, so the zero vector
             // is returned.
             if( wxIndex < 0 )
@@ -723,7 +723,7 @@ namespace NCLiteCore
                     m_CurrentCalType = (CalType)Enum.Parse(typeof(CalType), strTemp);
                 }
 
-                if (Core.get_MachineManager().NumWrists > 0 && fileFormat > 3 )
+                if (Core.MachineManager.NumWrists > 0 && fileFormat > 3 )
                 {
                     System.Xml.XmlElement xmlElem1 = Utilities.XMLUtilities.GetElement((System.Xml.XmlDocument)xmlDoc, (System.Xml.XmlNode)xmlRoot, "WristAxisInfo");
                     if (xmlElem1 != null)
@@ -1079,7 +1079,7 @@ namespace NCLiteCore
         {
             bool retVal = false;
             offset = new double[3];
-            MeasurementFace probeOri = Core.get_MachineManager().ProbeDirection;
+            MeasurementFace probeOri = Core.MachineManager.ProbeDirection;
             if (probeOri != MeasurementFace.NEGATIVE)
             {
                 int index = (int)probeOri % 3;
@@ -1095,7 +1095,7 @@ namespace NCLiteCore
         /// </summary>
         public TipObject GetCurrentOrientationTip()
         {
-            MachineManager machine = Core.get_MachineManager();
+            MachineManager machine = Core.MachineManager;
             if (!machine.isMillTurn())
                 return GetDefaultTip();
 
@@ -1116,7 +1116,7 @@ namespace NCLiteCore
         /// </summary>
         public TipObject GetSpecificOrientationTip(double angle)
         {
-            if (!Core.get_MachineManager().isMillTurn())
+            if (!Core.MachineManager.isMillTurn())
                 return GetDefaultTip();
 
             return GetTip(angle, true);
@@ -1133,7 +1133,7 @@ namespace NCLiteCore
             {
                 return m_CurrentTipObj;
             }
-            if (Core.get_MachineManager().NumWrists <= 0 && m_TipObjects.Count > 0)
+            if (Core.MachineManager.NumWrists <= 0 && m_TipObjects.Count > 0)
             {
                 Console.WriteLine("something wrong!! You are using a wrist probe in a no wrist machine!!");
             }
@@ -1200,7 +1200,7 @@ namespace NCLiteCore
         /// </summary>
         public void AddOrReplace( TipObject tip )
         {
-            MachineManager mm = Core.get_MachineManager();
+            MachineManager mm = Core.MachineManager;
             if( mm.isMillTurn() )
             {
                 AddTipObject( tip,true );
@@ -1517,7 +1517,7 @@ namespace NCLiteCore
         /// </summary>
         private void CheckWristAxisVector()
         {
-            MachineManager machine = Core.get_MachineManager();
+            MachineManager machine = Core.MachineManager;
             if (machine.isMillTurn() && MathRoutines.NCMath.Length(3, m_wristaxisVector) != 1.0)
             {
                 int index = machine.GetWristAxisIndex();
@@ -1544,7 +1544,7 @@ namespace NCLiteCore
             TipObject tip = this.m_TipObjects[0];
             double diffAngle = wristAngle - tip.AngleLocation;//compare to first tip
 
-            MachineManager machine = Core.get_MachineManager();
+            MachineManager machine = Core.MachineManager;
             // A zero angle difference, or a machine that is not mill-turn, returns the stored
             // first tip itself, so changes to the result change that tip.
             if (diffAngle == 0 || !machine.isMillTurn())
@@ -1641,7 +1641,7 @@ namespace NCLiteCore
             {
                 string strPathName = this._consFolderPath+m_strFileName;
                 m_dataProvider.SaveData(strPathName);
-                ReportManager report = Core.get_ReportManager();
+                ReportManager report = Core.ReportManager;
                 string statFile = report.get_StatCalibrationFilePath(m_strFileName);                
                 m_dataProvider.SaveStatisticsData( statFile );
             }

@@ -109,7 +109,7 @@ namespace NCLiteCore
         {
             InitDefaultParameters();
             m_probeObject = pObject;
-            m_spindleType = Core.get_GlobalManager().SaveSpindleType;
+            m_spindleType = Core.GlobalManager.SaveSpindleType;
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace NCLiteCore
         public TipObject()
         {
             InitDefaultParameters();
-            m_spindleType = Core.get_GlobalManager().SaveSpindleType;
+            m_spindleType = Core.GlobalManager.SaveSpindleType;
         }
 
         public TipObject(TipManager pObject, double i_RotateAngle, bool i_isVirtualTip)
@@ -129,11 +129,11 @@ namespace NCLiteCore
             // The angle is rounded to the global number of decimal places, which matters because
             // GetEffectiveRadius compares angles with ==. For example, 44.99999 with 3 places
             // becomes 45.0.
-            m_dAngleLocation = Math.Round(i_RotateAngle,(Core.get_GlobalManager().DecimalPlaces));
+            m_dAngleLocation = Math.Round(i_RotateAngle,(Core.GlobalManager.DecimalPlaces));
 
             m_isVirtual = i_isVirtualTip;
             m_probeObject = pObject;
-            m_spindleType = Core.get_GlobalManager().SaveSpindleType;
+            m_spindleType = Core.GlobalManager.SaveSpindleType;
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace NCLiteCore
             tip.AngleLocation = m_dAngleLocation;
             tip.CalibrationTime = m_dtCalTime;
             tip.NumberOfMeasuredPoints = m_NumberOfPoints;
-            tip.SpindleType = (Core.get_GlobalManager().SaveSpindleType);
+            tip.SpindleType = (Core.GlobalManager.SaveSpindleType);
         }
 
         public eSpindleType SpindleType
@@ -830,7 +830,7 @@ namespace NCLiteCore
             double[] wristaxis = new double[3] { 0, 0, 1 };
             // The wrist axis starts as Z and is replaced by the machine's nominal wrist vector for
             // this tip's angle. The map's frame is built from it.
-            Core.get_MachineManager().GetNominalMillturnWristVector(AngleLocation, ref wristaxis);
+            Core.MachineManager.GetNominalMillturnWristVector(AngleLocation, ref wristaxis);
             m_calibrationTransform = new Transform(wristaxis);
 
             Bugout.WriteFile(DebugLevels.Probe, "ComputeCalibration Artifact " + m_artifactCenter[0].ToString() + " " + m_artifactCenter[1].ToString() + " " + m_artifactCenter[2].ToString() + " R " + m_artifactRadius.ToString());
@@ -900,7 +900,7 @@ namespace NCLiteCore
         /// </summary>
         public double GetEffectiveRadius(double[] ijk)
         {
-            TipManager tipManager = Core.get_TipManager();
+            TipManager tipManager = Core.TipManager;
 
             TipObject fullCalTip = null;
             double result = m_tipRadiusMeasured;
@@ -921,7 +921,7 @@ namespace NCLiteCore
             Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Error Vector is {0}", ijk);
             Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Current Tip Angle is {0}, IsFullyCalibrated={1}", this.AngleLocation, this.m_useVectorComp.ToString());
 
-            MachineManager machine = Core.get_MachineManager();
+            MachineManager machine = Core.MachineManager;
             double vecErrorComp = 0.0;
             // Exact == comparison; this is why the constructor rounds angles.
             if (this.AngleLocation == fullCalTip.AngleLocation)
@@ -938,7 +938,7 @@ namespace NCLiteCore
             else if (machine.NumWrists > 0)
             {
                 double calAngle = fullCalTip.AngleLocation;
-                MachineManager machineMgr = Core.get_MachineManager();
+                MachineManager machineMgr = Core.MachineManager;
                 RotaryDirection wristCalDirection = RotaryDirection.NotApplicable;
                 machineMgr.GetWristAxisRotDirection(ref wristCalDirection);
                 // Example: a tip calibrated at 90 and this tip at 0 give 90, and a negative wrist
@@ -1179,7 +1179,7 @@ namespace NCLiteCore
                     Utilities.XMLUtilities.GetElementValue(xmlDoc, xmlElem, "Distance", "Pivot", out tipOffsetAndPivotSum);
                 }
 
-                if (!Core.get_MachineManager().isMillTurn())
+                if (!Core.MachineManager.isMillTurn())
                 {
                     tipOffsetAndPivotSum = 0;
                 }
@@ -1427,8 +1427,8 @@ namespace NCLiteCore
                 }
                 else
                 {
-                    feedRate = Core.get_GlobalManager().TraverseFeedRate;
-                    prehit = Core.get_GlobalManager().PreHit;
+                    feedRate = Core.GlobalManager.TraverseFeedRate;
+                    prehit = Core.GlobalManager.PreHit;
                 }
 
                 // The work offset name is stored from version 7 on. Otherwise the global constant
@@ -1440,7 +1440,7 @@ namespace NCLiteCore
                 }
                 else
                 {
-                    MachineManager machine = Core.get_MachineManager();
+                    MachineManager machine = Core.MachineManager;
                     usedWorkOffset = GlobalConstParameters.CounterName;
                 }
 

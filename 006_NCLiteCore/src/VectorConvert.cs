@@ -6,7 +6,6 @@
  */
 using System;
 using NCLiteCore.MathRoutines;
-using NCLiteCore.DataDefinitions;
 
 
 namespace NCLiteCore

@@ -19,6 +19,7 @@ using CtrlrInterface;
 using Utilities;
 using Utilities.Kinematics;
 using GlobalResource;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore
 {

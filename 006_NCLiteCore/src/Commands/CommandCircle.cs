@@ -15,6 +15,7 @@ using NCLiteCore.Features;
 using NCLiteCore.ExecuteManager;
 using Utilities;
 using Utilities.LogFileOutput;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Commands
 {

@@ -12,12 +12,9 @@ namespace NCLiteCore.Commands
 {
 	using System;
 	using System.Xml;
-	using NCLiteCore.CADCode;
 	using NCLiteCore.Features;
 	using NCLiteCore.MathRoutines;
-	using NCLiteCore.ProbeCode;
 	using NCLiteCore.ExecuteManager;
-	using NCLiteCore.ReportManager;
 	using Utilities;
 
 
@@ -90,11 +87,11 @@ namespace NCLiteCore.Commands
 				m_learnPointType = new Utilities.LearnPointType[2];
 				m_learningMessages[0] = GlobalResource.StringRes.MSG_CONE_INSIDE_POSITION_BOTTOM;
 				m_learningMessages[1] = GlobalResource.StringRes.MSG_CONE_INSIDE_POSITION_TOP;
-				m_learnPointType[0] = NCLiteCore.Utilities.LearnPointType.PositionLearn;
-				m_learnPointType[1] = NCLiteCore.Utilities.LearnPointType.PositionLearn;
+				m_learnPointType[0] = Utilities.LearnPointType.PositionLearn;
+				m_learnPointType[1] = Utilities.LearnPointType.PositionLearn;
 				// Only inside cones use a search distance; it starts at the global default and
 				// Load overwrites it for newer files.
-				m_searchDistance = Core.get_GlobalManager().SearchDistance;
+				m_searchDistance = Core.GlobalManager.SearchDistance;
 			}
 			else
 			{
@@ -107,16 +104,16 @@ namespace NCLiteCore.Commands
 					m_learningMessages[0] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_MEASURE_BOTTOM_LEVEL;
 					m_learningMessages[1] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_MEASURE_TOP_LEVEL;
 					m_learningMessages[2] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_MEASURE_TOP_CENTER;
-					m_learnPointType[0] = NCLiteCore.Utilities.LearnPointType.NominalLearn;
-					m_learnPointType[1] = NCLiteCore.Utilities.LearnPointType.NominalLearn;
-					m_learnPointType[2] = NCLiteCore.Utilities.LearnPointType.PositionLearn;
+					m_learnPointType[0] = Utilities.LearnPointType.NominalLearn;
+					m_learnPointType[1] = Utilities.LearnPointType.NominalLearn;
+					m_learnPointType[2] = Utilities.LearnPointType.PositionLearn;
 				} else {
 					m_learningMessages[0] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_POSITION_BOTTOM_LEVEL;
 					m_learningMessages[1] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_POSITION_TOP_LEVEL;
 					m_learningMessages[2] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_MEASURE_TOP_CENTER;
-					m_learnPointType[0] = NCLiteCore.Utilities.LearnPointType.PositionLearn;
-					m_learnPointType[1] = NCLiteCore.Utilities.LearnPointType.PositionLearn;
-					m_learnPointType[2] = NCLiteCore.Utilities.LearnPointType.PositionLearn;
+					m_learnPointType[0] = Utilities.LearnPointType.PositionLearn;
+					m_learnPointType[1] = Utilities.LearnPointType.PositionLearn;
+					m_learnPointType[2] = Utilities.LearnPointType.PositionLearn;
 				}
 			}
 		}
@@ -265,7 +262,7 @@ namespace NCLiteCore.Commands
 			if (m_pointsPerLevel < 3 || m_numLevels < 2) {
 				return CommandTestFailure.TooFewPointsToMeasure;
 			}
-			if (m_commandType == NCLiteCore.Utilities.CommandType.ConeInside && m_searchDistance <= 0.0) {
+			if (m_commandType == Utilities.CommandType.ConeInside && m_searchDistance <= 0.0) {
 				return CommandTestFailure.SearchDistance;
 			}
 			if (SweepAnglesOkay() == false) {
@@ -295,7 +292,7 @@ namespace NCLiteCore.Commands
 				if (m_levels[1] - m_levels[0] < 0.5) {
 					return CommandTestFailure.MeasureTooClose;
 				}
-				if (m_commandType == NCLiteCore.Utilities.CommandType.ConeInside) {
+				if (m_commandType == Utilities.CommandType.ConeInside) {
 					// For an inside cone the horizontal offset between the two taught centers is
 					// compared with a quarter of the search distance; for example, a search
 					// distance of 4 gives a limit of 1.0.
@@ -345,7 +342,7 @@ namespace NCLiteCore.Commands
 			MachineToPart(false, direction, ref direction);
 
 			double ret = 0.0;
-			if (m_IDOD == NCLiteCore.Utilities.DiameterType.Inside) {
+			if (m_IDOD == Utilities.DiameterType.Inside) {
 				ret = NCMath.dot(3, direction, NominalMeasurePoint);
 				ret += (m_levels[1] - m_levels[0]);
 			} else {
@@ -368,7 +365,7 @@ namespace NCLiteCore.Commands
 			double[] tipV = m_tip.NormalVector;
 			MachineToPart(false, tipV, ref tipV);
 			double m_checkHeight = 0.0;
-			if (m_IDOD == NCLiteCore.Utilities.DiameterType.Inside) {
+			if (m_IDOD == Utilities.DiameterType.Inside) {
 				if (learning) {
 					m_checkHeight = m_learnCenterBottom[2];
 				} else {
@@ -387,7 +384,7 @@ namespace NCLiteCore.Commands
 			// The margin of one tip diameter plus one prehit is the same one GetSafeHeight adds.
 			m_checkHeight += m_tip.Diameter_Measured + m_motion.m_prehit;
 			FeaturePlane plane = new FeaturePlane();
-			Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref plane);
+			Core.ProgramsManager.ClearancePlaneForCommand(this, ref plane);
 			if (m_checkHeight > plane.Height) {
 				//Failure
 				m_status = CommandStatus.Error;
@@ -405,10 +402,10 @@ namespace NCLiteCore.Commands
 		/// </summary>
 		public override void SetLearnClearancePlane()
 		{
-			Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref m_clearancePlane);
+			Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
 			if (m_clearancePlane.ClearancePlaneUse == false) {
 				double[] tipV = m_tip.NormalVector;
-				if (m_IDOD == NCLiteCore.Utilities.DiameterType.Inside) {
+				if (m_IDOD == Utilities.DiameterType.Inside) {
 					m_clearancePlane.Height = NCMath.dot(3, tipV, m_learnCenterTop) +
 						3.0f * m_motion.m_prehit;
 				} else {
@@ -430,7 +427,7 @@ namespace NCLiteCore.Commands
 		public override bool Learn(int step)
 		{
 			m_learningStep = step;
-			m_status = NCLiteCore.Utilities.CommandStatus.New;
+			m_status = Utilities.CommandStatus.New;
 
 			double[] arrTarget = new double[3];
 			double[] xyTip = new double[3];
@@ -455,7 +452,7 @@ namespace NCLiteCore.Commands
 				// An inside cone with a local clearance plane can only be taught over a full
 				// circle.
 				if (m_commandType == Utilities.CommandType.ConeInside && m_localClearancePlane) {
-					m_status = NCLiteCore.Utilities.CommandStatus.Error;
+					m_status = Utilities.CommandStatus.Error;
 					AddError(ErrorLevel.Severe, FailureReason.LocalClearancePlanePartialSweep);
 					return false;
 				}
@@ -811,7 +808,7 @@ namespace NCLiteCore.Commands
 				// The compensation direction points from the axis to the point for an outside cone
 				// and from the point to the axis for an inside cone, matching the side the tip
 				// touched.
-				if (m_IDOD == NCLiteCore.Utilities.DiameterType.Inside) {
+				if (m_IDOD == Utilities.DiameterType.Inside) {
 					vector[0] = pcenter[0] - pdm[0];
 					vector[1] = pcenter[1] - pdm[1];
 					vector[2] = pcenter[2] - pdm[2];
@@ -899,28 +896,28 @@ namespace NCLiteCore.Commands
 			// A New status means this fit ended a learn run. The fit becomes nominal, and in
 			// LearnAndExecute mode the nominal probing path is queued at once and the command
 			// waits as ReadyToExecute.
-			if (m_status == NCLiteCore.Utilities.CommandStatus.New) {
+			if (m_status == Utilities.CommandStatus.New) {
 				if (bret == false) {
-					m_status = NCLiteCore.Utilities.CommandStatus.Error;
+					m_status = Utilities.CommandStatus.Error;
 				} else {
 					CopyLearnedToNominal();
 					if (m_measMode == Utilities.MeasurementMode.LearnAndExecute) {
 						// we measured it while learning, execute the nominal points
 						BuildExecutionQueue(true, false);
-						m_status = NCLiteCore.Utilities.CommandStatus.ReadyToExecute;
+						m_status = Utilities.CommandStatus.ReadyToExecute;
 					} else
-						m_status = NCLiteCore.Utilities.CommandStatus.Measured;
+						m_status = Utilities.CommandStatus.Measured;
 				}
 			} else {
 				if (bret == false) {
-					m_status = NCLiteCore.Utilities.CommandStatus.Error;
+					m_status = Utilities.CommandStatus.Error;
 				} else {
 					// An execution run in LearnAndExecute mode overwrites the nominal with the new
 					// fit every time.
 					if (m_measMode == Utilities.MeasurementMode.LearnAndExecute)	// we previously learned,now executing, copy new values into nominal
 						CopyLearnedToNominal();
 
-					m_status = NCLiteCore.Utilities.CommandStatus.Measured;
+					m_status = Utilities.CommandStatus.Measured;
 				}
 			}
 
@@ -1225,7 +1222,7 @@ namespace NCLiteCore.Commands
 			// Clearing the learn point stops Compute from ignoring the execution points.
 			m_currentLearnPoint = -1;
 
-			if (m_IDOD == NCLiteCore.Utilities.DiameterType.Inside) {
+			if (m_IDOD == Utilities.DiameterType.Inside) {
 				return BuildExecutionQueueConeInside(suspendAfter);
 			}
 
@@ -1292,7 +1289,7 @@ namespace NCLiteCore.Commands
 			// need to call the below for base class to perform a base class report so variables get set.
 			// for example, some sequences look at m_numReportTheo, m_numReportMeas. etc.
 
-			Utilities.EvaluationStruct e;
+			EvaluationStruct e;
 			e = m_report.getX();
 			EvaluateParameter(ref e, nominal[0], actual[0], true);
 
@@ -1319,7 +1316,7 @@ namespace NCLiteCore.Commands
 		/// </summary>
 		public override Command Clone()
 		{
-			CommandFeature newa = Core.get_ProgramsManager().CreateCommand(Type, false, false, m_tip) as CommandFeature;
+			CommandFeature newa = Core.ProgramsManager.CreateCommand(Type, false, false, m_tip) as CommandFeature;
 			CloneCommand(newa);
 
 			newa.IDOD = IDOD;
@@ -1412,7 +1409,7 @@ namespace NCLiteCore.Commands
 				Utilities.XMLUtilities.AddAttribute(xmlDoc, e, "minTol", m_report.getForm().m_minusTol, true);
 			}
 
-			if (Type == NCLiteCore.Utilities.CommandType.ConeInside && ProgramsManager.FileVersion > 8)
+			if (Type == Utilities.CommandType.ConeInside && ProgramsManager.FileVersion > 8)
 			{
 				element = xmlDoc.CreateElement("Search");
 				xmlParent.AppendChild(element);
@@ -1473,7 +1470,7 @@ namespace NCLiteCore.Commands
 
 			// Older files keep the search distance taken from the global default in the
 			// constructor.
-			if (Type == NCLiteCore.Utilities.CommandType.ConeInside && ProgramsManager.LoadedFileVersion > 8)
+			if (Type == Utilities.CommandType.ConeInside && ProgramsManager.LoadedFileVersion > 8)
 			{
 				Utilities.XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Search", "Distance", out m_searchDistance);
 			}
@@ -1489,11 +1486,11 @@ namespace NCLiteCore.Commands
 		public override void XmlOutput(XmlDocument xmlDoc, XmlNode xmlNode)
 		{
 			XmlElement element;
-			element = Utilities.XMLUtilities.CreateElement(xmlDoc, xmlNode, "FeatureCmd", "Type", NCLiteCore.Utilities.PCDObjectTypes.FeatureCone);
+			element = Utilities.XMLUtilities.CreateElement(xmlDoc, xmlNode, "FeatureCmd", "Type", Utilities.PCDObjectTypes.FeatureCone);
 			Utilities.XMLUtilities.AddProperty(xmlDoc, element, "ID", DisplayName);
-			Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, element, "TheoCentroid", Utilities.GlobalUtility.ArrayToInchUnit(m_nominal.Position));
+			Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, element, "TheoCentroid", GlobalUtility.ArrayToInchUnit(m_nominal.Position));
 			Utilities.XMLUtilities.CreateElementIJK(xmlDoc, element, "TheoVector", m_nominal.Normal);
-			Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, element, "MeasCentroid", Utilities.GlobalUtility.ArrayToInchUnit(m_actual.Position));
+			Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, element, "MeasCentroid", GlobalUtility.ArrayToInchUnit(m_actual.Position));
 
 			double xPlusTol;
 			double xMinusTol;
@@ -1509,28 +1506,28 @@ namespace NCLiteCore.Commands
 			if (MeasuredUsableX() == true) {
 				xPlusTol = m_report.getX().m_plusTol;
 				xMinusTol = m_report.getX().m_minusTol;
-				Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, NCLiteCore.Utilities.PCDObjectTypes.LocationX, "X", DisplayName, Utilities.GlobalUtility.ToInchUnit(m_nominal.Position[0]), Utilities.GlobalUtility.ToInchUnit(m_actual.Position[0]), xPlusTol, xMinusTol, DisplayName);
+				Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.LocationX, "X", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Position[0]), GlobalUtility.ToInchUnit(m_actual.Position[0]), xPlusTol, xMinusTol, DisplayName);
 			}
 
 			if (MeasuredUsableY() == true) {
 				yPlusTol = m_report.getY().m_plusTol;
 				yMinusTol = m_report.getY().m_minusTol;
-				Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, NCLiteCore.Utilities.PCDObjectTypes.LocationY, "Y", DisplayName, Utilities.GlobalUtility.ToInchUnit(m_nominal.Position[1]), Utilities.GlobalUtility.ToInchUnit(m_actual.Position[1]), yPlusTol, yMinusTol, DisplayName);
+				Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.LocationY, "Y", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Position[1]), GlobalUtility.ToInchUnit(m_actual.Position[1]), yPlusTol, yMinusTol, DisplayName);
 			}
 
 			if (MeasuredUsableZ() == true) {
 				zPlusTol = m_report.getZ().m_plusTol;
 				zMinusTol = m_report.getZ().m_minusTol;
-				Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, NCLiteCore.Utilities.PCDObjectTypes.LocationZ, "Z", DisplayName, Utilities.GlobalUtility.ToInchUnit(m_nominal.Position[2]), Utilities.GlobalUtility.ToInchUnit(m_actual.Position[2]), zPlusTol, zMinusTol, DisplayName);
+				Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.LocationZ, "Z", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Position[2]), GlobalUtility.ToInchUnit(m_actual.Position[2]), zPlusTol, zMinusTol, DisplayName);
 			}
 
 			anglePlusTol = m_report.getAngle().m_plusTol;
 			angleMinusTol = m_report.getAngle().m_minusTol;
-			Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, NCLiteCore.Utilities.PCDObjectTypes.FeatureAngle, "Angle", DisplayName, m_nominal.Angle, m_actual.Angle, anglePlusTol, angleMinusTol, DisplayName);
+			Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.FeatureAngle, "Angle", DisplayName, m_nominal.Angle, m_actual.Angle, anglePlusTol, angleMinusTol, DisplayName);
 
 			formPlusTol = m_report.getForm().m_plusTol;
 			formMinusTol = m_report.getForm().m_minusTol;
-			Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, NCLiteCore.Utilities.PCDObjectTypes.FormCone, "ConeForm", DisplayName, 0.0, Utilities.GlobalUtility.ToInchUnit(FormError), formPlusTol, formMinusTol, DisplayName);
+			Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.FormCone, "ConeForm", DisplayName, 0.0, GlobalUtility.ToInchUnit(FormError), formPlusTol, formMinusTol, DisplayName);
 
 		}
 

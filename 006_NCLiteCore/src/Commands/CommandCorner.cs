@@ -350,7 +350,7 @@ public class CommandCorner:CommandFeature
 
             FeaturePlane clearancePlane = new FeaturePlane();
 
-			Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref clearancePlane);
+			Core.ProgramsManager.ClearancePlaneForCommand(this, ref clearancePlane);
 
 			// Only a strictly greater height fails; an equal height passes. For example, a
 			// required height of 11 against a plane at 10 sets ERROR, adds
@@ -372,7 +372,7 @@ public class CommandCorner:CommandFeature
         override public void SetLearnClearancePlane()
         {
             // Loads the plane configured for this command into m_clearancePlane first.
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref m_clearancePlane);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
 
 			// When no configured plane is in use, one is derived: the measured corner projected on
 			// the tip normal, plus three prehits. For example, normal (0,0,1), corner Z 5 and
@@ -709,7 +709,7 @@ public class CommandCorner:CommandFeature
         {
             // The copy comes from the programs manager with the same Type and tip; the as-cast
             // yields a CommandCorner.
-            CommandCorner clone = Core.get_ProgramsManager().CreateCommand(
+            CommandCorner clone = Core.ProgramsManager.CreateCommand(
                 Type,
                 false, 
                 false,

@@ -13,6 +13,7 @@ using Utilities;
 using NCLiteCore.MathRoutines;
 using NCLiteCore.Features;
 using GlobalResource;
+using LogFileOutput = Utilities.LogFileOutput;
 namespace NCLiteCore.Commands
 {
 	/// <summary>

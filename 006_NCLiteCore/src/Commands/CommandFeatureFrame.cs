@@ -10,7 +10,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using Kinematics;
 using NCLiteCore.ExecuteManager;
 using NCLiteCore.Features;
 using NCLiteCore.MathRoutines;
@@ -18,6 +17,7 @@ using GlobalResource;
 using Utilities;
 using Utilities.EventArgs;
 using Utilities.Kinematics;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Commands
 {

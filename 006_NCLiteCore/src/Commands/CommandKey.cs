@@ -16,8 +16,8 @@ using Utilities.LogFileOutput;
 using Utilities.EventArgs;
 using GlobalResource;
 using NCLiteCore.Features;
-using NCLiteCore.Exceptions;
 using NCLiteCore.MathRoutines;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Commands
 {

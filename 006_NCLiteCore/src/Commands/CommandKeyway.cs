@@ -13,7 +13,6 @@ using Utilities.LogFileOutput;
 using Utilities.EventArgs;
 using GlobalResource;
 using NCLiteCore.Features;
-using NCLiteCore.Exceptions;
 using NCLiteCore.MathRoutines;
 
 namespace NCLiteCore.Commands

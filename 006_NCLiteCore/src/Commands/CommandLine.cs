@@ -321,7 +321,7 @@ namespace NCLiteCore.Commands
             height = NCLiteCore.MathRoutines.NCMath.dot(3, feel, this.NominalMeasurePoint);
             height += m_tip.Diameter_Measured + m_motion.m_prehit;
             Features.FeaturePlane pln = new Features.FeaturePlane();
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref pln);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref pln);
             if (height > pln.Height)
             {
                 m_status = CommandStatus.PROBLEM_NOT_MEASURED;
@@ -339,7 +339,7 @@ namespace NCLiteCore.Commands
         public override void SetLearnClearancePlane()
         {
             // Use prehit distance
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref m_clearancePlane);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
             if (m_clearancePlane.ClearancePlaneUse == false)
             {
                 double[] feel = m_tip.NormalVector;
@@ -364,7 +364,7 @@ namespace NCLiteCore.Commands
         /// </summary>
         public override Command Clone()
         {
-            CommandFeature lClone = Core.get_ProgramsManager().CreateCommand(Type, false, false, m_tip) as CommandFeature;
+            CommandFeature lClone = Core.ProgramsManager.CreateCommand(Type, false, false, m_tip) as CommandFeature;
             CommandLine lSence = (CommandLine)lClone;
             CloneCommand(lClone);
             lSence.MeasureToRight = MeasureToRight;
@@ -925,31 +925,31 @@ namespace NCLiteCore.Commands
             Utilities.XMLUtilities.AddProperty(xmlDoc, xmlCommand, "ID", this.DisplayName);
 
             // Nominal and Actual points
-            Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, xmlCommand, "TheoCentroid", Utilities.GlobalUtility.ArrayToInchUnit(m_nominal.Position));
+            Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, xmlCommand, "TheoCentroid", GlobalUtility.ArrayToInchUnit(m_nominal.Position));
 			Utilities.XMLUtilities.CreateElementIJK(xmlDoc, xmlCommand, "TheoVector", m_nominal.Normal);
 
-			Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, xmlCommand, "MeasCentroid", Utilities.GlobalUtility.ArrayToInchUnit(m_actual.Position));
+			Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, xmlCommand, "MeasCentroid", GlobalUtility.ArrayToInchUnit(m_actual.Position));
 
 			// With the current overrides these checks always fail, so no X, Y or Z location
 			// outputs are written.
 			if (MeasuredUsableX())
 			{
                 Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.PCDOT_FEATURE_X, "X", this.DisplayName,
-					Utilities.GlobalUtility.ToInchUnit(m_nominal.Position[0]), Utilities.GlobalUtility.ToInchUnit(m_actual.Position[0]),
+					GlobalUtility.ToInchUnit(m_nominal.Position[0]), GlobalUtility.ToInchUnit(m_actual.Position[0]),
 					this.m_report.getX().m_plusTol, this.m_report.getX().m_minusTol, DisplayName);
 			}
 
 			if (MeasuredUsableY())
 			{
                 Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.PCDOT_FEATURE_Y, "Y", this.DisplayName,
-					Utilities.GlobalUtility.ToInchUnit(m_nominal.Position[1]), Utilities.GlobalUtility.ToInchUnit(m_actual.Position[1]),
+					GlobalUtility.ToInchUnit(m_nominal.Position[1]), GlobalUtility.ToInchUnit(m_actual.Position[1]),
 					this.m_report.getY().m_plusTol, this.m_report.getY().m_minusTol, DisplayName);
 			}
 
 			if (MeasuredUsableZ())
 			{
                 Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.PCDOT_FEATURE_Z, "Z", this.DisplayName,
-					Utilities.GlobalUtility.ToInchUnit(m_nominal.Position[2]), Utilities.GlobalUtility.ToInchUnit(m_actual.Position[2]),
+					GlobalUtility.ToInchUnit(m_nominal.Position[2]), GlobalUtility.ToInchUnit(m_actual.Position[2]),
 					this.m_report.getZ().m_plusTol, this.m_report.getZ().m_minusTol, DisplayName);
 			}
 
@@ -960,7 +960,7 @@ namespace NCLiteCore.Commands
 
             // Line Straightness
             Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.PCDOT_FEATUREFORMDISTANCEROUNDNESS_S, "Straightness", this.DisplayName, 
-				0.0, Utilities.GlobalUtility.ToInchUnit(this.FormError),
+				0.0, GlobalUtility.ToInchUnit(this.FormError),
                 m_report.getForm().m_plusTol, m_report.getForm().m_minusTol, DisplayName);    
 		}
 

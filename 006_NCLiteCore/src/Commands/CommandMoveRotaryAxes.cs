@@ -10,18 +10,13 @@
 using System;
 using System.Collections.Generic;
 using GlobalResource;
-using NCLiteCore.Devices;
 using NCLiteCore.ExecuteManager;
-using CtrlrInterface.Definitions;
 using Utilities;
 using Utilities.Kinematics;
 using Utilities.EventArgs;
-using Utilities.DataBoard;
 using Utilities.LogFileOutput;
-using Utilities.MiscUtils;
 using System.Xml;
 using NCLiteCore.Features;
-using NCLiteCore.MathRoutines.Matrix;
 using NCLiteCore.MathRoutines;
 using NCLiteCore.Commands.Move;
 

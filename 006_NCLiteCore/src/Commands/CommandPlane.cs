@@ -13,8 +13,6 @@ using GlobalResource;
 using NCLiteCore.Features;
 using NCLiteCore.MathRoutines;
 using Utilities;
-using Utilities.Reply;
-using NCLiteCore.Reply;
 
 namespace NCLiteCore.Commands
 {
@@ -511,7 +509,7 @@ namespace NCLiteCore.Commands
             // for the learned plane.
             double height = GetSafeHeight();
             FeaturePlane plane = new FeaturePlane();
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref plane);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref plane);
             if (height > plane.Height)
             {
                 this.m_status = CommandStatus.Error;
@@ -530,7 +528,7 @@ namespace NCLiteCore.Commands
         {
             // update for the latest size.
             // save whatever we had for the clearance plane.
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref this.m_clearancePlane);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref this.m_clearancePlane);
             if (!this.m_clearancePlane.ClearancePlaneUse)
             {
                 this.m_clearancePlane.Height = this.GetSafeHeight();
@@ -545,7 +543,7 @@ namespace NCLiteCore.Commands
         /// </summary>
         public override Command Clone()
         {
-            CommandFeature command = Core.get_ProgramsManager().CreateCommand(this.Type, false, false, this.m_tip) as CommandFeature;
+            CommandFeature command = Core.ProgramsManager.CreateCommand(this.Type, false, false, this.m_tip) as CommandFeature;
             CommandPlane plane = (CommandPlane)command;
             base.CloneCommand(command);
             plane.NominalMeasurePoint = this.NominalMeasurePoint;

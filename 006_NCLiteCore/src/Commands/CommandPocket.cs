@@ -15,12 +15,10 @@ using System.Xml;
 using System.Windows.Forms;
 using Utilities;
 using NCLiteCore.MathRoutines;
-using NCLiteCore.UI;
 using NCLiteCore.Features;
 using GlobalResource;
 using NCLiteCore;
 using NCLiteCore.Commands;
-using NCLiteCore.Commands.ManageCommand;
 
 #endregion
 
@@ -230,7 +228,7 @@ namespace NCLiteCore.Commands {
       double height = NCMath.dot(3, normVec, NominalMeasurePoint) + 
           (m_tip.Diameter_Measured + m_motion.m_prehit);
       FeaturePlane cPlane = new FeaturePlane();
-      Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref cPlane);
+      Core.ProgramsManager.ClearancePlaneForCommand(this, ref cPlane);
       // A safe height above the plane is fatal and puts the command in error. Example: a height of
       // 18 against a plane at 15 fails.
       if (height > cPlane.Height) {
@@ -244,7 +242,7 @@ namespace NCLiteCore.Commands {
     public override void SetLearnClearancePlane() {
       // Takes the program's clearance plane. If that plane is unused, a local one is made 3 ×
       // prehit above the nominal height along Z. Example: projection 10 and prehit 2 gives 16.
-      Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref m_clearancePlane);
+      Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
       if (m_clearancePlane.ClearancePlaneUse == false) {
         double[] normVec = m_tip.NormalVector;
         MachineToPart(false, normVec, ref normVec);
@@ -495,7 +493,7 @@ namespace NCLiteCore.Commands {
     public override NCLiteCore.Commands.Command Clone() {
       // Nominal values are always copied. Actual values are copied only once this command has
       // executed.
-      CommandFeature c = Core.get_ProgramsManager().CreateCommand(this.Type, false, false, m_tip) as CommandFeature;
+      CommandFeature c = Core.ProgramsManager.CreateCommand(this.Type, false, false, m_tip) as CommandFeature;
       this.CloneCommand(c);
       c.IDOD = this.IDOD;
       c.NominalMeasurePoint = this.NominalMeasurePoint;

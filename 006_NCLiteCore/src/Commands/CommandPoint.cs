@@ -46,7 +46,7 @@ namespace NCLiteCore.Commands
             // Both guide arrays hold exactly one entry, which InitGuideMessages fills, so it must
             // run after they are allocated.
             m_learningMessages = new string[1];
-            m_learnPointType = new NCLiteCore.Utilities.LearnPointType[1];
+            m_learnPointType = new Utilities.LearnPointType[1];
             InitGuideMessages();
         }
 
@@ -207,7 +207,7 @@ namespace NCLiteCore.Commands
             double actualHeight = MathRoutines.NCMath.dot(3, machineNormal, m_nominal.Position) + (m_tip.Radius_Measured + m_motion.m_prehit);
             Features.FeaturePlane clearancePlane = new Features.FeaturePlane();
 
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref clearancePlane);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref clearancePlane);
             if (actualHeight > clearancePlane.Height)
             {
                 m_status = Utilities.CommandStatus.FAILED;
@@ -219,7 +219,7 @@ namespace NCLiteCore.Commands
 
         public override void SetLearnClearancePlane()
         {
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref m_clearancePlane);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
             // Only manual-point learning keeps the clearance check on; guided learning turns it
             // off.
             if (Core.ManualPoints())
@@ -232,7 +232,7 @@ namespace NCLiteCore.Commands
 
         public override Command Clone()
         {
-            CommandFeature newFeature = Core.get_ProgramsManager().CreateCommand(this.Type, false, false, m_tip) as CommandFeature;
+            CommandFeature newFeature = Core.ProgramsManager.CreateCommand(this.Type, false, false, m_tip) as CommandFeature;
             CloneCommand(newFeature);
             newFeature.NominalMeasurePoint = NominalMeasurePoint;
             // The measured point is copied only once the command has executed, so a clone of a

@@ -11,8 +11,6 @@ using System;
 using System.Collections.Generic;
 using NCLiteCore.MathRoutines;
 using System.Windows.Forms;
-using NCLiteCore.Parameters;
-using NCLiteCore.Exec;
 
 namespace NCLiteCore.Commands
 {

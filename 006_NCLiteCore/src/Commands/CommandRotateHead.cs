@@ -4,19 +4,12 @@
  */
 using System;
 using NCLiteCore.Features;
-using NCLiteCore.Search;
-using NCLiteCore.MathRoutines.Matrix;
 using NCLiteCore.MathRoutines;
 using Utilities;
 using NCLiteCore.ExecuteManager;
 using Utilities.LogFileOutput;
 using GlobalResource;
-using NCLiteCore.API;
-using Utilities.DataBoard;
-using NCLiteCore.Devices;
-using CtrlrInterface.Definitions;
 using NCLiteCore.Commands.Move;
-using NCLiteCore.Commands.LearningKeyModel;
 using Utilities.Kinematics;
 
 namespace NCLiteCore.Commands

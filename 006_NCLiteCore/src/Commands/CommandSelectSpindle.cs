@@ -108,7 +108,7 @@ namespace NCLiteCore.Commands
 		public override bool BuildExecutionQueue(bool suspendAfter, bool finding)     
 		{
 			
-			NCLiteCore.Core.get_MachineManager().WriteActiveSpindleToMonitor (m_SpindleType);
+			NCLiteCore.Core.MachineManager.WriteActiveSpindleToMonitor (m_SpindleType);
 
 			m_status = CommandStatus.COMPLETE;
 
@@ -132,7 +132,7 @@ namespace NCLiteCore.Commands
 			CommandFeature selecSpindleCommand;
 
 			//Create the command of the approptiate type
-			selecSpindleCommand = Core.get_ProgramsManager().CreateCommand(Type, false, false, m_tip) as CommandFeature;
+			selecSpindleCommand = Core.ProgramsManager.CreateCommand(Type, false, false, m_tip) as CommandFeature;
 
 			selecSpindleCommand.SelectedSpindle = this.m_SpindleType;
 

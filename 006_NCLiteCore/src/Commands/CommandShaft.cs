@@ -16,12 +16,10 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Windows.Forms;
 using Utilities;
-using Utilities.Devices;
 using GlobalResource;
 using NCLiteCore.ExecuteManager;
 using NCLiteCore.MathRoutines;
 using NCLiteCore.Features;
-using NCLiteCore.DataManager;
 
 namespace NCLiteCore.Commands
 {

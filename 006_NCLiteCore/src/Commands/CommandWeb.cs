@@ -317,7 +317,7 @@ namespace NCLiteCore.Commands
 
             // get the clearance plane
             FeaturePlane cp = new FeaturePlane();
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref cp);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref cp);
 
             // check the height - if it is greater than the clearance plane height, return false
             if (height > cp.Height)
@@ -340,7 +340,7 @@ namespace NCLiteCore.Commands
         /// </summary>
         public override void SetLearnClearancePlane()
         {
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref m_clearancePlane);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
             if (m_clearancePlane.ClearancePlaneUse == false)
             {
                 double[] n = m_tip.NormalVector;
@@ -775,7 +775,7 @@ namespace NCLiteCore.Commands
             // A fresh command of the same type is created through the programs manager and
             // receives base data, nominals, report and common properties; measured values are
             // copied only if the command has run.
-            CommandFeature retVal = Core.get_ProgramsManager().CreateCommand(Type, false, false, m_tip) as CommandFeature;
+            CommandFeature retVal = Core.ProgramsManager.CreateCommand(Type, false, false, m_tip) as CommandFeature;
             // clone the base class
             CloneCommand(retVal);
 

@@ -28,8 +28,8 @@ namespace NCLiteCore.Commands
         /// These initializers read the raw global tolerances, but every constructor below assigns
         /// both tolerance fields again, so these values never survive construction.
         /// </summary>
-        public double m_plusTol = Core.get_GlobalManager().PlusTol;
-        public double m_minusTol = Core.get_GlobalManager().MinusTol;
+        public double m_plusTol = Core.GlobalManager.PlusTol;
+        public double m_minusTol = Core.GlobalManager.MinusTol;
         public double m_deviation;
         public double m_outoftol;
         public bool m_usedforcmd;
@@ -43,7 +43,7 @@ namespace NCLiteCore.Commands
         }
         public EvaluationStruct(ExpressionType type)
         {
-            GlobalManager g = Core.get_GlobalManager();
+            GlobalManager g = Core.GlobalManager;
             m_type = type;
             m_plusTol = Convert.ToDouble(g.FormatToleranceValue(g.PlusTol));
             m_minusTol = Convert.ToDouble(g.FormatToleranceValue(g.MinusTol));
@@ -55,7 +55,7 @@ namespace NCLiteCore.Commands
         /// </summary>
         public EvaluationStruct(ExpressionType type, double ptol, double mtol)
         {
-            GlobalManager g = Core.get_GlobalManager();
+            GlobalManager g = Core.GlobalManager;
             m_type = type;
             m_plusTol = Convert.ToDouble(g.FormatToleranceValue(ptol));
             m_minusTol = Convert.ToDouble(g.FormatToleranceValue(mtol));
@@ -134,21 +134,21 @@ namespace NCLiteCore.Commands
         /// perpendicularity, concentricity, runout and cylindricity are one-sided: plus tolerance
         /// from the global setting, minus tolerance 0.
         /// </summary>
-        private EvaluationStruct m_align = new EvaluationStruct(ExpressionType.ALIGN, Core.get_GlobalManager().PlusTol, 0.0);
+        private EvaluationStruct m_align = new EvaluationStruct(ExpressionType.ALIGN, Core.GlobalManager.PlusTol, 0.0);
         /// <summary>
         /// Built with the default constructor, so the distance type starts as EUCLIDEAN.
         /// </summary>
         private EvaluationStruct m_distance = new DistanceEvaluationStruct();
-        private EvaluationStruct m_position = new EvaluationStruct(ExpressionType.POSITION, Core.get_GlobalManager().PlusTol, 0.0);
-        private EvaluationStruct m_form = new EvaluationStruct(ExpressionType.FORM, Core.get_GlobalManager().PlusTol, 0.0);
-        private EvaluationStruct m_angletox = new EvaluationStruct(ExpressionType.ANGLETOX, Core.get_GlobalManager().PlusTol, 0.0);
-        private EvaluationStruct m_angletoy = new EvaluationStruct(ExpressionType.ANGLETOY, Core.get_GlobalManager().PlusTol, 0.0);
-        private EvaluationStruct m_angletoz = new EvaluationStruct(ExpressionType.ANGLETOZ, Core.get_GlobalManager().PlusTol, 0.0);
-        private EvaluationStruct m_parallelism = new EvaluationStruct(ExpressionType.PARALLELISM, Core.get_GlobalManager().PlusTol, 0.0);
-        private EvaluationStruct m_perpendicularity = new EvaluationStruct(ExpressionType.PERPENDICULARITY, Core.get_GlobalManager().PlusTol, 0.0);
-        private EvaluationStruct m_concentricity = new EvaluationStruct(ExpressionType.CONCENTRICITY, Core.get_GlobalManager().PlusTol, 0.0);
-        private EvaluationStruct m_runoutCenterline = new EvaluationStruct(ExpressionType.RUNOUTCENTERLINE, Core.get_GlobalManager().PlusTol, 0.0);
-        private EvaluationStruct m_cylindricity = new EvaluationStruct (ExpressionType.CYLINDRICITY, Core.get_GlobalManager().PlusTol, 0.0);
+        private EvaluationStruct m_position = new EvaluationStruct(ExpressionType.POSITION, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_form = new EvaluationStruct(ExpressionType.FORM, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_angletox = new EvaluationStruct(ExpressionType.ANGLETOX, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_angletoy = new EvaluationStruct(ExpressionType.ANGLETOY, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_angletoz = new EvaluationStruct(ExpressionType.ANGLETOZ, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_parallelism = new EvaluationStruct(ExpressionType.PARALLELISM, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_perpendicularity = new EvaluationStruct(ExpressionType.PERPENDICULARITY, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_concentricity = new EvaluationStruct(ExpressionType.CONCENTRICITY, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_runoutCenterline = new EvaluationStruct(ExpressionType.RUNOUTCENTERLINE, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_cylindricity = new EvaluationStruct (ExpressionType.CYLINDRICITY, Core.GlobalManager.PlusTol, 0.0);
 
         /// <summary>
         /// Every getter reads its reported flag from this list. The constructor that takes a list
@@ -383,8 +383,8 @@ namespace NCLiteCore.Commands
         /// </summary>
         public void ResetAngleToleranceDefaults()
         {
-            double minusTol = Core.get_GlobalManager().MinusTolAngle;
-            double plusTol = Core.get_GlobalManager().PlusTolAngle;
+            double minusTol = Core.GlobalManager.MinusTolAngle;
+            double plusTol = Core.GlobalManager.PlusTolAngle;
 
             m_angle.m_minusTol = minusTol;
             m_angle.m_plusTol = plusTol;
@@ -521,7 +521,7 @@ namespace NCLiteCore.Commands
         /// </summary>
         public void applyISOTolerance(bool isHole)
         {
-            GlobalManager globals = Core.get_GlobalManager();
+            GlobalManager globals = Core.GlobalManager;
             double es, ei;
             getISOTolerance(isHole, out es, out ei);
             m_d.m_plusTol = Convert.ToDouble(globals.FormatToleranceValue(es));

@@ -10,14 +10,13 @@
  * XML node.
  */
 using System;
-using NCLiteCore.Stats;
 using NCLiteCore.Features;
 using NCLiteCore.MathRoutines;
 using Utilities;
 using Utilities.LogFileOutput;
 using System.Collections.Generic;
-using NCLiteCore.Motion;
 using GlobalResource;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Commands
 {
@@ -87,9 +86,9 @@ namespace NCLiteCore.Commands
 
 				int		retPocketNumberTool1	= -1;
 
-				Core.get_MachineManager().GetCurrentTool(ref retPocketNumberTool1);
+				Core.MachineManager.GetCurrentTool(ref retPocketNumberTool1);
 
-				if ( retPocketNumberTool1 == Core.get_TipManager().PocketNumber)
+				if ( retPocketNumberTool1 == Core.TipManager.PocketNumber)
 				{
 					retValue = true;	
 				}
@@ -155,8 +154,8 @@ namespace NCLiteCore.Commands
 					m_status = CommandStatus.CST_READY_TO_ACCEPT;
 
 					// save default probe name since it's used for saving recent used probe
-					Core.get_DefaultSetting().LastUsedProbeFileName = Core.get_TipManager().FileName;
-					Core.get_DefaultSetting().SaveDefaultProbe();
+					Core.DefaultSetting.LastUsedProbeFileName = Core.TipManager.FileName;
+					Core.DefaultSetting.SaveDefaultProbe();
 
 					return true;
 				}
@@ -169,11 +168,11 @@ namespace NCLiteCore.Commands
 			}
 
 			public override
-				NCLiteCore.Command Clone()
+				Command Clone()
 			{
 				// The command is created with a null tip. Assigning ProbeObject afterwards sets
 				// the clone's tip and makes the clone refer to the same probe object.
-				CommandSelectProbe	cmd	= Core.get_ProgramsManager().CreateCommand(Type, false, false, null) as CommandSelectProbe;
+				CommandSelectProbe	cmd	= Core.ProgramsManager.CreateCommand(Type, false, false, null) as CommandSelectProbe;
 
 				cmd.ProbeObject = m_probeObj;
 
@@ -215,7 +214,7 @@ namespace NCLiteCore.Commands
 					probeFileName = probeFileName.Replace(".prb",".cal");
 
 				// load probe from DataFiles folder
-				m_probeObj = Core.get_TipManager();
+				m_probeObj = Core.TipManager;
 
 				// A failed load only writes a message to the console. The command still keeps the
 				// probe manager and takes its default tip.
@@ -312,7 +311,7 @@ namespace NCLiteCore.Commands
             {
 				m_status = CommandStatus.CST_EXECUTING;
 		
-				Core.get_MachineManager().GetMachineWorkOffset(m_workOffset.gName, ref m_workOffset.gAxes);
+				Core.MachineManager.GetMachineWorkOffset(m_workOffset.gName, ref m_workOffset.gAxes);
 
                 m_learningStep = step;
                 m_status = CommandStatus.CST_EXECUTING;
@@ -406,11 +405,11 @@ namespace NCLiteCore.Commands
             }
 
             public override
-            NCLiteCore.Command Clone()
+            Command Clone()
             {
                 // Only the offset name is copied. The clone's axes are read from the machine the
                 // next time Learn runs.
-                ProgramsManager prgManger = Core.get_ProgramsManager();
+                ProgramsManager prgManger = Core.ProgramsManager;
                 CommandFeature cmd = prgManger.CreateCommand(Type, false, false, m_tip) as CommandFeature;
                 cmd.WorkOffset.gName   = m_workOffset.gName;
 
@@ -494,7 +493,7 @@ namespace NCLiteCore.Commands
             m_learnPointType = new LearnPointType[1];
             m_learningMessages[0] = StringRes.MSG_SPHERE_POSITION_TOP;
             m_learnPointType[0] = LearnPointType.LPT_PLANE;
-            m_searchDistance = Core.get_GlobalManager().SearchDistance;
+            m_searchDistance = Core.GlobalManager.SearchDistance;
          }
   
          /// <summary>
@@ -596,7 +595,7 @@ namespace NCLiteCore.Commands
           
 		    dist += m_nominal.Radius + m_tip.Radius_Measured + m_motion.m_prehit;
             FeaturePlane   tPlane = new FeaturePlane();
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref tPlane);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref tPlane);
 		    
 			if (tPlane.ClearancePlaneUse && dist > tPlane.Height)
             {
@@ -611,7 +610,7 @@ namespace NCLiteCore.Commands
 		 void SetLearnClearancePlane()
 	     {
             // The plane set for this command in the program is copied into m_clearancePlane.
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref m_clearancePlane);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
             
 			// When the program plane is not in use, the height is the top point projected on the
 			// tip normal plus the prehit. Example: normal (0,0,1), top z 40 and prehit 2 give 42.
@@ -995,9 +994,9 @@ namespace NCLiteCore.Commands
 		}
 
          public override
-         NCLiteCore.Command Clone()
+         Command Clone()
          {
-            ProgramsManager prgManger = Core.get_ProgramsManager();
+            ProgramsManager prgManger = Core.ProgramsManager;
             CommandFeature cmd = prgManger.CreateCommand(Type, false, false, m_tip) as CommandFeature;
             
 			CloneCommand(cmd);

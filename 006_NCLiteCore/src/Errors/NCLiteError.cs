@@ -8,7 +8,6 @@ using System;
 namespace NCLiteCore.Errors
 {
 	using System.Windows.Forms;
-	using NCLiteCore.Core;
 	using Utilities;
 	using Utilities.CommandDef;
 

@@ -14,7 +14,7 @@ using System.Collections;
 
 namespace NCLiteCore.ExecuteManager
 {
-	using Core;
+	using ObjectExecutionCompletedHandler = NCLiteCore.Core.ObjectExecutionCompletedHandler;
 	using System.Threading;
 	using Utilities;
 	using Utilities.LogFileOutput;

@@ -13,7 +13,7 @@ namespace NCLiteCore.ISO_TOL
 	/// The class is static and has no fields. The lookup method below is its only member, so no
 	/// instance, setup call or call order is needed before using it.
 	/// </summary>
-	public static class ISOTolerance
+	public static partial class ISOTolerance
 	{
 		/// <summary>
 		/// ISO-Toleranzberechnung

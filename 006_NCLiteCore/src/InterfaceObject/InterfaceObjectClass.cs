@@ -15,9 +15,7 @@ using Utilities;
 using Utilities.Kinematics;
 using Utilities.CommandDef;
 using Utilities.MachineDefinition;
-using NCLiteCore.Resources;
 using NCLiteCore.MathRoutines;
-using NCLiteCore.InterfaceClass;
 using Utilities.LogFileOutput;
 
 
@@ -224,7 +222,7 @@ namespace NCLiteCore.InterfaceObject
 
                 // This stores the reported angles as it read them, before AdjustReturnPoint runs.
                 // A later MoveWristInterfaceObject starts from these values.
-                Core.get_GlobalManager().LastCommandedAngles=result_axes.ABC;
+                Core.GlobalManager.LastCommandedAngles=result_axes.ABC;
 
                 AdjustReturnPoint();
 
@@ -289,7 +287,7 @@ namespace NCLiteCore.InterfaceObject
             m_wristAngle = tip.AngleLocation;
             // A negative index means there is no wrist axis, and CheckWristAngleChanged then
             // always reports no change.
-            m_wristIndex = Core.get_MachineManager().GetWristAxisIndex(); 
+            m_wristIndex = Core.MachineManager.GetWristAxisIndex(); 
         }
 
         public override ErrorCode Execute()
@@ -315,7 +313,7 @@ namespace NCLiteCore.InterfaceObject
                 return false;
 
             MachineAxes axes = new MachineAxes();
-            Core.get_MachineManager().GetCounters(ref axes);
+            Core.MachineManager.GetCounters(ref axes);
 
             double newAngle = axes.ABC[m_wristIndex];
 
@@ -367,7 +365,7 @@ namespace NCLiteCore.InterfaceObject
                     return retEcd;
                 }
 
-                Core.get_GlobalManager().LastCommandedAngles = result_axes.ABC;
+                Core.GlobalManager.LastCommandedAngles = result_axes.ABC;
 
                 AdjustReturnPoint();
                 m_objectStatus = InterfaceObjectStatus.Complete;
@@ -443,7 +441,7 @@ namespace NCLiteCore.InterfaceObject
             if (retEcd == ErrorCode.Success)
             {
                 double[] axes = new double[3];
-                GlobalManager gblMgr = Core.get_GlobalManager();
+                GlobalManager gblMgr = Core.GlobalManager;
                 
                 axes = gblMgr.LastCommandedAngles;
 

@@ -15,6 +15,7 @@ using System.Xml;
 using System.IO;
 using GlobalResource;
 using Utilities;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.ReportAxesManager
 {

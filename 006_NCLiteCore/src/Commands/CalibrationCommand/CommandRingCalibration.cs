@@ -9,7 +9,6 @@
  * tip's ring calibration.
  */
 using NCLiteCore.ExecuteManager;
-using NCLiteCore.ExecuteTasks;
 using GlobalResource;
 using NCLiteCore.Features;
 using NCLiteCore.MathRoutines;

@@ -13,7 +13,6 @@ using System.Xml.Serialization;
 
 
 using Utilities;
-using Utilities.MathRoutines;
 using Utilities.LogFileOutput;
 using NCLiteCore.MathRoutines;
 using GlobalResource;

@@ -14,7 +14,6 @@ using Utilities;
 using GlobalResource;
 using NCLiteCore.MathRoutines;
 using NCLiteCore.Features;
-using NCLiteCore.Sequencing;
 
 namespace NCLiteCore.Commands.ConstructedFeature
 {

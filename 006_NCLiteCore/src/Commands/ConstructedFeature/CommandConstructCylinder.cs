@@ -451,7 +451,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             double[] nominalValues = this.NominalReportPoint;
             double[] actualValues = this.ActualReportPoint;
 
-            NCLiteCore.Features.EvaluationStruct eval = m_report.getX();
+            EvaluationStruct eval = m_report.getX();
             EvaluateParameter(ref eval, nominalValues[0], actualValues[0], true); //can be tested for FaceOri
 
             eval = m_report.getY();

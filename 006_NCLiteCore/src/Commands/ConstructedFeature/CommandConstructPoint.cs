@@ -12,7 +12,6 @@ using System;
 using System.Xml;
 using Utilities;
 using NCLiteCore.Features;
-using Core.PointsRoutines;
 using NCLiteCore.MathRoutines;
 
 using GlobalResource;

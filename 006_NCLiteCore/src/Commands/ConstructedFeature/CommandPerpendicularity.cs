@@ -71,7 +71,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         /// Constructor. Simple set to default value.
         /// </summary>
         /// <param name="commandID"></param>
-        public CommandPerpendicularity(Int32 commandID, Utilities.TipObject tip)
+        public CommandPerpendicularity(Int32 commandID, TipObject tip)
             : base(commandID, tip)
         {
             // The nominal angle defaults to 90, so perpendicularity is the deviation from a right
@@ -321,7 +321,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             // evaluated as nominal against actual.
             base.BuildReportParameters();
 
-            NCLiteCore.Features.EvaluationStruct eval = m_report.getAngle();
+            EvaluationStruct eval = m_report.getAngle();
                         
             EvaluateParameter(ref eval, this.m_NominalangleBetween, this.m_ActualangleBetween, true);
 

@@ -18,7 +18,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         protected ExecuteManagerClass m_executeManager;
         protected ExecuteList m_executeList = new ExecuteList(0);
 
-        public ConstructCommandFeature(ref ExecuteManagerClass executeManager, Int32 commandID, Utilities.TipObject tip)
+        public ConstructCommandFeature(ref ExecuteManagerClass executeManager, Int32 commandID, TipObject tip)
             :base(commandID, tip)
         {
             // Keeps the caller's manager reference.

@@ -14,7 +14,6 @@ using Utilities;
 using Utilities.Kinematics;
 using GlobalResource;
 using NCLiteCore.MathRoutines;
-using Kinematics;
 
 namespace NCLiteCore.Commands.FindSphereTool
 {

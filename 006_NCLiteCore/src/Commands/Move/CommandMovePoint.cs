@@ -15,9 +15,6 @@ using Utilities.Kinematics;
 using NCLiteCore.Features;
 using NCLiteCore.MathRoutines;
 using NCLiteCore.ExecuteManager;
-using Utilities.DialogUserControl;
-using Utilities.TipClasses;
-using NCLiteCore.Data;
 
 namespace NCLiteCore.Commands.Move
 {

@@ -17,10 +17,7 @@ using Utilities.Kinematics;
 using NCLiteCore.Features;
 using NCLiteCore.MathRoutines;
 using NCLiteCore.ExecuteManager;
-using Utilities.DialogUserControl;
-using Utilities.TipClasses;
 using System.Collections.Generic;
-using NCLiteCore.Data;
 
 namespace NCLiteCore.Commands.Move
 {

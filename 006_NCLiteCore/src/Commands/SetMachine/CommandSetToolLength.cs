@@ -12,7 +12,6 @@ namespace NCLiteCore.Commands.SetMachine
     using Utilities;
     using Utilities.Kinematics;
     using Utilities.LogFileOutput;
-    using Utilities.Math;
 
     using NCLiteCore.ExecuteManager;
 

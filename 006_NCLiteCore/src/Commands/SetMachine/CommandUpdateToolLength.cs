@@ -15,10 +15,8 @@ using Utilities;
 using Utilities.SupportInterface;
 using NCLiteCore.Commands;
 using NCLiteCore.Machine;
-using NCLiteCore.Communications;
 using NCLiteCore.Machine.ToolOffset;
 using NCLiteCore.Commands.ConstructedFeature;
-using NCLiteCore.Machine.ToolOffset.Implementation;
 
 namespace NCLiteCore.Commands.SetMachine
 {

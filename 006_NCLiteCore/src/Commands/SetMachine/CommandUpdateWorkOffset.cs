@@ -14,7 +14,6 @@ namespace NCLiteCore.Commands.SetMachine
     using System.Collections.Generic;
     using System.Xml;
 
-    using Kinematics;
     using Utilities;
     using Utilities.Kinematics;
     using Utilities.LogFileOutput;

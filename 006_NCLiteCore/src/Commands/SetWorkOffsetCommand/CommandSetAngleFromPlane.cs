@@ -11,8 +11,7 @@ using System;
 using NCLiteCore.MathRoutines;
 using Utilities;
 using Utilities.Kinematics;
-using Kinematics;
-using Database;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Commands.SetWorkOffsetCommand
 {

@@ -14,6 +14,7 @@ using Utilities.LogFileOutput;
 using NCLiteCore.MathRoutines;
 using Utilities.Kinematics;
 using GlobalResource;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Commands.SetWorkOffsetCommand
 {

@@ -10,11 +10,8 @@
 using System;
 using GlobalResource;
 using Utilities;
-using NCLiteCore.Command;
 using NCLiteCore.ExecuteManager;
 using NCLiteCore.MathRoutines;
-using NCLiteCore.ProgramManager;
-using NCLiteCore.Connection;
 
 
 namespace NCLiteCore.Commands.SetWorkOffsetCommand

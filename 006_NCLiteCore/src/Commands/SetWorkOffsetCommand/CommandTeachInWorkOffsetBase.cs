@@ -12,8 +12,6 @@ using Utilities;
 using GlobalResource;
 using NCLiteCore.ExecuteManager;
 using NCLiteCore.MathRoutines;
-using Utilities.Compensation;
-using NCLiteCore.EventMgr;
 
 namespace NCLiteCore.Commands.SetWorkOffsetCommand
 {

@@ -7,15 +7,11 @@
  */
 using System;
 using Utilities;
-using Utilities.Compensation;
 using GlobalResource;
-using ComponentInterface;
 using NCLiteCore.ExecuteManager;
 using NCLiteCore.MathRoutines;
-using NCLiteCore.Pipes;
-using NCLiteCore.ProbeBoxInfo;
 using NCLiteCore.Commands.SetWorkOffsetCommand;
-using Kinematics;
+using Utilities.Kinematics;
 
 namespace NCLiteCore.Commands.TeachIn
 {

@@ -15,6 +15,7 @@ using NCLiteCore.Commands.CalibrationCommand;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using NCLiteCore.Stastistics;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Schema.Table
 {
