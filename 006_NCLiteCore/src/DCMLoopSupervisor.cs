@@ -152,7 +152,7 @@ namespace NCLiteCore
                 _StartDCMMode = false;
 
                 // Reset variable _ncstatus
-                SetStatusToControl(SlaveState.none);
+                SetStatusToControl(SlaveState.NONE);
 
                 // Clear machine state which is saved in MachineManager.
                 Core.MachineManager.SetSlaveMode(false);
@@ -261,7 +261,7 @@ namespace NCLiteCore
                         executeProgramName = GetProgramFullName(executeProgramName);
 
                         // Reset variable _ncstatus
-                        SetStatusToControl(SlaveState.none);
+                        SetStatusToControl(SlaveState.NONE);
 
                         // Load DCM program
                         string programFullPath = NCGUtility.PublicDocPath + ConstantDef.PCD_FILE_FOLDER + executeProgramName;

@@ -362,7 +362,7 @@ namespace NCLiteCore
                         return false;
 
 
-                    if (type != CalType.None)
+                    if (type != CalType.NONE)
                     {
                         XmlElement calSet = null;
                         XmlElement calElem;
@@ -428,7 +428,7 @@ namespace NCLiteCore
                                     xmlDoc.GetElementValue(calData, "TableCenter", "Value", ref m_calTableCenter);
                                     xmlDoc.GetElementValue(calData, "TableVector", "Value", ref m_calTableVector);
                                     break;
-                                case CalType.RotaryAxis:
+                                case CalType.RotaryTable:
                                     String str;
                                     xmlDoc.GetElementValue(calData, "AxisID", "Value", out str);
                                     // The axis name is parsed first and replaces m_axId, which
@@ -497,7 +497,7 @@ namespace NCLiteCore
                     }
 
 
-                    if (type != CalType.None)
+                    if (type != CalType.NONE)
                     {
                         XmlElement calElem;
                         if (!ReadDefaultProbe(Core.GlobalManager.SaveSpindleType, xmlDoc, out calElem))
@@ -546,7 +546,7 @@ namespace NCLiteCore
                                 xmlDoc.ReplaceElementAttribute(calData, "TableCenter", "Value", m_calTableCenter, 3);
                                 xmlDoc.ReplaceElementAttribute(calData, "TableVector", "Value", m_calTableVector, 3);
                                 break;
-                            case CalType.RotaryAxis:
+                            case CalType.RotaryTable:
                                 // The axis is stored by enum name, matching the Enum.Parse in
                                 // LoadCalDefault.
                                 xmlDoc.ReplaceElementAttribute(calData, "AxisID", "Value", m_axId.ToString());

@@ -161,7 +161,7 @@ namespace NCLiteCore {
         private double[] _commandedAngles = new double[3];
         private Utilities.eSpindleType _spindleType;
         #region Counter Parameter
-        private Utilities.CounterDisplayMode _machine = CounterDisplayMode.MachineWithOutTool;
+        private Utilities.CounterDisplayMode _machine = CounterDisplayMode.NoToolLength;
         private Utilities.CounterDisplayMode _workoffset;
         /// <summary>
         /// Holds three default entries from initCounterSetup, one per coordinate type. LoadSetup
@@ -214,7 +214,7 @@ namespace NCLiteCore {
         /// Only read through DefaultFace. Nothing in the class assigns it, and SetDefaultFace
         /// leaves it untouched.
         /// </summary>
-        private MeasurementFace m_defaultface = MeasurementFace.TopZpos;
+        private MeasurementFace m_defaultface = MeasurementFace.ZPlus;
         #endregion
 
         /// <summary>
@@ -248,10 +248,10 @@ namespace NCLiteCore {
             _searchDistance = 30.0;
             // FormatValue with LIMIT_TO_POSITION multiplies by NCGUtility.INCHTOMM when
             // Core.GlobalManager's unit is Inch, and returns the speed unchanged otherwise.
-            _TraverseFeedRate = Core.GlobalManager.FormatValue(machineDef.TraverseSpeed, ConvertType.LIMIT_TO_POSITION);
-            _RotationSpeed = Core.GlobalManager.FormatValue(machineDef.RotarySpeed, ConvertType.LIMIT_TO_POSITION);
+            _TraverseFeedRate = Core.GlobalManager.FormatValue(machineDef.TraverseSpeed, ConvertType.SizePos);
+            _RotationSpeed = Core.GlobalManager.FormatValue(machineDef.RotarySpeed, ConvertType.SizePos);
             // Both the finding rate and the probing rate start from the machine's probing speed.
-            _FindingFeedRate = _ProbingFeedRate = Core.GlobalManager.FormatValue(machineDef.ProbingSpeed, ConvertType.LIMIT_TO_POSITION);
+            _FindingFeedRate = _ProbingFeedRate = Core.GlobalManager.FormatValue(machineDef.ProbingSpeed, ConvertType.SizePos);
             _PreHit = 5.0;
             _SpherePreHit = 3.0;
             this.MachineName = machineDef.MachineName;
@@ -274,12 +274,12 @@ namespace NCLiteCore {
             // Every face starts with its natural alignment, which is the standard layout. The
             // first-alignment entry changes only when FirstAlignFace itself is passed to
             // SetupWorkFaceOrientation, because ReverseFace never returns it.
-            m_WorkFaceIconMap[0] = new WorkFaceDef(MeasurementFace.RightXpos, FaceAlign.RightAlign);
-            m_WorkFaceIconMap[1] = new WorkFaceDef(MeasurementFace.LeftXneg, FaceAlign.LeftAlign);
-            m_WorkFaceIconMap[2] = new WorkFaceDef(MeasurementFace.BackYneg, FaceAlign.BackAlign);
-            m_WorkFaceIconMap[3] = new WorkFaceDef(MeasurementFace.FrontYpos, FaceAlign.FrontAlign);
-            m_WorkFaceIconMap[4] = new WorkFaceDef(MeasurementFace.TopZpos, FaceAlign.TopAlign);
-            m_WorkFaceIconMap[5] = new WorkFaceDef(MeasurementFace.BottomZneg, FaceAlign.BottomAlign);
+            m_WorkFaceIconMap[0] = new WorkFaceDef(MeasurementFace.XPlus, FaceAlign.Right);
+            m_WorkFaceIconMap[1] = new WorkFaceDef(MeasurementFace.XMinus, FaceAlign.Left);
+            m_WorkFaceIconMap[2] = new WorkFaceDef(MeasurementFace.YMinus, FaceAlign.Back);
+            m_WorkFaceIconMap[3] = new WorkFaceDef(MeasurementFace.YPlus, FaceAlign.Front);
+            m_WorkFaceIconMap[4] = new WorkFaceDef(MeasurementFace.ZPlus, FaceAlign.Top);
+            m_WorkFaceIconMap[5] = new WorkFaceDef(MeasurementFace.ZMinus, FaceAlign.Bottom);
             m_WorkFaceIconMap[6] = new WorkFaceDef(MeasurementFace.FirstAlignFace, FaceAlign.FirstAlign);
 
             // The counter layouts are reset here as well, so any layout loaded earlier is lost if
@@ -305,13 +305,13 @@ namespace NCLiteCore {
         /// </summary>
         private void initCounterSetup() {
             Utilities.structCounterSetup obj = new Utilities.structCounterSetup();
-            obj.coordType = eCoordinateType.MCS;
-            obj.dispMode = CounterDisplayMode.MachineWithOutTool;
+            obj.coordType = eCoordinateType.Machine;
+            obj.dispMode = CounterDisplayMode.NoToolLength;
             this.m_counterSetup[0] = obj;
 
             obj = new Utilities.structCounterSetup();
-            obj.coordType = eCoordinateType.WCS;
-            obj.dispMode = CounterDisplayMode.MachineWithTool;
+            obj.coordType = eCoordinateType.WorkOffset;
+            obj.dispMode = CounterDisplayMode.AlwaysToolLength;
             this.m_counterSetup[1] = obj;
 
             obj = new Utilities.structCounterSetup();
@@ -324,11 +324,11 @@ namespace NCLiteCore {
             if (GlobalUtility.IsTwoByTwoCoordinateCounterSupported()) {
                 obj2.leftCoord = eCoordinateType.DUAL_LEFT_TOP;
                 obj2.rightCoord = eCoordinateType.DUAL_RIGHT_TOP;
-                obj2.bottomleftCoord = eCoordinateType.MCS; ;
+                obj2.bottomleftCoord = eCoordinateType.Machine; ;
                 obj2.bottomrightCoord = eCoordinateType.WPS;
             } else {
-                obj2.leftCoord = eCoordinateType.WCS;
-                obj2.rightCoord = eCoordinateType.MCS;
+                obj2.leftCoord = eCoordinateType.WorkOffset;
+                obj2.rightCoord = eCoordinateType.Machine;
             }
             m_counterView[0] = obj2;
             obj2 = new Utilities.structCounterView();
@@ -336,17 +336,17 @@ namespace NCLiteCore {
             if (GlobalUtility.IsTwoByTwoCoordinateCounterSupported()) {
                 obj2.leftCoord = eCoordinateType.DUAL_LEFT_TOP;
                 obj2.rightCoord = eCoordinateType.DUAL_RIGHT_TOP;
-                obj2.bottomleftCoord = eCoordinateType.MCS;
+                obj2.bottomleftCoord = eCoordinateType.Machine;
                 obj2.bottomrightCoord = eCoordinateType.WPS;
             } else {
-                obj2.leftCoord = eCoordinateType.WCS;
-                obj2.rightCoord = eCoordinateType.MCS;
+                obj2.leftCoord = eCoordinateType.WorkOffset;
+                obj2.rightCoord = eCoordinateType.Machine;
             }
             m_counterView[1] = obj2;
             obj2 = new Utilities.structCounterView();
             obj2.counterView = eView.VIEW_DUAL;
-            obj2.leftCoord = eCoordinateType.WCS;
-            obj2.rightCoord = eCoordinateType.MCS;
+            obj2.leftCoord = eCoordinateType.WorkOffset;
+            obj2.rightCoord = eCoordinateType.Machine;
             m_counterView[2] = obj2;
         }
 
@@ -369,9 +369,9 @@ namespace NCLiteCore {
         /// display mode. Any type without a matching entry falls back to MachineWithOutTool.
         /// </summary>
         public CounterDisplayMode get_CoordDispMode(Utilities.eCoordinateType ect) {
-            CounterDisplayMode dispMode = CounterDisplayMode.MachineWithOutTool;
+            CounterDisplayMode dispMode = CounterDisplayMode.NoToolLength;
             if (ect == eCoordinateType.DUAL_LEFT_TOP)
-                ect = eCoordinateType.WCS;
+                ect = eCoordinateType.WorkOffset;
             for (int i = 0; i < this.m_counterSetup.Length; i++) {
                 structCounterSetup obj = this.m_counterSetup[i];
                 if (obj.coordType == ect) {
@@ -445,7 +445,7 @@ namespace NCLiteCore {
         /// gives TopAlign.
         /// </summary>
         public FaceAlign GetWorkFaceAlign(MeasurementFace face) {
-            FaceAlign align = FaceAlign.TopAlign;
+            FaceAlign align = FaceAlign.Top;
             foreach (WorkFaceDef workFace in m_WorkFaceIconMap) {
                 if (workFace.Face == face) {
                     align = workFace.Align;
@@ -464,19 +464,19 @@ namespace NCLiteCore {
         private double[] GetVector(MeasurementFace face, FaceAlign ori) {
             double[] vec = new double[3];
             double y = 1.0;
-            if ((ori != FaceAlign.TopAlign) ||
-                (ori != FaceAlign.RightAlign) ||
-                (ori != FaceAlign.BackAlign)) {//negative
+            if ((ori != FaceAlign.Top) ||
+                (ori != FaceAlign.Right) ||
+                (ori != FaceAlign.Back)) {//negative
                 y = -1.0;
             }
-            if ((face == MeasurementFace.LeftXneg) || (face == MeasurementFace.RightXpos)) {
-                int i = ((int)face >= (int)MeasurementFace.LeftXneg) ? -1 : 1;
+            if ((face == MeasurementFace.XMinus) || (face == MeasurementFace.XPlus)) {
+                int i = ((int)face >= (int)MeasurementFace.XMinus) ? -1 : 1;
                 vec = new double[3] { y * i, 0.0, 0.0 };
-            } else if ((face == MeasurementFace.FrontYpos) || (face == MeasurementFace.BackYneg)) {
-                int i = ((int)face >= (int)MeasurementFace.LeftXneg) ? -1 : 1;
+            } else if ((face == MeasurementFace.YPlus) || (face == MeasurementFace.YMinus)) {
+                int i = ((int)face >= (int)MeasurementFace.XMinus) ? -1 : 1;
                 vec = new double[3] { 0.0, y * i, 0.0 };
-            } else if ((face == MeasurementFace.BottomZneg) || (face == MeasurementFace.TopZpos)) {
-                int i = ((int)face >= (int)MeasurementFace.LeftXneg) ? -1 : 1;
+            } else if ((face == MeasurementFace.ZMinus) || (face == MeasurementFace.ZPlus)) {
+                int i = ((int)face >= (int)MeasurementFace.XMinus) ? -1 : 1;
                 vec = new double[3] { 0.0, 0.0, y * i };
             }
 
@@ -490,9 +490,9 @@ namespace NCLiteCore {
         /// returns false.
         /// </summary>
         public bool IsRightHandCoordinate(MeasurementFace oriTop, MeasurementFace oriFront, MeasurementFace oriRight) {
-            double[] rightPlane = GetVector(oriRight, FaceAlign.RightAlign);
-            double[] frontPlane = GetVector(oriFront, FaceAlign.FrontAlign);
-            double[] topPlane = GetVector(oriTop, FaceAlign.TopAlign);
+            double[] rightPlane = GetVector(oriRight, FaceAlign.Right);
+            double[] frontPlane = GetVector(oriFront, FaceAlign.Front);
+            double[] topPlane = GetVector(oriTop, FaceAlign.Top);
             double[] temppPln = new double[3];
 
             NCMath.cross(rightPlane, frontPlane, ref temppPln);
@@ -511,15 +511,15 @@ namespace NCLiteCore {
         public void GetWorkFaceOrientation(out MeasurementFace oriTop, out MeasurementFace oriFront, out MeasurementFace oriRight) {
             // The standard layout is the fallback for any role that no map entry holds. When
             // several entries share a role, the last one in map order wins.
-            oriTop = MeasurementFace.TopZpos;
-            oriFront = MeasurementFace.FrontYpos;
-            oriRight = MeasurementFace.RightXpos;
+            oriTop = MeasurementFace.ZPlus;
+            oriFront = MeasurementFace.YPlus;
+            oriRight = MeasurementFace.XPlus;
             foreach (WorkFaceDef workFace in m_WorkFaceIconMap) {
-                if (workFace.Align == FaceAlign.TopAlign) {
+                if (workFace.Align == FaceAlign.Top) {
                     oriTop = workFace.Face;
-                } else if (workFace.Align == FaceAlign.FrontAlign) {
+                } else if (workFace.Align == FaceAlign.Front) {
                     oriFront = workFace.Face;
-                } else if (workFace.Align == FaceAlign.RightAlign) {
+                } else if (workFace.Align == FaceAlign.Right) {
                     oriRight = workFace.Face;
                 }
             }
@@ -540,17 +540,17 @@ namespace NCLiteCore {
             // front and right.
             foreach (WorkFaceDef workFace in m_WorkFaceIconMap) {
                 if (workFace.Face == oriTop) {
-                    workFace.Align = FaceAlign.TopAlign;
+                    workFace.Align = FaceAlign.Top;
                     MeasurementFace targetFace = ReverseFace(workFace.Face);
-                    SetFaceAlign(targetFace, FaceAlign.BottomAlign);
+                    SetFaceAlign(targetFace, FaceAlign.Bottom);
                 } else if (workFace.Face == oriFront) {
-                    workFace.Align = FaceAlign.FrontAlign;
+                    workFace.Align = FaceAlign.Front;
                     MeasurementFace targetFace = ReverseFace(workFace.Face);
-                    SetFaceAlign(targetFace, FaceAlign.BackAlign);
+                    SetFaceAlign(targetFace, FaceAlign.Back);
                 } else if (workFace.Face == oriRight) {
-                    workFace.Align = FaceAlign.RightAlign;
+                    workFace.Align = FaceAlign.Right;
                     MeasurementFace targetFace = ReverseFace(workFace.Face);
-                    SetFaceAlign(targetFace, FaceAlign.LeftAlign);
+                    SetFaceAlign(targetFace, FaceAlign.Left);
                 }
             }
         }
@@ -560,25 +560,25 @@ namespace NCLiteCore {
         /// opposite and maps to TopZpos.
         /// </summary>
         public MeasurementFace ReverseFace(MeasurementFace face) {
-            MeasurementFace rev = MeasurementFace.TopZpos;
+            MeasurementFace rev = MeasurementFace.ZPlus;
             switch (face) {
-                case MeasurementFace.RightXpos:
-                    rev = MeasurementFace.LeftXneg;
+                case MeasurementFace.XPlus:
+                    rev = MeasurementFace.XMinus;
                     break;
-                case MeasurementFace.LeftXneg:
-                    rev = MeasurementFace.RightXpos;
+                case MeasurementFace.XMinus:
+                    rev = MeasurementFace.XPlus;
                     break;
-                case MeasurementFace.FrontYpos:
-                    rev = MeasurementFace.BackYneg;
+                case MeasurementFace.YPlus:
+                    rev = MeasurementFace.YMinus;
                     break;
-                case MeasurementFace.BackYneg:
-                    rev = MeasurementFace.FrontYpos;
+                case MeasurementFace.YMinus:
+                    rev = MeasurementFace.YPlus;
                     break;
-                case MeasurementFace.TopZpos:
-                    rev = MeasurementFace.BottomZneg;
+                case MeasurementFace.ZPlus:
+                    rev = MeasurementFace.ZMinus;
                     break;
-                case MeasurementFace.BottomZneg:
-                    rev = MeasurementFace.TopZpos;
+                case MeasurementFace.ZMinus:
+                    rev = MeasurementFace.ZPlus;
                     break;
             }
             return rev;
@@ -634,7 +634,7 @@ namespace NCLiteCore {
         private void SwitchUnits() {
             if (this._measurementUnit != this._lastMeasurementUnit) {
                 double fa = 25.0 / NCGUtility.INCHTOMM;
-                if (this._lastMeasurementUnit == MeasurementUnits.MM) {
+                if (this._lastMeasurementUnit == MeasurementUnits.mm) {
                     fa = 1.0 / fa;
                 }
 
@@ -656,11 +656,11 @@ namespace NCLiteCore {
         /// </summary>
         public string GetCounterDisplayModeName(OffsetType type) {
             string displayModeName = "";
-            switch (type == OffsetType.MachinePosition ? this._machine : this._workoffset) {
-                case CounterDisplayMode.MachineWithTool:
+            switch (type == OffsetType.machine ? this._machine : this._workoffset) {
+                case CounterDisplayMode.AlwaysToolLength:
                     displayModeName = StringRes.PCD_TOOLEND;
                     break;
-                case CounterDisplayMode.MachineWithOutTool:
+                case CounterDisplayMode.NoToolLength:
                     displayModeName = StringRes.PCD_NOTOOL;
                     break;
                 case CounterDisplayMode.WorkOffset:
@@ -683,10 +683,10 @@ namespace NCLiteCore {
                 m_optionformachine = value;
                 switch (value) {
                     case WorkFaceForMachine.Std:
-                        SetupWorkFaceOrientation(MeasurementFace.TopZpos, MeasurementFace.FrontYpos, MeasurementFace.RightXpos);
+                        SetupWorkFaceOrientation(MeasurementFace.ZPlus, MeasurementFace.YPlus, MeasurementFace.XPlus);
                         break;
                     case WorkFaceForMachine.PCDS:
-                        SetupWorkFaceOrientation(MeasurementFace.BackYneg, MeasurementFace.LeftXneg, MeasurementFace.TopZpos);
+                        SetupWorkFaceOrientation(MeasurementFace.YMinus, MeasurementFace.XMinus, MeasurementFace.ZPlus);
                         break;
                 }
             }
@@ -1273,7 +1273,7 @@ namespace NCLiteCore {
                 XMLUtilities.AddAttribute(xmlDoc, node, "OnExit", this.m_eOnExit.ToString(), true);
                 // The execute target is stored only when the exit behaviour is Execute, and
                 // LoadSetup reads it only then.
-                if (this.m_eOnExit == eExitBehavior.Execute) {
+                if (this.m_eOnExit == eExitBehavior.ExecuteFile) {
                     XMLUtilities.AddAttribute(xmlDoc, node, "ExecuteTarget", this.m_executeFile, true);
                 }
             }
@@ -1787,8 +1787,8 @@ namespace NCLiteCore {
                         if (!ContainCounterView(v_list, eView.VIEW_DUAL)) {
                             obj2 = new structCounterView();
                             obj2.counterView = eView.VIEW_DUAL;
-                            obj2.leftCoord = eCoordinateType.WCS;
-                            obj2.rightCoord = eCoordinateType.MCS;
+                            obj2.leftCoord = eCoordinateType.WorkOffset;
+                            obj2.rightCoord = eCoordinateType.Machine;
                             AddToList(v_list, obj2);
                         }
                         if (!ContainCounterView(v_list, eView.VIEW_MACHINE)) {
@@ -1800,8 +1800,8 @@ namespace NCLiteCore {
                                 obj2.bottomleftCoord = Utilities.eCoordinateType.MCS;
                                 obj2.bottomrightCoord = Utilities.eCoordinateType.WPS;
                             } else {
-                                obj2.leftCoord = eCoordinateType.MCS;
-                                obj2.rightCoord = eCoordinateType.WCS;
+                                obj2.leftCoord = eCoordinateType.Machine;
+                                obj2.rightCoord = eCoordinateType.WorkOffset;
                             }
                             AddToList(v_list, obj2);
                         }
@@ -1814,8 +1814,8 @@ namespace NCLiteCore {
                                 obj2.bottomleftCoord = Utilities.eCoordinateType.MCS;
                                 obj2.bottomrightCoord = Utilities.eCoordinateType.WPS;
                             } else {
-                                obj2.leftCoord = eCoordinateType.MCS;
-                                obj2.rightCoord = eCoordinateType.WCS;
+                                obj2.leftCoord = eCoordinateType.Machine;
+                                obj2.rightCoord = eCoordinateType.WorkOffset;
                             }
                             AddToList(v_list, obj2);
                         }
@@ -1864,7 +1864,7 @@ namespace NCLiteCore {
                     if (null != node) {
                         XMLUtilities.GetAttribute(xmlDoc, node, "OnExit", out strWindowState);
                         this.m_eOnExit = (eExitBehavior)Enum.Parse(typeof(eExitBehavior), strWindowState);
-                        if (this.m_eOnExit == eExitBehavior.Execute) {
+                        if (this.m_eOnExit == eExitBehavior.ExecuteFile) {
                             XMLUtilities.GetAttribute(xmlDoc, node, "ExecuteTarget", out this.m_executeFile);
                         }
                     }
@@ -2035,7 +2035,7 @@ namespace NCLiteCore {
         /// Formats three values as "(x, y, z)". In MM units with trim and four decimals, (1.5, 2,
         /// 0) becomes (1.5, 2.0, 0.0) in a culture that uses '.' as the separator.
         /// </summary>
-        public string XYZToString(double[] xyz, bool trim, Utilities.ConvertType type = ConvertType.LIMIT_TO_POSITION) {
+        public string XYZToString(double[] xyz, bool trim, Utilities.ConvertType type = ConvertType.SizePos) {
             return string.Format("({0}, {1}, {2})", this.FormatValue(xyz[0], trim, type),
                                                   this.FormatValue(xyz[1], trim, type),
                                                   this.FormatValue(xyz[2], trim, type));
@@ -2062,14 +2062,14 @@ namespace NCLiteCore {
         /// high-resolution format.
         /// </summary>
         public string FormatToleranceValue(double value) {
-	        return FormatValue(value, true, ConvertType.TOLERANCE);
+	        return FormatValue(value, true, ConvertType.HighRes);
         }
 
         /// <summary>
         /// Returns a number, not text: AdjustInValue multiplies by NCGUtility.INCHTOMM for length
         /// types in Inch units, with no rounding.
         /// </summary>
-        public double FormatValue(double value, ConvertType convType = ConvertType.LIMIT_TO_POSITION) {
+        public double FormatValue(double value, ConvertType convType = ConvertType.SizePos) {
 	        value = AdjustInValue(value, convType);
 	        return value;
         }
@@ -2080,7 +2080,7 @@ namespace NCLiteCore {
         /// </summary>
         public void FormatValue(ref double[] location, int dimension) {
 	        for(int i=0; i<dimension; i++) {
-		        location[i] = AdjustInValue(location[i], ConvertType.LIMIT_TO_POSITION);	
+		        location[i] = AdjustInValue(location[i], ConvertType.SizePos);	
 	        }
         }
 
@@ -2090,28 +2090,28 @@ namespace NCLiteCore {
         /// with the position format. Angle and vector types are never scaled, and an unknown type
         /// gives "???".
         /// </summary>
-        public string FormatValue(double value, bool trim, ConvertType type = ConvertType.LIMIT_TO_POSITION) {
+        public string FormatValue(double value, bool trim, ConvertType type = ConvertType.SizePos) {
             string strRet = null;
 
             switch (type) {
-            case ConvertType.LIMIT_TO_POSITION:
-                strRet = this.FormatString(this.AdjustOutValue(value, ConvertType.LIMIT_TO_POSITION), this._positionFormat, trim);
+            case ConvertType.SizePos:
+                strRet = this.FormatString(this.AdjustOutValue(value, ConvertType.SizePos), this._positionFormat, trim);
                 break;
-            case ConvertType.TOLERANCE:
+            case ConvertType.HighRes:
                 // Converts with the LIMIT_TO_POSITION factor, which AdjustOutValue applies to
                 // TOLERANCE too, but prints with _highResFormat.
-                strRet = this.FormatString(this.AdjustOutValue(value, ConvertType.LIMIT_TO_POSITION), this._highResFormat, trim);
+                strRet = this.FormatString(this.AdjustOutValue(value, ConvertType.SizePos), this._highResFormat, trim);
                 break;
             case ConvertType.DRO_DISPLAY:
                 strRet = this.FormatString(value, this._positionFormat, trim);
                 break;
-            case ConvertType.LIMIT_TO_ANGLE:
+            case ConvertType.Angle:
                 strRet = this.FormatAngleValue(value, trim);
                 break;
-            case ConvertType.HIGH_RES_ANGLE:
+            case ConvertType.Angle4:
                 strRet = this.FormatString(value, this._angleFormat4, trim);
                 break;
-            case ConvertType.LIMIT_TO_VECTOR:
+            case ConvertType.Vector:
                 strRet = this.FormatVectorValue(value, trim);
                 break;
             default:
@@ -2137,9 +2137,9 @@ namespace NCLiteCore {
                 strZ = "???";
                 return;
             }
-            strX = this.FormatValue(xyz[0], trim, ConvertType.LIMIT_TO_POSITION);
-            strY = this.FormatValue(xyz[1], trim, ConvertType.LIMIT_TO_POSITION);
-            strZ = this.FormatValue(xyz[2], trim, ConvertType.LIMIT_TO_POSITION);
+            strX = this.FormatValue(xyz[0], trim, ConvertType.SizePos);
+            strY = this.FormatValue(xyz[1], trim, ConvertType.SizePos);
+            strZ = this.FormatValue(xyz[2], trim, ConvertType.SizePos);
         }
 
         public void FormatVector(double[] ijk, bool trim, ref string strI, ref string strJ, ref string strK) {
@@ -2163,7 +2163,7 @@ namespace NCLiteCore {
         public double AdjustInValue(double value, ConvertType type) {
             double temp = 1.0;
 
-            if (type == ConvertType.LIMIT_TO_POSITION || type == ConvertType.TOLERANCE) {
+            if (type == ConvertType.SizePos || type == ConvertType.HighRes) {
                 temp = NCGUtility.INCHTOMM;
             }
 
@@ -2181,7 +2181,7 @@ namespace NCLiteCore {
         public double AdjustOutValue(double value, ConvertType type) {
             double temp = 1.0;
 
-            if (type == ConvertType.LIMIT_TO_POSITION || type == ConvertType.TOLERANCE) {
+            if (type == ConvertType.SizePos || type == ConvertType.HighRes) {
                 temp = NCGUtility.INCHTOMM;
             }
 

@@ -55,60 +55,60 @@ namespace NCLiteCore
                     // The conversion kind passed here must match the one passed to Add_Line below,
                     // so the same value is never treated as linear in one place and angular in the
                     // other.
-                    UnitConvertIfInch(ref evX, ConvertType.LinearTypeInMachine);
-                    res = GlobalUtility.Add_Line("X", title, evX, Width, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evX, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line("X", title, evX, Width, ConvertType.SizePos);
                     break;
                 case ExpressionType.Y:
                     EvaluationStruct evY = reporter.getY();
-                    UnitConvertIfInch(ref evY, ConvertType.LinearTypeInMachine);
-                    res = GlobalUtility.Add_Line("Y", title, evY, Width, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evY, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line("Y", title, evY, Width, ConvertType.SizePos);
                     break;
                 case ExpressionType.Z:
                     EvaluationStruct evZ = reporter.getZ();
-                    UnitConvertIfInch(ref evZ, ConvertType.LinearTypeInMachine);
-                    res = GlobalUtility.Add_Line("Z", title, evZ, Width, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evZ, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line("Z", title, evZ, Width, ConvertType.SizePos);
                     break;
                 case ExpressionType.D:
                     EvaluationStruct evD = reporter.getD();
-                    UnitConvertIfInch(ref evD, ConvertType.LinearTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_REPORT_D, title, evD, Width, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evD, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_REPORT_D, title, evD, Width, ConvertType.SizePos);
                     break;
                 case ExpressionType.I:
                     EvaluationStruct evI = reporter.getI();
                     // I, J and K are normalised with the command-side linear conversion, unlike X,
                     // Y and Z, which use the machine-side one.
-                    UnitConvertIfInch(ref evI, ConvertType.LinearTypeInCommand);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_REPORT_I, title, evI, Width, ConvertType.LinearTypeInCommand);
+                    UnitConvertIfInch(ref evI, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_REPORT_I, title, evI, Width, ConvertType.SizePos);
                     break;
                 case ExpressionType.J:
                     EvaluationStruct evJ = reporter.getJ();
-                    UnitConvertIfInch(ref evJ, ConvertType.LinearTypeInCommand);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_REPORT_J, title, evJ, Width, ConvertType.LinearTypeInCommand);
+                    UnitConvertIfInch(ref evJ, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_REPORT_J, title, evJ, Width, ConvertType.SizePos);
                     break;
                 case ExpressionType.K:
                     EvaluationStruct evK = reporter.getK();
-                    UnitConvertIfInch(ref evK, ConvertType.LinearTypeInCommand);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_REPORT_K, title, evK, Width, ConvertType.LinearTypeInCommand);
+                    UnitConvertIfInch(ref evK, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_REPORT_K, title, evK, Width, ConvertType.SizePos);
                     break;
                 case ExpressionType.WIDTH:
                     EvaluationStruct evWIDTH = reporter.getWidth();
-                    UnitConvertIfInch(ref evWIDTH, ConvertType.LinearTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_WIDTH, title, evWIDTH, Width, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evWIDTH, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_WIDTH, title, evWIDTH, Width, ConvertType.SizePos);
                     break;
                 case ExpressionType.ANGLE:
                     EvaluationStruct evANGLE = reporter.getAngle();
-                    UnitConvertIfInch(ref evANGLE, ConvertType.AngularTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_ANGLE, title, evANGLE, Width, ConvertType.AngularTypeInMachine);
+                    UnitConvertIfInch(ref evANGLE, ConvertType.Angle);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_ANGLE, title, evANGLE, Width, ConvertType.Angle);
                     break;
                 case ExpressionType.STARTANGLE:
                     EvaluationStruct evSTARTANGLE = reporter.getStartAngle();
-                    UnitConvertIfInch(ref evSTARTANGLE, ConvertType.AngularTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_START_ANGLE, title, evSTARTANGLE, Width, ConvertType.AngularTypeInMachine);
+                    UnitConvertIfInch(ref evSTARTANGLE, ConvertType.Angle);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_START_ANGLE, title, evSTARTANGLE, Width, ConvertType.Angle);
                     break;
                 case ExpressionType.ALIGN:
                     EvaluationStruct evAlign = reporter.getAlign();
-                    UnitConvertIfInch(ref evAlign, ConvertType.AngularTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_REPORT_ALIGN, title, evAlign, Width, ConvertType.AngularTypeInMachine);
+                    UnitConvertIfInch(ref evAlign, ConvertType.Angle);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_REPORT_ALIGN, title, evAlign, Width, ConvertType.Angle);
                     break;
                 // For a distance row, the label depends on the runtime type of the returned value.
                 // A DistanceEvaluationStruct gets its distance type's mapped text between pipe
@@ -117,66 +117,66 @@ namespace NCLiteCore
                 // the generic distance label.
                 case ExpressionType.DISTBETWEEN:
                     EvaluationStruct evDISTBETWEEN = reporter.getDistanceBetween();
-                    UnitConvertIfInch(ref evDISTBETWEEN, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evDISTBETWEEN, ConvertType.SizePos);
                     string feaName = StringRes.PCD_NAME_DISTANCE;
                     if (evDISTBETWEEN is DistanceEvaluationStruct)
                     {
                         TypeOfDistance dtype = (evDISTBETWEEN as DistanceEvaluationStruct).DistanceType;
                         feaName = string.Format("|{0}|", GlobalEnumToString.TypeOfDistanceToString[dtype]);
                     }
-                    res = GlobalUtility.Add_Line(feaName, title, evDISTBETWEEN, Width, ConvertType.LinearTypeInMachine);
+                    res = GlobalUtility.Add_Line(feaName, title, evDISTBETWEEN, Width, ConvertType.SizePos);
                     break;
                 case ExpressionType.RunoutCenterline:
                     EvaluationStruct evRunoutCenterline = reporter.getRunoutCenterline();
-                    UnitConvertIfInch(ref evRunoutCenterline, ConvertType.LinearTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_MSG_RUNOUTCENTERLINE, title, evRunoutCenterline, Width, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evRunoutCenterline, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_MSG_RUNOUTCENTERLINE, title, evRunoutCenterline, Width, ConvertType.SizePos);
                     break;
                 case ExpressionType.POSITION:
                     EvaluationStruct evPOSITION = reporter.getPosition();
-                    UnitConvertIfInch(ref evPOSITION, ConvertType.LinearTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_POSITIONAL_TOLERANCE, title, evPOSITION, Width, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evPOSITION, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_POSITIONAL_TOLERANCE, title, evPOSITION, Width, ConvertType.SizePos);
                     break;
                 case ExpressionType.FORM:
                     EvaluationStruct evFormError = reporter.getForm();
-                    UnitConvertIfInch(ref evFormError, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evFormError, ConvertType.SizePos);
                     // The form-error row label comes from reporter.FormErrorName, so the text
                     // shown depends on the reporter rather than on a fixed resource string.
-                    res = GlobalUtility.Add_Line(reporter.FormErrorName, title, evFormError, Width, ConvertType.LinearTypeInMachine);
+                    res = GlobalUtility.Add_Line(reporter.FormErrorName, title, evFormError, Width, ConvertType.SizePos);
                     break;
-                case ExpressionType.PARALLELISM:
+                case ExpressionType.Parallelism:
                     EvaluationStruct evParallelism = reporter.getParallelism();
-                    UnitConvertIfInch(ref evParallelism, ConvertType.LinearTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_MSG_PARALLELISM, title, evParallelism, Width, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evParallelism, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_MSG_PARALLELISM, title, evParallelism, Width, ConvertType.SizePos);
                     break;
-                case ExpressionType.PERPENDICULARITY:
+                case ExpressionType.Perpendicularity:
                     EvaluationStruct evPerpendicularity = reporter.getPerpendicularity();
-                    UnitConvertIfInch(ref evPerpendicularity, ConvertType.LinearTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_MSG_PERPENDICULARITY, title, evPerpendicularity, Width, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evPerpendicularity, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_MSG_PERPENDICULARITY, title, evPerpendicularity, Width, ConvertType.SizePos);
                     break;
-                case ExpressionType.CONCENTRICITY:
+                case ExpressionType.Concentricity:
                     EvaluationStruct evConcentricity = reporter.getConcentricity();
-                    UnitConvertIfInch(ref evConcentricity, ConvertType.LinearTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_MSG_CONCENTRICITY, title, evConcentricity, Width, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evConcentricity, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_MSG_CONCENTRICITY, title, evConcentricity, Width, ConvertType.SizePos);
                     break;
                 case ExpressionType.Cylindricity:
                     EvaluationStruct evCylindricity = reporter.getCylindricity();
-                    UnitConvertIfInch(ref evCylindricity, ConvertType.LinearTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.FORM_Cylindricity, title, evCylindricity, Width, ConvertType.LinearTypeInMachine); ;
+                    UnitConvertIfInch(ref evCylindricity, ConvertType.SizePos);
+                    res = GlobalUtility.Add_Line(StringRes.FORM_Cylindricity, title, evCylindricity, Width, ConvertType.SizePos); ;
                     break;
                 case ExpressionType.ANGLETOX:
                     EvaluationStruct evAngleToX = reporter.getAngleToX();
-                    UnitConvertIfInch(ref evAngleToX, ConvertType.AngularTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_ANGLE_TO_X, title, evAngleToX, Width, ConvertType.AngularTypeInMachine);
+                    UnitConvertIfInch(ref evAngleToX, ConvertType.Angle);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_ANGLE_TO_X, title, evAngleToX, Width, ConvertType.Angle);
                     break;
                 case ExpressionType.ANGLETOY:
                     EvaluationStruct evAngleToY = reporter.getAngleToY();
-                    UnitConvertIfInch(ref evAngleToY, ConvertType.AngularTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_ANGLE_TO_Y, title, evAngleToY, Width, ConvertType.AngularTypeInMachine);
+                    UnitConvertIfInch(ref evAngleToY, ConvertType.Angle);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_ANGLE_TO_Y, title, evAngleToY, Width, ConvertType.Angle);
                     break;
                 case ExpressionType.ANGLETOZ:
                     EvaluationStruct evAngleToZ = reporter.getAngleToZ();
-                    UnitConvertIfInch(ref evAngleToZ, ConvertType.AngularTypeInMachine);
-                    res = GlobalUtility.Add_Line(StringRes.PCD_ANGLE_TO_Z, title, evAngleToZ, Width, ConvertType.AngularTypeInMachine);
+                    UnitConvertIfInch(ref evAngleToZ, ConvertType.Angle);
+                    res = GlobalUtility.Add_Line(StringRes.PCD_ANGLE_TO_Z, title, evAngleToZ, Width, ConvertType.Angle);
                     break;
                 default:
                     // Reached for any ExpressionType listed neither here nor in CreateAxis. The
@@ -211,10 +211,10 @@ namespace NCLiteCore
             getEvaluation(ref eval, eval.m_nominal, eval.m_measured);
             // Deviation, both tolerances and out-of-tolerance are formatted with NoConvert, so
             // they are only rounded here and keep whatever unit they already had.
-            eval.m_deviation = Convert.ToDouble(global.FormatValue(eval.m_deviation, true, ConvertType.NoConvert));
-            eval.m_minusTol = Convert.ToDouble(global.FormatValue(eval.m_minusTol, true, ConvertType.NoConvert));
-            eval.m_plusTol = Convert.ToDouble(global.FormatValue(eval.m_plusTol, true, ConvertType.NoConvert));
-            eval.m_outoftol = Convert.ToDouble(global.FormatValue(eval.m_outoftol, true, ConvertType.NoConvert));
+            eval.m_deviation = Convert.ToDouble(global.FormatValue(eval.m_deviation, true, ConvertType.NoUnits));
+            eval.m_minusTol = Convert.ToDouble(global.FormatValue(eval.m_minusTol, true, ConvertType.NoUnits));
+            eval.m_plusTol = Convert.ToDouble(global.FormatValue(eval.m_plusTol, true, ConvertType.NoUnits));
+            eval.m_outoftol = Convert.ToDouble(global.FormatValue(eval.m_outoftol, true, ConvertType.NoUnits));
         }
 
         /// <summary>
@@ -274,21 +274,21 @@ namespace NCLiteCore
                         colString = makeColumnString(Axis, width * 6 / 4, 0, false);
                         break;
                     case ReportTitle.Nominal:
-                        colString = makeColumnString(Core.GlobalManager.FormatValue(value.m_nominal, false, ConvertType.NoConvert), width * 5 / 4, 0, false);
+                        colString = makeColumnString(Core.GlobalManager.FormatValue(value.m_nominal, false, ConvertType.NoUnits), width * 5 / 4, 0, false);
                         break;
                     case ReportTitle.Measured:
-                        colString = makeColumnString(Core.GlobalManager.FormatValue(value.m_measured, false, ConvertType.NoConvert), width * 5 / 4, 0, false);
+                        colString = makeColumnString(Core.GlobalManager.FormatValue(value.m_measured, false, ConvertType.NoUnits), width * 5 / 4, 0, false);
                         break;
                     case ReportTitle.MinusTol:
-                        colString = makeColumnString(Core.GlobalManager.FormatValue(value.m_minusTol, false, ConvertType.NoConvert), width, 0, false);
+                        colString = makeColumnString(Core.GlobalManager.FormatValue(value.m_minusTol, false, ConvertType.NoUnits), width, 0, false);
                         break;
                     case ReportTitle.PlusTol:
-                        colString = makeColumnString(Core.GlobalManager.FormatValue(value.m_plusTol, false, ConvertType.NoConvert), width, 0, false);
+                        colString = makeColumnString(Core.GlobalManager.FormatValue(value.m_plusTol, false, ConvertType.NoUnits), width, 0, false);
                         break;
                     case ReportTitle.Deviation:
-                        colString = makeColumnString(Core.GlobalManager.FormatValue(value.m_deviation, false, ConvertType.NoConvert), width * 5 / 4, 0, false);
+                        colString = makeColumnString(Core.GlobalManager.FormatValue(value.m_deviation, false, ConvertType.NoUnits), width * 5 / 4, 0, false);
                         break;
-                    case ReportTitle.OutOfTol:
+                    case ReportTitle.OutofTol:
                         // Any nonzero out-of-tolerance, positive when above the limit or negative
                         // when below, marks the row with clrLevel 1. Exactly zero, which
                         // calculateOutofTol returns for values within or on the limits, leaves
@@ -301,7 +301,7 @@ namespace NCLiteCore
                         {
                             info.clrLevel = 0;
                         }
-                        colString = makeColumnString(Core.GlobalManager.FormatValue(value.m_outoftol, false, ConvertType.NoConvert), width * 5 / 4, 0, false);
+                        colString = makeColumnString(Core.GlobalManager.FormatValue(value.m_outoftol, false, ConvertType.NoUnits), width * 5 / 4, 0, false);
                         break;
                 }
             }
@@ -356,9 +356,9 @@ namespace NCLiteCore
             lineReport += GlobalUtility.makeColumnString(string.Empty, w, 0, false);
             lineReport += GlobalUtility.makeColumnString(runoutDevInfo.number.ToString(), w, 0, false);
             lineReport += GlobalUtility.makeColumnString(Core.GlobalManager.FormatAngleValue(runoutDevInfo.angle, false), w, 0, false);
-            lineReport += GlobalUtility.makeColumnString(Core.GlobalManager.FormatValue(runoutDevInfo.nominalRadius, false, ConvertType.LinearTypeInMachine), w, 0, false);
-            lineReport += GlobalUtility.makeColumnString(Core.GlobalManager.FormatValue(runoutDevInfo.measuredRadius, false, ConvertType.LinearTypeInMachine), w, 0, false);
-            lineReport += GlobalUtility.makeColumnString(Core.GlobalManager.FormatValue(runoutDevInfo.deviation, false, ConvertType.LinearTypeInMachine), w, 0, false);
+            lineReport += GlobalUtility.makeColumnString(Core.GlobalManager.FormatValue(runoutDevInfo.nominalRadius, false, ConvertType.SizePos), w, 0, false);
+            lineReport += GlobalUtility.makeColumnString(Core.GlobalManager.FormatValue(runoutDevInfo.measuredRadius, false, ConvertType.SizePos), w, 0, false);
+            lineReport += GlobalUtility.makeColumnString(Core.GlobalManager.FormatValue(runoutDevInfo.deviation, false, ConvertType.SizePos), w, 0, false);
 
             info.LineText = lineReport;
             info.clrLevel = 0;
@@ -411,7 +411,7 @@ namespace NCLiteCore
                     case ReportTitle.Deviation:
                         header.AddSegment(StringRes.TOL_DEVIATION);
                         break;
-                    case ReportTitle.OutOfTol:
+                    case ReportTitle.OutofTol:
                         header.AddSegment(StringRes.TOL_OUTOFTOL);
                         break;
                 }
@@ -429,15 +429,15 @@ namespace NCLiteCore
         {
             GlobalManager gm = Core.GlobalManager;
 
-            if (ctype == ConvertType.LinearTypeInMachine && gm.MeasurementUnit != gm.ReportUnit)
+            if (ctype == ConvertType.SizePos && gm.MeasurementUnit != gm.ReportUnit)
             {
-                if (gm.ReportUnit == MeasurementUnits.INCH)
+                if (gm.ReportUnit == MeasurementUnits.Inch)
                     value = value / NCGUtility.INCHTOMM;
                 else
                     value = value * NCGUtility.INCHTOMM;
             }
 
-            return gm.FormatValue(value, trim, ConvertType.NoConvert);
+            return gm.FormatValue(value, trim, ConvertType.NoUnits);
         }
 
         /// <summary>
@@ -474,7 +474,7 @@ namespace NCLiteCore
                     case ReportTitle.Deviation:
                         line.AddSegment(GlobalUtility.FormatReportValue(value.m_deviation, false, convType));
                         break;
-                    case ReportTitle.OutOfTol:
+                    case ReportTitle.OutofTol:
                         // Only a nonzero out-of-tolerance sets the colour. The line is new, so
                         // otherwise it keeps the default colour ReportLine gives it.
                         if (value.m_outoftol != 0)
@@ -523,10 +523,10 @@ namespace NCLiteCore
             GlobalManager global = Core.GlobalManager;
             RunoutInfo newInfo = new RunoutInfo();
             newInfo.number = info.number;
-            newInfo.angle = Convert.ToDouble(global.FormatValue(info.angle, true, ConvertType.AngularTypeInMachine));
-            newInfo.measuredRadius = Convert.ToDouble(global.FormatValue(info.measuredRadius, true, ConvertType.LinearTypeInMachine));
-            newInfo.nominalRadius = Convert.ToDouble(global.FormatValue(info.nominalRadius, true, ConvertType.LinearTypeInMachine));
-            newInfo.deviation = Convert.ToDouble(global.FormatValue(info.deviation, true, ConvertType.LinearTypeInMachine));
+            newInfo.angle = Convert.ToDouble(global.FormatValue(info.angle, true, ConvertType.Angle));
+            newInfo.measuredRadius = Convert.ToDouble(global.FormatValue(info.measuredRadius, true, ConvertType.SizePos));
+            newInfo.nominalRadius = Convert.ToDouble(global.FormatValue(info.nominalRadius, true, ConvertType.SizePos));
+            newInfo.deviation = Convert.ToDouble(global.FormatValue(info.deviation, true, ConvertType.SizePos));
             info = newInfo;
         }
 
@@ -542,10 +542,10 @@ namespace NCLiteCore
             UnitConvertIfInch(ref runoutDevInfo);
             line.AddSegment(string.Empty);
             line.AddSegment(runoutDevInfo.number.ToString());
-            line.AddSegment(GlobalUtility.FormatReportValue(runoutDevInfo.angle, false, ConvertType.AngularTypeInMachine));
-            line.AddSegment(GlobalUtility.FormatReportValue(runoutDevInfo.nominalRadius, false, ConvertType.LinearTypeInMachine));
-            line.AddSegment(GlobalUtility.FormatReportValue(runoutDevInfo.measuredRadius, false, ConvertType.LinearTypeInMachine));
-            line.AddSegment(GlobalUtility.FormatReportValue(runoutDevInfo.deviation, false, ConvertType.LinearTypeInMachine));
+            line.AddSegment(GlobalUtility.FormatReportValue(runoutDevInfo.angle, false, ConvertType.Angle));
+            line.AddSegment(GlobalUtility.FormatReportValue(runoutDevInfo.nominalRadius, false, ConvertType.SizePos));
+            line.AddSegment(GlobalUtility.FormatReportValue(runoutDevInfo.measuredRadius, false, ConvertType.SizePos));
+            line.AddSegment(GlobalUtility.FormatReportValue(runoutDevInfo.deviation, false, ConvertType.SizePos));
             rpBuilder.Add(line);
         }
 
@@ -567,77 +567,77 @@ namespace NCLiteCore
             {
                 case ExpressionType.X:
                     EvaluationStruct evX = reporter.getX();
-                    UnitConvertIfInch(ref evX, ConvertType.LinearTypeInMachine);
-                    GlobalUtility.CreateLine(rpBuilder, "X", title, evX, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evX, ConvertType.SizePos);
+                    GlobalUtility.CreateLine(rpBuilder, "X", title, evX, ConvertType.SizePos);
                     break;
                 case ExpressionType.Y:
                     EvaluationStruct evY = reporter.getY();
-                    UnitConvertIfInch(ref evY, ConvertType.LinearTypeInMachine);
-                    GlobalUtility.CreateLine(rpBuilder, "Y", title, evY, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evY, ConvertType.SizePos);
+                    GlobalUtility.CreateLine(rpBuilder, "Y", title, evY, ConvertType.SizePos);
                     break;
                 case ExpressionType.Z:
                     EvaluationStruct evZ = reporter.getZ();
-                    UnitConvertIfInch(ref evZ, ConvertType.LinearTypeInMachine);
-                    GlobalUtility.CreateLine(rpBuilder, "Z", title, evZ, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evZ, ConvertType.SizePos);
+                    GlobalUtility.CreateLine(rpBuilder, "Z", title, evZ, ConvertType.SizePos);
                     break;
                 case ExpressionType.D:
                     EvaluationStruct evD = reporter.getD();
-                    UnitConvertIfInch(ref evD, ConvertType.LinearTypeInMachine);
-                    GlobalUtility.CreateLine(rpBuilder, StringRes.PCD_REPORT_D, title, evD, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evD, ConvertType.SizePos);
+                    GlobalUtility.CreateLine(rpBuilder, StringRes.PCD_REPORT_D, title, evD, ConvertType.SizePos);
                     break;
                 case ExpressionType.I:
                     EvaluationStruct evI = reporter.getI();
-                    UnitConvertIfInch(ref evI, ConvertType.LinearTypeInCommand);
-                    GlobalUtility.CreateLine(rpBuilder, StringRes.PCD_REPORT_I, title, evI, ConvertType.LinearTypeInCommand);
+                    UnitConvertIfInch(ref evI, ConvertType.SizePos);
+                    GlobalUtility.CreateLine(rpBuilder, StringRes.PCD_REPORT_I, title, evI, ConvertType.SizePos);
                     break;
                 case ExpressionType.J:
                     EvaluationStruct evJ = reporter.getJ();
-                    UnitConvertIfInch(ref evJ, ConvertType.LinearTypeInCommand);
-                    CreateLine(rpBuilder, StringRes.PCD_REPORT_J, title, evJ, ConvertType.LinearTypeInCommand);
+                    UnitConvertIfInch(ref evJ, ConvertType.SizePos);
+                    CreateLine(rpBuilder, StringRes.PCD_REPORT_J, title, evJ, ConvertType.SizePos);
                     break;
                 case ExpressionType.K:
                     EvaluationStruct evK = reporter.getK();
-                    UnitConvertIfInch(ref evK, ConvertType.LinearTypeInCommand);
-                    CreateLine(rpBuilder, StringRes.PCD_REPORT_K, title, evK, ConvertType.LinearTypeInCommand);
+                    UnitConvertIfInch(ref evK, ConvertType.SizePos);
+                    CreateLine(rpBuilder, StringRes.PCD_REPORT_K, title, evK, ConvertType.SizePos);
                     break;
                 case ExpressionType.WIDTH:
                     EvaluationStruct evWIDTH = reporter.getWidth();
-                    UnitConvertIfInch(ref evWIDTH, ConvertType.LinearTypeInMachine);
-                    CreateLine(rpBuilder, StringRes.PCD_WIDTH, title, evWIDTH, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evWIDTH, ConvertType.SizePos);
+                    CreateLine(rpBuilder, StringRes.PCD_WIDTH, title, evWIDTH, ConvertType.SizePos);
                     break;
                 case ExpressionType.ANGLE:
                     EvaluationStruct evANGLE = reporter.getAngle();
-                    UnitConvertIfInch(ref evANGLE, ConvertType.AngularTypeInMachine);
-                    CreateLine(rpBuilder, StringRes.PCD_ANGLE, title, evANGLE, ConvertType.AngularTypeInMachine);
+                    UnitConvertIfInch(ref evANGLE, ConvertType.Angle);
+                    CreateLine(rpBuilder, StringRes.PCD_ANGLE, title, evANGLE, ConvertType.Angle);
                     break;
                 case ExpressionType.STARTANGLE:
                     EvaluationStruct evSTARTANGLE = reporter.getStartAngle();
-                    UnitConvertIfInch(ref evSTARTANGLE, ConvertType.AngularTypeInMachine);
-                    CreateLine(rpBuilder, StringRes.PCD_START_ANGLE, title, evSTARTANGLE, ConvertType.AngularTypeInMachine);
+                    UnitConvertIfInch(ref evSTARTANGLE, ConvertType.Angle);
+                    CreateLine(rpBuilder, StringRes.PCD_START_ANGLE, title, evSTARTANGLE, ConvertType.Angle);
                     break;
                 case ExpressionType.ALIGN:
                     EvaluationStruct evAlign = reporter.getAlign();
-                    UnitConvertIfInch(ref evAlign, ConvertType.AngularTypeInMachine);
-                    CreateLine(rpBuilder, StringRes.PCD_REPORT_ALIGN, title, evAlign, ConvertType.AngularTypeInMachine);
+                    UnitConvertIfInch(ref evAlign, ConvertType.Angle);
+                    CreateLine(rpBuilder, StringRes.PCD_REPORT_ALIGN, title, evAlign, ConvertType.Angle);
                     break;
                 case ExpressionType.ANGLETOX:
                     EvaluationStruct evAngleToX = reporter.getAngleToX();
-                    UnitConvertIfInch(ref evAngleToX, ConvertType.AngularTypeInMachine);
-                    CreateLine(rpBuilder, StringRes.PCD_ANGLE_TO_X, title, evAngleToX, ConvertType.AngularTypeInMachine);
+                    UnitConvertIfInch(ref evAngleToX, ConvertType.Angle);
+                    CreateLine(rpBuilder, StringRes.PCD_ANGLE_TO_X, title, evAngleToX, ConvertType.Angle);
                     break;
                 case ExpressionType.ANGLETOY:
                     EvaluationStruct evAngleToY = reporter.getAngleToY();
-                    UnitConvertIfInch(ref evAngleToY, ConvertType.AngularTypeInMachine);
-                    CreateLine(rpBuilder, StringRes.PCD_ANGLE_TO_Y, title, evAngleToY, ConvertType.AngularTypeInMachine);
+                    UnitConvertIfInch(ref evAngleToY, ConvertType.Angle);
+                    CreateLine(rpBuilder, StringRes.PCD_ANGLE_TO_Y, title, evAngleToY, ConvertType.Angle);
                     break;
                 case ExpressionType.ANGLETOZ:
                     EvaluationStruct evAngleToZ = reporter.getAngleToZ();
-                    UnitConvertIfInch(ref evAngleToZ, ConvertType.AngularTypeInMachine);
-                    CreateLine(rpBuilder, StringRes.PCD_ANGLE_TO_Z, title, evAngleToZ, ConvertType.AngularTypeInMachine);
+                    UnitConvertIfInch(ref evAngleToZ, ConvertType.Angle);
+                    CreateLine(rpBuilder, StringRes.PCD_ANGLE_TO_Z, title, evAngleToZ, ConvertType.Angle);
                     break;
                 case ExpressionType.DISTBETWEEN:
                     EvaluationStruct evDISTBETWEEN = reporter.getDistanceBetween();
-                    UnitConvertIfInch(ref evDISTBETWEEN, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evDISTBETWEEN, ConvertType.SizePos);
                     // Same label rule as in Add_field: a DistanceEvaluationStruct gets its mapped
                     // distance-type text between pipes, and an unmapped type throws
                     // KeyNotFoundException.
@@ -647,43 +647,43 @@ namespace NCLiteCore
                         TypeOfDistance dtype = (evDISTBETWEEN as DistanceEvaluationStruct).DistanceType;
                         feaName = string.Format("|{0}|", GlobalEnumToString.TypeOfDistanceToString[dtype]);
                     }
-                    CreateLine(rpBuilder, feaName, title, evDISTBETWEEN, ConvertType.LinearTypeInMachine);
+                    CreateLine(rpBuilder, feaName, title, evDISTBETWEEN, ConvertType.SizePos);
                     break;
                 case ExpressionType.POSITION:
                     EvaluationStruct evPOSITION = reporter.getPosition();
-                    UnitConvertIfInch(ref evPOSITION, ConvertType.LinearTypeInMachine);
-                    CreateLine(rpBuilder, StringRes.PCD_POSITIONAL_TOLERANCE, title, evPOSITION, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evPOSITION, ConvertType.SizePos);
+                    CreateLine(rpBuilder, StringRes.PCD_POSITIONAL_TOLERANCE, title, evPOSITION, ConvertType.SizePos);
                     break;
                 case ExpressionType.FORM:
                     EvaluationStruct evFormError = reporter.getForm();
-                    UnitConvertIfInch(ref evFormError, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evFormError, ConvertType.SizePos);
                     // As in Add_field, the form row label is read from reporter.FormErrorName.
-                    CreateLine(rpBuilder, reporter.FormErrorName, title, evFormError, ConvertType.LinearTypeInMachine);
+                    CreateLine(rpBuilder, reporter.FormErrorName, title, evFormError, ConvertType.SizePos);
                     break;
-                case ExpressionType.PARALLELISM:
+                case ExpressionType.Parallelism:
                     EvaluationStruct evParallelism = reporter.getParallelism();
-                    UnitConvertIfInch(ref evParallelism, ConvertType.LinearTypeInMachine);
-                    CreateLine(rpBuilder, StringRes.PCD_MSG_PARALLELISM, title, evParallelism, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evParallelism, ConvertType.SizePos);
+                    CreateLine(rpBuilder, StringRes.PCD_MSG_PARALLELISM, title, evParallelism, ConvertType.SizePos);
                     break;
-                case ExpressionType.PERPENDICULARITY:
+                case ExpressionType.Perpendicularity:
                     EvaluationStruct evPerpendicularity = reporter.getPerpendicularity();
-                    UnitConvertIfInch(ref evPerpendicularity, ConvertType.LinearTypeInMachine);
-                    CreateLine(rpBuilder, StringRes.PCD_MSG_PERPENDICULARITY, title, evPerpendicularity, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evPerpendicularity, ConvertType.SizePos);
+                    CreateLine(rpBuilder, StringRes.PCD_MSG_PERPENDICULARITY, title, evPerpendicularity, ConvertType.SizePos);
                     break;
                 case ExpressionType.Cylindricity:
                     EvaluationStruct evCylindricity = reporter.getCylindricity();
-                    UnitConvertIfInch(ref evCylindricity, ConvertType.LinearTypeInMachine);
-                    CreateLine(rpBuilder, StringRes.FORM_Cylindricity, title, evCylindricity, ConvertType.LinearTypeInMachine);;
+                    UnitConvertIfInch(ref evCylindricity, ConvertType.SizePos);
+                    CreateLine(rpBuilder, StringRes.FORM_Cylindricity, title, evCylindricity, ConvertType.SizePos);;
                     break;
-                case ExpressionType.CONCENTRICITY:
+                case ExpressionType.Concentricity:
                     EvaluationStruct evConcentricity = reporter.getConcentricity();
-                    UnitConvertIfInch(ref evConcentricity, ConvertType.LinearTypeInMachine);
-                    CreateLine(rpBuilder, StringRes.PCD_MSG_CONCENTRICITY, title, evConcentricity, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evConcentricity, ConvertType.SizePos);
+                    CreateLine(rpBuilder, StringRes.PCD_MSG_CONCENTRICITY, title, evConcentricity, ConvertType.SizePos);
                     break;
                 case ExpressionType.RunoutCenterline:
                     EvaluationStruct evRunoutCenterline = reporter.getRunoutCenterline();
-                    UnitConvertIfInch(ref evRunoutCenterline, ConvertType.LinearTypeInMachine);
-                    CreateLine(rpBuilder, StringRes.PCD_MSG_RUNOUTCENTERLINE, title, evRunoutCenterline, ConvertType.LinearTypeInMachine);
+                    UnitConvertIfInch(ref evRunoutCenterline, ConvertType.SizePos);
+                    CreateLine(rpBuilder, StringRes.PCD_MSG_RUNOUTCENTERLINE, title, evRunoutCenterline, ConvertType.SizePos);
                     break;
                 default:
                     throw new Exception("Not found in ExpressionType in Add_field(...)!");
@@ -747,7 +747,7 @@ namespace NCLiteCore
                     case ReportTitle.Deviation:
                         colString = GlobalUtility.makeColumnString(StringRes.TOL_DEVIATION, width * 5 / 4, 0, false);
                         break;
-                    case ReportTitle.OutOfTol:
+                    case ReportTitle.OutofTol:
                         colString = GlobalUtility.makeColumnString(StringRes.TOL_OUTOFTOL, width * 5 / 4, 0, false);
                         break;
                 }
@@ -841,7 +841,7 @@ namespace NCLiteCore
 
             // For CONCENTRICITY and Cylindricity the sign is dropped, so a value below the lower
             // limit is reported as a positive amount. In the example above, -0.03 becomes 0.03.
-            if (expressionType == ExpressionType.CONCENTRICITY || expressionType == ExpressionType.Cylindricity)
+            if (expressionType == ExpressionType.Concentricity || expressionType == ExpressionType.Cylindricity)
             {
                 return Math.Abs(outoftol);
             }
@@ -958,11 +958,11 @@ namespace NCLiteCore
                                 break;
                             case "PARALLELISM":
                                 if (vis && axisList.ReportPARALLELISM)
-                                    lTypes.Add(ExpressionType.PARALLELISM);
+                                    lTypes.Add(ExpressionType.Parallelism);
                                 break;
                             case "PERPENDICULARITY":
                                 if (vis && axisList.ReportPERPENDICULARITY)
-                                    lTypes.Add(ExpressionType.PERPENDICULARITY);
+                                    lTypes.Add(ExpressionType.Perpendicularity);
                                 break;
                             case "CYLINDRICITY":
                                 if (vis && axisList.ReportCylindricity)
@@ -970,7 +970,7 @@ namespace NCLiteCore
                                 break;
                             case "CONCENTRICITY":
                                 if (vis && axisList.ReportCONCENTRICITY)
-                                    lTypes.Add(ExpressionType.CONCENTRICITY);
+                                    lTypes.Add(ExpressionType.Concentricity);
                                 break;
                             case "RunoutCenterline":
                                 if (vis && axisList.ReportRunoutCenterline)
@@ -1022,7 +1022,7 @@ namespace NCLiteCore
                                 reportTitleInfo.Title = ReportTitle.Deviation;
                                 break;
                             case "OutOfTol":
-                                reportTitleInfo.Title = ReportTitle.OutOfTol;
+                                reportTitleInfo.Title = ReportTitle.OutofTol;
                                 break;
                             default:
                                 throw new Exception("Row Type isn't defined!");
@@ -1301,7 +1301,7 @@ namespace NCLiteCore
             // Depends on the report unit, not the machine measurement unit. Only for an inch
             // report is the value divided by INCHTOMM, and a value exactly equal to -1e+20 is
             // always returned unchanged.
-            if (Core.GlobalManager.ReportUnit == MeasurementUnits.INCH && value != -1e+20)
+            if (Core.GlobalManager.ReportUnit == MeasurementUnits.Inch && value != -1e+20)
             {
                 returnVal = value / NCGUtility.INCHTOMM;
             }
@@ -1348,7 +1348,7 @@ namespace NCLiteCore
             // the keys, so when several display names map to the same axis, the first one in the
             // dictionary's enumeration order is returned. An axis with no entry also gives an
             // empty string.
-            if (axisName == MachineAxesEnum.None)
+            if (axisName == MachineAxesEnum.NONE)
             {
                 return String.Empty;
             }

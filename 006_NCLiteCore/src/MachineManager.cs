@@ -111,12 +111,12 @@ namespace NCLiteCore
             // On failure a critical system error is reported and Init stops. Axis settings and
             // calibration are then not applied, but m_api stays assigned, so later calls still
             // reach it.
-            if (ret != ErrorCode.ERR_NONE)
+            if (ret != ErrorCode.ok)
             {
                 ErrorReportArgs arg = new ErrorReportArgs();
                 {
                     arg.errmsg = StringRes.MSG_INIT_MACHINE_OBJ_FAILED;
-                    arg.warningLevel = ErrorLevel.CRITICAL;
+                    arg.warningLevel = ErrorLevel.Fatal;
                     arg.Reason = FailureReason.SYSTEM;
                 };
                 AddErrorToReport(arg);
@@ -275,7 +275,7 @@ namespace NCLiteCore
             double[] rotaryVector = new double[3];
 
             //wrist
-            if (activeModel.GetKinematicAxisby(AxisType.WRISTING, out rotaryAxises))
+            if (activeModel.GetKinematicAxisby(AxisType.wrist, out rotaryAxises))
             {
                 foreach (Utilities.Kinematics.AxisDef axis in rotaryAxises)
                 {
@@ -287,7 +287,7 @@ namespace NCLiteCore
             }
 
             //table
-            if (activeModel.GetKinematicAxisby(AxisType.TABLING, out rotaryAxises))
+            if (activeModel.GetKinematicAxisby(AxisType.rotary_table, out rotaryAxises))
             {
                 foreach (Utilities.Kinematics.AxisDef axis in rotaryAxises)
                 {
@@ -392,7 +392,7 @@ namespace NCLiteCore
                 int wristRef = GetWristAxisIndex();
                 // Turns the 0-based wrist index back into an axis ID so the direction lookup can
                 // match it against the active rotary axes.
-                MachineAxesEnum wristAxis = MachineAxesEnum.AXIS_ID_A + wristRef;
+                MachineAxesEnum wristAxis = MachineAxesEnum.A + wristRef;
                 int rotDirection = IsRotInClockWise(wristAxis) ? -1 : 1;
                 NCMath.RotateVector2D(wristRef, ijk, dAngle * rotDirection, ref rijk);
             }
@@ -453,19 +453,19 @@ namespace NCLiteCore
                 string vendor = ControlType.ToString();
                 if (vendor.Contains("fanuc"))
                 {
-                    ctrlrType = eControlModel.FANUC;
+                    ctrlrType = eControlModel.Fanuc;
                 }
                 else if (vendor.Contains("mitsubishi"))
                 {
-                    ctrlrType = eControlModel.MITSUBISHI;
+                    ctrlrType = eControlModel.Mitsubishi;
                 }
                 else if (vendor.Contains("pelvavel"))
                 {
-                    ctrlrType = eControlModel.PELVAVEL;
+                    ctrlrType = eControlModel.Pelvavel;
                 }
                 else if (vendor.Contains("okuma"))
                 {
-                    ctrlrType = eControlModel.OKUMA;
+                    ctrlrType = eControlModel.Okuma;
                 }
 
                 return ctrlrType;
@@ -572,7 +572,7 @@ namespace NCLiteCore
             foreach (AxisDef def in m_axisFieldList)
             {
                 if (def != null && def.AxisEnabled &&
-                    def.KinematicsType == AxisType.WRISTING)
+                    def.KinematicsType == AxisType.wrist)
                 {
                     wristAxis = def.MaptoNCGAxisID;
                     ret = true;
@@ -597,9 +597,9 @@ namespace NCLiteCore
 
             foreach (AxisDef def in m_axisFieldList)
             {
-                if ((def != null) && def.AxisEnabled && def.KinematicsType == AxisType.WRISTING)
+                if ((def != null) && def.AxisEnabled && def.KinematicsType == AxisType.wrist)
                 {
-                    int idx = (int)def.MaptoNCGAxisID - (int)MachineAxesEnum.AXIS_ID_A;
+                    int idx = (int)def.MaptoNCGAxisID - (int)MachineAxesEnum.A;
 
                     wristAxes[idx] = def.MaptoNCGAxisID;
                     ret = true;
@@ -619,9 +619,9 @@ namespace NCLiteCore
             foreach (AxisDef def in GetActiveModel().KinematicsAxes)
             {
                 if (def != null && def.AxisEnabled &&
-                    def.KinematicsType == AxisType.TABLING)
+                    def.KinematicsType == AxisType.rotary_table)
                 {
-                    if (def.RotaryTableType != eTableType.SINGLE_ROTARY ||
+                    if (def.RotaryTableType != eTableType.SingleTable ||
                         def.TablePosition != eTablePosition.APC_PALLET_LEFT)
                     {
                         tableAxis = def.MaptoNCGAxisID;
@@ -641,12 +641,12 @@ namespace NCLiteCore
         /// </summary>
         public int GetWristAxisIndex()
         {
-            int axis = (int)MachineAxesEnum.AXIS_ID_NONE;
-            MachineAxesEnum axisID = MachineAxesEnum.AXIS_ID_NONE;
+            int axis = (int)MachineAxesEnum.NONE;
+            MachineAxesEnum axisID = MachineAxesEnum.NONE;
 
             if (GetWristAxis(ref axisID))
             {
-                axis = (int)axisID - (int)MachineAxesEnum.AXIS_ID_A;
+                axis = (int)axisID - (int)MachineAxesEnum.A;
             }
 
             return axis;
@@ -654,18 +654,18 @@ namespace NCLiteCore
 
         public int GetTableAxisIndex()
         {
-            int axis = (int)MachineAxesEnum.AXIS_ID_NONE;
-            MachineAxesEnum axisID = MachineAxesEnum.AXIS_ID_NONE;
+            int axis = (int)MachineAxesEnum.NONE;
+            MachineAxesEnum axisID = MachineAxesEnum.NONE;
 
             if (GetTableAxis(ref axisID))
             {
-                axis = (int)axisID - (int)MachineAxesEnum.AXIS_ID_A;
+                axis = (int)axisID - (int)MachineAxesEnum.A;
             }
 
             // On the opposite spindle with no table axis, 2 is returned so that callers such as
             // GetPartTransform rotate about Z. On the main spindle the negative value is passed
             // through.
-            if (axis < 0 && MachineActiveModel.CurrentSpindle == eSpindleType.SPINDLE_OPPOSITE)
+            if (axis < 0 && MachineActiveModel.CurrentSpindle == eSpindleType.Sub)
             {
                 axis = 2;   // From NCComms, there is no table axis, use Z.
             }
@@ -682,7 +682,7 @@ namespace NCLiteCore
 
             foreach (AxisDef def in m_axisFieldList)
             {
-                if ((def != null) && def.AxisEnabled && def.KinematicsType == AxisType.WRISTING)
+                if ((def != null) && def.AxisEnabled && def.KinematicsType == AxisType.wrist)
                 {
 
                     direction = def.RotateDirection;
@@ -702,7 +702,7 @@ namespace NCLiteCore
             // while GetTableAxis reads the active model.
             foreach (AxisDef def in m_axisFieldList)
             {
-                if ((def != null) && def.AxisEnabled && def.KinematicsType == AxisType.TABLING)
+                if ((def != null) && def.AxisEnabled && def.KinematicsType == AxisType.rotary_table)
                 {
 
                     direction = def.RotateDirection;
@@ -731,7 +731,7 @@ namespace NCLiteCore
 
             if (isMillTurn())
             {
-                MachineAxesEnum wristAxis = MachineAxesEnum.AXIS_ID_NONE;
+                MachineAxesEnum wristAxis = MachineAxesEnum.NONE;
                 if (GetWristAxis(ref wristAxis))
                 {
                     RotaryDirection wristDirection = RotaryDirection.POSTIVITE;
@@ -742,7 +742,7 @@ namespace NCLiteCore
                         {
                             machineAngle *= -1.0;
                         }
-                        NCMath.RotateVector2D((int)wristAxis - (int)MachineAxesEnum.AXIS_ID_A, vector, machineAngle, ref vector);
+                        NCMath.RotateVector2D((int)wristAxis - (int)MachineAxesEnum.A, vector, machineAngle, ref vector);
 
                         ret = true;
                     }
@@ -1234,7 +1234,7 @@ namespace NCLiteCore
                 // offset subtracted from X. Example: raw X 250 with offset 40 gives 210.
                 // CovertCoordsForDisplayCounter adds the offset back for machine-coordinate
                 // display. If the offset read fails, offset stays 0 and X is unchanged.
-                if (m_api.GetCounters(ref axes) == ErrorCode.ERR_NONE)
+                if (m_api.GetCounters(ref axes) == ErrorCode.ok)
                 {
                     double offset = 0;
                     if (isMillTurn())
@@ -1255,7 +1255,7 @@ namespace NCLiteCore
             if (m_api != null && m_api.IsConnected())
             {
                 // Preset to INCH before the call; the backend call may overwrite it.
-                unit = MeasurementUnits.INCH;
+                unit = MeasurementUnits.Inch;
                 return m_api.GetUnit(MonitorReport.DEFAULT_REPORT, ref unit);
             }
             else
@@ -1293,7 +1293,7 @@ namespace NCLiteCore
             bool bRes = false;
             if (m_api != null && m_api.IsConnected())
             {
-                bRes = m_api.GetToolOffset(MonitorReport.DEFAULT_REPORT, tableType, ref tofsData) == ErrorCode.ERR_NONE ? true : false;
+                bRes = m_api.GetToolOffset(MonitorReport.DEFAULT_REPORT, tableType, ref tofsData) == ErrorCode.ok ? true : false;
             }
             return bRes;
         }
@@ -1306,7 +1306,7 @@ namespace NCLiteCore
             bool bRes = false;
             if (m_api != null && m_api.IsConnected())
             {
-                bRes = m_api.GetAxisOffset(ref axisOffset, false) == ErrorCode.ERR_NONE ? true : false;
+                bRes = m_api.GetAxisOffset(ref axisOffset, false) == ErrorCode.ok ? true : false;
             }
 
             return bRes;
@@ -1322,7 +1322,7 @@ namespace NCLiteCore
         {
             if (m_api != null && m_api.IsConnected())
             {
-                ErrorCode ret = ErrorCode.ERR_NONE;
+                ErrorCode ret = ErrorCode.ok;
                 // Cleared before the call, so a disconnected path leaves the caller's string
                 // untouched while a connected one starts from empty.
                 programName = string.Empty;
@@ -1358,7 +1358,7 @@ namespace NCLiteCore
         {
             if (m_api != null && m_api.IsConnected())
             {
-                ErrorCode ret = ErrorCode.ERR_NONE;
+                ErrorCode ret = ErrorCode.ok;
 
                 ret = m_api.ChangeSlaveStateVariableValue(MonitorReport.DEFAULT_REPORT, state);
                 Bugout.WriteFile(DebugLevels.DETAILEDMSG, "<Read DCM State Variable> The DCM State is {0}, ret={1}",
@@ -1375,7 +1375,7 @@ namespace NCLiteCore
         {
             if (m_api != null && m_api.IsConnected())
             {
-                ErrorCode ret = ErrorCode.ERR_NONE;
+                ErrorCode ret = ErrorCode.ok;
                 // The counter pseudo-code stands for machine coordinates, so the result is all
                 // zeros and nothing is read from the controller. Otherwise the offset is read and
                 // the work-offset shift is added axis by axis; for example G54 X100 with shift X2
@@ -1388,7 +1388,7 @@ namespace NCLiteCore
                 {
                     ret = m_api.GetWorkOffset(MonitorReport.DEFAULT_REPORT, gcode, ref axes);
 
-                    if (ret == ErrorCode.ERR_NONE)
+                    if (ret == ErrorCode.ok)
                     {
                         MachineAxes boneyardAxes = new MachineAxes();
                         ret = m_api.GetWorkOffsetShift(MonitorReport.DEFAULT_REPORT, ref boneyardAxes);
@@ -1422,7 +1422,7 @@ namespace NCLiteCore
         {
             if (m_api != null && m_api.IsConnected())
             {
-                ErrorCode ret = ErrorCode.ERR_NONE;
+                ErrorCode ret = ErrorCode.ok;
                 if (gcode == GlobalConstParameters.ConstCounter)
                 {
                     axes.ZeroAll();
@@ -1471,7 +1471,7 @@ namespace NCLiteCore
             bool bRes = true;
             if (m_api != null && m_api.IsConnected())
             {
-                bRes = m_api.UpdateToolOffset(MonitorReport.DEFAULT_REPORT, tableType, tofsType, tofsData) == ErrorCode.ERR_NONE ? true : false;
+                bRes = m_api.UpdateToolOffset(MonitorReport.DEFAULT_REPORT, tableType, tofsType, tofsData) == ErrorCode.ok ? true : false;
             }
             return bRes;
         }
@@ -1483,7 +1483,7 @@ namespace NCLiteCore
             bool bRes = true;
             if (m_api != null && m_api.IsConnected())
             {
-                bRes = m_api.WriteMacroVariable(MonitorReport.DEFAULT_REPORT, address, value) == ErrorCode.ERR_NONE ? true : false;
+                bRes = m_api.WriteMacroVariable(MonitorReport.DEFAULT_REPORT, address, value) == ErrorCode.ok ? true : false;
             }
             return bRes;
         }
@@ -1493,7 +1493,7 @@ namespace NCLiteCore
             bool bRes = true;
             if (m_api != null && m_api.IsConnected())
             {
-                bRes = m_api.WriteMacroVariableBlock(MonitorReport.DEFAULT_REPORT, varList) == ErrorCode.ERR_NONE ? true : false;
+                bRes = m_api.WriteMacroVariableBlock(MonitorReport.DEFAULT_REPORT, varList) == ErrorCode.ok ? true : false;
             }
             return bRes;
         }
@@ -1508,7 +1508,7 @@ namespace NCLiteCore
                 // disconnected, value is untouched and true is returned.
                 string straddr = address.ToString();
                 string strvalue = string.Empty;
-                bRes = m_api.ReadMacroVariable(MonitorReport.DEFAULT_REPORT, straddr, ref strvalue) == ErrorCode.ERR_NONE ? true : false;
+                bRes = m_api.ReadMacroVariable(MonitorReport.DEFAULT_REPORT, straddr, ref strvalue) == ErrorCode.ok ? true : false;
                 if (bRes) value = Double.Parse(strvalue);
             }
             return bRes;
@@ -1520,7 +1520,7 @@ namespace NCLiteCore
             {
                 // When disconnected, value is untouched and true is returned, as in the
                 // single-variable read.
-                bRes = m_api.ReadMacroVariableBlock(MonitorReport.DEFAULT_REPORT, start, end, ref value) == ErrorCode.ERR_NONE ? true : false;
+                bRes = m_api.ReadMacroVariableBlock(MonitorReport.DEFAULT_REPORT, start, end, ref value) == ErrorCode.ok ? true : false;
             }
             return bRes;
         }
@@ -1568,7 +1568,7 @@ namespace NCLiteCore
             bool bRes = false;
             // Needs Init. Returns true only when the backend reports ERR_NONE; SuspendMonitor
             // below follows the same rule.
-            if (m_api.ExitMonitor(MonitorReport.DEFAULT_REPORT) == ErrorCode.ERR_NONE)
+            if (m_api.ExitMonitor(MonitorReport.DEFAULT_REPORT) == ErrorCode.ok)
             {
 
                 bRes = true;
@@ -1579,7 +1579,7 @@ namespace NCLiteCore
         public bool SuspendMonitor()
         {
             bool bRes = false;
-            if (m_api.SuspendMonitor(MonitorReport.DEFAULT_REPORT) == ErrorCode.ERR_NONE)
+            if (m_api.SuspendMonitor(MonitorReport.DEFAULT_REPORT) == ErrorCode.ok)
             {
 
                 bRes = true;
@@ -1751,11 +1751,11 @@ namespace NCLiteCore
             //获取当前工作坐标系轴的轴线方向
             RotaryAxisData rotAxisData = GetRotaryAxisFromMachine(rotAxis);
             double[] workAxisVector;
-            if (rotAxisData.AxisDef.KinematicsType == AxisType.WRISTING)
+            if (rotAxisData.AxisDef.KinematicsType == AxisType.wrist)
             {
                 workAxisVector = tipMgr.WristAxisVector;
             }
-            else if (rotAxisData.AxisDef.KinematicsType == AxisType.TABLING)
+            else if (rotAxisData.AxisDef.KinematicsType == AxisType.rotary_table)
             {
                 workAxisVector = rotAxisData.AxisDef.RotationIJK;
             }
@@ -1774,7 +1774,7 @@ namespace NCLiteCore
             // if AngleBetween2D gives 5 and the vector's Y is negative, majorAngle becomes -5.
             switch (rotAxis)
             {
-                case MachineAxesEnum.AXIS_ID_A:
+                case MachineAxesEnum.A:
                     {
                         vContrastDirection[0] = 1;
                         vContrastDirection[1] = 0;
@@ -1800,7 +1800,7 @@ namespace NCLiteCore
                     break;
                 // B follows the same scheme: the major angle uses plane index 0 with the sign of
                 // Z, and the minor angle uses plane index 2 with the sign of X.
-                case MachineAxesEnum.AXIS_ID_B:
+                case MachineAxesEnum.B:
                     {
                         vContrastDirection[1] = 1;
                         vContrastDirection[2] = 0;
@@ -1820,7 +1820,7 @@ namespace NCLiteCore
                     break;
                 // C follows the same scheme: the major angle uses plane index 1 with the sign of
                 // X, and the minor angle uses plane index 0 with the sign of Y.
-                case MachineAxesEnum.AXIS_ID_C:
+                case MachineAxesEnum.C:
                     {
                         vContrastDirection[2] = 1;
                         vContrastDirection[0] = 0;
@@ -1861,7 +1861,7 @@ namespace NCLiteCore
             int tableCnt = 0;
             foreach (AxisDef @ref in m_axisFieldList)
             {
-                if ((@ref != null) && @ref.AxisEnabled && @ref.KinematicsType == AxisType.TABLING)
+                if ((@ref != null) && @ref.AxisEnabled && @ref.KinematicsType == AxisType.rotary_table)
                 {
                     if (@ref.MaptoNCGAxisID == this.MachineDominantAxis)
                         dom = @ref;
@@ -1913,10 +1913,10 @@ namespace NCLiteCore
 
             foreach (AxisDef axis in m_axisFieldList)
             {
-                if (axis.AxisEnabled && axis.KinematicsType == AxisType.TABLING)
+                if (axis.AxisEnabled && axis.KinematicsType == AxisType.rotary_table)
                     rotaryTableNum++;
 
-                if (axis.AxisEnabled && axis.KinematicsType == AxisType.WRISTING)
+                if (axis.AxisEnabled && axis.KinematicsType == AxisType.wrist)
                     rotaryWristNum++;
             }
             m_isMillTurn = rotaryTableNum >= 1 && rotaryWristNum == 1;
@@ -1968,8 +1968,8 @@ namespace NCLiteCore
                 // the same wrist gives 90.
                 switch (this.ProbeDirection)
                 {
-                    case MeasurementFace.MEASUREMENT_POSTIVIE_Y:
-                    case MeasurementFace.MEASUREMENT_NEGATIVE_Y:
+                    case MeasurementFace.YPlus:
+                    case MeasurementFace.YMinus:
                         {
                             if (rotDirection == RotaryDirection.POSTIVITE)
                             {
@@ -1981,8 +1981,8 @@ namespace NCLiteCore
                             }
                         }
                         break;
-                    case MeasurementFace.MEASUREMENT_POSTIVIE_X:
-                    case MeasurementFace.MEASUREMENT_NEGATIVE_X:
+                    case MeasurementFace.XPlus:
+                    case MeasurementFace.XMinus:
                         {
                             if (rotDirection == RotaryDirection.POSTIVITE)
                             {
@@ -1994,7 +1994,7 @@ namespace NCLiteCore
                             }
                         }
                         break;
-                    case MeasurementFace.MEASUREMENT_NEGATIVE_Z:
+                    case MeasurementFace.ZMinus:
                         {
                             m_primaryAngle = 180;
                         }
@@ -2070,7 +2070,7 @@ namespace NCLiteCore
                         this.AdjustPointCncToPivot(rawMachine.ABC, rawMachine.XYZ, ref adjustPoint);
                     }
                     break;
-                case CounterDisplayMode.CDM_TIP:
+                case CounterDisplayMode.ProbeTipCenter:
                     {
                         if (tipObj != null)
                         {
@@ -2107,7 +2107,7 @@ namespace NCLiteCore
             // unchanged.
             switch (eCoord)
             {
-                case eCoordinateType.CS_MACHINE:
+                case eCoordinateType.Machine:
                     {
                         double offset;
                         // Adds back the axis offset that GetCounters subtracts on mill-turn
@@ -2119,13 +2119,13 @@ namespace NCLiteCore
                     break;
                 // Subtracts the whole work offset on every axis; for example, X 250 with work X
                 // 100 shows 150 and C 45 with work C 45 shows 0.
-                case eCoordinateType.CS_WORKPIECE:
+                case eCoordinateType.Part:
                     {
                         //各值减去工作坐标系的原点
                         outAxes = outAxes - workOffset;
                     }
                     break;
-                case eCoordinateType.CS_PART:
+                case eCoordinateType.Part:
                     {
                         //通过相关的变换矩阵获取在各个轴在变换后的部件坐标系的数值
                         m_partTransform.aaforw(true, outAxes.XYZ, ref adjustPoint);
@@ -2176,9 +2176,9 @@ namespace NCLiteCore
                 MachineAxesEnum wristAxis = wristAxises[index];
 
                 //没有Wrist轴时跳过
-                if (wristAxis == MachineAxesEnum.AXIS_ID_NONE) continue;
+                if (wristAxis == MachineAxesEnum.NONE) continue;
                 //获取wrist轴的索引
-                int wristRef = (int)wristAxis - (int)MachineAxesEnum.AXIS_ID_A;
+                int wristRef = (int)wristAxis - (int)MachineAxesEnum.A;
 
                 double dAngle = abc[wristRef];
                 // Goes through Core.MachineManager rather than this instance, so the direction
@@ -2305,9 +2305,9 @@ namespace NCLiteCore
                 {
                     AxisDef axisObj = axisOrdList[idx + 3];
                     // Disabled or unspecified entries skip the comparisons and count as unchanged.
-                    if (axisObj.AxisEnabled && axisObj.KinematicsType != AxisType.UNSPECIEFED)
+                    if (axisObj.AxisEnabled && axisObj.KinematicsType != AxisType.none)
                     {
-                        int refAxis = (int)axisObj.MaptoNCGAxisID - (int)MachineAxesEnum.AXIS_ID_A;
+                        int refAxis = (int)axisObj.MaptoNCGAxisID - (int)MachineAxesEnum.A;
                         //是旋转轴
                         if (refAxis >= 0)
                         {
@@ -2320,7 +2320,7 @@ namespace NCLiteCore
                         {
                             // Linear entries compare the UVW offset, and the same index is then
                             // used against rotaryAngles and m_currentAngles below.
-                            refAxis = (int)axisObj.MaptoNCGAxisID - (int)MachineAxesEnum.AXIS_ID_U;
+                            refAxis = (int)axisObj.MaptoNCGAxisID - (int)MachineAxesEnum.U;
 
                             if (workOffset.UVW[refAxis] != m_workOffset.UVW[refAxis])
                             {
@@ -2429,7 +2429,7 @@ namespace NCLiteCore
                 for (int i = 0; i < allAxisList.Count; i++)
                 {
                     AxisDef myAxis = allAxisList[i];
-                    if (myAxis.AxisEnabled && myAxis.KinematicsType == AxisType.TABLING)
+                    if (myAxis.AxisEnabled && myAxis.KinematicsType == AxisType.rotary_table)
                     {
                         myAxis.PivotXYZ.CopyTo(rotatedWorkPivot, 0);
                         break;
@@ -2543,7 +2543,7 @@ namespace NCLiteCore
                 for (int i = 0; i < axesListTemp.Count; i++)
                 {
                     axisDataTemp = axesListTemp[i];
-                    if (axisDataTemp.AxisDef.KinematicsType == AxisType.WRISTING)
+                    if (axisDataTemp.AxisDef.KinematicsType == AxisType.wrist)
                     {
                         axesList.Add(axisDataTemp);
                     }
@@ -2560,14 +2560,14 @@ namespace NCLiteCore
             rotAxesList = new List<RotaryAxisData>();
             KinematicsModel activeModel = GetActiveModel();
             List<AxisDef> rotaryAxis;
-            activeModel.GetKinematicAxisby(AxisType.TABLING, out rotaryAxis);
+            activeModel.GetKinematicAxisby(AxisType.rotary_table, out rotaryAxis);
             foreach (AxisDef axis in rotaryAxis)
             {
                 RotaryAxisData axisData = new RotaryAxisData(axis);
                 rotAxesList.Add(axisData);
             }
 
-            activeModel.GetKinematicAxisby(AxisType.WRISTING, out rotaryAxis);
+            activeModel.GetKinematicAxisby(AxisType.wrist, out rotaryAxis);
             foreach (AxisDef axis in rotaryAxis)
             {
                 RotaryAxisData axisData = new RotaryAxisData(axis);
@@ -2606,7 +2606,7 @@ namespace NCLiteCore
         {
             // theOtherTable is preset to C before the model lookup; the model's return value
             // decides whether a match was found.
-            theOtherTable = MachineAxesEnum.AXIS_ID_C;
+            theOtherTable = MachineAxesEnum.C;
             return GetActiveModel().GetOtherTableAxis(tableAxis, ref theOtherTable);
         }
 
@@ -2624,7 +2624,7 @@ namespace NCLiteCore
             {
                 if (m_api.GetRemainDistance(ref axes))
                 {
-                    return ErrorCode.ERR_NONE;
+                    return ErrorCode.ok;
                 }
                 else
                 {
@@ -2651,7 +2651,7 @@ namespace NCLiteCore
             {
                 if (m_api.GetMachineSerialNumber(ref serialnumber))
                 {
-                    return ErrorCode.ERR_NONE;
+                    return ErrorCode.ok;
                 }
                 else
                 {
@@ -2699,7 +2699,7 @@ namespace NCLiteCore
             {
                 if (!tipManager.IsTipMatchSpindle())
                 {
-                    matchSpindle = Core.GlobalManager.SaveSpindleType == eSpindleType.SPINDLE_MAIN ? eSpindleType.SPINDLE_OPPOSITE : eSpindleType.SPINDLE_MAIN;
+                    matchSpindle = Core.GlobalManager.SaveSpindleType == eSpindleType.Main ? eSpindleType.Sub : eSpindleType.Main;
                 }
             }
 
@@ -2715,7 +2715,7 @@ namespace NCLiteCore
                     calData._axisData = data;
 
                     //Table
-                    if (data.AxisDef.KinematicsType == AxisType.TABLING)
+                    if (data.AxisDef.KinematicsType == AxisType.rotary_table)
                     {
                         TableCalDataProvider tableCalData = new TableCalDataProvider();
                         if (tableCalData.LoadFile())
@@ -2761,7 +2761,7 @@ namespace NCLiteCore
                         }
                     }
                     //WRIST
-                    else if (data.AxisDef.KinematicsType == AxisType.WRISTING)
+                    else if (data.AxisDef.KinematicsType == AxisType.wrist)
                     {
                         WristCalDataProvider wristCalData = new WristCalDataProvider();
                         if (wristCalData.LoadFile())
@@ -2837,7 +2837,7 @@ namespace NCLiteCore
         public KinematicsModel GetActiveModel()
         {
             //避免由于系统错误导致OD Tap无法工作
-            if (MachineActiveModel.CurrentSpindle == eSpindleType.NONE ||
+            if (MachineActiveModel.CurrentSpindle == eSpindleType.None ||
                 Core.GlobalManager.SaveSpindleType != MachineActiveModel.CurrentSpindle)
             {
                 //update active spindle data to CNC
@@ -2893,8 +2893,8 @@ namespace NCLiteCore
             for (int i = 3; i < axList.ToArray().Length; i++)
             {
                 AxisDef myAxis = axList[i];
-                if (myAxis.AxisEnabled == true && myAxis.KinematicsType == AxisType.TABLING
-                    && myAxis.MaptoNCGAxisID == MachineAxesEnum.AXIS_ID_C)
+                if (myAxis.AxisEnabled == true && myAxis.KinematicsType == AxisType.rotary_table
+                    && myAxis.MaptoNCGAxisID == MachineAxesEnum.C)
                 {
                     displayName = myAxis.DisplayedName;
                 }
@@ -2907,7 +2907,7 @@ namespace NCLiteCore
             // null, instead of its ID.
             foreach (AxisDef ax in m_axisFieldList)
             {
-                if (ax.AxisEnabled == true && ax.KinematicsType == AxisType.WRISTING)
+                if (ax.AxisEnabled == true && ax.KinematicsType == AxisType.wrist)
                 {
                     return ax;
                 }
@@ -2939,7 +2939,7 @@ namespace NCLiteCore
             }
 
             // Falls back to SPINDLE_MAIN before Init.
-            return eSpindleType.SPINDLE_MAIN;
+            return eSpindleType.Main;
         }
 
         //add for failsafe
@@ -2974,11 +2974,11 @@ namespace NCLiteCore
             {
                 AxisDef axis = null;
                 // True if any entry, enabled or not, belongs to the lower-turret group.
-                return SearchMachineAxis(eConnectType.CONNECT_LOWER_TURRET, out axis);
+                return SearchMachineAxis(eConnectType.LowerTurret, out axis);
             }
         }
 
-        public bool SearchMachineAxis(eConnectType cnnType, out AxisDef kAxis, MachineAxesEnum axType = MachineAxesEnum.AXIS_ID_NONE)
+        public bool SearchMachineAxis(eConnectType cnnType, out AxisDef kAxis, MachineAxesEnum axType = MachineAxesEnum.NONE)
         {
             // Returns the first entry in the group or, when axType is given, the first in that
             // group with that ID. AxisEnabled is not checked, and kAxis is null when nothing
@@ -2989,7 +2989,7 @@ namespace NCLiteCore
             {
                 if (axis.GroupedPart == cnnType)
                 {
-                    if (axType == MachineAxesEnum.AXIS_ID_NONE)
+                    if (axType == MachineAxesEnum.NONE)
                     {
                         hasValid = true;
                         kAxis = axis;
@@ -3019,7 +3019,7 @@ namespace NCLiteCore
         public bool GetPCDMonitorStatus(ref ArrayList arrayVal)
         {
             // False before Init or when the backend reports an error.
-            return m_api != null && m_api.GetPCDMonitorStatus(MonitorReport.DEFAULT_REPORT, ref arrayVal) == ErrorCode.ERR_NONE;
+            return m_api != null && m_api.GetPCDMonitorStatus(MonitorReport.DEFAULT_REPORT, ref arrayVal) == ErrorCode.ok;
         }
         /// <summary>
         /// 
@@ -3180,7 +3180,7 @@ namespace NCLiteCore
             // workno is empty unless the backend fills it; the result is false before Init or on a
             // backend error.
             workno = string.Empty;
-            return m_api != null && m_api.GetCurrentWorkOffset(MonitorReport.DEFAULT_REPORT, ref workno) == ErrorCode.ERR_NONE;
+            return m_api != null && m_api.GetCurrentWorkOffset(MonitorReport.DEFAULT_REPORT, ref workno) == ErrorCode.ok;
         }
         //****************************************************************
         #endregion

@@ -353,7 +353,7 @@ namespace NCLiteCore
                 if (feat != null)
                 {
                     #region---Abort all feature commands  ---
-                    if (feat.Status == CommandStatus.EXECUTING || feat.Status == CommandStatus.PROBING)
+                    if (feat.Status == CommandStatus.Measuring || feat.Status == CommandStatus.Measuring)
                     {
                         feat.Abort();
                     }
@@ -594,7 +594,7 @@ namespace NCLiteCore
                         {
                             if (!bReleayReset)
                             {
-                                if (command.Type != CommandType.CommandSelectProbe)
+                                if (command.Type != CommandType.PCD_Select_Probe)
                                 {
                                     command = SearchEffectiveProbe(executeCommandIndex, true);           //查找从起始index到最开始的指令内能生效的Probe
                                     command.Status = CommandStatus.NOT_QUEUED;
@@ -614,7 +614,7 @@ namespace NCLiteCore
                                 if (Core.MachineManager.IsAxesMoreThan3Machine
                                     && (ProgramsManager.GetCurrentProgram().HasRotaryAxes))
                                 {
-                                    if (command.Type != CommandType.MoveRotationAxes)
+                                    if (command.Type != CommandType.PCD_MOVE_ROTARY_AXES)
                                     {
                                         command = SearchEffectiveMoveRotaryAxes(executeCommandIndex);
                                         command.Status = CommandStatus.NOT_QUEUED;
@@ -646,7 +646,7 @@ namespace NCLiteCore
 
                         #region ---If this is a work offset command then assign the new work offset values
                         //If this is a work offset command then assign the new work offset values
-                        if (command.Type == CommandType.CommandSelectWorkOffset)
+                        if (command.Type == CommandType.PCD_Select_Work_Offset)
                         {
                             // The executed work offset command becomes active and its axes are
                             // refreshed from the machine. That refreshed offset is what the else
@@ -664,8 +664,8 @@ namespace NCLiteCore
                         #endregion
 
                         //If this is a CLP command then set member variable - otherwise use the old setting
-                        if (command.Type == CommandType.CommandSelectClearancePlane
-                            || command.Type == CommandType.CommandSelectClearancePlaneC)
+                        if (command.Type == CommandType.PCD_Clearance_Plane
+                            || command.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                         {
                             // A clearance plane command replaces the plane for everything after
                             // it, and features copy face, height and use flag from the latest one.
@@ -705,7 +705,7 @@ namespace NCLiteCore
                         // or NOT_QUEUED. That last check comes before the sleep, so such a command
                         // is not waited on, and the current error text, if any, goes into the
                         // event.
-                        while ((command.Status != CommandStatus.COMPLETED) && (NCGUtility.ApplicationRunning) && Executing)
+                        while ((command.Status != CommandStatus.Done) && (NCGUtility.ApplicationRunning) && Executing)
                         {
                             #region---Command.Status =  RESPONSE_PENDING || NOT_QUEUED    ---
                             if (command.Status == CommandStatus.RESPONSE_PENDING || command.Status == CommandStatus.NOT_QUEUED)
@@ -731,7 +731,7 @@ namespace NCLiteCore
                             System.Threading.Thread.Sleep(200);
 
                             #region---Command.Status = COMPLETED   ---
-                            if (command.Status == CommandStatus.COMPLETED)
+                            if (command.Status == CommandStatus.Done)
                             {
                                 LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "The execution of command {0} is completed.", command.DisplayName);
                                 Console.WriteLine("----------------Command ({0}) is executed completely", command.DisplayName);
@@ -932,10 +932,10 @@ namespace NCLiteCore
                 // command early in the list decides the result; an empty list reports COMPLETED.
                 foreach (Command cmd in m_commandList)
                 {
-                    if (cmd.Status != CommandStatus.COMPLETED)
+                    if (cmd.Status != CommandStatus.Done)
                         return cmd.Status;
                 }
-                return CommandStatus.COMPLETED;
+                return CommandStatus.Done;
             }
         }
 
@@ -990,7 +990,7 @@ namespace NCLiteCore
             bool bRetVal = false;
             foreach (Command cmd in m_commandList)
             {
-                if (cmd.Type == CommandType.CommandSelectWorkOffset && ((CommandSelectWorkOffset)cmd).WorkOffset.gName == wko.gName)
+                if (cmd.Type == CommandType.PCD_Select_Work_Offset && ((CommandSelectWorkOffset)cmd).WorkOffset.gName == wko.gName)
                 {
                     MachineAxes gAxes = new MachineAxes();
                     gAxes.X = wko.gAxes.X == -1e20 ? ((CommandSelectWorkOffset)cmd).WorkOffset.gAxes.X : wko.gAxes.X;
@@ -1111,11 +1111,11 @@ namespace NCLiteCore
             if (i_cmd == null || i_nlocation < 0)
                 return false;
 
-            if (i_cmd.Type != CommandType.CommandSelectWorkOffset
-                && i_cmd.Type != CommandType.CommandSelectClearancePlane
-                && i_cmd.Type != CommandType.CommandSelectClearancePlaneC)
+            if (i_cmd.Type != CommandType.PCD_Select_Work_Offset
+                && i_cmd.Type != CommandType.PCD_Clearance_Plane
+                && i_cmd.Type != CommandType.PCD_Cylinder_Clearance_Plane)
             {
-                if (i_cmd.Type == CommandType.MoveRotationAxes)
+                if (i_cmd.Type == CommandType.PCD_MOVE_ROTARY_AXES)
                 {
                     return true;
                 }
@@ -1126,8 +1126,8 @@ namespace NCLiteCore
                         Command preCommand = GetCommand(i_nlocation);
                         if (preCommand != null)
                         {
-                            if (preCommand.Type == CommandType.CommandSelectClearancePlane
-                                || preCommand.Type == CommandType.CommandSelectClearancePlaneC)
+                            if (preCommand.Type == CommandType.PCD_Clearance_Plane
+                                || preCommand.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                                 return true;
                         }
                     }
@@ -1135,14 +1135,14 @@ namespace NCLiteCore
             }
             else
             {
-                if (i_cmd.Type == CommandType.CommandSelectWorkOffset)
+                if (i_cmd.Type == CommandType.PCD_Select_Work_Offset)
                 {
                     return true;
                 }
                 else if (i_nlocation > 0)
                 {
-                    if (i_cmd.Type == CommandType.CommandSelectClearancePlane
-                        || i_cmd.Type == CommandType.CommandSelectClearancePlaneC)
+                    if (i_cmd.Type == CommandType.PCD_Clearance_Plane
+                        || i_cmd.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                         return true;
                 }
             }
@@ -1158,9 +1158,9 @@ namespace NCLiteCore
         {
             if (cmd == null)
                 return false;
-            if (cmd.Type == CommandType.CommandSelectWorkOffset
-                || cmd.Type == CommandType.CommandSelectProbe
-                || cmd.Type == CommandType.CommandSelectSpindle
+            if (cmd.Type == CommandType.PCD_Select_Work_Offset
+                || cmd.Type == CommandType.PCD_Select_Probe
+                || cmd.Type == CommandType.PCD_Select_Spindle
                 )
             {
                 return false;
@@ -1179,7 +1179,7 @@ namespace NCLiteCore
         {
             if (cmd == null)
                 return true;
-            if (cmd.Type == CommandType.CommandSelectWorkOffset)
+            if (cmd.Type == CommandType.PCD_Select_Work_Offset)
             {
                 Command nextCommand = null;
                 int cmdIndex = GetCommandIndex(cmd);
@@ -1189,12 +1189,12 @@ namespace NCLiteCore
                 nextCommand = GetCommand(cmdIndex + 1);
                 if (nextCommand == null)
                     return true;
-                if (nextCommand.Type == CommandType.CommandSelectWorkOffset)
+                if (nextCommand.Type == CommandType.PCD_Select_Work_Offset)
                     return true;
             }
 
-            else if (cmd.Type == CommandType.CommandSelectClearancePlane
-                    || cmd.Type == CommandType.CommandSelectClearancePlaneC)
+            else if (cmd.Type == CommandType.PCD_Clearance_Plane
+                    || cmd.Type == CommandType.PCD_Cylinder_Clearance_Plane)
             {
                 Command nextCommand = null;
                 int cmdIndex = GetCommandIndex(cmd);
@@ -1204,25 +1204,25 @@ namespace NCLiteCore
                 nextCommand = GetCommand(cmdIndex + 1);
                 if (nextCommand == null)
                     return true;
-                if (nextCommand.Type == CommandType.CommandSelectClearancePlane
-                    || nextCommand.Type == CommandType.CommandSelectClearancePlaneC)
+                if (nextCommand.Type == CommandType.PCD_Clearance_Plane
+                    || nextCommand.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                     return true;
             }
 
-            else if (cmd.Type == CommandType.CommandSelectProbe)
+            else if (cmd.Type == CommandType.PCD_Select_Probe)
             {
                 Command nextCommand = null;
                 int cmdIndex = GetCommandIndex(cmd);
                 nextCommand = GetCommand(cmdIndex + 1);
-                if (nextCommand == null || nextCommand.Type == CommandType.CommandSelectProbe)
+                if (nextCommand == null || nextCommand.Type == CommandType.PCD_Select_Probe)
                     return true;
             }
-            else if (cmd.Type == CommandType.CommandSelectSpindle)
+            else if (cmd.Type == CommandType.PCD_Select_Spindle)
             {
                 Command nextCommand = null;
                 int cmdIndex = GetCommandIndex(cmd);
                 nextCommand = GetCommand(cmdIndex + 1);
-                if (nextCommand != null && nextCommand.Type == CommandType.CommandSelectProbe)
+                if (nextCommand != null && nextCommand.Type == CommandType.PCD_Select_Probe)
                     return false;
                 return true;
             }
@@ -1241,7 +1241,7 @@ namespace NCLiteCore
             while (pos >= 0)
             {
                 cmdWKO = GetCommand(pos);
-                if (cmdWKO.Type == CommandType.CommandSelectWorkOffset)
+                if (cmdWKO.Type == CommandType.PCD_Select_Work_Offset)
                 {
                     break;
                 }
@@ -1259,8 +1259,8 @@ namespace NCLiteCore
             while (pos >= 0)
             {
                 cmdCLP = GetCommand(pos);
-                if (cmdCLP.Type == CommandType.CommandSelectClearancePlane
-                    || cmdCLP.Type == CommandType.CommandSelectClearancePlaneC)
+                if (cmdCLP.Type == CommandType.PCD_Clearance_Plane
+                    || cmdCLP.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                 {
                     break;
                 }
@@ -1285,7 +1285,7 @@ namespace NCLiteCore
 
             while (cmd != null)
             {
-                if (cmd.Type == CommandType.CommandSelectWorkOffset)
+                if (cmd.Type == CommandType.PCD_Select_Work_Offset)
                 {
                     wokCmd = cmd;
                     break;
@@ -1307,7 +1307,7 @@ namespace NCLiteCore
             // both commands must trace back through PrevCommand to work offset commands that
             // compare Equal. When either side has none, only a probe select target is accepted.
             bool bRetVal = false;
-            if (insertedafter.Type == CommandType.CommandSelectWorkOffset)
+            if (insertedafter.Type == CommandType.PCD_Select_Work_Offset)
             {
                 return bRetVal;//can't insert work offset command before work offset command
             }
@@ -1323,7 +1323,7 @@ namespace NCLiteCore
             }
             else
             {
-                if (targetcmd.Type == CommandType.CommandSelectProbe)//4.0 workoffset can insert before probe
+                if (targetcmd.Type == CommandType.PCD_Select_Probe)//4.0 workoffset can insert before probe
                 {
                     bRetVal = true;
                 }
@@ -1345,7 +1345,7 @@ namespace NCLiteCore
 
             while (cmd != null)
             {
-                if (cmd.Type == CommandType.CommandSelectProbe)
+                if (cmd.Type == CommandType.PCD_Select_Probe)
                 {
                     prbCmd = cmd;
                     break;
@@ -1369,10 +1369,10 @@ namespace NCLiteCore
             // back to probe select commands that compare Equal, and a missing probe on either side
             // refuses.
             bool bRetVal = false;
-            if ((insertedafter.Type == CommandType.CommandSelectProbe) && (targetcmd.Type == CommandType.CommandSelectProbe))   //4.0 commandselectprobe can be insert into another commandselectprobe's next position
+            if ((insertedafter.Type == CommandType.PCD_Select_Probe) && (targetcmd.Type == CommandType.PCD_Select_Probe))   //4.0 commandselectprobe can be insert into another commandselectprobe's next position
             {
                 Command next = insertedafter.NextCommand;
-                if (next == null || next.Type == CommandType.CommandSelectProbe)
+                if (next == null || next.Type == CommandType.PCD_Select_Probe)
                 {
                     bRetVal = true;
                     return bRetVal;
@@ -1431,8 +1431,8 @@ namespace NCLiteCore
 
             while (cmd != null)
             {
-                if (cmd.Type == CommandType.CommandSelectClearancePlane
-                    || cmd.Type == CommandType.CommandSelectClearancePlaneC)
+                if (cmd.Type == CommandType.PCD_Clearance_Plane
+                    || cmd.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                 {
                     clpCmd = cmd;
                     break;
@@ -1463,13 +1463,13 @@ namespace NCLiteCore
             Command command = null;
             if (cmd == null)
                 return command;
-            if (cmd.Type == CommandType.CommandSelectWorkOffset || cmd.Type == CommandType.CommandSelectProbe)
+            if (cmd.Type == CommandType.PCD_Select_Work_Offset || cmd.Type == CommandType.PCD_Select_Probe)
                 return command;
 
             while (cmd != null)
             {
-                if (cmd.Type == CommandType.CommandSelectClearancePlane
-                    || cmd.Type == CommandType.CommandSelectClearancePlaneC)
+                if (cmd.Type == CommandType.PCD_Clearance_Plane
+                    || cmd.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                 {
                     command = cmd;
                     break;
@@ -1496,8 +1496,8 @@ namespace NCLiteCore
             if (targetCLPCmd != null)//4.0 clp allow insert
             {
                 if (targetCLPCmd.Type == CommandType.CNCMoveToCalibration
-                    || targetCLPCmd.Type == CommandType.CommandSelectClearancePlane
-                    || targetCLPCmd.Type == CommandType.CommandSelectClearancePlaneC)
+                    || targetCLPCmd.Type == CommandType.PCD_Clearance_Plane
+                    || targetCLPCmd.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                 {
                     bRetVal = true;
                 }
@@ -1506,7 +1506,7 @@ namespace NCLiteCore
                     if (targetCLPCmd.GetSafeHeight() <= sourceCLPPlane.Height)
                         bRetVal = true;
                 }
-                else if (targetcmd.Type == CommandType.CommandSelectProbe)//4.0 CLP can insert before probe
+                else if (targetcmd.Type == CommandType.PCD_Select_Probe)//4.0 CLP can insert before probe
                 {
                     bRetVal = true;
                 }
@@ -1537,7 +1537,7 @@ namespace NCLiteCore
             bool bRetVal = false;
             foreach (Command cmd in m_commandList)
             {
-                if (cmd.Type == CommandType.CommandSelectProbe)
+                if (cmd.Type == CommandType.PCD_Select_Probe)
                 {
                     if (((CommandSelectProbe)cmd).ProbeObject.PocketNumber == pocket)
                     {
@@ -1612,7 +1612,7 @@ namespace NCLiteCore
         {
             // Backward search over the whole list, so the probe select nearest the end is
             // returned.
-            Command searchedCmd = SearchCommand(CommandType.CommandSelectProbe, false);
+            Command searchedCmd = SearchCommand(CommandType.PCD_Select_Probe, false);
             if (searchedCmd != null)
             {
                 return searchedCmd as CommandSelectProbe;
@@ -1639,7 +1639,7 @@ namespace NCLiteCore
                 if ((Core.MachineManager.isMillTurn()
                         && (!probeCommandOnly)
                         && (cmdProbe.Type == CommandType.RotateMasterTool || cmdProbe.Type == CommandType.RotateTable))
-                    || (cmdProbe.Type == CommandType.CommandSelectProbe))
+                    || (cmdProbe.Type == CommandType.PCD_Select_Probe))
                     break;
                 pos--;
             }
@@ -1669,7 +1669,7 @@ namespace NCLiteCore
             while (pos >= 0)
             {
                 cmdMoveRotaryAxes = GetCommand(pos);
-                if (cmdMoveRotaryAxes.Type == CommandType.MoveRotationAxes)
+                if (cmdMoveRotaryAxes.Type == CommandType.PCD_MOVE_ROTARY_AXES)
                     break;
                 pos--;
             }
@@ -1809,7 +1809,7 @@ namespace NCLiteCore
                         }
                         m_commandList.Remove(cmd);
                         Core.GlobalManager.SetDirty();
-                        if (cmd.Type == CommandType.CommandSelectWorkOffset)
+                        if (cmd.Type == CommandType.PCD_Select_Work_Offset)
                         {
                             WorkOffsets emptyWorkOffset = new WorkOffsets();
                             Core.GlobalManager.ChangeActiveWorkOffset(emptyWorkOffset);
@@ -2017,16 +2017,16 @@ namespace NCLiteCore
                     break;
                 case CommandType.MeasureLine:
                 case CommandType.LineConstructed:
-                    type = CommandType.CategoryLine;
+                    type = CommandType.PCD_Category_Line;
                     break;
                 case CommandType.MeasurePoint:
                 case CommandType.MeasureVectorPoint:
                 case CommandType.PointConstructed:
-                    type = CommandType.CategoryPoint;
+                    type = CommandType.PCD_Category_Point;
                     break;
-                case CommandType.CommandSelectClearancePlane:
-                case CommandType.CommandSelectClearancePlaneC:
-                    type = CommandType.CategoryClearancePlane;
+                case CommandType.PCD_Clearance_Plane:
+                case CommandType.PCD_Cylinder_Clearance_Plane:
+                    type = CommandType.PCD_Category_Clearance;
                     break;
                 case CommandType.MeasureKeyway:
                     type = CommandType.MeasureKeyway;
@@ -2150,17 +2150,17 @@ namespace NCLiteCore
                 case CommandType.RotateMasterTool:
                     retVal = StringRes.PCD_ROTATE_HEAD + iIndex.ToString();
                     break;
-                case CommandType.CommandSelectClearancePlane:
+                case CommandType.PCD_Clearance_Plane:
                     retVal = StringRes.PCD_CLEARANCE_PLANE.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.CommandSelectClearancePlaneC:
+                case CommandType.PCD_Cylinder_Clearance_Plane:
                     retVal = StringRes.PCD_CYLINDER_CLEARANCE_PLANE + iIndex.ToString();
                     break;
 
-                case CommandType.CommandSelectWorkOffset:
+                case CommandType.PCD_Select_Work_Offset:
                     retVal = StringRes.PCD_WORK_OFFSET + iIndex.ToString();
                     break;
-                case CommandType.CommandSelectProbe:
+                case CommandType.PCD_Select_Probe:
                     retVal = StringRes.PCD_PROBE + iIndex.ToString() ;
                     break;
 
@@ -2191,10 +2191,10 @@ namespace NCLiteCore
                 case CommandType.UpdateToolOffset:
                     retVal = StringRes.PCD_TITLE_UPDATE_TOOL_OFFSET + iIndex.ToString();
                     break;
-                case CommandType.MoveRotationAxes:
+                case CommandType.PCD_MOVE_ROTARY_AXES:
                     retVal = StringRes.PCD_MOVE_ROTARY_AXES + iIndex.ToString();
                     break;
-                case CommandType.CommandSelectSpindle:
+                case CommandType.PCD_Select_Spindle:
                     retVal = StringRes.PCD_STRING_ACTIVE_SPINDLE;
                     break;
                 case CommandType.MMMachine:
@@ -2212,7 +2212,7 @@ namespace NCLiteCore
             get
             {
                 bool bRetvalue = false;
-                if (SearchCommand(CommandType.CommandSelectWorkOffset, true) != null)
+                if (SearchCommand(CommandType.PCD_Select_Work_Offset, true) != null)
                     bRetvalue = true;
                 return bRetvalue;
             }
@@ -2227,7 +2227,7 @@ namespace NCLiteCore
             get
             {
                 bool bRetvalue = false;
-                if (SearchCommand(CommandType.CommandSelectSpindle, true) != null)
+                if (SearchCommand(CommandType.PCD_Select_Spindle, true) != null)
                     bRetvalue = true;
                 return bRetvalue;
             }
@@ -2242,7 +2242,7 @@ namespace NCLiteCore
             get
             {
                 bool bRetvalue = false;
-                if (SearchCommand(CommandType.MoveRotationAxes, true) != null)
+                if (SearchCommand(CommandType.PCD_MOVE_ROTARY_AXES, true) != null)
                     bRetvalue = true;
                 return bRetvalue;
             }
@@ -2256,7 +2256,7 @@ namespace NCLiteCore
             get
             {
                 bool bRetvalue = false;
-                if (SearchCommand(CommandType.CommandSelectClearancePlane, true) != null)
+                if (SearchCommand(CommandType.PCD_Clearance_Plane, true) != null)
                     bRetvalue = true;
                 return bRetvalue;
             }
@@ -2270,7 +2270,7 @@ namespace NCLiteCore
             get
             {
                 bool bRetvalue = false;
-                if (SearchCommand(CommandType.CommandSelectProbe, true) != null)
+                if (SearchCommand(CommandType.PCD_Select_Probe, true) != null)
                     bRetvalue = true;
                 return bRetvalue;
             }
@@ -2286,7 +2286,7 @@ namespace NCLiteCore
             while (idx > 0)
             {
                 idx--;
-                if ((GetCommand(idx)).Type == CommandType.CommandSelectProbe)
+                if ((GetCommand(idx)).Type == CommandType.PCD_Select_Probe)
                     break;
             }
             return idx;
@@ -2407,14 +2407,14 @@ namespace NCLiteCore
                     if (rotAxesDef != null)
                     {
 
-                        if (rotAxesDef.NextCommand != null && rotAxesDef.NextCommand.CategoryType == CommandType.CategoryClearancePlane)
+                        if (rotAxesDef.NextCommand != null && rotAxesDef.NextCommand.CategoryType == CommandType.PCD_Category_Clearance)
                             bMeasureAllowed = true;
                     }
                 }
             }
             else
             {
-                if (this.HasWorkOffset && SearchCommand(CommandType.CommandSelectClearancePlane, true) != null)
+                if (this.HasWorkOffset && SearchCommand(CommandType.PCD_Clearance_Plane, true) != null)
                     bMeasureAllowed = true;
             }
 
@@ -2452,7 +2452,7 @@ namespace NCLiteCore
                 {
                     cmdList.Add(command);
                 }
-                else if (command.Type == CommandType.MoveRotationAxes)
+                else if (command.Type == CommandType.PCD_MOVE_ROTARY_AXES)
                 {
                     break;
                 }
@@ -2578,12 +2578,12 @@ namespace NCLiteCore
                         // On machines with more than three axes and a sub spindle, a main spindle
                         // select is created and added before the first probe select when the list
                         // has none yet. HasSpindle is true after that, so later probes add none.
-                        if (cmdType == CommandType.CommandSelectProbe)
+                        if (cmdType == CommandType.PCD_Select_Probe)
                         {
                             if(machMgr.IsAxesMoreThan3Machine && machMgr.HasSubSpindle && !HasSpindle)
                             {
-                                Command subSpindle = progMgr.CreateCommand(CommandType.CommandSelectSpindle, true, false, tipMgr.GetDefaultTip());
-                                subSpindle.SelectedSpindle = eSpindleType.MAIN;
+                                Command subSpindle = progMgr.CreateCommand(CommandType.PCD_Select_Spindle, true, false, tipMgr.GetDefaultTip());
+                                subSpindle.SelectedSpindle = eSpindleType.Main;
                                 subSpindle.DisplayName = get_CommandName(subSpindle);
                                 AddCommand(subSpindle);
                             }
@@ -2602,7 +2602,7 @@ namespace NCLiteCore
                         {
                             currentcommand.Load(xmlDoc, cmdelem);
 
-                            if (currentcommand.Type == CommandType.CommandSelectWorkOffset)
+                            if (currentcommand.Type == CommandType.PCD_Select_Work_Offset)
                             {
                                 wko_cmd_cnt++;
                                 if (wko_cmd_cnt > 1)
@@ -2626,13 +2626,13 @@ namespace NCLiteCore
                                     globalMgr.ChangeActiveWorkOffset(selWKOCmd.WorkOffset);
                                 }
                             }
-                            else if (currentcommand.Type == CommandType.CommandSelectProbe)
+                            else if (currentcommand.Type == CommandType.PCD_Select_Probe)
                             {
                                 // A loaded probe select replaces Core.TipManager with its
                                 // ProbeObject.
                                 Core.TipManager = (currentcommand as CommandSelectProbe).ProbeObject;
                             }
-                            else if (currentcommand.Type == CommandType.CommandSelectSpindle)
+                            else if (currentcommand.Type == CommandType.PCD_Select_Spindle)
                             {
                                 // A spindle select stores its spindle type in the global manager
                                 // and has the machine manager apply it.
@@ -2648,7 +2648,7 @@ namespace NCLiteCore
                             Bugout.WriteException(e);
                             Bugout.CreateException(e);
                             string msg = String.Format(StringRes.MSG_ERR_SERIALIZATION, sCmdType, currentcommand.DisplayName, e.Message);
-                            errMgr.AddError(ErrorLevel.FAILURE, FailureReason.ProgramSerializationError, msg);
+                            errMgr.AddError(ErrorLevel.Error, FailureReason.SerializationError, msg);
                             Console.WriteLine("  Serialization Error: " + e);
                             continue;
                         }
@@ -2674,7 +2674,7 @@ namespace NCLiteCore
                 Bugout.WriteException( e);
                 Bugout.CreateException(e);
                 string msg = String.Format(StringRes.MSG_SERIALIZATION_PROBLEM, e.Message);
-                errMgr.AddError(ErrorLevel.CRITICAL, FailureReason.ProgramSerializationError, msg);
+                errMgr.AddError(ErrorLevel.Fatal, FailureReason.SerializationError, msg);
                 Console.WriteLine(msg);
                 result = false;
             }
@@ -2712,7 +2712,7 @@ namespace NCLiteCore
             Command cmd = target;
             while (cmd != null)
             {
-                if (cmd.Type == CommandType.MoveRotationAxes)
+                if (cmd.Type == CommandType.PCD_MOVE_ROTARY_AXES)
                 {
                     break;
                 }
@@ -2804,7 +2804,7 @@ namespace NCLiteCore
 
             // Takes the first work offset command by category, not the one in force at a
             // particular position.
-            int cmdIndex = GetCommandTypeIndex(CommandType.CommandSelectWorkOffset);
+            int cmdIndex = GetCommandTypeIndex(CommandType.PCD_Select_Work_Offset);
             Command cmdWKO = null;
             if (cmdIndex != -1)
                 cmdWKO = GetCommand(cmdIndex);

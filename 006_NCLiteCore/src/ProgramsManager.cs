@@ -239,7 +239,7 @@ namespace NCLiteCore
                                 ErrorReportArgs errArg = new ErrorReportArgs();
                                 errArg.errmsg = StringRes.ERROR_MONITOR_STOPPED;
                                 errArg.warningLevel = ErrorLevel.Error;
-                                errArg.Reason = FailureReason.MonitorFailed;
+                                errArg.Reason = FailureReason.MachineError;
                                 MachineErrorReport_Prg(this, errArg);
                                 Bugout.WriteFile(DebugLevels.DbgLevelThreadState, "*******Monitor stopped in Program manager execution.*********");
                             }
@@ -328,7 +328,7 @@ namespace NCLiteCore
                 newWorkOffset.gName = globalManager.ActiveWorkOffset.gName;
                 // gAxes is filled by reference, and the result is adopted only on ERR_OK; any
                 // other code keeps the current active offset.
-                if (machineManger.GetMachineWorkOffset(newWorkOffset.gName, ref newWorkOffset.gAxes) == ErrorCode.ERR_OK)
+                if (machineManger.GetMachineWorkOffset(newWorkOffset.gName, ref newWorkOffset.gAxes) == ErrorCode.ok)
                 {
                     globalManager.ChangeActiveWorkOffset(newWorkOffset);
                 }
@@ -403,7 +403,7 @@ namespace NCLiteCore
             while (itor.MoveNext())
             {
                 Command command = itor.Current as Command;
-                if (command.Type == CommandType.SelectProbe)
+                if (command.Type == CommandType.PCD_Select_Probe)
                 {
                     if (((CommandSelectProbe)command).ProbeObject != null)
                     {
@@ -541,7 +541,7 @@ namespace NCLiteCore
                 {
                     // None stands for "no program loaded" as well as whatever the program itself
                     // reports.
-                    return CommandStatus.None;
+                    return CommandStatus.Empty;
                 }
                 return m_CurrentProgram.ProgramExecutionStatus;
             }
@@ -754,7 +754,7 @@ namespace NCLiteCore
                     Bugout.WriteException(e);
                     Bugout.CreateException(e);
                     string localMsg = string.Format(StringRes.MSG_SERIALIZATION_PROBLEM, e.Message);
-                    theErrorManager.AddError(ErrorLevel.Error, FailureReason.SerializationProblem, localMsg);
+                    theErrorManager.AddError(ErrorLevel.Error, FailureReason.SerializationError, localMsg);
                     Console.WriteLine(localMsg);
                 }
                 Bugout.CreateException(e);
@@ -954,7 +954,7 @@ namespace NCLiteCore
                 // Created as a new, non-inserted command, so CreateCommand names it from the
                 // program and makes it the learning command; the probe command created below then
                 // replaces it as the learning command.
-                CommandSelectSpindle cmdSS = CreateCommand(CommandType.SelectSpindle, false, false, dt) as CommandSelectSpindle;
+                CommandSelectSpindle cmdSS = CreateCommand(CommandType.PCD_Select_Spindle, false, false, dt) as CommandSelectSpindle;
                 cmdSS.SelectedSpindle = globalManager.SaveSpindleType;
 
                 theCurrentProgram.AddCommand(cmdSS);
@@ -975,7 +975,7 @@ namespace NCLiteCore
                     {
                         // Built like any new command, so this SelectProbe command also becomes the
                         // learning command and uses the next ID.
-                        CommandSelectProbe cmdSP = CreateCommand(CommandType.SelectProbe, false, false, dt) as CommandSelectProbe;
+                        CommandSelectProbe cmdSP = CreateCommand(CommandType.PCD_Select_Probe, false, false, dt) as CommandSelectProbe;
                         cmdSP.ProbeObject = theTipManager;
 
                         theCurrentProgram.AddCommand(cmdSP);
@@ -1125,235 +1125,235 @@ namespace NCLiteCore
             // whatever their constructor sets.
             switch (eType)
             {
-                case CommandType.DiameterCircle:
-                    command = new CommandCircle(ref theExecuteManager, m_currentID, CommandType.DiameterCircle, tip);
+                case CommandType.PCD_Circle_Bore:
+                    command = new CommandCircle(ref theExecuteManager, m_currentID, CommandType.PCD_Circle_Bore, tip);
                     command.IDOD = DiameterType.ID;
                     break;
-                case CommandType.DiameterShaft:
-                    command = new CommandCircle(ref theExecuteManager, m_currentID, CommandType.DiameterShaft, tip);
+                case CommandType.PCD_Circle_Boss:
+                    command = new CommandCircle(ref theExecuteManager, m_currentID, CommandType.PCD_Circle_Boss, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.Shaft:
-                    command = new CommandShaft(ref theExecuteManager, m_currentID, CommandType.Shaft, tip);
+                case CommandType.PCD_Circle_Shaft:
+                    command = new CommandShaft(ref theExecuteManager, m_currentID, CommandType.PCD_Circle_Shaft, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.DiameterCone:
+                case CommandType.PCD_Cone_Inside:
                     // Cone and cylinder share CommandCone; only the type passed in and the ID/OD
                     // setting tell them apart.
-                    command = new CommandCone(ref theExecuteManager, m_currentID, CommandType.DiameterCone, tip);
+                    command = new CommandCone(ref theExecuteManager, m_currentID, CommandType.PCD_Cone_Inside, tip);
                     command.IDOD = DiameterType.ID;
                     break;
-                case CommandType.DiameterCylinder:
-                    command = new CommandCone(ref theExecuteManager, m_currentID, CommandType.DiameterCylinder, tip);
+                case CommandType.PCD_Cone_Outside:
+                    command = new CommandCone(ref theExecuteManager, m_currentID, CommandType.PCD_Cone_Outside, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.DiameterIDCorner:
-                    command = new CommandCorner(ref theExecuteManager, m_currentID, CommandType.DiameterIDCorner, tip);
+                case CommandType.PCD_Corner_Inside:
+                    command = new CommandCorner(ref theExecuteManager, m_currentID, CommandType.PCD_Corner_Inside, tip);
                     command.IDOD = DiameterType.ID;
                     break;
-                case CommandType.DiameterODCorner:
-                    command = new CommandCorner(ref theExecuteManager, m_currentID, CommandType.DiameterODCorner, tip);
+                case CommandType.PCD_Corner_Outside:
+                    command = new CommandCorner(ref theExecuteManager, m_currentID, CommandType.PCD_Corner_Outside, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.DiameterPocket:
-                    command = new CommandPocket(ref theExecuteManager, m_currentID, CommandType.DiameterPocket, tip);
+                case CommandType.PCD_Pocket:
+                    command = new CommandPocket(ref theExecuteManager, m_currentID, CommandType.PCD_Pocket, tip);
                     command.IDOD = DiameterType.ID;
                     break;
-                case CommandType.DiameterBoss:
-                    command = new CommandWeb(ref theExecuteManager, m_currentID, CommandType.DiameterBoss, tip);
+                case CommandType.PCD_Web:
+                    command = new CommandWeb(ref theExecuteManager, m_currentID, CommandType.PCD_Web, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.Line:
-                    command = new CommandLine(ref theExecuteManager, m_currentID, CommandType.Line, tip);
+                case CommandType.PCD_Line:
+                    command = new CommandLine(ref theExecuteManager, m_currentID, CommandType.PCD_Line, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.Point:
-                    command = new CommandPoint(ref theExecuteManager, m_currentID, CommandType.Point, tip);
+                case CommandType.PCD_Point:
+                    command = new CommandPoint(ref theExecuteManager, m_currentID, CommandType.PCD_Point, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.SkewedPoint:
-                    command = new CommandSkewedPoint(ref theExecuteManager, m_currentID, CommandType.SkewedPoint, tip);
+                case CommandType.PCD_Skewed_Point:
+                    command = new CommandSkewedPoint(ref theExecuteManager, m_currentID, CommandType.PCD_Skewed_Point, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.Keyway:
-                    command = new CommandKeyway(ref theExecuteManager, m_currentID, CommandType.Keyway, tip);
+                case CommandType.PCD_Keyway:
+                    command = new CommandKeyway(ref theExecuteManager, m_currentID, CommandType.PCD_Keyway, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.Key:
-                    command = new CommandKey(ref theExecuteManager, m_currentID, CommandType.Key, tip);
+                case CommandType.PCD_Key:
+                    command = new CommandKey(ref theExecuteManager, m_currentID, CommandType.PCD_Key, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.Flat:
-                    command = new CommandFlat(ref theExecuteManager, m_currentID, CommandType.Flat, tip);
+                case CommandType.PCD_Flat:
+                    command = new CommandFlat(ref theExecuteManager, m_currentID, CommandType.PCD_Flat, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.ExternalInspection:
-                    command = new Measure3DCurveCommand(ref theExecuteManager, m_currentID, CommandType.ExternalInspection, tip);
+                case CommandType.PCD_Curve3D:
+                    command = new Measure3DCurveCommand(ref theExecuteManager, m_currentID, CommandType.PCD_Curve3D, tip);
                     break;
-                case CommandType.MeasureSurfacePoint:
-                    command = new CommandMeasureSurfacePoint(ref theExecuteManager, m_currentID, CommandType.MeasureSurfacePoint, tip);
+                case CommandType.PCD_Surface_Point:
+                    command = new CommandMeasureSurfacePoint(ref theExecuteManager, m_currentID, CommandType.PCD_Surface_Point, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.SphereCalibration:
-                    command = new CommandSphereCalibration(ref theExecuteManager, m_currentID, CommandType.SphereCalibration, tip);
+                case CommandType.PCD_Sphere_Calibration:
+                    command = new CommandSphereCalibration(ref theExecuteManager, m_currentID, CommandType.PCD_Sphere_Calibration, tip);
                     break;
-                case CommandType.SphereFindCenter:
-                    command = new CommandSphereFindCenter(ref theExecuteManager, m_currentID, CommandType.SphereFindCenter, tip);
+                case CommandType.PCD_Sphere_Calibration_FindCenter:
+                    command = new CommandSphereFindCenter(ref theExecuteManager, m_currentID, CommandType.PCD_Sphere_Calibration_FindCenter, tip);
                     break;
-                case CommandType.RingCalibration:
-                    command = new CommandRingCalibration(ref theExecuteManager, m_currentID, CommandType.RingCalibration, tip);
+                case CommandType.PCD_Ring_Calibration:
+                    command = new CommandRingCalibration(ref theExecuteManager, m_currentID, CommandType.PCD_Ring_Calibration, tip);
                     break;
-                case CommandType.RingFindCenter:
-                    command = new CommandRingFindCenter(ref theExecuteManager, m_currentID, CommandType.RingFindCenter, tip);
+                case CommandType.PCD_Ring_Calibration_FindCenter:
+                    command = new CommandRingFindCenter(ref theExecuteManager, m_currentID, CommandType.PCD_Ring_Calibration_FindCenter, tip);
                     break;
                 //Phase 2: Surface Scanning
-                case CommandType.RotTableCalibration:
-                    command = new CommandRotTableCalibration(ref theExecuteManager, m_currentID, CommandType.RotTableCalibration, tip);
+                case CommandType.PCD_RotTable_Calibration:
+                    command = new CommandRotTableCalibration(ref theExecuteManager, m_currentID, CommandType.PCD_RotTable_Calibration, tip);
                     break;
                 //Phase 2: Surface Scanning
-                case CommandType.WristHeadCalibration:
-                    command = new CommandWristHeadCalibration(ref theExecuteManager, m_currentID, CommandType.WristHeadCalibration, tip);
+                case CommandType.PCD_WRIST_CALIBRATION:
+                    command = new CommandWristHeadCalibration(ref theExecuteManager, m_currentID, CommandType.PCD_WRIST_CALIBRATION, tip);
                     break;
-                case CommandType.SetWorkOffset3AxesBySphere:
-                    command = new CommandSet3AxesSphereWorkOffset(ref theExecuteManager, m_currentID, CommandType.SetWorkOffset3AxesBySphere, tip);
+                case CommandType.PCD_Set_Three_Axes_Sphere_WKO:
+                    command = new CommandSet3AxesSphereWorkOffset(ref theExecuteManager, m_currentID, CommandType.PCD_Set_Three_Axes_Sphere_WKO, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.DiameterSphere:
-                    command = new CommandSphere(ref theExecuteManager, m_currentID, CommandType.DiameterSphere, tip);
+                case CommandType.PCD_Sphere_Outside:
+                    command = new CommandSphere(ref theExecuteManager, m_currentID, CommandType.PCD_Sphere_Outside, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.Plane:
-                    command = new CommandPlane(ref theExecuteManager, m_currentID, CommandType.Plane, tip);
+                case CommandType.PCD_Plane:
+                    command = new CommandPlane(ref theExecuteManager, m_currentID, CommandType.PCD_Plane, tip);
                     command.IDOD = DiameterType.OD;
                     break;
                 // Both cylinder types use CommandCylinder, with ID and OD set to match the type.
-                case CommandType.DiameterCylinderID:
-                    command = new CommandCylinder(ref theExecuteManager, m_currentID, CommandType.DiameterCylinderID, tip);
+                case CommandType.PCD_Cylinder_Bore:
+                    command = new CommandCylinder(ref theExecuteManager, m_currentID, CommandType.PCD_Cylinder_Bore, tip);
                     command.IDOD = DiameterType.ID;
                     break;
-                case CommandType.DiameterCylinderOD:
-                    command = new CommandCylinder(ref theExecuteManager, m_currentID, CommandType.DiameterCylinderOD, tip);
+                case CommandType.PCD_Cylinder_Boss:
+                    command = new CommandCylinder(ref theExecuteManager, m_currentID, CommandType.PCD_Cylinder_Boss, tip);
                     command.IDOD = DiameterType.OD;
                     break;
-                case CommandType.MoveFeatureToMachineZeroPoint:
-                    command = new CommandMovePoint(ref theExecuteManager, m_currentID, CommandType.MoveFeatureToMachineZeroPoint, tip);
+                case CommandType.PCD_Move_Point:
+                    command = new CommandMovePoint(ref theExecuteManager, m_currentID, CommandType.PCD_Move_Point, tip);
                     break;
 
-                case CommandType.MoveClearanceHeight:
-                    command = new CommandClearancePlane(ref theExecuteManager, m_currentID, CommandType.MoveClearanceHeight, tip);
+                case CommandType.PCD_Clearance_Plane:
+                    command = new CommandClearancePlane(ref theExecuteManager, m_currentID, CommandType.PCD_Clearance_Plane, tip);
                     break;
 
-                case CommandType.MoveClearanceHeight3Axes:
-                    command = new CommandCylinderClearancePlane(ref theExecuteManager, m_currentID, CommandType.MoveClearanceHeight3Axes, tip);
+                case CommandType.PCD_Cylinder_Clearance_Plane:
+                    command = new CommandCylinderClearancePlane(ref theExecuteManager, m_currentID, CommandType.PCD_Cylinder_Clearance_Plane, tip);
                     break;
 
-                case CommandType.SetWorkOffsetToCenter:
-                    command = new CommandSelectWorkOffset(ref theExecuteManager, m_currentID, CommandType.SetWorkOffsetToCenter, tip);
+                case CommandType.PCD_Select_Work_Offset:
+                    command = new CommandSelectWorkOffset(ref theExecuteManager, m_currentID, CommandType.PCD_Select_Work_Offset, tip);
                     break;
 
-                case CommandType.SelectProbe:
-                    command = new CommandSelectProbe(ref theExecuteManager, m_currentID, CommandType.SelectProbe, tip);
+                case CommandType.PCD_Select_Probe:
+                    command = new CommandSelectProbe(ref theExecuteManager, m_currentID, CommandType.PCD_Select_Probe, tip);
                     break;
-                case CommandType.ToolLengthDoCalCommand:
+                case CommandType.PCD_Update_Tool_Length:
                     // This command and the constructed and measurement-result commands below are
                     // built without the execution manager, from just the ID and the tip.
                     command = new CommandUpdateToolLength(m_currentID, tip);
                     break;
-                case CommandType.SetOneAxisWorkOffset:
-                    command = new CommandSetOneAxisWorkOffset(ref theExecuteManager, m_currentID, CommandType.SetOneAxisWorkOffset, tip);
+                case CommandType.PCD_SetOneAxis_Work_Offset:
+                    command = new CommandSetOneAxisWorkOffset(ref theExecuteManager, m_currentID, CommandType.PCD_SetOneAxis_Work_Offset, tip);
                     break;
-                case CommandType.SetTwoAxesBoreWorkOffset:
-                    command = new CommandSetTwoAxesBoreWorkOffset(ref theExecuteManager, m_currentID, CommandType.SetTwoAxesBoreWorkOffset, tip);
+                case CommandType.PCD_SetTwoAxes_Bore_Work_Offset:
+                    command = new CommandSetTwoAxesBoreWorkOffset(ref theExecuteManager, m_currentID, CommandType.PCD_SetTwoAxes_Bore_Work_Offset, tip);
                     break;
-                case CommandType.SetTwoAxesBossWorkOffset:
-                    command = new CommandSetTwoAxesBossWorkOffset(ref theExecuteManager, m_currentID, CommandType.SetTwoAxesBossWorkOffset, tip);
+                case CommandType.PCD_SetTwoAxes_Boss_Work_Offset:
+                    command = new CommandSetTwoAxesBossWorkOffset(ref theExecuteManager, m_currentID, CommandType.PCD_SetTwoAxes_Boss_Work_Offset, tip);
                     break;
-                case CommandType.SetTwoAxesIDCornerWorkOffset:
-                    command = new CommandSetTwoAxesIDCornerWorkOffset(ref theExecuteManager, m_currentID, CommandType.SetTwoAxesIDCornerWorkOffset, tip);
+                case CommandType.PCD_SetTwoAxes_IDCorner_Work_Offset:
+                    command = new CommandSetTwoAxesIDCornerWorkOffset(ref theExecuteManager, m_currentID, CommandType.PCD_SetTwoAxes_IDCorner_Work_Offset, tip);
                     break;
-                case CommandType.SetTwoAxesODCornerWorkOffset:
-                    command = new CommandSetTwoAxesODCornerWorkOffset(ref theExecuteManager, m_currentID, CommandType.SetTwoAxesODCornerWorkOffset, tip);
+                case CommandType.PCD_SetTwoAxes_ODCorner_Work_Offset:
+                    command = new CommandSetTwoAxesODCornerWorkOffset(ref theExecuteManager, m_currentID, CommandType.PCD_SetTwoAxes_ODCorner_Work_Offset, tip);
                     break;
-                case CommandType.ConstructPoint:
+                case CommandType.PCD_Construct_Point:
                     command = new CommandConstructPoint(m_currentID, tip);
                     break;
-                case CommandType.Distance:
+                case CommandType.PCD_Dimension_Distance:
                     command = new CommandDistance(m_currentID, tip);
                     break;
-                case CommandType.Concentricity:
+                case CommandType.PCD_Location_Concentricity:
                     command = new CommandConcentricity(m_currentID, tip);
                     break;
-                case CommandType.AngleBetween:
+                case CommandType.PCD_Dimension_Angle:
                     command = new CommandAngleBetween(m_currentID, tip);
                     break;
-                case CommandType.Parallelism:
+                case CommandType.PCD_Dimension_Parallelism:
                     command = new CommandParallelism(m_currentID, tip);
                     break;
-                case CommandType.Perpendicularity:
+                case CommandType.PCD_Dimension_Perpendicularity:
                     command = new CommandPerpendicularity(m_currentID, tip);
                     break;
-                case CommandType.ConstructLine:
+                case CommandType.PCD_Construct_Line:
                     command = new CommandConstructLine(m_currentID, tip);
                     break;
-                case CommandType.WriteNCVAR:
+                case CommandType.PCD_Write_Variable:
                     command = new CommandWriteVariable(m_currentID, tip);
                     break;
-                case CommandType.ConstructCircle:
+                case CommandType.PCD_Construct_Circle:
                     command = new CommandConstructCircle(m_currentID, tip);
                     break;
-                case CommandType.ConstructCylinder:
+                case CommandType.PCD_Construct_Cylinder:
                     command = new CommandConstructCylinder(m_currentID, tip);
                     break;
-                case CommandType.UpdateWorkOffset:
+                case CommandType.PCD_Update_Work_Offset_With_Features:
                     command = new CommandUpdateWorkOffset(ref theExecuteManager, m_currentID, tip);
                     break;
-                case CommandType.CommandG68:
+                case CommandType.PCD_G68_Rotate_Coordinate:
                     command = new CommandG68(ref theExecuteManager, m_currentID, tip);
                     break;
-                case CommandType.MoveToRTableCommand:
-                    command = new CommandMoveRotaryTable(ref theExecuteManager, m_currentID, CommandType.MoveToRTableCommand, tip);
+                case CommandType.PCD_Table_Rotation:
+                    command = new CommandMoveRotaryTable(ref theExecuteManager, m_currentID, CommandType.PCD_Table_Rotation, tip);
                     break;
-                case CommandType.CommandRotateHead:
-                    command = new CommandRotateHead(ref theExecuteManager, m_currentID, CommandType.CommandRotateHead, tip);
+                case CommandType.PCD_ROTATE_HEAD:
+                    command = new CommandRotateHead(ref theExecuteManager, m_currentID, CommandType.PCD_ROTATE_HEAD, tip);
                     break;
 
-                case CommandType.SetWorkOffsetToPartOrigin3AxesByPart:
-                    command = new CommandSetProbeLength(ref theExecuteManager, m_currentID, CommandType.SetWorkOffsetToPartOrigin3AxesByPart, tip);
+                case CommandType.PCD_Set_Probe_Length:
+                    command = new CommandSetProbeLength(ref theExecuteManager, m_currentID, CommandType.PCD_Set_Probe_Length, tip);
                     break;
-                case CommandType.ToolLengthByProbeCommand:
-                    command = new CommandTeachInSphereTool(ref theExecuteManager, m_currentID, CommandType.ToolLengthByProbeCommand, tip);
+                case CommandType.PCD_TeachIn_SphereTool:
+                    command = new CommandTeachInSphereTool(ref theExecuteManager, m_currentID, CommandType.PCD_TeachIn_SphereTool, tip);
                     break;
                 case CommandType.WristHeadTeachInTool:
                     command = new CommandTeachIn3DSphereWithWristHead(ref theExecuteManager, m_currentID, CommandType.WristHeadTeachInTool, tip);
                     break;
-                case CommandType.ToolLengthManualCommand:
-                    command = new CommandSetToolLength(ref theExecuteManager, m_currentID, CommandType.ToolLengthManualCommand, tip);
+                case CommandType.PCD_Set_Tool_Length:
+                    command = new CommandSetToolLength(ref theExecuteManager, m_currentID, CommandType.PCD_Set_Tool_Length, tip);
                     break;
-                case CommandType.SetWorkOffsetAngleLine:
-                    command = new CommandSetAngleLineWorkOffset(ref theExecuteManager, m_currentID, CommandType.SetWorkOffsetAngleLine, tip);
+                case CommandType.PCD_Set_Angle_Axes_WKO:
+                    command = new CommandSetAngleLineWorkOffset(ref theExecuteManager, m_currentID, CommandType.PCD_Set_Angle_Axes_WKO, tip);
                     break;
-                case CommandType.SetWorkOffsetAngleFromPlane:
-                    command = new CommandSetAngleFromPlane(ref theExecuteManager, m_currentID, CommandType.SetWorkOffsetAngleFromPlane, tip);
+                case CommandType.PCD_Set_Rotation_Angle_From_Plane:
+                    command = new CommandSetAngleFromPlane(ref theExecuteManager, m_currentID, CommandType.PCD_Set_Rotation_Angle_From_Plane, tip);
                     break;
-                case CommandType.SetWorkOffsetOneAxisToMidPoint:
-                    command = new CommandSetOneAxisToMidPoint(ref theExecuteManager, m_currentID, CommandType.SetWorkOffsetOneAxisToMidPoint, tip);
+                case CommandType.PCD_Set_One_Axis_To_Mid_Point:
+                    command = new CommandSetOneAxisToMidPoint(ref theExecuteManager, m_currentID, CommandType.PCD_Set_One_Axis_To_Mid_Point, tip);
                     break;
-                case CommandType.SetWorkOffsetRotaryAxisKeyWay:
-                    command = new CommandSetRotaryAxisKeyWay(ref theExecuteManager, m_currentID, CommandType.SetWorkOffsetRotaryAxisKeyWay, tip);
+                case CommandType.PCD_Set_Rotary_Axis_With_KeyWay:
+                    command = new CommandSetRotaryAxisKeyWay(ref theExecuteManager, m_currentID, CommandType.PCD_Set_Rotary_Axis_With_KeyWay, tip);
                     break;
-                case CommandType.SetWorkOffsetRotaryAxisKey:
-                    command = new CommandSetRotaryAxisKey(ref theExecuteManager, m_currentID, CommandType.SetWorkOffsetRotaryAxisKey, tip);
+                case CommandType.PCD_Set_Rotary_Axis_With_Key:
+                    command = new CommandSetRotaryAxisKey(ref theExecuteManager, m_currentID, CommandType.PCD_Set_Rotary_Axis_With_Key, tip);
                     break;
-                case CommandType.SetWorkOffsetRotaryAxisFlat:
-                    command = new CommandSetRotaryAxisFlat(ref theExecuteManager, m_currentID, CommandType.SetWorkOffsetRotaryAxisFlat, tip);
+                case CommandType.PCD_Set_Rotary_Axis_With_Flat:
+                    command = new CommandSetRotaryAxisFlat(ref theExecuteManager, m_currentID, CommandType.PCD_Set_Rotary_Axis_With_Flat, tip);
                     break;
                 case CommandType.MoveFeatureToMachineZeroLine:
                     command = new CommandMoveRotaryAxes(ref theExecuteManager, m_currentID, CommandType.MoveFeatureToMachineZeroLine, tip);
                     break;
 
                 //Since we could handle Spindle for three axes machine, so we need to add this code
-                case CommandType.SelectSpindle:
-                    command = new CommandSelectSpindle(ref theExecuteManager, m_currentID, CommandType.SelectSpindle, tip);
+                case CommandType.PCD_Select_Spindle:
+                    command = new CommandSelectSpindle(ref theExecuteManager, m_currentID, CommandType.PCD_Select_Spindle, tip);
                     break;
 
                 // Any type without a case here throws; SelectUnits, which CommandOKToLearn
@@ -1453,23 +1453,23 @@ namespace NCLiteCore
             // Any type not listed below, including the constructed commands, returns false.
             switch (eType)
             {
-                case CommandType.DiameterCircle:
-                case CommandType.DiameterShaft:
-                case CommandType.Shaft:
-                case CommandType.DiameterCylinderOD:
-                case CommandType.DiameterCylinderID:
-                case CommandType.DiameterIDCorner:
-                case CommandType.DiameterODCorner:
-                case CommandType.DiameterBoss:
-                case CommandType.DiameterPocket:
-                case CommandType.Line:
-                case CommandType.Point:
-                case CommandType.SkewedPoint:
-                case CommandType.Keyway:
-                case CommandType.Key:
-                case CommandType.Flat:
-                case CommandType.Plane:
-                case CommandType.ExternalInspection:
+                case CommandType.PCD_Circle_Bore:
+                case CommandType.PCD_Circle_Boss:
+                case CommandType.PCD_Circle_Shaft:
+                case CommandType.PCD_Cylinder_Boss:
+                case CommandType.PCD_Cylinder_Bore:
+                case CommandType.PCD_Corner_Inside:
+                case CommandType.PCD_Corner_Outside:
+                case CommandType.PCD_Web:
+                case CommandType.PCD_Pocket:
+                case CommandType.PCD_Line:
+                case CommandType.PCD_Point:
+                case CommandType.PCD_Skewed_Point:
+                case CommandType.PCD_Keyway:
+                case CommandType.PCD_Key:
+                case CommandType.PCD_Flat:
+                case CommandType.PCD_Plane:
+                case CommandType.PCD_Curve3D:
                     // Every condition must hold. For example, a calibrated tip, a calibrated wrist
                     // and an allowed measure but no work offset in the program gives false.
                     isOKToLearn = isProbeCalled
@@ -1477,9 +1477,9 @@ namespace NCLiteCore
                         && isMeasureFeatureAllowed
                         && isWorkoffsetDefined;
                     break;
-                case CommandType.DiameterCone:
-                case CommandType.DiameterCylinder:
-                case CommandType.DiameterSphere:
+                case CommandType.PCD_Cone_Inside:
+                case CommandType.PCD_Cone_Outside:
+                case CommandType.PCD_Sphere_Outside:
                     // Cones, cylinders and spheres also refuse a tip whose calibration type is
                     // RecalCtd, through isCylinderCalled.
                     isOKToLearn = isProbeCalled
@@ -1488,50 +1488,50 @@ namespace NCLiteCore
                         && isMeasureFeatureAllowed
                         && isWorkoffsetDefined;
                     break;
-                case CommandType.MoveFeatureToMachineZeroPoint:
+                case CommandType.PCD_Move_Point:
                 case CommandType.MoveFeatureToMachineZeroLine:
                     isOKToLearn = isProbeCalled && isWorkoffsetDefined;
                     break;
 
-                case CommandType.MoveClearanceHeight:
-                case CommandType.MoveClearanceHeight3Axes:
+                case CommandType.PCD_Clearance_Plane:
+                case CommandType.PCD_Cylinder_Clearance_Plane:
                     //although we support multiple clearance plan now, but when learning these two commands
                     //it still must check if there is any clearance plan defined
                     isOKToLearn = isProbeCalled && isWorkoffsetDefined 
                         && (theMachineManager.IsAxesMoreThan3Machine?isRotaryAxesDefined:true);
                     break;
-                case CommandType.SphereCalibration:
-                case CommandType.RingCalibration:
-                case CommandType.ToolLengthDoCalCommand:
-                case CommandType.SelectSpindle:
+                case CommandType.PCD_Sphere_Calibration:
+                case CommandType.PCD_Ring_Calibration:
+                case CommandType.PCD_Update_Tool_Length:
+                case CommandType.PCD_Select_Spindle:
                 case CommandType.SelectUnits:
-                case CommandType.SelectProbe:
-                case CommandType.SphereFindCenter:
-                case CommandType.RingFindCenter:
-                case CommandType.RotTableCalibration:
-                case CommandType.WristHeadCalibration:
+                case CommandType.PCD_Select_Probe:
+                case CommandType.PCD_Sphere_Calibration_FindCenter:
+                case CommandType.PCD_Ring_Calibration_FindCenter:
+                case CommandType.PCD_RotTable_Calibration:
+                case CommandType.PCD_WRIST_CALIBRATION:
                     // These calibration and selection commands can always be taught, even with no
                     // program or calibrated tip.
                     isOKToLearn = true;
                     break;
 
-                case CommandType.SetWorkOffsetToCenter:
-                case CommandType.SetOneAxisWorkOffset:
-                case CommandType.SetTwoAxesBoreWorkOffset:
-                case CommandType.SetTwoAxesBossWorkOffset:
-                case CommandType.SetTwoAxesIDCornerWorkOffset:
-                case CommandType.SetTwoAxesODCornerWorkOffset:
-                case CommandType.MoveToRTableCommand:
-                case CommandType.CommandRotateHead:
-                case CommandType.SetWorkOffsetToPartOrigin3AxesByPart:
-                case CommandType.ToolLengthManualCommand:
-                case CommandType.SetWorkOffset3AxesBySphere:
-                case CommandType.SetWorkOffsetAngleLine:
-                case CommandType.SetWorkOffsetAngleFromPlane:
-                case CommandType.SetWorkOffsetOneAxisToMidPoint:
-                case CommandType.SetWorkOffsetRotaryAxisKeyWay:
-                case CommandType.SetWorkOffsetRotaryAxisKey: 
-                case CommandType.SetWorkOffsetRotaryAxisFlat:
+                case CommandType.PCD_Select_Work_Offset:
+                case CommandType.PCD_SetOneAxis_Work_Offset:
+                case CommandType.PCD_SetTwoAxes_Bore_Work_Offset:
+                case CommandType.PCD_SetTwoAxes_Boss_Work_Offset:
+                case CommandType.PCD_SetTwoAxes_IDCorner_Work_Offset:
+                case CommandType.PCD_SetTwoAxes_ODCorner_Work_Offset:
+                case CommandType.PCD_Table_Rotation:
+                case CommandType.PCD_ROTATE_HEAD:
+                case CommandType.PCD_Set_Probe_Length:
+                case CommandType.PCD_Set_Tool_Length:
+                case CommandType.PCD_Set_Three_Axes_Sphere_WKO:
+                case CommandType.PCD_Set_Angle_Axes_WKO:
+                case CommandType.PCD_Set_Rotation_Angle_From_Plane:
+                case CommandType.PCD_Set_One_Axis_To_Mid_Point:
+                case CommandType.PCD_Set_Rotary_Axis_With_KeyWay:
+                case CommandType.PCD_Set_Rotary_Axis_With_Key: 
+                case CommandType.PCD_Set_Rotary_Axis_With_Flat:
                     // Setup commands need only a calibrated tip and, where wrists exist, a
                     // calibrated wrist; no work offset is required.
                     isOKToLearn = isProbeCalled && isWristCalled;
@@ -1553,7 +1553,7 @@ namespace NCLiteCore
             bool result = false;
             if (m_CurrentProgram.CommandsCount > 0)
             {
-                if (m_CurrentProgram.GetCommand(1).Type != CommandType.SetWorkOffsetToCenter)
+                if (m_CurrentProgram.GetCommand(1).Type != CommandType.PCD_Select_Work_Offset)
                 {
                     result = true;
                 }

@@ -63,7 +63,7 @@ namespace NCLiteCore
         private CalType m_CurrentCalType;
         private CommandWristHeadCalibration m_cmdWristHeadCal = null;
         private WristCalDataProvider wristDataProvider = new WristCalDataProvider();
-        private MachineAxesEnum axisID = MachineAxesEnum.INVALIDAXIS;
+        private MachineAxesEnum axisID = MachineAxesEnum.NONE;
         /// <summary>
         /// Read from the WristAxisInfo element of version 4 and later files; both this and
         /// m_wristaxisVector are exposed only through copying properties.
@@ -246,7 +246,7 @@ namespace NCLiteCore
             {
                 bool retVal = false;
                 MachineManager mm = Core.MachineManager;
-                MachineAxesEnum axisID = MachineAxesEnum.INVALIDAXIS;
+                MachineAxesEnum axisID = MachineAxesEnum.NONE;
                 if (mm.GetWristAxis(ref axisID))
                 {
                     retVal = mm.IsRotInClockWise(axisID);
@@ -356,7 +356,7 @@ namespace NCLiteCore
                 // A probe file that belongs to the other spindle looks up that spindle's wrist
                 // instead of the saved spindle's.
                 if (!IsTipMatchSpindle())
-                    spindleType = (Core.GlobalManager).SaveSpindleType == eSpindleType.MainSpindle ? eSpindleType.SubSpindle : eSpindleType.MainSpindle;
+                    spindleType = (Core.GlobalManager).SaveSpindleType == eSpindleType.Main ? eSpindleType.Sub : eSpindleType.Main;
 
                 // The lookup runs only while wrist is null, so once a record is cached the spindle
                 // choice above has no further effect.
@@ -472,7 +472,7 @@ namespace NCLiteCore
                 int number = 0;
                 foreach (TipObject tipObj in m_TipObjects)
                 {
-                    if (tipObj.TipCalType == CalType.WristCal)
+                    if (tipObj.TipCalType == CalType.WristHead)
                     {
                         retLength += MathRoutines.NCMath.Length(3, tipObj.Probe_Offset_Measured);
                         ++number;
@@ -589,11 +589,11 @@ namespace NCLiteCore
             MeasurementFace wristAxisType = (MeasurementFace)wxIndex;
             int nonWristIndex;
             int VIndex;
-            if (wristAxisType == MeasurementFace.POSX || wristAxisType == MeasurementFace.NEGX)
+            if (wristAxisType == MeasurementFace.XPlus || wristAxisType == MeasurementFace.XMinus)
             {
                 VIndex = 1;
             }
-            else if (wristAxisType == MeasurementFace.POSY || wristAxisType == MeasurementFace.NEGY)
+            else if (wristAxisType == MeasurementFace.YPlus || wristAxisType == MeasurementFace.YMinus)
             {
                 VIndex = 2;
             }
@@ -862,7 +862,7 @@ namespace NCLiteCore
                 XMLUtilities.GetElementValue(xmlDoc, xmlElem, "Radius", "Value", out m_artifactRadius);
                 XMLUtilities.GetElementValue(xmlDoc, xmlElem, "UsedWorkOffset", "Value", out m_workoffsetname);
 
-                if (type == CalType.WristCal)
+                if (type == CalType.WristHead)
                 {
                     if (m_cmdWristHeadCal != null)
                     {
@@ -960,7 +960,7 @@ namespace NCLiteCore
             {
                 if (i_RotateAngle == tip.AngleLocation)
                 {
-                    if (tip.TipCalType == CalType.WristCal)
+                    if (tip.TipCalType == CalType.WristHead)
                         retObject = tip;
                     else if (tip.TipCalType == CalType.ProbeRadCal)
                         radTip = tip;
@@ -1035,7 +1035,7 @@ namespace NCLiteCore
             List<TipObject> wristTips = new List<TipObject>();
             foreach (TipObject obj in m_TipObjects)
             {
-                if (obj.TipCalType == CalType.WristCal)
+                if (obj.TipCalType == CalType.WristHead)
                     wristTips.Add(obj);
             }
             return wristTips;
@@ -1100,7 +1100,7 @@ namespace NCLiteCore
                 return GetDefaultTip();
 
             double wristAngle = 0;
-            MachineAxesEnum wxIndex = MachineAxesEnum.INVALIDAXIS;
+            MachineAxesEnum wxIndex = MachineAxesEnum.NONE;
             if (machine.GetWristAxis(ref wxIndex))
             {
                 MachineAxes axes = new MachineAxes();
@@ -1143,7 +1143,7 @@ namespace NCLiteCore
                 for (int i = 0; i < m_TipObjects.Count; ++i)
                 {
                     retTip = m_TipObjects[i];
-                    if (retTip.IsCalibrated && retTip.TipCalType != CalType.NoneCal)
+                    if (retTip.IsCalibrated && retTip.TipCalType != CalType.NONE)
                         break;
                 }
                 m_CurrentTipObj = retTip;
@@ -1178,7 +1178,7 @@ namespace NCLiteCore
             /// </summary>
             public TipObject GetWristTip(double wristAngle)
             {
-                func anony = (TipObject tipObj) => { return tipObj.TipCalType == CalType.WristCal && tipObj.AngleLocation == wristAngle; };
+                func anony = (TipObject tipObj) => { return tipObj.TipCalType == CalType.WristHead && tipObj.AngleLocation == wristAngle; };
                 return FindTip(anony);
             }
 
@@ -1217,7 +1217,7 @@ namespace NCLiteCore
         {
             foreach (TipObject currobj in this.m_TipObjects)
             {
-                if (currobj.TipCalType == CalType.NoneCal)
+                if (currobj.TipCalType == CalType.NONE)
                 {
                     this.m_TipObjects.Remove(currobj);
                     break;

@@ -57,7 +57,7 @@ namespace NCLiteCore
         /// The calibration time also acts as the calibrated flag that IsCalibrated reads.
         /// </summary>
         protected DateTime m_dtCalTime = GlobalConstParameters.DateTime_InitCalibration;
-        private CalType m_tipCalType = CalType.None;
+        private CalType m_tipCalType = CalType.NONE;
 
         /// <summary>
         /// Set when the last calibration produced an error map, or as read from storage.
@@ -144,7 +144,7 @@ namespace NCLiteCore
         {
             m_tipRadiusMeasured = 0.0;
 
-            m_tipCalType = CalType.None;
+            m_tipCalType = CalType.NONE;
         }
 
         /// <summary>
@@ -939,7 +939,7 @@ namespace NCLiteCore
             {
                 double calAngle = fullCalTip.AngleLocation;
                 MachineManager machineMgr = Core.MachineManager;
-                RotaryDirection wristCalDirection = RotaryDirection.NotApplicable;
+                RotaryDirection wristCalDirection = RotaryDirection.NONE;
                 machineMgr.GetWristAxisRotDirection(ref wristCalDirection);
                 // Example: a tip calibrated at 90 and this tip at 0 give 90, and a negative wrist
                 // rotation direction turns it into -90.
@@ -1094,7 +1094,7 @@ namespace NCLiteCore
 
                     // The ring flag follows the calibration type, as in the calibrations.
                     m_vectorCompNew = new VectorCompensation( tipParam.vectorComp.VectorErrors.Length,
-                                (m_tipCalType == CalType.Ring) ? true : false );
+                                (m_tipCalType == CalType.RING) ? true : false );
                     m_vectorCompNew.SetupErrorMap(tipParam.vectorComp.VectorErrors);
                 }
             }
@@ -1258,7 +1258,7 @@ namespace NCLiteCore
                 // layout. The ring flag follows the calibration type.
                 XmlElement elem = Utilities.XMLUtilities.GetElement(xmlDoc, xmlElem, "VectorCompensation");
                 bool isRing = false;
-                if (m_tipCalType == CalType.Ring)
+                if (m_tipCalType == CalType.RING)
                 {
                     isRing = true;
                 }
@@ -1405,7 +1405,7 @@ namespace NCLiteCore
                 // artifactCenter and artifactRadius.
                 if (oldFileVersion < 15)
                 {
-                    if (m_tipCalType == CalType.Ring)
+                    if (m_tipCalType == CalType.RING)
                     {
                         artifactCenter = artifactRingCenter;
                         artifactRadius = artifactRingRadius;
@@ -1458,7 +1458,7 @@ namespace NCLiteCore
                 {
                     elem = Utilities.XMLUtilities.GetElement(xmlOldDoc, xmlOldElem, "VectorCompensation");
                     bool isRing = false;
-                    if (m_tipCalType == CalType.Ring)
+                    if (m_tipCalType == CalType.RING)
                     {
                         isRing = true;
                     }

@@ -18,7 +18,11 @@ namespace Utilities
         FeatureName = 1,
         Comment = 2,
         DataHeader = 3,
-        AxesData = 4
+        AxesData = 4,
+        // Spellings the core uses for this enumeration.
+        FEATURE_INFO = 5,
+        Header = 6,
+        Normal = 7,
     }
 
     public enum FileType
@@ -53,13 +57,73 @@ namespace Utilities
         XMinus = 3,
         YMinus = 4,
         ZMinus = 5,
-        Skew = 6
+        Skew = 6,
+        // Spellings the core uses for this enumeration.
+        ALONG_Z = 7,
+        BackFace = 8,
+        BackSideLeft = 9,
+        BottomFace = 10,
+        Diameter = 11,
+        FROM_TIP = 12,
+        Face = 13,
+        FirstAlignFace = 14,
+        FrntSideRight = 15,
+        FrontFace = 16,
+        InternalHoleFace = 17,
+        LINE_IN_Z = 18,
+        LeftFace = 19,
+        NEGATIVE = 20,
+        NORMAL_XFACE = 21,
+        NORMAL_YFACE = 22,
+        NegativeXFace = 23,
+        NegativeYFace = 24,
+        NegativeZFace = 25,
+        PLANE = 26,
+        RightFace = 27,
+        Side = 28,
+        SideBackLeft = 29,
+        SideFrntRight = 30,
+        TOOL = 31,
+        X = 32,
+        XFACE = 33,
+        XFace = 34,
+        XY = 35,
+        Y = 36,
+        YFACE = 37,
+        YFace = 38,
+        Z = 39,
+        ZFace = 40,
     }
 
     public enum MeasurementMode
     {
         LearnOnly = 0,
         LearnThenMeasure = 1,
-        MeasureOnly = 2
+        MeasureOnly = 2,
+        // Spellings the core uses for this enumeration.
+        Automatic = 3,
+        CLASSIC_MODE = 4,
+        Continuous = 5,
+        Discrete = 6,
+        Drift = 7,
+        Fast = 8,
+        FreeRun = 9,
+        HIGH_SPEED_MODE = 10,
+        INSPECT = 11,
+        IncSearch = 12,
+        MM_AUTO_POINT = 13,
+        MM_CHECKER = 14,
+        MM_FINDER = 15,
+        Normal = 16,
+        PROGRAM = 17,
+        RAPID = 18,
+        SCANNING = 19,
+        SINGLE = 20,
+        Search = 21,
+        Simulation = 22,
+        Three_Axes = 23,
+        eDoPartProgram = 24,
+        highDefAngle = 25,
+        measureAxes = 26,
     }
 }

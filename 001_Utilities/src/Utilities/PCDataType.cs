@@ -110,6 +110,9 @@ namespace Utilities
         LINE3_PLUSTOL = 772,     // New for CAD8
         LINE3_MINUSTOL = 773,    // New for CAD8
         LINE3_MAX = 774,         // New for CAD8
-        LINE3_MIN = 775          // New for CAD8
+        LINE3_MIN = 775,         // New for CAD8
+        // Spellings the core uses for this enumeration.
+        pcdREAL = 776,
+        pcdSTRING = 777,
     };
 }

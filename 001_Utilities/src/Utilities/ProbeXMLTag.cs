@@ -83,12 +83,16 @@ namespace Utilities
             InterChangeableHead = (4),
             PrimaryAxis = (5),
             Table = (6),
-            Unknown	= (7)
+            Unknown	= (7),
+		    // Spellings the core uses for this enumeration.
+		    Hidden,
 	    }
         public enum eTablePosition
         {
             Upper = (0),
-            Lower = (1)
+            Lower = (1),
+            // Spellings the core uses for this enumeration.
+            APC_PALLET_LEFT,
         }
 
     	public enum eMechanicalUnitType
@@ -111,7 +115,12 @@ namespace Utilities
 		    Part = (2),
 		    Position = (3),
 		    Buffer = (4),
-		    Remain = (5)
+		    Remain = (5),
+		    // Spellings the core uses for this enumeration.
+		    DUAL_LEFT_TOP,
+		    DUAL_RIGHT_TOP,
+		    FIXTURE,
+		    WPS,
 	    }
 
     	public enum eControlModel
@@ -123,7 +132,10 @@ namespace Utilities
 		    Pelvavel = (4),
 		    Heidenhain = (5),
 		    Selvotro = (6),
-		    None = (7)
+		    None = (7),
+		    // Spellings the core uses for this enumeration.
+		    LatheMode,
+		    OTHER,
 	    }
 
 
@@ -228,7 +240,11 @@ namespace Utilities
 	selvotroDemo,
 	selvotroProfessionalSeries,
 	lastcontrol,
-    none
+    none,
+// Spellings the core uses for this enumeration.
+GT_NEXUS,
+GT_NEXUS_VC,
+GT_NEXUS_VC_SN,
 	}
 
     public enum tagMacroType

@@ -38,6 +38,9 @@ namespace Utilities
         /// E
         /// </summary>
         E = 5,
+        // Spellings the core uses for this enumeration.
+        Array = 6,
+        Part = 7,
     }
 
     #endregion
@@ -63,6 +66,13 @@ namespace Utilities
         /// </summary>		
         rotary_table,
         wrist = 3,
+        // Spellings the core uses for this enumeration.
+        LinearNoWork = 4,
+        NoOp = 5,
+        ROTARY = 6,
+        RotaryAxis = 7,
+        RotationAroundZ = 8,
+        YawRoll = 9,
     };
 
     #endregion
@@ -179,7 +189,9 @@ namespace Utilities
         Vector = 6,
         TruePos = 7,
         Angle = 8,
-        Form = 9
+        Form = 9,
+        // Spellings the core uses for this enumeration.
+        YZ = 10,
     }
     #endregion
 
@@ -237,7 +249,33 @@ namespace Utilities
         /// </summary>
         Probe = 0,
         Read = 1,
-        None = 2
+        None = 2,
+        // Spellings the core uses for this enumeration.
+        ANY_POINT = 3,
+        AUTOMATIC = 4,
+        AxisPosition = 5,
+        DIRECTIONAL = 6,
+        FLOAT_POINT = 7,
+        LEARN_POINT_NOT_TRIGGER = 8,
+        LPT_Array = 9,
+        LPT_PLANE = 10,
+        LPT_Point = 11,
+        LT_ROTARY = 12,
+        Locational = 13,
+        MANUAL = 14,
+        MOVE = 15,
+        ManualMeasure = 16,
+        Move = 17,
+        MovePointAndMeasure = 18,
+        MovePointDontMeasure = 19,
+        POINT = 20,
+        PartialFeature = 21,
+        SYNTHESIZED = 22,
+        ShaftPoint = 23,
+        Single = 24,
+        TIP_CENTER = 25,
+        initialPt = 26,
+        uncompensated = 27,
     }
 
     #endregion
@@ -257,7 +295,11 @@ namespace Utilities
         NoToolLength,       //!< Report the actual distance traveled regardless of tool length
         ProbeTipCenter,		//!< reports the distance traveled from replication origin to probe center, 
         //!< depending on current replication direction and angle of approach.
-        MatchMachine        // When "Match Machine" is selected the Counter will display points in the 
+        MatchMachine,       // When "Match Machine" is selected the Counter will display points in the 
+        // Spellings the core uses for this enumeration.
+        CDM_CENTER,
+        CDM_PIVOT,
+        WorkOffset, 
     };
 
     #endregion
@@ -300,7 +342,9 @@ namespace Utilities
         None = 0,
         BasicPack = 1,
         AdvancedPack = 2,
-        CategoryModule = 4
+        CategoryModule = 4,
+        // Spellings the core uses for this enumeration.
+        LEARN = 5,
     }
 
     /// <summary>
@@ -312,7 +356,16 @@ namespace Utilities
         SPHERE,
         RING,
         WristHead,
-        RotaryTable
+        RotaryTable,
+        // Spellings the core uses for this enumeration.
+        ArtifactCal,
+        Probe,
+        ProbeRadCal,
+        RecalCtd,
+        SINGLE,
+        STYLUSTIPRECAL,
+        Tool,
+        WristAngle,
     }
 
     /// <summary>
@@ -345,7 +398,9 @@ namespace Utilities
 
         Line_Type,
 
-        Point_Type
+        Point_Type,
+        // Spellings the core uses for this enumeration.
+        SURFACE,
     }
 
     /// <summary>
@@ -356,7 +411,11 @@ namespace Utilities
     {
         X = 0,
         Y = 1,
-        Z = 2
+        Z = 2,
+        // Spellings the core uses for this enumeration.
+        Linear = 3,
+        Rotary = 4,
+        Unique = 5,
     }
 
     /// <summary>
@@ -370,7 +429,10 @@ namespace Utilities
         Angle,
         Angle4,
         Vector,
-        NoUnits
+        NoUnits,
+        // Spellings the core uses for this enumeration.
+        DRO_DISPLAY,
+        TO_MACHINE,
     }
 
     /// <summary>
@@ -388,7 +450,14 @@ namespace Utilities
         W = 5,
         A = 6,
         B = 7,
-        C = 8
+        C = 8,
+        // Spellings the core uses for this enumeration.
+        AXIS_K = 9,
+        Bx = 10,
+        Cx = 11,
+        Cy = 12,
+        RAXIS = 13,
+        Table1 = 14,
     }
 
     #endregion
@@ -422,7 +491,11 @@ namespace Utilities
         /// <summary>
         /// Auto save program with TimeStamp to avoid overwrite exists programs.
         /// </summary>
-        TimeStamp
+        TimeStamp,
+        // Spellings the core uses for this enumeration.
+        Ask,
+        AutoSave,
+        File,
     }
     #endregion
     #region Command End Reasons
@@ -463,7 +536,65 @@ namespace Utilities
         /// <summary>
         /// This event isn't for measuring
         /// </summary>
-        Ignore
+        Ignore,
+        // Spellings the core uses for this enumeration.
+        AlertingUser,
+        Busy,
+        CANCELLED,
+        CHECKING_FOR_EXECUTE_MODE,
+        COMMAND_INCOMPLETE,
+        CST_READY_TO_ACCEPT,
+        CS_Measured,
+        CS_PreExecution,
+        CS_Preview,
+        DisabledbyGUIDE,
+        EXECUTING_NOTDONE,
+        ErrorDetecting,
+        Exec,
+        Execute,
+        ExecuteContinueMeasure,
+        ExecuteOneSegment,
+        FAILTESTED,
+        FINDING,
+        Find,
+        INIT,
+        INITIATING,
+        Inhibited,
+        Invalid,
+        LEARNING_COMPLETE,
+        LEARN_SUCCEEDED,
+        LearnMeasureInProgress,
+        LearnMeasured,
+        Learned,
+        NEED_LEARN,
+        NOT_EXECUTED,
+        NOT_INSPECTED,
+        NOT_MEASURED,
+        NOT_QUEUED,
+        PARTIAL,
+        PENDING_COND,
+        PROBLEM_NOT_MEASURED,
+        PoliteLearn,
+        REQUESTMEASURE,
+        RESPONSE_PENDING,
+        Repairable,
+        Running,
+        STATUS_BUSY,
+        STATUS_STARTED,
+        Satisfied,
+        SelectSomethingToMeasure,
+        SimulationFailed,
+        Stopped,
+        Suspend,
+        Suspended,
+        TrainingNeeded,
+        Updated,
+        Warn,
+        ack,
+        eHIT_NEEDED,
+        eUNKNOWN,
+        nak,
+        userInputRequired,
     }
     #endregion
 
@@ -758,7 +889,151 @@ namespace Utilities
         /// This  Command is used when
         /// ccReadPCDCommandFromHLang Failed to find a suitable command
         /// </summary>
-        PCD_NONE = 998
+        PCD_NONE = 998,
+        // Spellings the core uses for this enumeration.
+        ANGULAR = 999,
+        ARC = 1000,
+        Angle2FeaturesConstructed = 1001,
+        Arc = 1002,
+        BORINGDIAMETER = 1003,
+        CATEGORY_MeasurementCmds = 1004,
+        CHAIN_TYPE = 1005,
+        CMD_TYPE_MEASUREMENT = 1006,
+        CMD_TYPE_POINT_LINEINTERSECT = 1007,
+        CNCMoveToCalibration = 1008,
+        CNC_MEASURE_POINT_MOVE = 1009,
+        COMMENT = 1010,
+        CONE = 1011,
+        CONSTRUCT_PLANE = 1012,
+        CT_Cone = 1013,
+        CT_ROTARYFLANK = 1014,
+        CT_SPHERICITY = 1015,
+        CT_WIDTH = 1016,
+        CalibRotateTableCalibration = 1017,
+        Caxis = 1018,
+        CircleConstructed = 1019,
+        Conic = 1020,
+        Construct = 1021,
+        ConstructCommand = 1022,
+        ConstructCommandFeature = 1023,
+        Cornersphere = 1024,
+        DIMENSION = 1025,
+        DISTANCE_BETWEEN = 1026,
+        Daxis = 1027,
+        Distance2FeaturesConstructed = 1028,
+        ECOMMANDTYPE_CORNER = 1029,
+        ECOMMANDTYPE_CORNER_MESSIREG = 1030,
+        ELEMENT = 1031,
+        FEATURE = 1032,
+        FLATNESS = 1033,
+        FaceX = 1034,
+        FaceY = 1035,
+        GEOARC = 1036,
+        GEOCHAMFER = 1037,
+        GEOCIRCLE = 1038,
+        GEOCONCENTRICITY = 1039,
+        GEOCONE = 1040,
+        GEOCUBE = 1041,
+        GEOCYLINDER = 1042,
+        GEOCYLINDER3D = 1043,
+        GEODIST = 1044,
+        GEOELLIPSE = 1045,
+        GEOGROOVE = 1046,
+        GEOHOLE = 1047,
+        GEOHYPERBOLA = 1048,
+        GEOINCLANGLE = 1049,
+        GEOLINE = 1050,
+        GEOPARABOLA = 1051,
+        GEOPARALLELISM = 1052,
+        GEOPERPENDICULARITY = 1053,
+        GEOPLANE = 1054,
+        GEOPLANE3D = 1055,
+        GEOPOINT = 1056,
+        GEORECTANGLE = 1057,
+        GEOSECTOR = 1058,
+        GEOSLOT = 1059,
+        GEOSPHERE = 1060,
+        GEOSPHERE3D = 1061,
+        GEOTAPER = 1062,
+        GROOVE = 1063,
+        Join_Circle = 1064,
+        LENGTH = 1065,
+        LineConstructed = 1066,
+        MMMachine = 1067,
+        MeasureBore = 1068,
+        MeasureBoss = 1069,
+        MeasureCircle = 1070,
+        MeasureConcentricity = 1071,
+        MeasureCone = 1072,
+        MeasureConeInside = 1073,
+        MeasureConeOutside = 1074,
+        MeasureCorner = 1075,
+        MeasureCornerInside = 1076,
+        MeasureCornerOutside = 1077,
+        MeasureCurve = 1078,
+        MeasureCylinder = 1079,
+        MeasureCylinderInside = 1080,
+        MeasureCylinderOutside = 1081,
+        MeasureFlat = 1082,
+        MeasureKey = 1083,
+        MeasureKeyway = 1084,
+        MeasureLine = 1085,
+        MeasureParallelism = 1086,
+        MeasurePerpendicularity = 1087,
+        MeasurePlane = 1088,
+        MeasurePocket = 1089,
+        MeasurePoint = 1090,
+        MeasurePostMillTurnProbeCal = 1091,
+        MeasureSphere = 1092,
+        MeasureToolPrecisionRingCalibration = 1093,
+        MeasureToolPrecisionSphereCalibration = 1094,
+        MeasureVectorPoint = 1095,
+        MeasureWeb = 1096,
+        MoveFeatureToMachineZeroLine = 1097,
+        NEWBALL = 1098,
+        NEWCIRCLE = 1099,
+        NEWPLANE = 1100,
+        NEWSPHERE = 1101,
+        NEWSURFACE = 1102,
+        POSITION = 1103,
+        PROJECT_POINT = 1104,
+        Pattern = 1105,
+        PclDatumRpt = 1106,
+        PlaneFinder = 1107,
+        PointConstructed = 1108,
+        PointLoop = 1109,
+        PostMeasureFeature = 1110,
+        RotaryTableMeasure = 1111,
+        RotateMasterTool = 1112,
+        RotateTable = 1113,
+        SLOT = 1114,
+        SPHERE = 1115,
+        STARTPLUSINCLUDENORMALANGLE = 1116,
+        STUD = 1117,
+        SelectUnits = 1118,
+        ShaftCircle_Created = 1119,
+        Soldier = 1120,
+        Spherical = 1121,
+        SplitDimension = 1122,
+        TORUS = 1123,
+        TRAJOP3D = 1124,
+        TRAJOP5D = 1125,
+        TURNINGDIAMETER = 1126,
+        Taper = 1127,
+        TipLoop = 1128,
+        TwoAxisEllipse = 1129,
+        TwoAxisParabola = 1130,
+        TwoAxisToroidal = 1131,
+        UPDATEWKOFF = 1132,
+        UpdateAngleWorkOffset = 1133,
+        UpdateToolOffset = 1134,
+        UpdateToolOffset_OLD = 1135,
+        Variable = 1136,
+        WAMPCMD = 1137,
+        WIDTH = 1138,
+        WristHeadTeachInTool = 1139,
+        Zline = 1140,
+        eFEATURES = 1141,
     };
     #endregion
 
@@ -784,7 +1059,12 @@ namespace Utilities
         F_SLOT,
         F_SET,
         F_ELLIPSE,
-        F_SURFACE
+        F_SURFACE,
+        // Spellings the core uses for this enumeration.
+        Pocket,
+        Ring,
+        kCorner,
+        kFlat,
     };
     #endregion
 
@@ -819,6 +1099,11 @@ namespace Utilities
         RunoutCenterline = 20,
         Cylindricity = 21,
         None = 22,
+        // Spellings the core uses for this enumeration.
+        ARCANGLE = 23,
+        XAxis = 24,
+        YAxis = 25,
+        ZAxis = 26,
     }
 
     #endregion
@@ -839,6 +1124,8 @@ namespace Utilities
         Front = 4,
         Bottom = 5,
         Skew = 6,
+        // Spellings the core uses for this enumeration.
+        FirstAlign = 7,
     }
 
     #endregion
@@ -892,7 +1179,16 @@ namespace Utilities
         /// </summary>
         path_obstructed = -75,
         point_not_found = -76,
-        out_multitouch_deviationRange = -77
+        out_multitouch_deviationRange = -77,
+        // Spellings the core uses for this enumeration.
+        CommandNoteComputable = 2,
+        ERR_INTERNAL = 3,
+        ExecutingOnCNCThread = 4,
+        Fail = 5,
+        InvalidExecuteListArgument = 6,
+        NOT_AVAILBLE = 7,
+        ProbeAngleMoved = 8,
+        kNotOk = 9,
     };
 
     #endregion
@@ -925,6 +1221,9 @@ namespace Utilities
         /// Last RotatedWorkOffset
         /// </summary>
         RotatedWorkOffset = 1,
+        // Spellings the core uses for this enumeration.
+        Machine = 2,
+        ZERODEGREEROTATION = 3,
     }
     #endregion
 
@@ -952,6 +1251,10 @@ namespace Utilities
 
         ExitNCG,
         DifferentUnit,
+        // Spellings the core uses for this enumeration.
+        Fault = 3,
+        FormatError = 4,
+        ProgramSerializationError = 5,
     }
 
     #endregion
@@ -1055,7 +1358,57 @@ namespace Utilities
         RotarySearch_Failed,
         ActiveSpindleNotMatch,
         StrokeEndPositionforSubspindleNotMatch,
-        None
+        None,
+        // Spellings the core uses for this enumeration.
+        ArgumentNull,
+        ArgumentWrong,
+        AxisInPosition_TimeOut,
+        Busy_Error,
+        CIRCLE_FIT_FAILED,
+        CLEARANCE_HEIGHT_MOVE_TOO_LOW,
+        CircleFail,
+        CircleFitFailed,
+        ClearanceHeightViolation,
+        ConeFitFailure,
+        DimensionCommandDamaged,
+        FAILURE_LEARN_HEIGHT_TOO_LOW,
+        FEATURE_HEIGHT_EXCEEDS_CLEARANCE_HEIGHT,
+        FR_CIRCLE_FORM_ERROR,
+        FR_ConeLocalClearanceHeight,
+        FR_CylinderClearance,
+        FR_MEASUREMENT_COMMAND_NOT_MEASURED,
+        FR_TEACH_WRONG_NUM_POINTS,
+        FeatureDamaged,
+        FitSphereFail,
+        ILLEGAL_PARAMETERS,
+        IncompleteMeasurement,
+        InsufficientData,
+        InternalErrorType,
+        InvalidPointCount,
+        LineAngleIsWrongForOffset,
+        LocalClearancePlanePartialSweep,
+        MACHINE_NOT_ALIGNED_FOR_CALIBRATION,
+        MACHINE_TOO_CLOSE_FOR_CALIBRATION,
+        MACHINE_TOO_FAR_FOR_CALIBRATION,
+        MachineManager_Lock_Object_Time_Out,
+        NUM_POINTS_LESS_THAN_4,
+        NoClearance,
+        NotEnoughPointsAfterRadiusCompensation,
+        NothingToMeasure,
+        OemPositionNotSet,
+        POINT_MUST_BE_SELECTED,
+        ProbeAngle_NoW_Axis,
+        ProbeRotateError,
+        SAFETY_UNSAFE_LEVEL,
+        SYSTEM,
+        SafeClearanceTooHigh,
+        SafeHeightTooHigh_ForClearance,
+        ShaftMinPoints,
+        Start_Height_Below_Clearance,
+        UnsafeClearanceHeight,
+        Warn_Match_3Axis,
+        Warn_WristAngle_Not_In_Recommond_Range,
+        WristCalibrationFit,
     }
 
     #endregion
@@ -1073,7 +1426,12 @@ namespace Utilities
         Warning = 2,
         Error = 4,
         Fatal = 8,
-        Info = 1
+        Info = 1,
+        // Spellings the core uses for this enumeration.
+        Command = 9,
+        CommandAbort = 10,
+        ERROR_OPERATIONABORTED = 11,
+        READ_ERROR = 12,
     }
 
     #endregion
@@ -1256,7 +1614,46 @@ namespace Utilities
         /// The last member is 36; ZeroDominateAngle and InvalidAxisAndShapeCombination, just above,
         /// are 34 and 35.
         /// </summary>
-        StrokeEndPositionforSubspindleNotMatch
+        StrokeEndPositionforSubspindleNotMatch,
+        // Spellings the core uses for this enumeration.
+        BadDominatAngle,
+        BadPrehitAngle,
+        CTF_BadPositions,
+        CTF_BadTopPosition,
+        CTF_ConeBadHole,
+        CTF_POINTS_MEASURED,
+        CircleTooClose,
+        ConeTooClose,
+        EInvalidParameter,
+        EPlaneNgAngle,
+        EWorkPlaneJustOnePoint,
+        EWorkplaneTooSmall,
+        FAILURE_WRIST_ANGLE_NONNORMAL,
+        FEAT_TOO_SMALL,
+        Find_Valid_Vector,
+        INVALID_WEB_VALUES_STORED,
+        LEARN_POINTS_BAD,
+        LEARN_POINTS_SAME,
+        MeasureLevelsTogether,
+        MeasureTooClose,
+        NominalSizeInvalid,
+        PASSFAIL_CORNER_BETWEEN_LINES,
+        PLUG_SAME_MEAS_POINTS_ERROR,
+        Position3NotAllowableWithSelectedTypeOfMeasurement,
+        ProgramWMismatch,
+        STRAIGHTNESS_POINTS_MUST_BE_MOVED,
+        STRAIGHTNESS_POINTS_TOO_CLOSE,
+        TOO_CLOSE_TO_AXIS,
+        TooShortBetweenMeasuredPoints,
+        axisProbeDirectionMatch,
+        badVectorForBAxis,
+        badWristAngle,
+        highAngle,
+        measurmentsTooClose,
+        secondPointOnLine,
+        tooCloseTogether,
+        webTooThin,
+        wrongLearnSide,
     }
 
     #endregion

@@ -33,12 +33,17 @@ namespace Utilities
         eKinematicsAnalysis = 4,
         eKineSetupOnly = 8,
         eMeasure3DCurve = 0x0010,
+        // Spellings the core uses for this enumeration.
+        FUNCTION_CATEGORY_5AXIS = 17,
     }
 
     public enum ShaftMeasureType
     {
         WithRotation,
-        WithOutRotation
+        WithOutRotation,
+        // Spellings the core uses for this enumeration.
+        Radial,
+        RotaryTable,
     }
     
     public enum eOEMType
@@ -50,7 +55,31 @@ namespace Utilities
         eOkuma,
         eNakamuratome,
         eSelvotro,
-        eOkamoto
+        eOkamoto,
+        // Spellings the core uses for this enumeration.
+        DMGG1,
+        DMGG10,
+        DMGG11,
+        DMGG12,
+        DMGG13,
+        DMGG14,
+        DMGG2,
+        DMGG3,
+        DMGG4,
+        DMGG5,
+        DMGG6,
+        DMGG7,
+        INSP,
+        IXVIVAN,
+        Lorvelio,
+        MICRON,
+        OEM_TYPE_SHANGHAI_DRARAZO_CNC,
+        TACTICAL,
+        TYPE_Garrilia,
+        Torlalor,
+        Zenlelio,
+        eOEMBBT,
+        eOEMGeneric,
     };
 
 
@@ -64,7 +93,10 @@ namespace Utilities
         START = 0,
         EXECUTE,
         DONE,
-        ERROR
+        ERROR,
+        // Spellings the core uses for this enumeration.
+        NotRunning = 4,
+        fileNotFound = 5,
     }
 
 
@@ -163,7 +195,11 @@ namespace Utilities
         CalibrationView,
         ProgramMainView,
         SingleCoordView,
-        DashBoardView
+        DashBoardView,
+        // Spellings the core uses for this enumeration.
+        VIEW_DUAL,
+        VIEW_MACHINE,
+        VIEW_WORKOFFSET,
     };
 
     public enum eTableType
@@ -176,7 +212,9 @@ namespace Utilities
     public enum ePivotType
     {
         WristCenter,
-        WristZero
+        WristZero,
+        // Spellings the core uses for this enumeration.
+        WRISTING,
     }
 
     public enum eSpindleType
@@ -186,7 +224,15 @@ namespace Utilities
         /// </summary>
         None = -1,
         Main = 0,
-        Sub = 1
+        Sub = 1,
+        // Spellings the core uses for this enumeration.
+        ACQ = 2,
+        BORE = 3,
+        Clockwise = 4,
+        Master = 5,
+        Mill = 6,
+        Slave = 7,
+        TableProbe = 8,
     }
 
     public enum eParameterGetMethod
@@ -199,6 +245,9 @@ namespace Utilities
     {
         eSingle,
         eStar,
+        // Spellings the core uses for this enumeration.
+        Length_axis,
+        Linear,
     }
 
     public enum eToolPositionNumber

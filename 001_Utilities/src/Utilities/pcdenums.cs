@@ -54,7 +54,10 @@ namespace Utilities
     {
         DefaultForVertical,
         DefaultForHorizontal,
-        Customized
+        Customized,
+        // Spellings the core uses for this enumeration.
+        PCDS,
+        Std,
     }
 
     /// <summary>
@@ -73,7 +76,10 @@ namespace Utilities
         Intersection,
         Projection,
         Midpoint,
-        OffsetPoint
+        OffsetPoint,
+        // Spellings the core uses for this enumeration.
+        PERPENDICULAR_POINT,
+        TRUE_POSITION,
     }
 
     public enum TypeOfLineConstruction
@@ -100,7 +106,16 @@ namespace Utilities
         X,
         Y,
         Z,
-        Distance3D
+        Distance3D,
+        // Spellings the core uses for this enumeration.
+        EUCLIDEAN,
+        LIMITED_TO_WORK_PLANE,
+        MAJOR_AXIS_ONLY,
+        MINOR_AXIS_ONLY,
+        OTHER_AXIS_ONLY,
+        OTHER_ROTARY_ONLY,
+        OTHER_UNIQUE_ONLY,
+        THREE_DIMENSIONAL,
     }
 
     public enum PrimaryDirectionType
@@ -114,7 +129,9 @@ namespace Utilities
         ZPlus,
         XMinus,
         YMinus,
-        ZMinus
+        ZMinus,
+        // Spellings the core uses for this enumeration.
+        Right,
     }
 
     public enum PlaneMeasureMethod
@@ -131,7 +148,11 @@ namespace Utilities
         /// </summary>
         NONE = -1,
         ClockWise = 0,
-        AntiClockWise = 1
+        AntiClockWise = 1,
+        // Spellings the core uses for this enumeration.
+        Nagative = 2,
+        POSTIVITE = 3,
+        Positive = 4,
     }
 
     public enum StatisticVariableType
@@ -175,7 +196,10 @@ namespace Utilities
     {
         eDefault,
         ePart,
-        eFeatureFrame
+        eFeatureFrame,
+        // Spellings the core uses for this enumeration.
+        NONE,
+        OVERRIDE,
     }
 
 
@@ -232,6 +256,10 @@ namespace Utilities
         LengthB,
         Diameter,
         LengthA,
+        // Spellings the core uses for this enumeration.
+        EXT3_MEAS,
+        EXT_ABRASION,
+        EXT_MEASUREMENT,
     }
 }
 
@@ -631,7 +659,69 @@ public enum PCDObjectTypes
     END_HYPER_FORM = 12351,
     HYPER_CUSTOM = 12352,
     HYPER_TEMPLATE = 12353,
-    HYPER_REPORT = 12355
+    HYPER_REPORT = 12355,
+    // Spellings the core uses for this enumeration.
+    ANGLE_COMMAND = 12356,
+    AXIS_X_LOCATION = 12357,
+    AXIS_Y_LOCATION = 12358,
+    AXIS_Z_LOCATION = 12359,
+    AngleAxis = 12360,
+    CIRCLE = 12361,
+    CrossSection = 12362,
+    DIAMETER = 12363,
+    DiameterAxis = 12364,
+    DimensionLocationX = 12365,
+    DimensionLocationY = 12366,
+    DimensionLocationZ = 12367,
+    E_OBJ_CORNER = 12368,
+    E_OBJ_CORNER_ANGLE = 12369,
+    E_OBJ_ERROR_CORNER_X = 12370,
+    E_OBJ_ERROR_CORNER_Y = 12371,
+    E_OBJ_ERROR_CORNER_Z = 12372,
+    FeaturePlane = 12373,
+    FormAxis = 12374,
+    LINE_COMMAND = 12375,
+    LocationD = 12376,
+    LocationFORM = 12377,
+    LocationRunoutCenterline = 12378,
+    LocationX = 12379,
+    LocationY = 12380,
+    LocationZ = 12381,
+    Location_d = 12382,
+    Location_x = 12383,
+    Location_y = 12384,
+    Location_z = 12385,
+    PCDCMD_CHAR_X_LOC = 12386,
+    PCDCMD_CHAR_Y_LOC = 12387,
+    PCDCMD_CHAR_Z_LOC = 12388,
+    PCDCMD_PT_INTERSECTION = 12389,
+    PCDCMD_PT_MIDPOINT = 12390,
+    PCDCMD_PT_PERPENDICULAR = 12391,
+    PCDCMD_PT_TRUE_POSITION = 12392,
+    PCDOT_FEATURE_LINE = 12393,
+    Parallelism = 12394,
+    PocketCmd = 12395,
+    SPHERICITY = 12396,
+    ShaftCircleType = 12397,
+    ToleranceLocationAngle = 12398,
+    ToleranceLocationMachineX = 12399,
+    ToleranceLocationMachineY = 12400,
+    ToleranceLocationMachineZ = 12401,
+    ToleranceLocationPocketWidth = 12402,
+    WIDTH_COMMAND = 12403,
+    XLocAxis = 12404,
+    X_COMMAND = 12405,
+    Xrst = 12406,
+    YLocAxis = 12407,
+    Y_COMMAND = 12408,
+    ZLocAxis = 12409,
+    Z_COMMAND = 12410,
+    eCYLINDER = 12411,
+    eCYLINDER_FORM = 12412,
+    eD = 12413,
+    eX = 12414,
+    eY = 12415,
+    eZ = 12416,
     };
 #endregion // Enum Definitions for PCD
 

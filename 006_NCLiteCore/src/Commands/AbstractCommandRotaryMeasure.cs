@@ -44,7 +44,7 @@ namespace NCLiteCore.Commands
 		/// Filled in the constructor by the machine manager; every rotary request in this class
 		/// targets this axis.
 		/// </summary>
-		protected MachineAxesEnum m_rotaryTableAxis = MachineAxesEnum.None;
+		protected MachineAxesEnum m_rotaryTableAxis = MachineAxesEnum.NONE;
 
 		/// <summary>
 		/// Stored form of the start point, in machine coordinates; this is what Save writes, and
@@ -359,13 +359,13 @@ namespace NCLiteCore.Commands
 			// Checks run in the order prehit, dominant axis, clearance plane; the first failure is
 			// returned and the later checks are skipped.
 			CommandTestFailure ret = this.TestPrehitAngle();
-			if (ret != CommandTestFailure.Passed)
+			if (ret != CommandTestFailure.OK)
 			{
 				return ret;
 			}
 
 			ret = this.TestDominateAngle();
-			if (ret != CommandTestFailure.Passed)
+			if (ret != CommandTestFailure.OK)
 			{
 				return ret;
 			}
@@ -384,7 +384,7 @@ namespace NCLiteCore.Commands
 				return CommandTestFailure.BadPrehitAngle;
 			}
 
-			return CommandTestFailure.Passed;
+			return CommandTestFailure.OK;
 		}
 	    protected CommandTestFailure TestDominateAngle()
 		{
@@ -420,7 +420,7 @@ namespace NCLiteCore.Commands
 				}
 			}
 
-			return CommandTestFailure.Passed;
+			return CommandTestFailure.OK;
 		}
 
 		// 接受用户输入的数值，设定被测平面，驱动控制器
@@ -608,7 +608,7 @@ namespace NCLiteCore.Commands
 			// measuring run.
 			m_learningStep = step;
 
-			m_status = CommandStatus.Executing;
+			m_status = CommandStatus.Measuring;
 
 			int tag_start = 0, tag_end = 0;
 			double rotationSpeed;
@@ -997,7 +997,7 @@ namespace NCLiteCore.Commands
 
 			// Executing means a learn or a search; any other status means this is the result of a
 			// measuring run.
-			if ( m_status == CommandStatus.Executing )
+			if ( m_status == CommandStatus.Measuring )
 			{
 				if ( !retval )
 				{
@@ -1025,7 +1025,7 @@ namespace NCLiteCore.Commands
 					else
 					{
 				    	// Outside Discrete mode the command passes without building a run.
-				    	m_status = CommandStatus.Passed; 
+				    	m_status = CommandStatus.Done; 
 					}
 				}
 			}
@@ -1044,7 +1044,7 @@ namespace NCLiteCore.Commands
 						BackToActualCenterAngle();
 					}
 
-				    m_status = CommandStatus.Passed;
+				    m_status = CommandStatus.Done;
 				}
 			}
 
@@ -1081,7 +1081,7 @@ namespace NCLiteCore.Commands
 			// loop supervisor and then aborts the core.
 			m_status = CommandStatus.SimulationFailed;		// 已探测圆周的范围大于360s?
 			m_errMsg = ErrorCode.CommandNoteComputable;
-			AddError(ErrorLevel.Error, FailureReason.ComputeFailed);
+			AddError(ErrorLevel.Error, FailureReason.MathError);
 
 #region 记录
             Bugout.WriteFile(DebugLevels.NotImportant, 
@@ -1089,7 +1089,7 @@ namespace NCLiteCore.Commands
                     this.m_searchSumAngle, this.m_includeAngle);
 #endregion
 
-			DCMLoopSupervisor.DCMInstance.SetStatusToControl(SlaveState.Error);
+			DCMLoopSupervisor.DCMInstance.SetStatusToControl(SlaveState.ERROR);
 
 			Core.Abort();
 		}

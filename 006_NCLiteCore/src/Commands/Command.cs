@@ -39,14 +39,14 @@ namespace NCLiteCore.Commands
         public delegate void TriggerCommandUI(CommandArgs args);
 
         protected string m_dispName = string.Empty;
-        protected  CommandType m_commandType = CommandType.None;
+        protected  CommandType m_commandType = CommandType.PCD_NONE;
         /// <summary>
         /// When left as None, CategoryType answers with m_commandType instead, so only commands
         /// that belong to a wider group (DIMENSION, CONSTRUCTION, ELEMENT and so on) need to set
         /// it.
         /// </summary>
-        protected  CommandType m_categoryType = CommandType.None;
-        protected  CommandType m_createdType = CommandType.None;                 
+        protected  CommandType m_categoryType = CommandType.PCD_NONE;
+        protected  CommandType m_createdType = CommandType.PCD_NONE;                 
         /// <summary>
         /// IsExecuted decides between actual and nominal geometry in the height-distance helpers: a
         /// referenced command that has not executed always supplies its nominal point and normal.
@@ -122,7 +122,7 @@ namespace NCLiteCore.Commands
         /// Replaced in the constructor by the global default face for the tip whenever a
         /// GlobalManager exists.
         /// </summary>
-        protected MeasurementFace m_face = MeasurementFace.Z_PLUS;
+        protected MeasurementFace m_face = MeasurementFace.ZPlus;
         /// <summary>
         /// Unit vectors along the machine axes chosen as major, minor and third; DetermineAxes
         /// rewrites all three, and the third one carries m_thirdSign.
@@ -273,7 +273,7 @@ namespace NCLiteCore.Commands
         {
             Core.ErrorManager.AddError(level, reason, this.DisplayName.ToString());
 
-            if (level != ErrorLevel.INFORMATION)
+            if (level != ErrorLevel.Info)
                 this.Reason = reason;
         }
 
@@ -354,7 +354,7 @@ namespace NCLiteCore.Commands
             {
                 CommandType categoryType = m_categoryType;
 
-                if (categoryType == CommandType.None)
+                if (categoryType == CommandType.PCD_NONE)
                     categoryType = m_commandType;
 
                 return categoryType;
@@ -490,8 +490,8 @@ namespace NCLiteCore.Commands
             {
                 switch (this.Type)
                 {
-                    case CommandType.CONSTRUCT_POINT:
-                    case CommandType.CONSTRUCT_LINE:
+                    case CommandType.PCD_Construct_Point:
+                    case CommandType.PCD_Construct_Line:
                     case CommandType.CONSTRUCT_PLANE:
                         return true;
 
@@ -509,36 +509,36 @@ namespace NCLiteCore.Commands
         {
             get
             {
-                FeatureBasicType type = FeatureBasicType.NONE;
+                FeatureBasicType type = FeatureBasicType.None;
                 switch (this.Type)
                 {
-                    case CommandType.CYLINDER:
+                    case CommandType.PCD_Cylinder:
                     case CommandType.SPHERE:
-                    case CommandType.PLANE:
-                    case CommandType.LINE:
+                    case CommandType.PCD_Plane:
+                    case CommandType.PCD_Line:
                     case CommandType.TORUS:
                     case CommandType.COMMENT:
-                    case CommandType.ANGLE_BETWEEN:
+                    case CommandType.PCD_Dimension_Angle:
                     case CommandType.FLATNESS:
-                    case CommandType.CIRCLE:
+                    case CommandType.PCD_Circle:
                     case CommandType.GROOVE:
-                    case CommandType.CONSTRUCT_LINE:
+                    case CommandType.PCD_Construct_Line:
                     case CommandType.CONSTRUCT_PLANE:
                         type = FeatureBasicType.SURFACE;
                         break;
 
-                    case CommandType.CORNER:
-                    case CommandType.POINT:
+                    case CommandType.PCD_Corner:
+                    case CommandType.PCD_Point:
                     case CommandType.SLOT:
                     case CommandType.STUD:
                     case CommandType.PROJECT_POINT:
-                    case CommandType.DISTANCE:
+                    case CommandType.PCD_Dimension_Distance:
                     case CommandType.WIDTH:
                     case CommandType.LENGTH:
                     case CommandType.STARTPLUSINCLUDENORMALANGLE:
                     case CommandType.ARC:
-                    case CommandType.CONSTRUCT_POINT:
-                        type = FeatureBasicType.POINT;
+                    case CommandType.PCD_Construct_Point:
+                        type = FeatureBasicType.Point_Type;
                         break;
 
                 }
@@ -752,7 +752,7 @@ namespace NCLiteCore.Commands
 
             // PLANE and FLATNESS references are intersected with the probe line through the target
             // point; for any other type the reference point is projected onto that line.
-            if (referencedCmd.Type == CommandType.PLANE || referencedCmd.Type == CommandType.FLATNESS)
+            if (referencedCmd.Type == CommandType.PCD_Plane || referencedCmd.Type == CommandType.FLATNESS)
             {
                 NCMath.PlaneLineIntersection(probeVec_Part, targetMeasurePoint, referenceNormal, referenceMeasurePoint, ref projPoint);
             }
@@ -864,7 +864,7 @@ namespace NCLiteCore.Commands
                                 // Point-like types (POINT, SLOT, STUD, PROJECT_POINT) intersect
                                 // their own normal line with the referenced plane; all other types
                                 // project their point onto that plane.
-                                if (this.m_commandType == CommandType.POINT || this.m_commandType == CommandType.SLOT || this.m_commandType == CommandType.STUD || this.m_commandType == CommandType.PROJECT_POINT)
+                                if (this.m_commandType == CommandType.PCD_Point || this.m_commandType == CommandType.SLOT || this.m_commandType == CommandType.STUD || this.m_commandType == CommandType.PROJECT_POINT)
                                 {
                                     NCMath.PlaneLineIntersection(this.NominalNormal, this.NominalMeasurePoint, refCmd.NominalNormal, refCmd.NominalMeasurePoint, ref val);
                                 }
@@ -910,7 +910,7 @@ namespace NCLiteCore.Commands
 
                             if (refCmd != null)
                             {
-                                if (this.m_commandType == CommandType.POINT || this.m_commandType == CommandType.SLOT || this.m_commandType == CommandType.STUD || this.m_commandType == CommandType.PROJECT_POINT)
+                                if (this.m_commandType == CommandType.PCD_Point || this.m_commandType == CommandType.SLOT || this.m_commandType == CommandType.STUD || this.m_commandType == CommandType.PROJECT_POINT)
                                 {
                                     NCMath.PlaneLineIntersection(this.ActualNormal, this.ActualMeasurePoint, refCmd.ActualNormal, refCmd.ActualMeasurePoint, ref val);
                                 }
@@ -1686,21 +1686,21 @@ namespace NCLiteCore.Commands
                 list.ReportY = ReportDefaultAxisAvailable(MachineAxesEnum.Y);
                 list.ReportZ = ReportDefaultAxisAvailable(MachineAxesEnum.Z);
 
-                list.ReportD = axisObj.checkAxisDefault(ExpressionType.Diameter);
-                list.ReportALIGN = axisObj.checkAxisDefault(ExpressionType.Align);
-                list.ReportFORM = axisObj.checkAxisDefault(ExpressionType.Form);
-                list.ReportANGLE = axisObj.checkAxisDefault(ExpressionType.Angle);
-                list.ReportSTARTANGLE = axisObj.checkAxisDefault(ExpressionType.StartAngle);
-                list.ReportDISTBETWEEN = axisObj.checkAxisDefault(ExpressionType.DistanceBetween);
-                list.ReportWIDTH = axisObj.checkAxisDefault(ExpressionType.Width);
+                list.ReportD = axisObj.checkAxisDefault(ExpressionType.D);
+                list.ReportALIGN = axisObj.checkAxisDefault(ExpressionType.ALIGN);
+                list.ReportFORM = axisObj.checkAxisDefault(ExpressionType.FORM);
+                list.ReportANGLE = axisObj.checkAxisDefault(ExpressionType.ANGLE);
+                list.ReportSTARTANGLE = axisObj.checkAxisDefault(ExpressionType.STARTANGLE);
+                list.ReportDISTBETWEEN = axisObj.checkAxisDefault(ExpressionType.DISTBETWEEN);
+                list.ReportWIDTH = axisObj.checkAxisDefault(ExpressionType.WIDTH);
 
                 // An angle-to-axis item is on only when the type default allows it and the face
                 // does not exclude that direction.
-                list.ReportAngleToX = axisObj.checkAxisDefault(ExpressionType.AngleToXAxis) && ReportDefaultAnglesAvailable(DirectionType.X);
-                list.ReportAngleToY = axisObj.checkAxisDefault(ExpressionType.AngleToYAxis) && ReportDefaultAnglesAvailable(DirectionType.Y);
-                list.ReportAngleToZ = axisObj.checkAxisDefault(ExpressionType.AngleToZAxis) && ReportDefaultAnglesAvailable(DirectionType.Z);
+                list.ReportAngleToX = axisObj.checkAxisDefault(ExpressionType.ANGLETOX) && ReportDefaultAnglesAvailable(DirectionType.X);
+                list.ReportAngleToY = axisObj.checkAxisDefault(ExpressionType.ANGLETOY) && ReportDefaultAnglesAvailable(DirectionType.Y);
+                list.ReportAngleToZ = axisObj.checkAxisDefault(ExpressionType.ANGLETOZ) && ReportDefaultAnglesAvailable(DirectionType.Z);
 
-                list.ReportPOSITION = axisObj.checkAxisDefault(ExpressionType.Position);
+                list.ReportPOSITION = axisObj.checkAxisDefault(ExpressionType.POSITION);
                 list.ReportPARALLELISM = axisObj.checkAxisDefault(ExpressionType.Parallelism);
                 list.ReportPERPENDICULARITY = axisObj.checkAxisDefault(ExpressionType.Perpendicularity);
                 list.ReportCONCENTRICITY = axisObj.checkAxisDefault(ExpressionType.Concentricity);
@@ -1843,17 +1843,17 @@ namespace NCLiteCore.Commands
         public virtual bool IsSupportConstructAngle()
         {
             // True for point-like types and for PLANE; every other surface type is excluded.
-            return this.BasicType == FeatureBasicType.POINT || this.Type == CommandType.PLANE;
+            return this.BasicType == FeatureBasicType.Point_Type || this.Type == CommandType.PCD_Plane;
         }
 
         public bool IsSupportConcentricity()
         {
-            return this.Type == CommandType.CYLINDER || this.Type == CommandType.SPHERE || this.Type == CommandType.CONSTRUCT_PLANE || this.Type == CommandType.GROOVE;
+            return this.Type == CommandType.PCD_Cylinder || this.Type == CommandType.SPHERE || this.Type == CommandType.CONSTRUCT_PLANE || this.Type == CommandType.GROOVE;
         }
 
         public bool IsSupportConstructCylinder()
         {
-            return this.Type == CommandType.CYLINDER || this.Type == CommandType.GROOVE || this.Type == CommandType.SPHERE;
+            return this.Type == CommandType.PCD_Cylinder || this.Type == CommandType.GROOVE || this.Type == CommandType.SPHERE;
         }
         
 
@@ -2071,48 +2071,48 @@ namespace NCLiteCore.Commands
                     }
                     if (m_report.ReportAxis.ReportD)
                     {
-                        type.Add(ExpressionType.Diameter);
+                        type.Add(ExpressionType.D);
                     }
                     if (m_report.ReportAxis.ReportALIGN)
                     {
-                        type.Add(ExpressionType.Align);
+                        type.Add(ExpressionType.ALIGN);
                     }
                     if (m_report.ReportAxis.ReportSTARTANGLE)
                     {
-                        type.Add(ExpressionType.StartAngle);
+                        type.Add(ExpressionType.STARTANGLE);
                     }
                     if (m_report.ReportAxis.ReportANGLE)
                     {
-                        type.Add(ExpressionType.Angle);
+                        type.Add(ExpressionType.ANGLE);
                     }                    
                     if (m_report.ReportAxis.ReportWIDTH)
                     {
-                        type.Add(ExpressionType.Width);
+                        type.Add(ExpressionType.WIDTH);
                     }
                     if (m_report.ReportAxis.ReportDISTBETWEEN)
                     {
-                        type.Add(ExpressionType.DistanceBetween);
+                        type.Add(ExpressionType.DISTBETWEEN);
                     }
                     if (m_report.ReportAxis.ReportFORM)
                     {
-                        type.Add(ExpressionType.Form);
+                        type.Add(ExpressionType.FORM);
                     }
 
                     if ( m_report.ReportAxis.ReportAngleToX )
                     {
-                        type.Add( ExpressionType.AngleToXAxis );
+                        type.Add( ExpressionType.ANGLETOX );
                     }
                     if ( m_report.ReportAxis.ReportAngleToY )
                     {
-                        type.Add( ExpressionType.AngleToYAxis );
+                        type.Add( ExpressionType.ANGLETOY );
                     }
                     if ( m_report.ReportAxis.ReportAngleToZ )
                     {
-                        type.Add( ExpressionType.AngleToZAxis );
+                        type.Add( ExpressionType.ANGLETOZ );
                     }
                     if ( m_report.ReportAxis.ReportPOSITION )
                     {
-                        type.Add( ExpressionType.Position );
+                        type.Add( ExpressionType.POSITION );
                     }
                     if ( m_report.ReportAxis.ReportPARALLELISM )
                     {
@@ -2196,7 +2196,7 @@ namespace NCLiteCore.Commands
                 {
                     axisCount++;
                 }
-                if (typeList[i] == ExpressionType.XVector || typeList[i] == ExpressionType.YVector || typeList[i] == ExpressionType.ZVector)
+                if (typeList[i] == ExpressionType.I || typeList[i] == ExpressionType.J || typeList[i] == ExpressionType.K)
                 {
                     vectorCount++;
                 }
@@ -2237,7 +2237,7 @@ namespace NCLiteCore.Commands
                 }
                 if (shouldReportVector)
                 {
-                    if (typeList[i] == ExpressionType.XVector || typeList[i] == ExpressionType.YVector || typeList[i] == ExpressionType.ZVector)
+                    if (typeList[i] == ExpressionType.I || typeList[i] == ExpressionType.J || typeList[i] == ExpressionType.K)
                     {
                         if (typeList[i] == majorVectorType)
                         {
@@ -2320,7 +2320,7 @@ namespace NCLiteCore.Commands
 
                 if (!string.IsNullOrEmpty(this.Comment))
                 {
-                    GlobalUtility.CreateLine(s, FeatureReportLineType.COMMENT, this.Comment);
+                    GlobalUtility.CreateLine(s, FeatureReportLineType.Comment, this.Comment);
                 }
 
                 GlobalUtility.CreateHeader(s, titleList);
@@ -2364,7 +2364,7 @@ namespace NCLiteCore.Commands
                 {
                     axisCount++;
                 }
-                if (typeList[i] == ExpressionType.XVector || typeList[i] == ExpressionType.YVector || typeList[i] == ExpressionType.ZVector)
+                if (typeList[i] == ExpressionType.I || typeList[i] == ExpressionType.J || typeList[i] == ExpressionType.K)
                 {
                     vectorCount++;
                 }
@@ -2401,7 +2401,7 @@ namespace NCLiteCore.Commands
                 }
                 if (shouldReportVector)
                 {
-                    if (typeList[i] == ExpressionType.XVector || typeList[i] == ExpressionType.YVector || typeList[i] == ExpressionType.ZVector)
+                    if (typeList[i] == ExpressionType.I || typeList[i] == ExpressionType.J || typeList[i] == ExpressionType.K)
                     {
                         if (typeList[i] == majorVectorType)
                         {
@@ -2433,7 +2433,7 @@ namespace NCLiteCore.Commands
         {
             // Any status other than INSPECTING_COMPLETE or NOT_INSPECTED becomes
             // LEARNING_COMPLETE, and the global learning command is always cleared.
-            if (Status != CommandStatus.INSPECTING_COMPLETE && Status != CommandStatus.NOT_INSPECTED)
+            if (Status != CommandStatus.Done && Status != CommandStatus.NOT_INSPECTED)
                 Status = CommandStatus.LEARNING_COMPLETE;
 
             Core.ProgramsManager.LearningCommand = null;
@@ -2446,14 +2446,14 @@ namespace NCLiteCore.Commands
             // third X; Y faces give major Z, minor X, third Y; Z faces and any other value give
             // major X, minor Y, third Z.
             if (face == MeasurementFace.FROM_TIP)
-                face = MeasurementFace.Z_PLUS;
+                face = MeasurementFace.ZPlus;
 
 
-            if (face == MeasurementFace.X_MINUS || face == MeasurementFace.X_PLUS)
+            if (face == MeasurementFace.XMinus || face == MeasurementFace.XPlus)
             {
                 m_major = (int)MachineAxesEnum.Y;
             }
-            else if (face == MeasurementFace.Y_MINUS || face == MeasurementFace.Y_PLUS)
+            else if (face == MeasurementFace.YMinus || face == MeasurementFace.YPlus)
             {
                 m_major = (int)MachineAxesEnum.Z;
             }
@@ -2469,7 +2469,7 @@ namespace NCLiteCore.Commands
 
             // Faces after Z_PLUS in the enum flip the third sign, so the third axis vector points
             // along the negative machine direction for those faces.
-            if (face > MeasurementFace.Z_PLUS)
+            if (face > MeasurementFace.ZPlus)
             {
                 m_thirdSign = -1;
             }
@@ -2502,11 +2502,11 @@ namespace NCLiteCore.Commands
 
             // The clearance axis follows the clearance plane face; X faces and any other value,
             // including FROM_TIP, give X.
-            if (m_clearancePlane.Face == MeasurementFace.Z_MINUS || m_clearancePlane.Face == MeasurementFace.Z_PLUS)
+            if (m_clearancePlane.Face == MeasurementFace.ZMinus || m_clearancePlane.Face == MeasurementFace.ZPlus)
             {
                 m_clearAxis = MachineAxesEnum.Z;
             }
-            else if (m_clearancePlane.Face == MeasurementFace.Y_PLUS || m_clearancePlane.Face == MeasurementFace.Y_MINUS)
+            else if (m_clearancePlane.Face == MeasurementFace.YPlus || m_clearancePlane.Face == MeasurementFace.YMinus)
             {
                 m_clearAxis = MachineAxesEnum.Y;
             }
@@ -2551,27 +2551,27 @@ namespace NCLiteCore.Commands
             // MeasurementFace.
             if (thirdAxis[(int)MachineAxesEnum.X] > 0.9)
             {
-                rtnFae = MeasurementFace.X_PLUS;
+                rtnFae = MeasurementFace.XPlus;
             }
             else if (thirdAxis[(int)MachineAxesEnum.X] < -0.9)
             {
-                rtnFae = MeasurementFace.X_MINUS;
+                rtnFae = MeasurementFace.XMinus;
             }
             else if (thirdAxis[(int)MachineAxesEnum.Y] > 0.9)
             {
-                rtnFae = MeasurementFace.Y_PLUS;
+                rtnFae = MeasurementFace.YPlus;
             }
             else if (thirdAxis[(int)MachineAxesEnum.Y] < -0.9)
             {
-                rtnFae = MeasurementFace.Y_MINUS;
+                rtnFae = MeasurementFace.YMinus;
             }
             else if (thirdAxis[(int)MachineAxesEnum.Z] > 0.9)
             {
-                rtnFae = MeasurementFace.Z_PLUS;
+                rtnFae = MeasurementFace.ZPlus;
             }
             else if (thirdAxis[(int)MachineAxesEnum.Z] < -0.9)
             {
-                rtnFae = MeasurementFace.Z_MINUS;
+                rtnFae = MeasurementFace.ZMinus;
             }
 
             return rtnFae;
@@ -2613,20 +2613,20 @@ namespace NCLiteCore.Commands
             switch (axis)
             {
                 case MachineAxesEnum.X:
-                    if (this.m_commandType == CommandType.LINE || this.m_commandType == CommandType.PLANE)
+                    if (this.m_commandType == CommandType.PCD_Line || this.m_commandType == CommandType.PCD_Plane)
                     {
-                        if (thisFace == MeasurementFace.X_MINUS || thisFace == MeasurementFace.X_PLUS)
+                        if (thisFace == MeasurementFace.XMinus || thisFace == MeasurementFace.XPlus)
                         {
                             rtnBool = true;
                         }
                     }
-                    else if (this.m_commandType == CommandType.ANGLE_BETWEEN)
+                    else if (this.m_commandType == CommandType.PCD_Dimension_Angle)
                     {
                         rtnBool = true;
                     }
                     else
                     {
-                        if (thisFace != MeasurementFace.X_MINUS && thisFace != MeasurementFace.X_PLUS)
+                        if (thisFace != MeasurementFace.XMinus && thisFace != MeasurementFace.XPlus)
                         {
                             rtnBool = true;
                         }
@@ -2634,20 +2634,20 @@ namespace NCLiteCore.Commands
                     break;
 
                 case MachineAxesEnum.Y:
-                    if (this.m_commandType == CommandType.LINE || this.m_commandType == CommandType.PLANE)
+                    if (this.m_commandType == CommandType.PCD_Line || this.m_commandType == CommandType.PCD_Plane)
                     {
-                        if (thisFace == MeasurementFace.Y_MINUS || thisFace == MeasurementFace.Y_PLUS)
+                        if (thisFace == MeasurementFace.YMinus || thisFace == MeasurementFace.YPlus)
                         {
                             rtnBool = true;
                         }
                     }
-                    else if (this.m_commandType == CommandType.ANGLE_BETWEEN)
+                    else if (this.m_commandType == CommandType.PCD_Dimension_Angle)
                     {
                         rtnBool = true;
                     }
                     else
                     {
-                        if (thisFace != MeasurementFace.Y_MINUS && thisFace != MeasurementFace.Y_PLUS)
+                        if (thisFace != MeasurementFace.YMinus && thisFace != MeasurementFace.YPlus)
                         {
                             rtnBool = true;
                         }
@@ -2655,20 +2655,20 @@ namespace NCLiteCore.Commands
                     break;
 
                 case MachineAxesEnum.Z:
-                    if (this.m_commandType == CommandType.LINE || this.m_commandType == CommandType.PLANE)
+                    if (this.m_commandType == CommandType.PCD_Line || this.m_commandType == CommandType.PCD_Plane)
                     {
-                        if (thisFace == MeasurementFace.Z_MINUS || thisFace == MeasurementFace.Z_PLUS)
+                        if (thisFace == MeasurementFace.ZMinus || thisFace == MeasurementFace.ZPlus)
                         {
                             rtnBool = true;
                         }
                     }
-                    else if (this.m_commandType == CommandType.ANGLE_BETWEEN)
+                    else if (this.m_commandType == CommandType.PCD_Dimension_Angle)
                     {
                         rtnBool = true;
                     }
                     else
                     {
-                        if (thisFace != MeasurementFace.Z_MINUS && thisFace != MeasurementFace.Z_PLUS)
+                        if (thisFace != MeasurementFace.ZMinus && thisFace != MeasurementFace.ZPlus)
                         {
                             rtnBool = true;
                         }
@@ -2727,15 +2727,15 @@ namespace NCLiteCore.Commands
         {
             if (axis == 0)
             {
-                return ExpressionType.XVector;
+                return ExpressionType.I;
             }
             else if (axis == 1)
             {
-                return ExpressionType.YVector;
+                return ExpressionType.J;
             }
             else
             {
-                return ExpressionType.ZVector;
+                return ExpressionType.K;
             }
         }
 
@@ -2983,15 +2983,15 @@ namespace NCLiteCore.Commands
             // differences, and the listed types flip the sign. Example in this branch: nominal
             // diameter 20.00 and actual 20.05 give +0.05, or -0.05 for a sphere, groove, slot or
             // angle-between command.
-            if (this.CategoryType == CommandType.DIMENSION || this.Type == CommandType.DISTANCE || this.Type == CommandType.WIDTH || this.Type == CommandType.ANGLE_BETWEEN || this.CategoryType == CommandType.CONSTRUCTION)
+            if (this.CategoryType == CommandType.DIMENSION || this.Type == CommandType.PCD_Dimension_Distance || this.Type == CommandType.WIDTH || this.Type == CommandType.PCD_Dimension_Angle || this.CategoryType == CommandType.PCD_Constructed_Feature)
             {
-                bool needOpositeSign = (this.Type == CommandType.SPHERE || this.Type == CommandType.GROOVE || this.Type == CommandType.DISTANCE
-                                        || this.Type == CommandType.SLOT || this.Type == CommandType.ANGLE_BETWEEN);
-                if (this.CategoryType == CommandType.DIMENSION || this.CategoryType == CommandType.CONSTRUCTION || this.Type == CommandType.ANGLE_BETWEEN)
+                bool needOpositeSign = (this.Type == CommandType.SPHERE || this.Type == CommandType.GROOVE || this.Type == CommandType.PCD_Dimension_Distance
+                                        || this.Type == CommandType.SLOT || this.Type == CommandType.PCD_Dimension_Angle);
+                if (this.CategoryType == CommandType.DIMENSION || this.CategoryType == CommandType.PCD_Constructed_Feature || this.Type == CommandType.PCD_Dimension_Angle)
                 {
                     deviationInZForUpdateTool = needOpositeSign ? (this.NominalDiameter - this.ActualDiameter) : (this.ActualDiameter - this.NominalDiameter);
                 }
-                else if (this.Type == CommandType.DISTANCE || this.Type == CommandType.WIDTH)
+                else if (this.Type == CommandType.PCD_Dimension_Distance || this.Type == CommandType.WIDTH)
                 {
                     // WIDTH uses actual minus nominal width, while DISTANCE is in the flipped list
                     // and uses nominal minus actual.
@@ -3079,43 +3079,43 @@ namespace NCLiteCore.Commands
                         // negated once.
                         if (dWristAngle == 90 || dWristAngle == -90)//in vector angle, so depending on the rotary face, index 0 or index 1 was adjusted
                         {
-                            if (featureFace == MeasurementFace.Z_MINUS || featureFace == MeasurementFace.Z_PLUS)
+                            if (featureFace == MeasurementFace.ZMinus || featureFace == MeasurementFace.ZPlus)
                             {
                                 indexIn3Axis = 0;
-                                adjustSign = featureFace == MeasurementFace.Z_PLUS ? -1 * adjustSign : adjustSign;
+                                adjustSign = featureFace == MeasurementFace.ZPlus ? -1 * adjustSign : adjustSign;
                             }
-                            else if (featureFace == MeasurementFace.X_MINUS || featureFace == MeasurementFace.X_PLUS)
+                            else if (featureFace == MeasurementFace.XMinus || featureFace == MeasurementFace.XPlus)
                             {
                                 indexIn3Axis = 2;
-                                adjustSign = featureFace == MeasurementFace.X_MINUS ? -1 * adjustSign : adjustSign;
+                                adjustSign = featureFace == MeasurementFace.XMinus ? -1 * adjustSign : adjustSign;
                             }
                             else//y_MINUS or y_PLUS
                             {
                                 indexIn3Axis = 1;
-                                adjustSign = featureFace == MeasurementFace.Y_PLUS ? -1 * adjustSign : adjustSign;
+                                adjustSign = featureFace == MeasurementFace.YPlus ? -1 * adjustSign : adjustSign;
                             }
                         }
                         else if (dWristAngle == 0 || dWristAngle == 180 || dWristAngle == -180)
                         {
-                            if (featureFace == MeasurementFace.Z_MINUS || featureFace == MeasurementFace.Z_PLUS)
+                            if (featureFace == MeasurementFace.ZMinus || featureFace == MeasurementFace.ZPlus)
                             {
                                 indexIn3Axis = 2;
                             }
-                            else if (featureFace == MeasurementFace.X_MINUS || featureFace == MeasurementFace.X_PLUS)
+                            else if (featureFace == MeasurementFace.XMinus || featureFace == MeasurementFace.XPlus)
                             {
                                 indexIn3Axis = 0;
-                                adjustSign = featureFace == MeasurementFace.X_MINUS ? -1 * adjustSign : adjustSign;
+                                adjustSign = featureFace == MeasurementFace.XMinus ? -1 * adjustSign : adjustSign;
                             }
                             else//y_MINUS or y_PLUS
                             {
                                 indexIn3Axis = 1;
                                 if (dWristAngle == 0)
                                 {
-                                    adjustSign = featureFace == MeasurementFace.Y_MINUS ? -1 * adjustSign : adjustSign;
+                                    adjustSign = featureFace == MeasurementFace.YMinus ? -1 * adjustSign : adjustSign;
                                 }
                                 else
                                 {
-                                    adjustSign = featureFace == MeasurementFace.Y_PLUS ? -1 * adjustSign : adjustSign;
+                                    adjustSign = featureFace == MeasurementFace.YPlus ? -1 * adjustSign : adjustSign;
                                 }
                             }
                         }
@@ -3373,7 +3373,7 @@ namespace NCLiteCore.Commands
                 CommandMoveRotaryAxes nextAxes=null;
                 Program program=NCLiteCore.ProgramsManager.GetCurrentProgram();
                 CommandMoveRotaryAxes curAxes = program.getRotaryAxesDefByCommand(this);
-                List<Command> list = program.getCommandsByType(CommandType.MOVE_ROTARY_AXES);
+                List<Command> list = program.getCommandsByType(CommandType.PCD_MOVE_ROTARY_AXES);
                 bool isNext = false;
 
                 foreach (Command item in list)
@@ -3470,7 +3470,7 @@ namespace NCLiteCore.Commands
 
                 // Diameter tolerances apply to dimension and construction commands, angle-between
                 // and cones.
-                if (this.m_categoryType == CommandType.DIMENSION || this.m_categoryType == CommandType.CONSTRUCTION || this.m_commandType == CommandType.ANGLE_BETWEEN || this.m_commandType == CommandType.CONE)
+                if (this.m_categoryType == CommandType.DIMENSION || this.m_categoryType == CommandType.PCD_Constructed_Feature || this.m_commandType == CommandType.PCD_Dimension_Angle || this.m_commandType == CommandType.CONE)
                 {
                     if (ProgramsManager.LoadedFileVersion > 214 &&
                         XMLUtilities.GetElementValue(xmlDoc, Report, "D", "Enabled", out IsEnabled))
@@ -3481,7 +3481,7 @@ namespace NCLiteCore.Commands
                     XMLUtilities.GetElementValue(xmlDoc, Report, "D", "minTol", out this.m_report.getD().m_minusTol);
                 }
 
-                if (this.m_categoryType == CommandType.DIMENSION || this.m_categoryType == CommandType.ELEMENT || this.m_categoryType == CommandType.CONSTRUCTION || this.m_commandType == CommandType.CORNER || this.m_commandType == CommandType.PLANE || this.m_commandType == CommandType.ANGLE_BETWEEN)
+                if (this.m_categoryType == CommandType.DIMENSION || this.m_categoryType == CommandType.ELEMENT || this.m_categoryType == CommandType.PCD_Constructed_Feature || this.m_commandType == CommandType.PCD_Corner || this.m_commandType == CommandType.PCD_Plane || this.m_commandType == CommandType.PCD_Dimension_Angle)
                 {
                     // Form is read only above version 214 and never for CONSTRUCT_PLANE, in which
                     // case the form flags and tolerances keep their previous values.
@@ -3498,14 +3498,14 @@ namespace NCLiteCore.Commands
 
                 // Angle tolerances cover element and angular categories plus the listed single
                 // types.
-                if (this.m_categoryType == CommandType.ELEMENT || this.m_categoryType == CommandType.ANGULAR || this.m_commandType == CommandType.WIDTH || this.m_commandType == CommandType.DISTANCE ||
+                if (this.m_categoryType == CommandType.ELEMENT || this.m_categoryType == CommandType.ANGULAR || this.m_commandType == CommandType.WIDTH || this.m_commandType == CommandType.PCD_Dimension_Distance ||
                     this.m_commandType == CommandType.POSITION ||
-                    this.m_commandType == CommandType.PARALLELISM ||
-                    this.m_commandType == CommandType.PERPENDICULARITY ||
+                    this.m_commandType == CommandType.PCD_Dimension_Parallelism ||
+                    this.m_commandType == CommandType.PCD_Dimension_Perpendicularity ||
                     this.m_commandType == CommandType.LENGTH ||
                     this.m_commandType == CommandType.STARTPLUSINCLUDENORMALANGLE ||
                     this.m_commandType == CommandType.ARC ||
-                    this.m_commandType == CommandType.CORNER)
+                    this.m_commandType == CommandType.PCD_Corner)
                 {
                     if (ProgramsManager.LoadedFileVersion > 214 &&
                         XMLUtilities.GetElementValue(xmlDoc, Report, "Angle", "Enabled", out IsEnabled))
@@ -3527,7 +3527,7 @@ namespace NCLiteCore.Commands
                     XMLUtilities.GetElementValue(xmlDoc, Report, "StartAngle", "minTol", out this.m_report.getStartAngle().m_minusTol);
                 }
 
-                if (this.m_categoryType == CommandType.ELEMENT || this.m_categoryType == CommandType.CONSTRUCTION || this.m_commandType == CommandType.PLANE)
+                if (this.m_categoryType == CommandType.ELEMENT || this.m_categoryType == CommandType.PCD_Constructed_Feature || this.m_commandType == CommandType.PCD_Plane)
                 {
                     // Align entries exist only in files from version 12 onwards.
                     if (ProgramsManager.LoadedFileVersion >= 12)
@@ -3563,7 +3563,7 @@ namespace NCLiteCore.Commands
 
                 // For these types explicit AngleToX, AngleToY and AngleToZ entries follow and
                 // override the flags derived from Align above.
-                if ( m_categoryType == CommandType.CONSTRUCTION || m_commandType == CommandType.PLANE || this.m_commandType == CommandType.CONE || m_commandType == CommandType.CONSTRUCT_POINT )
+                if ( m_categoryType == CommandType.PCD_Constructed_Feature || m_commandType == CommandType.PCD_Plane || this.m_commandType == CommandType.CONE || m_commandType == CommandType.PCD_Construct_Point )
                 {
                     if ( ProgramsManager.LoadedFileVersion > 234)
                     {
@@ -3603,7 +3603,7 @@ namespace NCLiteCore.Commands
 
                 // Width applies to WIDTH and DISTANCE commands, and DistanceBetween only to
                 // DISTANCE_BETWEEN commands.
-                if (this.m_commandType == CommandType.WIDTH || this.m_commandType == CommandType.DISTANCE)
+                if (this.m_commandType == CommandType.WIDTH || this.m_commandType == CommandType.PCD_Dimension_Distance)
                 {
                     if (ProgramsManager.LoadedFileVersion > 214 && XMLUtilities.GetElementValue(xmlDoc, Report, "Width", "Enabled", out IsEnabled))
                     {
@@ -3625,7 +3625,7 @@ namespace NCLiteCore.Commands
 
                 // Parallelism, perpendicularity and concentricity are read only above version 236,
                 // each for its own command type.
-                if ( this.m_commandType == CommandType.PARALLELISM && ProgramsManager.LoadedFileVersion > 236 )
+                if ( this.m_commandType == CommandType.PCD_Dimension_Parallelism && ProgramsManager.LoadedFileVersion > 236 )
                 {
                     if ( XMLUtilities.GetElementValue( xmlDoc, Report, "Parallelism", "Enabled", out IsEnabled ) )
                     {
@@ -3635,7 +3635,7 @@ namespace NCLiteCore.Commands
                     XMLUtilities.GetElementValue( xmlDoc, Report, "Parallelism", "minTol", out m_report.getParallelism().m_minusTol );
                 }
 
-                if ( this.m_commandType == CommandType.PERPENDICULARITY && ProgramsManager.LoadedFileVersion > 236 )
+                if ( this.m_commandType == CommandType.PCD_Dimension_Perpendicularity && ProgramsManager.LoadedFileVersion > 236 )
                 {
                     if ( XMLUtilities.GetElementValue( xmlDoc, Report, "Perpendicularity", "Enabled", out IsEnabled ) )
                     {
@@ -3645,7 +3645,7 @@ namespace NCLiteCore.Commands
                     XMLUtilities.GetElementValue( xmlDoc, Report, "Perpendicularity", "minTol", out m_report.getPerpendicularity().m_minusTol );
                 }
 
-                if ( this.m_commandType == CommandType.CONCENTRICITY && ProgramsManager.LoadedFileVersion > 236 )
+                if ( this.m_commandType == CommandType.PCD_Location_Concentricity && ProgramsManager.LoadedFileVersion > 236 )
                 {
                     if ( XMLUtilities.GetElementValue( xmlDoc, Report, "Concentricity", "Enabled", out IsEnabled ) )
                     {
@@ -3666,7 +3666,7 @@ namespace NCLiteCore.Commands
                     XMLUtilities.GetElementValue( xmlDoc, Report, "RunoutCenterline", "minTol", out m_report.getRunoutCenterline().m_minusTol );
                 }
 
-                if ( this.m_commandType == CommandType.CONSTRUCTION || this.m_commandType == CommandType.CONE )
+                if ( this.m_commandType == CommandType.PCD_Constructed_Feature || this.m_commandType == CommandType.CONE )
                 {
                     if ( ProgramsManager.LoadedFileVersion > 240 )
                     {
@@ -3679,7 +3679,7 @@ namespace NCLiteCore.Commands
                     }
                 }
 
-                if (m_categoryType == CommandType.DIMENSION || m_categoryType == CommandType.CONSTRUCTION)
+                if (m_categoryType == CommandType.DIMENSION || m_categoryType == CommandType.PCD_Constructed_Feature)
                 {
                     // ISO limits-and-fits settings are read for dimensions and constructions other
                     // than CONSTRUCT_PLANE and CONE, above version 12. Enum.Parse throws if a
@@ -3729,13 +3729,13 @@ namespace NCLiteCore.Commands
             switch(axisId)
             {
                 case MachineAxesEnum.Bx:
-                    wokeFace = MeasurementFace.X_PLUS;
+                    wokeFace = MeasurementFace.XPlus;
                     break;
                 case MachineAxesEnum.Cy:
-                    wokeFace = MeasurementFace.Y_PLUS;
+                    wokeFace = MeasurementFace.YPlus;
                     break;
                 case MachineAxesEnum.Cx:
-                    wokeFace = MeasurementFace.Z_PLUS;
+                    wokeFace = MeasurementFace.ZPlus;
                     break;
             }
             return wokeFace;
@@ -3748,16 +3748,16 @@ namespace NCLiteCore.Commands
             MachineAxesEnum axis = (MachineAxesEnum)(-1);
             switch(face)
             {
-                case MeasurementFace.X_MINUS:
-                case MeasurementFace.X_PLUS:
+                case MeasurementFace.XMinus:
+                case MeasurementFace.XPlus:
                     axis = MachineAxesEnum.Bx;
                     break;
-                case MeasurementFace.Y_MINUS:
-                case MeasurementFace.Y_PLUS:
+                case MeasurementFace.YMinus:
+                case MeasurementFace.YPlus:
                     axis = MachineAxesEnum.Cy;
                     break;
-                case MeasurementFace.Z_MINUS:
-                case MeasurementFace.Z_PLUS:
+                case MeasurementFace.ZMinus:
+                case MeasurementFace.ZPlus:
                     axis = MachineAxesEnum.Cx;
                     break;
             }
@@ -3787,7 +3787,7 @@ namespace NCLiteCore.Commands
                     NCMath.PointProjectLine3D( this.ActualMeasurePoint, snapMeasuredProbeVector, cmd.ActualMeasurePoint, ref projectedPos );
                     return;
                 }
-                else if ( cmd.Type == CommandType.PLANE )
+                else if ( cmd.Type == CommandType.PCD_Plane )
                 {
                     // For a PLANE, this actual point is projected onto the plane through cmd's
                     // actual point, with the probe vector as the plane normal.
@@ -3804,14 +3804,14 @@ namespace NCLiteCore.Commands
             // Planes and flatness always count. A LINE counts only when the dot product of its
             // nominal normal with +Z reaches 1, meaning +Z to within rounding, and every other
             // type returns false.
-            if ( m_commandType == CommandType.LINE )
+            if ( m_commandType == CommandType.PCD_Line )
             {
                 if ( NCMath.dot(3, faceVec, this.NominalNormal) >= 1.0 )
                 {
                     return true;
                 }
             }
-            else if ( m_commandType == CommandType.FLATNESS || m_commandType == CommandType.PLANE )
+            else if ( m_commandType == CommandType.FLATNESS || m_commandType == CommandType.PCD_Plane )
             {
                 return true;
             }
@@ -3832,13 +3832,13 @@ namespace NCLiteCore.Commands
             switch( axisId )
             {
                 case MachineAxesEnum.Bx:
-                    wokeFace = MeasurementFace.X_MINUS;
+                    wokeFace = MeasurementFace.XMinus;
                     break;
                 case MachineAxesEnum.Cy:
-                    wokeFace = MeasurementFace.Y_MINUS;
+                    wokeFace = MeasurementFace.YMinus;
                     break;
                 case MachineAxesEnum.Cx:
-                    wokeFace = MeasurementFace.Z_MINUS;
+                    wokeFace = MeasurementFace.ZMinus;
                     break;
             }
 
@@ -3855,7 +3855,7 @@ namespace NCLiteCore.Commands
             KinematicsModel kinematicsModel = machineManager.GetActiveModel();
             bool isClockwise = false;
 
-            isClockwise = ( machineManager.GetRotaryAxisFromMachine( axisId ).AxisDef.RotateDirection == RotaryDirection.Clockwise );
+            isClockwise = ( machineManager.GetRotaryAxisFromMachine( axisId ).AxisDef.RotateDirection == RotaryDirection.ClockWise );
 
             Utilities.Kinematics.MachineAxes cncAngles = this.WorkOffset.gAxes;
 
@@ -3879,7 +3879,7 @@ namespace NCLiteCore.Commands
             {
                 // For X_MINUS the X–Z angle gives the quadrant, and the sign of the X–Y angle
                 // chooses between +90 and -90.
-                case MeasurementFace.X_MINUS:
+                case MeasurementFace.XMinus:
                     {
                         angleToXandY = Math.Atan2(outAnges.XYZ[2], outAnges.XYZ[0]) * 180 / Math.PI;
                         angleToXandZ = Math.Atan2(outAnges.XYZ[1], outAnges.XYZ[0]) * 180 / Math.PI;
@@ -3910,7 +3910,7 @@ namespace NCLiteCore.Commands
                         }
                         break;
                     }
-                case MeasurementFace.Y_MINUS:
+                case MeasurementFace.YMinus:
                     {
                         // Example on Y_MINUS: a converted normal (0.02, 0.9998, 0) gives about
                         // 88.9 degrees, which lies in 45..135 and snaps to 90. With
@@ -3936,7 +3936,7 @@ namespace NCLiteCore.Commands
                         }
                         break;
                     }
-                case MeasurementFace.Z_MINUS:
+                case MeasurementFace.ZMinus:
                     {
                         // Z_MINUS uses the X–Z angle alone, so a normal lying along Y snaps to 0.
                         angleToXandY = Math.Atan2(outAnges.XYZ[2], outAnges.XYZ[0]) * 180 / Math.PI;
@@ -3995,13 +3995,13 @@ namespace NCLiteCore.Commands
             switch ( axisId )
             {
                 case MachineAxesEnum.Bx:
-                    wokeFace = MeasurementFace.X_MINUS;
+                    wokeFace = MeasurementFace.XMinus;
                     break;
                 case MachineAxesEnum.Cy:
-                    wokeFace = MeasurementFace.Y_MINUS;
+                    wokeFace = MeasurementFace.YMinus;
                     break;
                 case MachineAxesEnum.Cx:
-                    wokeFace = MeasurementFace.Z_MINUS;
+                    wokeFace = MeasurementFace.ZMinus;
                     break;
             }
 
@@ -4030,7 +4030,7 @@ namespace NCLiteCore.Commands
             }
 
             KinematicsModel kinematicsModel = machineManager.GetActiveModel();
-            bool isClockwise = ( machineManager.GetRotaryAxisFromMachine( axisId ).AxisDef.RotateDirection == RotaryDirection.Clockwise );
+            bool isClockwise = ( machineManager.GetRotaryAxisFromMachine( axisId ).AxisDef.RotateDirection == RotaryDirection.ClockWise );
 
             Utilities.Kinematics.MachineAxes temp = new Utilities.Kinematics.MachineAxes();
             Utilities.Kinematics.MachineAxes transformedWorkAngles = new Utilities.Kinematics.MachineAxes( featureNormal[0], featureNormal[1], featureNormal[2], rotaryAngles.A, rotaryAngles.B, rotaryAngles.C, 0.0, 0.0, 0.0 );
@@ -4058,7 +4058,7 @@ namespace NCLiteCore.Commands
 
                 // p is -1 when the other table rotates clockwise, so its commanded angle is
                 // applied in the opposite sense.
-                int p = anothAxesData.AxisDef.RotateDirection == RotaryDirection.Clockwise ? -1 : 1;
+                int p = anothAxesData.AxisDef.RotateDirection == RotaryDirection.ClockWise ? -1 : 1;
 
                 double[] tempVect = new double[3];
                 double[] vecInMachine = outAnges.XYZ;

@@ -75,7 +75,7 @@ namespace NCLiteCore.Commands
 
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            CommandTestFailure failure = CommandTestFailure.NONE;
+            CommandTestFailure failure = CommandTestFailure.OK;
 
             // Only means something in front end.
             if ((stage == CommandTestStage.ADDING) && (m_currentLearnPoint == 0))
@@ -103,7 +103,7 @@ namespace NCLiteCore.Commands
             NCMath.normalize(3, ref tnorm);
             // Nothing is written unless the command has completed; otherwise false is returned
             // without calling UpdateWorkOffsetAction.
-            if (m_status == CommandStatus.COMPLETE)
+            if (m_status == CommandStatus.Done)
             {
                 double nullReplacementValue = -1.0E+20;
                 double[] wofToUpdate = new double[3];
@@ -126,7 +126,7 @@ namespace NCLiteCore.Commands
             double[] tnorm = new double[3];
             NominalNormal.CopyTo(tnorm, 0);
             NCMath.normalize(3, ref tnorm);
-            if (m_status == CommandStatus.COMPLETE)
+            if (m_status == CommandStatus.Done)
             {
                 double nullReplacementValue = -1.0E+20;
                 double[] wofToUpdate = new double[3];

@@ -35,7 +35,7 @@ namespace NCLiteCore.Commands
         public CommandCircle(ref ExecuteManagerClass executeManager, int commandID, CommandType ctype, TipObject tip)
             : base(ref executeManager, commandID, tip)
         {
-            m_categoryType = CommandType.Circle;
+            m_categoryType = CommandType.PCD_Circle;
             m_createdType =  CommandType.Join_Circle;
 
             m_nominal = new FeatureCircle();
@@ -57,14 +57,14 @@ namespace NCLiteCore.Commands
             // A bore is taught by a center position and an optional wall position. Its automatic
             // touches go out from the center by m_searchDistance, which starts from the global
             // setting.
-            if (m_commandType == CommandType.Circle_Bore)
+            if (m_commandType == CommandType.PCD_Circle_Bore)
             {
                 m_learningMessages = new string[2];
                 m_learnPointType = new LearnPointType[2];
                 m_learningMessages[0] = GlobalResource.StringRes.MSG_CIRCLE_BORE_POSITION_CENTER;
-                m_learnPointType[0] = LearnPointType.Position;
+                m_learnPointType[0] = LearnPointType.Read;
                 m_learningMessages[1] = GlobalResource.StringRes.MSG_CIRCLE_BORE_POSITION_EDGE_OR_EXECUTE;
-                m_learnPointType[1] = LearnPointType.Position;
+                m_learnPointType[1] = LearnPointType.Read;
                 m_searchDistance = Core.GlobalManager.SearchDistance;
                 m_useAxisMeasurement = true;
             }
@@ -78,15 +78,15 @@ namespace NCLiteCore.Commands
                 if (Core.ManualPoints())
                 {
                     m_learningMessages[0] = GlobalResource.StringRes.MSG_CIRCLE_BOSS_MEASURE_EDGE;
-                    m_learnPointType[0] = LearnPointType.Measure;
+                    m_learnPointType[0] = LearnPointType.Probe;
                 }
                 else
                 {
                     m_learningMessages[0] = GlobalResource.StringRes.MSG_CIRCLE_BOSS_POSITION_EDGE;
-                    m_learnPointType[0] = LearnPointType.Position;
+                    m_learnPointType[0] = LearnPointType.Read;
                 }
                 m_learningMessages[1] = GlobalResource.StringRes.MSG_CIRCLE_BOSS_MEASURE_TOP;
-                m_learnPointType[1] = LearnPointType.Position;
+                m_learnPointType[1] = LearnPointType.Read;
             }
         }
 
@@ -98,7 +98,7 @@ namespace NCLiteCore.Commands
         {
             GetLearnOffset();
             CommonStartLearn();
-            if (m_commandType == CommandType.Circle_Bore)
+            if (m_commandType == CommandType.PCD_Circle_Bore)
             {
                 m_currentLearnPoint = 0;
                 m_totalLearnPoints = 2;
@@ -129,7 +129,7 @@ namespace NCLiteCore.Commands
         {
             get
             {
-                if (m_commandType == CommandType.Circle_Bore)
+                if (m_commandType == CommandType.PCD_Circle_Bore)
                 {
                     return m_currentLearnPoint >= 1;
                 }
@@ -147,14 +147,14 @@ namespace NCLiteCore.Commands
         {
             // A count of 2 means both bore points were taught, so point 1 can serve as a wall
             // point. The count must be read here, before it is reset below.
-            bool lastlearn = (m_currentLearnPoint == 2) && (m_commandType == CommandType.Circle_Bore);
+            bool lastlearn = (m_currentLearnPoint == 2) && (m_commandType == CommandType.PCD_Circle_Bore);
 
             // Resetting to -1 ends teaching, so Compute stops returning early and steps through
             // the automatic touches.
             m_currentLearnPoint = -1;
             m_totalLearnPoints = 0;
 
-            if (m_commandType == CommandType.Circle_Bore)
+            if (m_commandType == CommandType.PCD_Circle_Bore)
             {
                 // Point 0 is the bore center. The touches probe outward from it by the search
                 // distance, because no radius is known yet.
@@ -257,22 +257,22 @@ namespace NCLiteCore.Commands
             // number of points to measure must be at least three
             if (m_numPointsToMeasure < 3)
             {
-                return CommandTestFailure.Circle_Not_Enough_Points;
+                return CommandTestFailure.NotEnoughPoints;
             }
 
-            if (m_commandType == CommandType.Circle_Bore)
+            if (m_commandType == CommandType.PCD_Circle_Bore)
             {
                 // Bore touches travel m_searchDistance out from the center, so a zero or negative
                 // distance gives no usable move.
                 if (m_searchDistance <= 0)
                 {
-                    return CommandTestFailure.Positive_Search_Distance_Required;
+                    return CommandTestFailure.BadSearchDistance;
                 }
             }
 
             if (!SweepAnglesOkay())
             {
-                return CommandTestFailure.Invalid_Sweeps;
+                return CommandTestFailure.BadSweepAngles;
             }
 
             if (stage == CommandTestStage.Start_Learning)
@@ -280,7 +280,7 @@ namespace NCLiteCore.Commands
                 // At the Start_Learning stage, the boss edge and top points must lie at least 0.1
                 // apart in the plane. Nearly coincident points would give a learn radius near
                 // zero.
-                if (m_commandType == CommandType.Circle_Boss)
+                if (m_commandType == CommandType.PCD_Circle_Boss)
                 {
                     double[] pt1, pt2;
                     pt1 = new double[3];
@@ -296,14 +296,14 @@ namespace NCLiteCore.Commands
 
             if (stage == CommandTestStage.Finish_Learning || stage == CommandTestStage.Start_Measuring)
             {
-                if (m_commandType == CommandType.Circle_Bore)
+                if (m_commandType == CommandType.PCD_Circle_Bore)
                 {
                     // A bore must be wider than 1.2 times the tip diameter, so a 2 mm tip needs a
                     // nominal diameter above 2.4 mm. BuildExecutionQueue applies the same ratio to
                     // the radii.
                     if (m_nominal.Diameter <= (1.2 * m_tip.Diameter_Measured))
                     {
-                        return CommandTestFailure.Diameter_Not_Correct;
+                        return CommandTestFailure.BadDiameter;
                     }
                 }
                 else
@@ -311,7 +311,7 @@ namespace NCLiteCore.Commands
                     // Boss is not dependent on the tip anymore
                     if (m_nominal.Diameter <= 0)
                     {
-                        return CommandTestFailure.Diameter_Not_Correct;
+                        return CommandTestFailure.BadDiameter;
                     }
                 }
             }
@@ -319,7 +319,7 @@ namespace NCLiteCore.Commands
             // Prehit and clearance plane failures are reported only after all the geometry checks
             // have passed.
             CommandTestFailure res = TestPrehit();
-            if (res != CommandTestFailure.None) return res;
+            if (res != CommandTestFailure.OK) return res;
 
             res = TestClearancePlane(stage);
             return res;
@@ -391,7 +391,7 @@ namespace NCLiteCore.Commands
                 // A bore's plane sits three prehit distances above its center, and a boss's plane
                 // one prehit distance above its top. A top at 30 with prehit 1 and normal (0,0,1)
                 // gives 31.
-                if (m_IDOD == DiameterType.Bore)
+                if (m_IDOD == DiameterType.ID)
                 {
                     m_clearancePlane.Height = MathRoutines.NCMath.dot(3, normalv, m_learnCenter) + 3 * m_motion.m_prehit;
                 }
@@ -444,7 +444,7 @@ namespace NCLiteCore.Commands
         public override bool Learn(int step)
         {
             m_learningStep = step;
-            m_status = CommandStatus.None;
+            m_status = CommandStatus.Empty;
 
             double[] measurevector = new double[3];
             double[] nextpoint = new double[3]; // point in feature coordinates
@@ -756,7 +756,7 @@ namespace NCLiteCore.Commands
             if (MathRoutines.NCMath.FitCircle(out tcx1, out tcy1, out tcrad, out unc) != 0)
             {
                 // shouldn't happen, but...Need to raise an error                
-                AddError(ErrorLevel.Fatal, FailureReason.Not_Enough_Measurements);
+                AddError(ErrorLevel.Fatal, FailureReason.NotEnoughPoints);
                 return false;
             }
 
@@ -771,7 +771,7 @@ namespace NCLiteCore.Commands
                 // for a boss it points from the center outward. With center (0,0) and a touch at
                 // (5,0), a bore gives (-5,0,0) and a boss gives (5,0,0), each then normalized to
                 // length 1.
-                if (m_IDOD == DiameterType.Bore)
+                if (m_IDOD == DiameterType.ID)
                 {
                     compVec[0] = tcx1 - tempv[0];
                     compVec[1] = tcy1 - tempv[1];
@@ -796,7 +796,7 @@ namespace NCLiteCore.Commands
             if (MathRoutines.NCMath.FitCircle(out tcx1, out tcy1, out tcrad, out unc) != 0)
             {
                 // shouldn't happen, but...Need to raise an error                
-                AddError(ErrorLevel.Fatal, FailureReason.Not_Enough_Measurements);
+                AddError(ErrorLevel.Fatal, FailureReason.NotEnoughPoints);
                 return false;
             }
 
@@ -905,7 +905,7 @@ namespace NCLiteCore.Commands
 
             // Learn sets status None, so this branch handles teaching results; other statuses come
             // from execution.
-            if (m_status == CommandStatus.None)
+            if (m_status == CommandStatus.Empty)
             {
                 if (!res) // if unsuccessful
                 {
@@ -1004,7 +1004,7 @@ namespace NCLiteCore.Commands
                 lastID = CreateSuspendRequest();
             }
 
-            ExecuteQueue(firstID, lastID, CommandStatus.Executed, true);
+            ExecuteQueue(firstID, lastID, CommandStatus.Done, true);
             return true;
         }
 
@@ -1026,7 +1026,7 @@ namespace NCLiteCore.Commands
                 lastID = CreateSuspendRequest();
             }
 
-            ExecuteQueue(firstID, lastID, CommandStatus.Executed, true);
+            ExecuteQueue(firstID, lastID, CommandStatus.Done, true);
             return true;
         }
 
@@ -1057,14 +1057,14 @@ namespace NCLiteCore.Commands
             double toolRadius = m_tip.Radius_Measured;
             // A bore smaller than 1.2 tip radii fails here without adding an error, so callers see
             // only the false result. A tip radius of 1 needs a nominal radius of at least 1.2.
-            if (m_nominal.Radius < (1.2 * toolRadius) && m_IDOD == DiameterType.Bore)
+            if (m_nominal.Radius < (1.2 * toolRadius) && m_IDOD == DiameterType.ID)
             {
                 return false;
             }
 
             if (m_numPointsToMeasure < 3)
             {
-                AddError(ErrorLevel.Fatal, FailureReason.Not_Enough_Points);
+                AddError(ErrorLevel.Fatal, FailureReason.NotEnoughPoints);
                 return false;
             }
 
@@ -1074,7 +1074,7 @@ namespace NCLiteCore.Commands
 
             BuildFeatureTransform(m_nominal.Position);
 
-            if (m_IDOD == DiameterType.Bore)
+            if (m_IDOD == DiameterType.ID)
             {
                 return BuildExecutionQueueBore(suspendAfter, finding);
             }
@@ -1093,7 +1093,7 @@ namespace NCLiteCore.Commands
                 GetLearnOffset();
             }
 
-            m_measMode = MeasurementMode.LearnandMeasure;
+            m_measMode = MeasurementMode.LearnThenMeasure;
 
             return BuildExecutionQueue(suspend, false);
         }
@@ -1207,7 +1207,7 @@ namespace NCLiteCore.Commands
 
             // Only a boss saves its safe height, because bore teaching and execution do not use
             // it.
-            if (m_commandType == CommandType.Circle_Boss)
+            if (m_commandType == CommandType.PCD_Circle_Boss)
             {
                 xmlChild = xmlDoc.CreateElement("Height");
                 xmlParent.AppendChild(xmlChild);
@@ -1286,7 +1286,7 @@ namespace NCLiteCore.Commands
                 Utilities.XMLUtilities.AddAttribute(xmlDoc, xmlchildtemplate, "ISOClass", m_report.isoClass.ToString(), true);
                 Utilities.XMLUtilities.AddAttribute(xmlDoc, xmlchildtemplate, "ISOGrade", m_report.isoGrade.ToString(), true);
             }
-            if (Type == CommandType.Circle_Bore)
+            if (Type == CommandType.PCD_Circle_Bore)
             {
                 if (ProgramsManager.FileVersion > 8)
                 {
@@ -1335,13 +1335,13 @@ namespace NCLiteCore.Commands
             }
 
             // The safe height is read only for a boss, matching Save.
-            if (m_commandType == CommandType.Circle_Boss)
+            if (m_commandType == CommandType.PCD_Circle_Boss)
                 if (Utilities.XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Height", "Safe", out dval) == true)
             m_safeHeight = dval;
 
             LoadReportParameters(xmlDoc, xmlParent);
 
-            if (Type == CommandType.Circle_Bore)
+            if (Type == CommandType.PCD_Circle_Bore)
             {
                 // The search distance is read according to LoadedFileVersion, whereas Save checks
                 // FileVersion.

@@ -260,13 +260,13 @@ namespace NCLiteCore.Commands
 		public override CommandTestFailure TestParameters(CommandTestStage stage)
 		{
 			if (m_pointsPerLevel < 3 || m_numLevels < 2) {
-				return CommandTestFailure.TooFewPointsToMeasure;
+				return CommandTestFailure.NotEnoughPoints;
 			}
 			if (m_commandType == Utilities.CommandType.ConeInside && m_searchDistance <= 0.0) {
-				return CommandTestFailure.SearchDistance;
+				return CommandTestFailure.BadSearchDistance;
 			}
 			if (SweepAnglesOkay() == false) {
-				return CommandTestFailure.StartEndAngle;
+				return CommandTestFailure.BadSweepAngles;
 			}
 			if (stage == CommandTestStage.InLearnMode) {
 				//the measure point by the cone cannot be too close.
@@ -322,12 +322,12 @@ namespace NCLiteCore.Commands
 				// The nominal angle must lie strictly between 0 and 90 degrees, because the
 				// execution paths take its tangent and cosine to place every probe.
 				if (m_nominal.Angle <= 0.0 || m_nominal.Angle >= 90.0) {
-					return CommandTestFailure.ConeAngle;
+					return CommandTestFailure.BadHalfAngle;
 				}
 			}
 
 			CommandTestFailure ret = TestPrehit();
-			if (ret != CommandTestFailure.NoFailure) {
+			if (ret != CommandTestFailure.OK) {
 				return ret;
 			}
 
@@ -387,8 +387,8 @@ namespace NCLiteCore.Commands
 			Core.ProgramsManager.ClearancePlaneForCommand(this, ref plane);
 			if (m_checkHeight > plane.Height) {
 				//Failure
-				m_status = CommandStatus.Error;
-				AddError(ErrorLevel.Severe, FailureReason.ClearanceHeightViolation);
+				m_status = CommandStatus.Failure;
+				AddError(ErrorLevel.Fatal, FailureReason.ClearanceHeightViolation);
 				return false;
 			}
 			return true;
@@ -453,7 +453,7 @@ namespace NCLiteCore.Commands
 				// circle.
 				if (m_commandType == Utilities.CommandType.ConeInside && m_localClearancePlane) {
 					m_status = Utilities.CommandStatus.Error;
-					AddError(ErrorLevel.Severe, FailureReason.LocalClearancePlanePartialSweep);
+					AddError(ErrorLevel.Fatal, FailureReason.LocalClearancePlanePartialSweep);
 					return false;
 				}
 			}
@@ -750,14 +750,14 @@ namespace NCLiteCore.Commands
 
 			double r2, datar;
 			if (NCMath.FitCircle(out l1c[0], out l1c[1], out r, out datar) != 0) {
-				AddError(ErrorLevel.Severe, FailureReason.ConeFitFailure);
+				AddError(ErrorLevel.Fatal, FailureReason.ConeFitFailure);
 				return false;
 			}
 			if (m_pointBuffer.PartialTransferBuffer2D(false, 0, 1, 2, m_numPointsInBuffer - 3, m_numPointsInBuffer - 1) == false)
 				return false;
 
 			if (NCMath.FitCircle(out l2c[0], out l2c[1], out r2, out datar) != 0) {
-				AddError(ErrorLevel.Severe, FailureReason.ConeFitFailure);
+				AddError(ErrorLevel.Fatal, FailureReason.ConeFitFailure);
 				return false;
 			}
 
@@ -784,7 +784,7 @@ namespace NCLiteCore.Commands
 			// now dump the raw points and re pull them in for cone compensattion
 			m_pointBuffer.TransferBuffer3D(false);
 			if (NCMath.FitCone(ref p, ref n, ref theta, out datar) != 0) {
-				AddError(ErrorLevel.Severe, FailureReason.ConeFitFailure);
+				AddError(ErrorLevel.Fatal, FailureReason.ConeFitFailure);
 				return false;
 			}
 			NCMath.normalize(3, ref n);
@@ -824,7 +824,7 @@ namespace NCLiteCore.Commands
 			// NOW, dump transfer buffer and it will refit to compensated points
 			m_pointBuffer.TransferBuffer3D(true);
 			if (NCMath.FitCone(ref p, ref n, ref theta, out datar) != 0) {
-				AddError(ErrorLevel.Severe, FailureReason.ConeFitFailure);
+				AddError(ErrorLevel.Fatal, FailureReason.ConeFitFailure);
 				return false;
 			}
 			// The axis is turned to point toward positive Z in the feature frame before anything
@@ -1206,7 +1206,7 @@ namespace NCLiteCore.Commands
 			// queued.
 			if (m_numPointsToMeasure < 6)
 			{
-				AddError(ErrorLevel.Severe, FailureReason.TooFewPointsToMeasure);
+				AddError(ErrorLevel.Fatal, FailureReason.NotEnoughPoints);
 				return false;
 			}
 

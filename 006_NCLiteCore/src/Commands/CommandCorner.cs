@@ -61,10 +61,10 @@ public class CommandCorner:CommandFeature
               m_learningMessages[2] = GlobalResource.StringRes.MSG_CORNER_MEASURE_SECOND_SIDE_FIRST_POINT;
               m_learningMessages[3] = GlobalResource.StringRes.MSG_CORNER_MEASURE_SECOND_SIDE_SECOND_POINT;
 
-              m_learnPointType[0] = LearnPointType.LEARNPOINT_MEASURE;
-              m_learnPointType[1] = LearnPointType.LEARNPOINT_MEASURE;
-              m_learnPointType[2] = LearnPointType.LEARNPOINT_MEASURE;
-              m_learnPointType[3] = LearnPointType.LEARNPOINT_MEASURE;
+              m_learnPointType[0] = LearnPointType.Probe;
+              m_learnPointType[1] = LearnPointType.Probe;
+              m_learnPointType[2] = LearnPointType.Probe;
+              m_learnPointType[3] = LearnPointType.Probe;
             }
             else
             {
@@ -73,10 +73,10 @@ public class CommandCorner:CommandFeature
               m_learningMessages[2] = GlobalResource.StringRes.MSG_CORNER_POSITION_SECOND_SIDE_FIRST_POINT;
               m_learningMessages[3] = GlobalResource.StringRes.MSG_CORNER_POSITION_SECOND_SIDE_SECOND_POINT;
               
-              m_learnPointType[0] = LearnPointType.LEARNPOINT_POSITION;
-              m_learnPointType[1] = LearnPointType.LEARNPOINT_POSITION;
-              m_learnPointType[2] = LearnPointType.LEARNPOINT_POSITION;
-              m_learnPointType[3] = LearnPointType.LEARNPOINT_POSITION;
+              m_learnPointType[0] = LearnPointType.Read;
+              m_learnPointType[1] = LearnPointType.Read;
+              m_learnPointType[2] = LearnPointType.Read;
+              m_learnPointType[3] = LearnPointType.Read;
             }
         }
          /// <summary>
@@ -203,7 +203,7 @@ public class CommandCorner:CommandFeature
 			
 			// Only MEASURE_ONLY runs without suspending after the queue.
 			bool suspendAfter = true;
-            if (m_measMode == MeasurementMode.MEASURE_ONLY)
+            if (m_measMode == MeasurementMode.MeasureOnly)
             {
 				suspendAfter = false;
 			}
@@ -218,7 +218,7 @@ public class CommandCorner:CommandFeature
             // set m_learningStep to 1.
             BuildExecutionQueue(suspendAfter, true);
             
-            m_status = CommandStatus.EXECUTING;
+            m_status = CommandStatus.Measuring;
             
 			TriggerUI();
 			return true;
@@ -279,7 +279,7 @@ public class CommandCorner:CommandFeature
             // returned.
             CommandTestFailure save = TestPrehit();
 
-            if (save != CommandTestFailure.PASSFAIL_OK)
+            if (save != CommandTestFailure.OK)
             {
                 return save;
             }
@@ -357,8 +357,8 @@ public class CommandCorner:CommandFeature
 			// FAILURE_LEARN_HEIGHT_TOO_LOW and returns false.
 			if (clearanceHeightAllowed > clearancePlane.Height)
             {
-				m_status = CommandStatus.ERROR;
-				AddError(ErrorLevel.ERRORLEVEL_ERROR, FailureReason.FAILURE_LEARN_HEIGHT_TOO_LOW);
+				m_status = CommandStatus.Failure;
+				AddError(ErrorLevel.Error, FailureReason.FAILURE_LEARN_HEIGHT_TOO_LOW);
 				return false;
 			}
 
@@ -473,7 +473,7 @@ public class CommandCorner:CommandFeature
         {
             if (results == false)
             {
-                m_status = CommandStatus.ERROR;
+                m_status = CommandStatus.Failure;
             }
 							
             else
@@ -482,20 +482,20 @@ public class CommandCorner:CommandFeature
             // measurement is queued.
             CopyLearnedToNominal();
             
-            if (m_measMode == MeasurementMode.MEASURE_ONLY)
+            if (m_measMode == MeasurementMode.MeasureOnly)
             { //Measure after learn and do not execute.
                 // BuildExecutionQueue sets m_setStatusDone to true. Clearing it afterwards keeps
                 // the final DONE override from replacing WAITING_TO_EXECUTE. If the queue's
                 // clearance check fails, it sets ERROR itself; its return value is not checked
                 // here.
-                m_status = CommandStatus.WAITING_TO_EXECUTE;
+                m_status = CommandStatus.Pending;
                 BuildExecutionQueue(true, false);
                 m_setStatusDone = false;
             } 
             else
             {
                 m_learnExecuting = false;
-                m_status = CommandStatus.DONE;
+                m_status = CommandStatus.Done;
             }
           }
         }
@@ -505,18 +505,18 @@ public class CommandCorner:CommandFeature
             
             if (results == false)
             {
-                m_status = CommandStatus.ERROR;
+                m_status = CommandStatus.Failure;
             } 
             else
             {
-                if (m_measMode == MeasurementMode.MEASURE_ONLY)
+                if (m_measMode == MeasurementMode.MeasureOnly)
                 {
                     // In MEASURE_ONLY the measured values also become the nominal values.
                     CopyLearnedToNominal();
                     
                 }
                 
-                m_status = CommandStatus.DONE;
+                m_status = CommandStatus.Done;
             }
         }
         
@@ -528,7 +528,7 @@ public class CommandCorner:CommandFeature
         // running.
         if (m_setStatusDone && !m_learnExecuting)
         {
-            m_status = CommandStatus.DONE;
+            m_status = CommandStatus.Done;
         }
         
         return results;
@@ -577,7 +577,7 @@ public class CommandCorner:CommandFeature
 			
 			// Inner corners use the ID builder. Every other value goes to the OD builder with
 			// false as its third argument.
-			if (m_IDOD == DiameterType.INNER_DIAMETER)
+			if (m_IDOD == DiameterType.ID)
             {
 				return BuildExecutionQueueCornerID(suspendAfter, finding);
 			} 
@@ -603,7 +603,7 @@ public class CommandCorner:CommandFeature
         }
 
         // Switches to EXECUTE mode and builds a non-finding queue, so the clearance check applies.
-        m_measMode = MeasurementMode.EXECUTE;
+        m_measMode = MeasurementMode.MeasureOnly;
 
         return BuildExecutionQueue(suspend, false);
     }
@@ -1017,7 +1017,7 @@ public class CommandCorner:CommandFeature
             d1.CopyTo(h0, 0);
             d0.CopyTo(h1, 0);
 
-            if (m_IDOD == DiameterType.OUTER_DIAMETER)
+            if (m_IDOD == DiameterType.OD)
             {
                 // For outer corners both guides are reversed, so the normals point the other way.
                 NCMath.dscale(3, -1.0, ref h0);

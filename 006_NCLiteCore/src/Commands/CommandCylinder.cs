@@ -302,18 +302,18 @@ namespace NCLiteCore.Commands
 			// per level or fewer than two levels always fails first.
 			if( m_pointsPerLevel < 3 || m_numLevels < 2 )
 			{
-				return CommandTestFailure.CTF_NotEnoughPoints;
+				return CommandTestFailure.NotEnoughPoints;
 			}
 			if( m_commandType == CommandType.CT_Cone )
 			{
 				if( m_searchDistance <= 0.0 )
 				{
-					return CommandTestFailure.CTF_BadSearchDistance;
+					return CommandTestFailure.BadSearchDistance;
 				}
 			}
 			if( !SweepAnglesOkay() )
 			{
-				return CommandTestFailure.CTF_BadSweepAngles;
+				return CommandTestFailure.BadSweepAngles;
 			}
 			// While learning, the stored levels come from the first two raw learn points
 			// transformed into a temporary feature frame, so the test sees the operator's actual
@@ -387,7 +387,7 @@ namespace NCLiteCore.Commands
 				// in either order.
 				if( Math.Abs( m_levels[1] - m_levels[0] ) < 0.5 )
 				{
-					return CommandTestFailure.CTF_BadLevels;
+					return CommandTestFailure.BadLevels;
 				}
 			}
 			if( stage == CommandTestStage.CTS_Learned || stage == CommandTestStage.CTS_Execution )
@@ -399,14 +399,14 @@ namespace NCLiteCore.Commands
 					// positive diameter.
 					if( m_nominal.Diameter <= 1.2 * m_tip.Diameter_Measured )
 					{
-						return CommandTestFailure.CTF_BadDiameter;
+						return CommandTestFailure.BadDiameter;
 					}
 				}
 				else
 				{
 					if( m_nominal.Diameter <= 0.0 )
 					{
-						return CommandTestFailure.CTF_BadDiameter;
+						return CommandTestFailure.BadDiameter;
 					}
 				}
 
@@ -414,7 +414,7 @@ namespace NCLiteCore.Commands
 			// The prehit and clearance-plane tests run last, so their failures are reported only
 			// when every shape check passes.
 			CommandTestFailure fail = TestPrehit(); 
-			if( fail != CommandTestFailure.CTF_Okay )
+			if( fail != CommandTestFailure.OK )
 			{
 				return fail;
 			}
@@ -460,8 +460,8 @@ namespace NCLiteCore.Commands
 			// 40 + 4 + 2 = 46 against a plane at 45 fails.
 			if( val > plane.Height )
 			{
-				m_status = CommandStatus.CS_Failed;
-				AddError( ErrorLevel.EL_Fatal, FailureReason.FR_CylinderClearance );
+				m_status = CommandStatus.Failure;
+				AddError( ErrorLevel.Fatal, FailureReason.FR_CylinderClearance );
 				return false;
 			}
 			return true;
@@ -479,7 +479,7 @@ namespace NCLiteCore.Commands
 			if( !m_clearancePlane.ClearancePlaneUse )
 			{
 				double[] machineDir = m_tip.NormalVector;
-				if( m_IDOD == DiameterType.Diameter_Inside )
+				if( m_IDOD == DiameterType.ID )
 				{
 					m_clearancePlane.Height = NCMath.dot( 3, machineDir, m_learnCenter ) + 
 						3.0 * m_motion.m_prehit;
@@ -534,8 +534,8 @@ namespace NCLiteCore.Commands
 				// queued.
 				if( m_commandType == Utilities.CommandType.CT_Cone && m_localClearancePlane )
 				{
-					m_status = CommandStatus.CS_Failed;
-					AddError( ErrorLevel.EL_Fatal, FailureReason.FR_ConeLocalClearanceHeight );
+					m_status = CommandStatus.Failure;
+					AddError( ErrorLevel.Fatal, FailureReason.FR_ConeLocalClearanceHeight );
 					return false;
 				}
 			}
@@ -709,7 +709,7 @@ namespace NCLiteCore.Commands
 					// The end step queues one final move. In learn-learn-learn mode a suspend
 					// request follows and ends the range; otherwise the move alone is executed.
 					firstPoint = CreateMoveRequest( dirTo1, "", "" );
-					if( m_measMode == MeasurementMode.MM_LearnLearn_Learn )
+					if( m_measMode == MeasurementMode.LearnOnly )
 					{
 						rid = CreateSuspendRequest();
 					}
@@ -727,7 +727,7 @@ namespace NCLiteCore.Commands
 				point[1] = m_learnRadius * NCMath.DSin( a1 + 3.0 * da );
 				point[2] = m_safeHeight;
 				firstPoint = CreateMoveRequest( point, "", "" );
-				if( m_measMode == MeasurementMode.MM_LearnLearn_Learn )
+				if( m_measMode == MeasurementMode.LearnOnly )
 				{
 					rid = CreateSuspendRequest();
 				}
@@ -934,7 +934,7 @@ namespace NCLiteCore.Commands
 				if( NCMath.FitCircle( out a, out b, out c, out d ) != 0 )
 				{
 					AddError( Utilities.ErrorLevel.EL_Fatal, Utilities.FailureReason.FR_FitOperationFailed );
-					m_status = CommandStatus.CS_Failed;
+					m_status = CommandStatus.Failure;
 					return false;
 				}
 
@@ -962,7 +962,7 @@ namespace NCLiteCore.Commands
 				CopyLearnedToNominal();
 				// In learn-execute mode the learned values feed the nominal, and the execution
 				// queue is built straight away. Otherwise the learn result is final.
-				if( m_measMode == MeasurementMode.MM_LearnExecute )
+				if( m_measMode == MeasurementMode.LearnThenMeasure )
 				{
 					m_status = CommandStatus.CS_PreExecution;
 					BuildExecutionQueue( true, false );
@@ -979,13 +979,13 @@ namespace NCLiteCore.Commands
 				goodFlag = ComputeGeometry( learning );
 				if( goodFlag )
 				{
-					if( m_measMode == MeasurementMode.MM_LearnExecute )
+					if( m_measMode == MeasurementMode.LearnThenMeasure )
 						CopyLearnedToNominal();
 					m_status = CommandStatus.CS_Measured;
 				}
 				else
 				{
-					m_status = CommandStatus.CS_Failed;
+					m_status = CommandStatus.Failure;
 				}
 			}
 			// Whenever the command ends measured, including right after a preview, each hit's
@@ -1181,7 +1181,7 @@ namespace NCLiteCore.Commands
 			{
 				GetLearnOffset();
 			}
-			m_measMode = MeasurementMode.MM_Execute;
+			m_measMode = MeasurementMode.MeasureOnly;
 			return BuildExecutionQueue( suspend, false );
 		}
 		/// <summary>

@@ -268,7 +268,7 @@ namespace NCLiteCore.Commands
         {
             get
             {
-                return m_isMeasured && m_status == CommandStatus.COMMAND_COMPLETED;
+                return m_isMeasured && m_status == CommandStatus.Done;
             }
         }
 
@@ -604,7 +604,7 @@ namespace NCLiteCore.Commands
             {
                 if (m_currentLearnPoint < 0)
                 {
-                    if (m_status == CommandStatus.COMMAND_COMPLETED)
+                    if (m_status == CommandStatus.Done)
                     {
                         return GlobalResource.StringRes.MSG_SAVE_COMMAND_START_NEW;
                     }
@@ -711,7 +711,7 @@ namespace NCLiteCore.Commands
         {
             get 
             { 
-                return (m_learningStep > 0 && m_status == CommandStatus.COMMAND_LEARNING); 
+                return (m_learningStep > 0 && m_status == CommandStatus.Learning); 
             }
         }
 
@@ -723,7 +723,7 @@ namespace NCLiteCore.Commands
         {
             get
             {
-                if ((m_status != CommandStatus.COMMAND_INCOMPLETE && m_status != CommandStatus.COMMAND_LEARNING) || m_currentLearnPoint > 0)
+                if ((m_status != CommandStatus.COMMAND_INCOMPLETE && m_status != CommandStatus.Learning) || m_currentLearnPoint > 0)
                     return true;
                 else
                     return false;
@@ -738,7 +738,7 @@ namespace NCLiteCore.Commands
         {
             get
             {
-                return (m_learningStep > 0 && m_status == CommandStatus.COMMAND_LEARNING) || m_status == CommandStatus.COMMAND_MEASURING;
+                return (m_learningStep > 0 && m_status == CommandStatus.Learning) || m_status == CommandStatus.Measuring;
             }
         }
 
@@ -1071,7 +1071,7 @@ namespace NCLiteCore.Commands
         /// </summary>
         public virtual CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.SUCCESS;
+            return CommandTestFailure.OK;
         }
 
         /// <summary>
@@ -1081,11 +1081,11 @@ namespace NCLiteCore.Commands
         {
             if (m_motion.m_moveSpeed <= 0.0)
             {
-                return CommandTestFailure.FAILURE_BAD_FEEDRATE;
+                return CommandTestFailure.InvalidFeedRate;
             }
             else
             {
-                return CommandTestFailure.SUCCESS;
+                return CommandTestFailure.OK;
             }
         }
 
@@ -1097,11 +1097,11 @@ namespace NCLiteCore.Commands
         {
             if (m_motion.m_prehit <= 0.0)
             {
-                return CommandTestFailure.FAILURE_BAD_PREHIT_DISTANCE;
+                return CommandTestFailure.BadPrehit;
             }
             else
             {
-                return CommandTestFailure.SUCCESS;
+                return CommandTestFailure.OK;
             }
         }
 
@@ -1112,7 +1112,7 @@ namespace NCLiteCore.Commands
         /// </summary>
         protected CommandTestFailure TestWristPosition()
         {
-            CommandTestFailure failure = CommandTestFailure.SUCCESS;
+            CommandTestFailure failure = CommandTestFailure.OK;
             double wristAngle = 0.0;
             MachineManager mm = Core.MachineManager;
             MachineAxes machAxes;
@@ -1134,12 +1134,12 @@ namespace NCLiteCore.Commands
         /// </summary>
         protected virtual CommandTestFailure TestClearancePlane(CommandTestStage stage)
         {
-            CommandTestFailure failure = CommandTestFailure.SUCCESS;
+            CommandTestFailure failure = CommandTestFailure.OK;
             if (stage == CommandTestStage.LEARN_COMPLETED || stage == CommandTestStage.COMPUTE)
             {
                 if (!ClearanceHeightOkay(false))
                 {
-                    failure = CommandTestFailure.FAILURE_CLEARANCE_PLANE;
+                    failure = CommandTestFailure.ClearancePlaneHeightTooLow;
                 }
             }
             return failure;
@@ -1167,7 +1167,7 @@ namespace NCLiteCore.Commands
                 {
                     int tag = CreateReadCounterRequest(isCalibrating);
                     m_executeManager.Execute(tag, tag);
-                    m_status = CommandStatus.COMMAND_LEARNING;
+                    m_status = CommandStatus.Learning;
                     Bugout.WriteFile(DebugLevels.API_COMMAND, "Trigger set status to Learning");
                 }
             }
@@ -1253,7 +1253,7 @@ namespace NCLiteCore.Commands
         {
             get
             {
-                if (m_status == CommandStatus.COMMAND_COMPLETED)
+                if (m_status == CommandStatus.Done)
                     return true;
                 else
                     return false;
@@ -1329,18 +1329,18 @@ namespace NCLiteCore.Commands
             {
                 saveStatus = m_status;
             }
-            if (m_status == CommandStatus.COMMAND_ERROR)
+            if (m_status == CommandStatus.Failure)
             {
                 return;
             }
-            else if (m_status == CommandStatus.COMMAND_LEARNING)
+            else if (m_status == CommandStatus.Learning)
             {
                 if (QueueCompleted())
                 {
                     Bugout.WriteFile(DebugLevels.API_COMMAND, "QueueCompleted for Learning " + m_dispName);
                     if (Compute(true))
                     {
-                        if (m_status == CommandStatus.COMMAND_COMPLETED)
+                        if (m_status == CommandStatus.Done)
                         {
                             TriggerUI();
                         }
@@ -1351,7 +1351,7 @@ namespace NCLiteCore.Commands
                     }
                 }
             }
-            else if (m_status == CommandStatus.COMMAND_MEASURING)
+            else if (m_status == CommandStatus.Measuring)
             {
                 if (QueueCompleted())
                 {
@@ -1366,14 +1366,14 @@ namespace NCLiteCore.Commands
                     }
                 }
             }
-            else if (m_status == CommandStatus.COMMAND_PENDING)
+            else if (m_status == CommandStatus.Pending)
             {
                 if (QueueCompleted())
                 {
                     Bugout.WriteFile(DebugLevels.API_COMMAND, "QueueCompleted for Pending" + m_dispName);
                     if (Compute(false))
                     {
-                        m_status = CommandStatus.COMMAND_COMPLETED;
+                        m_status = CommandStatus.Done;
                     }
                     else
                     {
@@ -1381,7 +1381,7 @@ namespace NCLiteCore.Commands
                     }
                 }
             }
-            if ((m_status == CommandStatus.COMMAND_ERROR) && (!ProgramsManager.GetCurrentProgram().Executing))
+            if ((m_status == CommandStatus.Failure) && (!ProgramsManager.GetCurrentProgram().Executing))
             {
                 // if it is running, then RunManager will call TriggerUI()
                 TriggerUI();
@@ -1401,7 +1401,7 @@ namespace NCLiteCore.Commands
                 }
                 else
                 {
-                    AddError(Utilities.ErrorLevel.READ_ERROR, FailureReason.BAD_CLEARANCEPLANE_FACE);
+                    AddError(Utilities.ErrorLevel.READ_ERROR, FailureReason.BadClearancePlane);
                     return false;
                 }
             }
@@ -1447,7 +1447,7 @@ namespace NCLiteCore.Commands
 
                 if (obj.Status == InterfaceObjectStatus.Error)
                 {
-                    m_status = CommandStatus.COMMAND_ERROR;
+                    m_status = CommandStatus.Failure;
                     m_errMsg = obj.ecd;
                     complete = false;
 
@@ -1518,7 +1518,7 @@ namespace NCLiteCore.Commands
                     // pointer to -1 first. If the next point is MANUAL in manual-points mode, its
                     // manual measure is queued at once, so the operator flow continues without a
                     // trigger.
-                    if (m_status == CommandStatus.COMMAND_LEARNING && m_currentLearnPoint>= 0 && m_totalLearnPoints > 0)
+                    if (m_status == CommandStatus.Learning && m_currentLearnPoint>= 0 && m_totalLearnPoints > 0)
                     {
                         m_currentLearnPoint++;
                         if (m_currentLearnPoint < m_totalLearnPoints)
@@ -1527,7 +1527,7 @@ namespace NCLiteCore.Commands
                             {
                                 int tag = CreateManualMeasureRequest(false);
                                 m_executeManager.Execute(tag, tag);
-                                m_status = CommandStatus.COMMAND_LEARNING;
+                                m_status = CommandStatus.Learning;
                             }
                         }
                         else
@@ -1620,17 +1620,17 @@ namespace NCLiteCore.Commands
         public bool MoveToClearancePlane(ref NCLiteCore.Features.FeaturePlane pl, ref MachineAxesEnum axis, ref double[] movePt)
         {
             bool retVal = false;
-            axis = MachineAxesEnum.zAxis;
+            axis = MachineAxesEnum.Z;
             if (m_clearancePlane.Face == MeasurementFace.XFACE || m_clearancePlane.Face == MeasurementFace.NORMAL_XFACE)
             {
                 movePt[0] = m_clearancePlane.Height;
-                axis = MachineAxesEnum.xAxis;
+                axis = MachineAxesEnum.X;
                 retVal = true;
             }
             else if (m_clearancePlane.Face == MeasurementFace.YFACE || m_clearancePlane.Face == MeasurementFace.NORMAL_YFACE)
             {
                 movePt[1] = m_clearancePlane.Height;
-                axis = MachineAxesEnum.yAxis;
+                axis = MachineAxesEnum.Y;
                 retVal = true;
             }
             else
@@ -2254,7 +2254,7 @@ namespace NCLiteCore.Commands
             {
                 line2Dir.CopyTo(line1Normal, 0);
                 line1Dir.CopyTo(line2Normal, 0);
-                if (m_IDOD == DiameterType.INNER)
+                if (m_IDOD == DiameterType.ID)
                 {
                     NCMath.dscale(3, -1.0, ref line1Normal);
                     NCMath.dscale(3, -1.0, ref line2Normal);
@@ -2607,7 +2607,7 @@ namespace NCLiteCore.Commands
                 double[] pntCurrentUVW = new double[3];
                 if (!Core.MachineManager.IsConnected())
                 {
-                    AddError(ErrorLevel.READ_ERROR, FailureReason.NOT_CONNECTED);
+                    AddError(ErrorLevel.READ_ERROR, FailureReason.LostConnection);
                     return false;
                 }
                 GetCurrentPosition(ref pntCurrent, ref pntCurrentUVW);
@@ -2673,7 +2673,7 @@ namespace NCLiteCore.Commands
             // NOT_ENOUGH_POINTS_TO_MEASURE.
             if (numPointsToMeasure < 4)
             {
-                AddError(ErrorLevel.READ_ERROR, FailureReason.NOT_ENOUGH_POINTS_TO_MEASURE);
+                AddError(ErrorLevel.READ_ERROR, FailureReason.NotEnoughPoints);
                 return false;
             }
             // The clearance plane passes through the current tip position, normal to the tip
@@ -2863,7 +2863,7 @@ namespace NCLiteCore.Commands
             }
             if (numPointsToMeasure < 4)
             {
-                AddError(ErrorLevel.READ_ERROR, FailureReason.NOT_ENOUGH_POINTS_TO_MEASURE);
+                AddError(ErrorLevel.READ_ERROR, FailureReason.NotEnoughPoints);
                 return false;
             }
 
@@ -3033,7 +3033,7 @@ namespace NCLiteCore.Commands
             }
             if (numPointsToMeasure < 4)
             {
-                AddError(ErrorLevel.READ_ERROR, FailureReason.NOT_ENOUGH_POINTS_TO_MEASURE);
+                AddError(ErrorLevel.READ_ERROR, FailureReason.NotEnoughPoints);
                 return false;
             }
             int numLevels = 0;
@@ -4026,14 +4026,14 @@ namespace NCLiteCore.Commands
         {
             double snapValue = Core.GlobalManager.SnapValue;
 
-            if (Core.GlobalManager.MeasurementUnit == MeasurementUnits.INCH)
+            if (Core.GlobalManager.MeasurementUnit == MeasurementUnits.Inch)
             {
                 value = value / Utilities.NCGUtility.INCHTOMM;
             }
 
             double result = SnapIt(value, snapValue);
 
-            if (Core.GlobalManager.MeasurementUnit == MeasurementUnits.INCH)
+            if (Core.GlobalManager.MeasurementUnit == MeasurementUnits.Inch)
             {
                 result = result * Utilities.NCGUtility.INCHTOMM;
             }

@@ -85,7 +85,7 @@ namespace NCLiteCore.Commands
                     if (m_numTables > 1)
                     { break; }
                 }
-                if (a.AxisEnabled && a.KinematicsType == AxisType.WRIST)
+                if (a.AxisEnabled && a.KinematicsType == AxisType.wrist)
                 {
                     m_wristAxes[m_numWrists] = a.MaptoNCGAxisID;
                     m_numWrists++;
@@ -167,7 +167,7 @@ namespace NCLiteCore.Commands
 
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.NONE;
+            return CommandTestFailure.OK;
         }
         public override void SetLearnClearancePlane()
         {
@@ -228,7 +228,7 @@ namespace NCLiteCore.Commands
                 // Only a pending measure request is promoted to COMPLETE; any other status is left
                 // as it is.
                 if (m_status == CommandStatus.REQUESTMEASURE)
-                { m_status = CommandStatus.COMPLETE; }
+                { m_status = CommandStatus.Done; }
                 m_numPointsInBuffer = 0;
                 m_pointBuffer.Reset();
             }
@@ -435,7 +435,7 @@ namespace NCLiteCore.Commands
             // PART_ZERO takes the point learned in part coordinates, and every other origin type
             // takes the RWO-based point. The values are copied into the existing m_translatePoint
             // array.
-            if (m_featureFrameOrigin == FeatureFrameOriginType.PART_ZERO)
+            if (m_featureFrameOrigin == FeatureFrameOriginType.Part)
             {
                 m_learnedPointPart.CopyTo(m_translatePoint, 0);
             }

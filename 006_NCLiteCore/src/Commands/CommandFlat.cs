@@ -38,7 +38,7 @@ namespace NCLiteCore.Commands
         {
             // A flat is learned from a single rotary point, so the prompt array and the point-type
             // array each hold one entry.
-            m_categoryType = CommandType.CT_FLAT;
+            m_categoryType = CommandType.PCD_Flat;
             m_createdType = CommandType.CT_ROTARYFLANK;
             m_nominal = new FeatureFlat();
             m_actual = new FeatureFlat();

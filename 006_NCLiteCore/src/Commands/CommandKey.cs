@@ -154,7 +154,7 @@ namespace NCLiteCore.Commands
             // Each step is recorded in m_learningStep, which Compute reads when that step's result
             // arrives in order to choose the next step.
             m_learningStep = step;
-            m_status = CommandStatus.STATUS_LEARNING;
+            m_status = CommandStatus.Learning;
             int sendTag = 0, sendTag2 = 0;
             double midAngle;
 
@@ -415,7 +415,7 @@ namespace NCLiteCore.Commands
                 }
                 // Errors end the call. Every step except the return only waits for its own result,
                 // so the final processing runs in the same call that queued the return move.
-                if (m_status == CommandStatus.STATUS_ERROR)
+                if (m_status == CommandStatus.Failure)
                 {
                     return false;
                 }
@@ -436,7 +436,7 @@ namespace NCLiteCore.Commands
             }
             else
             {
-                if (m_status == CommandStatus.STATUS_ERROR)
+                if (m_status == CommandStatus.Failure)
                 {
                     ret = false;
                 }
@@ -448,12 +448,12 @@ namespace NCLiteCore.Commands
     
 
 			// Learn sets STATUS_LEARNING before it queues each search step.
-			if(m_status == CommandStatus.STATUS_LEARNING)
+			if(m_status == CommandStatus.Learning)
 			{
 				if(!ret)
 				{
                     // error occurs, skip the execution queue
-                    m_status = CommandStatus.STATUS_ERROR;
+                    m_status = CommandStatus.Failure;
                 }
 				else
 				{
@@ -475,7 +475,7 @@ namespace NCLiteCore.Commands
                     }
 					else
 					{
-						m_status = CommandStatus.STATUS_WAITING;
+						m_status = CommandStatus.Pending;
 					}
 				}
 			}
@@ -483,7 +483,7 @@ namespace NCLiteCore.Commands
 			{
 				if(!ret)
 				{
-					m_status = CommandStatus.STATUS_ERROR;
+					m_status = CommandStatus.Failure;
                 }
                 else
                 {
@@ -493,7 +493,7 @@ namespace NCLiteCore.Commands
                     {
                         BackToActualCenterAngle();
                     }
-                    m_status = CommandStatus.STATUS_WAITING;
+                    m_status = CommandStatus.Pending;
                 }
 			}
             // The buffer and the search flag are cleared whatever the result, so the next run
@@ -617,7 +617,7 @@ namespace NCLiteCore.Commands
             }
             else
             {
-                m_status = CommandStatus.STATUS_EXECUTING;
+                m_status = CommandStatus.Measuring;
             }
 
             // Only Z is set: X and Y stay at zero in feature coordinates. The StartMove tag is the
@@ -808,10 +808,10 @@ namespace NCLiteCore.Commands
 
                 if (Math.Abs(a - ta) < DEGREES_XALL)
                 {
-                    return CommandTestFailure.CTF_ROTARY_ANGLE;
+                    return CommandTestFailure.BadRotAngle;
                 }
             }
-            return CommandTestFailure.CTF_OK;
+            return CommandTestFailure.OK;
         }
 
         /// <summary>
@@ -822,7 +822,7 @@ namespace NCLiteCore.Commands
             // The base checks run first, and any failure they report is returned unchanged.
             CommandTestFailure test = base.TestParameters(stage);
 
-            if (test != CommandTestFailure.CTF_OK)
+            if (test != CommandTestFailure.OK)
             {
                 return test;
             }

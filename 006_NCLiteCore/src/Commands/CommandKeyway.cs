@@ -35,7 +35,7 @@ namespace NCLiteCore.Commands
         public CommandKeyway(ref ExecuteManagerClass executeManager, int commandID, CommandType ctype, TipObject tip)
             : base(ref executeManager, commandID, ctype, tip)
         {
-            m_categoryType = CommandType.CT_KEYWAY;
+            m_categoryType = CommandType.PCD_Keyway;
             m_createdType = CommandType.CT_ROTARYFLANK; 
 
 			m_nominal = new FeatureKeyWay();
@@ -103,8 +103,8 @@ namespace NCLiteCore.Commands
             // SAFETY_UNSAFE_LEVEL, whatever the learning argument.
             if(clHeight > clPlane.Height)
             {
-                m_status = CommandStatus.STATUS_ERROR;
-                AddError(ErrorLevel.ERR_FAILED, FailureReason.SAFETY_UNSAFE_LEVEL);
+                m_status = CommandStatus.Failure;
+                AddError(ErrorLevel.Error, FailureReason.SAFETY_UNSAFE_LEVEL);
                 return false;
 			}
             return true;

@@ -69,8 +69,8 @@ namespace NCLiteCore.Commands
                 m_learnPointType = new LearnPointType[2];
                 m_learningMessages[0] = GlobalResource.StringRes.MSG_LINE_MEASURE_FIRST;
                 m_learningMessages[1] = GlobalResource.StringRes.MSG_LINE_MEASURE_SECOND;
-                m_learnPointType[0] = LearnPointType.MEASURE;
-                m_learnPointType[1] = LearnPointType.MEASURE;
+                m_learnPointType[0] = LearnPointType.Probe;
+                m_learnPointType[1] = LearnPointType.Probe;
             }
             else
             {
@@ -225,7 +225,7 @@ namespace NCLiteCore.Commands
             }
             m_learningStep = 1;
             BuildExecutionQueue(suspend, bFindFirst);
-            m_status = CommandStatus.MEASURING;
+            m_status = CommandStatus.Measuring;
             TriggerUI();
             return true;
         }
@@ -240,7 +240,7 @@ namespace NCLiteCore.Commands
        /// </summary>
        public override CommandTestFailure TestParameters(CommandTestStage stage)
        {
-           if (m_numPointsToMeasure < 2) return  CommandTestFailure.CMD_NOT_ENOUGH_POINTS;
+           if (m_numPointsToMeasure < 2) return  CommandTestFailure.NotEnoughPoints;
            if (stage == CommandTestStage.CMD_INITIAL)
            {
                double[] pt1 = new double[3];
@@ -278,7 +278,7 @@ namespace NCLiteCore.Commands
 
            // The prehit and clearance tests run at every stage, not only the initial one.
            CommandTestFailure failure = TestPrehit();
-           if (failure != CommandTestFailure.CMD_TEST_SUCCESS)
+           if (failure != CommandTestFailure.OK)
            {
                return failure;
            }
@@ -417,7 +417,7 @@ namespace NCLiteCore.Commands
             double A, B, C, test, norm;
             if (NCLiteCore.MathRoutines.NCMath.FitLine(out A, out B, out C, out norm, out test) != 0)
             {
-                AddError(ErrorLevel.ERROR_OPERATIONABORTED, FailureReason.POINT_CALCULATION_ERROR);
+                AddError(ErrorLevel.ERROR_OPERATIONABORTED, FailureReason.MathError);
                 return false;
             }
 
@@ -461,7 +461,7 @@ namespace NCLiteCore.Commands
             m_pointBuffer.TransferBuffer2D(true, 0, 1, 2);
             if (NCLiteCore.MathRoutines.NCMath.FitLine(out A, out B, out C, out norm, out test) != 0)
             {
-                AddError(ErrorLevel.ERROR_OPERATIONABORTED, FailureReason.POINT_CALCULATION_ERROR);
+                AddError(ErrorLevel.ERROR_OPERATIONABORTED, FailureReason.MathError);
                 return false;
             }
             double[] temp = new double[3];
@@ -538,13 +538,13 @@ namespace NCLiteCore.Commands
                     CopyLearnedToNominal();
                     if (this.m_measMode == MeasurementMode.INSPECT)
                     {
-                        m_status = CommandStatus.EXECUTING;
+                        m_status = CommandStatus.Measuring;
                         BuildExecutionQueue(true, false);
                     }
                     else
                     {
                         m_learnExecuting = false;
-                        m_status = CommandStatus.DONE;
+                        m_status = CommandStatus.Done;
                     }			
                 }				
 			}
@@ -561,7 +561,7 @@ namespace NCLiteCore.Commands
                     {
                         CopyLearnedToNominal();
                     }
-                    m_status = CommandStatus.DONE;
+                    m_status = CommandStatus.Done;
                 }				
 			}			
 			// The buffer is cleared on success and on failure alike, so the next pass starts
@@ -572,7 +572,7 @@ namespace NCLiteCore.Commands
             // so EXECUTING is kept.
             if (m_setStatusDone && m_learnExecuting == false)
             {
-                m_status = CommandStatus.DONE;
+                m_status = CommandStatus.Done;
             }
             return retVal;
 		}
@@ -699,7 +699,7 @@ namespace NCLiteCore.Commands
 			{
 				ms2 = CreateSuspendRequest();	
 			}            
-            ExecuteQueue(ms1, ms2, CommandStatus.EXECUTING, true);
+            ExecuteQueue(ms1, ms2, CommandStatus.Measuring, true);
             return true;
         }
 		/// <summary>
@@ -712,7 +712,7 @@ namespace NCLiteCore.Commands
             {
                 GetLearnOffset();
             }
-			m_measMode = MeasurementMode.MEASURE;
+			m_measMode = MeasurementMode.MeasureOnly;
             return BuildExecutionQueue(suspend, false);
 
 

@@ -113,7 +113,7 @@ namespace NCLiteCore.Commands
             wristAngle = 0.0;
             foreach (RotaryAxisData rtObj in new List<RotaryAxisData>(m_MoveRotAxesList))
             {
-                if (rtObj.AxisDef.KinematicsType == AxisType.WristAxis)
+                if (rtObj.AxisDef.KinematicsType == AxisType.wrist)
                 {
                     getRotaryAngleByAxis(rtObj.AxisDef.MaptoNCGAxisID, out wristAngle);
                     moveWrist = true;
@@ -282,7 +282,7 @@ namespace NCLiteCore.Commands
                 {   //如果角度指令沒有完成則退出
                     return false;
                 }
-                if (m_status == CommandStatus.Executing)
+                if (m_status == CommandStatus.Measuring)
                     m_status = CommandStatus.Learned;
 
                 return true;
@@ -426,7 +426,7 @@ namespace NCLiteCore.Commands
                 {
                     Bugout.WriteFile(DebugLevels.Sensitive, "[MoveRotaryAxes-Execute] Current Stroke End W={0}, Command property W={1}", currentW, this.StrokeEndPosition);
                     Status = CommandStatus.ErrorDetecting;
-                    Core.ErrorManager.AddError(ErrorLevel.FailureShutdown, FailureReason.SubspindleStrokeEnd, string.Empty);
+                    Core.ErrorManager.AddError(ErrorLevel.Fatal, FailureReason.StrokeEndPositionforSubspindleNotMatch, string.Empty);
                     return false;
                 }
             }
@@ -501,14 +501,14 @@ namespace NCLiteCore.Commands
                     foreach (RotaryAxisData rtObj in (m_MoveRotAxesList as List<RotaryAxisData>))
                     {
                         int iRotAngleIDverycomplex = (int)(rtObj.AxisDef.MaptoNCGAxisID) - (int)MachineAxesEnum.A;
-                        if (rtObj.AxisDef.KinematicsType == AxisType.RotaryTableAxis)
+                        if (rtObj.AxisDef.KinematicsType == AxisType.rotary_table)
                         {   //如果是Rotary table 軸向
                             // Angles are compared exactly, so only an axis whose live angle equals
                             // the target to the last bit skips its request.
                             if (actualABC[iRotAngleIDverycomplex] != rtObj.TargetValue) //只有目標位置不一致時才做命令建立
                                 command = CreateMoveRotaryTableRequest(rtObj.AxisName, rtObj.TargetValue, "", "");
                         }
-                        else if (rtObj.AxisDef.KinematicsType == AxisType.WristAxis)
+                        else if (rtObj.AxisDef.KinematicsType == AxisType.wrist)
                         {  //如果是 Wrist rotation 軸向
                             if (actualABC[iRotAngleIDverycomplex] != rtObj.TargetValue )  //目標位置和目前位置不同才下命令
                                 command = CreateMoveWristRequest(rtObj.AxisName, rtObj.TargetValue, (MachineAxesEnum)(-1), 0);  //建立每個軸向所需的命令
@@ -526,7 +526,7 @@ namespace NCLiteCore.Commands
             // With no rotary move counted, the command is complete at once; otherwise Compute
             // keeps returning false in execute mode while this flag stays false.
             m_RotTableCompleted = (m_RotTableMoveNumber == 0);  //移動旋轉軸向後，若是個次數是 0,表示完成此次旋轉移動指令
-            ExecuteQueue(firstStepId, command, CommandStatus.Executing, true);
+            ExecuteQueue(firstStepId, command, CommandStatus.Measuring, true);
             return true;
         }
 
@@ -665,7 +665,7 @@ namespace NCLiteCore.Commands
                         return CommandTestFailure.ProgramWMismatch;
                 }
             }
-            return CommandTestFailure.None;
+            return CommandTestFailure.OK;
         }
 
         /// <summary>

@@ -110,7 +110,7 @@ namespace NCLiteCore.Commands
                 m_learningMessages = new string[3];
             }
 
-            if (MeasureMethod == PlaneMeasureMethod.Grid)
+            if (MeasureMethod == PlaneMeasureMethod.GridPattern)
             {
                 if (Core.ManualPoints())
                 {
@@ -348,7 +348,7 @@ namespace NCLiteCore.Commands
             // TestParameters. For a circle, the 2D distance between opposite points is the
             // diameter.
             this.DetermineAxes();
-            if (m_measurepattern == PlaneMeasureMethod.Grid)
+            if (m_measurepattern == PlaneMeasureMethod.GridPattern)
             {
                 this.m_length = p2[m_major] - p1[m_major];
                 this.m_width = p2[m_minor] - p1[m_minor];
@@ -391,13 +391,13 @@ namespace NCLiteCore.Commands
             this.SetLearnClearancePlane();
 
             bool incSearch = true;
-            if (this.m_measMode == MeasurementMode.OnlyLearn)
+            if (this.m_measMode == MeasurementMode.LearnOnly)
                 incSearch = false;
             // learning finders is a two step process
             this.m_learningStep = 1;
             this.BuildExecutionQueue(incSearch, true);
 
-            this.m_status = CommandStatus.Executing;
+            this.m_status = CommandStatus.Measuring;
             this.TriggerUI();
             return true;
         }
@@ -409,7 +409,7 @@ namespace NCLiteCore.Commands
             // re-estimated from the learned points. A grid is then rejected when its length or
             // width is under 0.5 in magnitude, and a circle when it is under 0.5 across or its
             // length vector is shorter than 0.1.
-            if (MeasureMethod == PlaneMeasureMethod.Grid)
+            if (MeasureMethod == PlaneMeasureMethod.GridPattern)
             {
                 if (m_pointsPerLevel < 2 || m_numLevels < 2)
                 {
@@ -434,7 +434,7 @@ namespace NCLiteCore.Commands
                     EstimatePlaneForGeneralWorkFace();
                 }
 
-                if (m_measurepattern == PlaneMeasureMethod.Grid)
+                if (m_measurepattern == PlaneMeasureMethod.GridPattern)
                 {
                     if (Math.Abs(m_length) < 0.5 ||
                         Math.Abs(m_width) < 0.5)
@@ -450,12 +450,12 @@ namespace NCLiteCore.Commands
             // Prehit and clearance checks run only after the size checks, and the first failure
             // found is returned.
             CommandTestFailure iret = TestPrehit();
-            if (iret != CommandTestFailure.ENone)
+            if (iret != CommandTestFailure.OK)
             {
                 return iret;
             }
             iret = TestClearancePlane(stage);
-            if (iret != CommandTestFailure.ENone)
+            if (iret != CommandTestFailure.OK)
             {
                 return iret;
             }
@@ -512,7 +512,7 @@ namespace NCLiteCore.Commands
             Core.ProgramsManager.ClearancePlaneForCommand(this, ref plane);
             if (height > plane.Height)
             {
-                this.m_status = CommandStatus.Error;
+                this.m_status = CommandStatus.Failure;
                 AddError(ErrorLevel.Error, FailureReason.UnsafeClearanceHeight);
                 return false;
             }
@@ -654,7 +654,7 @@ namespace NCLiteCore.Commands
             this.m_pointBuffer.GetUncompedPoint(0, ref buf1);
             this.m_pointBuffer.GetUncompedPoint(1, ref buf2);
             this.m_pointBuffer.GetUncompedPoint(2, ref buf3);
-            if (m_measurepattern == PlaneMeasureMethod.Grid)
+            if (m_measurepattern == PlaneMeasureMethod.GridPattern)
             {
                 // for plane, buf1 buf2 decide length/width
                 this.m_length = NCMath.PointPointDistance(buf1, buf2);
@@ -692,26 +692,26 @@ namespace NCLiteCore.Commands
 
             iret = ComputeGeometry(learning);
 
-            if (this.m_status == CommandStatus.Executing)
+            if (this.m_status == CommandStatus.Measuring)
             {
                 // Passing false keeps the nominal diameter, since points 0 and 2 of a measured
                 // ring need not be opposite.
                 EstimateProbingAreaBased3Points(false);
                 if (!iret)
                 {
-                    this.m_status = CommandStatus.Error;
+                    this.m_status = CommandStatus.Failure;
                 }
                 else
                 {
                     this.CopyLearnedToNominal();
-                    if (this.m_measMode == MeasurementMode.OnlyLearn)
+                    if (this.m_measMode == MeasurementMode.LearnOnly)
                     {
                         this.m_status = CommandStatus.SelectSomethingToMeasure;
                         this.BuildExecutionQueue(true, false);
                     }
                     else
                     {
-                        this.m_status = CommandStatus.Complete;
+                        this.m_status = CommandStatus.Done;
                     }
                 }
             }
@@ -719,15 +719,15 @@ namespace NCLiteCore.Commands
             {
                 if (!iret)
                 {
-                    this.m_status = CommandStatus.Error;
+                    this.m_status = CommandStatus.Failure;
                 }
                 else
                 {
-                    if (this.m_measMode == MeasurementMode.OnlyLearn)
+                    if (this.m_measMode == MeasurementMode.LearnOnly)
                     {
                         this.CopyLearnedToNominal();
                     }
-                    this.m_status = CommandStatus.Complete;
+                    this.m_status = CommandStatus.Done;
                 }
             }
             return iret;
@@ -775,7 +775,7 @@ namespace NCLiteCore.Commands
             }
             // These count checks repeat TestParameters, so the grid step divisions below never
             // divide by zero.
-            if (MeasureMethod == PlaneMeasureMethod.Grid)
+            if (MeasureMethod == PlaneMeasureMethod.GridPattern)
             {
                 if (m_pointsPerLevel < 2 || m_numLevels < 2)
                 {
@@ -809,7 +809,7 @@ namespace NCLiteCore.Commands
             PartToFeature(false, NominalNormal, ref attach); // This is to check the signal of the workface normal based on partcoordinate system
             NCMath.normalize(3, ref attach);
 
-            if (MeasureMethod == PlaneMeasureMethod.Grid)
+            if (MeasureMethod == PlaneMeasureMethod.GridPattern)
             {
                 // A zero length vector (never learned or loaded) is replaced with an axis-aligned
                 // one from GetOtherAxes. A circle always rebuilds its axes from the normal and
@@ -825,7 +825,7 @@ namespace NCLiteCore.Commands
             }
             // For a grid finding pass the length axis is reversed. The width axis is then attach ×
             // length, so it reverses too and the frame stays right-handed with Z along the normal.
-            if (finding && (MeasureMethod != PlaneMeasureMethod.Circular))
+            if (finding && (MeasureMethod != PlaneMeasureMethod.CircularPattern))
                 NCMath.dscale(3, -1, ref lengthAxis);
             NCMath.cross(attach, lengthAxis, ref widthAxis);
 
@@ -851,7 +851,7 @@ namespace NCLiteCore.Commands
             }
             // For a grid the point count is recomputed as levels × points per level, which is 4
             // when finding.
-            if (MeasureMethod == PlaneMeasureMethod.Grid)
+            if (MeasureMethod == PlaneMeasureMethod.GridPattern)
                 this.m_numPointsToMeasure = pointsPerLevel * numLevels;
             // The stylus sits tip radius plus prehit above the face, and the probe target lies
             // searchDist below it. E.g. radius 1 and prehit 3 when measuring give stylus Z 4 and
@@ -866,7 +866,7 @@ namespace NCLiteCore.Commands
             int endMove = 0;
             int move1 = 0;
             int move2 = 0;
-            if (MeasureMethod == PlaneMeasureMethod.Grid)
+            if (MeasureMethod == PlaneMeasureMethod.GridPattern)
             {
                 workFaceOrigin.CopyTo(part_tip, 0);
                 part_tip[0] -= m_length / 2.0;
@@ -1121,7 +1121,7 @@ namespace NCLiteCore.Commands
             xmlParent.AppendChild(element);
             XMLUtilities.AddAttribute(xmlDoc, element, "Value", NominalDirection, true, 3);
 
-            if (m_measurepattern == PlaneMeasureMethod.Grid)
+            if (m_measurepattern == PlaneMeasureMethod.GridPattern)
             {
                 element = xmlDoc.CreateElement("Grid");
                 xmlParent.AppendChild(element);
@@ -1209,7 +1209,7 @@ namespace NCLiteCore.Commands
                 }
 
                 // Only the selected pattern's element is read, matching what Save writes.
-                if (m_measurepattern == PlaneMeasureMethod.Grid)
+                if (m_measurepattern == PlaneMeasureMethod.GridPattern)
                 {
                     XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Grid", "Length", out m_length);
                     XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Grid", "Width", out m_width);
@@ -1258,7 +1258,7 @@ namespace NCLiteCore.Commands
                     GlobalUtility.ToInchUnit(m_nominal.Position[2]), GlobalUtility.ToInchUnit(m_actual.Position[2]),
                     m_report.getZ().m_plusTol, m_report.getZ().m_minusTol, DisplayName);
             }
-            XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, PCDObjectTypes.DimensionFlatness, "Flatness", DisplayName,
+            XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, PCDObjectTypes.DIMENSION_FLATNESS, "Flatness", DisplayName,
                 0.0, GlobalUtility.ToInchUnit(FormError),
                 m_report.getForm().m_plusTol, m_report.getForm().m_minusTol, DisplayName);
         }
@@ -1285,7 +1285,7 @@ namespace NCLiteCore.Commands
                 // Choosing Skewed keeps the current nominal normal; any other face replaces it
                 // with that face's vector converted to part coordinates.
                 this.m_face = value;
-                m_SkewedLearning = m_face == MeasurementFace.Skewed;
+                m_SkewedLearning = m_face == MeasurementFace.Skew;
                 if (m_SkewedLearning == false)
                 {
                     double[] workFaceVector = WorkFaceUtility.GetFaceVector(value);

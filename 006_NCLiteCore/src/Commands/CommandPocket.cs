@@ -36,7 +36,7 @@ namespace NCLiteCore.Commands {
       m_nominal = new FeaturePocket();
       m_actual = new FeaturePocket();
       m_commandType = ctype;
-      m_createdType = CommandType.Pocket;
+      m_createdType = CommandType.PCD_Pocket;
       m_numPointsInBuffer = 0;
       m_numLevels = 1;
       m_currentLearnPoint = -1;
@@ -193,18 +193,18 @@ namespace NCLiteCore.Commands {
     	  //all we need to do now is measure the distance between p2 and
     	  //the line, and that will be the width of the pocket.
     	  if (width <= .5) {
-    		return CommandTestFailure.TooShortWidth;
+    		return CommandTestFailure.BadWidth;
     	  }
     	}
       if ((stage == CommandTestStage.BeforeOptimization)||(stage == CommandTestStage.AfterOptimization)) {
         // The width must be greater than the nominal tip diameter. Example: with a 6 mm tip, a 6
         // mm width fails and a 6.1 mm width passes.
         if (m_nominal.Width <= m_tip.Diameter_Nominal) {
-          return CommandTestFailure.WidthTooSmallToProbe;
+          return CommandTestFailure.BadWidth;
         }
       }
       rc = TestPrehit();
-      if (rc != CommandTestFailure.Okay) {
+      if (rc != CommandTestFailure.OK) {
         return rc;
       }
       rc = TestClearancePlane(stage);
@@ -232,7 +232,7 @@ namespace NCLiteCore.Commands {
       // A safe height above the plane is fatal and puts the command in error. Example: a height of
       // 18 against a plane at 15 fails.
       if (height > cPlane.Height) {
-        m_status = CommandStatus.Error;
+        m_status = CommandStatus.Failure;
         AddError(ErrorLevel.Fatal, FailureReason.SafeHeightTooHigh_ForClearance);
         return false;
       }
@@ -354,7 +354,7 @@ namespace NCLiteCore.Commands {
       // execute.
       if (learning) {
           if (!b) {
-              m_status = CommandStatus.Error;
+              m_status = CommandStatus.Failure;
           } else {
               this.CopyLearnedToNominal();
               if (m_measMode == MeasurementMode.Drift) {
@@ -366,7 +366,7 @@ namespace NCLiteCore.Commands {
           }
       } else {
           if (!b) {
-              m_status = CommandStatus.Error;
+              m_status = CommandStatus.Failure;
           } else {
               // In Drift mode each execution also moves the actual into the nominal, so the next
               // run starts from the last measurement.

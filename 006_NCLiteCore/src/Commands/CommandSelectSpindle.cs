@@ -42,7 +42,7 @@ namespace NCLiteCore.Commands
 
 		public override CommandTestFailure TestParameters(CommandTestStage stage)
 		{
-            return CommandTestFailure.TEST_OK;
+            return CommandTestFailure.OK;
 		}
 
 
@@ -89,7 +89,7 @@ namespace NCLiteCore.Commands
 			if (! m_activeWorkOffsetCompleted)
 				return false;
 
-			m_status = CommandStatus.COMPLETE;
+			m_status = CommandStatus.Done;
 
 			return true;
 
@@ -110,7 +110,7 @@ namespace NCLiteCore.Commands
 			
 			NCLiteCore.Core.MachineManager.WriteActiveSpindleToMonitor (m_SpindleType);
 
-			m_status = CommandStatus.COMPLETE;
+			m_status = CommandStatus.Done;
 
 			return true;
 

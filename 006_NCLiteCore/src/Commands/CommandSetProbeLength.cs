@@ -41,7 +41,7 @@ namespace NCLiteCore.Commands
             if (Core.ManualPoints())
             {
                 m_learningMessages[0] = StringRes.MSG_POINT_MEASURE;
-                m_learnPointType[0] = LearnPointType.MEASURE;
+                m_learnPointType[0] = LearnPointType.Probe;
             }
             else
             {
@@ -120,7 +120,7 @@ namespace NCLiteCore.Commands
 
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.NONE;
+            return CommandTestFailure.OK;
         }
 
         public override void SetLearnClearancePlane()
@@ -234,7 +234,7 @@ namespace NCLiteCore.Commands
             }
             else
             {
-                m_status = CommandStatus.DONE;
+                m_status = CommandStatus.Done;
             }
             m_numPointsInBuffer = 0;
             m_pointBuffer.Reset();
@@ -251,7 +251,7 @@ namespace NCLiteCore.Commands
             // With no points to measure, a warning is recorded and no queue is built.
             if (m_numPointsToMeasure < 1)
             {
-                AddError(ErrorLevel.WARNING, FailureReason.NO_POINTS);
+                AddError(ErrorLevel.Warning, FailureReason.NotEnoughPoints);
                 return false;
             }
 

@@ -73,7 +73,7 @@ namespace NCLiteCore.Commands
         /// Rotary axis turned by the table measurement. It stays C unless the machine reports
         /// another table axis.
         /// </summary>
-        private MachineAxesEnum eRotTable = MachineAxesEnum.eC;
+        private MachineAxesEnum eRotTable = MachineAxesEnum.C;
         /// <summary>
         /// Pivot of the table axis in machine coordinates. It stays all zeros on a three-axis
         /// machine.
@@ -124,7 +124,7 @@ namespace NCLiteCore.Commands
         {
             // The nominal and actual features are circles; the form error is reported as
             // roundness.
-            m_categoryType = CommandType.CategoryFeature;
+            m_categoryType = CommandType.PCD_Measured_Feature;
             m_createdType = CommandType.ShaftCircle_Created;
             m_nominal = new FeatureCircle();
             m_actual = new FeatureCircle();
@@ -269,7 +269,7 @@ namespace NCLiteCore.Commands
             SetLearnClearancePlane();
 
             //build auto learning command messages
-            bool suspendAfter = (!(m_measMode == MeasurementMode.eDoMeasure));
+            bool suspendAfter = (!(m_measMode == MeasurementMode.MeasureOnly));
             // Queues the finding moves (finding = true). The machine suspends after them unless
             // this is a measure-mode run; a measure-mode run instead goes on into measurement from
             // Compute.
@@ -289,7 +289,7 @@ namespace NCLiteCore.Commands
             // needs three hits and a single hit uses the one-point path.
             if (m_numPointsToMeasure != 1 && m_numPointsToMeasure < 3)
             {
-                return CommandTestFailure.BadNumberOfPoints;            
+                return CommandTestFailure.NotEnoughPoints;            
             }
             // Before radial execution, the first three raw hits must be distinct and not in a
             // line. The vectors from the second hit to the first and to the third are normalized;
@@ -326,7 +326,7 @@ namespace NCLiteCore.Commands
             // diameter, prehit, then clearance plane.
             CommandTestFailure testResult;
             testResult = TestPrehit();
-            if (testResult != CommandTestFailure.NoError)
+            if (testResult != CommandTestFailure.OK)
             {
                 return testResult;
             }
@@ -374,9 +374,9 @@ namespace NCLiteCore.Commands
             {
                 if (m_status != CommandStatus.ExecuteOneSegment)
                 {
-                    m_status = CommandStatus.ExecuteFailure;
+                    m_status = CommandStatus.Failure;
                 }
-                AddError(ErrorLevel.eSevere, FailureReason.SafeClearanceTooHigh);
+                AddError(ErrorLevel.Fatal, FailureReason.SafeClearanceTooHigh);
                 return false;
             }
 
@@ -562,7 +562,7 @@ namespace NCLiteCore.Commands
             int fitresult = NCMath.FitCircle(out x, out y, out radius, out formerr);
             if (fitresult != 0)  //if the fit failed
             {
-                AddError(ErrorLevel.eSevere, FailureReason.InsufficientData);
+                AddError(ErrorLevel.Fatal, FailureReason.InsufficientData);
                 return false;
             }
             // Writes the fitted center to the console.
@@ -609,7 +609,7 @@ namespace NCLiteCore.Commands
             int fitresult = NCMath.FitCircle(out x, out y, out radius, out formerr);
             if (fitresult != 0)  //if the fit failed
             {
-                AddError(ErrorLevel.eSevere, FailureReason.InsufficientData);
+                AddError(ErrorLevel.Fatal, FailureReason.InsufficientData);
                 return false;
             }
             for (i = 0; i < m_numPointsInBuffer; i++)
@@ -659,7 +659,7 @@ namespace NCLiteCore.Commands
             fitresult = NCMath.FitCircle(out x, out y, out radius, out formerr);
             if (fitresult != 0)
             {
-                AddError(ErrorLevel.eSevere, FailureReason.InsufficientData);
+                AddError(ErrorLevel.Fatal, FailureReason.InsufficientData);
                 return false;
             }
 
@@ -823,17 +823,17 @@ namespace NCLiteCore.Commands
             bool succeeded = ComputeGeometry(learning);
             // While Executing, success copies the results to the nominals. It then either queues
             // the full measurement at once (measure mode, suspending after) or ends the segment.
-            if (m_status == CommandStatus.Executing)
+            if (m_status == CommandStatus.Measuring)
             {
                 if (!succeeded)
                 {
-                    m_status = CommandStatus.ExecuteFailure;
+                    m_status = CommandStatus.Failure;
                 }
                 else
                 {
                     CopyLearnedToNominal();
                     //the circle-shaft commands created by the auto learn process
-                    if (m_measMode == MeasurementMode.eDoMeasure)
+                    if (m_measMode == MeasurementMode.MeasureOnly)
                     {
                         m_status = CommandStatus.ExecuteContinueMeasure;
                         BuildExecutionQueue(true, false);
@@ -846,7 +846,7 @@ namespace NCLiteCore.Commands
             }
             else if (!succeeded)
             {
-                m_status =  CommandStatus.ExecuteFailure;
+                m_status =  CommandStatus.Failure;
             }
             else
             {
@@ -931,7 +931,7 @@ namespace NCLiteCore.Commands
             m_numPointsToMeasure = 3;
             m_currentLearnPoint = -1;
 
-            CommandStatus nextStatus = CommandStatus.Executing;
+            CommandStatus nextStatus = CommandStatus.Measuring;
             int tag_start = 0;
             int tag_end = 0;
 
@@ -987,7 +987,7 @@ namespace NCLiteCore.Commands
             // from being zero.
             if (m_numPointsToMeasure < 3)
             {
-                AddError(ErrorLevel.eSevere, FailureReason.ShaftMinPoints);
+                AddError(ErrorLevel.Fatal, FailureReason.ShaftMinPoints);
                 return false;
             }
 
@@ -1066,7 +1066,7 @@ namespace NCLiteCore.Commands
             BuildFeatureTransform(NominalMeasurePoint);
             if (m_numPointsToMeasure < 1)
             {
-                AddError(ErrorLevel.eSevere, FailureReason.ShaftMinPoints);
+                AddError(ErrorLevel.Fatal, FailureReason.ShaftMinPoints);
                 return false;
             }
 
@@ -1084,7 +1084,7 @@ namespace NCLiteCore.Commands
             {
                 m_learningStep = 1;
                 numPoints = 1;
-                nextStatus = CommandStatus.Executing;
+                nextStatus = CommandStatus.Measuring;
                 fullD = m_nominal.Radius + tipRadius;
                 emptyD = 0;
             }

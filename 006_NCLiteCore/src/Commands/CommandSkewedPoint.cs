@@ -29,8 +29,8 @@ namespace NCLiteCore.Commands
 		public CommandSkewedPoint(ref NCLiteCore.ExecuteManager.ExecuteManagerClass executeManager,
 			int commandID, CommandType ctype,TipObject  tip) : base(ref executeManager,commandID,ctype,tip)
 		{
-			m_categoryType = CommandType.PLANE;
-			m_createdType = CommandType.POINT;
+			m_categoryType = CommandType.PCD_Plane;
+			m_createdType = CommandType.PCD_Point;
 			m_nominal = new FeaturePoint();
 			m_actual = new FeaturePoint();
 
@@ -53,15 +53,15 @@ namespace NCLiteCore.Commands
 				m_learnPointType[0] = LearnPointType.ANY_POINT;
 
 				m_learningMessages[1] = GlobalResource.StringRes.MSG_SKEWED_POINT_MEASURE2;
-				m_learnPointType[1] = LearnPointType.POINT_HIT;
+				m_learnPointType[1] = LearnPointType.Probe;
 			}
 			else
 			{
 				m_learningMessages[0] = GlobalResource.StringRes.MSG_SKEWED_POINT_POS1;
-				m_learnPointType[0] = LearnPointType.POINT_HIT;
+				m_learnPointType[0] = LearnPointType.Probe;
 				
 				m_learningMessages[1] = GlobalResource.StringRes.MSG_SKEWED_POINT_POS2;
-				m_learnPointType[1] = LearnPointType.POINT_HIT;
+				m_learnPointType[1] = LearnPointType.Probe;
 			}
 		
 		}
@@ -78,15 +78,15 @@ namespace NCLiteCore.Commands
 				m_learnPointType[0] = LearnPointType.ANY_POINT;
 
 				m_learningMessages[1] = GlobalResource.StringRes.MSG_SKEWED_POINT_MEASURE2;
-				m_learnPointType[1] = LearnPointType.POINT_HIT;
+				m_learnPointType[1] = LearnPointType.Probe;
 			}
 			else
 			{
 				m_learningMessages[0] = GlobalResource.StringRes.MSG_SKEWED_POINT_POS1;
-				m_learnPointType[0] = LearnPointType.POINT_HIT;
+				m_learnPointType[0] = LearnPointType.Probe;
 				
 				m_learningMessages[1] = GlobalResource.StringRes.MSG_SKEWED_POINT_POS2;
-				m_learnPointType[1] = LearnPointType.POINT_HIT;
+				m_learnPointType[1] = LearnPointType.Probe;
 			}
 		}
 	
@@ -104,7 +104,7 @@ namespace NCLiteCore.Commands
 				m_executeManager.Execute( rID,rID);
 			}
 			m_setStatusDone = false;
-			m_status = CommandStatus.EXECUTING;
+			m_status = CommandStatus.Measuring;
 			TriggerUI();
 			return true;
 		}
@@ -130,7 +130,7 @@ namespace NCLiteCore.Commands
 				m_learningStep = 1;
 				if  (BuildExecutionQueue(true,false))
 				{
-					m_status = CommandStatus.EXECUTING;
+					m_status = CommandStatus.Measuring;
 				}
 				else return false;
 			}
@@ -196,7 +196,7 @@ namespace NCLiteCore.Commands
 				{rID = CreateSuspendRequest();}
 				ExecuteQueue(moveID,rID,CommandStatus.PARTIAL,true);
 				m_learningStep = 1;
-				m_status = CommandStatus.EXECUTING;
+				m_status = CommandStatus.Measuring;
 			}
 			TriggerUI();
 			return true;
@@ -230,7 +230,7 @@ namespace NCLiteCore.Commands
 			// Fails fatally when no points are requested, before any request is queued.
 			if (m_numPointsToMeasure < 1)
 			{
-				AddError(ErrorLevel.FATAL,FailureReason.ILLEGAL_PARAMETERS);
+				AddError(ErrorLevel.Fatal,FailureReason.ILLEGAL_PARAMETERS);
 				return false;
 			}	
 			if (finding) m_learningStep = 1;
@@ -277,7 +277,7 @@ namespace NCLiteCore.Commands
 				int finished = NCMath.FitPlane(ref planeCenter,ref learnedNormal,out error);
 				if (finished != 0)
 				{
-					AddError(ErrorLevel.FATAL,FailureReason.INSUFFICIENT_POINTS_MEASURED);
+					AddError(ErrorLevel.Fatal,FailureReason.NotEnoughPoints);
 					return false;
 				}
 				// A plane fit leaves the normal's sign open. Flipping it toward m_learnedVector
@@ -299,7 +299,7 @@ namespace NCLiteCore.Commands
 				finished = NCMath.FitPlane(ref planeCenter,ref learnedNormal,out error);
 				if (finished != 0)
 				{
-					AddError(ErrorLevel.FATAL,FailureReason.INSUFFICIENT_POINTS_MEASURED);
+					AddError(ErrorLevel.Fatal,FailureReason.NotEnoughPoints);
 					return false;
 				}
 				if (NCMath.dot(3,m_learnedVector, learnedNormal) < 0)

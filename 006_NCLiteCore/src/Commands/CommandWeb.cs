@@ -221,7 +221,7 @@ namespace NCLiteCore.Commands
 
             // The command now waits for the queued cycle; the returned points are handled by
             // Compute.
-            m_status = CommandStatus.LEARN_AWAIT_EXECUTE;
+            m_status = CommandStatus.Pending;
             TriggerUI();
             return true;
 
@@ -272,7 +272,7 @@ namespace NCLiteCore.Commands
             // Prehit and clearance-plane checks run for every stage, in this order, and the first
             // failure is returned.
             CommandTestFailure result = TestPrehit();
-            if (result != CommandTestFailure.NO_FAILURE)
+            if (result != CommandTestFailure.OK)
             {
                 return result;
             }
@@ -324,8 +324,8 @@ namespace NCLiteCore.Commands
             {
                 // A height exactly on the plane passes; only a higher one fails, setting the
                 // compute-error status and logging a critical failure.
-                m_status = CommandStatus.CMPUTE_ERROR;
-                AddError(ErrorLevel.ERROR_CRITICAL, FailureReason.FEATURE_HEIGHT_EXCEEDS_CLEARANCE_HEIGHT);
+                m_status = CommandStatus.Failure;
+                AddError(ErrorLevel.Fatal, FailureReason.FEATURE_HEIGHT_EXCEEDS_CLEARANCE_HEIGHT);
                 return false;
             }
 
@@ -347,7 +347,7 @@ namespace NCLiteCore.Commands
                 MachineToPart(false, n, ref n);
                 double height = NCMath.dot(3, n, NominalMeasurePoint);
                 m_clearancePlane.Height = height + 3.0 * m_motion.m_prehit;
-                m_clearAxis = MachineAxesEnum.Z_AXIS;
+                m_clearAxis = MachineAxesEnum.Z;
             }
             m_useClearancePlane = true;
         }
@@ -509,7 +509,7 @@ namespace NCLiteCore.Commands
             {
                 if (ret == false)
                 {
-                    m_status = CommandStatus.CMPUTE_ERROR;
+                    m_status = CommandStatus.Failure;
                 }
                 else
                 {
@@ -531,7 +531,7 @@ namespace NCLiteCore.Commands
             {
                 if (ret == false)
                 {
-                    m_status = CommandStatus.CMPUTE_ERROR;
+                    m_status = CommandStatus.Failure;
                 }
                 else
                 {

@@ -17,7 +17,7 @@ namespace NCLiteCore.Commands
         }
         public DistanceEvaluationStruct() : this(TypeOfDistance.EUCLIDEAN) { }
         public DistanceEvaluationStruct(TypeOfDistance distanceType)
-            : base(ExpressionType.DISTANCE)
+            : base(ExpressionType.DISTBETWEEN)
         {
             m_distanceType = distanceType;
         }

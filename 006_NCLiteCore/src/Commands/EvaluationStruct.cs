@@ -21,7 +21,7 @@ namespace NCLiteCore.Commands
     /// </summary>
     public class EvaluationStruct
     {
-        public ExpressionType m_type = ExpressionType.NONE;
+        public ExpressionType m_type = ExpressionType.None;
         public double m_nominal;
         public double m_measured;
         /// <summary>
@@ -122,7 +122,7 @@ namespace NCLiteCore.Commands
         private EvaluationStruct m_x = new EvaluationStruct(ExpressionType.X);
         private EvaluationStruct m_y = new EvaluationStruct(ExpressionType.Y);
         private EvaluationStruct m_z = new EvaluationStruct(ExpressionType.Z);
-        private EvaluationStruct m_d = new EvaluationStruct(ExpressionType.DIAMETER);
+        private EvaluationStruct m_d = new EvaluationStruct(ExpressionType.D);
         private EvaluationStruct m_i = new EvaluationStruct(ExpressionType.I);
         private EvaluationStruct m_j = new EvaluationStruct(ExpressionType.J);
         private EvaluationStruct m_k = new EvaluationStruct(ExpressionType.K);
@@ -144,11 +144,11 @@ namespace NCLiteCore.Commands
         private EvaluationStruct m_angletox = new EvaluationStruct(ExpressionType.ANGLETOX, Core.GlobalManager.PlusTol, 0.0);
         private EvaluationStruct m_angletoy = new EvaluationStruct(ExpressionType.ANGLETOY, Core.GlobalManager.PlusTol, 0.0);
         private EvaluationStruct m_angletoz = new EvaluationStruct(ExpressionType.ANGLETOZ, Core.GlobalManager.PlusTol, 0.0);
-        private EvaluationStruct m_parallelism = new EvaluationStruct(ExpressionType.PARALLELISM, Core.GlobalManager.PlusTol, 0.0);
-        private EvaluationStruct m_perpendicularity = new EvaluationStruct(ExpressionType.PERPENDICULARITY, Core.GlobalManager.PlusTol, 0.0);
-        private EvaluationStruct m_concentricity = new EvaluationStruct(ExpressionType.CONCENTRICITY, Core.GlobalManager.PlusTol, 0.0);
-        private EvaluationStruct m_runoutCenterline = new EvaluationStruct(ExpressionType.RUNOUTCENTERLINE, Core.GlobalManager.PlusTol, 0.0);
-        private EvaluationStruct m_cylindricity = new EvaluationStruct (ExpressionType.CYLINDRICITY, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_parallelism = new EvaluationStruct(ExpressionType.Parallelism, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_perpendicularity = new EvaluationStruct(ExpressionType.Perpendicularity, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_concentricity = new EvaluationStruct(ExpressionType.Concentricity, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_runoutCenterline = new EvaluationStruct(ExpressionType.RunoutCenterline, Core.GlobalManager.PlusTol, 0.0);
+        private EvaluationStruct m_cylindricity = new EvaluationStruct (ExpressionType.Cylindricity, Core.GlobalManager.PlusTol, 0.0);
 
         /// <summary>
         /// Every getter reads its reported flag from this list. The constructor that takes a list
@@ -507,7 +507,7 @@ namespace NCLiteCore.Commands
             Double nom_diameter = m_d.m_nominal;
             es = ei = 0.0;
 
-            if (useISOLimitsandFits && nom_diameter > 0.0 && isoClass != ISO_TOL_CLASS.NONE && isoGrade != ISO_TOL_GRADE.NONE)
+            if (useISOLimitsandFits && nom_diameter > 0.0 && isoClass != ISO_TOL_CLASS.ISO_TOL_CLASS_NONE && isoGrade != ISO_TOL_GRADE.ISO_TOL_GRADE_NONE)
             {
                 ISO_TOL.ISOTolerance.get_iso_tolerance_from_tables(isoClass, isoGrade, nom_diameter, isHole, out es, out ei);
             }

@@ -123,7 +123,7 @@ namespace NCLiteCore.Commands
 				// this run.
 				m_selectProbeCompleted = false;
 
-				ExecuteQueue(firstCommand, currCommand, CommandStatus.CST_EXECUTED, true);		// execute
+				ExecuteQueue(firstCommand, currCommand, CommandStatus.Done, true);		// execute
 
 				return true;
 			}
@@ -283,7 +283,7 @@ namespace NCLiteCore.Commands
 			public override 
 			CommandTestFailure TestParameters(CommandTestStage stage)
 			{
-				return CommandTestFailure.CTF_NONE;
+				return CommandTestFailure.OK;
             }
 
 			/// <summary>
@@ -309,12 +309,12 @@ namespace NCLiteCore.Commands
             public override
             bool Learn( int step )
             {
-				m_status = CommandStatus.CST_EXECUTING;
+				m_status = CommandStatus.Measuring;
 		
 				Core.MachineManager.GetMachineWorkOffset(m_workOffset.gName, ref m_workOffset.gAxes);
 
                 m_learningStep = step;
-                m_status = CommandStatus.CST_EXECUTING;
+                m_status = CommandStatus.Measuring;
 
 				switch (step)
 				{
@@ -380,7 +380,7 @@ namespace NCLiteCore.Commands
 			{
 				// The status is set to CST_EXECUTED before the requests are queued. The queue goes
 				// straight to m_executeManager.Execute rather than through ExecuteQueue.
-				m_status = CommandStatus.CST_EXECUTED;
+				m_status = CommandStatus.Done;
 				m_activeWorkOffsetCompleted = false;
 
 				int		firstCommand	= 0;
@@ -539,19 +539,19 @@ namespace NCLiteCore.Commands
 	     CommandTestFailure TestParameters(CommandTestStage stage)
 	     {
                 if (m_numPointsToMeasure < 4) return CommandTestFailure.CTF_POINTS_MEASURED;
-                if (m_searchDistance <= 0.0) return CommandTestFailure.CTF_NO_SEARCH_DIST;
-                if (m_levels[0] < 0.0 || m_levels[0] > 90.0) return CommandTestFailure.CTF_SPHERE_ANGLES;
-                if (m_levels[1] < 0.0 || m_levels[1] > 90.0) return CommandTestFailure.CTF_SPHERE_ANGLES;
-                if (Math.Abs(m_levels[0]-m_levels[1]) < 20.0) return CommandTestFailure.CTF_SPHERE_ANGLES;
+                if (m_searchDistance <= 0.0) return CommandTestFailure.BadSearchDistance;
+                if (m_levels[0] < 0.0 || m_levels[0] > 90.0) return CommandTestFailure.BadSphereAngles;
+                if (m_levels[1] < 0.0 || m_levels[1] > 90.0) return CommandTestFailure.BadSphereAngles;
+                if (Math.Abs(m_levels[0]-m_levels[1]) < 20.0) return CommandTestFailure.BadSphereAngles;
                 
                 if (stage == CommandTestStage.CTS_EXECUTE || stage == CommandTestStage.CTS_TEACH)
                 {
-					if (m_nominal.Diameter <= 0) return CommandTestFailure.CTF_NO_DIAMETER;
+					if (m_nominal.Diameter <= 0) return CommandTestFailure.BadDiameter;
                 }
 				
 				// enum for clearance height errors
 				CommandTestFailure retValue = TestPrehit();
-				if (retValue != CommandTestFailure.CTF_NONE)
+				if (retValue != CommandTestFailure.OK)
 					return retValue;
 					
 				retValue = TestClearancePlane(stage);
@@ -599,8 +599,8 @@ namespace NCLiteCore.Commands
 		    
 			if (tPlane.ClearancePlaneUse && dist > tPlane.Height)
             {
-				m_status   = CommandStatus.CST_READY_TO_EXECUTE;
-				AddError( ErrorLevel.EL_WARNING, FailureReason.FR_NEED_CLEARNACE_PLANE );
+				m_status   = CommandStatus.Pending;
+				AddError( ErrorLevel.Warning, FailureReason.BadClearancePlane );
 				return false;
             }
 			return true;
@@ -633,7 +633,7 @@ namespace NCLiteCore.Commands
 	     bool Learn( int step )
          {  
 			m_learningStep = step;
-            m_status = CommandStatus.CST_EXECUTING;
+            m_status = CommandStatus.Measuring;
 
 			// A failed clearance or face check stops teaching before anything is queued.
 			if (!ClearanceAndFaceOkay()) return false;
@@ -642,8 +642,8 @@ namespace NCLiteCore.Commands
             // the command back to CST_READY_TO_EXECUTE.
             if (m_levels[1] != 90.0) 
             {
-				m_status   = CommandStatus.CST_READY_TO_EXECUTE;
-				AddError( ErrorLevel.EL_WARNING, FailureReason.FR_TEACH_WRONG_NUM_POINTS );
+				m_status   = CommandStatus.Pending;
+				AddError( ErrorLevel.Warning, FailureReason.FR_TEACH_WRONG_NUM_POINTS );
 				return false;
             }
             double[]      pptr = new double[3];
@@ -744,7 +744,7 @@ namespace NCLiteCore.Commands
 
             if (result_code != 0)
             {
-				AddError( ErrorLevel.EL_WARNING, FailureReason.FR_CIRCLE_FORM_ERROR );
+				AddError( ErrorLevel.Warning, FailureReason.FR_CIRCLE_FORM_ERROR );
 				LogFileOutput.Bugout.WriteFile(DebugLevels.DLPOINADBUG, "Sphere compute" + FailureReason.FR_CIRCLE_FORM_ERROR.ToString());
 				return false;
             }
@@ -770,7 +770,7 @@ namespace NCLiteCore.Commands
 			result_code = NCMath.FitSphere(ref center, out radius, out formError);
 			if (result_code != 0)
             {
-				AddError( ErrorLevel.EL_WARNING, FailureReason.FR_CIRCLE_FORM_ERROR );
+				AddError( ErrorLevel.Warning, FailureReason.FR_CIRCLE_FORM_ERROR );
 				return false;
             }
 			
@@ -824,7 +824,7 @@ namespace NCLiteCore.Commands
 			{			
 				currCommand = CreateSuspendRequest();
 			}
-			ExecuteQueue(firstCommand, currCommand, CommandStatus.CST_EXECUTED, true);// execute
+			ExecuteQueue(firstCommand, currCommand, CommandStatus.Done, true);// execute
 			return not_comped;
 		 }
 
@@ -876,13 +876,13 @@ namespace NCLiteCore.Commands
 		  bool measured_okay = ComputeGeometry(learning);
 		  // CST_EXECUTING is the status Learn sets, so this branch ends a teach run. A run started
 		  // through BuildExecutionQueue takes the else branch.
-		  if ( m_status == CommandStatus.CST_EXECUTING )
+		  if ( m_status == CommandStatus.Measuring )
 		  {
 			// check for clearance plane updates and whether learned position meets clearance
 			SetLearnClearancePlane();
 			if (!measured_okay)
             {
-				m_status  = CommandStatus.CST_READY_TO_EXECUTE;
+				m_status  = CommandStatus.Pending;
             }
             else
             {
@@ -891,7 +891,7 @@ namespace NCLiteCore.Commands
 				// queues an execution that ends in a suspend.
 				if (m_measMode == MeasurementMode.MM_AUTO_POINT)
 				{
-					m_status = CommandStatus.CST_EXECUTED;
+					m_status = CommandStatus.Done;
 					BuildExecutionQueue(true, false);
 				}
 				else
@@ -902,7 +902,7 @@ namespace NCLiteCore.Commands
           {
 			 if (!measured_okay)
              {
-				m_status  = CommandStatus.CST_READY_TO_EXECUTE;
+				m_status  = CommandStatus.Pending;
              }
              else
              {
@@ -928,7 +928,7 @@ namespace NCLiteCore.Commands
 				GetLearnOffset();
             // Forcing MM_EXECUTE means a later Compute takes neither MM_AUTO_POINT branch for this
             // run.
-            m_measMode = MeasurementMode.MM_EXECUTE;
+            m_measMode = MeasurementMode.MeasureOnly;
             return BuildExecutionQueue(suspend, false);
          }
 

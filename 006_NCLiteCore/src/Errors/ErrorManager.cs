@@ -53,7 +53,7 @@ namespace NCLiteCore.Errors
             // Unlike the overload above, a miss returns this NONE-level error instead of null.
             // That happens for a bad index and for a stored error whose level shares no bits with
             // the mask in type.
-            NCLiteError err = new NCLiteError(ErrorLevel.NONE, FailureReason.NOT_SPECIFIED, String.Empty);
+            NCLiteError err = new NCLiteError(ErrorLevel.None, FailureReason.None, String.Empty);
             if ((index < m_errorList.Count) && (index >= 0))
             {
                 NCLiteError terr = m_errorList[index];
@@ -73,7 +73,7 @@ namespace NCLiteCore.Errors
             {
                 // Only WARNING and FATAL are forwarded to the callback; every other level is
                 // stored silently.
-                if ((level == ErrorLevel.WARNING) || (level == ErrorLevel.FATAL))
+                if ((level == ErrorLevel.Warning) || (level == ErrorLevel.Fatal))
                 {
                     ErrorReportArgs targ = new ErrorReportArgs();
                     targ.Reason = reason;

@@ -45,10 +45,10 @@ namespace NCLiteCore.Errors
 				case ErrorLevel.Error:
 					theString = "[E] ";
 					break;
-				case ErrorLevel.Failure:
+				case ErrorLevel.Error:
 					theString = "[F] ";
 					break;
-				case ErrorLevel.Informational:
+				case ErrorLevel.Info:
 					theString = "[I] ";
 					break;
 
@@ -77,60 +77,60 @@ namespace NCLiteCore.Errors
 					tmpstr = m_errorString;
 					break;
 
-				case FailureReason.Too_Few_Points:
+				case FailureReason.NotEnoughPoints:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.MSG_NOTENOUGHPOINTS;
 					break;
 
-				case FailureReason.Math_Error:
+				case FailureReason.MathError:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.MSG_MATHERROR;
 					break;
-				case FailureReason.OutOfBoundary:
+				case FailureReason.BeyondLimits:
 					tmpstr = m_errorString;
 					break;
-				case FailureReason.Misclear_Center_Plane:
+				case FailureReason.BadClearancePlane:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.MSG_INVALIDCLEARANCEPLANE;
 					break;
-				case FailureReason.Misclear_Center_Height:
+				case FailureReason.BadClearanceHeight:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.MSG_INVALIDCLEARANCEHEIGHT;
 					break;
-				case FailureReason.Bad_CalibrationPosition:
+				case FailureReason.InitialCalibrationXYPositionError:
 					// The calibration message is filled with the jog tolerance, formatted by the
 					// global manager, and the current measurement unit, so its wording follows the
 					// active unit setting.
 					string max = String.Format(GlobalResource.StringRes.MSG_BAD_CALIBRATION_POSITION, Core.GlobalManager.FormatValue(GlobalConstParameters.CalibrationJogTolerance, true), Core.GlobalManager.MeasurementUnit);
 					tmpstr = m_errorString + " - " + max;
 					break;
-				case FailureReason.Misclear_Consisted_Center_Feature:
+				case FailureReason.ConsistedFeaturesNotExecuted:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.MSG_CONSISTED_FEATURE_NOT_LEARNED;
 					break;
-				case FailureReason.Misclear_PlanClearance_For_ArClearance:
+				case FailureReason.LocalClearancePlaneNotSupportForArcLearn:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.MSG_LOCAL_CLEARANCE_PLANE_NOT_SUPPORT_FOR_ARCLEARN;
 					break;
-				case FailureReason.Misclear_SphereUpper_Angle:
+				case FailureReason.SphereUpperAngleNot90Degree:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.MSG_SPHERE_UPPER_ANGLE_NOT_90DEGREE;
 					break;
-				case FailureReason.Bad_CalibrationPosition_Height:
+				case FailureReason.InitialCalibrationHeightError:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.MSG_BAD_CALIBRATION_HEIGHT;
 					break;
-				case FailureReason.Bad_CalibrationPosition_HeightTooHigh:
+				case FailureReason.InitialCalibrationHeightErrorTooHigh:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.MSG_BAD_CALIBRATION_HEIGHT_TOO_HIGH;
 					break;
-				case FailureReason.Warn_RoughAlign_Not_Close_2target:
+				case FailureReason.RoughAlignmentNotClose2TargetAngle:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.WARN_ROUGH_ALIGN_NOT_CLOSE_2TARGET;
 					break;
 				case FailureReason.Warn_WristAngle_Not_In_Recommond_Range:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.WARN_BAD_WRIST_ANGLE_CALIBRATION;
 					break;
-				case FailureReason.Warn_ProbeDirection_Mismatch_With_OemDirection:
+				case FailureReason.NotSupportProbeDirectionInSetWorkOffset:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.WARN_NOT_SUPPORT_PROBE_DIRECTION_IN_SET_WORK_OFFSET;
 					break;
 				case FailureReason.Warn_Match_3Axis:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.MSG_ERROR_ROTARY_SEARCH_FAILED;
 					break;
-				case FailureReason.Bad_WristAngle_For_Shaft:
+				case FailureReason.NotSupportWristAnlgeForShaftNow:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.MSG_PARAM_BAD_WRIST_FOR_SHAFT;
 					break;
-				case FailureReason.ProbeAtCenterLine:
+				case FailureReason.ProbeMustBeAtRotaryTableCenterline:
 					tmpstr = m_errorString + " - " + GlobalResource.StringRes.WARN_MSG_PROBE_AT_CENTERLINE;
 					break;
 				case FailureReason.ProbeAngle_NoW_Axis:
@@ -138,7 +138,7 @@ namespace NCLiteCore.Errors
 					// message.
 					tmpstr = GlobalResource.StringRes.MSG_W_POSITION_WRONG_UNDER_MOVE_AXES;
 					break;
-				case FailureReason.No_Error:
+				case FailureReason.OK:
 					tmpstr = string.Empty;
 					break;
 				default:

@@ -124,7 +124,7 @@ namespace NCLiteCore.ExecuteManager
 
 				obj = theList[i];
 				Bugout.WriteFile(DebugLevels.ProgramDebug, String.Format("GetOldest execution Queue list count: {0}     {1}    {2}   {3} ", theList.Count, obj.Type.ToString(), obj.Status, obj.Tag));
-				if (obj.Status != eExecuteStatus.Pending)
+				if (obj.Status != eExecuteStatus.pending)
 					bResult = true;
 
 			}
@@ -230,7 +230,7 @@ namespace NCLiteCore.ExecuteManager
 			// start and end are tags, not list positions, and a negative value means the first or
 			// last tag in the queue. Example: with queued tags 5, 6 and 7, Execute(-1,-1) runs
 			// tags 5 to 7; 7 minus 5 is 2, below the count of 3, so the range is accepted.
-			ErrorCode returnCode = ErrorCode.NoError;
+			ErrorCode returnCode = ErrorCode.ok;
 			// Set before any check, so reply polling resumes even when the call returns an error.
 			m_processResponse = true;
 
@@ -287,7 +287,7 @@ namespace NCLiteCore.ExecuteManager
 
 				// Any code other than NoError or ExecutingOnCNCThread stops the run and leaves
 				// later tags queued; the last code seen is returned.
-				if (returnCode != ErrorCode.NoError && returnCode != ErrorCode.ExecutingOnCNCThread)
+				if (returnCode != ErrorCode.ok && returnCode != ErrorCode.ExecutingOnCNCThread)
 					break;
 			}
 			return returnCode;
@@ -310,7 +310,7 @@ namespace NCLiteCore.ExecuteManager
 			// Paired with DecrementalThread at the end, so the thread count also drops after an
 			// exception leaves the loop.
 			NCGUtility.IncremetalThread();
-			ErrorCode final = ErrorCode.NoError;
+			ErrorCode final = ErrorCode.ok;
 			// One message object is reused for every reply and filled by reference on each poll.
 			CmdMsg response = new CmdMsg();
 
@@ -334,11 +334,11 @@ namespace NCLiteCore.ExecuteManager
 							{
 								// On failure no completion event is raised. Either way the object
 								// is removed, so each request has at most one reply handled.
-								if ((final = obj.ProcessResponse(response)) != ErrorCode.NoError)
+								if ((final = obj.ProcessResponse(response)) != ErrorCode.ok)
 									Bugout.WriteFile(DebugLevels.ProgramDebug, "ProcessResponses Fail Catch--" + response.Type.ToString() + final.ToString());
 								else
 								{
-									response.Status = eExecuteStatus.Completed;
+									response.Status = eExecuteStatus.completed;
 									InvokeExecuteObjectCompletedEvent(response);
 								}
 								m_executeList.Remove(obj);

@@ -74,7 +74,7 @@ namespace NCLiteCore.Features
       get
       {
         // Lets callers that hold a FeatureBase tell this feature is a circle.
-        return GeometricFeatureType.kCircle;
+        return GeometricFeatureType.F_CIRCLE;
       }
     }
   }

@@ -57,7 +57,7 @@ namespace NCLiteCore.Features
     {
       get
       {
-        return GeometricFeatureType.kCone;
+        return GeometricFeatureType.F_CONE;
       }
     }
   }

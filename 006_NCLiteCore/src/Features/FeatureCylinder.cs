@@ -80,7 +80,7 @@ namespace NCLiteCore.Features
       get
       {
         // Lets callers holding a FeatureBase tell that this feature is a cylinder.
-        return GeometricFeatureType.kCylinder;
+        return GeometricFeatureType.F_CYLINDER;
       }
     }
   }

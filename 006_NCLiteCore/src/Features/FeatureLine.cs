@@ -41,7 +41,7 @@ namespace NCLiteCore.Features
       get
       {
         // Lets callers that hold a FeatureBase tell that this feature is a line.
-        return GeometricFeatureType.kLine;
+        return GeometricFeatureType.F_LINE;
       }
     }
 

@@ -311,7 +311,7 @@ namespace NCLiteCore.Features
 		{
 			get
 			{
-				return GeometricFeatureType.Plane;
+				return GeometricFeatureType.F_PLANE;
 			}
 		}
 	}

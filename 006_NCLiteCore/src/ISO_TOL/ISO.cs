@@ -67,6 +67,8 @@ namespace NCLiteCore.ISO_TOL
             ISO_TOL_GRADE_IT15 = 15,
             ISO_TOL_GRADE_IT16 = 16,
             ISO_TOL_GRADE_IT17 = 17,
-            ISO_TOL_GRADE_IT18 = 18
+            ISO_TOL_GRADE_IT18 = 18,
+            // Spellings the core uses for this enumeration.
+            ISO_TOL_GRADE_INVALID = 19,
     }
 }

@@ -334,7 +334,7 @@ namespace NCLiteCore.InterfaceObject
         /// </summary>
         public virtual ErrorCode Execute()
         {
-            return ErrorCode.kOk;
+            return ErrorCode.ok;
         }
 
         /// <summary>
@@ -347,7 +347,7 @@ namespace NCLiteCore.InterfaceObject
             // Any result other than kOk marks the object as Error and keeps that code in m_Ecd; on
             // kOk only the status changes and the return arrays are left untouched.
             ErrorCode ecode = msg.Result;
-            if (ecode != ErrorCode.kOk)
+            if (ecode != ErrorCode.ok)
             {
                 m_objectStatus = InterfaceObjectStatus.Error;
                 m_Ecd = ecode;
@@ -449,7 +449,7 @@ namespace NCLiteCore.InterfaceObject
         {
             double angleD = 0.0;
 
-            m_workOffsetAxes.GetAxis(((int)axis - (int)MachineAxesEnum.kRotA), ref angleD);
+            m_workOffsetAxes.GetAxis(((int)axis - (int)MachineAxesEnum.A), ref angleD);
             angle = angle + angleD;
         }
 

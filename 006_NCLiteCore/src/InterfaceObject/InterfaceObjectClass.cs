@@ -45,7 +45,7 @@ namespace NCLiteCore.InterfaceObject
             // any other code marks it Error straight away and is returned to the caller.
             m_Ecd = m_machineapi.ActiveWorkOffset(m_tagNumber, m_gcode);
 
-            if (m_Ecd == ErrorCode.Accepted)
+            if (m_Ecd == ErrorCode.ok)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -100,7 +100,7 @@ namespace NCLiteCore.InterfaceObject
 
             m_Ecd = m_machineapi.SearchMeasure(m_tagNumber, prehit, target, m_moveSpeed);
 
-            if (m_Ecd == ErrorCode.Accepted)
+            if (m_Ecd == ErrorCode.ok)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -115,12 +115,12 @@ namespace NCLiteCore.InterfaceObject
         {
             ErrorCode retEcd = msg.Result;
 
-            if (retEcd != ErrorCode.Success)
+            if (retEcd != ErrorCode.ok)
             {
                 m_objectStatus = InterfaceObjectStatus.Error;
                 m_Ecd = retEcd;
             }
-            else if (msg.Result == ErrorCode.Success)
+            else if (msg.Result == ErrorCode.ok)
             {
                 MachineAxes result_axes = new MachineAxes();
 
@@ -190,7 +190,7 @@ namespace NCLiteCore.InterfaceObject
 
             m_Ecd = m_machineapi.MeasureRotary(m_tagNumber, m_axis, m_targetAngle, m_angularSpeed, m_bSearch);
 
-            if (m_Ecd == ErrorCode.Accepted)
+            if (m_Ecd == ErrorCode.ok)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -202,12 +202,12 @@ namespace NCLiteCore.InterfaceObject
         {
             ErrorCode retEcd=msg.Result;
 
-            if (retEcd != ErrorCode.Success)
+            if (retEcd != ErrorCode.ok)
             {
                 m_objectStatus = InterfaceObjectStatus.Error;
                 m_Ecd = retEcd;
             }
-            else if (msg.Result == ErrorCode.Success)
+            else if (msg.Result == ErrorCode.ok)
             {
                 MachineAxes result_axes = new MachineAxes();
                 msg.RetAxes.CopyTo(ref result_axes);
@@ -258,7 +258,7 @@ namespace NCLiteCore.InterfaceObject
             // this point.
             m_Ecd = m_machineapi.LoadProbe(m_tagNumber, (ushort)m_tipPocket);
 
-            if (m_Ecd == ErrorCode.Accepted)
+            if (m_Ecd == ErrorCode.ok)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -294,7 +294,7 @@ namespace NCLiteCore.InterfaceObject
         {
             m_Ecd = m_machineapi.ManualMeasure(m_tagNumber);
 
-            if (m_Ecd == ErrorCode.Accepted)
+            if (m_Ecd == ErrorCode.ok)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -327,12 +327,12 @@ namespace NCLiteCore.InterfaceObject
         {
             ErrorCode retEcd = msg.Result;
 
-            if (retEcd != ErrorCode.Success)
+            if (retEcd != ErrorCode.ok)
             {
                 m_objectStatus = InterfaceObjectStatus.Error;
                 m_Ecd = retEcd;
             }
-            else if (msg.Result == ErrorCode.Success)
+            else if (msg.Result == ErrorCode.ok)
             {
                 MachineAxes result_axes = new MachineAxes();
                 msg.RetAxes.CopyTo(ref result_axes);
@@ -406,12 +406,12 @@ namespace NCLiteCore.InterfaceObject
 
             // Only axes from A_INDEX to C_INDEX get the rotary adjustment. Any other axis keeps
             // the caller's target unchanged.
-            if ((m_axis1 >= MachineAxesEnum.A_INDEX) && 
-                (m_axis1 <= MachineAxesEnum.C_INDEX))
+            if ((m_axis1 >= MachineAxesEnum.A) && 
+                (m_axis1 <= MachineAxesEnum.C))
                 AdjustTargetRotAngle(m_axis1, ref m_targetAngle1);
 
-            if ((m_axis2 >= MachineAxesEnum.A_INDEX) &&
-                (m_axis2 <= MachineAxesEnum.C_INDEX))
+            if ((m_axis2 >= MachineAxesEnum.A) &&
+                (m_axis2 <= MachineAxesEnum.C))
                 AdjustTargetRotAngle(m_axis2, ref m_targetAngle2);
         }
 
@@ -424,7 +424,7 @@ namespace NCLiteCore.InterfaceObject
 
             m_Ecd = m_machineapi.MoveWrist(m_tagNumber, m_axis1, m_targetAngle1, m_axis2, m_targetAngle2, m_angularSpeed);
 
-            if (m_Ecd == ErrorCode.Accepted)
+            if (m_Ecd == ErrorCode.ok)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -438,7 +438,7 @@ namespace NCLiteCore.InterfaceObject
             // when that result is Success.
             ErrorCode retEcd = base.ProcessResponse(msg);  
 
-            if (retEcd == ErrorCode.Success)
+            if (retEcd == ErrorCode.ok)
             {
                 double[] axes = new double[3];
                 GlobalManager gblMgr = Core.GlobalManager;
@@ -448,11 +448,11 @@ namespace NCLiteCore.InterfaceObject
                 // The slot is the axis's offset from A_INDEX, so A_INDEX lands in slot 0 and
                 // A_INDEX plus 2 in slot 2. An axis outside those three slots is skipped and
                 // leaves the stored angles alone.
-                int iIndex = (int)m_axis1 - (int)MachineAxesEnum.A_INDEX;
+                int iIndex = (int)m_axis1 - (int)MachineAxesEnum.A;
                 if ((iIndex >= 0) && (iIndex < 3))
                     axes[iIndex] = m_targetAngle1;
 
-                iIndex = (int)m_axis2 - (int)MachineAxesEnum.A_INDEX;
+                iIndex = (int)m_axis2 - (int)MachineAxesEnum.A;
                 if ((iIndex >= 0) && (iIndex < 3))
                     axes[iIndex] = m_targetAngle2;
 
@@ -488,7 +488,7 @@ namespace NCLiteCore.InterfaceObject
 
             m_Ecd = m_machineapi.SearchMoveRotaryTable(m_tagNumber, m_axis, m_targetAngle, m_angularSpeed);
 
-            if (m_Ecd == ErrorCode.Accepted)
+            if (m_Ecd == ErrorCode.ok)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -513,7 +513,7 @@ namespace NCLiteCore.InterfaceObject
 
             // Accepted goes straight to Complete, unlike the other commands, so this object never
             // waits in Pending.
-            if (m_Ecd == ErrorCode.Accepted)
+            if (m_Ecd == ErrorCode.ok)
                 m_objectStatus = InterfaceObjectStatus.Complete;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -560,7 +560,7 @@ namespace NCLiteCore.InterfaceObject
             // the converted value.
             m_Ecd = m_machineapi.MoveAxis(m_tagNumber, m_axis, m_target, m_moveSpeed);
 
-            if (m_Ecd == ErrorCode.Accepted)
+            if (m_Ecd == ErrorCode.ok)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;

@@ -121,12 +121,12 @@ namespace NCLiteCore.InterfaceObject
         public override ErrorCode ProcessResponse(CmdMsg msg)
         {
             ErrorCode ecode = msg.Result;
-            if (ecode != ErrorCode.kOk)
+            if (ecode != ErrorCode.ok)
             {
                 m_objectStatus = InterfaceObjectStatus.Error;
                 m_Ecd = ecode;
             }
-            else if (msg.Result == ErrorCode.kOk)
+            else if (msg.Result == ErrorCode.ok)
             {
                 // Copies the reply axes into a local instance before their X, Y, Z and A, B, C are
                 // loaded into the return arrays.

@@ -53,10 +53,10 @@ namespace NCLiteCore.InterfaceObject
       ErrorCode ecode = base.ProcessResponse(msg);
 
       // check for positive result
-      if (ecode == ErrorCode.kOk)
+      if (ecode == ErrorCode.ok)
       {
         // cache angles maintained in GlobalManager since this object sets an axis
-        int x = m_axis - MachineAxesEnum.kRotA;
+        int x = m_axis - MachineAxesEnum.A;
         // The index is the axis's distance from kRotA; only indices 0 to 2 update the cache, and
         // other axes leave it unchanged.
         if (x >= 0 && x < 3)

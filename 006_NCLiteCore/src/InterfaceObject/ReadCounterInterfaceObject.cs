@@ -35,7 +35,7 @@ namespace NCLiteCore.InterfaceObject
       if (m_Ecd == ErrorCode.kNotOk)
         m_objectStatus = InterfaceObjectStatus.Pending;
           
-      else if (m_Ecd == ErrorCode.kOk)
+      else if (m_Ecd == ErrorCode.ok)
       {
         m_returnPoint[0] = axes.X;
         m_returnPoint[1] = axes.Y;

@@ -36,7 +36,7 @@ namespace NCLiteCore.InterfaceObject
 
       if (m_Ecd == ErrorCode.kNotOk)
         m_objectStatus = InterfaceObjectStatus.Pending;
-      else if (m_Ecd == ErrorCode.kOk)
+      else if (m_Ecd == ErrorCode.ok)
         m_objectStatus = InterfaceObjectStatus.Complete;
       else
       {
@@ -50,7 +50,7 @@ namespace NCLiteCore.InterfaceObject
     {
       // On success only the status changes; on failure the code is kept in m_Ecd.
       ErrorCode ecode = msg.Result;
-      if (ecode != ErrorCode.kOk)
+      if (ecode != ErrorCode.ok)
       {
         m_objectStatus = InterfaceObjectStatus.Error;
         m_Ecd = ecode;

@@ -31,7 +31,7 @@ namespace NCLiteCore.ReportAxesManager
         {
             featureType = type;
         }
-        internal CommandType featureType = CommandType.NONE;
+        internal CommandType featureType = CommandType.PCD_NONE;
         /// <summary>
         /// Insertion order matters: SaveAs names these entries Axis_0, Axis_1 and so on, by their
         /// position in this list.
@@ -114,16 +114,16 @@ namespace NCLiteCore.ReportAxesManager
                     // ReportSTARTANGLE. Any kind not listed in this switch keeps its current flag.
                     switch (axis.AxisName)
                     {
-                        case ExpressionType.COORDINATE_X:
+                        case ExpressionType.X:
                             axis.setDefault = reportAxis.ReportX;
                             break;
-                        case ExpressionType.COORDINATE_Y:
+                        case ExpressionType.Y:
                             axis.setDefault = reportAxis.ReportY;
                             break;
-                        case ExpressionType.COORDINATE_Z:
+                        case ExpressionType.Z:
                             axis.setDefault = reportAxis.ReportZ;
                             break;
-                        case ExpressionType.DIAMETER:
+                        case ExpressionType.D:
                             axis.setDefault = reportAxis.ReportD;
                             break;
                         case ExpressionType.ANGLE:
@@ -156,19 +156,19 @@ namespace NCLiteCore.ReportAxesManager
                         case ExpressionType.ANGLETOZ:
                             axis.setDefault = reportAxis.ReportAngleToZ;
                             break;
-                        case ExpressionType.PARALLELISM:
+                        case ExpressionType.Parallelism:
                             axis.setDefault = reportAxis.ReportPARALLELISM;
                             break;
-                        case ExpressionType.PERPENDICULARITY:
+                        case ExpressionType.Perpendicularity:
                             axis.setDefault = reportAxis.ReportPERPENDICULARITY;
                             break;
-                        case ExpressionType.CONCENTRICITY:
+                        case ExpressionType.Concentricity:
                             axis.setDefault = reportAxis.ReportCONCENTRICITY;
                             break;
-                        case ExpressionType.CYLINDRICITY:
+                        case ExpressionType.Cylindricity:
                             axis.setDefault = reportAxis.ReportCylindricity;
                             break;
-                        case ExpressionType.RUNOUT_CENTERLINE:
+                        case ExpressionType.RunoutCenterline:
                             axis.setDefault = reportAxis.ReportRunoutCenterline;
                             break;
                     }
@@ -230,74 +230,74 @@ namespace NCLiteCore.ReportAxesManager
             // For the 3D trajectory only Z is on by default, while the 5D trajectory shows all
             // three coordinates.
             ReportAxisObject tmpObj = new ReportAxisObject(CommandType.TRAJOP3D);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, false);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, false);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, true);
+            tmpObj.AddAxis(ExpressionType.X, false);
+            tmpObj.AddAxis(ExpressionType.Y, false);
+            tmpObj.AddAxis(ExpressionType.Z, true);
             _objList.Add(tmpObj);
 
             tmpObj = new ReportAxisObject(CommandType.TRAJOP5D);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, true);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, true);
             _objList.Add(tmpObj);
             //---各元素預報告項目定義---
             //點
             tmpObj = new ReportAxisObject(CommandType.GEOPOINT);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
-            tmpObj.AddAxis(ExpressionType.DIAMETER, true);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
+            tmpObj.AddAxis(ExpressionType.D, true);
             tmpObj.AddAxis(ExpressionType.POSITION, true);
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
             //線
             tmpObj = new ReportAxisObject(CommandType.GEOLINE);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
-            tmpObj.AddAxis(ExpressionType.DIAMETER, true);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
+            tmpObj.AddAxis(ExpressionType.D, true);
             tmpObj.AddAxis(ExpressionType.POSITION, true);
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
             //圓柱
             tmpObj = new ReportAxisObject(CommandType.GEOCYLINDER);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
-            tmpObj.AddAxis(ExpressionType.DIAMETER, true);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
+            tmpObj.AddAxis(ExpressionType.D, true);
             tmpObj.AddAxis(ExpressionType.POSITION, true);
-            tmpObj.AddAxis(ExpressionType.RUNOUT_CENTERLINE, true);
+            tmpObj.AddAxis(ExpressionType.RunoutCenterline, true);
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
             //槽
             tmpObj = new ReportAxisObject(CommandType.GEOGROOVE);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
             tmpObj.AddAxis(ExpressionType.WIDTH, true);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             _objList.Add(tmpObj);
             //切槽
             tmpObj = new ReportAxisObject(CommandType.GEOSLOT);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
             tmpObj.AddAxis(ExpressionType.WIDTH, true);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             _objList.Add(tmpObj);
             //弧
             tmpObj = new ReportAxisObject(CommandType.GEOARC);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
             tmpObj.AddAxis(ExpressionType.ARCANGLE, true);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             _objList.Add(tmpObj);
             //橢圓
             tmpObj = new ReportAxisObject(CommandType.GEOELLIPSE);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
             tmpObj.AddAxis(ExpressionType.ARCANGLE, true);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             _objList.Add(tmpObj);
@@ -305,9 +305,9 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj = new ReportAxisObject(CommandType.GEOPLANE);
             // For the plane, X and Y start off and Z starts on, which is the opposite of most
             // features, where Z starts off.
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, false);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, false);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, true);
+            tmpObj.AddAxis(ExpressionType.X, false);
+            tmpObj.AddAxis(ExpressionType.Y, false);
+            tmpObj.AddAxis(ExpressionType.Z, true);
             tmpObj.AddAxis(ExpressionType.ANGLETOX, true);
             tmpObj.AddAxis(ExpressionType.ANGLETOY, true);
             tmpObj.AddAxis(ExpressionType.ANGLETOZ, true);
@@ -315,18 +315,18 @@ namespace NCLiteCore.ReportAxesManager
             _objList.Add(tmpObj);
             //方孔
             tmpObj = new ReportAxisObject(CommandType.GEOHOLE);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
             //圓
             tmpObj = new ReportAxisObject(CommandType.GEOCIRCLE);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
-            tmpObj.AddAxis(ExpressionType.DIAMETER, true);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
+            tmpObj.AddAxis(ExpressionType.D, true);
             tmpObj.AddAxis(ExpressionType.ANGLETOX, true);
             tmpObj.AddAxis(ExpressionType.ANGLETOY, true);
             tmpObj.AddAxis(ExpressionType.ANGLETOZ, true);
@@ -334,10 +334,10 @@ namespace NCLiteCore.ReportAxesManager
             _objList.Add(tmpObj);
 
             tmpObj = new ReportAxisObject(CommandType.GEOCONE);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
-            tmpObj.AddAxis(ExpressionType.DIAMETER, true);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
+            tmpObj.AddAxis(ExpressionType.D, true);
             tmpObj.AddAxis(ExpressionType.ANGLETOX, true);
             tmpObj.AddAxis(ExpressionType.ANGLETOY, true);
             tmpObj.AddAxis(ExpressionType.ANGLETOZ, true);
@@ -345,29 +345,29 @@ namespace NCLiteCore.ReportAxesManager
             _objList.Add(tmpObj);
             //方柱
             tmpObj = new ReportAxisObject(CommandType.GEOCUBE);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             tmpObj.AddAxis(ExpressionType.ALIGN, true);
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
 
             tmpObj = new ReportAxisObject(CommandType.GEORECTANGLE);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             tmpObj.AddAxis(ExpressionType.ALIGN, true);
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
             //球
             tmpObj = new ReportAxisObject(CommandType.GEOSPHERE);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
             // The sphere is the only geometric feature here whose Z coordinate starts on.
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, true);
-            tmpObj.AddAxis(ExpressionType.DIAMETER, true);
+            tmpObj.AddAxis(ExpressionType.Z, true);
+            tmpObj.AddAxis(ExpressionType.D, true);
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
 
@@ -385,41 +385,41 @@ namespace NCLiteCore.ReportAxesManager
             _objList.Add(tmpObj);
 
             tmpObj = new ReportAxisObject(CommandType.GEOPARABOLA);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
             _objList.Add(tmpObj);
 
             tmpObj = new ReportAxisObject(CommandType.GEOHYPERBOLA);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
             _objList.Add(tmpObj);
 
             tmpObj = new ReportAxisObject(CommandType.GEOPLANE3D);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
             tmpObj.AddAxis(ExpressionType.ANGLETOZ, true);
             tmpObj.AddAxis(ExpressionType.ANGLETOX, true);
             _objList.Add(tmpObj);
 
             tmpObj = new ReportAxisObject(CommandType.GEOSPHERE3D);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
-            tmpObj.AddAxis(ExpressionType.DIAMETER, true);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
+            tmpObj.AddAxis(ExpressionType.D, true);
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
 
             tmpObj = new ReportAxisObject(CommandType.GEOCYLINDER3D);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_X, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Y, true);
-            tmpObj.AddAxis(ExpressionType.COORDINATE_Z, false);
-            tmpObj.AddAxis(ExpressionType.DIAMETER, true);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
+            tmpObj.AddAxis(ExpressionType.D, true);
             tmpObj.AddAxis(ExpressionType.ANGLETOZ, true);
             tmpObj.AddAxis(ExpressionType.ANGLETOX, true);
-            tmpObj.AddAxis(ExpressionType.CYLINDRICITY, true);
+            tmpObj.AddAxis(ExpressionType.Cylindricity, true);
             _objList.Add(tmpObj);
             //距離
             tmpObj = new ReportAxisObject(CommandType.GEODIST);
@@ -433,16 +433,16 @@ namespace NCLiteCore.ReportAxesManager
             //平行度
             tmpObj = new ReportAxisObject(CommandType.GEOPARALLELISM);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
-            tmpObj.AddAxis(ExpressionType.PARALLELISM, true);
+            tmpObj.AddAxis(ExpressionType.Parallelism, true);
             _objList.Add(tmpObj);
             //垂直度
             tmpObj = new ReportAxisObject(CommandType.GEOPERPENDICULARITY);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
-            tmpObj.AddAxis(ExpressionType.PERPENDICULARITY, true);
+            tmpObj.AddAxis(ExpressionType.Perpendicularity, true);
             _objList.Add(tmpObj);
             //同心度
             tmpObj = new ReportAxisObject(CommandType.GEOCONCENTRICITY);
-            tmpObj.AddAxis(ExpressionType.CONCENTRICITY, true);
+            tmpObj.AddAxis(ExpressionType.Concentricity, true);
             _objList.Add(tmpObj);
             #endregion 公差
         }

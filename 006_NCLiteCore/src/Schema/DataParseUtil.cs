@@ -166,10 +166,10 @@ namespace NCLiteCore.Schema
                 case CalType.SPHERE:
                     ctype = CalibrationType.SPHERE;
                     break;
-                case CalType.TABLE:
+                case CalType.RotaryTable:
                     ctype = CalibrationType.RotaryTable;
                     break;
-                case CalType.WRIST:
+                case CalType.WristHead:
                     ctype = CalibrationType.WristHead;
                     break;
             }
@@ -195,10 +195,10 @@ namespace NCLiteCore.Schema
                     ctype = CalType.SPHERE;
                     break;
                 case CalibrationType.RotaryTable:
-                    ctype = CalType.TABLE;
+                    ctype = CalType.RotaryTable;
                     break;
                 case CalibrationType.WristHead:
-                    ctype = CalType.WRIST;
+                    ctype = CalType.WristHead;
                     break;
             }
 

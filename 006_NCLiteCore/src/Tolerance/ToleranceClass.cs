@@ -319,7 +319,7 @@ namespace NCLiteCore.Tolerance
             bool bAddDProbeDimension = false;
             bool bPositionDimension=false;
 
-            if (featType == CommandType.Arc || featType == CommandType.Circle || featType == CommandType.Zline)
+            if (featType == CommandType.Arc || featType == CommandType.PCD_Circle || featType == CommandType.Zline)
             {
                 bAddElementOne = true;
                 bAddElementTwo = true;
@@ -329,7 +329,7 @@ namespace NCLiteCore.Tolerance
                 bAddElementOne = true;
                 bAddElementTwo = true;
             }
-            else if (featType == CommandType.Pattern || featType == CommandType.Point)
+            else if (featType == CommandType.Pattern || featType == CommandType.PCD_Point)
             {
                 bPositionDimension = true;
                 bAddDProbeDimension = true;
@@ -396,7 +396,7 @@ namespace NCLiteCore.Tolerance
 
             if (bAddElementTwo == true)
             {
-                Dimension dimD = new Dimension(0.0, 0.0, 0.0, 0.0, DimensionAxes.D);
+                Dimension dimD = new Dimension(0.0, 0.0, 0.0, 0.0, DimensionAxes.Diam);
                 m_dimensionList.Add(dimD);
             }
 

@@ -11,7 +11,15 @@ namespace Utilities.EventArgs
         None,
         UpdateInput,
         ManualTrigger,
-        UpdateValidAxes
+        UpdateValidAxes,
+        // Spellings the core uses for this enumeration.
+        Blink,
+        CA_COMPUTE_SIMPLE,
+        COMMAND_FINISH_COMPUTING,
+        CommandCompleted,
+        SETFRAMEROTATIONPOINT,
+        TriggerUI,
+        UpdateStartPosition,
     }
 }
 

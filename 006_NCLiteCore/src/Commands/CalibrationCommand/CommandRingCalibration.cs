@@ -36,7 +36,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             m_actual = new FeatureRing();
             m_commandType = ctype;
             m_numPointsInBuffer = 0;
-            m_IDOD = DiameterType.INSIDE;
+            m_IDOD = DiameterType.ID;
 
             m_currentLearnPoint = 0;
             m_totalLearnPoints = 0;
@@ -88,15 +88,15 @@ namespace NCLiteCore.Commands.CalibrationCommand
         {
             // Checks run in the order prehit, feed rate, clearance plane, and only the first
             // failure is returned.
-            CommandTestFailure ctf = CommandTestFailure.NONE;
+            CommandTestFailure ctf = CommandTestFailure.OK;
 
             ctf = TestPrehit();
-            if (ctf != CommandTestFailure.NONE)
+            if (ctf != CommandTestFailure.OK)
             {
                 return ctf;
             }
             ctf = TestFeedRate();
-            if (ctf != CommandTestFailure.NONE)
+            if (ctf != CommandTestFailure.OK)
             {
                 return ctf;
             }
@@ -124,7 +124,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             }
 
             m_learningStep = step;
-            m_status = CommandStatus.LEARNING;
+            m_status = CommandStatus.Learning;
             // m_numPointsToMeasure is 5 while learning; BuildExecutionQueue later sets 37, the
             // count Compute requires for the final fit.
             m_numPointsToMeasure = 5;
@@ -154,7 +154,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 // point 0 of the buffer.
                 case 100:
                     opIndex2 = CreateReadCounterRequest(true);
-                    ExecuteQueue(opIndex2, opIndex2, CommandStatus.LEARNING, true);
+                    ExecuteQueue(opIndex2, opIndex2, CommandStatus.Learning, true);
                     break;
 
 
@@ -177,7 +177,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     NCMath.delta(m_learnCenter, endOffset, vector, ref send);
                     opIndex = CreateProbeRotationRequest(0);
                     opIndex2 = CreatePrehitMeasureRequest(sstart, send, true);
-                    ExecuteQueue(opIndex, opIndex2, CommandStatus.LEARNING, true);
+                    ExecuteQueue(opIndex, opIndex2, CommandStatus.Learning, true);
                     break;
 
 
@@ -191,7 +191,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     NCMath.delta(m_learnCenter, endOffset, vector, ref send);
                     opIndex = CreateProbeRotationRequest(180);
                     opIndex2 = CreatePrehitMeasureRequest(sstart, send, true);
-                    ExecuteQueue(opIndex, opIndex2, CommandStatus.LEARNING, false);
+                    ExecuteQueue(opIndex, opIndex2, CommandStatus.Learning, false);
                     break;
 
 
@@ -213,7 +213,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     NCMath.delta(m_learnCenter, endOffset, vector, ref send);
                     CreateProbeRotationRequest(90);
                     opIndex2 = CreatePrehitMeasureRequest(sstart, send, true);
-                    ExecuteQueue(opIndex, opIndex2, CommandStatus.LEARNING, true);
+                    ExecuteQueue(opIndex, opIndex2, CommandStatus.Learning, true);
                     break;
 
 
@@ -225,7 +225,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     NCMath.delta(m_learnCenter, endOffset, vector, ref send);
                     opIndex = CreateProbeRotationRequest(270);
                     opIndex2 = CreatePrehitMeasureRequest(sstart, send, true);
-                    ExecuteQueue(opIndex, opIndex2, CommandStatus.LEARNING, false);
+                    ExecuteQueue(opIndex, opIndex2, CommandStatus.Learning, false);
                     break;
 
 
@@ -246,7 +246,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     NCMath.delta(m_learnCenter, endOffset, vector, ref send);
                     CreateProbeRotationRequest(180);
                     opIndex2 = CreatePrehitMeasureRequest(sstart, send, true);
-                    ExecuteQueue(opIndex, opIndex2, CommandStatus.LEARNING, false);
+                    ExecuteQueue(opIndex, opIndex2, CommandStatus.Learning, false);
                     break;
 
 
@@ -258,7 +258,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     NCMath.delta(m_learnCenter, endOffset, vector, ref send);
                     opIndex = CreateProbeRotationRequest(0);
                     opIndex2 = CreatePrehitMeasureRequest(sstart, send, true);
-                    ExecuteQueue(opIndex, opIndex2, CommandStatus.LEARNING, false);
+                    ExecuteQueue(opIndex, opIndex2, CommandStatus.Learning, false);
                     break;
 
 
@@ -267,7 +267,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     // the centre from the buffer.
                     opIndex = CreateMoveRequest(m_learnCenter);
                     opIndex2 = CreateSuspendRequest();
-                    ExecuteQueue(opIndex, opIndex2, CommandStatus.LEARNING, false);
+                    ExecuteQueue(opIndex, opIndex2, CommandStatus.Learning, false);
                     break;
 
 
@@ -275,7 +275,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     // The validate path uses the same counter read and centring as steps 100–104,
                     // but without probe rotations and with only one pass per axis.
                     opIndex2 = CreateReadCounterRequest(true);
-                    ExecuteQueue(opIndex2, opIndex2, CommandStatus.LEARNING, true);
+                    ExecuteQueue(opIndex2, opIndex2, CommandStatus.Learning, true);
                     break;
 
 
@@ -292,7 +292,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     NCMath.delta(m_learnCenter, startOffset, vector, ref sstart);
                     NCMath.delta(m_learnCenter, endOffset, vector, ref send);
                     opIndex2 = CreatePrehitMeasureRequest(sstart, send, true);
-                    ExecuteQueue(opIndex2, opIndex2, CommandStatus.LEARNING, true);
+                    ExecuteQueue(opIndex2, opIndex2, CommandStatus.Learning, true);
                     break;
 
 
@@ -303,7 +303,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     NCMath.delta(m_learnCenter, startOffset, vector, ref sstart);
                     NCMath.delta(m_learnCenter, endOffset, vector, ref send);
                     opIndex2 = CreatePrehitMeasureRequest(sstart, send, true);
-                    ExecuteQueue(opIndex2, opIndex2, CommandStatus.LEARNING, false);
+                    ExecuteQueue(opIndex2, opIndex2, CommandStatus.Learning, false);
                     break;
 
 
@@ -319,7 +319,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     NCMath.delta(m_learnCenter, startOffset, vector, ref sstart);
                     NCMath.delta(m_learnCenter, endOffset, vector, ref send);
                     opIndex2 = CreatePrehitMeasureRequest(sstart, send, true);
-                    ExecuteQueue(opIndex, opIndex2, CommandStatus.LEARNING, true);
+                    ExecuteQueue(opIndex, opIndex2, CommandStatus.Learning, true);
                     break;
 
 
@@ -330,7 +330,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     NCMath.delta(m_learnCenter, startOffset, vector, ref sstart);
                     NCMath.delta(m_learnCenter, endOffset, vector, ref send);
                     opIndex2 = CreatePrehitMeasureRequest(sstart, send, true);
-                    ExecuteQueue(opIndex2, opIndex2, CommandStatus.LEARNING, false);
+                    ExecuteQueue(opIndex2, opIndex2, CommandStatus.Learning, false);
                     break;
 
 
@@ -341,7 +341,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     // Step 160 only queues the move to the fully centred point and adds no hit,
                     // which is why Compute exempts this step from the empty-buffer check.
                     opIndex2 = CreateMoveRequest(m_learnCenter);
-                    ExecuteQueue(opIndex2, opIndex2, CommandStatus.LEARNING, false);
+                    ExecuteQueue(opIndex2, opIndex2, CommandStatus.Learning, false);
                     break;
 
 
@@ -440,11 +440,11 @@ namespace NCLiteCore.Commands.CalibrationCommand
                         // centre; a failed fit marks it FAILED and stops the sequence.
                         if (ComputeCenter())
                         {
-                            m_status = CommandStatus.PENDING;
+                            m_status = CommandStatus.Pending;
                         }
                         else
                         {
-                            m_status = CommandStatus.FAILED;
+                            m_status = CommandStatus.Failure;
                             return false;
                         }
 
@@ -516,7 +516,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             if (!ok)
             {
-                m_status = CommandStatus.FAILED;
+                m_status = CommandStatus.Failure;
                 return ok;
             }
 
@@ -535,7 +535,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 MachineToPart(false, normVector, ref normVector);
                 laser.ComputeRingCalibration(m_actual.Position, m_actual.Radius, normVector, ref m_pointBuffer);
             }
-            m_status = CommandStatus.PENDING;
+            m_status = CommandStatus.Pending;
             return ok;
         }
 
@@ -556,8 +556,8 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // the not-aligned error.
             if (d > 6)
             {
-                AddError(ErrorLevel.ERROR, FailureReason.MACHINE_NOT_ALIGNED_FOR_CALIBRATION);
-                m_status = CommandStatus.FAILED;
+                AddError(ErrorLevel.Error, FailureReason.MACHINE_NOT_ALIGNED_FOR_CALIBRATION);
+                m_status = CommandStatus.Failure;
                 return false;
             }
             return result;
@@ -577,14 +577,14 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // -25 mm is almost 1 inch.
             if (d < -25)
             {
-                AddError(ErrorLevel.ERROR, FailureReason.MACHINE_TOO_CLOSE_FOR_CALIBRATION);
-                m_status = CommandStatus.FAILED;
+                AddError(ErrorLevel.Error, FailureReason.MACHINE_TOO_CLOSE_FOR_CALIBRATION);
+                m_status = CommandStatus.Failure;
                 return false;
             }
             if (d > 25)
             {
-                AddError(ErrorLevel.ERROR, FailureReason.MACHINE_TOO_FAR_FOR_CALIBRATION);
-                m_status = CommandStatus.FAILED;
+                AddError(ErrorLevel.Error, FailureReason.MACHINE_TOO_FAR_FOR_CALIBRATION);
+                m_status = CommandStatus.Failure;
                 return false;
             }
             return result;
@@ -601,7 +601,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             m_numPointsToMeasure = 37;
             if (m_numPointsToMeasure < 4)
             {
-                AddError(ErrorLevel.ERROR, FailureReason.NUM_POINTS_LESS_THAN_4);
+                AddError(ErrorLevel.Error, FailureReason.NUM_POINTS_LESS_THAN_4);
                 return false;
             }
 
@@ -698,7 +698,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             if (NCMath.FitCircle(out xc, out yc, out xw, out yw) != 0)
             {
-                AddError(ErrorLevel.ERROR, FailureReason.CIRCLE_FIT_FAILED);
+                AddError(ErrorLevel.Error, FailureReason.CIRCLE_FIT_FAILED);
                 return false;
             }
 
@@ -735,7 +735,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             if (NCMath.FitCircle(out xc, out yc, out xw, out yw) != 0)
             {
 
-                AddError(ErrorLevel.ERROR, FailureReason.CIRCLE_FIT_FAILED);
+                AddError(ErrorLevel.Error, FailureReason.CIRCLE_FIT_FAILED);
                 return false;
             }
 

@@ -71,7 +71,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
         /// </summary>
         private int m_numPositions = 4;
         private int m_numPointsPerSphere = 5;
-        private MachineAxesEnum m_axisID = MachineAxesEnum.NotDefine;
+        private MachineAxesEnum m_axisID = MachineAxesEnum.NONE;
         public CommandRotTableCalibration(ref ExecuteManagerClass executeManager, int commandID,
                                             CommandType ctype, TipObject tip)
             : base(ref executeManager, commandID, tip)
@@ -82,7 +82,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             m_actual = new FeatureRing();
             m_commandType = ctype;
             m_numPointsInBuffer = 0;
-            m_IDOD = DiameterType.OuterDiameter;
+            m_IDOD = DiameterType.OD;
             m_currentLearnPoint = 0;
             m_totalLearnPoints = 0;
 
@@ -128,11 +128,11 @@ namespace NCLiteCore.Commands.CalibrationCommand
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
             if (stage == CommandTestStage.RSpace)
-                return CommandTestFailure.NONE;
+                return CommandTestFailure.OK;
 
             CommandTestFailure result = TestPrehit();
 
-            if (result != CommandTestFailure.NONE)
+            if (result != CommandTestFailure.OK)
                 return result;
 
             result = TestClearancePlane(stage);
@@ -175,11 +175,11 @@ namespace NCLiteCore.Commands.CalibrationCommand
             success = ComputeGeometry(learning);
             if (!success)
             {
-                m_status = CommandStatus.ComputeFailure;
+                m_status = CommandStatus.Failure;
             }
             else
             {
-                m_status = CommandStatus.Success;
+                m_status = CommandStatus.Done;
             }
             // The buffer is cleared after success and failure alike, so the next run starts from
             // empty.
@@ -204,7 +204,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             AxisDef[] axesColl = mm.Axes;
             double[] pivotCoord = new double[3];
             MachineAxesEnum machDomin = mm.MachineDominantAxis;
-            if (machDomin != MachineAxesEnum.NotDefine)
+            if (machDomin != MachineAxesEnum.NONE)
             {
                 foreach (AxisDef axis in axesColl)
                 {
@@ -217,7 +217,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                             // Used as an index into three-element arrays, so it must fall in 0 to
                             // 2.
                             int dim = (int)kAxisID - 6;
-                            int dirCoeff = axis.RotateDirection == RotaryDirection.RotateCW ? 1 : -1;
+                            int dirCoeff = axis.RotateDirection == RotaryDirection.ClockWise ? 1 : -1;
                             NCMath.RotatePoint2D(dim, pivotCoord, sphereCenter, dirCoeff * this.SphereToolTableAngle[dim], ref sphereCenter);
                             NCMath.RotatePoint2D(dim, pivotCoord, stemVector, dirCoeff * this.SphereToolTableAngle[dim], ref stemVector);
                             
@@ -235,7 +235,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                         MachineAxesEnum kAxisID = axis.MaptoNCGAxisID;
                         axis.PivotXYZ.CopyTo(pivotCoord, 0);
                         int dim = (int)kAxisID - 6;
-                        int dirCoeff = axis.RotateDirection == RotaryDirection.RotateCW ? 1 : -1;
+                        int dirCoeff = axis.RotateDirection == RotaryDirection.ClockWise ? 1 : -1;
                         NCMath.RotatePoint2D(dim, pivotCoord, sphereCenter, dirCoeff * this.SphereToolTableAngle[dim], ref sphereCenter);
                         NCMath.RotatePoint2D(dim, pivotCoord, stemVector, dirCoeff * this.SphereToolTableAngle[dim], ref stemVector);
                     }
@@ -307,7 +307,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                         double dReq = axis.MaptoNCGAxisID != machDomin ? this.SphereToolTableAngle[dim] : 0.0;
                         prevMoveIndex = CreateMoveRotaryTableRequest(kAxisID, dReq);
                         axis.PivotXYZ.CopyTo(pivotCoord, 0);
-                        int dirCoeff = axis.RotateDirection == RotaryDirection.RotateCW ? -1 : 1;
+                        int dirCoeff = axis.RotateDirection == RotaryDirection.ClockWise ? -1 : 1;
                         NCMath.RotatePoint2D(dim, pivotCoord, sphereCenter, dirCoeff * dReq, ref sphereCenter);
                         NCMath.RotatePoint2D(dim, pivotCoord, stemVector, dirCoeff * dReq, ref stemVector);
                     }
@@ -512,7 +512,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             double[] sphereCenter = new double[3];
             SphereToolCenter.CopyTo(sphereCenter, 0);
             int dirCoeff = m_tip.TipDirection[m_third] < 0.0 ? 1 : -1;
-            if(AxisID == MachineAxesEnum.definedAxis_C)
+            if(AxisID == MachineAxesEnum.C)
             {
                 // For the C axis the artifact centre height stays fixed while the table turns, so
                 // only the sphere radius, tip radius and prehit are added on the tip side.
@@ -564,14 +564,14 @@ namespace NCLiteCore.Commands.CalibrationCommand
         {
             switch (axisID)
             {
-                case MachineAxesEnum.definedAxis_A:
-                    m_face = MeasurementFace.I_PLUS;
+                case MachineAxesEnum.A:
+                    m_face = MeasurementFace.XPlus;
                     break;
-                case MachineAxesEnum.definedAxis_B:
-                    m_face = MeasurementFace.J_PLUS;
+                case MachineAxesEnum.B:
+                    m_face = MeasurementFace.YPlus;
                     break;
-                case MachineAxesEnum.definedAxis_C:
-                    m_face = MeasurementFace.K_PLUS;
+                case MachineAxesEnum.C:
+                    m_face = MeasurementFace.ZPlus;
                     break;
                 default:
                     break;
@@ -614,7 +614,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // Unit vector along the calibrated axis, negated for minus faces; a fitted normal
             // (0,0,-1) on a C axis with a plus face has dot -1 and is flipped to (0,0,1).
             assmDefVect[axisID] = 1d;
-            if (m_face == MeasurementFace.I_MINUS || m_face == MeasurementFace.J_MINUS || m_face == MeasurementFace.K_MINUS)
+            if (m_face == MeasurementFace.XMinus || m_face == MeasurementFace.YMinus || m_face == MeasurementFace.ZMinus)
             {
                 assmDefVect[axisID] = -1d;
             }
@@ -624,7 +624,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             if (NCMath.FitPlane(ref bestFitP, ref m_planeNormal, out rms) != 0)
             {
-                AddError(ErrorLevel.Severe, FailureReason.CircleFitFailed);
+                AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
                 return false;
             }
             Console.WriteLine("Plane Fit IJK " + m_planeNormal[0] + " " + m_planeNormal[1] + " " + m_planeNormal[2]);
@@ -682,7 +682,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
                 if (NCMath.FitCircleR(out circleLX, out circleLY, ref circleLR, out rms) != 0)
                 {
-                    AddError(ErrorLevel.Severe, FailureReason.CircleFitFailed);
+                    AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
                     return false;
                 }
             }
@@ -690,7 +690,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             {
                 if (NCMath.FitCircle(out circleLX, out circleLY, out circleLR, out rms) != 0)
                 {
-                    AddError(ErrorLevel.Severe, FailureReason.CircleFitFailed);
+                    AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
                     return false;
                 }
             }
@@ -711,7 +711,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // intersection point.
             if (mm.NumTables == 2)
             {
-                MachineAxesEnum otherAxisID = MachineAxesEnum.NotDefine;
+                MachineAxesEnum otherAxisID = MachineAxesEnum.NONE;
                 if (mm.GetOtherTableAxis(AxisID, ref otherAxisID))
                 {
                     double[] otherPivot = new double[3];
@@ -774,7 +774,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 m_pointBuffer.TransferBuffer3D(false, m_numPointsPerSphere * i, m_numPointsPerSphere);
                 if (NCMath.FitSphere(ref bestFitP, out radius, out rms) != 0)
                 {
-                    AddError(ErrorLevel.Severe, FailureReason.CircleFitFailed);
+                    AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
                     return false;
                 }
                 int k;
@@ -796,7 +796,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 m_pointBuffer.TransferBuffer3D(true, m_numPointsPerSphere * i, m_numPointsPerSphere);
                 if (NCMath.FitSphere(ref bestFitP, out radius, out rms) != 0)
                 {
-                    AddError(ErrorLevel.Severe, FailureReason.CircleFitFailed);
+                    AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
                     return false;
                 }
 

@@ -320,7 +320,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                         // is queued.
                         if (NCMath.FitSphere(ref center, out radius, out formError) != 0)
                         {
-                            AddError(ErrorLevel.Error, FailureReason.MATHERROR);
+                            AddError(ErrorLevel.Error, FailureReason.MathError);
                             return false;
                         }
 
@@ -346,7 +346,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             {
                 // A waiting run whose buffer holds fewer or more points than expected returns
                 // false without changing status.
-                if (m_status == CommandStatus.STATUS_WAITING)
+                if (m_status == CommandStatus.Pending)
                 {
                     if (m_numPointsInBuffer != m_numPointsToMeasure)
                     {
@@ -361,13 +361,13 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
                         if (!result1)
                         {
-                            m_status = CommandStatus.STATUS_FAIL;
+                            m_status = CommandStatus.Failure;
                             return result1;
                         }
                         else
                         {
                             m_nominal.Position = m_actual.Position;
-                            m_status = CommandStatus.STATUS_COMPLETE;
+                            m_status = CommandStatus.Done;
                             return result1;
                         }
                     }
@@ -379,7 +379,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
                 if (!result)
                 {
-                    m_status = CommandStatus.STATUS_FAIL;
+                    m_status = CommandStatus.Failure;
                     return result;
                 }
 
@@ -401,7 +401,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     tip.ComputeCalibration(m_actual.Position, m_actual.Radius, ref m_pointBuffer);
                 }
 
-                m_status = CommandStatus.STATUS_COMPLETE;
+                m_status = CommandStatus.Done;
 
                 return result;
             }
@@ -498,7 +498,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             if (findingCenter)
             {
-                ExecuteQueue(tag_start, tag_end, CommandStatus.STATUS_WAITING);
+                ExecuteQueue(tag_start, tag_end, CommandStatus.Pending);
             }
             else
             {
@@ -562,7 +562,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             m_clearancePlane.GetClearanceMovePoint(moveNorm, ref moveNorm);
             int tag_end_saved = CreateMoveRequest(moveNorm, "", "");
 
-            m_status = CommandStatus.STATUS_WAITING;
+            m_status = CommandStatus.Pending;
 
             if (suspendAfter)
             {
@@ -570,8 +570,8 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             }
 
-            m_status = CommandStatus.STATUS_WAITING;
-            ExecuteQueue(tag_start_saved, tag_end_saved, CommandStatus.STATUS_WAITING);
+            m_status = CommandStatus.Pending;
+            ExecuteQueue(tag_start_saved, tag_end_saved, CommandStatus.Pending);
 
             return true;
         }
@@ -744,9 +744,9 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 tag_end = CreateSuspendRequest();
             }
 
-            m_status = CommandStatus.STATUS_WAITING;
+            m_status = CommandStatus.Pending;
 
-            ExecuteQueue(tag_start, tag_end, CommandStatus.STATUS_WAITING);
+            ExecuteQueue(tag_start, tag_end, CommandStatus.Pending);
 
             return true;
         }
@@ -813,7 +813,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             if (NCMath.FitCircle(out centerMajor, out centerMinor, out radius, out radius_fiterror) != 0)
             {
-                AddError(ErrorLevel.Error, FailureReason.MATHERROR);
+                AddError(ErrorLevel.Error, FailureReason.MathError);
                 return false;
             }
 
@@ -839,7 +839,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             intTagEnd = CreateMoveRequest(clearancePoint, "", "");
             intTagStartReverse = CreateSuspendRequest();
 
-            ExecuteQueue(intTagEnd, intTagStartReverse, CommandStatus.STATUS_WAITING);
+            ExecuteQueue(intTagEnd, intTagStartReverse, CommandStatus.Pending);
 
             return true;
         }
@@ -867,7 +867,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
 			if (NCMath.FitSphere(ref center,  out radius,  out radius_fiterror) != 0)
 			{
-				AddError(ErrorLevel.Error, FailureReason.MATHERROR);
+				AddError(ErrorLevel.Error, FailureReason.MathError);
 
 				return false;
 			}
@@ -927,7 +927,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     double radius_fiterrorFiltered;
                     if (NCMath.FitSphere(ref center, out radius, out radius_fiterrorFiltered) != 0)
                     {
-                        AddError(ErrorLevel.Error, FailureReason.MATHERROR);
+                        AddError(ErrorLevel.Error, FailureReason.MathError);
 
                         return false;
                     }

@@ -121,7 +121,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // Prehit is tested first; a prehit failure is returned without running the clearance
             // plane test.
             CommandTestFailure result = TestPrehit();
-            if (result != CommandTestFailure.None)
+            if (result != CommandTestFailure.OK)
                 return result;            // if prehit failure, then no need to test further
 
             result = TestClearancePlane(stage);
@@ -191,11 +191,11 @@ namespace NCLiteCore.Commands.CalibrationCommand
             bool ret = ComputeGeometry(learning);               // compute geometry
             if (!ret) // compute failed
             {
-                m_status = CommandStatus.ComputeFailed;
+                m_status = CommandStatus.Failure;
             }
             else // compute succeeds
             {
-                m_status = CommandStatus.ResultPassed;
+                m_status = CommandStatus.Done;
             }
 
             // The buffer is emptied whether the compute passed or failed, so a failed result needs
@@ -305,10 +305,10 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 int index = 0;
                 // An existing wrist tip for this angle is reused from probeObject; otherwise a new
                 // tip is created for the angle.
-                TipObject currentTip = probeObject.GetTip(wrapangle, CalType.Wrist, ref index);
+                TipObject currentTip = probeObject.GetTip(wrapangle, CalType.WristHead, ref index);
                 if (currentTip == null)
                     currentTip = new TipObject(probeObject, wrapangle, false);
-                currentTip.TipCalType = CalType.Wrist;          // Fix  #597
+                currentTip.TipCalType = CalType.WristHead;          // Fix  #597
                 currentTip.NumberOfMeasuredPoints = NumPointsPerSphere;
                 m_calData[ii].NumberOfMeasuredPoints = NumPointsPerSphere;
                 //find new probe location
@@ -345,7 +345,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
                 // The wrist rotates only after the retract, so the arm swings at clearance height;
                 // the first queued request is kept as the queue's start.
-                tempRequest = CreateMoveWristRequest(m_axisID, wrapangle, MachineAxesEnum.Nothing, 0);
+                tempRequest = CreateMoveWristRequest(m_axisID, wrapangle, MachineAxesEnum.NONE, 0);
                 if (firstRequest < 0) // set first request
                 {
                     firstRequest = tempRequest;
@@ -492,7 +492,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             int ret = NCMath.FitPlane(ref m_circleCenter, ref m_planeNormal, out resErr);
             if (ret != 0)
             {
-                AddError(ErrorLevel.Advisory, FailureReason.WristCalibrationFit);
+                AddError(ErrorLevel.Warning, FailureReason.WristCalibrationFit);
                 return false;
             }
             // The plane normal is flipped to point along the positive wrist axis, so the axial
@@ -530,7 +530,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             ret = NCMath.FitCircle(out clx, out cly, out clr, out resErr);
             if (ret != 0)
             {
-                AddError(ErrorLevel.Advisory, FailureReason.WristCalibrationFit);
+                AddError(ErrorLevel.Warning, FailureReason.WristCalibrationFit);
                 return false;
             }
 
@@ -597,7 +597,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 m_pointBuffer.TransferBuffer3D(false, offsetIndex, numPoints); //sphere that has the tip angle
                 if (NCMath.FitSphere(ref center, out radius, out resErr) != 0)
                 {
-                    AddError(ErrorLevel.Advisory, FailureReason.WristCalibrationFit);
+                    AddError(ErrorLevel.Warning, FailureReason.WristCalibrationFit);
                     return false;
                 }
 
@@ -623,7 +623,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 m_pointBuffer.TransferBuffer3D(true, offsetIndex, numPoints);   //redo with compenseted points
                 if (NCMath.FitSphere(ref center, out radius, out resErr) != 0)
                 {
-                    AddError(ErrorLevel.Advisory, FailureReason.WristCalibrationFit);
+                    AddError(ErrorLevel.Warning, FailureReason.WristCalibrationFit);
                     return false;
                 }
                 tipData.formError = resErr;
@@ -846,7 +846,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
         /// Wrist rotation axis, filled in the constructor and used as the key in the calibration
         /// file.
         /// </summary>
-        MachineAxesEnum m_axisID = MachineAxesEnum.Nothing;
+        MachineAxesEnum m_axisID = MachineAxesEnum.NONE;
         #endregion
         #region SphereTool
 
@@ -1015,7 +1015,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     m_calData = new TipCalData[tips.Count];
                     for (int i = 0; i < tips.Count; i++)
                     {
-                        if (tips[i].TipCalType == CalType.Wrist)
+                        if (tips[i].TipCalType == CalType.WristHead)
                         {
                             m_calData[i] = new TipCalData();
                             m_calData[i].TipAngle = tips[i].AngleLocation;
@@ -1081,7 +1081,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             tip.Radial_Error = data.radialError;
             tip.RotaryABC = m_RotaryABC;
             tip.Tangential_Error = data.tangentialError;
-            tip.TipCalType = CalType.Wrist;
+            tip.TipCalType = CalType.WristHead;
             tip.UsedWorkoffset = m_workOffset.gName;
             tip.NumberOfMeasuredPoints = NumPointsPerSphere;
         }

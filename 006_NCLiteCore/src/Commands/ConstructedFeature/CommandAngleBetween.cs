@@ -43,7 +43,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             : base(commandID, tip)
         {
 
-            m_commandType = CommandType.ANGLE_BETWEEN;
+            m_commandType = CommandType.PCD_Dimension_Angle;
             m_insertPoint = new double[ConstantDef.CARTESIAN_DIMENSION];
         }
 
@@ -184,7 +184,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                     m_ActualangleBetween = NCMath.AngleBetween3D(feature1.ActualDirection, feature2.ActualDirection);
                     m_ActualangleBetween = m_Supplement ? 180 - m_ActualangleBetween : m_ActualangleBetween;
 
-                    m_status = CommandStatus.EXECUTED;
+                    m_status = CommandStatus.Done;
                 }
             }
 
@@ -209,7 +209,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             m_NominalangleBetween = 0.0;
             m_ActualangleBetween = 0.0;
             m_Features.Clear();
-            m_status = CommandStatus.IDLE;
+            m_status = CommandStatus.Empty;
             m_isCreationCompleted = false;
         }
 
@@ -222,7 +222,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         {
             if (m_Features.Count != 2)
             {
-                m_status = CommandStatus.ERROR;
+                m_status = CommandStatus.Failure;
                 return false;
             }
 
@@ -230,22 +230,22 @@ namespace NCLiteCore.Commands.ConstructedFeature
             Command feature2 = m_Features[1];
             if (feature1 == null || feature2 == null )
             {
-                m_status = CommandStatus.ERROR;
+                m_status = CommandStatus.Failure;
                 return false;
             }
 
-            if (feature1.Status == CommandStatus.EXECUTED && feature2.Status == CommandStatus.EXECUTED) 
+            if (feature1.Status == CommandStatus.Done && feature2.Status == CommandStatus.Done) 
             {
                 if (feature1.IsSupportConstructAngle() && feature2.IsSupportConstructAngle())
                 {
                     m_ActualangleBetween = NCMath.AngleBetween3D(feature1.ActualDirection, feature2.ActualDirection);
                     m_ActualangleBetween = m_Supplement ? 180 - m_ActualangleBetween : m_ActualangleBetween;
                     
-                    m_status = CommandStatus.EXECUTED;
+                    m_status = CommandStatus.Done;
                 
                 }
             }
-            else { m_status = CommandStatus.PENDING; }
+            else { m_status = CommandStatus.Pending; }
 
             return true;
         }

@@ -32,7 +32,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         #region Constructor
         public CommandConcentricity(int commandID,TipObject tip) : base(commandID,tip)
         {
-            m_commandType = CommandType.CONCENTRICITY; 
+            m_commandType = CommandType.PCD_Location_Concentricity; 
         }
         #endregion
 
@@ -147,7 +147,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 // becomes 0.1.
                 m_actConcentricity = CalcTwoPointsDistancePerpendicurNormal(firstCmd.ActualMeasurePoint, secondCmd.ActualMeasurePoint, firstCmd.ActualNormal);
                 m_actConcentricity = m_actConcentricity * 2;
-                m_status = CommandStatus.EXECUTED; 
+                m_status = CommandStatus.Done; 
             }
             if (!retVal)
             {
@@ -185,7 +185,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             // feature count or on an entry that is not a Command.
             if (m_Features.Count != 2)
             {
-                m_status = CommandStatus.FAILED;
+                m_status = CommandStatus.Failure;
                 return false;
             }
             Command firstCmd = m_Features[0] as Command;
@@ -193,18 +193,18 @@ namespace NCLiteCore.Commands.ConstructedFeature
             
             if (firstCmd == null || secondCmd == null)
             {
-                m_status = CommandStatus.FAILED;
+                m_status = CommandStatus.Failure;
                 return false;
             }
 
             // Tests Status rather than IsExecuted. If either feature is unmeasured, the command
             // becomes NOT_MEASURED but the method still returns true, so callers must read the
             // status to know whether a value exists.
-            if (firstCmd.Status == CommandStatus.EXECUTED && secondCmd.Status == CommandStatus.EXECUTED)
+            if (firstCmd.Status == CommandStatus.Done && secondCmd.Status == CommandStatus.Done)
             {
                 m_actConcentricity = CalcTwoPointsDistancePerpendicurNormal(firstCmd.ActualMeasurePoint, secondCmd.ActualMeasurePoint, firstCmd.ActualNormal);
                 m_actConcentricity = m_actConcentricity * 2;
-                m_status = CommandStatus.EXECUTED; 
+                m_status = CommandStatus.Done; 
             }
             else
             {
@@ -217,7 +217,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
             // No parameter checks apply; every stage passes.
-            return CommandTestFailure.None;
+            return CommandTestFailure.OK;
         }
       
 

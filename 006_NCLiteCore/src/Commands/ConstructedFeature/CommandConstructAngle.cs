@@ -60,7 +60,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         
 		public override CommandTestFailure TestParameters(CommandTestStage stage)
 		{
-			return CommandTestFailure.None;
+			return CommandTestFailure.OK;
 		}
 		
 		#region Report Related

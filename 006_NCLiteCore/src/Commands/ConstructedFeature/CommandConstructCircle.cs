@@ -87,8 +87,8 @@ namespace NCLiteCore.Commands.ConstructedFeature
 		public CommandConstructCircle(int commandID, TipObject tip)
 			: base(commandID, tip)
 		{
-			m_categoryType = CommandType.CommandConstruction;
-			m_commandType = CommandType.CommandConstructionCircle;
+			m_categoryType = CommandType.PCD_Constructed_Feature;
+			m_commandType = CommandType.PCD_Construct_Circle;
 
 			m_nominal = new FeatureCircle();
 			m_actual = new FeatureCircle();
@@ -225,7 +225,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 m_isCreationCompleted = true;
             }
 			// -------------- that construction gave nominal --------------
-            m_status = (bIsOk) ? CommandStatus.Executed : CommandStatus.Error;
+            m_status = (bIsOk) ? CommandStatus.Done : CommandStatus.Failure;
             if (bIsOk)
 			{
 				// Now test the status of the features
@@ -233,7 +233,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 				{
 					// Any source that isn't Executed marks this command Inhibited and leaves the
 					// actual circle at the zeros set by ClearConstructionResults.
-					if (f.Status != CommandStatus.Executed)
+					if (f.Status != CommandStatus.Done)
 					{
 						bReplaceFlag = false;
                         m_status = CommandStatus.Inhibited;
@@ -271,7 +271,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 					if (NCMath.FitCircle(out actualCenter[0], out actualCenter[1], out radius, out formError) != 0)
 					{
                         this.AddError(ErrorLevel.Fatal, FailureReason.InternalErrorType);
-                        m_status = CommandStatus.Error;
+                        m_status = CommandStatus.Failure;
                     }
 					else
 					{
@@ -318,7 +318,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 			}
 			foreach(Command c in m_Features)
 			{
-				if (c.BasicType != FeatureBasicType.Point)
+				if (c.BasicType != FeatureBasicType.Point_Type)
 					return false;
 			}
 			return true;
@@ -395,7 +395,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 			// is read from m_status; passing true makes every execution refit the nominal as well.
 			if (m_Features.Count < 3)
 			{
-				m_status = CommandStatus.Error;
+				m_status = CommandStatus.Failure;
 				return false;
 			}
 			this.Construct(true);
@@ -409,7 +409,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 		public override CommandTestFailure TestParameters (CommandTestStage stage)
 		{
 			// Every stage is accepted here; the feature checks happen in Construct.
-			return CommandTestFailure.NoFailure;
+			return CommandTestFailure.OK;
 		}
 		#endregion
 

@@ -83,7 +83,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             // Nominal and actual are FeatureCircle objects holding position, diameter and normal.
             // The form error is named as cylindricity.
             m_categoryType = CommandType.eFEATURES;
-            m_commandType = CommandType.eCONST_CYCLINDER;
+            m_commandType = CommandType.PCD_Construct_Cylinder;
             m_nominal = new FeatureCircle();
             m_actual = new FeatureCircle();
             m_formErrorName = GlobalResource.StringRes.FORM_Cylindricity;
@@ -216,7 +216,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 {
                     // A failed nominal fit is fatal. bResults stays false, so status becomes
                     // failed and no actual fit runs.
-                    this.AddError(ErrorLevel.eFATAL, FailureReason.eMATH);
+                    this.AddError(ErrorLevel.Fatal, FailureReason.MathError);
                 }
                 else
                 {
@@ -238,7 +238,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 
             // Set to success before feature execution is checked. The loop below may lower it to
             // eHIT_NEEDED.
-            m_status = bResults ? CommandStatus.eEXECUTE_SUCCESS : CommandStatus.eEXECUTE_FAILED;
+            m_status = bResults ? CommandStatus.Done : CommandStatus.Failure;
 
             if (bResults)
             {
@@ -253,13 +253,13 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 // A failed actual fit records a fatal error but does not stop the steps below.
                 if (MathRoutines.NCMath.FitLine3D(ref p1, ref p2, out D) != (Int32)MathRoutines.fit.SUCCESS)
                 {
-                    this.AddError(ErrorLevel.eFATAL, FailureReason.eMATH);
+                    this.AddError(ErrorLevel.Fatal, FailureReason.MathError);
                 }
                 // The first feature that has not executed successfully sets eHIT_NEEDED and skips
                 // the hit-point pass, so the actual results stay cleared.
                 foreach (Command cmd in m_Features)
                 {
-                    if (cmd.Status != CommandStatus.eEXECUTE_SUCCESS)
+                    if (cmd.Status != CommandStatus.Done)
                     {
                         bNoError = false;
                         this.m_status = CommandStatus.eHIT_NEEDED;
@@ -347,10 +347,10 @@ namespace NCLiteCore.Commands.ConstructedFeature
             foreach (Command cmd in m_Features)
             {
                 // Any other feature type fails without setting a message.
-                if (cmd.Type != CommandType.ePOINT &&
-                    cmd.Type != CommandType.eLINE &&
-                    cmd.Type != CommandType.ePLANE &&
-                    cmd.Type != CommandType.eCIRCLE)
+                if (cmd.Type != CommandType.PCD_Point &&
+                    cmd.Type != CommandType.PCD_Line &&
+                    cmd.Type != CommandType.PCD_Plane &&
+                    cmd.Type != CommandType.PCD_Circle)
                     return false;
             }
             return true;
@@ -417,7 +417,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             // its result is not returned, and the outcome is carried by status.
             if (this.PointsToMeasure < 2)
             {
-                m_status = CommandStatus.eEXECUTE_FAILED;
+                m_status = CommandStatus.Failure;
                 return false;
             }
             Construct(true);
@@ -432,7 +432,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
             // No parameter test is made; every stage passes.
-            return CommandTestFailure.eNONE;
+            return CommandTestFailure.OK;
         }
 
         public override string ReportCommandName

@@ -56,8 +56,8 @@ namespace NCLiteCore.Commands.ConstructedFeature
 		public CommandConstructLine(int commandID, TipObject tip)
 			: base(commandID, tip)
 		{
-			m_categoryType = CommandType.CommandConstruction;
-			m_commandType = CommandType.CommandConstructionLine;
+			m_categoryType = CommandType.PCD_Constructed_Feature;
+			m_commandType = CommandType.PCD_Construct_Line;
 			m_nominal = new FeatureLine();
 			m_actual = new FeatureLine();
 		}
@@ -107,7 +107,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 return construction;
             }
             // Verify feature types
-            if (f0.BasicType == FeatureBasicType.Point && f1.BasicType == FeatureBasicType.Point)
+            if (f0.BasicType == FeatureBasicType.Point_Type && f1.BasicType == FeatureBasicType.Point_Type)
             {
                 // construct from nominal
                 double[] vector = new double[3];
@@ -129,9 +129,9 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 // A feature that isn't a CommandFeature passes regardless of its status; otherwise
                 // it must be Executed. If either check fails, the actual line stays cleared and
                 // m_status is left as it was.
-                if (!(f0 is CommandFeature) || (f0 != null && f0.Status == CommandStatus.Executed))
+                if (!(f0 is CommandFeature) || (f0 != null && f0.Status == CommandStatus.Done))
                 {
-                    if (!(f1 is CommandFeature) || (f0 != null && f1.Status == CommandStatus.Executed))
+                    if (!(f1 is CommandFeature) || (f0 != null && f1.Status == CommandStatus.Done))
                     {
                         NCMath.vminus(3, f0.ActualConstructionPoint, f1.ActualConstructionPoint, ref vector);
                         NCMath.normalize(3, ref vector);
@@ -143,7 +143,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                         // measure points.
                         m_actualLength = NCMath.PointPointDistance(f0.ActualMeasurePoint, f1.ActualMeasurePoint);
                         //
-                        m_status = CommandStatus.Executed;
+                        m_status = CommandStatus.Done;
                     }
                 }
             }
@@ -187,24 +187,24 @@ namespace NCLiteCore.Commands.ConstructedFeature
 			// too many and too few.
 			if (m_Features.Count != 2)
 			{
-				m_status = CommandStatus.Error;
+				m_status = CommandStatus.Failure;
 				return false;
 			}
 			Command f0 = m_Features[0];
 			Command f1 = m_Features[1];
 			if (f0 == null || f1 == null)
 			{
-				m_status = CommandStatus.Error;
+				m_status = CommandStatus.Failure;
 				return false;
 			}
 			// Unlike Construct, both features must be Executed whether or not they are
 			// CommandFeature, and only the actual line is rebuilt; the nominal stays as loaded.
-			if (f0.Status == CommandStatus.Executed && f1.Status == CommandStatus.Executed)
+			if (f0.Status == CommandStatus.Done && f1.Status == CommandStatus.Done)
 			{
 				// Executed features that aren't points leave m_status unchanged, but the method
 				// still returns true.
-				if (f0.BasicType == FeatureBasicType.Point 
-					&& f1.BasicType == FeatureBasicType.Point)
+				if (f0.BasicType == FeatureBasicType.Point_Type 
+					&& f1.BasicType == FeatureBasicType.Point_Type)
 				{
                     // construct from actual measures
                     double[] vector = new double[3];
@@ -215,7 +215,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 					m_actual.Axis = vector ;
                     m_actualLength = NCMath.PointPointDistance(f0.ActualMeasurePoint, f1.ActualMeasurePoint);
 					//
-					m_status = CommandStatus.Executed;
+					m_status = CommandStatus.Done;
 				}
 			}
 			else
@@ -232,7 +232,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 		/// <returns>NoError is definitions are valid.</returns>
 		public override CommandTestFailure TestParameters (CommandTestStage stage)
 		{
-			return CommandTestFailure.NoFailure;
+			return CommandTestFailure.OK;
 		}
 		#endregion
 

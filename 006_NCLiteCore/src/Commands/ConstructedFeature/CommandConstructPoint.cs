@@ -23,7 +23,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         /// Selects the rule that Construct and Execute apply. It defaults to intersection and is
         /// saved by enum name, so Load can parse it back.
         /// </summary>
-        private TypeOfPointConstruction m_pointType = TypeOfPointConstruction.INTERSECTION;
+        private TypeOfPointConstruction m_pointType = TypeOfPointConstruction.Intersection;
         public TypeOfPointConstruction PointType
         {
             get { return m_pointType; }
@@ -36,8 +36,8 @@ namespace NCLiteCore.Commands.ConstructedFeature
         public CommandConstructPoint(int commandID, TipObject tip)
             : base(commandID, tip)
         {
-            m_categoryType = CommandType.CMD_CAT_CONSTRUCTION;
-            m_commandType = CommandType.CMD_CONSTRUCT_POINT;
+            m_categoryType = CommandType.PCD_Constructed_Feature;
+            m_commandType = CommandType.PCD_Construct_Point;
             m_nominal = new FeaturePoint();
             m_actual = new FeaturePoint();
         }
@@ -84,13 +84,13 @@ namespace NCLiteCore.Commands.ConstructedFeature
 
             switch (m_pointType)
             {
-                case TypeOfPointConstruction.INTERSECTION:
+                case TypeOfPointConstruction.Intersection:
                     // Each input must be an axis-type feature or a constructed line. Any other
                     // pair skips the block, and result stays false.
-                    if ((firstCmd.BasicType == FeatureBasicType.IS_AXIS
-                        || firstCmd.Type == CommandType.CMD_CONSTRUCT_LINE)
-                        && (secondCmd.BasicType == FeatureBasicType.IS_AXIS
-                        || secondCmd.Type == CommandType.CMD_CONSTRUCT_LINE)
+                    if ((firstCmd.BasicType == FeatureBasicType.Line_Type
+                        || firstCmd.Type == CommandType.PCD_Construct_Line)
+                        && (secondCmd.BasicType == FeatureBasicType.Line_Type
+                        || secondCmd.Type == CommandType.PCD_Construct_Line)
                         )
                     {
                         double[] intPoint = new double[3], ptr = new double[3];
@@ -151,10 +151,10 @@ namespace NCLiteCore.Commands.ConstructedFeature
                         // When an input is a CommandFeature that has not executed, Construct still
                         // returns true with only the nominal built and the status unchanged.
                         if (!(firstCmd is CommandFeature)
-                            || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.EXECUTED))
+                            || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.Done))
                         {
                             if (!(secondCmd is CommandFeature)
-                                || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.EXECUTED))
+                                || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.Done))
                             {
 
                                 // The actual geometry repeats the nominal steps using measured
@@ -183,18 +183,18 @@ namespace NCLiteCore.Commands.ConstructedFeature
                                 {
                                     NCMath.PointProjectPlane(firstPnt, intPlaneVect, intPoint, ref result2);
                                     m_actual.Position = result2;
-                                    m_status = CommandStatus.EXECUTED;
+                                    m_status = CommandStatus.Done;
                                 }
                             }
                         }
                     }
                     break;
 
-                case TypeOfPointConstruction.MID_POINT:
+                case TypeOfPointConstruction.Midpoint:
                     // Midpoint needs two point features with the same ValidAxis. Once the types
                     // match it cannot fail, and no rotary frame transform is applied.
-                    if ((firstCmd.BasicType == FeatureBasicType.IS_POINT
-                                        && secondCmd.BasicType == FeatureBasicType.IS_POINT)
+                    if ((firstCmd.BasicType == FeatureBasicType.Point_Type
+                                        && secondCmd.BasicType == FeatureBasicType.Point_Type)
                                         && (firstCmd.ValidAxis == secondCmd.ValidAxis))
                     {
                         // Coordinates are averaged one by one, e.g. (0,0,0) and (10,4,-2) give
@@ -212,15 +212,15 @@ namespace NCLiteCore.Commands.ConstructedFeature
                         TriggerUI();
 
                         if (!(firstCmd is CommandFeature)
-                                    || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.EXECUTED))
+                                    || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.Done))
                         {
                             if (!(secondCmd is CommandFeature)
-                                    || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.EXECUTED))
+                                    || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.Done))
                             {
                                 result1 = MathMidPoint(firstCmd.ActualConstructionPoint,
                                     secondCmd.ActualConstructionPoint);
                                 m_actual.Position = result1;
-                                m_status = CommandStatus.EXECUTED;
+                                m_status = CommandStatus.Done;
                             }
                         }
                     }
@@ -229,9 +229,9 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 case TypeOfPointConstruction.PERPENDICULAR_POINT:
                     // Order matters here: the first input must be the point, and the second
                     // supplies the line's point and direction.
-                    if ((firstCmd.BasicType == FeatureBasicType.IS_POINT)
-                        && ((secondCmd.BasicType == FeatureBasicType.IS_AXIS)
-                        || secondCmd.Type == CommandType.CMD_CONSTRUCT_LINE))
+                    if ((firstCmd.BasicType == FeatureBasicType.Point_Type)
+                        && ((secondCmd.BasicType == FeatureBasicType.Line_Type)
+                        || secondCmd.Type == CommandType.PCD_Construct_Line))
                     {
                         if (firstCmd.ValidAxis == secondCmd.ValidAxis)
                         {
@@ -250,16 +250,16 @@ namespace NCLiteCore.Commands.ConstructedFeature
                             TriggerUI();
 
                             if (!(firstCmd is CommandFeature)
-                                        || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.EXECUTED))
+                                        || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.Done))
                             {
                                 if (!(secondCmd is CommandFeature)
-                                        || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.EXECUTED))
+                                        || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.Done))
                                 {
                                     NCMath.ProjectedDistance(secondCmd.ActualConstructionPoint,
                                         secondCmd.ActualDirection,
                                         firstCmd.ActualConstructionPoint, ref result1);
                                     m_actual.Position = result1;
-                                    m_status = CommandStatus.EXECUTED;
+                                    m_status = CommandStatus.Done;
                                 }
                             }
                         }
@@ -311,7 +311,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         {
             if (m_Features.Count != 2)
             {
-                m_status = CommandStatus.EXECUTION_EXCEPTION;
+                m_status = CommandStatus.Failure;
                 return false;                
             }
 
@@ -319,19 +319,19 @@ namespace NCLiteCore.Commands.ConstructedFeature
             Command secondCmd = m_Features[1];
             if (firstCmd == null || secondCmd == null)
             {
-                m_status = CommandStatus.EXECUTION_EXCEPTION;
+                m_status = CommandStatus.Failure;
                 return false;
             }
 
             // Unlike Construct, both inputs must have executed, whatever their command type.
-            if (firstCmd.Status == CommandStatus.EXECUTED
-                && secondCmd.Status == CommandStatus.EXECUTED)
+            if (firstCmd.Status == CommandStatus.Done
+                && secondCmd.Status == CommandStatus.Done)
             {
                 switch (m_pointType)
                 {
-                    case TypeOfPointConstruction.INTERSECTION:
-                        if ((firstCmd.BasicType == FeatureBasicType.IS_AXIS || firstCmd.Type == CommandType.CMD_CONSTRUCT_LINE)
-                            && (secondCmd.BasicType == FeatureBasicType.IS_AXIS || secondCmd.Type == CommandType.CMD_CONSTRUCT_LINE))
+                    case TypeOfPointConstruction.Intersection:
+                        if ((firstCmd.BasicType == FeatureBasicType.Line_Type || firstCmd.Type == CommandType.PCD_Construct_Line)
+                            && (secondCmd.BasicType == FeatureBasicType.Line_Type || secondCmd.Type == CommandType.PCD_Construct_Line))
                         {
                             double[] intPoint = new double[3], ptr = new double[3];
                             double[] intPlaneVect = new double[3], result2 = new double[3];
@@ -356,7 +356,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 
                                 m_actual.Position = result2;
 
-                                m_status = CommandStatus.EXECUTED;
+                                m_status = CommandStatus.Done;
                             }
                             else
                             {
@@ -364,30 +364,30 @@ namespace NCLiteCore.Commands.ConstructedFeature
                                 // status, yet the method still returns true.
                                 AddError(Utilities.ErrorLevel.WARNING,
                                     Utilities.FailureReason.PROC_FEAT_CAL_GEOM_CONSTRUCT_FAILED);
-                                m_status = CommandStatus.EXECUTION_EXCEPTION;
+                                m_status = CommandStatus.Failure;
                             }
                         }
                         break;
 
-                    case TypeOfPointConstruction.MID_POINT:
+                    case TypeOfPointConstruction.Midpoint:
                         // There is no ValidAxis check here. In every case, a type mismatch leaves
                         // the status at its previous value.
-                        if ((firstCmd.BasicType == FeatureBasicType.IS_POINT
-                            && secondCmd.BasicType == FeatureBasicType.IS_POINT))
+                        if ((firstCmd.BasicType == FeatureBasicType.Point_Type
+                            && secondCmd.BasicType == FeatureBasicType.Point_Type))
                         {
                             double[] result1 = MathMidPoint(firstCmd.ActualMeasurePoint,
                                     secondCmd.ActualMeasurePoint);
                             m_actual.Position = result1;
 
-                            m_status = CommandStatus.EXECUTED;
+                            m_status = CommandStatus.Done;
                         }
 
                         break;
 
                     case TypeOfPointConstruction.PERPENDICULAR_POINT:
-                        if ((firstCmd.BasicType == FeatureBasicType.IS_POINT)
-                            && (secondCmd.BasicType == FeatureBasicType.IS_AXIS
-                            || secondCmd.Type == CommandType.CMD_CONSTRUCT_LINE))
+                        if ((firstCmd.BasicType == FeatureBasicType.Point_Type)
+                            && (secondCmd.BasicType == FeatureBasicType.Line_Type
+                            || secondCmd.Type == CommandType.PCD_Construct_Line))
                         {
                             double[] result1 = new double[3];
                             NCMath.ProjectedDistance(secondCmd.ActualMeasurePoint,
@@ -395,14 +395,14 @@ namespace NCLiteCore.Commands.ConstructedFeature
                                     firstCmd.ActualMeasurePoint,
                                     ref result1);
                             m_actual.Position = result1;
-                            m_status = CommandStatus.EXECUTED;
+                            m_status = CommandStatus.Done;
                         }
                         break;
                 }                
             }
             else
             {
-                m_status = CommandStatus.COMMAND_EXCEPTION;                
+                m_status = CommandStatus.Failure;                
             }
 
             return true;
@@ -413,7 +413,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         /// </summary>
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.NONE;
+            return CommandTestFailure.OK;
         }
 
         /// <summary>
@@ -573,9 +573,9 @@ namespace NCLiteCore.Commands.ConstructedFeature
         {
             PCDObjectTypes objType = new PCDObjectTypes();
 
-            if(m_pointType == TypeOfPointConstruction.INTERSECTION)
+            if(m_pointType == TypeOfPointConstruction.Intersection)
                 objType = PCDObjectTypes.PCDCMD_PT_INTERSECTION;
-            else if(m_pointType == TypeOfPointConstruction.MID_POINT)
+            else if(m_pointType == TypeOfPointConstruction.Midpoint)
                 objType = PCDObjectTypes.PCDCMD_PT_MIDPOINT;
             else if(m_pointType == TypeOfPointConstruction.PERPENDICULAR_POINT)
                 objType = PCDObjectTypes.PCDCMD_PT_PERPENDICULAR;

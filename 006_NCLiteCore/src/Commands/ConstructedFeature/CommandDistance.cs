@@ -195,9 +195,9 @@ namespace NCLiteCore.Commands.ConstructedFeature
 			lineEndPosPoint.CopyTo(m_distanceLineEndPoint, 0);
 			
             //If the actual value need to be calculated
-            if ((!(firstCmd is CommandFeature)) || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.EXECUTED))
+            if ((!(firstCmd is CommandFeature)) || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.Done))
             {
-                if ((!(secondCmd is CommandFeature)) || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.EXECUTED))
+                if ((!(secondCmd is CommandFeature)) || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.Done))
                 {
                     // The actual value is computed only when each feature is either not a
                     // CommandFeature or already EXECUTED; otherwise the actual stays 0 and the
@@ -214,7 +214,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                     // Same single-coordinate difference, now taken from actual points;
                     // m_distanceLineEndPoint still reflects the nominal geometry.
                     m_actualdistance = Math.Abs(firstPoint[axis] - secondPoint[axis]);
-                    m_status = CommandStatus.EXECUTED;
+                    m_status = CommandStatus.Done;
                 }
             }
             return true;
@@ -253,9 +253,9 @@ namespace NCLiteCore.Commands.ConstructedFeature
 				secondPoint.CopyTo(m_distanceLineEndPoint, 0); 
 				if (overrideNominal) m_nomdistance = nomDistance;
 				//If the actual value need to be calculated
-				if ((!(firstCmd is CommandFeature)) || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.EXECUTED))
+				if ((!(firstCmd is CommandFeature)) || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.Done))
 				{
-					if ((!(secondCmd is CommandFeature)) || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.EXECUTED))
+					if ((!(secondCmd is CommandFeature)) || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.Done))
 					{
 						firstCmd.ActualConstructionPoint.CopyTo(firstPoint, 0); 
 						if (needProject)
@@ -267,7 +267,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 							secondCmd.ActualConstructionPoint.CopyTo(secondPoint, 0);
 						}
                         m_actualdistance = NCMath.PointPointDistance(firstPoint, secondPoint);
-						m_status = CommandStatus.EXECUTED;
+						m_status = CommandStatus.Done;
 					}
 				}
 			}
@@ -281,15 +281,15 @@ namespace NCLiteCore.Commands.ConstructedFeature
 				intersectPoint.CopyTo(m_distanceLineEndPoint, 0); 
 				if (overrideNominal) m_nomdistance = nomDistance;
                 //If the actual value need to be calculated
-                if ((!(firstCmd is CommandFeature)) || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.EXECUTED))
+                if ((!(firstCmd is CommandFeature)) || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.Done))
                 {
-                    if ((!(secondCmd is CommandFeature)) || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.EXECUTED))
+                    if ((!(secondCmd is CommandFeature)) || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.Done))
                     {
                         double[] linePoint = new double[3]; 
                         // The actual value uses the actual point and direction; the line point
                         // returned here is not stored.
                         m_actualdistance = NCMath.PointLineDistance(secondCmd.ActualConstructionPoint,secondCmd.ActualDirection, firstCmd.ActualConstructionPoint, ref linePoint);
-                        m_status = CommandStatus.EXECUTED;
+                        m_status = CommandStatus.Done;
                     }
                    
                 }
@@ -297,7 +297,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 			else
 			{
 				// Any other basic type marks the command FAILED and returns false.
-				this.m_status = CommandStatus.FAILED;
+				this.m_status = CommandStatus.Failure;
 				return false;
 
 			}
@@ -337,9 +337,9 @@ namespace NCLiteCore.Commands.ConstructedFeature
 				
 				if (overrideNominal) m_nomdistance = nomDistance;
 				//If the actual value need to be calculated
-				if ((!(firstCmd is CommandFeature)) || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.EXECUTED))
+				if ((!(firstCmd is CommandFeature)) || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.Done))
 				{
-					if ((!(secondCmd is CommandFeature)) || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.EXECUTED))
+					if ((!(secondCmd is CommandFeature)) || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.Done))
 					{
 						
 						firstCmd.ActualConstructionPoint.CopyTo(firstPoint, 0); 
@@ -352,7 +352,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 							secondCmd.ActualConstructionPoint.CopyTo(secondPoint, 0);
 						}
                         m_actualdistance = NCMath.PointPointDistance2D(axNumber,firstPoint, secondPoint);
-						m_status = CommandStatus.EXECUTED;
+						m_status = CommandStatus.Done;
 					}
 				}
 			}
@@ -368,19 +368,19 @@ namespace NCLiteCore.Commands.ConstructedFeature
 				
 				if (overrideNominal) m_nomdistance = nomDistance;
 				//If the actual value need to be calculated
-				if ((!(firstCmd is CommandFeature)) || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.EXECUTED))
+				if ((!(firstCmd is CommandFeature)) || (firstCmd is CommandFeature && firstCmd.Status == CommandStatus.Done))
 				{
-					if ((!(secondCmd is CommandFeature)) || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.EXECUTED))
+					if ((!(secondCmd is CommandFeature)) || (secondCmd is CommandFeature && secondCmd.Status == CommandStatus.Done))
 					{
                         m_actualdistance = NCMath.PointLineDistance2D(axNumber, secondCmd.ActualConstructionPoint, secondCmd.ActualDirection, firstCmd.ActualConstructionPoint, ref linePoint);
-						m_status = CommandStatus.EXECUTED;
+						m_status = CommandStatus.Done;
 					}
 				}
 			}
 			else
 			{
 				// Any other basic type marks the command FAILED and returns false.
-				this.m_status = CommandStatus.FAILED;
+				this.m_status = CommandStatus.Failure;
 				return false;
 
 			}
@@ -420,17 +420,17 @@ namespace NCLiteCore.Commands.ConstructedFeature
             // Exactly two Command entries are required; anything else marks the command FAILED.
             if (m_Features.Count != 2)
             {
-                m_status = CommandStatus.FAILED;
+                m_status = CommandStatus.Failure;
                 return false;
             }
             Command cmd0 = m_Features[0] as Command;
             Command cmd1 = m_Features[1] as Command;
             if (cmd0 == null || cmd1 == null)
             {
-                m_status = CommandStatus.FAILED;
+                m_status = CommandStatus.Failure;
                 return false;
             }
-            if (cmd0.Status == CommandStatus.EXECUTED && cmd1.Status == CommandStatus.EXECUTED)
+            if (cmd0.Status == CommandStatus.Done && cmd1.Status == CommandStatus.Done)
             {
                 // overrideNominal is false, so execution refreshes only the actual distance and
                 // keeps the stored nominal.
@@ -491,7 +491,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 		
 		public override CommandTestFailure TestParameters(CommandTestStage stage)
 		{
-			return CommandTestFailure.None;
+			return CommandTestFailure.OK;
 		}
 		
 		public override void  CopyTo(ref Command featCmd)

@@ -125,7 +125,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         public CommandG68(ref ExecuteManagerClass executeManager, int commandID, TipObject tip)
             : base(ref executeManager, commandID, tip)
         {
-            m_commandType = CommandType.G68;
+            m_commandType = CommandType.PCD_G68_Rotate_Coordinate;
             // Three null placeholders keep indices 0 to 2 valid, so the Count checks in Construct
             // and Execute pass and the slot accessors return null until features are assigned.
             m_Features = new List<Command>(3);
@@ -378,7 +378,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             ErrorCode errCode = Core.MachineManager.SetG68(m_third, x, y, z);   // 发送G68指令
             
             // 执行结果
-            if(errCode == ErrorCode.NoError)
+            if(errCode == ErrorCode.ok)
                 m_status = CommandStatus.Satisfied;
             else
                 m_status = CommandStatus.AlertingUser;
@@ -389,7 +389,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         }
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.NoFailure;
+            return CommandTestFailure.OK;
         }
 
         public override void CopyTo(ref Command featCmd)

@@ -55,7 +55,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             // angle, the measured angle is compared against exactly parallel.
             m_NominalangleBetween = 0;
             m_ActualangleBetween = 0;
-            m_commandType = CommandType.Parallelism;
+            m_commandType = CommandType.PCD_Dimension_Parallelism;
         }
 
         /// <summary>
@@ -256,7 +256,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         }
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.NoFailure;
+            return CommandTestFailure.OK;
         }
 
         public override string ReportCommandName

@@ -36,7 +36,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         public ConstructCommand(int commandID, TipObject tip)
             : base(commandID, tip)
         {
-            this.m_createdType = CommandType.CMD_FEATURE_CONSTRUCT;
+            this.m_createdType = CommandType.PCD_Constructed_Feature;
             this.m_Features.Clear();
         }
 
@@ -108,7 +108,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         {
             get
             {
-                if (m_status == CommandStatus.EXECUTED) return true;
+                if (m_status == CommandStatus.Done) return true;
                 else return false;
             }
         }
@@ -130,7 +130,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             {
                 foreach (Command item in m_Features)
                 {
-                    if (item.Status != CommandStatus.EXECUTED)
+                    if (item.Status != CommandStatus.Done)
                     {
                         IsReportOK = false;
                         break;
@@ -142,7 +142,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 Status = CommandStatus.NOT_EXECUTED;
             }
 
-            if (Status != CommandStatus.EXECUTED)
+            if (Status != CommandStatus.Done)
             {
                 IsReportOK = false;
             }

@@ -330,10 +330,10 @@ namespace NCLiteCore.Commands.External
             bool result = ComputeGeometry(false);
             if (!result)
             {
-                m_status = CommandStatus.ERROR;
+                m_status = CommandStatus.Failure;
                 return result;
             }
-            m_status = CommandStatus.EXECUTED;
+            m_status = CommandStatus.Done;
             return result;
 
         }

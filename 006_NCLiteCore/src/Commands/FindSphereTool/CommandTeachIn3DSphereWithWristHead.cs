@@ -65,11 +65,11 @@ namespace NCLiteCore.Commands.FindSphereTool
                 // its B default and m_isClockwise is left as it was.
                 if (axisDef.AxisEnabled == false)
                     continue;
-                if (axisDef.KinematicsType == AxisType.Wrist)
+                if (axisDef.KinematicsType == AxisType.wrist)
                 {
                     // m_axisIndex = int of wrist axis, e.g., A=6, B=7, C=8
                     m_wristAxis = axisDef.MaptoNCGAxisID;
-                    m_isClockwise = axisDef.RotateDirection == RotaryDirection.Clockwise; 
+                    m_isClockwise = axisDef.RotateDirection == RotaryDirection.ClockWise; 
                     break;
                 }
             }
@@ -182,7 +182,7 @@ namespace NCLiteCore.Commands.FindSphereTool
         void DetermineFace()
         {
             //we measure from "above" by default, the -Z axis view of the part.
-            m_face = MeasurementFace.View_NegZ;
+            m_face = MeasurementFace.ZMinus;
         }
 
         protected override void GetLearnOffset()
@@ -216,7 +216,7 @@ namespace NCLiteCore.Commands.FindSphereTool
             // Only the search distance can be checked before running, because the probing moves
             // depend on the taught points.
             if (m_searchDistance <= 0.0)
-                return CommandTestFailure.InvalidSearchDistance;
+                return CommandTestFailure.BadSearchDistance;
             //can't really test anything else, as the stem probing motion is dynamic.
             return CommandTestFailure.OK;
         }
@@ -397,7 +397,7 @@ namespace NCLiteCore.Commands.FindSphereTool
                             ComputeSphereCenter3DByLinesIntersection();
                             // The result in m_actual.Position may still hold negative infinity in
                             // some coordinates when no two distinct wrist angles exist.
-                            m_status = CommandStatus.Completed;
+                            m_status = CommandStatus.Done;
                             break;
                         }
                 }
@@ -420,7 +420,7 @@ namespace NCLiteCore.Commands.FindSphereTool
             // left unchanged.
             if (Convert.ToBoolean(stat))
             {
-                AddError(ErrorLevel.Warn, FailureReason.FitSphereFail);
+                AddError(ErrorLevel.Warning, FailureReason.FitSphereFail);
                 return false;
             }
 
@@ -501,7 +501,7 @@ namespace NCLiteCore.Commands.FindSphereTool
             // the wrist rotation, not from the plane normal.
             if (Convert.ToBoolean(stat))
             {
-                AddError(ErrorLevel.Warn, FailureReason.FitSphereFail);
+                AddError(ErrorLevel.Warning, FailureReason.FitSphereFail);
                 return false;
             }
            
@@ -563,7 +563,7 @@ namespace NCLiteCore.Commands.FindSphereTool
             // outputs as they were.
             if (Convert.ToBoolean(stat))
             {
-                AddError(ErrorLevel.Warn, FailureReason.FitSphereFail);
+                AddError(ErrorLevel.Warning, FailureReason.FitSphereFail);
                 return false;
             }
             // Local Z of zero puts the center on the plane through the plane point; mapping it

@@ -30,7 +30,7 @@ namespace NCLiteCore.Commands.Move
 		{
 			m_commandType = ctype;
 			m_nominal = new FeaturePlane();
-			m_categoryType = CommandType.CLEARANCE_PLANE;
+			m_categoryType = CommandType.PCD_Clearance_Plane;
 			m_currentLearnPoint = -1;
 			m_totalLearnPoints = 0;
 			m_learningMessages = new string[1];
@@ -73,7 +73,7 @@ namespace NCLiteCore.Commands.Move
 
 		public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.NO_TEST_FAILURE;
+            return CommandTestFailure.OK;
         }
 
 		public override void SetLearnClearancePlane()
@@ -85,7 +85,7 @@ namespace NCLiteCore.Commands.Move
 		public override bool Learn(int step)
 		{
 			m_learningStep = step;
-			m_status = CommandStatus.EXECUTING;
+			m_status = CommandStatus.Measuring;
 
 			// Only step 0 reads the machine. It passes the same id as first and last request, so
 			// the queue holds just that read. Any other step returns true without work.
@@ -128,7 +128,7 @@ namespace NCLiteCore.Commands.Move
 				CommandArgs args = new CommandArgs(CommandArgsType.COMMAND_FINISH_COMPUTING);
 				TriggerUIWithArgs(args);
 			}
-			m_status = CommandStatus.COMPLETED;
+			m_status = CommandStatus.Done;
 			return true;
 		}
 
@@ -139,7 +139,7 @@ namespace NCLiteCore.Commands.Move
 		public override bool BuildExecutionQueue(bool suspendAfter, bool finding)
         {
 			// No motion is queued; the step only marks itself done.
-			m_status = CommandStatus.COMPLETED;
+			m_status = CommandStatus.Done;
             return true;
         }
 

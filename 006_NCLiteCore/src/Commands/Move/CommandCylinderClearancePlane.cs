@@ -27,7 +27,7 @@ namespace NCLiteCore.Commands.Move
 		public CommandCylinderClearancePlane(ref ExecuteManagerClass executeManager, int commandID, CommandType ctype, TipObject tip)
 			: base(ref executeManager, commandID, tip)
 		{
-			m_categoryType = CommandType.CLEARANCE_PLANE;
+			m_categoryType = CommandType.PCD_Clearance_Plane;
 			m_commandType = ctype;
 			m_nominal = new FeaturePlane();
 			m_currentLearnPoint = -1;
@@ -70,7 +70,7 @@ namespace NCLiteCore.Commands.Move
 
 		public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.NO_TEST_FAILURE;
+            return CommandTestFailure.OK;
         }
 
 		public override void SetLearnClearancePlane()
@@ -82,7 +82,7 @@ namespace NCLiteCore.Commands.Move
 		public override bool Learn(int step)
 		{
 			m_learningStep = step;
-			m_status = CommandStatus.EXECUTING;
+			m_status = CommandStatus.Measuring;
 
 			// Only step 0 starts a counter read, as a one-request queue. Other steps just return
 			// true.
@@ -128,7 +128,7 @@ namespace NCLiteCore.Commands.Move
 				CommandArgs args = new CommandArgs(CommandArgsType.COMMAND_FINISH_COMPUTING);
 				TriggerUIWithArgs(args);
 			}
-			m_status = CommandStatus.COMPLETED;
+			m_status = CommandStatus.Done;
 			return true;
 		}
 
@@ -139,7 +139,7 @@ namespace NCLiteCore.Commands.Move
 		public override bool BuildExecutionQueue(bool suspendAfter, bool finding)
         {
 			// No motion is queued; the step only marks itself done.
-			m_status = CommandStatus.COMPLETED;
+			m_status = CommandStatus.Done;
             return true;
         }
 

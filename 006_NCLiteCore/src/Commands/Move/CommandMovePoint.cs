@@ -33,7 +33,7 @@ namespace NCLiteCore.Commands.Move
 			m_numPointsInBuffer = 0;
 			m_pointsPerLevel = 1;
 			m_numLevels = 1;
-			m_commandType = CommandType.MOVE_POINT;
+			m_commandType = CommandType.PCD_Move_Point;
 			m_status = CommandStatus.NEED_LEARN;
 			m_currentLearnPoint = -1;
 			m_totalLearnPoints = 0;
@@ -59,7 +59,7 @@ namespace NCLiteCore.Commands.Move
 
 		public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.NO_TEST_FAILURE;
+            return CommandTestFailure.OK;
         }
 
 		public override void SetLearnClearancePlane()
@@ -85,7 +85,7 @@ namespace NCLiteCore.Commands.Move
 				int cmdID = CreateReadCounterRequest(false);
 				m_executeManager.Execute(cmdID, cmdID);
 			}
-			m_status = CommandStatus.EXECUTING;
+			m_status = CommandStatus.Measuring;
 			return true;
 		}
 
@@ -118,7 +118,7 @@ namespace NCLiteCore.Commands.Move
 				m_pointBuffer.Reset();
 
 				CopyLearnedToNominal();
-				m_status = CommandStatus.COMPLETED;
+				m_status = CommandStatus.Done;
 
 				CommandArgs args = new CommandArgs(CommandArgsType.COMMAND_FINISH_COMPUTING);
 				TriggerUIWithArgs(args);
@@ -131,7 +131,7 @@ namespace NCLiteCore.Commands.Move
 				if (m_moveCompleted == false)
 					return false;
 
-				m_status = CommandStatus.COMPLETED;
+				m_status = CommandStatus.Done;
 			}
 			return true;
 		}
@@ -190,7 +190,7 @@ namespace NCLiteCore.Commands.Move
 			// until Compute sees m_moveCompleted.
 			if (cmd1ID < 0) // there's a failure to create a request
 			{
-                m_status = CommandStatus.COMPLETED;
+                m_status = CommandStatus.Done;
                 CommandArgs args = new CommandArgs(CommandArgsType.COMMAND_FINISH_COMPUTING);
                 TriggerUIWithArgs(args);
             }

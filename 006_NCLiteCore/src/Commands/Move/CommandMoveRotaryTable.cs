@@ -77,7 +77,7 @@ namespace NCLiteCore.Commands.Move
 
 		public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.NO_TEST_FAILURE;
+            return CommandTestFailure.OK;
 		}
 
 		public override void SetLearnClearancePlane()
@@ -88,7 +88,7 @@ namespace NCLiteCore.Commands.Move
 		public override bool Learn(int step)
 		{
 			m_learningStep = step;	// record the learning step
-			m_status = CommandStatus.EXECUTING;
+			m_status = CommandStatus.Measuring;
 
 			DetermineAxes();
 			// DetermineAxes runs first, so ClearanceAndFaceOkay checks the current axes. If that
@@ -143,7 +143,7 @@ namespace NCLiteCore.Commands.Move
 
                 if (m_status == CommandStatus.EXECUTING_NOTDONE)
                 {
-                    m_status = CommandStatus.COMPLETED;
+                    m_status = CommandStatus.Done;
                 }
 				m_numPointsInBuffer = 0;
 				m_pointBuffer.Reset();
@@ -242,7 +242,7 @@ namespace NCLiteCore.Commands.Move
 				}
 				else
 				{
-					cmd1ID = CreateOneAxisMoveRequest(MachineAxesEnum.AXIS_Z, safeHeight);
+					cmd1ID = CreateOneAxisMoveRequest(MachineAxesEnum.Z, safeHeight);
 					cmd2ID = CreateMoveRequest(transformedPoint, "", "");
 				}
 				// If only the first request failed, the queue starts at the second.

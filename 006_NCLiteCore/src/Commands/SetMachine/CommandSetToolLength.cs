@@ -46,7 +46,7 @@ namespace NCLiteCore.Commands.SetMachine
             {
                 m_learningMessages[0] = StringRes.MSG_SET_TOOL_LENGTH_GUIDE1;
 
-                m_learnPointType[0] = LearnPointType.ProbeMeasure;
+                m_learnPointType[0] = LearnPointType.Probe;
             }
         }
 
@@ -205,7 +205,7 @@ namespace NCLiteCore.Commands.SetMachine
 
             if (!ComputeGeometry(learning))
             {
-                m_status = CommandStatus.Error;
+                m_status = CommandStatus.Failure;
             }
 
             // After a measuring run the command is Updated; after learning, the result becomes the
@@ -296,11 +296,11 @@ namespace NCLiteCore.Commands.SetMachine
         {
             MachineManager mgr = Core.MachineManager;
 
-            CommandTestFailure result = CommandTestFailure.Success;
+            CommandTestFailure result = CommandTestFailure.OK;
 
             // The wrist position is tested only on mill-turn machines, before learning, on the
             // first learn point.
-            if (mgr.isMillTurn() && result == CommandTestFailure.Success
+            if (mgr.isMillTurn() && result == CommandTestFailure.OK
                 && stage == CommandTestStage.BeforeLearn && m_currentLearnPoint == 0)
                 result = TestWristPosition();
             return result;

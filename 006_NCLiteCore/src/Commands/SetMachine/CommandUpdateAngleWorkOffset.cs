@@ -178,7 +178,7 @@ namespace NCLiteCore.Commands.SetMachine
             ErrorCode err = Core.MachineManager.SetMachineWorkOffset(gName, axes);
             // The program's copy and the active offset change only after the machine accepts the
             // write. A rejected write changes nothing and returns false.
-            if (err == ErrorCode.ERR_NONE)
+            if (err == ErrorCode.ok)
             {
                 WorkOffsets wko = new WorkOffsets();
                 wko.gName = gName;
@@ -284,7 +284,7 @@ namespace NCLiteCore.Commands.SetMachine
                 }
                 // All assigned features must be executed and this command's own status must be
                 // Success.
-                if (execFlag == true && m_status != CommandStatus.Success)
+                if (execFlag == true && m_status != CommandStatus.Done)
                     execFlag = false;
                 return execFlag;
             }
@@ -300,7 +300,7 @@ namespace NCLiteCore.Commands.SetMachine
                 // taken.
                 if (cmd != null && cmd.IsExecuted == false)
                 {
-                    m_status = CommandStatus.Failed;
+                    m_status = CommandStatus.Failure;
                     this.AddError(ErrorLevel.Warning, FailureReason.FR_MEASUREMENT_COMMAND_NOT_MEASURED);
                     return result;
                 }
@@ -342,7 +342,7 @@ namespace NCLiteCore.Commands.SetMachine
             result = UpdateWorkOffset(this._updatedWko.gName, m_values);
             // Status becomes Success even if the machine rejected the update, so a later Abort
             // still writes the snapshot back.
-            m_status = CommandStatus.Success;
+            m_status = CommandStatus.Done;
             return result;
         }
 
@@ -350,7 +350,7 @@ namespace NCLiteCore.Commands.SetMachine
         {
             // Only a successful run is rolled back, and the status change to Stopped prevents a
             // second restore.
-            if(m_status == CommandStatus.Success)
+            if(m_status == CommandStatus.Done)
             {
                 m_status = CommandStatus.Stopped;
                 if (_recoveryWko != null)
@@ -377,7 +377,7 @@ namespace NCLiteCore.Commands.SetMachine
         
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.CTF_NONE;
+            return CommandTestFailure.OK;
         }
 
         public override string ReportCommandName

@@ -78,7 +78,7 @@ namespace NCLiteCore.Commands.SetMachine
         /// </summary>
         public CommandUpdateToolLength(int commandID, TipObject tip) : base( commandID, tip)
         {
-            m_commandType = CommandType.UPDATETOOLLENGTH;
+            m_commandType = CommandType.PCD_Update_Tool_Length;
 
             this.ToolEntryIndex = 0;
             this.IsDiameterOn = false;
@@ -142,7 +142,7 @@ namespace NCLiteCore.Commands.SetMachine
 
             //2.  Mazatrol의 보정 테이블에 Measurement Offset이 존재한다면 그 값에 따라서 값을
             //    재계산함.
-            if (tableType == eToolTableType.MAZATROL)
+            if (tableType == eToolTableType.MazatrolToolData)
             {
                 // These three Mazatrol offset kinds take the deviation with the opposite sign. Any
                 // other offset type or table type skips this flip.
@@ -252,7 +252,7 @@ namespace NCLiteCore.Commands.SetMachine
                 this.UpdateFanucToolByDifference();
             }
 
-            m_status = CommandStatus.DONE;
+            m_status = CommandStatus.Done;
             return true;
         }
 
@@ -268,7 +268,7 @@ namespace NCLiteCore.Commands.SetMachine
             ToolManager tmgr = new ToolManager(this.ToolNumber);
             ToolOffsetData offsetData = null;
 
-            if (ToolTableType == eToolTableType.STANDARD)
+            if (ToolTableType == eToolTableType.EIAToolOffset)
             {
                 if (tmgr.OffsetMemoryType == Utilities.MemoryType.A)
                 {
@@ -284,7 +284,7 @@ namespace NCLiteCore.Commands.SetMachine
                     offsetData = new ToolOffsetTypeCD(this.ToolNumber);
                 }
             }
-            else if (ToolTableType == eToolTableType.MAZATROL)
+            else if (ToolTableType == eToolTableType.MazatrolToolData)
             {
                 offsetData = new MazatrolToolData(this.ToolNumber);
                 (offsetData as MazatrolToolData).ActiveIndex = this.ToolEntryIndex;
@@ -361,7 +361,7 @@ namespace NCLiteCore.Commands.SetMachine
 
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.None;
+            return CommandTestFailure.OK;
         }
 
         /// <summary>

@@ -341,7 +341,7 @@ namespace NCLiteCore.Commands.SetMachine
 
             // The request runs at once; both OK and NoCode count as success.
             ErrorCode code = ExecuteUpdateWorkOffset(gName, updateWK);
-            if (code == ErrorCode.OK || code == ErrorCode.NoCode)
+            if (code == ErrorCode.ok || code == ErrorCode.ok)
             {
                 Bugout.WriteFile(DebugLevels.L4, "<Update work offset> - Result : OK ");
                 WorkOffsets wks = new WorkOffsets();
@@ -440,7 +440,7 @@ namespace NCLiteCore.Commands.SetMachine
                 if (axisdef.AxisEnabled &&
                          (axisdef.KinematicsType != AxisType.LinearNoWork) &&
                          (axisdef.KinematicsType != AxisType.NoOp) &&
-                         !(axisdef.KinematicsType == AxisType.Linear && axisdef.GroupedPart == eConnectType.Hidden))
+                         !(axisdef.KinematicsType == AxisType.linear && axisdef.GroupedPart == eConnectType.Hidden))
                 {
                     m_axisMap.Add(axisdef.MaptoNCGAxisID);
                 }
@@ -541,7 +541,7 @@ namespace NCLiteCore.Commands.SetMachine
 
             if (!bRtn)
             {
-                m_status = CommandStatus.Error;
+                m_status = CommandStatus.Failure;
                 return bRtn;
             }
 
@@ -693,7 +693,7 @@ namespace NCLiteCore.Commands.SetMachine
             int controllerItemID = m_execManager.CreateUpdateWorkOffsetRequest(out m_updateWksObj, gcode, m_tip, axesOffsets, m_transform);
             // The error code is cleared and the status is set to Exec before queuing, so the
             // command reads as running until a final state is seen.
-            m_updateWksObj.ecd = ErrorCode.NoCode;
+            m_updateWksObj.ecd = ErrorCode.ok;
             m_status = CommandStatus.Exec;
             m_execManager.AddToList(m_updateWksObj);
             // The same ID is passed as the first and last item, so only this request is executed.
@@ -717,7 +717,7 @@ namespace NCLiteCore.Commands.SetMachine
                 }
                 else if (m_updateWksObj.Status == InterfaceObjectStatus.Error)
                 {
-                    m_status = CommandStatus.Error;
+                    m_status = CommandStatus.Failure;
                 }
                 else
                 {
@@ -733,7 +733,7 @@ namespace NCLiteCore.Commands.SetMachine
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
             // There are no parameters to check, so this always succeeds.
-            return CommandTestFailure.Success;
+            return CommandTestFailure.OK;
         }
         #endregion
         #region Reporting

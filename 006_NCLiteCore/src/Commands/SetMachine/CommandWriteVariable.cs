@@ -65,7 +65,7 @@ namespace NCLiteCore.Commands.SetMachine
 		public CommandWriteVariable(int commandID, NCLiteCore.TipObject tip)
 		: base(commandID, tip)
 		{
-			m_commandType = CommandType.WriteVariable;
+			m_commandType = CommandType.PCD_Write_Variable;
 		}
 	
 		public override bool Construct(bool overrideNominal)
@@ -87,11 +87,11 @@ namespace NCLiteCore.Commands.SetMachine
 			// text yields None.
 			if (typeString == StringRes.PCD_WV_ITEM_NUMBER_CHECKED)
 			{
-				statisticType = StatisticVariableType.NumberOfChecked;
+				statisticType = StatisticVariableType.NumberChecked;
 			}
 			else if (typeString == StringRes.PCD_WV_ITEM_NUMBER_OUTOFSPEC)
 			{
-				statisticType = StatisticVariableType.NumberOfOutOfTolerance;
+				statisticType = StatisticVariableType.NumberOutOfSpec;
 			}
 
 			return statisticType;
@@ -107,8 +107,8 @@ namespace NCLiteCore.Commands.SetMachine
 
 			switch (GetStatisticVariableType(typeString))
 			{
-				case StatisticVariableType.NumberOfChecked: value = pManager.CheckToleranceCommandNumber; break;
-				case StatisticVariableType.NumberOfOutOfTolerance: value = pManager.OutOfToleranceCommandNumber; break;
+				case StatisticVariableType.NumberChecked: value = pManager.CheckToleranceCommandNumber; break;
+				case StatisticVariableType.NumberOutOfSpec: value = pManager.OutOfToleranceCommandNumber; break;
 				default: break;
 			}
 
@@ -167,7 +167,7 @@ namespace NCLiteCore.Commands.SetMachine
 				Command featureCommand = m_Features[0];
 				if (featureCommand != null && !featureCommand.IsExecuted)
 				{
-					m_status = CommandStatus.Failed;
+					m_status = CommandStatus.Failure;
 					this.AddError(ErrorLevel.Warning, FailureReason.FR_MEASUREMENT_COMMAND_NOT_MEASURED);
 
 					return bResult;
@@ -181,7 +181,7 @@ namespace NCLiteCore.Commands.SetMachine
 			
 			// Status becomes Success whatever WriteMacroVariable returns, so the write outcome is
 			// visible only through the return value.
-			m_status = CommandStatus.Success;
+			m_status = CommandStatus.Done;
 			return bResult;
 		}
 		
@@ -245,7 +245,7 @@ namespace NCLiteCore.Commands.SetMachine
 
 		public override CommandTestFailure TestParameters(CommandTestStage stage)
 		{
-			return CommandTestFailure.CTF_NONE;
+			return CommandTestFailure.OK;
 		}
 
 		public override Command Clone()

@@ -202,7 +202,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 RotaryAxisData ad = mm.GetRotaryAxisFromMachine(dominantAxis.MaptoNCGAxisID);
 
                 //判断主动轴的方向
-                bool dominantDirection = ad.AxisDef.RotateDirection == RotaryDirection.Clockwise ? true : false;
+                bool dominantDirection = ad.AxisDef.RotateDirection == RotaryDirection.ClockWise ? true : false;
 
                 //得到另一个轴从底轴到最高轴方向顺序
                 MachineAxesEnum upTableAxisName;
@@ -214,7 +214,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 double[] upVector = new double[3];
                 // A clockwise upper axis rotates the normal by the negative displayed angle,
                 // otherwise by the positive one.
-                int upAxisDirection = otherAxis.AxisDef.RotateDirection == RotaryDirection.Clockwise ? -1 : 1;
+                int upAxisDirection = otherAxis.AxisDef.RotateDirection == RotaryDirection.ClockWise ? -1 : 1;
                 if (dominantAxis.MaptoNCGAxisID == MachineAxesEnum.A)
                 {
                     // With A dominant, the normal is rotated about Z (index 2) when C is the upper
@@ -396,7 +396,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
         /// </summary>
         public override bool UpdateWorkOffset(string gName, double[] wof)
         {
-            if (m_status == CommandStatus.Finished)
+            if (m_status == CommandStatus.Done)
             {
                 // Every axis starts at -1e20; only the two rotary axes are replaced before the
                 // offset is passed on.

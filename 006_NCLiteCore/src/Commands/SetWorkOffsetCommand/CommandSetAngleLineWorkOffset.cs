@@ -345,7 +345,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
         {
             if (m_numPointsToMeasure < 2)
             {
-                return CommandTestFailure.insufficientPoints;
+                return CommandTestFailure.NotEnoughPoints;
             }
 
             if (stage == CommandTestStage.beforeMeasure)
@@ -382,22 +382,22 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
             MachineManager machineManager = NCLiteCore.Core.MachineManager;
-            CommandTestFailure reason = CommandTestFailure.none;
+            CommandTestFailure reason = CommandTestFailure.OK;
 
             if (machineManager.isMillTurn())
             {
                 SetProbeTipInWristAngle();
 
-                if (reason == CommandTestFailure.none && stage == CommandTestStage.beforeLearn && m_currentLearnPoint == 0)
+                if (reason == CommandTestFailure.OK && stage == CommandTestStage.beforeLearn && m_currentLearnPoint == 0)
                 {
                     reason = TestWristPosition();
-                    if (reason != CommandTestFailure.none)
+                    if (reason != CommandTestFailure.OK)
                     {
                         reason = CommandTestFailure.badWristAngle;
                     }
                 }
 
-                if ( reason == CommandTestFailure.none)
+                if ( reason == CommandTestFailure.OK)
                 { 
                     double[] detectDirection = GetProbeVectorInPartCoordinates();
                     PartToMachine(false, detectDirection, ref detectDirection);
@@ -409,7 +409,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 }
             }
 
-            if (reason == CommandTestFailure.none)
+            if (reason == CommandTestFailure.OK)
             {
                 if (Face != MainWorkFace(m_tip))
                 {
@@ -430,7 +430,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
         {
             if (m_numPointsToMeasure < 2)
             {
-                return CommandTestFailure.insufficientPoints;
+                return CommandTestFailure.NotEnoughPoints;
             }
 
             if (stage == CommandTestStage.beforeMeasure)
@@ -477,7 +477,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             }
 
             CommandTestFailure cr = TestPrehit();
-            if (cr != CommandTestFailure.none)
+            if (cr != CommandTestFailure.OK)
                 return cr;
 
             return TestClearancePlane(stage);
@@ -668,7 +668,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             // startup code
             if (m_numPointsToMeasure < 2)
             {
-                AddError(ErrorLevel.CommandAbort, FailureReason.InsufficientPoints);
+                AddError(ErrorLevel.CommandAbort, FailureReason.NotEnoughPoints);
                 return false;
             }
 
@@ -806,7 +806,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
         public override bool UpdateWorkOffset(string gName, double[] wof)
         {
             // Only a successful execution writes an offset; wof[0] carries the angle.
-            if (m_status == CommandStatus.ExecuteSuccessful)
+            if (m_status == CommandStatus.Done)
             {
                 // End Measure for changing work offsets  - Set the Appropriate Work Offsets in the mach
                 double newArotary = wof[0];
@@ -831,7 +831,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 
                 // The current program and the active offset are updated only after the machine
                 // accepts the offset.
-                if (machManager.SetMachineWorkOffset(gName, wposAxes) == ErrorCode.NoError)
+                if (machManager.SetMachineWorkOffset(gName, wposAxes) == ErrorCode.ok)
                 {
                     // Update the Current Program.
                     WorkOffsets workOffsetStruct = new WorkOffsets();
@@ -878,11 +878,11 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 m_rotaryAxis = value;
                 if (m_rotaryAxis == MachineAxesEnum.A)
                 {
-                    Face = MeasurementFace.PlusX;
+                    Face = MeasurementFace.XPlus;
                 }
                 else if ( m_rotaryAxis == MachineAxesEnum.B )
                 {
-                    Face = MeasurementFace.MinusY;
+                    Face = MeasurementFace.YMinus;
                 }
                 else if (m_rotaryAxis == MachineAxesEnum.C)
                 {
@@ -1037,30 +1037,30 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 
             if (tipAxis[2] < -0.8)
             {
-                return MeasurementFace.PlusZ;
+                return MeasurementFace.ZPlus;
             }
             else if (tipAxis[2] > 0.8)
             {
-                return MeasurementFace.MinusZ;
+                return MeasurementFace.ZMinus;
             }                
             else if (tipAxis[1] < -0.8)
             {
-                return MeasurementFace.PlusY;
+                return MeasurementFace.YPlus;
             }
             else if (tipAxis[1] > 0.8)
             {
-                return MeasurementFace.MinusY;
+                return MeasurementFace.YMinus;
             }
             else if (tipAxis[0] < -0.8)
             {
-                return MeasurementFace.PlusX;
+                return MeasurementFace.XPlus;
             }
             else if (tipAxis[0] > 0.8)
             {
-                return MeasurementFace.MinusX;
+                return MeasurementFace.XMinus;
             }
 
-            return MeasurementFace.PlusZ; 
+            return MeasurementFace.ZPlus; 
         }
 
         /// <summary>

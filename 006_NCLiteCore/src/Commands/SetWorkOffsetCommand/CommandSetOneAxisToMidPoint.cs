@@ -32,8 +32,8 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 		/// Starts as none; the AxisToSet setter coerces any value outside 0..2 to Z, so only X, Y
 		/// or Z is stored through it.
 		/// </summary>
-		private MachineAxesEnum m_axisToSet = MachineAxesEnum.none;
-		private eSetMidPointShape m_midPointShape = eSetMidPointShape.step;
+		private MachineAxesEnum m_axisToSet = MachineAxesEnum.NONE;
+		private eSetMidPointShape m_midPointShape = eSetMidPointShape.eStep;
 		private double[] m_target1 = new double[3];
 		private double[] m_target2 = new double[3];
 		/// <summary>
@@ -78,7 +78,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 {
                     m_learningMessages[0] = StringRes.PCD_MSG_ROTATE_PROBE_ALONG_MACHINE_AXIS + StringRes.MSG_POINT_MEASURE;
                 }
-                m_learnPointType[0] = LearnPointType.measure;
+                m_learnPointType[0] = LearnPointType.Probe;
             }
             else
             {
@@ -87,7 +87,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 {
                     m_learningMessages[0] = StringRes.PCD_MSG_ROTATE_PROBE_ALONG_MACHINE_AXIS + StringRes.MSG_POINT_POSITION;
                 }
-                m_learnPointType[0] = LearnPointType.position;
+                m_learnPointType[0] = LearnPointType.Read;
             }
 		}
 
@@ -101,11 +101,11 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			Clear();
 			m_pointBuffer.Reset();
 			m_numPointsInBuffer = 0;
-			if(m_midPointShape == eSetMidPointShape.web)
+			if(m_midPointShape == eSetMidPointShape.eWeb)
 			{
 				ResetWeb();
 			}
-			else if(m_midPointShape == eSetMidPointShape.pocket)
+			else if(m_midPointShape == eSetMidPointShape.ePocket)
 			{
 				ResetPocket();
 			}
@@ -135,9 +135,9 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 }
 				m_learningMessages[1] = StringRes.MSG_LINE_MEASURE_SECOND;
 				m_learningMessages[2] = StringRes.MSG_LEARN_SAFE_POINT;
-				m_learnPointType[0] = LearnPointType.measure;
-				m_learnPointType[1] = LearnPointType.measure;
-				m_learnPointType[2] = LearnPointType.position;
+				m_learnPointType[0] = LearnPointType.Probe;
+				m_learnPointType[1] = LearnPointType.Probe;
+				m_learnPointType[2] = LearnPointType.Read;
 			}
 			else
 			{
@@ -148,9 +148,9 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 }
 				m_learningMessages[1] = StringRes.MSG_LINE_POSITION_SECOND;
 				m_learningMessages[2] = StringRes.MSG_LEARN_SAFE_POINT;
-				m_learnPointType[0] = LearnPointType.position;
-				m_learnPointType[1] = LearnPointType.position;
-				m_learnPointType[2] = LearnPointType.position;
+				m_learnPointType[0] = LearnPointType.Read;
+				m_learnPointType[1] = LearnPointType.Read;
+				m_learnPointType[2] = LearnPointType.Read;
 			}
 		}
 				
@@ -172,8 +172,8 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                     m_learningMessages[0] = StringRes.PCD_MSG_ROTATE_PROBE_ALONG_MACHINE_AXIS + StringRes.MSG_LINE_MEASURE_FIRST;
                 }
 				m_learningMessages[1] = StringRes.MSG_LINE_MEASURE_SECOND;
-				m_learnPointType[0] = LearnPointType.measure;
-				m_learnPointType[1] = LearnPointType.measure;
+				m_learnPointType[0] = LearnPointType.Probe;
+				m_learnPointType[1] = LearnPointType.Probe;
 			}
 			else
 			{
@@ -183,8 +183,8 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                     m_learningMessages[0] = StringRes.PCD_MSG_ROTATE_PROBE_ALONG_MACHINE_AXIS + StringRes.MSG_LINE_POSITION_FIRST;
                 }
 				m_learningMessages[1] = StringRes.MSG_LINE_POSITION_SECOND;
-				m_learnPointType[0] = LearnPointType.position;
-				m_learnPointType[1] = LearnPointType.position;
+				m_learnPointType[0] = LearnPointType.Read;
+				m_learnPointType[1] = LearnPointType.Read;
 			}
 		}
 				
@@ -207,8 +207,8 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                     m_learningMessages[0] = StringRes.PCD_MSG_ROTATE_PROBE_ALONG_MACHINE_AXIS + StringRes.MSG_LINE_MEASURE_FIRST;
                 }
 				m_learningMessages[1] = StringRes.MSG_LINE_MEASURE_SECOND;
-				m_learnPointType[0] = LearnPointType.measure;
-				m_learnPointType[1] = LearnPointType.measure;
+				m_learnPointType[0] = LearnPointType.Probe;
+				m_learnPointType[1] = LearnPointType.Probe;
 			}
 			else
 			{
@@ -222,9 +222,9 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 }
 				m_learningMessages[1] = StringRes.MSG_LINE_POSITION_SECOND;
 				m_learningMessages[2] = StringRes.MSG_LINE_POSITION_DIRECTION;
-				m_learnPointType[0] = LearnPointType.position;
-				m_learnPointType[1] = LearnPointType.position;
-				m_learnPointType[2] = LearnPointType.position;
+				m_learnPointType[0] = LearnPointType.Read;
+				m_learnPointType[1] = LearnPointType.Read;
+				m_learnPointType[2] = LearnPointType.Read;
 			}
 		}
 
@@ -286,11 +286,11 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 		/// </summary>
 		private MachineAxesEnum FaceToAxis(MeasurementFace face)
 		{
-			if(MeasurementFace.XMINUS == face || face == MeasurementFace.XPLUS)
+			if(MeasurementFace.XMinus == face || face == MeasurementFace.XPlus)
 			{
 				return(MachineAxesEnum.X);
 			}
-			if(MeasurementFace.YMINUS == face || MeasurementFace.YPLUS == face)
+			if(MeasurementFace.YMinus == face || MeasurementFace.YPlus == face)
 			{
 				return(MachineAxesEnum.Y);
 			}
@@ -303,10 +303,10 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 		/// </summary>
 		public CommandTestFailure TestAxisAndShapeCombination(CommandTestStage stage)
 		{
-			CommandTestFailure tst = CommandTestFailure.none;
+			CommandTestFailure tst = CommandTestFailure.OK;
 			
 			// check axis against tip direction
-			if(eSetMidPointShape.step == m_midPointShape)
+			if(eSetMidPointShape.eStep == m_midPointShape)
 			{
 				return(tst);
 			}
@@ -354,15 +354,15 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             {
                 // On mill-turn machines the wrist position is checked only before the first learn
                 // point, and only if the base tests passed.
-                if (tst == CommandTestFailure.none && stage == CommandTestStage.preLearn && m_currentLearnPoint == 0)
+                if (tst == CommandTestFailure.OK && stage == CommandTestStage.preLearn && m_currentLearnPoint == 0)
                 {
                     tst = TestWristPosition();
                 }
-                if (tst != CommandTestFailure.none)
+                if (tst != CommandTestFailure.OK)
                     return tst;
             }
 			tst = TestAxisAndShapeCombination(stage);
-			if(tst != CommandTestFailure.none)
+			if(tst != CommandTestFailure.OK)
 			{
 				return(tst);
 			}
@@ -374,7 +374,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 				double[] p1 = new double[3];
 				double[] p2 = new double[3];
 				double[] p3 = new double[3];
-				if(eSetMidPointShape.web == m_midPointShape)
+				if(eSetMidPointShape.eWeb == m_midPointShape)
 				{
 					m_pointBuffer.GetUncompedPoint(0,ref p1);
 					m_pointBuffer.GetUncompedPoint(1,ref p2);
@@ -413,7 +413,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 						return(CommandTestFailure.webTooThin);
 					}
 				}
-				else if(eSetMidPointShape.pocket == m_midPointShape)
+				else if(eSetMidPointShape.ePocket == m_midPointShape)
 				{
 					m_pointBuffer.GetUncompedPoint(0,ref p1);
 					m_pointBuffer.GetUncompedPoint(1,ref p2);
@@ -481,7 +481,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 				}
 			}
 			
-			return(CommandTestFailure.none);
+			return(CommandTestFailure.OK);
 		}
 		
 		public override void SetLearnClearancePlane() 
@@ -513,11 +513,11 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 // The prehit distance is copied before the shape-specific learn, because
                 // LearnPocket may shrink it and AdjustLearnPoints then uses it.
                 m_retractForPrehit = m_motion.m_prehit;
-                if (m_midPointShape == eSetMidPointShape.web)
+                if (m_midPointShape == eSetMidPointShape.eWeb)
 				{
 					success = LearnWeb();
 				}
-				else if(eSetMidPointShape.pocket == m_midPointShape)
+				else if(eSetMidPointShape.ePocket == m_midPointShape)
 				{
 					success = LearnPocket();
 				}
@@ -768,15 +768,15 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			
 			int endIndex = -1;
 			// An unmatched shape leaves endIndex at -1, and only the suspend request is queued.
-			if(m_midPointShape == eSetMidPointShape.web)
+			if(m_midPointShape == eSetMidPointShape.eWeb)
 			{
 				endIndex = BuildWeb();
 			}
-			else if(m_midPointShape == eSetMidPointShape.pocket)
+			else if(m_midPointShape == eSetMidPointShape.ePocket)
 			{
 				endIndex = BuildPocket();
 			}
-			else if(m_midPointShape == eSetMidPointShape.step)
+			else if(m_midPointShape == eSetMidPointShape.eStep)
 			{
 				endIndex = BuildStep();
 			}

@@ -114,21 +114,21 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
             CommandTestFailure fstatus = base.TestParameters(stage);
-            if (fstatus != CommandTestFailure.NONE)
+            if (fstatus != CommandTestFailure.OK)
             {
                 return fstatus;
             }
             //check distances
             if (m_searchDistance <= 0.0)
             {
-                return CommandTestFailure.ZeroSearchDistance;
+                return CommandTestFailure.BadSearchDistance;
             }
             else if (m_motion.m_prehit <= 0.0)
             {
-                return CommandTestFailure.ZeroPreHitDistance;
+                return CommandTestFailure.BadPrehit;
             }
 
-            return CommandTestFailure.NONE;
+            return CommandTestFailure.OK;
         }
 
         public override void SetLearnClearancePlane()
@@ -200,11 +200,11 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 
             if (!ComputeGeometry(learning))
             {
-                m_status = CommandStatus.CommandFailure;                
+                m_status = CommandStatus.Failure;                
             }
             else
             {                
-                m_status = CommandStatus.CommandIdle;
+                m_status = CommandStatus.Empty;
             }
 
             // The buffer is cleared whether or not the geometry succeeded. A failure shows only in
@@ -232,7 +232,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             // check for minimum number of points
             if (m_numPointsToMeasure < 1)
             {
-                AddError(ErrorLevel.Failure, FailureReason.TooFewCmdPoints);
+                AddError(ErrorLevel.Error, FailureReason.NotEnoughPoints);
                 return false;
             }
 
@@ -285,7 +285,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             id1 = CreateSuspendRequest(); 
             // The queue runs from the start move onward and marks the command executed once it
             // completes.
-            ExecuteQueue(id, id1, CommandStatus.CommandExecuted, true);
+            ExecuteQueue(id, id1, CommandStatus.Done, true);
             return true;
         }
 

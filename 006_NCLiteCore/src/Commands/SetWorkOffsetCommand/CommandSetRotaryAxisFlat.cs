@@ -51,7 +51,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
         {			
             // The offset is written only when a finished measurement has left the command idle.
             // Any other status returns false and sends nothing to the machine.
-            if (m_status == CommandStatus.CommandIdle)
+            if (m_status == CommandStatus.Empty)
             {
                 var offset = wof[0];
                 // All nine axes start at -1E+20; only the rotary table axis is given a value
@@ -69,7 +69,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 ErrorCode status = mManager.SetMachineWorkOffset(gName, axesOffset);
                 // The program and the active offset are updated only after the machine accepts the
                 // new offset.
-                if (status == ErrorCode.eNCOK)
+                if (status == ErrorCode.ok)
                 {
                     WorkOffsets workoffset = new WorkOffsets();
                     workoffset.gName = gName;
@@ -104,18 +104,18 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
        
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            CommandTestFailure fstatus = CommandTestFailure.NONE;
+            CommandTestFailure fstatus = CommandTestFailure.OK;
             // The prehit angle is checked before the dominant angle, and the first failure is
             // returned.
             fstatus = TestPrehitAngle();
-            if (fstatus != CommandTestFailure.NONE)
+            if (fstatus != CommandTestFailure.OK)
             {
                 return fstatus;
             }          
 
             fstatus = TestDominateAngle();
 
-            if (fstatus != CommandTestFailure.NONE)
+            if (fstatus != CommandTestFailure.OK)
             {
                 return fstatus;
             }          

@@ -115,7 +115,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
         {			
             // The offset is written only when a finished measurement has left the command idle;
             // otherwise false is returned.
-            if (m_status == CommandStatus.CommandIdle)
+            if (m_status == CommandStatus.Empty)
             {
                 var offset = wof[0];
                 // Every axis starts at -1E+20, and only the rotary table axis gets the measured
@@ -133,7 +133,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 ErrorCode status = mManager.SetMachineWorkOffset(gName, axesOffset);
                 // The local program and the active offset change only after the machine accepts
                 // the offset.
-                if (status == ErrorCode.eNCOK)
+                if (status == ErrorCode.ok)
                 {
                     WorkOffsets workoffset = new WorkOffsets();
                     workoffset.gName = gName;
@@ -168,16 +168,16 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
       
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            CommandTestFailure fstatus = CommandTestFailure.NONE;
+            CommandTestFailure fstatus = CommandTestFailure.OK;
 
             fstatus = TestPrehitAngle();
-            if (fstatus != CommandTestFailure.NONE)
+            if (fstatus != CommandTestFailure.OK)
             {
                 return fstatus;
             }
 
             fstatus = TestDominateAngle();
-            if (fstatus != CommandTestFailure.NONE)
+            if (fstatus != CommandTestFailure.OK)
             {
                 return fstatus;
             }

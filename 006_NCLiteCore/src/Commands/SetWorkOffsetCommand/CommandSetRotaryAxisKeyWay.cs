@@ -56,7 +56,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
         {			
             // Nothing is written unless the last measurement left the command idle; otherwise
             // false is returned.
-            if (m_status == CommandStatus.CommandIdle)
+            if (m_status == CommandStatus.Empty)
             {
                 var offset = wof[0];
                 // All nine axes start at -1E+20, and only the rotary table axis is filled in
@@ -73,7 +73,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 ErrorCode status = mManager.SetMachineWorkOffset(gName, axesOffset);
                 // The program and the active offset are updated only after the machine accepts the
                 // offset.
-                if (status == ErrorCode.eNCOK)
+                if (status == ErrorCode.ok)
                 {
                     WorkOffsets workoffset = new WorkOffsets();
                     workoffset.gName = gName;
@@ -109,12 +109,12 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
        
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            CommandTestFailure fstatus = CommandTestFailure.NONE;
+            CommandTestFailure fstatus = CommandTestFailure.OK;
 
             // The prehit angle is tested first; if it passes, the dominant-angle result is
             // returned.
             fstatus = TestPrehitAngle();
-            if (fstatus != CommandTestFailure.NONE)
+            if (fstatus != CommandTestFailure.OK)
             {
                 return fstatus;
             }

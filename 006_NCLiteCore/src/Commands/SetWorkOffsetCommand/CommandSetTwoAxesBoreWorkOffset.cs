@@ -137,21 +137,21 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
             CommandTestFailure fstatus = base.TestParameters(stage);
-            if (fstatus != CommandTestFailure.NONE)
+            if (fstatus != CommandTestFailure.OK)
             {
                 return fstatus;
             }
             //check distances
             if (m_searchDistance <= 0.0)
             {
-                return CommandTestFailure.ZeroSearchDistance;
+                return CommandTestFailure.BadSearchDistance;
             }
             else if (m_motion.m_prehit <= 0.0)
             {
-                return CommandTestFailure.ZeroPreHitDistance;
+                return CommandTestFailure.BadPrehit;
             }
 
-            return CommandTestFailure.NONE;
+            return CommandTestFailure.OK;
         }
 
         public override bool Learn(int step)
@@ -160,7 +160,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             this.m_learningStep = step;			
             // Executing status tells Compute that a learn pass is running, so a good fit is copied
             // to the nominal.
-            this.m_status = CommandStatus.CommandExecuting;
+            this.m_status = CommandStatus.Measuring;
             double[] start = new double[3];
             double[] end = new double[3];
             double[] hitPoint = new double[3];
@@ -390,16 +390,16 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             bool retVal = ComputeGeometry(learning);
             // In a learn pass a good fit becomes the nominal, and the full measurement queue is
             // built.
-            if(m_status == CommandStatus.CommandExecuting)
+            if(m_status == CommandStatus.Measuring)
             {
                 if (!retVal)
                 {
-                    m_status = CommandStatus.CommandFailure;
+                    m_status = CommandStatus.Failure;
                 }
                 else
                 {
                     CopyLearnedToNominal();
-                    m_status = CommandStatus.CommandExecuted;
+                    m_status = CommandStatus.Done;
                     BuildExecutionQueue(true, false); // not from finding - requires own execution
                 }
             }
@@ -407,7 +407,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             {
                 if (!retVal)
                 {
-                    m_status = CommandStatus.CommandFailure;
+                    m_status = CommandStatus.Failure;
                 }
                 else
                 {
@@ -416,11 +416,11 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                     if (m_measMode == MeasurementMode.Fast)
                     {
                         CopyLearnedToNominal();
-                        m_status = CommandStatus.CommandExecuted;
+                        m_status = CommandStatus.Done;
                         BuildExecutionQueue(true, false); // not from finding - requires own execution
                     }
                     
-                    m_status = CommandStatus.CommandIdle;
+                    m_status = CommandStatus.Empty;
                 }
             }
             // The buffer is cleared whether or not the fit succeeded; the fit result is what is
@@ -461,7 +461,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             if (this.m_numPointsToMeasure < 3)
             {
                 // A circle needs at least three points.
-                AddError(ErrorLevel.Failure, FailureReason.TooFewCmdPoints);
+                AddError(ErrorLevel.Error, FailureReason.NotEnoughPoints);
                 return false;
             }
 
@@ -508,7 +508,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 id1 = CreateSuspendRequest();
             }
 
-            ExecuteQueue(id, id1, CommandStatus.CommandExecuted, true); // finished after measurement
+            ExecuteQueue(id, id1, CommandStatus.Done, true); // finished after measurement
             return true;
         }
         public override void CopyLearnedToNominal()
@@ -536,7 +536,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             status = NCLiteCore.MathRoutines.NCMath.FitCircle(out centerX, out centerY, out radius, out formError);
             if (status != 0)
             {
-                AddError(ErrorLevel.Failure, FailureReason.CircleFail);
+                AddError(ErrorLevel.Error, FailureReason.CircleFail);
                 return false;
             }
             System.Console.WriteLine("First Circle Fit " + centerX.ToString() + " " + centerY.ToString());
@@ -572,7 +572,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             status = NCLiteCore.MathRoutines.NCMath.FitCircle(out centerX, out centerY, out radius, out formError);
             if (status != 0)
             {
-                AddError(ErrorLevel.Failure, FailureReason.CircleFail);
+                AddError(ErrorLevel.Error, FailureReason.CircleFail);
                 return false;
             }
 

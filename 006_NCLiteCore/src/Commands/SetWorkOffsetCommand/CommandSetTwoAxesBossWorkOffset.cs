@@ -73,10 +73,10 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			else
 			{
 				m_learningMessages[0] = StringRes.MSG_CIRCLE_BOSS_POSITION_EDGE;
-				m_learnPointType[0] = LearnPointType.POSITION_PRELEARN;
+				m_learnPointType[0] = LearnPointType.Read;
 			}
 			m_learningMessages[1] = StringRes.MSG_CIRCLE_BOSS_MEASURE_TOP;
-			m_learnPointType[1] = LearnPointType.POSITION_PRELEARN;
+			m_learnPointType[1] = LearnPointType.Read;
 		}
 
 		#region Learning Sequence
@@ -164,7 +164,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			res = base.TestParameters(stage);
 			if (res != 0) return res;
 
-			if (m_motion.m_prehit <= 0) return CommandTestFailure.PREHIT;
+			if (m_motion.m_prehit <= 0) return CommandTestFailure.BadPrehit;
 
 			if (stage == CommandTestStage.WORKOFFSET)
 			{
@@ -179,7 +179,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 				if (distanceBetweenPoints < (0.1)) return CommandTestFailure.LEARN_POINTS_SAME;
 			}
 
-			return CommandTestFailure.NONE;
+			return CommandTestFailure.OK;
 		}
 
 		#endregion
@@ -189,7 +189,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 		public override bool Learn(int step)
 		{
 			m_learningStep = step;
-			m_status = CommandStatus.EXECUTING;
+			m_status = CommandStatus.Measuring;
 
 			double[] pos = new double[3], prevPos = new double[3];
 			double[] meas_pos = new double[3], meas_data = new double[3];
@@ -402,11 +402,11 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 				// EXECUTING means the learning run has just finished. In single mode the nominal
 				// is refreshed and a suspended finding queue is built, which re-measures around
 				// the fitted center.
-				if (m_status == CommandStatus.EXECUTING)
+				if (m_status == CommandStatus.Measuring)
 				{
 					if (!good)
 					{
-						m_status = CommandStatus.FAILED;
+						m_status = CommandStatus.Failure;
 					}
 					else
 					{
@@ -417,23 +417,23 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 							this.BuildExecutionQueue(true, false);
 						}
 						else
-							m_status = CommandStatus.FINISHED;
+							m_status = CommandStatus.Done;
 					}
 				}
 				else
 				{
 					if (!good)
-						m_status = CommandStatus.FAILED;
+						m_status = CommandStatus.Failure;
 					else
 					{
 						if (this.m_measMode == MeasurementMode.SINGLE)
 							this.CopyLearnedToNominal();
-						m_status = CommandStatus.FINISHED;
+						m_status = CommandStatus.Done;
 					}
 				}
 				// The hit points' compensated coordinates are mapped from feature to part space
 				// and stored as their uncomped points.
-				if (m_status == CommandStatus.FINISHED)
+				if (m_status == CommandStatus.Done)
 				{
 					m_pointBuffer.getPoints(true, out m_hitPoints);
 					foreach (MeasuredPoint m in m_hitPoints)
@@ -504,7 +504,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			// A circle fit needs at least three points.
 			if (m_numPointsToMeasure < 3)
 			{
-				this.AddError(ErrorLevel.WARNING, FailureReason.NOT_ENOUGH_POINTS);
+				this.AddError(ErrorLevel.Warning, FailureReason.NotEnoughPoints);
 				return false;
 			}
 
@@ -531,7 +531,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			double centerX, centerY, radius, error;
 			if (0 != MathRoutines.NCMath.FitCircle(out centerX, out centerY, out radius, out error))
 			{
-				this.AddError(ErrorLevel.WARNING, FailureReason.COMPUTATION_FAILED);
+				this.AddError(ErrorLevel.Warning, FailureReason.MathError);
 				return false;
 			}
 			Console.WriteLine("First Circle Fit " + centerX.ToString() + " " + centerY.ToString());
@@ -554,7 +554,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			m_pointBuffer.TransferBuffer2D(true, 0, 1, 2);
 			if (0 != MathRoutines.NCMath.FitCircle(out centerX, out centerY, out radius, out error))
 			{
-				this.AddError(ErrorLevel.WARNING, FailureReason.COMPUTATION_FAILED);
+				this.AddError(ErrorLevel.Warning, FailureReason.MathError);
 				return false;
 			}
 

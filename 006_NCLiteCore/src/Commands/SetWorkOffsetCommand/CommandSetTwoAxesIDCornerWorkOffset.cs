@@ -53,10 +53,10 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 m_learningMessages[1] = StringRes.MSG_CORNER_POSITION_FIRST_SIDE_SECOND_POINT;
                 m_learningMessages[2] = StringRes.MSG_CORNER_POSITION_SECOND_SIDE_FIRST_POINT;
                 m_learningMessages[3] = StringRes.MSG_CORNER_POSITION_SECOND_SIDE_SECOND_POINT;
-                m_learnPointType[0] = LearnPointType.POSITION_PRELEARN;
-                m_learnPointType[1] = LearnPointType.POSITION_PRELEARN;
-                m_learnPointType[2] = LearnPointType.POSITION_PRELEARN;
-                m_learnPointType[3] = LearnPointType.POSITION_PRELEARN;
+                m_learnPointType[0] = LearnPointType.Read;
+                m_learnPointType[1] = LearnPointType.Read;
+                m_learnPointType[2] = LearnPointType.Read;
+                m_learnPointType[3] = LearnPointType.Read;
             }
 
         }
@@ -127,8 +127,8 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            if (m_motion.m_prehit <= 0) return CommandTestFailure.PREHIT;
-            if (m_searchDistance <= 0) return CommandTestFailure.SEARCH_DISTANCE;
+            if (m_motion.m_prehit <= 0) return CommandTestFailure.BadPrehit;
+            if (m_searchDistance <= 0) return CommandTestFailure.BadSearchDistance;
 
 
             if (stage == CommandTestStage.WORKOFFSET)
@@ -154,14 +154,14 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 
             if (Core.MachineManager.isMillTurn())
             {
-                CommandTestFailure rval = CommandTestFailure.NONE;
-                if (rval == CommandTestFailure.NONE && stage == CommandTestStage.LEARN
+                CommandTestFailure rval = CommandTestFailure.OK;
+                if (rval == CommandTestFailure.OK && stage == CommandTestStage.LEARN
                     && m_currentLearnPoint == 0)
                     rval = TestWristPosition();
                 return rval;
             }
 
-            return CommandTestFailure.NONE;
+            return CommandTestFailure.OK;
         }
 #if !PocketNC
         public override void SetLearnClearancePlane()
@@ -210,11 +210,11 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 bool good = ComputeGeometry(learning);
                 if (!good)
                 {
-                    m_status = CommandStatus.FAILED;
+                    m_status = CommandStatus.Failure;
                     return good;
                 }
                 else
-                    m_status = CommandStatus.FINISHED;
+                    m_status = CommandStatus.Done;
                 return good;
             }
             else

@@ -64,7 +64,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
         {
             // Writes only after a completed measurement; otherwise returns false with nothing
             // changed.
-            if (m_status == CommandStatus.Completed)
+            if (m_status == CommandStatus.Done)
             {
                 // Only the first entry of wof is used, as the rotary angle.
                 double b = wof[0];
@@ -92,7 +92,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 axes.SetAxis(digit, b);
 
                 // update the active workoffset of the machine
-                if (mm.SetMachineWorkOffset(gName, axes) != ErrorCode.OK)
+                if (mm.SetMachineWorkOffset(gName, axes) != ErrorCode.ok)
                     return false;
 
                 // Update work offset in program manager
@@ -171,7 +171,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 
         public override bool UpdateWorkOffset(string gName, double[] wof)
         {
-            if (m_status == CommandStatus.Completed)
+            if (m_status == CommandStatus.Done)
             {
                 // The offset write is delegated only after completion; otherwise false is
                 // returned.

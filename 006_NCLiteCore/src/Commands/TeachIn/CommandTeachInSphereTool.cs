@@ -123,10 +123,10 @@ namespace NCLiteCore.Commands.TeachIn
             // this is copy and paste from CommandFindSphere based 
             // class...not sure where it should go
             if (m_numPointsToMeasure < 4)
-                return CommandTestFailure.NotEnoughMeasurePoints;
+                return CommandTestFailure.NotEnoughPoints;
 
             if (m_searchDistance <= 0.0)
-                return CommandTestFailure.InvalidSearchDistance;
+                return CommandTestFailure.BadSearchDistance;
 
             // Any prehit failure reported by TestPrehit is returned as is.
             CommandTestFailure ss = TestPrehit();

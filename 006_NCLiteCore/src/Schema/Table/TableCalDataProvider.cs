@@ -343,7 +343,7 @@ namespace NCLiteCore.Schema.Table
 					}
 				}
 				Utilities.Kinematics.AxisDef aDef = Core.MachineManager.GetMachineAxis(axis);
-				cmd.IsClockwise = (aDef.RotateDirection == RotaryDirection.RotateCW);
+				cmd.IsClockwise = (aDef.RotateDirection == RotaryDirection.ClockWise);
 
 				RestoreTableCalibrationResults(cmd, m_tables.RotaryTable[iAxis]);
 				RestoreTableCalibrationSettings(cmd, m_tables.RotaryTable[iAxis]);
