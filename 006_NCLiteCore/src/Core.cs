@@ -715,5 +715,22 @@ namespace NCLiteCore
                     _pcdMonitor.Dispose();
             }
         }
+
+        #region MessageManager
+        /// <summary>
+        /// Queue of machine messages that are waiting to be handled; a probe fault clears it so
+        /// nothing queued before the fault is acted on afterwards.
+        /// </summary>
+        private static CtrlrInterface.Simulator.MachineMessageQueue _messageManager = new CtrlrInterface.Simulator.MachineMessageQueue();
+
+        /// <summary>
+        /// Get the queue of pending machine messages
+        /// </summary>
+        /// <returns>the pending machine message queue</returns>
+        public static CtrlrInterface.Simulator.MachineMessageQueue get_MessageManager()
+        {
+            return _messageManager;
+        }
+        #endregion
     }
 }

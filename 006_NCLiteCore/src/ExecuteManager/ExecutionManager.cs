@@ -174,7 +174,7 @@ namespace NCLiteCore.ExecuteManager
 		/// Called from the ProcessResponses loop, so handlers run on that loop's thread and receive
 		/// the completed reply.
 		/// </summary>
-		public ObjectExecutionCompletedHandler ExecuteObjectCompleted;
+		public Core.ObjectExecutionCompletedHandler ExecuteObjectCompleted;
 
 		/// <summary>
 		/// Gates reply polling: Execute sets it and Abort clears it, and the loop keeps sleeping
