@@ -1082,7 +1082,7 @@ namespace NCLiteCore
                 // Story 14355
                 // Some report title may be define its own width in "report format".
                 // Otherwise all the titles are same width which is divided equally with ReportWidth .
-                int defaultWidth = Core.GlobalManager.ReportManager.ReportWidth;
+                int defaultWidth = Core.ReportManager.ReportWidth;
                 // Only positive widths count as defined. Zero or negative widths, including the -1
                 // set during parsing, share whatever space is left over.
                 int definedWidth = 0;
@@ -1102,7 +1102,7 @@ namespace NCLiteCore
                 if (definedCount == widths.Length)
                 {
                     // All the coloumns are predefined with a title in "report format".
-                    Core.GlobalManager.ReportManager.ColumWidth = widths;
+                    Core.ReportManager.ColumWidth = widths;
                     return;
                 }
 
@@ -1121,16 +1121,16 @@ namespace NCLiteCore
 
                 // A new array is installed before it is filled, so ColumWidth always has exactly
                 // one entry per used title.
-                Core.GlobalManager.ReportManager.ColumWidth = new int[usedTitle.Length];
+                Core.ReportManager.ColumWidth = new int[usedTitle.Length];
                 for (int i = 0; i < widths.Length; i++)
                 {
                     if (widths[i] > 0)
                     {
-                        Core.GlobalManager.ReportManager.ColumWidth[i] = widths[i];
+                        Core.ReportManager.ColumWidth[i] = widths[i];
                     }
                     else
                     {
-                        Core.GlobalManager.ReportManager.ColumWidth[i] = avgWidth;
+                        Core.ReportManager.ColumWidth[i] = avgWidth;
                     }
                 }
             }

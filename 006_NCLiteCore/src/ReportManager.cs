@@ -1696,5 +1696,30 @@ namespace NCLiteCore
 
         }
 #endregion
+        #region ReportColumns
+        /// <summary>
+        /// Widths of the report columns, one per used title, set by GlobalUtility.analysisFormat
+        /// from the report format; null until a format has been analysed.
+        /// </summary>
+        private int[] m_columWidth;
+
+        /// <summary>
+        /// Total width shared by the report columns: the printable page width in percent of the
+        /// paper width, the same unit GenerateRTFReport divides into m_ColumnWidth.
+        /// </summary>
+        public int ReportWidth
+        {
+            get { return this.PageSizePercent.Width; }
+        }
+
+        /// <summary>
+        /// Width of each report column, in the unit of ReportWidth.
+        /// </summary>
+        public int[] ColumWidth
+        {
+            get { return m_columWidth; }
+            set { m_columWidth = value; }
+        }
+#endregion
     }
 }
