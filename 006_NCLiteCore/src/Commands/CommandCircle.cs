@@ -25,6 +25,11 @@ namespace NCLiteCore.Commands
     /// </summary>
     public class CommandCircle : CommandFeature
     {
+        /// <summary>
+        /// Indexes into m_sweeps: the start angle of the sweep and its end angle.
+        /// </summary>
+        private const int StartAngle = 0;
+        private const int EndAngle = 1;
 
         /// <summary>
         /// Sets defaults of four points on one level, with no teaching in progress
