@@ -248,6 +248,50 @@ namespace NCLiteCore.Commands.External
 
         #endregion
 
+        #region Clone
+
+        /// <summary>
+        /// Creates a new 3D curve command through the programs manager and copies the file
+        /// settings, clearance and motion settings and the report into it. The loaded paths are
+        /// copied through their XML form (Save then Load), so the clone has its own path objects
+        /// and its own probing list; measured results are not carried over.
+        /// </summary>
+        public override Command Clone()
+        {
+            Measure3DCurveCommand newCommand = Core.ProgramsManager.CreateCommand(Type, false, false, m_tip) as Measure3DCurveCommand;
+            CloneCommand(newCommand);
+
+            newCommand.SourceFilePath = this.SourceFilePath;
+            newCommand.TargetResultPath = this.TargetResultPath;
+            newCommand.FileName = this.FileName;
+            newCommand.LocalClearancePlaneInUse = this.LocalClearancePlaneInUse;
+            newCommand.LocalClearancePlaneHeight = this.LocalClearancePlaneHeight;
+            newCommand.PrehitDistance = this.PrehitDistance;
+            newCommand.SearchDistance = this.SearchDistance;
+
+            if (_PathData != null)
+            {
+                newCommand._PathData = new List<Gear3DPath>();
+                XmlDocument xmlDoc = new XmlDocument();
+                XmlElement xmlPath = xmlDoc.CreateElement("Feature");
+                xmlDoc.AppendChild(xmlPath);
+                foreach (Gear3DPath path in _PathData)
+                {
+                    xmlPath.RemoveAll();
+                    path.Save(xmlDoc, xmlPath);
+                    Gear3DPath copy = new Gear3DPath();
+                    copy.Load(xmlDoc, xmlPath);
+                    newCommand._PathData.Add(copy);
+                }
+                newCommand.initialProbingDataList();
+            }
+
+            newCommand.CloneReport(m_report);
+            return newCommand;
+        }
+
+        #endregion
+
         #region CopytoNominal
 
         public override void CopyLearnedToNominal()
@@ -303,6 +347,82 @@ namespace NCLiteCore.Commands.External
             CreatePrehitMeasureRequest(prehitpt, searchpt, false, subFeature, objId);
             return CreateMoveRequest(retractpt, subFeature, objId);
                
+        }
+
+        /// <summary>
+        /// Queues the loaded paths object by object, in the same order initialProbingDataList
+        /// walks them, so the hits arrive in probing-list order. A Move object becomes a move to
+        /// its point. A Rotate object turns the rotary table to its C angle mirrored by
+        /// ConvertToShortestRotary, which is the table angle ProcessMeasuredResult compensates
+        /// with (-angle); machines without a rotary table skip it. A Probe object becomes a prehit
+        /// measure from the path's prehit distance to its search distance past the point,
+        /// followed by the retract move (CreateMeasure). Points are taken in part coordinates, as
+        /// BuildExecutionQueue has just reset the feature transform through SetPartTransform.
+        /// With suspendAfter a suspend ends the queue. A 3D curve has no finding pass, so finding
+        /// changes nothing. Returns false, with nothing queued, when no probe point is loaded.
+        /// </summary>
+        private bool BuildMeasurePath(bool suspendAfter, bool finding)
+        {
+            if (_PathData == null || m_numPointsToMeasure < 1)
+            {
+                return false;
+            }
+
+            bool hasRotaryTable = Core.MachineManager.IsAxesMoreThan3Machine;
+            int tag_start = -1;
+            int tag_end = -1;
+
+            foreach (Gear3DPath path in _PathData)
+            {
+                string featureId = path.FeatureName;
+                foreach (IPathObject obj in path.PathObjects)
+                {
+                    if (obj.PathType == ePathType.Move)
+                    {
+                        tag_end = CreateMoveRequest((obj as PathMove).XYZ, featureId, obj.ID);
+                        if (tag_start < 0)
+                        {
+                            tag_start = tag_end;
+                        }
+                    }
+                    else if (obj.PathType == ePathType.Rotate)
+                    {
+                        if (hasRotaryTable)
+                        {
+                            double tableAngle = ConvertToShortestRotary((obj as PathRotate).ABC[2]);
+                            tag_end = CreateMoveRotaryTableRequest(_machineData.AxisType, tableAngle, featureId, obj.ID);
+                            if (tag_start < 0)
+                            {
+                                tag_start = tag_end;
+                            }
+                        }
+                    }
+                    else if (obj.PathType == ePathType.Probe)
+                    {
+                        PathProbe probe = obj as PathProbe;
+                        tag_end = CreateMeasure(probe.XYZ, probe.IJK, path.PrehitDistance, path.SearchDistance,
+                            path.RetractDistance, featureId, probe.ID);
+                        if (tag_start < 0)
+                        {
+                            // Tags are handed out one after another, and CreateMeasure queues the
+                            // measure just before the retract move whose tag it returns.
+                            tag_start = tag_end - 1;
+                        }
+                    }
+                }
+            }
+
+            if (suspendAfter)
+            {
+                tag_end = CreateSuspendRequest();
+                if (tag_start < 0)
+                {
+                    tag_start = tag_end;
+                }
+            }
+
+            ExecuteQueue(tag_start, tag_end, CommandStatus.Measuring, true);
+            return true;
         }
 
         /// <summary>
