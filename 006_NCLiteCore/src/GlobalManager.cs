@@ -222,7 +222,7 @@ namespace NCLiteCore {
         /// AutoSaveType.Ask; every other type keeps both on the field defaults.
         /// </summary>
         public GlobalManager() {
-            if (NCGUtility.OEM == eOEMType.IXVIVAN) {
+            if (NCGUtility.OEM == eOEMType.eIxvavex) {
                 _reportSaveType = AutoSaveType.AutoSave;
                 _statSaveType = AutoSaveType.Ask;
             }
@@ -288,12 +288,12 @@ namespace NCLiteCore {
 
             // One OEM type uses 0.0001 for both length and angle snapping; all other types use
             // 0.002 and 0.1.
-            _SnapValue = NCGUtility.OEM == eOEMType.Lorvelio ? 0.0001 : 0.002;
-            _SnapAngleValue = NCGUtility.OEM == eOEMType.Lorvelio ? 0.0001 : 0.1;
+            _SnapValue = NCGUtility.OEM == eOEMType.eLorvelio ? 0.0001 : 0.002;
+            _SnapAngleValue = NCGUtility.OEM == eOEMType.eLorvelio ? 0.0001 : 0.1;
 
             // OEM-specific window rules: one type disables the maximize box, and another disallows
             // minimizing.
-            m_bMaximizeBoxEnabled = NCGUtility.OEM == eOEMType.Lorvelio ? false : true;
+            m_bMaximizeBoxEnabled = NCGUtility.OEM == eOEMType.eLorvelio ? false : true;
             m_bMinimizeAllowed = NCGUtility.OEM == eOEMType.Zenlelio ? false : true;
         }
 
@@ -1252,7 +1252,7 @@ namespace NCLiteCore {
             }
 
             // TopMost is written only for one OEM type, matching the OEM check on loading.
-            if (NCGUtility.OEM == eOEMType.Lorvelio) {
+            if (NCGUtility.OEM == eOEMType.eLorvelio) {
                 XMLUtilities.AddAttribute(xmlDoc, (XmlElement)root, "TopMost", this.m_bTopMost, true);
             }
 
@@ -1367,7 +1367,7 @@ namespace NCLiteCore {
         /// </summary>
         public string GetCurrentSpindleString() {
             string s = "";
-            if (NCGUtility.OEM == eOEMType.Lorvelio) {
+            if (NCGUtility.OEM == eOEMType.eLorvelio) {
                 s = (this.SaveSpindleType == eSpindleType.Master) ? StringRes.PCD_FIRST : StringRes.PCD_SECOND;
             } else {
                 s = (this.SaveSpindleType == eSpindleType.Master) ? StringRes.PCD_MAIN_SPINDLE : StringRes.PCD_SUB_SPINDLE;
@@ -1695,7 +1695,7 @@ namespace NCLiteCore {
                     }
                 }
                 //
-                if (NCGUtility.OEM == eOEMType.Lorvelio && ProgramsManager.FileVersion > 238) {
+                if (NCGUtility.OEM == eOEMType.eLorvelio && ProgramsManager.FileVersion > 238) {
                     // TopMost and HelpMode are gated by the program file version, not by the setup
                     // version.
                     XMLUtilities.GetAttribute(xmlDoc, root, "TopMost", ref this.m_bTopMost);

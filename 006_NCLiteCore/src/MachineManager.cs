@@ -767,7 +767,7 @@ namespace NCLiteCore
                         ++count;
                     }
                 }
-                return count > 3 && NCGUtility.IsLicensedCategory(eFunctionCategory.FUNCTION_CATEGORY_5AXIS);
+                return count > 3 && NCGUtility.IsLicensedCategory(eFunctionCategory.eExtraAxis);
             }
         }
 

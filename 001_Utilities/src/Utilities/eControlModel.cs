@@ -33,8 +33,7 @@ namespace Utilities
         eKinematicsAnalysis = 4,
         eKineSetupOnly = 8,
         eMeasure3DCurve = 0x0010,
-        // Spellings the core uses for this enumeration.
-        FUNCTION_CATEGORY_5AXIS = 17,
+        eLicOnly = 0x0020,
     }
 
     public enum ShaftMeasureType
@@ -56,6 +55,11 @@ namespace Utilities
         eNakamuratome,
         eSelvotro,
         eOkamoto,
+        eFenvilin,
+        eZaldaNo,
+        eLorvelio,
+        eIxvavex,
+        eWeltalio,
         // Spellings the core uses for this enumeration.
         DMGG1,
         DMGG10,
@@ -70,8 +74,6 @@ namespace Utilities
         DMGG6,
         DMGG7,
         INSP,
-        IXVIVAN,
-        Lorvelio,
         MICRON,
         OEM_TYPE_SHANGHAI_DRARAZO_CNC,
         TACTICAL,
