@@ -255,7 +255,7 @@ namespace NCLiteCore
                         // From here the name is the bare host name. It gets the extension appended
                         // just below, so _dcmProgramID and the loaded-event text carry the
                         // extension too.
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Level1, "[DCMSupervisor]Detect the program <{0}> and execute it.", executeProgramName);
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[DCMSupervisor]Detect the program <{0}> and execute it.", executeProgramName);
 
                         // Get NC program name with full path name.
                         executeProgramName = GetProgramFullName(executeProgramName);
@@ -275,7 +275,7 @@ namespace NCLiteCore
                             mcmgr.SetUnit(Core.GlobalManager.MeasurementUnit);
                             // 20110922 Write Used spindle to the variable.
                             mcmgr.WriteActiveSpindleToMonitor(Core.GlobalManager.SaveSpindleType);
-                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Level1,
+                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important,
                                 "[DCMSupervisor] Write Used spindle in the program to the variable. {0} ",
                                 Core.GlobalManager.SaveSpindleType.ToString());
 
@@ -388,7 +388,7 @@ namespace NCLiteCore
             bool bLoadSuccess = false;
             try
             {
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Level1,
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important,
                     "<DCMSupervisor> Load DCM program ({0})",
                     programFullPath);
 

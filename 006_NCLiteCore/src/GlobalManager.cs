@@ -1756,7 +1756,7 @@ namespace NCLiteCore {
                                 if ((obj2.counterView == Utilities.eView.VIEW_MACHINE) || (obj2.counterView == Utilities.eView.VIEW_WORKOFFSET)) {
                                     XMLUtilities.GetAttribute(xmlDoc, node1, "BottomLeftCoordinate", out strWindowState);
                                     if (string.IsNullOrEmpty(strWindowState)) {
-                                        obj2.bottomleftCoord = Utilities.eCoordinateType.MCS;
+                                        obj2.bottomleftCoord = Utilities.eCoordinateType.Machine;
                                     } else {
                                         obj2.bottomleftCoord = (Utilities.eCoordinateType)Enum.Parse(typeof(Utilities.eCoordinateType), strWindowState);
                                     }
@@ -1797,7 +1797,7 @@ namespace NCLiteCore {
                             if (GlobalUtility.IsTwoByTwoCoordinateCounterSupported()) {
                                 obj2.leftCoord = eCoordinateType.DUAL_LEFT_TOP;
                                 obj2.rightCoord = eCoordinateType.DUAL_RIGHT_TOP;
-                                obj2.bottomleftCoord = Utilities.eCoordinateType.MCS;
+                                obj2.bottomleftCoord = Utilities.eCoordinateType.Machine;
                                 obj2.bottomrightCoord = Utilities.eCoordinateType.WPS;
                             } else {
                                 obj2.leftCoord = eCoordinateType.Machine;
@@ -1811,7 +1811,7 @@ namespace NCLiteCore {
                             if (GlobalUtility.IsTwoByTwoCoordinateCounterSupported()) {
                                 obj2.leftCoord = eCoordinateType.DUAL_LEFT_TOP;
                                 obj2.rightCoord = eCoordinateType.DUAL_RIGHT_TOP;
-                                obj2.bottomleftCoord = Utilities.eCoordinateType.MCS;
+                                obj2.bottomleftCoord = Utilities.eCoordinateType.Machine;
                                 obj2.bottomrightCoord = Utilities.eCoordinateType.WPS;
                             } else {
                                 obj2.leftCoord = eCoordinateType.Machine;

@@ -915,7 +915,7 @@ namespace NCLiteCore
             if (m_callbackList != null && m_callbackList.GetCount() > 0)
             {
                 CmdMsg head = m_callbackList.GetHead();
-                Bugout.WriteFile(DebugLevels.DETAILEDMSG, string.Format("GetMachineResponse: {0}, {1}, {2} ", head.Status, head.Result, head.Type));
+                Bugout.WriteFile(DebugLevels.Debug, string.Format("GetMachineResponse: {0}, {1}, {2} ", head.Status, head.Result, head.Type));
                 m_callbackList.Remove(head);
                 if (head != null && head.Tag >= 0)
                 {
@@ -1040,7 +1040,7 @@ namespace NCLiteCore
             MachineSysInfo sysInfo = (MachineSysInfo)e;
             // Stored before the null check, so a null argument also replaces the cached info.
             m_sysInfo = sysInfo;
-            Bugout.WriteFile(DebugLevels.EXTENDED_DETAILEDMSG, "Building WorkOffset List:");
+            Bugout.WriteFile(DebugLevels.Debug2, "Building WorkOffset List:");
             if (sysInfo != null)
             {
                 // Lowercased in place so the vendor tests below can use lowercase substrings.
@@ -1055,12 +1055,12 @@ namespace NCLiteCore
                     for (int i = 54; i < 60; i++)
                     {
                         myMachine.gNameList.Add("G" + i.ToString()); // ex. "G59"
-                        Bugout.WriteFile(DebugLevels.DETAILEDMSG, " + G" + i.ToString());
+                        Bugout.WriteFile(DebugLevels.Debug, " + G" + i.ToString());
                     }
                     for (int i = 1; i <= sysInfo.exgNumber; i++)
                     {
                         myMachine.gNameList.Add("G54.1 P" + i.ToString());    // ex. "G54.1 P20"
-                        Bugout.WriteFile(DebugLevels.DETAILEDMSG, " + G54.1 P" + i.ToString());
+                        Bugout.WriteFile(DebugLevels.Debug, " + G54.1 P" + i.ToString());
                     }
 
                     for (int i = 1; i < sysInfo.toolOffsetnumber; i++)
@@ -1084,7 +1084,7 @@ namespace NCLiteCore
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.DETAILEDMSG, "  ---- sysInfo is null!!!!");
+                Bugout.WriteFile(DebugLevels.Debug, "  ---- sysInfo is null!!!!");
             }
 
             NCGUtility.DecrementalThread();
@@ -1156,7 +1156,7 @@ namespace NCLiteCore
             if (arg.cmdinfo.Tag >= 0)
             {
                 m_callbackList.Add(arg.cmdinfo);
-                Bugout.WriteFile(DebugLevels.DETAILEDMSG, string.Format("MachineAPICallback: {0}, {1}, {2} ", arg.cmdinfo.Status, arg.cmdinfo.Result, arg.cmdinfo.Type));
+                Bugout.WriteFile(DebugLevels.Debug, string.Format("MachineAPICallback: {0}, {1}, {2} ", arg.cmdinfo.Status, arg.cmdinfo.Result, arg.cmdinfo.Type));
             }
         }
 
@@ -1327,7 +1327,7 @@ namespace NCLiteCore
                 // untouched while a connected one starts from empty.
                 programName = string.Empty;
                 ret = m_api.CheckExecuteProgramForSlaveMode(MonitorReport.DEFAULT_REPORT, ref programName);
-                Bugout.WriteFile(DebugLevels.DETAILEDMSG, "<Read DCM program name> The program name in DCM mode is {0}, ret={1}",
+                Bugout.WriteFile(DebugLevels.Debug, "<Read DCM program name> The program name in DCM mode is {0}, ret={1}",
                     programName, ret);
                 return ret;
             }
@@ -1361,7 +1361,7 @@ namespace NCLiteCore
                 ErrorCode ret = ErrorCode.ok;
 
                 ret = m_api.ChangeSlaveStateVariableValue(MonitorReport.DEFAULT_REPORT, state);
-                Bugout.WriteFile(DebugLevels.DETAILEDMSG, "<Read DCM State Variable> The DCM State is {0}, ret={1}",
+                Bugout.WriteFile(DebugLevels.Debug, "<Read DCM State Variable> The DCM State is {0}, ret={1}",
                     state.ToString(), ret);
                 return ret;
             }
@@ -1957,7 +1957,7 @@ namespace NCLiteCore
                 RotaryDirection rotDirection = RotaryDirection.POSTIVITE;
                 this.GetWristAxisRotDirection(ref rotDirection);//获取Wrist的方向
 
-                Bugout.WriteFile(DebugLevels.DETAILEDMSG,
+                Bugout.WriteFile(DebugLevels.Debug,
                     "[Machine Manager] Wrist Axis rotary direction is {0}, Probe direction is {1}",
                     rotDirection.ToString(), this.ProbeDirection.ToString());
                 Console.WriteLine("[Machine Manager] Wrist Axis rotary direction is {0}, Probe direction is {1}",
@@ -2005,7 +2005,7 @@ namespace NCLiteCore
                         }
                         break;
                 }
-                Bugout.WriteFile(DebugLevels.DETAILEDMSG, "[Machine Manager] primary angle : {0}", m_primaryAngle);
+                Bugout.WriteFile(DebugLevels.Debug, "[Machine Manager] primary angle : {0}", m_primaryAngle);
 
                 // The pivot offset is the nominal wrist vector at the primary angle, normalized
                 // and scaled by PivotDistance. Example: a unit vector (0,-1,0) with PivotDistance
@@ -2020,7 +2020,7 @@ namespace NCLiteCore
                 {
                     m_pivotOffset = new double[3];
                 }
-                Bugout.WriteFile(DebugLevels.DETAILEDMSG,
+                Bugout.WriteFile(DebugLevels.Debug,
                     "[Machine Manager] Pivot Distance Offset : ({0})", m_pivotOffset);
                 Console.WriteLine("[Machine Manager] Pivot Distance Offset : ({0}, {1}, {2})", m_pivotOffset[0], m_pivotOffset[1], m_pivotOffset[2]);
 
@@ -2219,11 +2219,11 @@ namespace NCLiteCore
                 outPoint[0] = outPoint[0] + Core.GlobalManager.FormatValue(m_pivotOffset[0], ConvertType.TO_MACHINE);
                 outPoint[1] = outPoint[1] + Core.GlobalManager.FormatValue(m_pivotOffset[1], ConvertType.TO_MACHINE);
                 outPoint[2] = outPoint[2] + Core.GlobalManager.FormatValue(m_pivotOffset[2], ConvertType.TO_MACHINE);
-                Bugout.WriteFile(DebugLevels.EXTENDED_DETAILEDMSG,
+                Bugout.WriteFile(DebugLevels.Debug2,
         "AdjustPointCncToPivot inPoint = {0}", inPoint);
-                Bugout.WriteFile(DebugLevels.EXTENDED_DETAILEDMSG,
+                Bugout.WriteFile(DebugLevels.Debug2,
         "AdjustPointCncToPivot Pivot offset = {0}", m_pivotOffset);
-                Bugout.WriteFile(DebugLevels.EXTENDED_DETAILEDMSG,
+                Bugout.WriteFile(DebugLevels.Debug2,
         "AdjustPointCncToPivot outPoint = {0}", outPoint);
             }
         }
@@ -2245,17 +2245,17 @@ namespace NCLiteCore
                 outPoint[0] = inPoint[0] - Core.GlobalManager.FormatValue(m_pivotOffset[0], ConvertType.TO_MACHINE);
                 outPoint[1] = inPoint[1] - Core.GlobalManager.FormatValue(m_pivotOffset[1], ConvertType.TO_MACHINE);
                 outPoint[2] = inPoint[2] - Core.GlobalManager.FormatValue(m_pivotOffset[2], ConvertType.TO_MACHINE);
-                Bugout.WriteFile(DebugLevels.EXTENDED_DETAILEDMSG,
+                Bugout.WriteFile(DebugLevels.Debug2,
         "AdjustPointPivotToCnc inPoint = {0}", inPoint);
-                Bugout.WriteFile(DebugLevels.EXTENDED_DETAILEDMSG,
+                Bugout.WriteFile(DebugLevels.Debug2,
         "AdjustPointPivotToCnc Pivot offset = {0}", m_pivotOffset);
             }
 
 
 
-            Bugout.WriteFile(DebugLevels.EXTENDED_DETAILEDMSG,
+            Bugout.WriteFile(DebugLevels.Debug2,
         "AdjustPointPivotToCnc outPoint = {0}", outPoint);
-            Bugout.WriteFile(DebugLevels.EXTENDED_DETAILEDMSG,
+            Bugout.WriteFile(DebugLevels.Debug2,
         "AdjustPointPivotToCnc angles = {0}", angles);
         }
 
@@ -2660,7 +2660,7 @@ namespace NCLiteCore
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.DETAILEDMSG, "GetMachineSerialNumber = false when check if (m_api != null && m_api.IsConnected())");
+                Bugout.WriteFile(DebugLevels.Debug, "GetMachineSerialNumber = false when check if (m_api != null && m_api.IsConnected())");
 
                 return ErrorCode.ERR_INTERNAL;
             }
@@ -2729,7 +2729,7 @@ namespace NCLiteCore
                             double[] vector = new double[3];
                             bool isAllSuccess = tableCalData.GetRotateCenter(data.AxisDef.MaptoNCGAxisID, saveSpindle, ref center);
 
-                            Bugout.WriteFile(DebugLevels.DETAILEDMSG,
+                            Bugout.WriteFile(DebugLevels.Debug,
                                 "GetRotaryAxisCalibrationData, AxisID={0}, Spindle={1}, PivotXYZ={2}",
                                 data.AxisDef.MaptoNCGAxisID.ToString(), saveSpindle.ToString(), String.Format("({0},{1},{2})", center[0], center[1], center[2]));
 
@@ -3114,12 +3114,12 @@ namespace NCLiteCore
         public bool UploadMacroProgram(string filepath, string filename, bool bOverwrite)
         {
             // ret starts at ERR_NONE, so with no m_api the method returns true without uploading.
-            Utilities.ErrorCode ret = Utilities.ErrorCode.ERR_NONE;
+            Utilities.ErrorCode ret = Utilities.ErrorCode.ok;
             if (m_api != null)
             {
                 ret = m_api.UploadMacroProgram(filepath, filename, bOverwrite);
             }
-            return ret == Utilities.ErrorCode.ERR_NONE;
+            return ret == Utilities.ErrorCode.ok;
         }
         //******************************************************************
         //Failsafe functions

@@ -26,7 +26,7 @@ namespace NCLiteCore
         private void DetectedPinMiss()
         {
             if (ProbeFail != null) ProbeFail( true );
-            Bugout.WriteLine(DebugLevels.Errors, "Pin Problems");
+            Bugout.WriteFile(DebugLevels.Error, "Pin Problems");
         }
 
         private void DetectedOneToZero()

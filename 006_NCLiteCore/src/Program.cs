@@ -513,7 +513,7 @@ namespace NCLiteCore
                 EventUtilities.CommandExecutingArgs eventArgs = null;
                 Console.WriteLine("ThreadExecuteCommands Start Run!");
 
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "##### Program.ThreadExecuteCommands Thread Started " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "##### Program.ThreadExecuteCommands Thread Started " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
                 // Set only when a command's Execute returns false for a reason other than
                 // licensing or being a construct type; it chooses which closing event is sent.
                 bool processFailed = false;     //failed status while processing the commands
@@ -551,7 +551,7 @@ namespace NCLiteCore
                 if (DCMLoopSupervisor.DCMRunning && TestSetting.TestEnabled)
                 {
                     int sleepTime = TestSetting.ReadTestSettingInt();
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[DCM Mode]TestSetting is enabled before executing the program. The sleep time is {0} milli-seconds.", sleepTime.ToString());
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[DCM Mode]TestSetting is enabled before executing the program. The sleep time is {0} milli-seconds.", sleepTime.ToString());
                     Thread.Sleep(sleepTime);
                 }
 
@@ -685,7 +685,7 @@ namespace NCLiteCore
                     }
 
                     Console.WriteLine("Executing {0} ...", command.DisplayName);
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Support1, String.Format("Executing {0} ...", command.DisplayName));
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Important, String.Format("Executing {0} ...", command.DisplayName));
                     // Unlicensed types are not executed at all and fall into the failure branch
                     // with bExecuted false.
                     bool bExecuted = IsTypeLicensed(command.Type) ? command.Execute(false) : false;
@@ -696,7 +696,7 @@ namespace NCLiteCore
                         // The first event reports the status Execute left; the one after the wait
                         // reports the final status.
                         eventArgs.ExecutingStatus = command.Status;
-                        LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "Start executing the command <{0}>, status is {1}", command.DisplayName, command.Status.ToString());
+                        LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "Start executing the command <{0}>, status is {1}", command.DisplayName, command.Status.ToString());
                         PostProgramExecutingEvent(eventArgs);
 
                         // Polls every 200 ms until the command completes. It also leaves on
@@ -727,20 +727,20 @@ namespace NCLiteCore
                             }
                             #endregion
 
-                            LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[Execute Program] {0} is {1}", command.DisplayName, command.Status.ToString());
+                            LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[Execute Program] {0} is {1}", command.DisplayName, command.Status.ToString());
                             System.Threading.Thread.Sleep(200);
 
                             #region---Command.Status = COMPLETED   ---
                             if (command.Status == CommandStatus.Done)
                             {
-                                LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "The execution of command {0} is completed.", command.DisplayName);
+                                LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "The execution of command {0} is completed.", command.DisplayName);
                                 Console.WriteLine("----------------Command ({0}) is executed completely", command.DisplayName);
                                 break;
                             }
                             #endregion
 
                             #region ---Check monitor is running
-                            LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[DCM Check] Check the running of slave monitor when executing the command <{0}>", command.DisplayName);
+                            LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[DCM Check] Check the running of slave monitor when executing the command <{0}>", command.DisplayName);
                             bool bIsMonitorRunning = machMgr.CheckSlaveMonitorRunning();
 
                             // In DCM mode a stopped slave monitor ends the command. The machine is
@@ -756,7 +756,7 @@ namespace NCLiteCore
 
                                 machMgr.InitMonitor();
                                 eventArgs.MessageText = StringRes.MSG_CANCEL_PRG_EXEC;
-                                LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "Machine is reset. Measurement Routine is stopped at the Command {0}, SlaveMode: {1}, Monitor Running: {2}",
+                                LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "Machine is reset. Measurement Routine is stopped at the Command {0}, SlaveMode: {1}, Monitor Running: {2}",
                                     command.DisplayName, DCMLoopSupervisor.DCMRunning, bIsMonitorRunning);
                                 break;
                             }
@@ -767,18 +767,18 @@ namespace NCLiteCore
                         // the closing event after the loop takes the completed path.
                         if (eventArgs.IsFailed)
                         {
-                            LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[Execute Program] {0} is failed. Event Message: {1}", command.DisplayName, eventArgs.MessageText);
+                            LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[Execute Program] {0} is failed. Event Message: {1}", command.DisplayName, eventArgs.MessageText);
                             break;
                         }
 
                         eventArgs.ExecutingStatus = command.Status;
                         PostProgramExecutingEvent(eventArgs);       //show this command is completed
-                        LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, command.DisplayName + command.Status.ToString());
+                        LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, command.DisplayName + command.Status.ToString());
                         #endregion
                     }
                     else  //command execution failed
                     {
-                        LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "NCLiteCore.Program.ThreadExecuteCommands() error happen");
+                        LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "NCLiteCore.Program.ThreadExecuteCommands() error happen");
 
                         #region---Unlicensed commands are cancelled and skipped   ---
                         // Licence failure: the command is marked CANCELLED and skipped. For a
@@ -825,7 +825,7 @@ namespace NCLiteCore
                         }
 
                         eventArgs.MessageText = errMgr.GetCurrentError().ToString();
-                        LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "NCLiteCore.Program.ThreadExecuteCommands() error is " + eventArgs.MessageText);
+                        LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "NCLiteCore.Program.ThreadExecuteCommands() error is " + eventArgs.MessageText);
                         break;
                         #endregion
                     }
@@ -833,7 +833,7 @@ namespace NCLiteCore
                     // runs on the next pass.
                     if (!bOperateTableCommand)
                     {
-                        LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[Execute Program] {0} is done. Move to next command <index = {1}, last command index = {2}", command.DisplayName, m_iStart, m_iEnd);
+                        LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[Execute Program] {0} is done. Move to next command <index = {1}, last command index = {2}", command.DisplayName, m_iStart, m_iEnd);
                         m_iStart++;
                     }
                 }
@@ -854,7 +854,7 @@ namespace NCLiteCore
                         if (m_iStart > m_iEnd && Executing)
                         {
                             eventArgs.IsLastCommand = true;
-                            LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[DCM Check] NCG program has finished execution on the control.");
+                            LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[DCM Check] NCG program has finished execution on the control.");
                         }
                         if (!Executing)
                         {
@@ -872,7 +872,7 @@ namespace NCLiteCore
                     {
                         eventArgs.ExecutingStatus = CommandStatus.RESPONSE_PENDING;
                         PostProgramExecutingEvent(eventArgs);
-                        LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "##### Program.ThreadExecuteCommands Thread : Command execute return false " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
+                        LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "##### Program.ThreadExecuteCommands Thread : Command execute return false " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
                     }
                 }
 
@@ -885,13 +885,13 @@ namespace NCLiteCore
                 // Any exception clears the run flag, including the ThreadAbortException raised
                 // when Execute aborts this thread. The runtime rethrows a ThreadAbortException at
                 // the end of the catch block, and the finally block still runs.
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "NCLiteCore.Program.ThreadExecuteCommands() catch exception!");
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "NCLiteCore.Program.ThreadExecuteCommands() catch exception!");
                 LogFileOutput.Bugout.CreateException(e);
 
                 SetExecutingStatus(false);
                 if (e is System.Threading.ThreadAbortException)
                 {
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "##### Program.ThreadExecuteCommands Thread Is Ending Abnormally " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "##### Program.ThreadExecuteCommands Thread Is Ending Abnormally " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
                 }
                 Console.WriteLine(e.Message);
                 LogFileOutput.Bugout.WriteException(e);
@@ -911,7 +911,7 @@ namespace NCLiteCore
                 if (machMgr.IsMonitorRunning() && bIsMonitorRunning)
                 {
                     machMgr.SuspendMonitor();
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "Suspend monitor at Thread execute commands");
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "Suspend monitor at Thread execute commands");
                 }
                 machMgr.EndExecutionThread();
                 NCGUtility.DecrementalThread();
@@ -968,7 +968,7 @@ namespace NCLiteCore
             {
                 if (command.Type == cmd.Type && command.FeatureTypeUsedIndex == cmd.FeatureTypeUsedIndex)
                 {
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[Program] find the same command in program, type={0}, typeId = {1}", cmd.Type.ToString(), cmd.FeatureTypeUsedIndex);
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[Program] find the same command in program, type={0}, typeId = {1}", cmd.Type.ToString(), cmd.FeatureTypeUsedIndex);
 
                     bFind = true;
                     break;
@@ -2345,7 +2345,7 @@ namespace NCLiteCore
                 // the table position message.
                 if (!NCMath.CheckRotAnglesSame(rtAngles[rtAxesIndex], machPosNoWKO.ABC[rtAxesIndex]))
                 {
-                    Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Support1, "Expected Machine Rotary Axes {0} Angle is: {1}, Current Angle is: {2}.",
+                    Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Important, "Expected Machine Rotary Axes {0} Angle is: {1}, Current Angle is: {2}.",
                         rtAxesData.AxisName, rtAngles[rtAxesIndex], machPosNoWKO.ABC[rtAxesIndex]);
 
                     bWorkOffsetOK = false;
@@ -2361,7 +2361,7 @@ namespace NCLiteCore
             {
                 //for sub-spindle, need check if main or sub spindle is flipped through checking strokeendposition value.
                 double curStrokeEndPosition = machMgr.GetCurrentStrokeEndPosition();
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[CheckTableNotUnderCurMoveRotaryAxes] NCG Program used StrokeEnd = {0}, Current StrokeEnd={1}.",
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[CheckTableNotUnderCurMoveRotaryAxes] NCG Program used StrokeEnd = {0}, Current StrokeEnd={1}.",
                     strokeEndPosition, curStrokeEndPosition);
                 // The sub-spindle check runs only when all angles matched; a different stroke end
                 // position gives its own message.

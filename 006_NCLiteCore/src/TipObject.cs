@@ -780,8 +780,8 @@ namespace NCLiteCore
                     // against 22.998 gives +0.002.
                     double formError = (measuredRadius - NCMath.normalize(3, ref vector));
 
-                    Bugout.WriteFile(DebugLevels.Probe, "    UnComped " + i.ToString() + "  " + uncompPoint[0].ToString() + " " + uncompPoint[1].ToString() + " " + uncompPoint[2].ToString());
-                    Bugout.WriteFile(DebugLevels.Probe, "    Vector   " + i.ToString() + "V " + vector[0].ToString() + " " + vector[1].ToString() + " " + vector[2].ToString()+ " FE " + formError.ToString());
+                    Bugout.WriteFile(DebugLevels.Command, "    UnComped " + i.ToString() + "  " + uncompPoint[0].ToString() + " " + uncompPoint[1].ToString() + " " + uncompPoint[2].ToString());
+                    Bugout.WriteFile(DebugLevels.Command, "    Vector   " + i.ToString() + "V " + vector[0].ToString() + " " + vector[1].ToString() + " " + vector[2].ToString()+ " FE " + formError.ToString());
                     m_vectorCompNew.DefineError(i, vector, formError);                   
 
                 }
@@ -833,8 +833,8 @@ namespace NCLiteCore
             Core.MachineManager.GetNominalMillturnWristVector(AngleLocation, ref wristaxis);
             m_calibrationTransform = new Transform(wristaxis);
 
-            Bugout.WriteFile(DebugLevels.Probe, "ComputeCalibration Artifact " + m_artifactCenter[0].ToString() + " " + m_artifactCenter[1].ToString() + " " + m_artifactCenter[2].ToString() + " R " + m_artifactRadius.ToString());
-            Bugout.WriteFile(DebugLevels.Probe, "ComputeCalibration Measured " + measuredCenter[0].ToString() + " " + measuredCenter[1].ToString() + " " + measuredCenter[2].ToString() + " R " + measuredRadius.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "ComputeCalibration Artifact " + m_artifactCenter[0].ToString() + " " + m_artifactCenter[1].ToString() + " " + m_artifactCenter[2].ToString() + " R " + m_artifactRadius.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "ComputeCalibration Measured " + measuredCenter[0].ToString() + " " + measuredCenter[1].ToString() + " " + measuredCenter[2].ToString() + " R " + measuredRadius.ToString());
 
             // On a sphere, the probed centre path is larger than the sphere by the tip radius. A
             // measured radius of 13.7 against a 12.7 sphere gives a tip radius of 1.0.
@@ -842,7 +842,7 @@ namespace NCLiteCore
             // Here the offset is measured centre minus artifact centre, the reverse of the ring
             // case.
             NCMath.vminus(3,measuredCenter,m_artifactCenter,ref m_tipDirectionMeasured);
-            Bugout.WriteFile(DebugLevels.Probe, "ComputeCalibration Offset " + m_tipDirectionMeasured[0].ToString() + " " + m_tipDirectionMeasured[1].ToString() + " " + m_tipDirectionMeasured[2].ToString() + " PR " + m_tipRadiusMeasured.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "ComputeCalibration Offset " + m_tipDirectionMeasured[0].ToString() + " " + m_tipDirectionMeasured[1].ToString() + " " + m_tipDirectionMeasured[2].ToString() + " PR " + m_tipRadiusMeasured.ToString());
             // Same normalize step and Measured_Length sign rule as in the ring calibration.
             Measured_Length = m_tipLengthMeasured = NCMath.normalize(3, ref m_tipDirectionMeasured);
 
@@ -877,8 +877,8 @@ namespace NCLiteCore
                     // +0.001.
                     double formError = (NCMath.normalize(3, ref vector) - measuredRadius);
 
-                    Bugout.WriteFile(DebugLevels.Probe, "    UnComped " + i.ToString() + "  " + uncompPoint[0].ToString() + " " + uncompPoint[1].ToString() + " " + uncompPoint[2].ToString());
-                    Bugout.WriteFile(DebugLevels.Probe, "    Vector   " + i.ToString() + "V " + vector[0].ToString() + " " + vector[1].ToString() + " " + vector[2].ToString()+ " FE " + formError.ToString());
+                    Bugout.WriteFile(DebugLevels.Command, "    UnComped " + i.ToString() + "  " + uncompPoint[0].ToString() + " " + uncompPoint[1].ToString() + " " + uncompPoint[2].ToString());
+                    Bugout.WriteFile(DebugLevels.Command, "    Vector   " + i.ToString() + "V " + vector[0].ToString() + " " + vector[1].ToString() + " " + vector[2].ToString()+ " FE " + formError.ToString());
                     m_vectorCompNew.DefineError(i, vector, formError);
                 }
             }
@@ -911,15 +911,15 @@ namespace NCLiteCore
             }
 
             result = fullCalTip.Radius_Measured;
-            Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Find a fully calibrated tip at angle {0}", fullCalTip.AngleLocation);
+            Bugout.WriteFile(DebugLevels.Error, "[Vector Comp]Find a fully calibrated tip at angle {0}", fullCalTip.AngleLocation);
             
             // Get the error vector
             double[] error = new double[3];
             ijk.CopyTo(error, 0);
             
 
-            Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Error Vector is {0}", ijk);
-            Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Current Tip Angle is {0}, IsFullyCalibrated={1}", this.AngleLocation, this.m_useVectorComp.ToString());
+            Bugout.WriteFile(DebugLevels.Error, "[Vector Comp]Error Vector is {0}", ijk);
+            Bugout.WriteFile(DebugLevels.Error, "[Vector Comp]Current Tip Angle is {0}, IsFullyCalibrated={1}", this.AngleLocation, this.m_useVectorComp.ToString());
 
             MachineManager machine = Core.MachineManager;
             double vecErrorComp = 0.0;
@@ -928,8 +928,8 @@ namespace NCLiteCore
             {
                 vecErrorComp = fullCalTip.VectorMap.GetError(error);
 
-                Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Error Vector is compensated by same tip, err is {0}", vecErrorComp);
-                Bugout.WriteFile(DebugLevels.Probe,
+                Bugout.WriteFile(DebugLevels.Error, "[Vector Comp]Error Vector is compensated by same tip, err is {0}", vecErrorComp);
+                Bugout.WriteFile(DebugLevels.Command,
                     string.Format("Vector Comp returned Adjustment {0} For Vector {1} {2} {3}",
                         vecErrorComp, error[0], error[1], error[2]
                     )
@@ -951,13 +951,13 @@ namespace NCLiteCore
                 // direction as the calibrated tip would see it.
                 NCMath.RotateVector2D(machineMgr.GetWristAxisIndex(), ijk, deltaWristAngle * dir, ref ijk);
 
-                Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Error Vector is rotated to {0}", ijk);
+                Bugout.WriteFile(DebugLevels.Error, "[Vector Comp]Error Vector is rotated to {0}", ijk);
 
                 vecErrorComp = fullCalTip.VectorMap.GetError(ijk);
                 result = fullCalTip.Radius_Measured;
             }
 
-            Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Measured Tip Radius is {0}, Finally the error value is {1}", result, vecErrorComp);
+            Bugout.WriteFile(DebugLevels.Error, "[Vector Comp]Measured Tip Radius is {0}, Finally the error value is {1}", result, vecErrorComp);
             // Example: a radius of 1.0 and a map error of 0.002 give 1.002.
             return (result + vecErrorComp);
         }
@@ -993,7 +993,7 @@ namespace NCLiteCore
             // Both branches yield the signed Measured_Length, so the sign survives a save and
             // load.
             tipParam.MeasuredLength = (m_tipLengthMeasured != Measured_Length) ? Measured_Length : m_tipLengthMeasured;
-            Bugout.WriteFile(DebugLevels.Errors, "[Tip Measured Length] m_tipLengthMeasured = {0}, Measured_Length = {1}", 
+            Bugout.WriteFile(DebugLevels.Error, "[Tip Measured Length] m_tipLengthMeasured = {0}, Measured_Length = {1}", 
                 m_tipLengthMeasured, Measured_Length);
             tipParam.MeasuredRadius = GlobalUtility.FormatStatValue(m_tipRadiusMeasured, 6);
             tipParam.MeasuredOffset = GlobalUtility.FormatStatValue(Probe_Offset_Measured, 6);

@@ -114,8 +114,8 @@ namespace NCLiteCore
             w2 = w2 / wesum;
             double error = e1 * w1 + e2 * w2;
 
-            Bugout.WriteFile(DebugLevels.Detail, "GetError IJK= "+ ijk[0].ToString() + " " + ijk[1].ToString() + " " + ijk[2].ToString());
-            Bugout.WriteFile(DebugLevels.Detail, "         err= " + error.ToString());
+            Bugout.WriteFile(DebugLevels.Debug, "GetError IJK= "+ ijk[0].ToString() + " " + ijk[1].ToString() + " " + ijk[2].ToString());
+            Bugout.WriteFile(DebugLevels.Debug, "         err= " + error.ToString());
             return error; 
         }
 
@@ -134,19 +134,19 @@ namespace NCLiteCore
             {
                 if (ve1.AngleBetween(ijk) <= 0.5)
                 {
-                    Bugout.WriteFile(DebugLevels.Info, "[Vector Comp]Found a matched Vector!");
+                    Bugout.WriteFile(DebugLevels.Information, "[Vector Comp]Found a matched Vector!");
                     return ve1.Error;
                 }
             }
 
-            Bugout.WriteFile(DebugLevels.Info, "[Vector Comp] Error Vector isn't found in the map, Need interpolation!");
+            Bugout.WriteFile(DebugLevels.Information, "[Vector Comp] Error Vector isn't found in the map, Need interpolation!");
 
             Rank(ref temp_vectormap, ijk);
 
-            Bugout.WriteFile(DebugLevels.Detail, "GetError " + ijk[0].ToString() + " " + ijk[1].ToString() + " " + ijk[2].ToString());
-            Bugout.WriteFile(DebugLevels.Detail, " Close 0 " + temp_vectormap[0].I.ToString() + " " + temp_vectormap[0].J.ToString() + " " + temp_vectormap[0].K.ToString() + " Rank " + temp_vectormap[0].Ranking.ToString());
-            Bugout.WriteFile(DebugLevels.Detail, " Close 1 " + temp_vectormap[1].I.ToString() + " " + temp_vectormap[1].J.ToString() + " " + temp_vectormap[1].K.ToString() + " Rank " + temp_vectormap[1].Ranking.ToString());
-            Bugout.WriteFile(DebugLevels.Detail, " Close 2 " + temp_vectormap[2].I.ToString() + " " + temp_vectormap[2].J.ToString() + " " + temp_vectormap[2].K.ToString() + " Rank " + temp_vectormap[2].Ranking.ToString());
+            Bugout.WriteFile(DebugLevels.Debug, "GetError " + ijk[0].ToString() + " " + ijk[1].ToString() + " " + ijk[2].ToString());
+            Bugout.WriteFile(DebugLevels.Debug, " Close 0 " + temp_vectormap[0].I.ToString() + " " + temp_vectormap[0].J.ToString() + " " + temp_vectormap[0].K.ToString() + " Rank " + temp_vectormap[0].Ranking.ToString());
+            Bugout.WriteFile(DebugLevels.Debug, " Close 1 " + temp_vectormap[1].I.ToString() + " " + temp_vectormap[1].J.ToString() + " " + temp_vectormap[1].K.ToString() + " Rank " + temp_vectormap[1].Ranking.ToString());
+            Bugout.WriteFile(DebugLevels.Debug, " Close 2 " + temp_vectormap[2].I.ToString() + " " + temp_vectormap[2].J.ToString() + " " + temp_vectormap[2].K.ToString() + " Rank " + temp_vectormap[2].Ranking.ToString());
 
             // Core.NumberInterpolation sets how many top-ranked entries are blended; with 1, the
             // first entry's error is used directly.
@@ -179,7 +179,7 @@ namespace NCLiteCore
                 error += (errors[k] * weights[k] / weightsum);
             }
 
-            Bugout.WriteFile(DebugLevels.Detail, "         err= " + error.ToString());
+            Bugout.WriteFile(DebugLevels.Debug, "         err= " + error.ToString());
             return error; 
         }
 

@@ -236,7 +236,7 @@ namespace NCLiteCore
                         "PC-DMIS NC Pelvavel Collect Monitor",
                         System.Globalization.CultureInfo.CurrentUICulture, System.Globalization.CultureInfo.CurrentCulture);
 
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC]start monitor");
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC]start monitor");
 
                 MachineManager mManager = Core.MachineManager as MachineManager;
                 ArrayList monitorArray = new ArrayList();
@@ -262,7 +262,7 @@ namespace NCLiteCore
                     _meassurementVariable = (monitorArray[0] as ControlVariable).Variable;
                     _collectStatusVariable = (monitorArray[1] as ControlVariable).Variable;
 
-                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC]start monitor -- Measure Variable= {0}, collect status={1}", _meassurementVariable, _collectStatusVariable);
+                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC]start monitor -- Measure Variable= {0}, collect status={1}", _meassurementVariable, _collectStatusVariable);
 
                     // The handler is attached before the polling thread starts, because StartWatch
                     // only reports a change when a handler is set.
@@ -278,13 +278,13 @@ namespace NCLiteCore
                 }
                 else
                 {
-                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC]Can't start the monitor process because failed to get the variable status from the control.");
+                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC]Can't start the monitor process because failed to get the variable status from the control.");
                 }
             }
             catch (Exception ex)
             {
                 LogFileOutput.Bugout.CreateException(ex);
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC]Can't start the monitor process. Check generated exception file.");
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC]Can't start the monitor process. Check generated exception file.");
             }
         }
         /// <summary>
@@ -368,7 +368,7 @@ namespace NCLiteCore
                         if (parseFInished)
                         {
                             string filename = System.IO.Path.GetFileName(item);
-                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal,
+                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important,
                                 "[PC-DMIS NC]Upload the program <{0}> to <{1}>",
                                 filename, directory);
 
@@ -390,7 +390,7 @@ namespace NCLiteCore
             }
             catch (Exception ex)
             {
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal,
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important,
                    "[PC-DMIS NC] Exception occurred in MonitorProgramUpdate, Ex-Message: {0}", ex.Message);
                 LogFileOutput.Bugout.WriteException(ex);
             }
@@ -461,7 +461,7 @@ namespace NCLiteCore
                         // the change detection.
                         if (_startWatchVariable.StartWatch(variable.Variable, variable.Value))
                         {
-                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC] Watching the measurement variable {0}, the changed value is {1}", variable.Variable, variable.Value);
+                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Watching the measurement variable {0}, the changed value is {1}", variable.Variable, variable.Value);
                             Thread.Sleep(50);
                         }
                         else
@@ -472,7 +472,7 @@ namespace NCLiteCore
                 }
                 catch (Exception ex)
                 {
-                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal,
+                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important,
                                         "[PC-DMIS NC] Exception occurred in ProcessVariableChanged, Ex-Message:{0}",
                                          ex.Message);
                     LogFileOutput.Bugout.WriteException(ex);
@@ -494,11 +494,11 @@ namespace NCLiteCore
                     File.Delete(fullpath);
                 }
                 isSuccess = true;
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC]Deleted source file <{0}>", fullpath);
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC]Deleted source file <{0}>", fullpath);
             }
             catch (Exception ex)
             {
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC] <{0}>", ex.Message);
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] <{0}>", ex.Message);
                 Console.WriteLine(ex.Message);
                 isSuccess = false;
                 LogFileOutput.Bugout.WriteException(ex);
@@ -594,11 +594,11 @@ namespace NCLiteCore
                 }
                 result = true;
 
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC]Copy file successfully Source<{0}>, target<{1}>", srcFile, targetSourceFile);
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC]Copy file successfully Source<{0}>, target<{1}>", srcFile, targetSourceFile);
             }
             catch (Exception ex)
             {
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC]<{0}>", ex.Message);
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC]<{0}>", ex.Message);
 
                 result = false;
                 targetSourceFile = string.Empty;
@@ -667,7 +667,7 @@ namespace NCLiteCore
                         string srcFile = _SourceDataDirectory + _SourceFileName;
                         mManager.WriteMacroVariable((short)_collectStatusVariable, value);
 
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC] Measurement is running. Collect Status [#{0}] is set to {1}. Source file {2} is deleted then.", _collectStatusVariable, value, srcFile);
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Measurement is running. Collect Status [#{0}] is set to {1}. Source file {2} is deleted then.", _collectStatusVariable, value, srcFile);
 
                         StartDeleteFile();
                     }
@@ -678,7 +678,7 @@ namespace NCLiteCore
 
                         mManager.WriteMacroVariable((short)_collectStatusVariable, value);
 
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC] Measurement starts running. Collect Status [#{0}] is set to {1}.", _collectStatusVariable, value);
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Measurement starts running. Collect Status [#{0}] is set to {1}.", _collectStatusVariable, value);
                     }
                 }
                 else
@@ -697,7 +697,7 @@ namespace NCLiteCore
 
                         if (File.Exists(srcFile))
                         {
-                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC] Measurement is complete. Processing journal file.");
+                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Measurement is complete. Processing journal file.");
                             string tempFile;
                             // The journal is built from a temporary copy, falling back to the
                             // print file itself when the copy fails. The print file is deleted
@@ -713,14 +713,14 @@ namespace NCLiteCore
                                 this.ProcessJournalFile(srcFile, journalFile);
                             }
 
-                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC]Journal file has been created at <{0}>", journalFile);
+                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC]Journal file has been created at <{0}>", journalFile);
                             this.StartDeleteFile();
                         }
                         #endregion
 
                         mManager.WriteMacroVariable((short)_collectStatusVariable, 0d);
 
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC] Measurement is complete. Collect Status [#{0}] is set to 0.", _collectStatusVariable);
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Measurement is complete. Collect Status [#{0}] is set to 0.", _collectStatusVariable);
 
                         _MeasurementIsRunning = false;
                     }
@@ -728,7 +728,7 @@ namespace NCLiteCore
             }
             catch (Exception ex)
             {
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC] Exception occurred in OnWatchingVariableChanged, Ex-Message: {0}", ex.Message);
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Exception occurred in OnWatchingVariableChanged, Ex-Message: {0}", ex.Message);
                 LogFileOutput.Bugout.WriteException(ex);
             }
         }
@@ -740,8 +740,8 @@ namespace NCLiteCore
         /// </summary>
         private void ProcessJournalFile(string InputFile, string OutputFile)
         {
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC] Process source file at {0}", InputFile);
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC] Generate journal file at {0}", OutputFile);
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Process source file at {0}", InputFile);
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Generate journal file at {0}", OutputFile);
 
             var src = new System.IO.StreamReader(InputFile);
             var journal = new System.IO.StreamWriter(OutputFile);
@@ -786,7 +786,7 @@ namespace NCLiteCore
                     // A "98" line without an open buffer is logged and not written to the journal.
                     if (!isOnBuffer)
                     {
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC] Error with Journal file.");
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Error with Journal file.");
                     }
                     else
                     {
@@ -816,7 +816,7 @@ namespace NCLiteCore
             src.Close();
             journal.Close();
 
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC] Journal file is created successfully.");
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Journal file is created successfully.");
 
         }
 
@@ -860,8 +860,8 @@ namespace NCLiteCore
             string sourceFile = this._RequestSubDirectory + inputFile;
             string targetFile = this._RequestSubDirectory + outputFile;
 
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC] Process source file at {0}", sourceFile);
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Minimal, "[PC-DMIS NC] Generate journal file at {0}", targetFile);
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Process source file at {0}", sourceFile);
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Generate journal file at {0}", targetFile);
 
             var src = new System.IO.StreamReader(sourceFile);
             var target = new System.IO.StreamWriter(targetFile);

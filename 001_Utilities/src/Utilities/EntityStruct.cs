@@ -23,6 +23,8 @@ namespace Utilities
         FEATURE_INFO = 5,
         Header = 6,
         Normal = 7,
+        HeaderItem = 8,
+        Item = 9,
     }
 
     public enum FileType

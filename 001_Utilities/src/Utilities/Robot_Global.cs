@@ -41,6 +41,8 @@ namespace Utilities
         // Spellings the core uses for this enumeration.
         Array = 6,
         Part = 7,
+        CD = 8,
+        CD_PLUS = 9,
     }
 
     #endregion
@@ -276,6 +278,11 @@ namespace Utilities
         TIP_CENTER = 25,
         initialPt = 26,
         uncompensated = 27,
+        NominalLearn = 28,
+        PositionLearn = 29,
+        Recorded = 30,
+        StartMeasure = 31,
+        VIRTUAL_GUIDE = 32,
     }
 
     #endregion
@@ -595,6 +602,9 @@ namespace Utilities
         eUNKNOWN,
         nak,
         userInputRequired,
+        LEARNLEARN,
+        LEARNMEASURE,
+        WaitingDone,
     }
     #endregion
 
@@ -1034,6 +1044,33 @@ namespace Utilities
         WristHeadTeachInTool = 1139,
         Zline = 1140,
         eFEATURES = 1141,
+        CT_PositionOrientation = 1142,
+        DIM_ANGLEBETWEEN = 1143,
+        DIM_DISTBETWEEN = 1144,
+        FEAT_CIR = 1145,
+        FEAT_CIR4P = 1146,
+        FEAT_CONE = 1147,
+        FEAT_CORNER = 1148,
+        FEAT_CYN = 1149,
+        FEAT_FLAT = 1150,
+        FEAT_KEY = 1151,
+        FEAT_KEYWAY = 1152,
+        FEAT_LIN = 1153,
+        FEAT_ONPARC = 1154,
+        FEAT_ONPCIRCLE = 1155,
+        FEAT_ONPCONE = 1156,
+        FEAT_ONPCORNER = 1157,
+        FEAT_ONPCYLINDER = 1158,
+        FEAT_ONPLINE = 1159,
+        FEAT_ONPPOINT = 1160,
+        FEAT_PATTERNARC = 1161,
+        FEAT_PLN = 1162,
+        FEAT_PNT = 1163,
+        FEAT_POCKET = 1164,
+        FEAT_SINGLEPOINT_MOVE = 1165,
+        FEAT_SPH = 1166,
+        FEAT_THRUCIRCLE = 1167,
+        FEAT_WEB = 1168,
     };
     #endregion
 
@@ -1104,6 +1141,14 @@ namespace Utilities
         XAxis = 24,
         YAxis = 25,
         ZAxis = 26,
+        BoundingDiameter = 27,
+        EndOfLength = 28,
+        Invalid = 29,
+        Lead = 30,
+        RefX = 31,
+        RefY = 32,
+        SingleAngle = 33,
+        StartOfLength = 34,
     }
 
     #endregion
@@ -1409,6 +1454,11 @@ namespace Utilities
         Warn_Match_3Axis,
         Warn_WristAngle_Not_In_Recommond_Range,
         WristCalibrationFit,
+        CALIB_MORE_FWD,
+        CALIB_MORE_REV,
+        CALIB_XYERROR,
+        INTERFERENCE,
+        PROC_FEAT_CAL_GEOM_CONSTRUCT_FAILED,
     }
 
     #endregion

@@ -82,6 +82,7 @@ namespace Utilities
         Zenlelio,
         eOEMBBT,
         eOEMGeneric,
+        MAZATROL,
     };
 
 

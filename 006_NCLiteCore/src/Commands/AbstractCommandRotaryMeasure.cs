@@ -588,7 +588,7 @@ namespace NCLiteCore.Commands
 	            double distance2center = getDistanceToTableCenter();
 	            // 根据回转直径推算回转速度
 	            computedSpeed = nominalSpeed * 360.0 / (Math.PI * 2.0 * distance2center);
-                Bugout.WriteFile(DebugLevels.NotImportant, "<Rotation Speed> nominalSpeed={0}, getDistanceToTableCenter = {1}, ComputedSpeed={2}",
+                Bugout.WriteFile(DebugLevels.Debug2, "<Rotation Speed> nominalSpeed={0}, getDistanceToTableCenter = {1}, ComputedSpeed={2}",
                     nominalSpeed, 
                     distance2center,
                     computedSpeed);
@@ -636,7 +636,7 @@ namespace NCLiteCore.Commands
 					rotationSpeed = GetRotationSpeed(m_motion.m_RotaryMeasureSpeed);
 					tag_end = CreateMeasureRotaryRequest(m_rotaryTableAxis, startAngle, rotationSpeed, false);
 					
-					Bugout.WriteFile(DebugLevels.NotImportant, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = {1}", startAngle, rotationSpeed);
+					Bugout.WriteFile(DebugLevels.Debug2, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = {1}", startAngle, rotationSpeed);
 					break;
 
 				// Second side: the probe stays where MOVE_POINT left it and the table turns the
@@ -648,7 +648,7 @@ namespace NCLiteCore.Commands
 					tag_start = tag_end = CreateMeasureRotaryRequest(m_rotaryTableAxis, startAngle, rotationSpeed, false);
 					
 
-					Bugout.WriteFile(DebugLevels.NotImportant, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = {1}", startAngle, rotationSpeed);
+					Bugout.WriteFile(DebugLevels.Debug2, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = {1}", startAngle, rotationSpeed);
 					break;
 
 				// After検出終了
@@ -681,8 +681,8 @@ namespace NCLiteCore.Commands
 						StartMove(m_searchPrehitPoint, ref tag_start);
 						tag_end = CreateSearchMeasureRequest(m_searchPrehitPoint, offsetPosInTip, false);
 
-						Bugout.WriteFile(DebugLevels.NotImportant, "<Search> Start Move to prehit position {0}", m_searchPrehitPoint);
-						Bugout.WriteFile(DebugLevels.NotImportant, "<Search> Search Measure {0}", offsetPosInTip);
+						Bugout.WriteFile(DebugLevels.Debug2, "<Search> Start Move to prehit position {0}", m_searchPrehitPoint);
+						Bugout.WriteFile(DebugLevels.Debug2, "<Search> Search Measure {0}", offsetPosInTip);
 					}
 					else
 						tag_start = tag_end = CreateSearchMeasureRequest(m_searchPrehitPoint, offsetPosInTip, false);
@@ -699,14 +699,14 @@ namespace NCLiteCore.Commands
 					rotationSpeed = GetRotationSpeed(m_motion.m_rotationSpeed);
 					// 回转角度
 					tag_end = CreateSearchMoveRotaryTableRequest(m_rotaryTableAxis, m_startAngle + m_searchSumAngle, rotationSpeed);
-					Bugout.WriteFile(DebugLevels.NotImportant, "<Rotary Measure> Search Move Rotary - Rotate the table to {0} and continue searching... Rotation Speed: {1}", m_startAngle + m_searchSumAngle, rotationSpeed);
+					Bugout.WriteFile(DebugLevels.Debug2, "<Rotary Measure> Search Move Rotary - Rotate the table to {0} and continue searching... Rotation Speed: {1}", m_startAngle + m_searchSumAngle, rotationSpeed);
 
 			
 					break;
 				// Queues only a suspend; Compute has no branch for this step.
 				case LearnIndex.FIND_TIP_CIRCLE_SUSPEND_MONITOR: // search
 					tag_start = tag_end = CreateSuspendRequest();
-					Bugout.WriteFile(DebugLevels.NotImportant, "<Search> Suspend Monitor.......");
+					Bugout.WriteFile(DebugLevels.Debug2, "<Search> Suspend Monitor.......");
 					break;
 
 				// Same motion as MOVE_POINT, except that the last flag of the measuring rotation
@@ -721,8 +721,8 @@ namespace NCLiteCore.Commands
 					rotationSpeed = GetRotationSpeed(m_motion.m_RotaryMeasureSpeed);
 					tag_end = CreateMeasureRotaryRequest(m_rotaryTableAxis, startAngle, rotationSpeed, true);
 					
-					Bugout.WriteFile(DebugLevels.NotImportant, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = {1}", startAngle, rotationSpeed);
-					Bugout.WriteFile(DebugLevels.NotImportant, "<Search> Target move in position is {0}" , offsetPosInTip);
+					Bugout.WriteFile(DebugLevels.Debug2, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = {1}", startAngle, rotationSpeed);
+					Bugout.WriteFile(DebugLevels.Debug2, "<Search> Target move in position is {0}" , offsetPosInTip);
 					break;
 
 				// After the search, lift to clearance height over the approach point's XY and turn
@@ -742,8 +742,8 @@ namespace NCLiteCore.Commands
 					// 回转角度
 					tag_end = CreateSearchMoveRotaryTableRequest(m_rotaryTableAxis, startAngle, rotationSpeed);
 
-					Bugout.WriteFile(DebugLevels.NotImportant, "<Rotary Measure> Search Move Rotary - Rotate the table to {0} and continue searching... Rotation Speed: {1}", startAngle, rotationSpeed);
-					Bugout.WriteFile(DebugLevels.NotImportant, "<Search> Target move to prehit position is {0}" , positionInCLPCoord3);
+					Bugout.WriteFile(DebugLevels.Debug2, "<Rotary Measure> Search Move Rotary - Rotate the table to {0} and continue searching... Rotation Speed: {1}", startAngle, rotationSpeed);
+					Bugout.WriteFile(DebugLevels.Debug2, "<Search> Target move to prehit position is {0}" , positionInCLPCoord3);
 					break;
 
 				// These steps queue nothing, and the queue still runs with both tags at zero.
@@ -829,7 +829,7 @@ namespace NCLiteCore.Commands
 			m_actual.Angle = NCMath.MapAngle0To360(mid);
 
 #region 记录
-            Bugout.WriteFile(DebugLevels.NotImportant, "<RotaryMeasureCommand> StartAngle is {0}, endAngle is {1}, includedAngle is {2}, midAngle is {3}, Width is {4}.",
+            Bugout.WriteFile(DebugLevels.Debug2, "<RotaryMeasureCommand> StartAngle is {0}, endAngle is {1}, includedAngle is {2}, midAngle is {3}, Width is {4}.",
 				startAngle, endAngle, m_includeAngle, m_actual.Angle, m_width);
 #endregion
 
@@ -861,7 +861,7 @@ namespace NCLiteCore.Commands
 				double[] point = new double[3];
 				m_pointBuffer.GetUncompedPoint(0, ref point);
 #region 记录
-                Bugout.WriteFile(DebugLevels.NotImportant, "<Search> Start position in feature coordinate {0}", point);
+                Bugout.WriteFile(DebugLevels.Debug2, "<Search> Start position in feature coordinate {0}", point);
 #endregion
 
 				FeatureToMachine(true, point, ref m_startPositionMCforDisp); // _startPositionMCforDisp must be in tip coordinate
@@ -914,14 +914,14 @@ namespace NCLiteCore.Commands
 
 								m_searchPrehitPoint[2] = point_temp[2] + m_motion.m_prehit;
 #region 记录
-                                Bugout.WriteFile(DebugLevels.NotImportant, "<Search> Before updating the prehit, touch point is {0}", point_temp);
-                                Bugout.WriteFile(DebugLevels.NotImportant, "<Search> Updated prehit, search prehit point is {0}", m_searchPrehitPoint);
+                                Bugout.WriteFile(DebugLevels.Debug2, "<Search> Before updating the prehit, touch point is {0}", point_temp);
+                                Bugout.WriteFile(DebugLevels.Debug2, "<Search> Updated prehit, search prehit point is {0}", m_searchPrehitPoint);
 #endregion
 
 								m_searchSumAngle += calcSearchIncrementalAngle(m_includeAngle);
 
 #region 记录
-								Bugout.WriteFile(DebugLevels.NotImportant, "<Search> IncludedAngle is {0}, Searched Angle  is {1}", m_includeAngle, m_searchSumAngle);
+								Bugout.WriteFile(DebugLevels.Debug2, "<Search> IncludedAngle is {0}, Searched Angle  is {1}", m_includeAngle, m_searchSumAngle);
 #endregion
 
 								Learn((int)LearnIndex.FIND_TIP_CIRCLE_MOVE_ROTARY);
@@ -934,7 +934,7 @@ namespace NCLiteCore.Commands
 #region
 							// From here the start angle includes the searched rotation, so FINAL
 							// plans its rotation from the angle where the feature was found.
-							Bugout.WriteFile(DebugLevels.NotImportant, "<Search> Find it at the start angle {0}", m_startAngle);
+							Bugout.WriteFile(DebugLevels.Debug2, "<Search> Find it at the start angle {0}", m_startAngle);
 #endregion
 							Learn((int)LearnIndex.FIND_TIP_CIRCLE_FINAL);
 						}
@@ -957,8 +957,8 @@ namespace NCLiteCore.Commands
                                 - (isTableClockWise ? 1 : -1) * m_includeAngle / 2.0);
 
 #region 记录
-                            Bugout.WriteFile(DebugLevels.NotImportant, "<Search> Get rotary angles as {0}", angle);
-                            Bugout.WriteFile(DebugLevels.NotImportant, "<Search> Compute the actual angle is {0}", m_actual.Angle);
+                            Bugout.WriteFile(DebugLevels.Debug2, "<Search> Get rotary angles as {0}", angle);
+                            Bugout.WriteFile(DebugLevels.Debug2, "<Search> Compute the actual angle is {0}", m_actual.Angle);
 #endregion
 
 							Learn((int)LearnIndex.FIND_TIP_CIRCLE_LAST_MOVE_ROTARY);
@@ -1084,7 +1084,7 @@ namespace NCLiteCore.Commands
 			AddError(ErrorLevel.Error, FailureReason.MathError);
 
 #region 记录
-            Bugout.WriteFile(DebugLevels.NotImportant, 
+            Bugout.WriteFile(DebugLevels.Debug2, 
                 "<Search> Search failure because m_searchSumAngle<{0}> + m_includeAngle<{1}> >= 360.0",
                     this.m_searchSumAngle, this.m_includeAngle);
 #endregion
@@ -1262,7 +1262,7 @@ namespace NCLiteCore.Commands
 			double totalAngle1_Abs = midAngle + totalAngle1;
 			double rotationSpeed = GetRotationSpeed(m_motion.m_RotaryMeasureSpeed);
 			CreateMeasureRotaryRequest(m_rotaryTableAxis, totalAngle1_Abs, rotationSpeed, false);	// totalAngle1 - 有ワークオフセット込みの絶対角.
-			Bugout.WriteFile(DebugLevels.NotImportant, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = {1}", totalAngle1_Abs, rotationSpeed);
+			Bugout.WriteFile(DebugLevels.Debug2, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = {1}", totalAngle1_Abs, rotationSpeed);
 
 			// The table returns to the mid angle before the probe turns 180 degrees for the second
 			// side.
@@ -1275,7 +1275,7 @@ namespace NCLiteCore.Commands
 			rotationSpeed = GetRotationSpeed(m_motion.m_RotaryMeasureSpeed);
 			double totalAngle1_Abs_NewPos = midAngle - 1.0 * totalAngle1;
 			CreateMeasureRotaryRequest(m_rotaryTableAxis, totalAngle1_Abs_NewPos, rotationSpeed, false);	// totalAngle1 - 有ワークオフセット込みの絶対角.
-			Bugout.WriteFile(DebugLevels.NotImportant, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = {1}", totalAngle1_Abs_NewPos, rotationSpeed);
+			Bugout.WriteFile(DebugLevels.Debug2, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = {1}", totalAngle1_Abs_NewPos, rotationSpeed);
 
 			// end measure
 
@@ -1493,14 +1493,14 @@ namespace NCLiteCore.Commands
 			    double[] tempStartPosition = new double[3];
 
 			    value.CopyTo(tempStartPosition, 0);
-                Bugout.WriteFile(DebugLevels.NotImportant, "Set_StartMeasurePosition (with pivot distance + workoffset) : {0}", tempStartPosition);
+                Bugout.WriteFile(DebugLevels.Debug2, "Set_StartMeasurePosition (with pivot distance + workoffset) : {0}", tempStartPosition);
 #region 记录
-                Bugout.WriteFile(DebugLevels.NotImportant, "Set_StartMeasurePosition (with workoffset) : {0}", tempStartPosition);
+                Bugout.WriteFile(DebugLevels.Debug2, "Set_StartMeasurePosition (with workoffset) : {0}", tempStartPosition);
 #endregion
 
 				NCMath.delta(tempStartPosition, 1.0, globalMgr.ActiveWorkOffset.gAxes.XYZ, ref m_startPositionMCforDisp);
 #region 记录
-                Bugout.WriteFile(DebugLevels.NotImportant, "Set_StartMeasurePosition : {0}", m_startPositionMCforDisp);
+                Bugout.WriteFile(DebugLevels.Debug2, "Set_StartMeasurePosition : {0}", m_startPositionMCforDisp);
 #endregion
 			}
 
@@ -1510,12 +1510,12 @@ namespace NCLiteCore.Commands
 				MachineManager machMgr = Core.MachineManager;
 
 			    double[] tempStartPosition = new double[3];
-                Bugout.WriteFile(DebugLevels.NotImportant, "StartMeasurePosition : {0}", m_startPositionMCforDisp);
+                Bugout.WriteFile(DebugLevels.Debug2, "StartMeasurePosition : {0}", m_startPositionMCforDisp);
 
 			    m_startPositionMCforDisp.CopyTo(tempStartPosition, 0);
 				NCMath.delta(tempStartPosition, -1.0, globalMgr.ActiveWorkOffset.gAxes.XYZ, ref tempStartPosition);
 
-                Bugout.WriteFile(DebugLevels.NotImportant, "StartMeasurePosition (add workoffset): {0}", tempStartPosition);
+                Bugout.WriteFile(DebugLevels.Debug2, "StartMeasurePosition (add workoffset): {0}", tempStartPosition);
 
 				return tempStartPosition;
 			}

@@ -954,7 +954,7 @@ namespace NCLiteCore.Commands
 
             if (m_status == CommandStatus.Repairable)
             {
-                LogFileOutput.Bugout.WriteFile(DebugLevels.LEVEL1_SubroutineName, "----------Output Measured positions of the command {0} --------------", DisplayName);
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "----------Output Measured positions of the command {0} --------------", DisplayName);
                 // Each hit's uncompensated point is replaced by its compensated point in part
                 // coordinates, so m_hitPoints then holds part-frame results.
                 m_pointBuffer.getPoints(true, out m_hitPoints);
@@ -965,10 +965,10 @@ namespace NCLiteCore.Commands
                     FeatureToPart(true, pts.CompedPoint, ref altpoint);
                     pts.UncompedPoint = altpoint;
                     string compedpoint = string.Format("({0}, {1}, {2})", altpoint[0], altpoint[1], altpoint[2]);
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.LEVEL1_SubroutineName, "Comped {0} - {1}", count, compedpoint);
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "Comped {0} - {1}", count, compedpoint);
                     count++;
                 }
-                LogFileOutput.Bugout.WriteFile(DebugLevels.LEVEL1_SubroutineName, "----------End of Output for the command {0} --------------", DisplayName);
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "----------End of Output for the command {0} --------------", DisplayName);
             }
 
             // Clearing the buffer means the next teach or measurement starts empty.

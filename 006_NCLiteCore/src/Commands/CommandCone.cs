@@ -56,8 +56,8 @@ namespace NCLiteCore.Commands
 		{
 			// The category and created type are always Cone, while ctype picks the inside or
 			// outside learning set-up below; nominal and actual start as empty cone features.
-			m_categoryType = Utilities.CommandType.Cone;
-			m_createdType = Utilities.CommandType.Cone;
+			m_categoryType = Utilities.CommandType.PCD_Cone;
+			m_createdType = Utilities.CommandType.PCD_Cone;
 			m_nominal = new FeatureCone();
 			m_actual = new FeatureCone();
 			m_commandType = ctype;
@@ -81,7 +81,7 @@ namespace NCLiteCore.Commands
 			// Inside cones teach two positions, bottom center then top center. Outside cones teach
 			// three: a bottom-level point, a top-level point and a point on the top center, used
 			// as the boss point.
-			if (m_commandType == Utilities.CommandType.ConeInside) {
+			if (m_commandType == Utilities.CommandType.PCD_Cone_Inside) {
 				//cone inside
 				m_learningMessages = new string[2];
 				m_learnPointType = new Utilities.LearnPointType[2];
@@ -154,7 +154,7 @@ namespace NCLiteCore.Commands
 			CommonStartLearn();
 			BuildFeatureTransform(destPosition);
 
-			if (m_commandType == Utilities.CommandType.ConeInside) {
+			if (m_commandType == Utilities.CommandType.PCD_Cone_Inside) {
 				m_currentLearnPoint = 0;
 				m_totalLearnPoints = 2;
 			} else {
@@ -196,7 +196,7 @@ namespace NCLiteCore.Commands
 			// them with axial distances from the apex once the learn sequence ends.
 			m_levels[1] = m_learnCenterTop[2];
 
-			if (m_commandType == Utilities.CommandType.ConeInside) {
+			if (m_commandType == Utilities.CommandType.PCD_Cone_Inside) {
 				// Inside learn probes start at each taught center and move outward by this
 				// distance, so the search distance must reach the wall.
 				m_learnRadius = m_searchDistance;
@@ -262,7 +262,7 @@ namespace NCLiteCore.Commands
 			if (m_pointsPerLevel < 3 || m_numLevels < 2) {
 				return CommandTestFailure.NotEnoughPoints;
 			}
-			if (m_commandType == Utilities.CommandType.ConeInside && m_searchDistance <= 0.0) {
+			if (m_commandType == Utilities.CommandType.PCD_Cone_Inside && m_searchDistance <= 0.0) {
 				return CommandTestFailure.BadSearchDistance;
 			}
 			if (SweepAnglesOkay() == false) {
@@ -292,7 +292,7 @@ namespace NCLiteCore.Commands
 				if (m_levels[1] - m_levels[0] < 0.5) {
 					return CommandTestFailure.MeasureTooClose;
 				}
-				if (m_commandType == Utilities.CommandType.ConeInside) {
+				if (m_commandType == Utilities.CommandType.PCD_Cone_Inside) {
 					// For an inside cone the horizontal offset between the two taught centers is
 					// compared with a quarter of the search distance; for example, a search
 					// distance of 4 gives a limit of 1.0.
@@ -342,7 +342,7 @@ namespace NCLiteCore.Commands
 			MachineToPart(false, direction, ref direction);
 
 			double ret = 0.0;
-			if (m_IDOD == Utilities.DiameterType.Inside) {
+			if (m_IDOD == Utilities.DiameterType.ID) {
 				ret = NCMath.dot(3, direction, NominalMeasurePoint);
 				ret += (m_levels[1] - m_levels[0]);
 			} else {
@@ -365,7 +365,7 @@ namespace NCLiteCore.Commands
 			double[] tipV = m_tip.NormalVector;
 			MachineToPart(false, tipV, ref tipV);
 			double m_checkHeight = 0.0;
-			if (m_IDOD == Utilities.DiameterType.Inside) {
+			if (m_IDOD == Utilities.DiameterType.ID) {
 				if (learning) {
 					m_checkHeight = m_learnCenterBottom[2];
 				} else {
@@ -405,7 +405,7 @@ namespace NCLiteCore.Commands
 			Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
 			if (m_clearancePlane.ClearancePlaneUse == false) {
 				double[] tipV = m_tip.NormalVector;
-				if (m_IDOD == Utilities.DiameterType.Inside) {
+				if (m_IDOD == Utilities.DiameterType.ID) {
 					m_clearancePlane.Height = NCMath.dot(3, tipV, m_learnCenterTop) +
 						3.0f * m_motion.m_prehit;
 				} else {
@@ -427,7 +427,7 @@ namespace NCLiteCore.Commands
 		public override bool Learn(int step)
 		{
 			m_learningStep = step;
-			m_status = Utilities.CommandStatus.New;
+			m_status = Utilities.CommandStatus.Empty;
 
 			double[] arrTarget = new double[3];
 			double[] xyTip = new double[3];
@@ -451,8 +451,8 @@ namespace NCLiteCore.Commands
 				iripple = (end - start) / (learnPointsPerLevel - 1);
 				// An inside cone with a local clearance plane can only be taught over a full
 				// circle.
-				if (m_commandType == Utilities.CommandType.ConeInside && m_localClearancePlane) {
-					m_status = Utilities.CommandStatus.Error;
+				if (m_commandType == Utilities.CommandType.PCD_Cone_Inside && m_localClearancePlane) {
+					m_status = Utilities.CommandStatus.Failure;
 					AddError(ErrorLevel.Fatal, FailureReason.LocalClearancePlanePartialSweep);
 					return false;
 				}
@@ -536,7 +536,7 @@ namespace NCLiteCore.Commands
 					arrTarget[1] = m_learnCenterTop[1] + m_learnRadius * NCMath.DSin(start);
 					arrTarget[2] = m_learnCenterTop[2];
 					execID = CreatePrehitMeasureRequest(m_learnCenterTop, arrTarget, false, "", "");
-					if (m_measMode == Utilities.MeasurementMode.Learn) {
+					if (m_measMode == Utilities.MeasurementMode.LearnOnly) {
 						suspendID = CreateSuspendRequest();
 					} else {
 						suspendID = execID;
@@ -699,7 +699,7 @@ namespace NCLiteCore.Commands
 					//generate a move request command,back to the boss point.
 					arrTarget[2] = m_bossTop[2];
 					suspendID = CreateMoveRequest(arrTarget, "", "");
-					if (m_measMode == Utilities.MeasurementMode.Learn) {
+					if (m_measMode == Utilities.MeasurementMode.LearnOnly) {
 						suspendID = CreateSuspendRequest();
 					}
 					m_executeManager.Execute(execID, suspendID);
@@ -808,7 +808,7 @@ namespace NCLiteCore.Commands
 				// The compensation direction points from the axis to the point for an outside cone
 				// and from the point to the axis for an inside cone, matching the side the tip
 				// touched.
-				if (m_IDOD == Utilities.DiameterType.Inside) {
+				if (m_IDOD == Utilities.DiameterType.ID) {
 					vector[0] = pcenter[0] - pdm[0];
 					vector[1] = pcenter[1] - pdm[1];
 					vector[2] = pcenter[2] - pdm[2];
@@ -896,28 +896,28 @@ namespace NCLiteCore.Commands
 			// A New status means this fit ended a learn run. The fit becomes nominal, and in
 			// LearnAndExecute mode the nominal probing path is queued at once and the command
 			// waits as ReadyToExecute.
-			if (m_status == Utilities.CommandStatus.New) {
+			if (m_status == Utilities.CommandStatus.Empty) {
 				if (bret == false) {
-					m_status = Utilities.CommandStatus.Error;
+					m_status = Utilities.CommandStatus.Failure;
 				} else {
 					CopyLearnedToNominal();
-					if (m_measMode == Utilities.MeasurementMode.LearnAndExecute) {
+					if (m_measMode == Utilities.MeasurementMode.LearnThenMeasure) {
 						// we measured it while learning, execute the nominal points
 						BuildExecutionQueue(true, false);
-						m_status = Utilities.CommandStatus.ReadyToExecute;
+						m_status = Utilities.CommandStatus.Pending;
 					} else
-						m_status = Utilities.CommandStatus.Measured;
+						m_status = Utilities.CommandStatus.CS_Measured;
 				}
 			} else {
 				if (bret == false) {
-					m_status = Utilities.CommandStatus.Error;
+					m_status = Utilities.CommandStatus.Failure;
 				} else {
 					// An execution run in LearnAndExecute mode overwrites the nominal with the new
 					// fit every time.
-					if (m_measMode == Utilities.MeasurementMode.LearnAndExecute)	// we previously learned,now executing, copy new values into nominal
+					if (m_measMode == Utilities.MeasurementMode.LearnThenMeasure)	// we previously learned,now executing, copy new values into nominal
 						CopyLearnedToNominal();
 
-					m_status = Utilities.CommandStatus.Measured;
+					m_status = Utilities.CommandStatus.CS_Measured;
 				}
 			}
 
@@ -1046,7 +1046,7 @@ namespace NCLiteCore.Commands
 				measureID = CreateSuspendRequest();
 			}
 			m_executeManager.Execute(startID, measureID);
-			m_status = Utilities.CommandStatus.ReadyToExecute;
+			m_status = Utilities.CommandStatus.Pending;
 			return true;
 		}
 
@@ -1173,7 +1173,7 @@ namespace NCLiteCore.Commands
 			}
 			EndMove(lastMove, ref measureID);
 
-			m_status = Utilities.CommandStatus.ReadyToExecute;
+			m_status = Utilities.CommandStatus.Pending;
 
 			if (suspendAfter) {
 				measureID = CreateSuspendRequest();
@@ -1222,7 +1222,7 @@ namespace NCLiteCore.Commands
 			// Clearing the learn point stops Compute from ignoring the execution points.
 			m_currentLearnPoint = -1;
 
-			if (m_IDOD == Utilities.DiameterType.Inside) {
+			if (m_IDOD == Utilities.DiameterType.ID) {
 				return BuildExecutionQueueConeInside(suspendAfter);
 			}
 
@@ -1234,7 +1234,7 @@ namespace NCLiteCore.Commands
 		{
 			if (suspend)
 				GetLearnOffset();
-			m_measMode = Utilities.MeasurementMode.Execute;
+			m_measMode = Utilities.MeasurementMode.MeasureOnly;
 			return BuildExecutionQueue(suspend, false);
 		}                
 
@@ -1409,7 +1409,7 @@ namespace NCLiteCore.Commands
 				Utilities.XMLUtilities.AddAttribute(xmlDoc, e, "minTol", m_report.getForm().m_minusTol, true);
 			}
 
-			if (Type == Utilities.CommandType.ConeInside && ProgramsManager.FileVersion > 8)
+			if (Type == Utilities.CommandType.PCD_Cone_Inside && ProgramsManager.FileVersion > 8)
 			{
 				element = xmlDoc.CreateElement("Search");
 				xmlParent.AppendChild(element);
@@ -1470,7 +1470,7 @@ namespace NCLiteCore.Commands
 
 			// Older files keep the search distance taken from the global default in the
 			// constructor.
-			if (Type == Utilities.CommandType.ConeInside && ProgramsManager.LoadedFileVersion > 8)
+			if (Type == Utilities.CommandType.PCD_Cone_Inside && ProgramsManager.LoadedFileVersion > 8)
 			{
 				Utilities.XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Search", "Distance", out m_searchDistance);
 			}

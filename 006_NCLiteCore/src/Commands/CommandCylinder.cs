@@ -65,7 +65,7 @@ namespace NCLiteCore.Commands
 			// measuring never overwrite the nominal by accident; only CopyLearnedToNominal and
 			// Load write it.
 			m_categoryType = Utilities.CommandType.CT_PositionOrientation;
-			m_createdType = Utilities.CommandType.CT_Circle;
+			m_createdType = Utilities.CommandType.PCD_Circle;
 			m_nominal = new Features.FeatureCylinder();
 			m_actual = new Features.FeatureCylinder();
 
@@ -774,7 +774,7 @@ namespace NCLiteCore.Commands
 			m_pointBuffer.PartialTransferBuffer2D( false,0, 1, 2, 0, 2  );
 			if( NCMath.FitCircle( out center[0], out center[1], out radius, out formError ) != 0 )
 			{
-				AddError( Utilities.ErrorLevel.EL_Fatal, Utilities.FailureReason.FR_FitOperationFailed );
+				AddError( Utilities.ErrorLevel.Fatal, Utilities.FailureReason.MathError );
 				return false;
 			}
 
@@ -785,7 +785,7 @@ namespace NCLiteCore.Commands
 			m_pointBuffer.TransferBuffer3D( false );
 			if( NCMath.FitCylinder(ref center, ref normal, ref radius, out  formError ) != 0 )
 			{
-				AddError( Utilities.ErrorLevel.EL_Fatal, Utilities.FailureReason.FR_FitOperationFailed );
+				AddError( Utilities.ErrorLevel.Fatal, Utilities.FailureReason.MathError );
 				return false;
 			}
 
@@ -799,7 +799,7 @@ namespace NCLiteCore.Commands
 			{
 				m_pointBuffer.GetUncompedPoint( i, ref  d);
 				NCMath.PointLineDistance( center, normal, d, ref p2 );
-				if( m_IDOD == Utilities.DiameterType.Diameter_Inside )
+				if( m_IDOD == Utilities.DiameterType.ID )
 				{
 					dir[0] = p2[0] - d[0];
 					dir[1] = p2[1] - d[1];
@@ -816,7 +816,7 @@ namespace NCLiteCore.Commands
 			}
 			// The seed radius is moved by the tip radius to match the compensated points. Example:
 			// a fit of 10 with a tip radius of 1 gives 11 for a bore and 9 for a boss.
-			if( m_IDOD == Utilities.DiameterType.Diameter_Inside )
+			if( m_IDOD == Utilities.DiameterType.ID )
 			{
 				radius += m_tip.Radius_Measured;
 			}
@@ -829,7 +829,7 @@ namespace NCLiteCore.Commands
 			m_pointBuffer.TransferBuffer3D( true );
 			if( NCMath.FitCylinder(ref center, ref normal, ref radius, out formError ) != 0 )
 			{
-				AddError( Utilities.ErrorLevel.EL_Fatal, Utilities.FailureReason.FR_FitOperationFailed );
+				AddError( Utilities.ErrorLevel.Fatal, Utilities.FailureReason.MathError );
 				return false;
 			}
 			
@@ -933,7 +933,7 @@ namespace NCLiteCore.Commands
 				double a,b,c,d ;
 				if( NCMath.FitCircle( out a, out b, out c, out d ) != 0 )
 				{
-					AddError( Utilities.ErrorLevel.EL_Fatal, Utilities.FailureReason.FR_FitOperationFailed );
+					AddError( Utilities.ErrorLevel.Fatal, Utilities.FailureReason.MathError );
 					m_status = CommandStatus.Failure;
 					return false;
 				}
@@ -951,7 +951,7 @@ namespace NCLiteCore.Commands
 				// The learn hits are uncomped, so the fitted radius is moved by the tip radius.
 				// Example: a fit of 12.5 with a tip of radius 1 gives 13.5 for a bore and 11.5 for
 				// a boss.
-				if( m_IDOD == Utilities.DiameterType.Diameter_Inside )
+				if( m_IDOD == Utilities.DiameterType.ID )
 				{
 					m_actual.Radius = c + prehit;
 				}
@@ -993,7 +993,7 @@ namespace NCLiteCore.Commands
 			// result is also logged.
 			if( m_status == CommandStatus.CS_Measured )
 			{
-				LogFileOutput.Bugout.WriteFile( LogFileOutput.DebugLevels.DL_CommandOutput,
+				LogFileOutput.Bugout.WriteFile( LogFileOutput.DebugLevels.Command,
 					"----------Output Measured positions of the command {0} --------------", new object[] { DisplayName } );
 				m_pointBuffer.getPoints( true, out m_hitPoints );
 				int index = 0;
@@ -1003,11 +1003,11 @@ namespace NCLiteCore.Commands
 					FeatureToPart( true, hit.CompedPoint, ref partPoint );
 					hit.UncompedPoint = partPoint;
 					string text = string.Format( "({0}, {1}, {2})", partPoint[0], partPoint[1], partPoint[2] );
-					LogFileOutput.Bugout.WriteFile( LogFileOutput.DebugLevels.DL_CommandOutput,
+					LogFileOutput.Bugout.WriteFile( LogFileOutput.DebugLevels.Command,
 						"Comped {0} - {1}", new object[] { index, text } );
 					index++;
 				}
-				LogFileOutput.Bugout.WriteFile( LogFileOutput.DebugLevels.DL_CommandOutput,
+				LogFileOutput.Bugout.WriteFile( LogFileOutput.DebugLevels.Command,
 					"----------End of Output for the command {0} --------------", new object[] { DisplayName } );
 			}
 			return goodFlag;
@@ -1137,13 +1137,13 @@ namespace NCLiteCore.Commands
 
 			// An inside feature whose nominal radius is below 1.2 tip radii is refused without an
 			// error. Example: a tip radius of 1 refuses radii under 1.2.
-			if( m_nominal.Radius < 1.2 * prehit && m_IDOD == Utilities.DiameterType.Diameter_Inside )
+			if( m_nominal.Radius < 1.2 * prehit && m_IDOD == Utilities.DiameterType.ID )
 			{
 				return false;
 			}
 			if( m_numLevels < 2 || m_pointsPerLevel < 3 )
 			{
-				AddError( Utilities.ErrorLevel.EL_Fatal, Utilities.FailureReason.FR_InsufficientPoints );
+				AddError( Utilities.ErrorLevel.Fatal, Utilities.FailureReason.NotEnoughPoints );
 				return false;
 			}
 			// The clearance check is skipped while finding and is otherwise checked against the
@@ -1157,7 +1157,7 @@ namespace NCLiteCore.Commands
 			SetPartTransform(); // current location
 			BuildFeatureTransform(m_nominal.Position); 
 			m_currentLearnPoint = -1;
-			if( m_IDOD == Utilities.DiameterType.Diameter_Inside )
+			if( m_IDOD == Utilities.DiameterType.ID )
 			{
 				return BuildExecutionQueueBore( suspendAfter, finding );
 			}
@@ -1313,11 +1313,11 @@ namespace NCLiteCore.Commands
             CloneCommand( retVal );
             if( Type == Utilities.CommandType.CT_Cone )
             {
-                retVal.IDOD = Utilities.DiameterType.Diameter_Inside;
+                retVal.IDOD = Utilities.DiameterType.ID;
             }
             else
             {
-                retVal.IDOD = Utilities.DiameterType.Diameter_Outside;
+                retVal.IDOD = Utilities.DiameterType.OD;
             }
             retVal.PointsToMeasure = PointsToMeasure;
 			retVal.NominalDiameter = NominalDiameter;

@@ -195,7 +195,7 @@ namespace NCLiteCore.Commands
                 double[] angles = new double[2];
                 double[] normal = new double[3];
                 NominalNormal.CopyTo(normal, 0);
-                if (m_commandType == Utilities.CommandType.CORNER_OD)
+                if (m_commandType == Utilities.CommandType.PCD_Corner_Outside)
                 {
                     NCMath.dscale(3, -1.0, ref normal);
                 }
@@ -206,7 +206,7 @@ namespace NCLiteCore.Commands
             {
                 double[] normal = new double[3];
                 ConvertAnglesTo3DVector(value, ref normal);
-                if (m_commandType == Utilities.CommandType.CORNER_OD)
+                if (m_commandType == Utilities.CommandType.PCD_Corner_Outside)
                 {
                     NCMath.dscale(3, -1.0, ref normal);
                 }
@@ -226,7 +226,7 @@ namespace NCLiteCore.Commands
                 double[] angles = new double[2];
                 double[] normal = new double[3];
                 ActualNormal.CopyTo(normal, 0);
-                if (m_commandType == Utilities.CommandType.CORNER_OD)
+                if (m_commandType == Utilities.CommandType.PCD_Corner_Outside)
                 {
                     NCMath.dscale(3, -1.0, ref normal);
                 }
@@ -639,7 +639,7 @@ namespace NCLiteCore.Commands
         {
             get
             {
-                return m_status == Utilities.CommandStatus.COMMAND_COMPLETED;
+                return m_status == Utilities.CommandStatus.Done;
             }
         }
 
@@ -1168,7 +1168,7 @@ namespace NCLiteCore.Commands
                     int tag = CreateReadCounterRequest(isCalibrating);
                     m_executeManager.Execute(tag, tag);
                     m_status = CommandStatus.Learning;
-                    Bugout.WriteFile(DebugLevels.API_COMMAND, "Trigger set status to Learning");
+                    Bugout.WriteFile(DebugLevels.Command, "Trigger set status to Learning");
                 }
             }
         }
@@ -1196,8 +1196,8 @@ namespace NCLiteCore.Commands
                 {
                     int tag = CreateManualMeasureRequest(false);
                     m_executeManager.Execute(tag, tag);
-                    m_status = Utilities.CommandStatus.COMMAND_LEARNING;
-                    Bugout.WriteFile(DebugLevels.API_COMMAND, "RemovePoint set status to Learning");
+                    m_status = Utilities.CommandStatus.Learning;
+                    Bugout.WriteFile(DebugLevels.Command, "RemovePoint set status to Learning");
                 }
                 TriggerUI();
             }
@@ -1230,7 +1230,7 @@ namespace NCLiteCore.Commands
             ma.Y = offset[1];
             ma.Z = offset[2];
             
-            if (Core.MachineManager.SetMachineWorkOffset(gName, ma) == Utilities.ErrorCode.SUCCESS)
+            if (Core.MachineManager.SetMachineWorkOffset(gName, ma) == Utilities.ErrorCode.ok)
             {
                 WorkOffsets wof = new WorkOffsets();
                 wof.gName = gName;
@@ -1337,7 +1337,7 @@ namespace NCLiteCore.Commands
             {
                 if (QueueCompleted())
                 {
-                    Bugout.WriteFile(DebugLevels.API_COMMAND, "QueueCompleted for Learning " + m_dispName);
+                    Bugout.WriteFile(DebugLevels.Command, "QueueCompleted for Learning " + m_dispName);
                     if (Compute(true))
                     {
                         if (m_status == CommandStatus.Done)
@@ -1347,7 +1347,7 @@ namespace NCLiteCore.Commands
                     }
                     else
                     {
-                        m_status = Utilities.CommandStatus.COMMAND_ERROR;
+                        m_status = Utilities.CommandStatus.Failure;
                     }
                 }
             }
@@ -1355,14 +1355,14 @@ namespace NCLiteCore.Commands
             {
                 if (QueueCompleted())
                 {
-                    Bugout.WriteFile(DebugLevels.API_COMMAND, "QueueCompleted for Measuring " + m_dispName);
+                    Bugout.WriteFile(DebugLevels.Command, "QueueCompleted for Measuring " + m_dispName);
                     if (Compute(false))
                     {
                         TriggerUI();
                     }
                     else
                     {
-                        m_status = Utilities.CommandStatus.COMMAND_ERROR;
+                        m_status = Utilities.CommandStatus.Failure;
                     }
                 }
             }
@@ -1370,14 +1370,14 @@ namespace NCLiteCore.Commands
             {
                 if (QueueCompleted())
                 {
-                    Bugout.WriteFile(DebugLevels.API_COMMAND, "QueueCompleted for Pending" + m_dispName);
+                    Bugout.WriteFile(DebugLevels.Command, "QueueCompleted for Pending" + m_dispName);
                     if (Compute(false))
                     {
                         m_status = CommandStatus.Done;
                     }
                     else
                     {
-                        m_status = Utilities.CommandStatus.COMMAND_ERROR;
+                        m_status = Utilities.CommandStatus.Failure;
                     }
                 }
             }
@@ -1432,13 +1432,13 @@ namespace NCLiteCore.Commands
                 {
                     if (obj != null)
                     {
-                        Bugout.WriteFile(DebugLevels.API_COMMAND, "Command " + obj.ToString() + " is pending. Obj interface tag is " + obj.Tag);
+                        Bugout.WriteFile(DebugLevels.Command, "Command " + obj.ToString() + " is pending. Obj interface tag is " + obj.Tag);
                     }
                     complete = false;
                     break;
                 }
-                Bugout.WriteFile(DebugLevels.API_COMMAND, "Command " + obj.ToString() + " is pending. Obj interface tag is " + obj.Tag);
-                Bugout.WriteFile(DebugLevels.API_COMMAND, "CommandFeature -- Command in Queue Completed" + obj.ToString() + " " + obj.Status.ToString() + " Tag is " + obj.Tag);
+                Bugout.WriteFile(DebugLevels.Command, "Command " + obj.ToString() + " is pending. Obj interface tag is " + obj.Tag);
+                Bugout.WriteFile(DebugLevels.Command, "CommandFeature -- Command in Queue Completed" + obj.ToString() + " " + obj.Status.ToString() + " Tag is " + obj.Tag);
 
                 // Every consumed object restarts the timeout, so IsTimedOut measures time since
                 // the last completion rather than since the queue started.
@@ -1496,18 +1496,18 @@ namespace NCLiteCore.Commands
                     m_pointBuffer.m_cmd = this;
                     if (objType == ObjectType.Measure)
                     {
-                        Bugout.WriteFile(DebugLevels.API_COMMAND, "Measure Object Satisfied: " +
+                        Bugout.WriteFile(DebugLevels.Command, "Measure Object Satisfied: " +
                             obj.Tag.ToString() + " (" + point[0].ToString() + ", " + point[1].ToString() + ", " + point[2].ToString() + ", " + angles[0].ToString() + ", " + angles[1].ToString()
                             + ", " + angles[2].ToString() + ")");
                     }
                     if(objType == ObjectType.SearchMeasure)
                     {
-                        Bugout.WriteFile(DebugLevels.API_COMMAND, "Search Measure Object Satisfied: " +
+                        Bugout.WriteFile(DebugLevels.Command, "Search Measure Object Satisfied: " +
                              obj.Tag.ToString() + " (" + point[0].ToString() + ", " + point[1].ToString() + ", " + point[2].ToString() + ", " + angles[0].ToString() + ", " + angles[1].ToString()
                              + ", " + angles[2].ToString() + ")");
                     }
                     if (objType == ObjectType.MeasureRotary)
-                        Bugout.WriteFile(DebugLevels.API_COMMAND, "Measure Rotary Object Satisfied: " +
+                        Bugout.WriteFile(DebugLevels.Command, "Measure Rotary Object Satisfied: " +
                             obj.Tag.ToString() + " (" + point[0].ToString() + ", " + point[1].ToString() + ", " + point[2].ToString() + ", " + angles[0].ToString() + ", " + angles[1].ToString()
                             + ", " + angles[2].ToString() + ")");
                     if (objType == ObjectType.ManualMeasure)
@@ -1655,7 +1655,7 @@ namespace NCLiteCore.Commands
             }
 
             m_status = status;
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "\nExecuting object list for >>>{0}, Tag from {1} to {2}", DisplayName, tag_start, tag_end);
+            Bugout.WriteFile(DebugLevels.Command, "\nExecuting object list for >>>{0}, Tag from {1} to {2}", DisplayName, tag_start, tag_end);
             m_executeManager.Execute(tag_start, tag_end);
         }
 
@@ -2121,15 +2121,15 @@ namespace NCLiteCore.Commands
         /// </summary>
         protected virtual void FeatureClean()
         {
-            if (m_status == Utilities.CommandStatus.COMMAND_LEARNING)
+            if (m_status == Utilities.CommandStatus.Learning)
             {
                 CommonStartLearn();
                 return;
             }
-            else if (m_status == Utilities.CommandStatus.COMMAND_COMPLETED ||
-                     m_status == Utilities.CommandStatus.COMMAND_MEASURING ||
-                     m_status == Utilities.CommandStatus.COMMAND_PENDING  ||
-                     m_status == Utilities.CommandStatus.COMMAND_ERROR)
+            else if (m_status == Utilities.CommandStatus.Done ||
+                     m_status == Utilities.CommandStatus.Measuring ||
+                     m_status == Utilities.CommandStatus.Pending  ||
+                     m_status == Utilities.CommandStatus.Failure)
             {
                 m_status = Utilities.CommandStatus.COMMAND_INCOMPLETE;
             }
@@ -2146,8 +2146,8 @@ namespace NCLiteCore.Commands
         {
             SetPartTransform();
             m_currentLearnPoint = 0;
-            m_status = Utilities.CommandStatus.COMMAND_LEARNING;
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CommonStartLearn set status to Learning");
+            m_status = Utilities.CommandStatus.Learning;
+            Bugout.WriteFile(DebugLevels.Command, "CommonStartLearn set status to Learning");
             m_numPointsInBuffer = 0;
             m_pointBuffer.Reset();
             return true;
@@ -2520,7 +2520,7 @@ namespace NCLiteCore.Commands
                 tagEnd = CreateSuspendRequest();
             }
 
-            ExecuteQueue(tagStart, tagEnd, Utilities.CommandStatus.COMMAND_MEASURING, true);
+            ExecuteQueue(tagStart, tagEnd, Utilities.CommandStatus.Measuring, true);
             return true;
         }
 
@@ -2661,7 +2661,7 @@ namespace NCLiteCore.Commands
                 tagEnd = CreateSuspendRequest();
             }
 
-            ExecuteQueue(tagStart, tagEnd, Utilities.CommandStatus.COMMAND_MEASURING, true);
+            ExecuteQueue(tagStart, tagEnd, Utilities.CommandStatus.Measuring, true);
             return true;
         }
 
@@ -3638,7 +3638,7 @@ namespace NCLiteCore.Commands
             double[] pointInMachine = new double[3];
             FeatureToMachine(true, pntInFeature, ref pointInMachine);
             GM.LastMovePosition = pointInMachine;
-            Bugout.WriteFile(DebugLevels.API_COMMAND,string.Format("Set LastCommandedPosition:{0} {1} {2}", GM.LastMovePosition[0], GM.LastMovePosition[1], GM.LastMovePosition[2]));
+            Bugout.WriteFile(DebugLevels.Command,string.Format("Set LastCommandedPosition:{0} {1} {2}", GM.LastMovePosition[0], GM.LastMovePosition[1], GM.LastMovePosition[2]));
         }
 
         /// <summary>
@@ -3748,7 +3748,7 @@ namespace NCLiteCore.Commands
             newObj.Calibrating = isCalibrating;
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateReadCounterRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateReadCounterRequest For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
 
@@ -3767,7 +3767,7 @@ namespace NCLiteCore.Commands
             newObj.UnitId = objId;
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateMoveRequest For " + m_dispName + " " + string.Format("{0}, {1}, {2}", movePt[0], movePt[1], movePt[2]) + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateMoveRequest For " + m_dispName + " " + string.Format("{0}, {1}, {2}", movePt[0], movePt[1], movePt[2]) + tagNumber.ToString());
             Console.WriteLine("CreateMoveRequest " + string.Format("{0}, {1}, {2}", movePt[0], movePt[1], movePt[2]) + " --- " + tagNumber.ToString());
             return tagNumber;
         }
@@ -3785,7 +3785,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateOneAxisMoveRequest(axis, target, m_motion.m_moveSpeed, out newObj, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateOneAxisMoveRequest For " + m_dispName + " " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateOneAxisMoveRequest For " + m_dispName + " " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString());
             return tagNumber;
         }
 
@@ -3803,7 +3803,7 @@ namespace NCLiteCore.Commands
             newObj.UnitId = objId;
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateMoveRotaryTableRequest For " + m_dispName + " " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateMoveRotaryTableRequest For " + m_dispName + " " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString());
             Console.WriteLine("CreateMoveRotaryTableRequest " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString() + " --- " + m_motion.m_rotationSpeed);
             ++m_RotTableMoveNumber;
             return tagNumber;
@@ -3820,7 +3820,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateSearchMoveRotaryTableRequest(axis, target, speed, out newObj, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateSearchMoveRotaryTableRequest For " + m_dispName + " " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateSearchMoveRotaryTableRequest For " + m_dispName + " " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString());
             Console.WriteLine("CreateSearchMoveRotaryTableRequest " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString() + " --- " + m_motion.m_rotationSpeed);
             ++m_RotTableMoveNumber;
             return tagNumber;
@@ -3837,7 +3837,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateMeasureRotaryRequest(axis, target, bSearch, speed, out newObj, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateMeasureRotaryRequest For " + m_dispName + " " + string.Format("Axis = {0}, target = {1}, Speed = {2}", axis, target, speed) + " --- " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateMeasureRotaryRequest For " + m_dispName + " " + string.Format("Axis = {0}, target = {1}, Speed = {2}", axis, target, speed) + " --- " + tagNumber.ToString());
             Console.WriteLine("CreateMeasureRotaryRequest " + string.Format("{0}, {1}, {2}", axis, target, bSearch) + " --- " + tagNumber.ToString() + " --- " + m_motion.m_RotaryMeasureSpeed);
 
             ++m_RotTableMoveNumber;
@@ -3851,7 +3851,7 @@ namespace NCLiteCore.Commands
               m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateMoveWristRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateMoveWristRequest For " + m_dispName + " " + tagNumber.ToString());
 
             ++m_RotTableMoveNumber;
             return tagNumber;
@@ -3869,7 +3869,7 @@ namespace NCLiteCore.Commands
             newObj.Vector = ijk;
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateMeasureRequest For " + m_dispName + " " + "Target " + string.Format("{0}, {1}, {2}", target[0], target[1], target[2]) + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateMeasureRequest For " + m_dispName + " " + "Target " + string.Format("{0}, {1}, {2}", target[0], target[1], target[2]) + tagNumber.ToString());
             return tagNumber;
         }
 
@@ -3893,7 +3893,7 @@ namespace NCLiteCore.Commands
 
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreatePrehitMeasureRequest For " + m_dispName + string.Format("Prehit {0}, {1}, {2}", prehitPt[0], prehitPt[1], prehitPt[2]) + "Target " + string.Format("{0}, {1}, {2}", movePt[0], movePt[1], movePt[2]) + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreatePrehitMeasureRequest For " + m_dispName + string.Format("Prehit {0}, {1}, {2}", prehitPt[0], prehitPt[1], prehitPt[2]) + "Target " + string.Format("{0}, {1}, {2}", movePt[0], movePt[1], movePt[2]) + " " + tagNumber.ToString());
             Console.WriteLine("CreatePrehitMeasureRequest Prehit" + string.Format("{0}, {1}, {2}", prehitPt[0], prehitPt[1], prehitPt[2]) + " --- " + tagNumber.ToString());
             return tagNumber;
         }
@@ -3911,9 +3911,9 @@ namespace NCLiteCore.Commands
             newObj.Calibrating = isCalibrating;
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateSearchMeasureRequest For " + m_dispName + " " + tagNumber.ToString() + " with speed " + m_motion.m_moveSpeed);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateSearchMeasureRequest prehit position is {0}", prehitPt);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateSearchMeasureRequest target position is {0}", movePt);
+            Bugout.WriteFile(DebugLevels.Command, "CreateSearchMeasureRequest For " + m_dispName + " " + tagNumber.ToString() + " with speed " + m_motion.m_moveSpeed);
+            Bugout.WriteFile(DebugLevels.Command, "CreateSearchMeasureRequest prehit position is {0}", prehitPt);
+            Bugout.WriteFile(DebugLevels.Command, "CreateSearchMeasureRequest target position is {0}", movePt);
 
             Console.WriteLine("CreateSearchMeasureRequest " + string.Format("{0}, {1}, {2}", prehitPt[0], prehitPt[1], prehitPt[2]) + " ---  --- " + tagNumber.ToString());
             return tagNumber;
@@ -3926,7 +3926,7 @@ namespace NCLiteCore.Commands
             newObj.Calibrating = isCalibrating;
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateManualMeasureRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateManualMeasureRequest For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
 
@@ -3936,7 +3936,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateProbeRotationRequest(angle, out newObj, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateProbeRotationRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateProbeRotationRequest For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
         protected int CreateLoadProbeRequest(int i_PocketNumber)
@@ -3954,7 +3954,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateActiveWorkOffsetRequest(gcode, out newObj, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateActiveWorkOffsetObj For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateActiveWorkOffsetObj For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
         protected int CreateUpdateToolOffsetRequest(string toolNumber, double lengthWear, double diameterWear)
@@ -3963,7 +3963,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateUpdateToolOffsetRequest(out newObj, toolNumber, lengthWear, diameterWear, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateUpdateToolOffsetRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateUpdateToolOffsetRequest For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
         protected int CreateUpdateWorkOffsetRequest(string gName, WorkOffsets workOffsetAxes)
@@ -3972,7 +3972,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateUpdateWorkOffsetRequest(out newObj, gName, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateUpdateWorkOffsetRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateUpdateWorkOffsetRequest For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
 
@@ -3982,7 +3982,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateSuspendRequest(out suspend, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(suspend);
             m_executeManager.AddToList(suspend);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateSuspendRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateSuspendRequest For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
 

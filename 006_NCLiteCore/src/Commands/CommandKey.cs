@@ -208,7 +208,7 @@ namespace NCLiteCore.Commands
                     double rotaryAngleSpeed = GetRotationSpeed(m_motion.m_rotationSpeed);
 
                     sendTag2 = CreateSearchMoveRotaryTableRequest(m_rotaryTableAxis, m_startAngle + m_searchSumAngle, rotaryAngleSpeed);
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, 
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Command, 
                         "<Rotary Measure> Search Move Rotary - Rotate the table to {0} and continue searching... Rotation Speed: {1}", 
                         m_startAngle + m_searchSumAngle, rotaryAngleSpeed);
                     break;
@@ -229,7 +229,7 @@ namespace NCLiteCore.Commands
                     rotaryAngleSpeed = GetRotationSpeed(m_motion.m_RotaryMeasureSpeed);
 
                     sendTag2 = CreateMeasureRotaryRequest(m_rotaryTableAxis, midAngle, rotaryAngleSpeed, true);
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, 
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Command, 
                         "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = ", 
                         midAngle, rotaryAngleSpeed);
                     break;
@@ -334,19 +334,19 @@ namespace NCLiteCore.Commands
                     startPosFCS.CopyTo(m_startPositionMCforDisp, 0);
                     m_pointBuffer.GetABC(0, ref angles);
                     m_pointBuffer.GetABC(1, ref angles2);
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, "<key> First angle: {0}, second angle: {1}", angles[m_tableIndex], angles2[m_tableIndex]);
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Command, "<key> First angle: {0}, second angle: {1}", angles[m_tableIndex], angles2[m_tableIndex]);
                     double angleBet = angles[m_tableIndex] - angles2[m_tableIndex];
                     m_distanceTip2TableCenter = getDistanceToTableCenter();
                     // The difference is folded into 0..180 so the included angle is the short way
                     // round: 350 and 10 differ by 340, giving 20.
                     m_includeAngle = Math.Abs(angleBet) > 180 ? 360 - Math.Abs(angleBet) : Math.Abs(angleBet);
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, "<key> included angle: {0}", m_includeAngle);
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Command, "<key> included angle: {0}", m_includeAngle);
                     // This is the same formula as CaculateWidth, with the tip radius taken off. 20
                     // degrees at distance 100 and tip radius 2 gives 2 * (100 * sin 10 - 2), about
                     // 30.73.
                     m_width = Math.Abs(2 * (m_distanceTip2TableCenter * NCMath.DSin(m_includeAngle / 2) - m_tip.Radius_Measured));
                     m_nominal.Angle = getMinMiddleAngle(angles[m_tableIndex], angles2[m_tableIndex]);
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, "<key> middle angle: {0}", m_nominal.Angle);
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Command, "<key> middle angle: {0}", m_nominal.Angle);
                     ClearanceHeightOkay(false);
                     CommandArgs commandArgs = new CommandArgs(CommandArgsType.CA_COMPUTE_SIMPLE);
                     TriggerUIWithArgs(commandArgs);
@@ -381,8 +381,8 @@ namespace NCLiteCore.Commands
                                 double[] uncompted = new double[3];
                                 m_pointBuffer.GetUncompedPoint(0, ref uncompted);
                                 m_searchPrehitPoint[2] = uncompted[2] + m_motion.m_prehit;
-                                LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, "<Search> Before updating the prehit, touch point is {0}", uncompted);
-                                LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, "<Search> Updated prehit, search prehit point is {0}", m_searchPrehitPoint);
+                                LogFileOutput.Bugout.WriteFile(DebugLevels.Command, "<Search> Before updating the prehit, touch point is {0}", uncompted);
+                                LogFileOutput.Bugout.WriteFile(DebugLevels.Command, "<Search> Updated prehit, search prehit point is {0}", m_searchPrehitPoint);
                                 m_searchSumAngle -= m_includeAngle;
                                 Learn(LearnStep.STEP_LEARN_SEARCH_MOVE);
 
@@ -527,7 +527,7 @@ namespace NCLiteCore.Commands
             m_width = CaculateWidth(includedAngle1);
             m_actual.Angle = NCMath.MapAngle0To360(midAngle1);
 
-            LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS,
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Command,
                     "<RotaryMeasureCommand> StartAngle is {0}, endAngle is {1}, includedAngle is {2}, midAngle is {3}, Width is {4}.",
                     ta, a, m_includeAngle, m_actual.Angle, m_width);
             System.Console.WriteLine("ComputeGeometry" + m_actual.Angle);
@@ -608,8 +608,8 @@ namespace NCLiteCore.Commands
             double halfAngle = m_includeAngle / 2.0 + m_motion.m_prehitAngle + m_safePrehitAngle;
 
             double midAngle = m_nominal.Angle;
-            LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, "<key-buildQ> halfAngle : {0}", halfAngle);
-            LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, "<key-buildQ> midAngle : {0}", midAngle);
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Command, "<key-buildQ> halfAngle : {0}", halfAngle);
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Command, "<key-buildQ> midAngle : {0}", midAngle);
 
             if (finding)
             {
@@ -635,18 +635,18 @@ namespace NCLiteCore.Commands
             {
                 CreateProbeRotationRequest(0);
             }
-            LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, "<key-buildQ> CreateMoveRotaryTableRequest-1 : {0}", midAngle + halfAngle);
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Command, "<key-buildQ> CreateMoveRotaryTableRequest-1 : {0}", midAngle + halfAngle);
 
             CreateMoveRotaryTableRequest(axis, midAngle + halfAngle);
             CreateMoveRequest(positionMCP); // go to first measure spot
             double rotaryAngleSpeed;
 
             rotaryAngleSpeed = GetRotationSpeed(m_motion.m_RotaryMeasureSpeed);
-            LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, "<key-buildQ> CreateMeasureRotaryRequest-2 : {0}", midAngle - 1 * halfAngle);
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Command, "<key-buildQ> CreateMeasureRotaryRequest-2 : {0}", midAngle - 1 * halfAngle);
 
             CreateMeasureRotaryRequest(axis, midAngle - 1 * halfAngle,
                                        rotaryAngleSpeed, false); // the first measure spot angle
-            LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = ",
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Command, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = ",
                  midAngle - 1 * halfAngle, rotaryAngleSpeed);
 
             // Simulator only - return axis to Midangle (the actuall machine will already be there)
@@ -662,16 +662,16 @@ namespace NCLiteCore.Commands
             // Negating the half angle swaps the start and the target, so the second sweep runs the
             // opposite way.
             halfAngle *= -1;
-            LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, "<key-buildQ> CreateMoveRotaryTableRequest-3 : {0}", midAngle + halfAngle);
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Command, "<key-buildQ> CreateMoveRotaryTableRequest-3 : {0}", midAngle + halfAngle);
 
             CreateMoveRotaryTableRequest(axis, midAngle + halfAngle);
             CreateMoveRequest(positionMCP); // go to second measure spot
 
             rotaryAngleSpeed = GetRotationSpeed(m_motion.m_RotaryMeasureSpeed);
-            LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, "<key-buildQ> CreateMeasureRotaryRequest-4 : {0}", midAngle - 1 * halfAngle);
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Command, "<key-buildQ> CreateMeasureRotaryRequest-4 : {0}", midAngle - 1 * halfAngle);
 
             CreateMeasureRotaryRequest(axis, midAngle - 1 * halfAngle, rotaryAngleSpeed, false); // the second measure spot angle
-            LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = ",
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Command, "<Rotary Measure> measure rotary targetAngle = {0}, Measure Speed = ",
                  midAngle - 1 * halfAngle, rotaryAngleSpeed);
 
             // Simulator only - return axis to Midangle (the actuall machine will already be there)
@@ -746,19 +746,19 @@ namespace NCLiteCore.Commands
             double distance2Center = getDistanceToTableCenter();
             m_distanceTip2TableCenter = distance2Center;
             System.Console.WriteLine(">>>[key] buildexec m_distanceTip2TableCenter is {0}", distance2Center);
-            LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS,
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Command,
                 "<key-buildQ> m_distanceTip2TableCenter : {0}", m_distanceTip2TableCenter);
 
             m_safePrehitAngle = Math.Abs(NCMath.DAtan(m_tip.Radius_Measured / distance2Center));
             System.Console.WriteLine(">>>[key] buildexec m_safePrehitAngle is {0}", m_safePrehitAngle);
-            LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS,
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Command,
                 "<key-buildQ> m_safePrehitAngle angle: {0}",
                 m_safePrehitAngle);
 
             // include angle
             m_includeAngle = CaculateIncludeAngle(distance2Center);
             System.Console.WriteLine(">>>[key] buildexec m_includeAngle is {0}", m_includeAngle);
-            LogFileOutput.Bugout.WriteFile(DebugLevels.DL_COMMAND_DETAILS, 
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Command, 
                 "<key-buildQ> m_includeAngle angle: {0}",
                 m_includeAngle);       
             return BuildExecutionQueueKey(suspendAfter, finding);

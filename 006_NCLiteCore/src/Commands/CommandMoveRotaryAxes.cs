@@ -424,7 +424,7 @@ namespace NCLiteCore.Commands
                 double currentW = this.GetCurrentStrokeEndPosition();
                 if (!NCMath.CheckDoubleClosetoSame(currentW, this.StrokeEndPosition))
                 {
-                    Bugout.WriteFile(DebugLevels.Sensitive, "[MoveRotaryAxes-Execute] Current Stroke End W={0}, Command property W={1}", currentW, this.StrokeEndPosition);
+                    Bugout.WriteFile(DebugLevels.Debug2, "[MoveRotaryAxes-Execute] Current Stroke End W={0}, Command property W={1}", currentW, this.StrokeEndPosition);
                     Status = CommandStatus.ErrorDetecting;
                     Core.ErrorManager.AddError(ErrorLevel.Fatal, FailureReason.StrokeEndPositionforSubspindleNotMatch, string.Empty);
                     return false;
@@ -660,7 +660,7 @@ namespace NCLiteCore.Commands
                 if (cmds.Count > 0)
                 {
                     CommandMoveRotaryAxes wampCMD = cmds[0] as CommandMoveRotaryAxes;
-                    Bugout.WriteFile(DebugLevels.Sensitive, "[MoveRotaryAxes - TestParameters] W in NCG Program = {0}, Current Command W={1}", wampCMD.StrokeEndPosition, this.StrokeEndPosition);
+                    Bugout.WriteFile(DebugLevels.Debug2, "[MoveRotaryAxes - TestParameters] W in NCG Program = {0}, Current Command W={1}", wampCMD.StrokeEndPosition, this.StrokeEndPosition);
                     if (wampCMD.StrokeEndPosition != this.StrokeEndPosition)
                         return CommandTestFailure.ProgramWMismatch;
                 }

@@ -28,7 +28,7 @@ namespace NCLiteCore.Commands
             : base(ref executeManager, commandID, tip)
         {
             m_categoryType = Utilities.CommandType.FEATURE;
-            m_createdType = Utilities.CommandType.POINT;
+            m_createdType = Utilities.CommandType.PCD_Point;
             m_nominal = new Features.FeaturePoint();
             m_actual = new Features.FeaturePoint();
             m_commandType = ctype;
@@ -57,7 +57,7 @@ namespace NCLiteCore.Commands
             if (Core.ManualPoints())
             {
                 m_learningMessages[0] = GlobalResource.StringRes.MSG_POINT_MEASURE;
-                m_learnPointType[0] = Utilities.LearnPointType.MEASURE_POINT;
+                m_learnPointType[0] = Utilities.LearnPointType.Probe;
             }
             else
             {
@@ -152,7 +152,7 @@ namespace NCLiteCore.Commands
                 m_pointBuffer.Reset();
                 // Outside LEARN mode the queue's end ID becomes a newly created suspend request
                 // instead of the prehit search.
-                if (m_measMode != Utilities.MeasurementMode.LEARN)
+                if (m_measMode != Utilities.MeasurementMode.LearnOnly)
                     findPoint = CreateSuspendRequest();
                 ExecuteQueue(gotoStartPoint, findPoint, Utilities.CommandStatus.LEARNMEASURE, true);
                 m_learningStep = 1;
@@ -173,7 +173,7 @@ namespace NCLiteCore.Commands
             // The prehit check runs first, and its failure is returned without testing the
             // clearance plane.
             Utilities.CommandTestFailure temp = (TestPrehit());
-            if (temp != Utilities.CommandTestFailure.NONE)
+            if (temp != Utilities.CommandTestFailure.OK)
                 return temp;
             temp = (TestClearancePlane(stage));
             return temp;
@@ -210,8 +210,8 @@ namespace NCLiteCore.Commands
             Core.ProgramsManager.ClearancePlaneForCommand(this, ref clearancePlane);
             if (actualHeight > clearancePlane.Height)
             {
-                m_status = Utilities.CommandStatus.FAILED;
-                AddError(Utilities.ErrorLevel.FATAL, Utilities.FailureReason.INTERFERENCE);
+                m_status = Utilities.CommandStatus.Failure;
+                AddError(Utilities.ErrorLevel.Fatal, Utilities.FailureReason.INTERFERENCE);
                 return false;
             }
             return true;
@@ -287,7 +287,7 @@ namespace NCLiteCore.Commands
                 return false;
             bool ok = ComputeGeometry(learning);
             if (!ok)
-                m_status = Utilities.CommandStatus.FAILED;
+                m_status = Utilities.CommandStatus.Failure;
             // After a real measurement the buffer is emptied so the next run starts with zero
             // hits; while learning, the hit is kept.
             if (!learning)
@@ -306,20 +306,20 @@ namespace NCLiteCore.Commands
                 {
                     CopyLearnedToNominal();
                     m_pointBuffer.Reset();
-                    if (m_measMode == Utilities.MeasurementMode.LEARN)
+                    if (m_measMode == Utilities.MeasurementMode.LearnOnly)
                     {
                         m_status = Utilities.CommandStatus.LEARNMEASURE;
                         BuildExecutionQueue(true, false);
                     }
                     else
-                        m_status = Utilities.CommandStatus.DONE;
+                        m_status = Utilities.CommandStatus.Done;
                 }
                 else
                     if (m_status == Utilities.CommandStatus.LEARNMEASURE)
                     {
-                        if (m_measMode == Utilities.MeasurementMode.LEARN)
+                        if (m_measMode == Utilities.MeasurementMode.LearnOnly)
                             CopyLearnedToNominal();
-                        m_status = Utilities.CommandStatus.DONE;
+                        m_status = Utilities.CommandStatus.Done;
                     }
             }
             return true;
@@ -341,7 +341,7 @@ namespace NCLiteCore.Commands
             m_setStatusDone = true;
             if (m_numPointsToMeasure < 1)
             {
-                AddError(Utilities.ErrorLevel.FATAL, Utilities.FailureReason.NUMPOINTSBAD);
+                AddError(Utilities.ErrorLevel.Fatal, Utilities.FailureReason.NotEnoughPoints);
                 return false;
             }
             if (finding)
@@ -381,7 +381,7 @@ namespace NCLiteCore.Commands
             // mode, so a LEARNMEASURE pass finishes without overwriting the nominal.
             if (suspend)
                 GetLearnOffset();
-            m_measMode = Utilities.MeasurementMode.MEASURE;
+            m_measMode = Utilities.MeasurementMode.MeasureOnly;
             return BuildExecutionQueue(suspend, false);
         }
 
@@ -551,7 +551,7 @@ GlobalUtility.ToInchUnit(m_nominal.Position[2]), GlobalUtility.ToInchUnit(m_actu
                 // UNKNOWN stores the face but leaves the nominal normal untouched. Any other face
                 // sets the nominal normal to that face's machine vector, expressed in part
                 // coordinates and normalised.
-                if (value != Utilities.MeasurementFace.UNKNOWN)
+                if (value != Utilities.MeasurementFace.None)
                 {
                     double[] machineNormal = Utilities.WorkFaceUtility.GetFaceVector(value);
                     double[] shaftNormal = new double[3];

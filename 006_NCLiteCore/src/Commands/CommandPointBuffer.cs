@@ -369,13 +369,13 @@ namespace NCLiteCore.Commands
             // An out-of-range index returns false without logging or changing anything.
             if (index < 0 || index >= m_pointList.Count)
                 return false;
-            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.L1, "[Command Point Buffer] Target Comp IJK under feature/part coordinates is {0}", ijkFeature);
+            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Important, "[Command Point Buffer] Target Comp IJK under feature/part coordinates is {0}", ijkFeature);
             double[] ijkMachine = new double[3];
             // The feature vector is converted to machine coordinates through the owning command.
             // The point uses the machine vector to choose the effective radius and the feature
             // vector for the offset direction.
             m_cmd.FeatureToMachine(false, ijkFeature, ref ijkMachine);
-            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.L1, "[Command Point Buffer] Target Comp IJK under machine coordinates is {0}", ijkMachine);
+            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Important, "[Command Point Buffer] Target Comp IJK under machine coordinates is {0}", ijkMachine);
             m_pointList[index].Compensate(ijkFeature, ijkMachine);
             return true;
 

@@ -735,7 +735,7 @@ namespace NCLiteCore.Commands
 			 // point is then compensated along the normalized vector from center minus point, and
 			 // the fit runs again. A nonzero fit code at either pass adds the warning and returns
 			 // false. The points stay in the buffer.
-			 LogFileOutput.Bugout.WriteFile(DebugLevels.DLPOINADBUG, "Sphere compute 1");
+			 LogFileOutput.Bugout.WriteFile(DebugLevels.Debug2, "Sphere compute 1");
             m_pointBuffer.TransferBuffer3D(false);
 			double[]	center = new double[3];
 
@@ -745,12 +745,12 @@ namespace NCLiteCore.Commands
             if (result_code != 0)
             {
 				AddError( ErrorLevel.Warning, FailureReason.FR_CIRCLE_FORM_ERROR );
-				LogFileOutput.Bugout.WriteFile(DebugLevels.DLPOINADBUG, "Sphere compute" + FailureReason.FR_CIRCLE_FORM_ERROR.ToString());
+				LogFileOutput.Bugout.WriteFile(DebugLevels.Debug2, "Sphere compute" + FailureReason.FR_CIRCLE_FORM_ERROR.ToString());
 				return false;
             }
 
 			
-			LogFileOutput.Bugout.WriteFile(DebugLevels.DLPOINADBUG, "Sphere compute 2");
+			LogFileOutput.Bugout.WriteFile(DebugLevels.Debug2, "Sphere compute 2");
             int       i;
             double[]      v = new double[3];
             double[]      tmpPt = new double[3];

@@ -19,7 +19,7 @@ namespace NCLiteCore.Features
 		{
 			get
 			{
-				return Utilities.GeometricFeatureType.Point;
+				return Utilities.GeometricFeatureType.F_POINT;
 			}
 		}
 	}

@@ -48,7 +48,7 @@ namespace NCLiteCore.Features
 		{
 			get
 			{
-				return Utilities.GeometricFeatureType.Sphere;
+				return Utilities.GeometricFeatureType.F_SPHERE;
 			}
 		}
 	}

@@ -395,7 +395,7 @@ namespace NCLiteCore.InterfaceObject
 
             if (this.m_objectType == ObjectType.Measure)
             {
-                Bugout.WriteFile(DebugLevels.kTemp, "UNCOMPED "+m_returnPoint[0].ToString()+" "+ m_returnPoint[1].ToString()+" "+ m_returnPoint[2].ToString());
+                Bugout.WriteFile(DebugLevels.Debug2, "UNCOMPED "+m_returnPoint[0].ToString()+" "+ m_returnPoint[1].ToString()+" "+ m_returnPoint[2].ToString());
             }
 
             MachineManager mgr = Core.MachineManager;
@@ -409,7 +409,7 @@ namespace NCLiteCore.InterfaceObject
               // AdjustTarget, so a round trip leaves X unchanged.
               mgr.GetAxisOffset(out angleC);
               m_returnPoint[0] = m_returnPoint[0] + angleC;       
-              Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.kDetail, "Machine Coords: offset = {0}, InPoint: ({1}, {2}, {3})",
+              Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "Machine Coords: offset = {0}, InPoint: ({1}, {2}, {3})",
                                                        angleC, m_returnPoint[0], m_returnPoint[1], m_returnPoint[2]);
             }
 
@@ -436,7 +436,7 @@ namespace NCLiteCore.InterfaceObject
 
             if (this.m_objectType == ObjectType.Measure)
             {
-              Bugout.WriteFile(DebugLevels.kTemp, "COMPED " + m_returnPoint[0].ToString() + " " + m_returnPoint[1].ToString() + " " + m_returnPoint[2].ToString());
+              Bugout.WriteFile(DebugLevels.Debug2, "COMPED " + m_returnPoint[0].ToString() + " " + m_returnPoint[1].ToString() + " " + m_returnPoint[2].ToString());
             }
         }
 
@@ -459,7 +459,7 @@ namespace NCLiteCore.InterfaceObject
         protected void AdjustTarget(ref double[] xyz)
         {
             // XYZ-point(Local coordinate system) => XYZ-point(Workpiece coordinate system)
-            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.kDetail, "Object: {0}, AdjustTarget>OutPoint({1}, {2}, {3})", ToString(), xyz[0], xyz[1], xyz[2]);
+            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "Object: {0}, AdjustTarget>OutPoint({1}, {2}, {3})", ToString(), xyz[0], xyz[1], xyz[2]);
 
             // do final coordinate system transformation
             if (m_transform != null)
@@ -500,7 +500,7 @@ namespace NCLiteCore.InterfaceObject
                 // AdjustReturnPoint.
                 mgr.GetAxisOffset(out angleC);
                 xyz[0] = xyz[0] - angleC;
-                Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.kDetail, "Machine Coords: Offset ={0}, OutPoint: ({1}, {2},{3})", angleC, xyz[0], xyz[1], xyz[2]);
+                Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "Machine Coords: Offset ={0}, OutPoint: ({1}, {2},{3})", angleC, xyz[0], xyz[1], xyz[2]);
             }
         }
 

@@ -94,8 +94,8 @@ namespace NCLiteCore.InterfaceObject
 
             if (m_doPrehit == true)
             {
-                Bugout.WriteFile(DebugLevels.kDetail, "Execute Prehit Object " + m_prehit[0].ToString() + " " + m_prehit[1].ToString() + " " + m_prehit[2].ToString() + " / " + m_tagNumber.ToString());
-                Bugout.WriteFile(DebugLevels.kDetail, "Execute Measure Object " + m_target[0].ToString() + " " + m_target[1].ToString() + " " + m_target[2].ToString() + " / " + m_tagNumber.ToString());
+                Bugout.WriteFile(DebugLevels.Debug, "Execute Prehit Object " + m_prehit[0].ToString() + " " + m_prehit[1].ToString() + " " + m_prehit[2].ToString() + " / " + m_tagNumber.ToString());
+                Bugout.WriteFile(DebugLevels.Debug, "Execute Measure Object " + m_target[0].ToString() + " " + m_target[1].ToString() + " " + m_target[2].ToString() + " / " + m_tagNumber.ToString());
                 Utilities.Kinematics.MachineAxes prehit = new Utilities.Kinematics.MachineAxes();
                 prehit.X = m_prehit[0];
                 prehit.Y = m_prehit[1];
@@ -106,7 +106,7 @@ namespace NCLiteCore.InterfaceObject
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.kDetail, "Execute Measure Object " + m_target[0].ToString() + " " + m_target[1].ToString() + " " + m_target[2].ToString() + " / " + m_tagNumber.ToString());
+                Bugout.WriteFile(DebugLevels.Debug, "Execute Measure Object " + m_target[0].ToString() + " " + m_target[1].ToString() + " " + m_target[2].ToString() + " / " + m_tagNumber.ToString());
                 m_Ecd = m_machineapi.Measure(m_tagNumber, axes, m_moveSpeed);
             }
 

@@ -41,7 +41,7 @@ namespace NCLiteCore.InterfaceObject
 
     public override ErrorCode Execute()
     {
-      Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.kDetail, "Execute Move Object " + m_target[0].ToString() + " " + m_target[1].ToString() + " " + m_target[2].ToString() + " / " + m_tagNumber.ToString());
+      Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "Execute Move Object " + m_target[0].ToString() + " " + m_target[1].ToString() + " " + m_target[2].ToString() + " / " + m_tagNumber.ToString());
       axes.X = m_target[0];
       axes.Y = m_target[1];
       axes.Z = m_target[2];

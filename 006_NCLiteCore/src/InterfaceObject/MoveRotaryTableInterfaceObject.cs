@@ -34,7 +34,7 @@ namespace NCLiteCore.InterfaceObject
 
     public override ErrorCode Execute()
     {
-      Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.kDetail, "Execute Table Rotation Object " + m_axis.ToString() + " / " + m_targetAngle.ToString() + " / " + m_angularSpeed.ToString() + " / " + m_tagNumber.ToString());
+      Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "Execute Table Rotation Object " + m_axis.ToString() + " / " + m_targetAngle.ToString() + " / " + m_angularSpeed.ToString() + " / " + m_tagNumber.ToString());
       CommandInformation cmdInfo = new CommandInformation(BelongedCommandId, SubFeatureId, UnitId);
       m_Ecd = m_machineapi.MoveRotaryTable(m_tagNumber, m_axis, m_targetAngle, m_angularSpeed, cmdInfo);
 

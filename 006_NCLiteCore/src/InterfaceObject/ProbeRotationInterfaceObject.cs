@@ -31,7 +31,7 @@ namespace NCLiteCore.InterfaceObject
 
     public override ErrorCode Execute()
     {
-      Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.kDetail, "Execute Probe Rotation Object " + m_angle.ToString() + " / " + m_tagNumber.ToString());
+      Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "Execute Probe Rotation Object " + m_angle.ToString() + " / " + m_tagNumber.ToString());
       // No command ids are passed with this call.
       m_Ecd = m_machineapi.ProbeRotation(m_tagNumber, m_angle);
 

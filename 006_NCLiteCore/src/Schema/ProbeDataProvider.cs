@@ -146,7 +146,7 @@ namespace NCLiteCore.Schema
             {
                 if (!File.Exists(pathtofile))
                 {
-                    Bugout.WriteFile(DebugLevels.DIAGNOSTIC_LOGIC_FLOW_OUTPUT, "Probe file is not found.");
+                    Bugout.WriteFile(DebugLevels.ProgramDebug, "Probe file is not found.");
                     // Besides the debug log, the missing path is reported through InfoManager.
                     NCGUtility.InfoManager.AddInformation(StringRes.ERR_FMT_NOT_FOUND_PROBE_FILE, pathtofile);
                     return result;

@@ -20,6 +20,8 @@ namespace Utilities.EventArgs
         SETFRAMEROTATIONPOINT,
         TriggerUI,
         UpdateStartPosition,
+        LEARNING_ABORTED,
+        Type1,
     }
 }
 

@@ -349,7 +349,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             mm.GetRotaryAxisDegreeIndex(AxisID, out deg_index);
             
             m_isClockwise = mm.IsRotInClockWise(m_axisID);
-            Bugout.WriteFile(DebugLevels.Medium, "Rotary table calibration <BuildExecutionQueue> ID: {0}, isClockwise: {1}", m_axisID, m_isClockwise);
+            Bugout.WriteFile(DebugLevels.Debug, "Rotary table calibration <BuildExecutionQueue> ID: {0}, isClockwise: {1}", m_axisID, m_isClockwise);
 
             DetermineAxes();
             double[] rotPivot;
@@ -357,7 +357,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // the nominal ring position; this pivot serves only the planar rotation branch below.
             GetMeasuredRotaryCenter(out rotPivot);
 
-            Bugout.WriteFile(DebugLevels.Medium, "Rotary table pivot XYZ (from GetMeasuredRotaryCenter): {0}", rotPivot);
+            Bugout.WriteFile(DebugLevels.Debug, "Rotary table pivot XYZ (from GetMeasuredRotaryCenter): {0}", rotPivot);
 
             double[] tipNormal = m_tip.NormalVector;
             // +1 when the tip points negative along the third axis; the clearance plane then lies
@@ -373,8 +373,8 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // known reference.
             TransformTo00Position(ref sphereCenter, ref stemVector);
 
-            Bugout.WriteFile(DebugLevels.Medium, "Artifact Sphere tool Vector: {0}", stemVector);
-            Bugout.WriteFile(DebugLevels.Medium, "Artifact Sphere tool Center position: {0}", this.SphereToolCenter);
+            Bugout.WriteFile(DebugLevels.Debug, "Artifact Sphere tool Vector: {0}", stemVector);
+            Bugout.WriteFile(DebugLevels.Debug, "Artifact Sphere tool Center position: {0}", this.SphereToolCenter);
 
             //Get Probe position
             double[] pos = new double[3];

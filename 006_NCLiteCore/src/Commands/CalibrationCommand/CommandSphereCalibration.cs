@@ -152,7 +152,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 				case 10:
                     // Step 11 later reads point 0 of the buffer as the jogged nose position.
                     tag = CreateReadCounterRequest(true);
-                    Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.MID, "Created Read Counter Request " + tag.ToString());
+                    Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "Created Read Counter Request " + tag.ToString());
                     // Execute queue will start teach mode and set up variables to monitor movement
                     ExecuteQueue( tag, tag, CommandStatus.STATUS_BUSY);
 					break;
@@ -222,7 +222,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             if (dist > 6)
             {
                 AddError(Utilities.ErrorLevel.Error, Utilities.FailureReason.CALIB_XYERROR);
-                m_status = Utilities.CommandStatus.STATUS_FAIL;
+                m_status = Utilities.CommandStatus.Failure;
                 return false;
             }
 
@@ -245,22 +245,22 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             double zDeviation = projDistNoseToCenter - distanceBestJog;
 
-            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.MID, "CheckStartJogOKInZ zDeviation " + m_tip.TipDirection[0].ToString() + "," + m_tip.TipDirection[1].ToString() + "," + m_tip.TipDirection[2].ToString());
-            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.MID, "CheckStartJogOKInZ zDeviation " + nosePos[0].ToString() + "," + nosePos[1].ToString() + "," + nosePos[2].ToString());
-            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.MID, "CheckStartJogOKInZ projDistNoseToCenter " + projDistNoseToCenter.ToString());
-            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.MID, "CheckStartJogOKInZ distanceBestJog " + distanceBestJog.ToString());
-            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.MID, "CheckStartJogOKInZ zDeviation" + zDeviation.ToString());
+            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "CheckStartJogOKInZ zDeviation " + m_tip.TipDirection[0].ToString() + "," + m_tip.TipDirection[1].ToString() + "," + m_tip.TipDirection[2].ToString());
+            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "CheckStartJogOKInZ zDeviation " + nosePos[0].ToString() + "," + nosePos[1].ToString() + "," + nosePos[2].ToString());
+            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "CheckStartJogOKInZ projDistNoseToCenter " + projDistNoseToCenter.ToString());
+            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "CheckStartJogOKInZ distanceBestJog " + distanceBestJog.ToString());
+            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "CheckStartJogOKInZ zDeviation" + zDeviation.ToString());
             
             if (zDeviation < -25)
             {
                 AddError(Utilities.ErrorLevel.Error, Utilities.FailureReason.CALIB_MORE_FWD);
-                m_status = Utilities.CommandStatus.STATUS_FAIL;
+                m_status = Utilities.CommandStatus.Failure;
                 return false;
             }
             else if (zDeviation > 25)
             {
                 AddError(Utilities.ErrorLevel.Error, Utilities.FailureReason.CALIB_MORE_REV);
-                m_status = Utilities.CommandStatus.STATUS_FAIL;
+                m_status = Utilities.CommandStatus.Failure;
                 return false;
             }
 

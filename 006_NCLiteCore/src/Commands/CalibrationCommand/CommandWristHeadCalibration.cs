@@ -542,7 +542,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             Tout.aaback(true, testpointInCenterInCircle, ref testpointIn3dCenter);
             testpointIn3dCenter.CopyTo(m_circleCenter, 0);
             
-            Bugout.WriteFile(DebugLevels.DebugAll, "[WristHead Cal]Wrist Center from Fit2DCircle: {0}", m_circleCenter);
+            Bugout.WriteFile(DebugLevels.Debug2, "[WristHead Cal]Wrist Center from Fit2DCircle: {0}", m_circleCenter);
 
             m_actual.Position = m_circleCenter;
             // clr is the radius on which the measured sphere centres rotate about the wrist.
@@ -1138,22 +1138,22 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // Builds a right-handed frame on the fitted circle: Z is the plane normal, X lies
             // along the line between the first sphere centre and the circle centre, projected into
             // the plane, and Y is Z cross X; each centre is then measured in this frame.
-            Bugout.WriteFile(DebugLevels.DebugAll, "**************Tangential Error Output**************");
-            Bugout.WriteFile(DebugLevels.DebugAll, "Parameters");
-            Bugout.WriteFile(DebugLevels.DebugAll, "Circle Center: {0}", origin);
-            Bugout.WriteFile(DebugLevels.DebugAll, "Z Axis: {0}", zAxis);
-            Bugout.WriteFile(DebugLevels.DebugAll, "Circle Radius: {0}", fitRadius);
+            Bugout.WriteFile(DebugLevels.Debug2, "**************Tangential Error Output**************");
+            Bugout.WriteFile(DebugLevels.Debug2, "Parameters");
+            Bugout.WriteFile(DebugLevels.Debug2, "Circle Center: {0}", origin);
+            Bugout.WriteFile(DebugLevels.Debug2, "Z Axis: {0}", zAxis);
+            Bugout.WriteFile(DebugLevels.Debug2, "Circle Radius: {0}", fitRadius);
 
             Transform trans = new Transform();
             double[] vectorForXAxis = new double[3];
             double[] yAxis = new double[3];
             NCMath.vminus(3, origin, baseSphereCenter, ref vectorForXAxis);               // get X-Axis vector
-            Bugout.WriteFile(DebugLevels.DebugAll, "3D X axis: {0}", vectorForXAxis);
+            Bugout.WriteFile(DebugLevels.Debug2, "3D X axis: {0}", vectorForXAxis);
             // Projection removes any component along the wrist axis, so X lies in the rotation
             // plane even when the first centre is off the plane.
             NCMath.VectorProjectPlane(zAxis, vectorForXAxis, ref vectorForXAxis);        // project z to xy
             NCMath.normalize(3, ref vectorForXAxis);                                     // normalize
-            Bugout.WriteFile(DebugLevels.DebugAll, "Projected X axis for transform: {0}", vectorForXAxis);
+            Bugout.WriteFile(DebugLevels.Debug2, "Projected X axis for transform: {0}", vectorForXAxis);
             NCMath.cross(zAxis, vectorForXAxis, ref yAxis);                              // find Y axis
             NCMath.normalize(3, ref yAxis);                                              // normalize
             trans.Set(origin, vectorForXAxis, yAxis, zAxis);                    // create transform
@@ -1172,25 +1172,25 @@ namespace NCLiteCore.Commands.CalibrationCommand
             for (int i = 0; i < centerPointBuffer.NumberPoints; i++)
             {
                 centerPointBuffer.GetUncompedPoint(i, ref uncompedPointInCenterOfBuffer);
-                Bugout.WriteFile(DebugLevels.DebugAll, "Center Point No.{0}", (double)(i + 1));
-                Bugout.WriteFile(DebugLevels.DebugAll, "3D Point (no comp): {0}", uncompedPointInCenterOfBuffer);
+                Bugout.WriteFile(DebugLevels.Debug2, "Center Point No.{0}", (double)(i + 1));
+                Bugout.WriteFile(DebugLevels.Debug2, "3D Point (no comp): {0}", uncompedPointInCenterOfBuffer);
 
                 TipCalData data = GetTipCalData(m_wristCalAngleList[i]);
                 trans.aaforw(true, uncompedPointInCenterOfBuffer, ref transformedPoint);                    // transform point
-                Bugout.WriteFile(DebugLevels.DebugAll, "3D Point transformed: {0}", transformedPoint);
+                Bugout.WriteFile(DebugLevels.Debug2, "3D Point transformed: {0}", transformedPoint);
                 // The height above the rotation plane is the axial error.
                 data.axialError = transformedPoint[2];                                                    // z is axial error
-                Bugout.WriteFile(DebugLevels.DebugAll, "Axial Error from transformed Point: {0}", data.axialError);
+                Bugout.WriteFile(DebugLevels.Debug2, "Axial Error from transformed Point: {0}", data.axialError);
                 // Radial error is the distance in the plane minus the fitted radius: a centre at
                 // (10.02, 0, 0.003) with radius 10.0 gives radial error 0.02 and axial error
                 // 0.003.
                 data.radialError = NCMath.Length(2, transformedPoint) - fitRadius;                       // x,y is radial error
-                Bugout.WriteFile(DebugLevels.DebugAll, "Radial Error from transformed 2D Point: {0}", data.radialError);
+                Bugout.WriteFile(DebugLevels.Debug2, "Radial Error from transformed 2D Point: {0}", data.radialError);
                 // The measured offset is the difference between the fitted centre and the artifact
                 // centre, and its length is stored as the measured tip length.
                 NCMath.vminus(3, uncompedPointInCenterOfBuffer, m_sphereCenter, ref offset);
                 offset.CopyTo(data.MeasuredOffset, 0);
-                Bugout.WriteFile(DebugLevels.DebugAll, "3D Offset: {0}", offset);
+                Bugout.WriteFile(DebugLevels.Debug2, "3D Offset: {0}", offset);
                 m_calData[i].MeasuredLength = NCMath.Length(3, offset);
                 // tangential error
                 double[] temp2dVect = new double[3];
@@ -1208,7 +1208,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     startAngle = NCMath.MapAngleMinus180To180(startAngle);
 
                     data.tangentialError = startAngle - NCMath.MapAngleMinus180To180(anglelocation);                  // the tangential error at first is zero.start angle is actual zero in work
-                    Bugout.WriteFile(DebugLevels.DebugAll, "First position is referenced position and is always 0.");
+                    Bugout.WriteFile(DebugLevels.Debug2, "First position is referenced position and is always 0.");
                 }
                 else
                 {
@@ -1223,7 +1223,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     // same sign; a measured 90.02 against an expected 90 gives 0.02.
                     data.tangentialError = (realAngle - scanAngle) * direction;
                 }
-                Bugout.WriteFile(DebugLevels.DebugAll, "Tangential Error From Transformed 2D Vector: {0}", data.tangentialError);
+                Bugout.WriteFile(DebugLevels.Debug2, "Tangential Error From Transformed 2D Vector: {0}", data.tangentialError);
             }
 
 

@@ -39,7 +39,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 			: base(commandID, tip)
 		{
 			// Every deriving class starts with the ANGLE_BETWEEN type unless it sets another.
-			m_commandType = Utilities.CommandType.ANGLE_BETWEEN;
+			m_commandType = Utilities.CommandType.PCD_Dimension_Angle;
 		}
 
 		public override bool IsDiemension()

@@ -362,7 +362,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                             {
                                 // A failed intersection records a warning and sets exception
                                 // status, yet the method still returns true.
-                                AddError(Utilities.ErrorLevel.WARNING,
+                                AddError(Utilities.ErrorLevel.Warning,
                                     Utilities.FailureReason.PROC_FEAT_CAL_GEOM_CONSTRUCT_FAILED);
                                 m_status = CommandStatus.Failure;
                             }

@@ -40,7 +40,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 		public CommandDistance(int commandID,TipObject tip)
             : base(commandID,tip)
 		{
-			m_commandType = Utilities.CommandType.CONSTRUCT_DISTANCE;
+			m_commandType = Utilities.CommandType.PCD_Dimension_Distance;
 			// Allocated once here so that every construction mode can copy into it.
 			m_distanceLineEndPoint = new double[3];
 		}
@@ -169,7 +169,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 			int axis = (int)direction; 
 			// When the second feature is a plane, it is replaced by the projection of the first
 			// feature's point onto that plane.
-			bool needProject = (secondCmd.Type == Utilities.CommandType.PLANE);
+			bool needProject = (secondCmd.Type == Utilities.CommandType.PCD_Plane);
 			firstCmd.NominalConstructionPoint.CopyTo(firstPoint, 0); 
 			if (needProject)
 			{
@@ -231,10 +231,10 @@ namespace NCLiteCore.Commands.ConstructedFeature
         {
             double[] firstPoint = new double[3];
             double[] secondPoint = new double[3]; 
-			bool needProject = (secondCmd.Type == Utilities.CommandType.PLANE);
+			bool needProject = (secondCmd.Type == Utilities.CommandType.PCD_Plane);
 			// The second feature's basic type chooses between point-to-point and point-to-line
 			// distance; any other basic type fails the command.
-			if (secondCmd.BasicType == Utilities.FeatureBasicType.POINT)
+			if (secondCmd.BasicType == Utilities.FeatureBasicType.Point_Type)
 			{
 				firstCmd.NominalConstructionPoint.CopyTo(firstPoint, 0); 
 				if (needProject)
@@ -271,7 +271,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 					}
 				}
 			}
-			else if (secondCmd.BasicType == Utilities.FeatureBasicType.LINEAR)
+			else if (secondCmd.BasicType == Utilities.FeatureBasicType.Line_Type)
 			{
                 needProject = true;
 				double[] intersectPoint = new double[3]; 
@@ -320,8 +320,8 @@ namespace NCLiteCore.Commands.ConstructedFeature
             // using axNumber, which ConstructDistance supplies from m_third, m_major or m_minor.
             double[] firstPoint = new double[3];
             double[] secondPoint = new double[3];
-			bool needProject = (secondCmd.Type == Utilities.CommandType.PLANE);
-			if (secondCmd.BasicType == Utilities.FeatureBasicType.POINT)
+			bool needProject = (secondCmd.Type == Utilities.CommandType.PCD_Plane);
+			if (secondCmd.BasicType == Utilities.FeatureBasicType.Point_Type)
 			{
 				firstCmd.NominalConstructionPoint.CopyTo(firstPoint, 0); 
 				if (needProject)
@@ -356,7 +356,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 					}
 				}
 			}
-			else if (secondCmd.BasicType == Utilities.FeatureBasicType.LINEAR)
+			else if (secondCmd.BasicType == Utilities.FeatureBasicType.Line_Type)
 			{
 				double[] linePoint = new double[3]; 
 				//If distance is between one feature point and another linear type feature, 

@@ -78,7 +78,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             // angle. Abort restores the same default.
             m_NominalangleBetween = 90.0;
             m_ActualangleBetween = 0.0;
-            m_commandType = Utilities.CommandType.eCONST_PERPENDICULARITY;
+            m_commandType = Utilities.CommandType.PCD_Dimension_Perpendicularity;
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                     // deviation is taken as an absolute.
                     m_ActualangleBetween = Math.Abs(MathRoutines.NCMath.AngleBetween3D(first.ActualDirection, second.ActualDirection));
                     m_ActualPerpendicularity = MathRoutines.NCMath.DTan(Math.Abs(m_ActualangleBetween - m_NominalangleBetween)) * m_EvaluateLength;
-                    m_status = Utilities.CommandStatus.eEXECUTE_SUCCESS;
+                    m_status = Utilities.CommandStatus.Done;
                 }
             }
 
@@ -276,7 +276,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             // returns true, and the outcome is carried by status.
             if (this.m_Features.Count != 2)
             {
-                m_status = Utilities.CommandStatus.eEXECUTE_FAILED;
+                m_status = Utilities.CommandStatus.Failure;
                 return false;
             }
             Command first = m_Features[0];
@@ -284,14 +284,14 @@ namespace NCLiteCore.Commands.ConstructedFeature
 
             if (first == null || second == null)
             {
-                m_status = Utilities.CommandStatus.eEXECUTE_FAILED;
+                m_status = Utilities.CommandStatus.Failure;
                 return false;
             }
 
             // Checks Status rather than IsExecuted as Construct does. If either feature has not
             // succeeded, status becomes eHIT_NEEDED and the earlier actuals are kept.
-            if (first.Status == Utilities.CommandStatus.eEXECUTE_SUCCESS &&
-                second.Status == Utilities.CommandStatus.eEXECUTE_SUCCESS)
+            if (first.Status == Utilities.CommandStatus.Done &&
+                second.Status == Utilities.CommandStatus.Done)
             {
                 // When a feature lacks angle support, status and actuals are left unchanged here.
                 if (first.IsSupportConstructAngle() && second.IsSupportConstructAngle())
@@ -299,7 +299,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                     // Update the actual angle.
                     m_ActualangleBetween = Math.Abs(MathRoutines.NCMath.AngleBetween3D(first.ActualDirection, second.ActualDirection));
                     m_ActualPerpendicularity = MathRoutines.NCMath.DTan(Math.Abs(m_ActualangleBetween - m_NominalangleBetween)) * m_EvaluateLength;
-                    m_status = Utilities.CommandStatus.eEXECUTE_SUCCESS;
+                    m_status = Utilities.CommandStatus.Done;
                 }
             }
             else

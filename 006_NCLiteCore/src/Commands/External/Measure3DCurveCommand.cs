@@ -545,7 +545,7 @@ namespace NCLiteCore.Commands.External
                         pResult.IJK = pdata.GetProbingVector();
                         pathData.MeasuredPoints.Add(pResult);
                     }
-                    else { Bugout.WriteFile(DebugLevels.Execute, "[3D Curve]The number of measured points in 3D path is more than the number of points in probing list[{0}].", idx); }
+                    else { Bugout.WriteFile(DebugLevels.Command, "[3D Curve]The number of measured points in 3D path is more than the number of points in probing list[{0}].", idx); }
                 }
             }
 
@@ -564,7 +564,7 @@ namespace NCLiteCore.Commands.External
                 path = _TargetResultPath + path;
                 if (SavePathData(path))
                 {
-                    Bugout.WriteFile(DebugLevels.Execute, "[3D Curve] Result file is created successfully at {0}", path);
+                    Bugout.WriteFile(DebugLevels.Command, "[3D Curve] Result file is created successfully at {0}", path);
                 }
             }
 
@@ -976,12 +976,12 @@ namespace NCLiteCore.Commands.External
                 while (k.MoveNext()) 
                 {
                     IPathObject obj = k.Current;
-                    if (obj.PathType == ePathType.ROTATE)
+                    if (obj.PathType == ePathType.Rotate)
                     {
                         rt = obj as PathRotate;
                         continue;
                     }
-                    else if (obj.PathType == ePathType.PROBE) 
+                    else if (obj.PathType == ePathType.Probe) 
                     {
                         pr = obj as PathProbe;
                         if (rt != null)

@@ -247,7 +247,7 @@ namespace NCLiteCore.Commands.SetMachine
                 this.UpdatePelvavelToolByDifference();
             }
 
-            if (mmgr.CtrlManufacturer == Utilities.eControlModel.FANUC)
+            if (mmgr.CtrlManufacturer == Utilities.eControlModel.Fanuc)
             {
                 this.UpdateFanucToolByDifference();
             }

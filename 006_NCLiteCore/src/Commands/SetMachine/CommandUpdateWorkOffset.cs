@@ -203,7 +203,7 @@ namespace NCLiteCore.Commands.SetMachine
             {
                 double[] refDir = new double[3];
                 double[] refDirMach = new double[3];
-                Bugout.WriteFile(DebugLevels.L4, "---------------Update work offset - Selected Feature:{0}---------------", cmd.DisplayName);
+                Bugout.WriteFile(DebugLevels.Debug2, "---------------Update work offset - Selected Feature:{0}---------------", cmd.DisplayName);
 
                 // After execution, the nominal vector gives the part-value angle and the actual
                 // vector gives the machine-value angle; before execution, both angles come from
@@ -335,15 +335,15 @@ namespace NCLiteCore.Commands.SetMachine
             WorkOffsets updateWK = new WorkOffsets();
             updateWK.gName = gName;
             axes.CopyTo(ref updateWK.gAxes);
-            Bugout.WriteFile(DebugLevels.L4, "<Update work offset> - {0} - ", gName);
-            Bugout.WriteFile(DebugLevels.L4, "<Update work offset> - XYZ: {0} ", updateWK.gAxes.XYZ);
-            Bugout.WriteFile(DebugLevels.L4, "<Update work offset> - ABC: {0} ", updateWK.gAxes.ABC);
+            Bugout.WriteFile(DebugLevels.Debug2, "<Update work offset> - {0} - ", gName);
+            Bugout.WriteFile(DebugLevels.Debug2, "<Update work offset> - XYZ: {0} ", updateWK.gAxes.XYZ);
+            Bugout.WriteFile(DebugLevels.Debug2, "<Update work offset> - ABC: {0} ", updateWK.gAxes.ABC);
 
             // The request runs at once; both OK and NoCode count as success.
             ErrorCode code = ExecuteUpdateWorkOffset(gName, updateWK);
             if (code == ErrorCode.ok || code == ErrorCode.ok)
             {
-                Bugout.WriteFile(DebugLevels.L4, "<Update work offset> - Result : OK ");
+                Bugout.WriteFile(DebugLevels.Debug2, "<Update work offset> - Result : OK ");
                 WorkOffsets wks = new WorkOffsets();
                 wks.gName = gName;
                 wks.gAxes = axes;
@@ -649,7 +649,7 @@ namespace NCLiteCore.Commands.SetMachine
 
 
                 System.Console.WriteLine("[Update Work Offset] Update the value {0} to the work offset axis {1}. m_values[index]=(index={2}, value={3})", pValue, axisId.ToString(), ind, m_values[ind].Val);
-                Bugout.WriteFile(DebugLevels.L4, "[Update Work Offset] Update the value {0} to the work offset axis {1}. m_values[index]={2}", pValue, axisId.ToString(), m_values[ind].Val);
+                Bugout.WriteFile(DebugLevels.Debug2, "[Update Work Offset] Update the value {0} to the work offset axis {1}. m_values[index]={2}", pValue, axisId.ToString(), m_values[ind].Val);
             }
         }
         /// <summary>
@@ -698,7 +698,7 @@ namespace NCLiteCore.Commands.SetMachine
             m_execManager.AddToList(m_updateWksObj);
             // The same ID is passed as the first and last item, so only this request is executed.
             ErrorCode ec = m_execManager.Execute(controllerItemID, controllerItemID);
-            Bugout.WriteFile(DebugLevels.L4, "CreateUpdateWorkOffsetObj For " + m_dispName + " " + controllerItemID.ToString());
+            Bugout.WriteFile(DebugLevels.Debug2, "CreateUpdateWorkOffsetObj For " + m_dispName + " " + controllerItemID.ToString());
 
             return ec;
 

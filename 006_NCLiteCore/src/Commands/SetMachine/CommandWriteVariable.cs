@@ -231,7 +231,7 @@ namespace NCLiteCore.Commands.SetMachine
 				case Utilities.ExpressionType.Lead:
 				case Utilities.ExpressionType.StartOfLength:
 				case Utilities.ExpressionType.EndOfLength:
-				case Utilities.ExpressionType.Diameter:
+				case Utilities.ExpressionType.D:
 				case Utilities.ExpressionType.BoundingDiameter:
 				case Utilities.ExpressionType.RefX:
 				case Utilities.ExpressionType.RefY:

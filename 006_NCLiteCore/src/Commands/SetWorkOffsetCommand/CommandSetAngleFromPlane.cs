@@ -158,7 +158,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             counters.GetAxis((int)(m_lowerAxis), ref m_lowerAngle);
             counters.GetAxis((int)(m_upperAxis), ref m_upperAngle);
 
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                 "[SetWOPlane] Machine lower Angle: {0}, uppler Angle:{1}", m_lowerAngle, m_upperAngle);
 
             // Copies with 360 added once when negative, e.g. -30 becomes 330; values below -360
@@ -179,7 +179,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             {
                 MapOffsetToRange(ref m_lowerAngle, m_lowerAxis);
                 MapOffsetToRange(ref m_upperAngle, m_upperAxis);
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                     "[SetWOPlane] Return Mapped lower Angle: {0}, uppler Angle:{1}", m_lowerAngle, m_upperAngle);
                 return true;
             }
@@ -192,7 +192,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             MachineAxes curPosCNC = new MachineAxes(ActualNormal[0], ActualNormal[1], ActualNormal[2], counters.A, counters.B, counters.C, 0, 0, 0);
             MachineAxes curPosCNCSrc = new MachineAxes();
             pActiveModel.ConvertCNCToZero(curPosCNC, curPosSrc, false, ref curPosCNCSrc);
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose, "[SetWOPlane]Plane vector under machine coordinates:{0}", curPosCNCSrc.XYZ);
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2, "[SetWOPlane]Plane vector under machine coordinates:{0}", curPosCNCSrc.XYZ);
             //得到当前的向量, 而不是原点向量
 
             double upAngle = 0;
@@ -229,11 +229,11 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                         Console.WriteLine("Face Normal under machine coordinate: ({0})", curPosCNCSrc.XYZDisplayString);
                         Console.WriteLine("Face Normal rotated: ({0}, {1}, {2})", upVector[0], upVector[1], upVector[2]);
 
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                             "C coordinate angle:{0}, C display Angle:{1}", temp_angle, dispUpAngle);
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                             "Face Normal under machine coordinate: ({0})", curPosCNCSrc.XYZDisplayString);
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                             "Face Normal rotated: ({0}, {1}, {2})", upVector[0], upVector[1], upVector[2]);
                     }
                     else if (upTableAxisName == MachineAxesEnum.B)
@@ -257,7 +257,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                         }
                     }
                     Console.WriteLine("A coordinate angle transformed: {0}", upAngle);
-                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                         "A coordinate angle transformed: {0}", upAngle);
                 }
                 else if (dominantAxis.MaptoNCGAxisID == MachineAxesEnum.B)
@@ -285,9 +285,9 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 Console.WriteLine(".............Feature Name: {0}   --- C axis is upper table output...............", DisplayName);
                 Console.WriteLine("Nominal Angle: {0}, Actual Angle: {1}, Current Angle: {2}", nominalAngle, actualAngle, dispUpAngle);
                 
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                     ".............Feature Name: {0}   --- C axis is upper table output...............", DisplayName);
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                      "Nominal Angle: {0}, Actual Angle: {1}, Current Angle: {2}", nominalAngle, actualAngle, dispUpAngle);
 
                 // Snaps the upper angle to nominalAngle plus the multiple of 90 nearest the
@@ -329,7 +329,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             // The lower angle always comes from upAngle here, not from the counter.
             m_lowerAngle = upAngle;
 
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                      "[SetWOPlane] Adjusted -> lower Angle: {0}, uppler Angle:{1}", m_lowerAngle, m_upperAngle);
 
             // Both angles are mapped into their axis travel ranges before being kept;
@@ -337,7 +337,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             MapOffsetToRange(ref m_lowerAngle, m_lowerAxis);
             MapOffsetToRange(ref m_upperAngle, m_upperAxis);
 
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                      "[SetWOPlane] Mapped to machine limits -> lower Angle: {0}, uppler Angle:{1}", m_lowerAngle, m_upperAngle);
             return true;
         }

@@ -444,7 +444,7 @@ namespace NCLiteCore.Schema.Table.legacy
 				Schema.Table.RotaryTablesRotaryTable t = null;
 				if (axis != null) {
 					t = Schema.Table.TableCalData.Create(pathToXsd);
-					MigrateAxis(t, Utilities.eSpindleType.Primary, axis, types[i]);
+					MigrateAxis(t, Utilities.eSpindleType.Main, axis, types[i]);
 				}
 				newTable.RotaryTable[i++] = t;
 			}
