@@ -1234,7 +1234,7 @@ namespace NCLiteCore
                 // offset subtracted from X. Example: raw X 250 with offset 40 gives 210.
                 // CovertCoordsForDisplayCounter adds the offset back for machine-coordinate
                 // display. If the offset read fails, offset stays 0 and X is unchanged.
-                if (m_api.GetCounters(ref axes) == ErrorCode.ok)
+                if (m_api.GetCounters(out axes) == ErrorCode.ok)
                 {
                     double offset = 0;
                     if (isMillTurn())
@@ -1256,7 +1256,7 @@ namespace NCLiteCore
             {
                 // Preset to INCH before the call; the backend call may overwrite it.
                 unit = MeasurementUnits.Inch;
-                return m_api.GetUnit(MonitorReport.DEFAULT_REPORT, ref unit);
+                return m_api.GetUnit(MonitorReport.DEFAULT_REPORT, out unit);
             }
             else
             {
@@ -1275,7 +1275,7 @@ namespace NCLiteCore
             {
                 // Preset to -1 before the call; the backend call may overwrite it.
                 toolPocket = -1;
-                return m_api.GetCurrentTool(MonitorReport.DEFAULT_REPORT, ref toolPocket);
+                return m_api.GetCurrentTool(MonitorReport.DEFAULT_REPORT, out toolPocket);
             }
             else
             {
@@ -1306,7 +1306,7 @@ namespace NCLiteCore
             bool bRes = false;
             if (m_api != null && m_api.IsConnected())
             {
-                bRes = m_api.GetAxisOffset(ref axisOffset, false) == ErrorCode.ok ? true : false;
+                bRes = m_api.GetAxisOffset(out axisOffset, false) == ErrorCode.ok ? true : false;
             }
 
             return bRes;
@@ -1326,7 +1326,7 @@ namespace NCLiteCore
                 // Cleared before the call, so a disconnected path leaves the caller's string
                 // untouched while a connected one starts from empty.
                 programName = string.Empty;
-                ret = m_api.CheckExecuteProgramForSlaveMode(MonitorReport.DEFAULT_REPORT, ref programName);
+                ret = m_api.CheckExecuteProgramForSlaveMode(MonitorReport.DEFAULT_REPORT, out programName);
                 Bugout.WriteFile(DebugLevels.Debug, "<Read DCM program name> The program name in DCM mode is {0}, ret={1}",
                     programName, ret);
                 return ret;
@@ -1386,12 +1386,12 @@ namespace NCLiteCore
                 }
                 else
                 {
-                    ret = m_api.GetWorkOffset(MonitorReport.DEFAULT_REPORT, gcode, ref axes);
+                    ret = m_api.GetWorkOffset(MonitorReport.DEFAULT_REPORT, gcode, out axes);
 
                     if (ret == ErrorCode.ok)
                     {
                         MachineAxes boneyardAxes = new MachineAxes();
-                        ret = m_api.GetWorkOffsetShift(MonitorReport.DEFAULT_REPORT, ref boneyardAxes);
+                        ret = m_api.GetWorkOffsetShift(MonitorReport.DEFAULT_REPORT, out boneyardAxes);
                         axes = axes + boneyardAxes;
                     }
                 }
@@ -1407,7 +1407,7 @@ namespace NCLiteCore
         {
             if (m_api != null && m_api.IsConnected())
             {
-                return m_api.GetWorkOffsetShift(MonitorReport.DEFAULT_REPORT, ref axes);
+                return m_api.GetWorkOffsetShift(MonitorReport.DEFAULT_REPORT, out axes);
             }
             else
             {
@@ -1429,7 +1429,7 @@ namespace NCLiteCore
                 }
                 else
                 {
-                    ret = m_api.GetWorkOffset(MonitorReport.DEFAULT_REPORT, gcode, ref axes);
+                    ret = m_api.GetWorkOffset(MonitorReport.DEFAULT_REPORT, gcode, out axes);
                 }
                 return ret;
             }
@@ -2119,7 +2119,7 @@ namespace NCLiteCore
                     break;
                 // Subtracts the whole work offset on every axis; for example, X 250 with work X
                 // 100 shows 150 and C 45 with work C 45 shows 0.
-                case eCoordinateType.Part:
+                case eCoordinateType.WorkOffset:
                     {
                         //各值减去工作坐标系的原点
                         outAxes = outAxes - workOffset;
@@ -2622,7 +2622,7 @@ namespace NCLiteCore
             axes = new MachineAxes();
             if (m_api != null && m_api.IsConnected())
             {
-                if (m_api.GetRemainDistance(ref axes))
+                if (m_api.GetRemainDistance(out axes))
                 {
                     return ErrorCode.ok;
                 }
@@ -2649,7 +2649,7 @@ namespace NCLiteCore
 
             if (m_api != null && m_api.IsConnected())
             {
-                if (m_api.GetMachineSerialNumber(ref serialnumber))
+                if (m_api.GetMachineSerialNumber(out serialnumber))
                 {
                     return ErrorCode.ok;
                 }
@@ -2950,7 +2950,7 @@ namespace NCLiteCore
             double position = 0;
             if (m_api != null)
             {
-                m_api.GetCurrentStrokeEndPosition(ref position);
+                m_api.GetCurrentStrokeEndPosition(out position);
             }
 
             return position;
@@ -2962,7 +2962,7 @@ namespace NCLiteCore
             double position = 0;
             if (m_api != null)
             {
-                m_api.GetExpectedStrokeEndPosition(ref position);
+                m_api.GetExpectedStrokeEndPosition(out position);
             }
 
             return position;
@@ -3160,7 +3160,7 @@ namespace NCLiteCore
             degreeIndex = 0;
             if (m_api != null)
             {
-                m_api.GetRotaryAxisDegreeIndex(axisType, ref degreeIndex);
+                m_api.GetRotaryAxisDegreeIndex(axisType, out degreeIndex);
             }
         }
 
@@ -3180,7 +3180,7 @@ namespace NCLiteCore
             // workno is empty unless the backend fills it; the result is false before Init or on a
             // backend error.
             workno = string.Empty;
-            return m_api != null && m_api.GetCurrentWorkOffset(MonitorReport.DEFAULT_REPORT, ref workno) == ErrorCode.ok;
+            return m_api != null && m_api.GetCurrentWorkOffset(MonitorReport.DEFAULT_REPORT, out workno) == ErrorCode.ok;
         }
         //****************************************************************
         #endregion

@@ -2339,7 +2339,7 @@ namespace NCLiteCore
             {
                 RotaryAxisData rtAxesData = rotAxes[i];
 
-                int rtAxesIndex = rtAxesData.AxisName - Axis.A_AXIS;
+                int rtAxesIndex = rtAxesData.AxisName - MachineAxesEnum.A;
 
                 // The first mismatch logs the expected and current angle and ends the check with
                 // the table position message.
@@ -2630,7 +2630,7 @@ namespace NCLiteCore
                             {
                                 // A loaded probe select replaces Core.TipManager with its
                                 // ProbeObject.
-                                Core.TipManager = (currentcommand as CommandSelectProbe).ProbeObject;
+                                Core.SetTipManager((currentcommand as CommandSelectProbe).ProbeObject);
                             }
                             else if (currentcommand.Type == CommandType.PCD_Select_Spindle)
                             {
@@ -2648,7 +2648,7 @@ namespace NCLiteCore
                             Bugout.WriteException(e);
                             Bugout.CreateException(e);
                             string msg = String.Format(StringRes.MSG_ERR_SERIALIZATION, sCmdType, currentcommand.DisplayName, e.Message);
-                            errMgr.AddError(ErrorLevel.Error, FailureReason.SerializationError, msg);
+                            errMgr.AddError(ErrorLevel.Fatal, FailureReason.SerializationError, msg);
                             Console.WriteLine("  Serialization Error: " + e);
                             continue;
                         }
@@ -2729,7 +2729,7 @@ namespace NCLiteCore
             // Below function level T60 a type must be enabled individually; at T60 or above every
             // type counts as licensed.
             bool bRetVal = true;
-            if (Utilities.NCGUtility.FunctionLevel < T60FunctionLevel.T60 && !Utilities.NCGUtility.CommandTypeEnabled(type))
+            if (Utilities.NCGUtility.FunctionLevel < LicensePack.AdvancedPack && !Utilities.NCGUtility.CommandTypeEnabled(type))
             {
                 bRetVal = false;
             }

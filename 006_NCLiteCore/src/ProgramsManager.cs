@@ -1436,7 +1436,7 @@ namespace NCLiteCore
             // Without a program, the measure, work-offset and rotary flags stay as initialised.
             // Feature and move commands are then refused, while calibration and setup commands can
             // still pass.
-            if (this.m_CurrentProgram != null)
+            if (m_CurrentProgram != null)
             {
                 isMeasureFeatureAllowed = m_CurrentProgram.isMeasureFeatureAllowed(cmdToSearchFrom);
                 isWorkoffsetDefined = m_CurrentProgram.HasWorkOffset;

@@ -340,7 +340,7 @@ namespace NCLiteCore
                 // Errors are passed back through the return value and CreateException rather than
                 // rethrown, so callers must inspect the returned string.
                 result = e.Message;
-                e.CreateException();
+                Bugout.CreateException(e);
             }
             return result;
         }
@@ -1654,7 +1654,7 @@ namespace NCLiteCore
                         // header logo cap are then based on it.
                         _ConsPaperSize = new Size(827, 1169);
 
-                        exc.CreateException();
+                        Bugout.CreateException(exc);
                     }
                 }
                 return _ConsPaperSize;
@@ -1689,7 +1689,7 @@ namespace NCLiteCore
                     // then divides 76 by gSegCount for the column width.
                     width = 76;
                     height = 82;
-                    exc.CreateException();
+                    Bugout.CreateException(exc);
                 }
                 return new Size( width, height);
             }

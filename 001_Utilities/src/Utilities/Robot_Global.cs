@@ -351,7 +351,7 @@ namespace Utilities
         AdvancedPack = 2,
         CategoryModule = 4,
         // Spellings the core uses for this enumeration.
-        LEARN = 5,
+        LEARN = 8,
     }
 
     /// <summary>
@@ -1071,6 +1071,7 @@ namespace Utilities
         FEAT_SPH = 1166,
         FEAT_THRUCIRCLE = 1167,
         FEAT_WEB = 1168,
+        DiamAndRad = 1169,
     };
     #endregion
 

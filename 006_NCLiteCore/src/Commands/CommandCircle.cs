@@ -1328,8 +1328,8 @@ namespace NCLiteCore.Commands
             xmlchild = Utilities.XMLUtilities.GetElement(xmlDoc, xmlParent, "Angles");
             if (xmlchild != null)
             {
-                Load2DAngle(xmlDoc, xmlchild, "StartAngle", out local_val[0]);
-            Load2DAngle(xmlDoc, xmlchild, "EndAngle", out local_val[1]);
+                Load2DAngle(xmlDoc, xmlchild, "StartAngle", ref local_val[0]);
+            Load2DAngle(xmlDoc, xmlchild, "EndAngle", ref local_val[1]);
             // Sweeps closer than 2.5 degrees are read as a full circle: start 10 and end 11 become
             // start 10 and end 370, which Learn then treats as a full turn.
             if (Math.Abs(local_val[1] - local_val[0]) < 2.5f)

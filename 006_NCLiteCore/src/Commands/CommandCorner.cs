@@ -135,7 +135,7 @@ public class CommandCorner:CommandFeature
 /// </summary>
         override public bool StartLearn()
         {
-			CommandLocation learnLocation = GetLearnOffset();
+			GetLearnOffset();
 			
 			CommonStartLearn();
             
@@ -599,7 +599,7 @@ public class CommandCorner:CommandFeature
     {
         if (suspend)
         {
-            CommandLocation learnLocation = GetLearnOffset();
+            GetLearnOffset();
         }
 
         // Switches to EXECUTE mode and builds a non-finding queue, so the clearance check applies.

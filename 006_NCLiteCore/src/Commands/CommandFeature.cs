@@ -1646,7 +1646,7 @@ namespace NCLiteCore.Commands
         /// right branch. Resetting the buffer keeps the points learned earlier from mixing with the
         /// new measurement.
         /// </summary>
-        protected void ExecuteQueue(int tag_start, int tag_end, Utilities.CommandStatus status, bool bResetPointBuffer)
+        protected void ExecuteQueue(int tag_start, int tag_end, Utilities.CommandStatus status, bool bResetPointBuffer = true)
         {
             if (bResetPointBuffer)
             {
@@ -3899,7 +3899,7 @@ namespace NCLiteCore.Commands
         }
 
 
-        protected int CreateSearchMeasureRequest(double[] prehitPt, double[] measurePt, bool isCalibrating)
+        protected int CreateSearchMeasureRequest(double[] prehitPt, double[] measurePt, bool isCalibrating = false)
         {
             this.SetLastCommandPostion(prehitPt);
 

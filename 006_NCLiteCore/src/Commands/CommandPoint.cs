@@ -483,7 +483,7 @@ namespace NCLiteCore.Commands
 
         public override void Load(XmlDocument xmlDoc, XmlElement xmlParent)
         {
-            LoadCommons(ref xmlDoc, ref xmlParent);
+            LoadCommons(xmlDoc, xmlParent);
             double[] temp = new double[3];
             // The nominal is replaced only if the element is found; otherwise it keeps its
             // previous value.
@@ -492,7 +492,7 @@ namespace NCLiteCore.Commands
             // The Face getter recomputes the face from the loaded nominal normal and caches it in
             // m_face, so it must run after LoadCommons and the position load.
             m_face = Face;
-            LoadReportParameters(ref xmlDoc, ref xmlParent);
+            LoadReportParameters(xmlDoc, xmlParent);
         }
 
         public override void XmlOutput(XmlDocument xmlDoc, XmlNode xmlNode)

@@ -369,7 +369,7 @@ namespace NCLiteCore.Commands
             {
                 // The setter never assigns value to the field itself; it passes the field by
                 // reference to value.CopyTo, which decides what the field holds afterwards.
-                value.CopyTo(ref m_reportaxis);
+                value.CopyTo(out m_reportaxis);
             }
 
         }
@@ -489,7 +489,7 @@ namespace NCLiteCore.Commands
             this.isoGrade = rp.isoGrade;
             // Goes through rp.ReportAxis rather than rp's field, so a null list on rp becomes an
             // empty list before it is copied.
-            rp.ReportAxis.CopyTo(ref m_reportaxis);
+            rp.ReportAxis.CopyTo(out m_reportaxis);
             this.coordinates = rp.coordinates;
             this.FormErrorName = rp.FormErrorName;
         }

@@ -45,7 +45,7 @@ namespace NCLiteCore.Errors
 				case ErrorLevel.Error:
 					theString = "[E] ";
 					break;
-				case ErrorLevel.Error:
+				case ErrorLevel.Fatal:
 					theString = "[F] ";
 					break;
 				case ErrorLevel.Info:

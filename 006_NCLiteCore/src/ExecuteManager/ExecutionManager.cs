@@ -124,7 +124,7 @@ namespace NCLiteCore.ExecuteManager
 
 				obj = theList[i];
 				Bugout.WriteFile(DebugLevels.ProgramDebug, String.Format("GetOldest execution Queue list count: {0}     {1}    {2}   {3} ", theList.Count, obj.Type.ToString(), obj.Status, obj.Tag));
-				if (obj.Status != eExecuteStatus.pending)
+				if (obj.Status != InterfaceObjectStatus.Pending)
 					bResult = true;
 
 			}

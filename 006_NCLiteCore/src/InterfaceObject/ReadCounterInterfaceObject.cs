@@ -30,7 +30,7 @@ namespace NCLiteCore.InterfaceObject
     {
       // The counters come back synchronously in the ref argument, so the result is handled here
       // and not in ProcessResponse.
-      m_Ecd = m_machineapi.GetCounters(ref axes);
+      m_Ecd = m_machineapi.GetCounters(out axes);
 
       if (m_Ecd == ErrorCode.kNotOk)
         m_objectStatus = InterfaceObjectStatus.Pending;

@@ -632,7 +632,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // the range passed to ExecuteQueue.
             opIndex = CreateOneAxisMoveRequest((MachineAxesEnum)m_third, sstart[m_third]);
             // Queues m_numPointsToMeasure - 1, that is 36, bore points at the scan height.
-            MeasureOneLevelBore(sstart, m_numPointsToMeasure - 1, toolRadius, 0, ref ocountOpIndex3, ref opIndex3, true, false);
+            MeasureOneLevelBore(sstart, m_numPointsToMeasure - 1, toolRadius, 0, ref ocountOpIndex3, ref opIndex3, true, false, m_featureTransform);
 
             // create the clearance plane (optional) at endHeight
             CreateOneAxisMoveRequest((MachineAxesEnum)m_third, endHeight);

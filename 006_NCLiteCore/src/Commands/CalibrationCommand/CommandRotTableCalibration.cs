@@ -664,7 +664,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 Console.WriteLine("3D Point " + pt[0] + " " + pt[1] + " " + pt[2]);
                 Console.WriteLine("Xformed  " + transformedPt[0] + " " + transformedPt[1] + " " + transformedPt[2]);
             }
-            cpb.TransferBuffer2D(false);
+            cpb.TransferBuffer2D(false, 0, 1, 2);
 
             double circleLX, circleLY, circleLR;
             double circleRange = Math.Abs(m_rangeAngle);
@@ -705,7 +705,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             tform.aaback(true, dummy1, ref bestFitP);
             Console.WriteLine("Circle Computed XYZ " + bestFitP[0] + " " + bestFitP[1] + " " + bestFitP[2]);
             Console.WriteLine("Circle Computed Radius " + circleLR);
-            Kinematics.KinematicsModel mm = Core.MachineManager.GetActiveModel();
+            KinematicsModel mm = Core.MachineManager.GetActiveModel();
             // With two tables, this axis line (centre and normal) is intersected with the other
             // table's axis line, and the coordinate along this axis index is taken from the
             // intersection point.

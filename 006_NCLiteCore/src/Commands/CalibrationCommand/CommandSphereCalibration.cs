@@ -817,8 +817,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 return false;
             }
 
-            var core = Core;
-            MachineManager Mgr = core.MachineManager;
+            MachineManager Mgr = Core.MachineManager;
             DetermineAxes(Mgr.ProbeDirection);  
 
             double[] center = new double[3];

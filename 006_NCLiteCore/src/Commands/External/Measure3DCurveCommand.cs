@@ -771,7 +771,7 @@ namespace NCLiteCore.Commands.External
             bool ok = _provider.LoadDataFile(fullPath);
             if (ok)
             {                
-                ok = _provider.GetPathObjects(GearType.Gear, ref _PathData);
+                ok = _provider.GetPathObjects(GearType.Gear, out _PathData);
                 if (ok) { initialProbingDataList(); }
 
                 string fname;

@@ -127,7 +127,7 @@ namespace NCLiteCore.Commands.SetMachine
                 ret = targetCmd.GetDeviationInNormalForUpdateTool();
 
                 //일단 Cmd에서 Measuring을 진행했기 때문에 직경인지에 따라서 값 계산
-                if (targetCmd.CategoryType == CommandCategoryType.DiamAndRad
+                if (targetCmd.CategoryType == CommandType.DiamAndRad
                     || targetCmd.Type == CommandType.TURNINGDIAMETER
                     || targetCmd.Type == CommandType.BORINGDIAMETER)
                 {
@@ -176,7 +176,7 @@ namespace NCLiteCore.Commands.SetMachine
                 ret = targetCmd.GetDeviationInNormalForUpdateTool();
 
                 //일단 Cmd에서 Measuring을 진행했기 때문에 직경인지에 따라서 값 계산
-                if (targetCmd.CategoryType == CommandCategoryType.DiamAndRad
+                if (targetCmd.CategoryType == CommandType.DiamAndRad
                     || targetCmd.Type == CommandType.TURNINGDIAMETER
                     || targetCmd.Type == CommandType.BORINGDIAMETER)
                 {
@@ -297,7 +297,7 @@ namespace NCLiteCore.Commands.SetMachine
             tmgr.GetToolOffset(this.ToolTableType, ref offsetData);
             object retValue = null;
 
-            offsetData.GetValueByType(this.OffsetType, ref retValue);
+            offsetData.GetValueByType(this.OffsetType, out retValue);
 
             double olddif = 0.0;
 
@@ -341,7 +341,7 @@ namespace NCLiteCore.Commands.SetMachine
             tmgr.GetToolOffset(this.ToolTableType, ref offsetData);
             object retValue = null;
 
-            offsetData.GetValueByType(this.OffsetType, ref retValue);
+            offsetData.GetValueByType(this.OffsetType, out retValue);
 
             double olddif = 0.0;
 

@@ -329,7 +329,7 @@ namespace NCLiteCore.Commands.SetMachine
             MachineAxes axes = new MachineAxes((double)NCConstants.UndefinedValue, (double)NCConstants.UndefinedValue, (double)NCConstants.UndefinedValue, (double)NCConstants.UndefinedValue, (double)NCConstants.UndefinedValue, (double)NCConstants.UndefinedValue, (double)NCConstants.UndefinedValue, (double)NCConstants.UndefinedValue, (double)NCConstants.UndefinedValue);
             for (int i = 0; i < m_numAxes; i++)
             {
-                axes.SetAxis(m_axisMap[i], valueIn[i]); // set any that are specified - at least XYZ
+                axes.SetAxis((int)m_axisMap[i], valueIn[i]); // set any that are specified - at least XYZ
             }
 
             WorkOffsets updateWK = new WorkOffsets();

@@ -235,7 +235,7 @@ namespace NCLiteCore.Commands.SetMachine
 				case Utilities.ExpressionType.BoundingDiameter:
 				case Utilities.ExpressionType.RefX:
 				case Utilities.ExpressionType.RefY:
-					output = Core.GlobalManager.AdjustOutValue(output);
+					output = Core.GlobalManager.AdjustOutValue(output, ConvertType.SizePos);
 					break;
 				default: break;
 			}

@@ -232,7 +232,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             // check for minimum number of points
             if (m_numPointsToMeasure < 1)
             {
-                AddError(ErrorLevel.Error, FailureReason.NotEnoughPoints);
+                AddError(ErrorLevel.Fatal, FailureReason.NotEnoughPoints);
                 return false;
             }
 

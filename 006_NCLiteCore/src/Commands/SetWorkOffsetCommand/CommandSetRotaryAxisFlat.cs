@@ -75,7 +75,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                     workoffset.gName = gName;
                     workoffset.gAxes = axesOffset;
                     //update the local program
-                    NCProgram lprog = ProgramsManager.GetCurrentProgram();
+                    Program lprog = ProgramsManager.GetCurrentProgram();
                     lprog.UpdateWorkOffset(workoffset);
 
                     //check if original NCLite workoffset was changed

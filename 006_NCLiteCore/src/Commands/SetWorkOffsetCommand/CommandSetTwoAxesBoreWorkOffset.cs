@@ -461,7 +461,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             if (this.m_numPointsToMeasure < 3)
             {
                 // A circle needs at least three points.
-                AddError(ErrorLevel.Error, FailureReason.NotEnoughPoints);
+                AddError(ErrorLevel.Fatal, FailureReason.NotEnoughPoints);
                 return false;
             }
 
@@ -536,7 +536,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             status = NCLiteCore.MathRoutines.NCMath.FitCircle(out centerX, out centerY, out radius, out formError);
             if (status != 0)
             {
-                AddError(ErrorLevel.Error, FailureReason.CircleFail);
+                AddError(ErrorLevel.Fatal, FailureReason.CircleFail);
                 return false;
             }
             System.Console.WriteLine("First Circle Fit " + centerX.ToString() + " " + centerY.ToString());
@@ -572,7 +572,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             status = NCLiteCore.MathRoutines.NCMath.FitCircle(out centerX, out centerY, out radius, out formError);
             if (status != 0)
             {
-                AddError(ErrorLevel.Error, FailureReason.CircleFail);
+                AddError(ErrorLevel.Fatal, FailureReason.CircleFail);
                 return false;
             }
 

@@ -12,6 +12,7 @@ using Utilities;
 using GlobalResource;
 using NCLiteCore.Commands.CalibrationCommand;
 using NCLiteCore.Stastistics;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Schema.Wrist
 {
