@@ -354,7 +354,7 @@ namespace NCLiteCore.Commands
             int direction = ((int)primaryDirectionType) % 3;
             vn[direction] = sign * 1.0;
             primaryDirectionInFeature = new double[3];
-            NCMath.VectorProjectPlane(ProbeVectorInPart, vn, ref primaryDirectionInFeature);//vn為Base face vector,將ProbeVectorInPart投影到base face上,並存到tempDir
+            NCMath.VectorProjectPlane(vn, ProbeVectorInPart, ref primaryDirectionInFeature);//vn為Base face vector,將ProbeVectorInPart投影到base face上,並存到tempDir
             double num = NCMath.AngleBetween3D(ProbeVectorInPart, vn);
             num = Math.Round(num, 7);
             return num >= 5 && num <= 175;
@@ -368,7 +368,7 @@ namespace NCLiteCore.Commands
         {
             m_partTransform.Reset();
             m_featureTransform.Reset();
-            m_partTransform.CopyTo(out m_transform);
+            m_partTransform.CopyTo(ref m_transform);
         }
 
         /// <summary>
@@ -380,7 +380,7 @@ namespace NCLiteCore.Commands
             this.NominalABC.CopyTo(abc, 0);
             this.BuildPartTransform(abc);
             m_featureTransform.Reset();
-            m_partTransform.CopyTo(out m_transform);
+            m_partTransform.CopyTo(ref m_transform);
         }
 
         /// <summary>
