@@ -1049,7 +1049,7 @@ namespace NCLiteCore
                 m_feedRate = tipParam.settings.FeedRate;
             }
 
-            m_spindleType = tipParam.TipSpindleType;
+            m_spindleType = (eSpindleType)tipParam.TipSpindleType;
 
             m_useVectorComp = tipParam.UseVectorComp;
             m_NumberOfPoints = tipParam.NumberOfMeasuredPoints;

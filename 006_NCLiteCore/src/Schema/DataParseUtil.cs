@@ -12,6 +12,7 @@ using System.Globalization;
 using Utilities;
 using NCLiteCore.Schema.Probe;
 using NCLiteCore.Schema.Wrist;
+using MachineAxesType = NCLiteCore.Schema.Wrist.MachineAxesType;
 
 namespace NCLiteCore.Schema
 {

@@ -7,21 +7,6 @@ namespace NCLiteCore.Schema.Wrist.Legacy30
     using System.Xml.Serialization;
 
     /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("WristHead")]
-        public WristHead Item
-        {
-            get
-            {
-                return this.itemField;
-            }
-            set
-            {
-                this.itemField = value;
-            }
-        }
-    }
-
-    /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
