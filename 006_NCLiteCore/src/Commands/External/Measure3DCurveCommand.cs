@@ -771,7 +771,7 @@ namespace NCLiteCore.Commands.External
             bool ok = _provider.LoadDataFile(fullPath);
             if (ok)
             {                
-                ok = _provider.GetPathObjects(GearType.Gear, ref _PathData);
+                ok = _provider.GetPathObjects(GearType.Gear, out _PathData);
                 if (ok) { initialProbingDataList(); }
 
                 string fname;
@@ -976,12 +976,12 @@ namespace NCLiteCore.Commands.External
                 while (k.MoveNext()) 
                 {
                     IPathObject obj = k.Current;
-                    if (obj.PathType == ePathType.ROTATE)
+                    if (obj.PathType == ePathType.Rotate)
                     {
                         rt = obj as PathRotate;
                         continue;
                     }
-                    else if (obj.PathType == ePathType.PROBE) 
+                    else if (obj.PathType == ePathType.Probe) 
                     {
                         pr = obj as PathProbe;
                         if (rt != null)
