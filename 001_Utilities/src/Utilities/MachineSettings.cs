@@ -1,8 +1,7 @@
 /*
  * Holder of the current machine's settings, created once by NCGUtility and handed out through
- * NCGUtility.MachineSetup. The machine definition itself lives in the controller interface part;
- * the axis definitions it reports are kept here (AxesSettings) once the machine interface has been
- * created.
+ * NCGUtility.MachineSetup. The axis definitions read from the control are shared by every user of
+ * the class; the machine definition itself lives in the controller interface part.
  */
 using Utilities.Kinematics;
 
@@ -10,23 +9,13 @@ namespace Utilities
 {
     public class MachineSettings
     {
-        /// <summary>
-        /// Axis definitions of the machine, as the machine interface reports them after it is
-        /// created; null before that.
-        /// </summary>
-        private static AxisDef[] m_axesSettings;
-
         public MachineSettings()
         {
         }
 
         /// <summary>
-        /// Axis definitions of the current machine.
+        /// Axis definitions of the connected machine, as read from the control after it is created.
         /// </summary>
-        public static AxisDef[] AxesSettings
-        {
-            get { return m_axesSettings; }
-            set { m_axesSettings = value; }
-        }
+        public static AxisDef[] AxesSettings { get; set; }
     }
 }
