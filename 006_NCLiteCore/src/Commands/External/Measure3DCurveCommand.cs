@@ -253,8 +253,8 @@ namespace NCLiteCore.Commands.External
         /// <summary>
         /// Creates a new 3D curve command through the programs manager and copies the file
         /// settings, clearance and motion settings and the report into it. The loaded paths are
-        /// copied through their XML form (Save then Load), so the clone has its own path objects
-        /// and its own probing list; measured results are not carried over.
+        /// copied through their XML form (Save then Load), so the clone has its own path objects,
+        /// measured points and probing list.
         /// </summary>
         public override Command Clone()
         {
