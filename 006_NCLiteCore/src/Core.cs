@@ -226,7 +226,7 @@ namespace NCLiteCore
                         if (commandLine.Length > 3)
                         {
                             bool result = false;
-                            _numSpiralPoints = NCConvert.StringToInt(commandLine.Substring(3), ref result);
+                            _numSpiralPoints = NCConvert.StringToInt(commandLine.Substring(3), out result);
                             if (!result)
                                 _numSpiralPoints = 0;
                         }
@@ -244,7 +244,7 @@ namespace NCLiteCore
                         if (commandLine.Length > 3)
                         {
                             bool result = false;
-                            _calibrationFilter = NCConvert.StringToInt(commandLine.Substring(3), ref result);
+                            _calibrationFilter = NCConvert.StringToInt(commandLine.Substring(3), out result);
                             if (!result)
                                 _calibrationFilter = 10;
                         }
@@ -263,7 +263,7 @@ namespace NCLiteCore
                         if (commandLine.Length > 3)
                         {
                             bool result = false;
-                            _numInterpolation = NCConvert.StringToInt(commandLine.Substring(3), ref result);
+                            _numInterpolation = NCConvert.StringToInt(commandLine.Substring(3), out result);
                             if (!result)
                                 _numInterpolation = 2;
                         }
@@ -283,7 +283,7 @@ namespace NCLiteCore
                             bool result = false;
                             // The parsed number is cast to uint and stored as the log level; a
                             // failed parse gives level 0.
-                            debuglevel = (uint)NCConvert.StringToInt(commandLine.Substring(2), ref result);
+                            debuglevel = (uint)NCConvert.StringToInt(commandLine.Substring(2), out result);
                             if (!result)
                                 debuglevel = 0;
                             LogFileOutput.Bugout.m_debugLevel = debuglevel;

@@ -74,7 +74,7 @@ namespace NCLiteCore.Schema.Wrist
                         }
                         else
                         {
-                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.DIAGNOSTIC_LOGIC_FLOW_OUTPUT, "Wrist calibration file does not match any schema: " + strFileName);
+                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ProgramDebug, "Wrist calibration file does not match any schema: " + strFileName);
                             status = false;
                         }
                     }
