@@ -1373,15 +1373,15 @@ namespace NCLiteCore.Commands
 
             Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, childNode, "MeasCentroid", GlobalUtility.ArrayToInchUnit(m_actual.Position));
             if (MeasuredUsableX())
-                Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, PCDObjectTypes.Location_x, "X", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Position[0]),
+                Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, PCDObjectTypes.LocationX, "X", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Position[0]),
                     GlobalUtility.ToInchUnit(m_actual.Position[0]), m_report.getX().m_plusTol, m_report.getX().m_minusTol, DisplayName);
             if (MeasuredUsableY())
-                Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, PCDObjectTypes.Location_y, "Y", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Position[1]),
+                Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, PCDObjectTypes.LocationY, "Y", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Position[1]),
                     GlobalUtility.ToInchUnit(m_actual.Position[1]), m_report.getY().m_plusTol, m_report.getY().m_minusTol, DisplayName);
             if (MeasuredUsableZ())
-                Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, PCDObjectTypes.Location_z, "Z", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Position[2]),
+                Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, PCDObjectTypes.LocationZ, "Z", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Position[2]),
                     GlobalUtility.ToInchUnit(m_actual.Position[2]), m_report.getZ().m_plusTol, m_report.getZ().m_minusTol, DisplayName);
-            Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, PCDObjectTypes.Location_d, "D", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Diameter),
+            Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, PCDObjectTypes.LocationD, "D", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Diameter),
                 GlobalUtility.ToInchUnit(m_actual.Diameter), m_report.getD().m_plusTol, m_report.getD().m_minusTol, DisplayName);
             // Roundness and position are deviations, so their nominal is 0 and the actual value is
             // the form or position error.

@@ -66,7 +66,7 @@ namespace NCLiteCore.Commands
 
             // Manual Points.
             m_learnPointType = new LearnPointType[1];
-            m_learnPointType[0] = LearnPointType.MOVE;
+            m_learnPointType[0] = LearnPointType.Move;
 
             m_needMonitorRunning = true;
 
@@ -105,7 +105,7 @@ namespace NCLiteCore.Commands
             m_learningMessages = new string[1];
             m_learningMessages[0] = StringRes.MSG_FEATURE_FRAME_LEARN1;
             m_learnPointType = new LearnPointType[1];
-            m_learnPointType[0] = LearnPointType.MOVE;
+            m_learnPointType[0] = LearnPointType.Move;
         }
 
         public void SetAxisLearned(int axis, double val)

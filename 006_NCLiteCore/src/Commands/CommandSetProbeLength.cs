@@ -46,7 +46,7 @@ namespace NCLiteCore.Commands
             else
             {
                 m_learningMessages[0] = StringRes.MSG_POINT_POSITION;
-                m_learnPointType[0] = LearnPointType.MOVE;
+                m_learnPointType[0] = LearnPointType.Move;
             }
         }
 

@@ -317,7 +317,7 @@ namespace NCLiteCore.Commands
                 
             }
             // Learning stages reject a zero or negative nominal diameter.
-            if (stage == CommandTestStage.Learn || stage == CommandTestStage.LearnNoSuspend)
+            if (stage == CommandTestStage.LEARN || stage == CommandTestStage.LearnNoSuspend)
             {
                 if (m_nominal.Diameter <= 0d)
                     return CommandTestFailure.NominalSizeInvalid;

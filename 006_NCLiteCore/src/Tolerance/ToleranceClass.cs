@@ -319,7 +319,7 @@ namespace NCLiteCore.Tolerance
             bool bAddDProbeDimension = false;
             bool bPositionDimension=false;
 
-            if (featType == CommandType.Arc || featType == CommandType.PCD_Circle || featType == CommandType.Zline)
+            if (featType == CommandType.ARC || featType == CommandType.PCD_Circle || featType == CommandType.Zline)
             {
                 bAddElementOne = true;
                 bAddElementTwo = true;

@@ -698,7 +698,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             if (NCMath.FitCircle(out xc, out yc, out xw, out yw) != 0)
             {
-                AddError(ErrorLevel.Error, FailureReason.CIRCLE_FIT_FAILED);
+                AddError(ErrorLevel.Error, FailureReason.CircleFitFailed);
                 return false;
             }
 
@@ -735,7 +735,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             if (NCMath.FitCircle(out xc, out yc, out xw, out yw) != 0)
             {
 
-                AddError(ErrorLevel.Error, FailureReason.CIRCLE_FIT_FAILED);
+                AddError(ErrorLevel.Error, FailureReason.CircleFitFailed);
                 return false;
             }
 

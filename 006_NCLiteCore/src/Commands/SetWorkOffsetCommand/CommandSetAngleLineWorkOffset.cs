@@ -388,7 +388,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             {
                 SetProbeTipInWristAngle();
 
-                if (reason == CommandTestFailure.OK && stage == CommandTestStage.beforeLearn && m_currentLearnPoint == 0)
+                if (reason == CommandTestFailure.OK && stage == CommandTestStage.BeforeLearn && m_currentLearnPoint == 0)
                 {
                     reason = TestWristPosition();
                     if (reason != CommandTestFailure.OK)
