@@ -38,11 +38,16 @@ namespace Utilities
         /// E
         /// </summary>
         E = 5,
+
+        // Members the controller layer uses
+        None = 0,
+        File = 6,
+        FromControl = 7,
         // Spellings the core uses for this enumeration.
-        Array = 6,
-        Part = 7,
-        CD = 8,
-        CD_PLUS = 9,
+        Array = 8,
+        Part = 9,
+        CD = 10,
+        CD_PLUS = 11,
     }
 
     #endregion
@@ -68,13 +73,16 @@ namespace Utilities
         /// </summary>		
         rotary_table,
         wrist = 3,
+
+        // Members the controller layer uses
+        Any = 4,
         // Spellings the core uses for this enumeration.
-        LinearNoWork = 4,
-        NoOp = 5,
-        ROTARY = 6,
-        RotaryAxis = 7,
-        RotationAroundZ = 8,
-        YawRoll = 9,
+        LinearNoWork = 5,
+        NoOp = 6,
+        ROTARY = 7,
+        RotaryAxis = 8,
+        RotationAroundZ = 9,
+        YawRoll = 10,
     };
 
     #endregion
@@ -457,13 +465,16 @@ namespace Utilities
         A = 6,
         B = 7,
         C = 8,
+
+        // Members the controller layer uses
+        max_axis = 9,
         // Spellings the core uses for this enumeration.
-        AXIS_K = 9,
-        Bx = 10,
-        Cx = 11,
-        Cy = 12,
-        RAXIS = 13,
-        Table1 = 14,
+        AXIS_K = 10,
+        Bx = 11,
+        Cx = 12,
+        Cy = 13,
+        RAXIS = 14,
+        Table1 = 15,
     }
 
     #endregion
@@ -1224,6 +1235,10 @@ namespace Utilities
         path_obstructed = -75,
         point_not_found = -76,
         out_multitouch_deviationRange = -77,
+
+        // Members the controller layer uses
+        NOT_SUPPORT_COMMAND = -17,
+        NO_LOCATE = -18,
         // Spellings the core uses for this enumeration.
         CommandNoteComputable = 2,
         ERR_INTERNAL = 3,
@@ -1403,6 +1418,12 @@ namespace Utilities
         ActiveSpindleNotMatch,
         StrokeEndPositionforSubspindleNotMatch,
         None,
+
+        // Members the controller layer uses
+        GetLastHitPositionFailed,
+        CtrlrConnectionFailed,
+        VNLSpindleNotMatch,
+        MachineConfigurationChanged,
         // Spellings the core uses for this enumeration.
         ArgumentNull,
         ArgumentWrong,

@@ -232,7 +232,12 @@ namespace Utilities
         VerticalAxisLimits,
         DecimalPlaces,
         FiveAxisDefinition,
-        Version
+        Version,
+
+        // Members the controller layer uses
+        UseMacroVariables,
+        IsSpindleOrientationNeeded,
+        MachineType,
     };
 
     public enum ToolOffsetType
@@ -260,6 +265,17 @@ namespace Utilities
         LengthB,
         Diameter,
         LengthA,
+
+        // Members the controller layer uses
+        All,
+        LengthX,
+        LengthY,
+        LengthZ,
+        PositionB,
+        PositionC,
+        ShankLength,
+        ShankDiameter,
+        FlutLength,
         // Spellings the core uses for this enumeration.
         EXT3_MEAS,
         EXT_ABRASION,
