@@ -293,13 +293,14 @@ namespace NCLiteCore.MathRoutines
         }
 
         /// <summary>
-        /// Signed angle in degrees, (-180, 180], turning a into b in the plane normal to axis k,
-        /// positive by the right-hand rule about +k (counter-clockwise in XY for k = 2).
+        /// Unsigned angle in degrees, 0 to 180, between a and b projected onto the plane normal to
+        /// axis k. Callers attach the sense themselves (from a component, a cross product or the
+        /// rotary direction).
         /// </summary>
         public static double AngleBetween2D(int k, double[] a, double[] b)
         {
             int i = (k + 1) % 3, j = (k + 2) % 3;
-            return DAtan2(a[i] * b[j] - a[j] * b[i], a[i] * b[i] + a[j] * b[j]);
+            return DAtan2(Math.Abs(a[i] * b[j] - a[j] * b[i]), a[i] * b[i] + a[j] * b[j]);
         }
 
         /// <summary>
