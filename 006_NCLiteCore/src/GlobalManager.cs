@@ -237,7 +237,7 @@ namespace NCLiteCore {
         public void Init() {
             Bugout.WriteFile(DebugLevels.Debug, "in core, m_decimalPointChar is " + m_decimalPointChar);
 
-            MachineDef machineDef = MachineAPI.get_MachineDef();
+            MachineDef machineDef = MachineAPI.MachineDef;
 
             _measurementUnit = machineDef.Unit;
             _lastMeasurementUnit = machineDef.Unit;

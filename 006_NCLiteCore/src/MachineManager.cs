@@ -183,7 +183,7 @@ namespace NCLiteCore
             // Replaces the definition built in the constructor with the static one held by
             // MachineAPI. m_axisFieldList then refers to that definition's own Axes array, so a
             // change to an entry shows through both.
-            m_machinedef = MachineAPI.get_MachineDef();
+            m_machinedef = MachineAPI.MachineDef;
             m_axisFieldList = m_machinedef.Axes;
             // The active model is built from the same axis array; GetActiveModel later picks the
             // per-spindle model out of it.
