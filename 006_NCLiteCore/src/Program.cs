@@ -327,7 +327,7 @@ namespace NCLiteCore
 
             if((curCmd is CommandFeature)
                 || (curCmd is ConstructCommandFeature)
-                || curCmd.Type == CommandType.ConstructCommand)
+                || curCmd.Type == CommandType.PCD_Update_Work_Offset_With_Features)
             {
                 curCmd.CheckForThingsToDo();
 
@@ -800,7 +800,7 @@ namespace NCLiteCore
                         // A construct command whose Execute returns false does not end the run.
                         // Its status is reported and the next command follows, with the same
                         // replay rule as above.
-                        if (command.Type == CommandType.ConstructCommand || command.Type == CommandType.ConstructCommandFeature)
+                        if (command.Type == CommandType.PCD_Update_Work_Offset_With_Features || command.Type == CommandType.PCD_G68_Rotate_Coordinate)
                         {
                             eventArgs.ExecutingStatus = command.Status;
                             PostProgramExecutingEvent(eventArgs);
@@ -1495,7 +1495,7 @@ namespace NCLiteCore
             CommandFeature targetCLPCmd = targetcmd as CommandFeature;
             if (targetCLPCmd != null)//4.0 clp allow insert
             {
-                if (targetCLPCmd.Type == CommandType.CNCMoveToCalibration
+                if (targetCLPCmd.Type == CommandType.PCD_Move_Point
                     || targetCLPCmd.Type == CommandType.PCD_Clearance_Plane
                     || targetCLPCmd.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                 {
@@ -1638,7 +1638,7 @@ namespace NCLiteCore
                 cmdProbe = GetCommand(pos);
                 if ((Core.MachineManager.isMillTurn()
                         && (!probeCommandOnly)
-                        && (cmdProbe.Type == CommandType.RotateMasterTool || cmdProbe.Type == CommandType.RotateTable))
+                        && (cmdProbe.Type == CommandType.PCD_ROTATE_HEAD || cmdProbe.Type == CommandType.PCD_Table_Rotation))
                     || (cmdProbe.Type == CommandType.PCD_Select_Probe))
                     break;
                 pos--;
@@ -1996,49 +1996,49 @@ namespace NCLiteCore
             CommandType type = featType;
             switch (featType)
             {
-                case CommandType.MeasureBore: 
-                case CommandType.MeasureBoss: 
-                case CommandType.Soldier:
-                case CommandType.CircleConstructed:
-                    type = CommandType.MeasureCircle;
+                case CommandType.PCD_Circle_Bore: 
+                case CommandType.PCD_Circle_Boss: 
+                case CommandType.PCD_Circle_Shaft:
+                case CommandType.PCD_Construct_Circle:
+                    type = CommandType.PCD_Circle;
                     break;
-                case CommandType.MeasureConeInside:
-                case CommandType.MeasureConeOutside:
-                    type = CommandType.MeasureCone;
+                case CommandType.PCD_Cone_Inside:
+                case CommandType.PCD_Cone_Outside:
+                    type = CommandType.PCD_Cone;
                     break;
-                case CommandType.MeasureCornerInside:
-                case CommandType.MeasureCornerOutside:
-                    type = CommandType.MeasureCorner;
+                case CommandType.PCD_Corner_Inside:
+                case CommandType.PCD_Corner_Outside:
+                    type = CommandType.PCD_Corner;
                     break;
-                case CommandType.MeasureCylinderInside:
-                case CommandType.MeasureCylinderOutside:
-                case CommandType.PostMeasureFeature:
-                    type = CommandType.MeasureCylinder;
+                case CommandType.PCD_Cylinder_Bore:
+                case CommandType.PCD_Cylinder_Boss:
+                case CommandType.PCD_Construct_Cylinder:
+                    type = CommandType.PCD_Cylinder;
                     break;
-                case CommandType.MeasureLine:
-                case CommandType.LineConstructed:
+                case CommandType.PCD_Line:
+                case CommandType.PCD_Construct_Line:
                     type = CommandType.PCD_Category_Line;
                     break;
-                case CommandType.MeasurePoint:
-                case CommandType.MeasureVectorPoint:
-                case CommandType.PointConstructed:
+                case CommandType.PCD_Point:
+                case CommandType.PCD_Skewed_Point:
+                case CommandType.PCD_Construct_Point:
                     type = CommandType.PCD_Category_Point;
                     break;
                 case CommandType.PCD_Clearance_Plane:
                 case CommandType.PCD_Cylinder_Clearance_Plane:
                     type = CommandType.PCD_Category_Clearance;
                     break;
-                case CommandType.MeasureKeyway:
-                    type = CommandType.MeasureKeyway;
+                case CommandType.PCD_Keyway:
+                    type = CommandType.PCD_Keyway;
                     break;
-                case CommandType.MeasureKey:
-                    type = CommandType.MeasureKey;
+                case CommandType.PCD_Key:
+                    type = CommandType.PCD_Key;
                     break;
-                case CommandType.MeasureFlat:
-                    type = CommandType.MeasureFlat;
+                case CommandType.PCD_Flat:
+                    type = CommandType.PCD_Flat;
                     break;
-                case CommandType.MeasureCurve:
-                    type = CommandType.MeasureCurve;
+                case CommandType.PCD_Curve3D:
+                    type = CommandType.PCD_Curve3D;
                     break;
                 default:
                     break;
@@ -2059,95 +2059,95 @@ namespace NCLiteCore
             string retVal = "";
             switch (featType)
             {
-                case CommandType.MeasureBore:
+                case CommandType.PCD_Circle_Bore:
                     retVal = StringRes.PCD_NAME_CIRCLE + iIndex.ToString() + StringRes.PCD_NAME_BORE;
                     break;
-                case CommandType.MeasureBoss:
+                case CommandType.PCD_Circle_Boss:
                     retVal = StringRes.PCD_NAME_CIRCLE + iIndex.ToString() + StringRes.PCD_NAME_BOSS;
                     break;
-                case CommandType.Soldier:
+                case CommandType.PCD_Circle_Shaft:
                     retVal = StringRes.PCD_NAME_CIRCLE + iIndex.ToString() + StringRes.PCD_NAME_SHAFT;
                     break;
-                case CommandType.CircleConstructed:
+                case CommandType.PCD_Construct_Circle:
                     retVal = StringRes.PCD_NAME_CIRCLE + iIndex.ToString() + StringRes.PCD_NAME_CIRCLE_CONSTRUCTED;
                     break;
-                case CommandType.PostMeasureFeature:
+                case CommandType.PCD_Construct_Cylinder:
                     retVal = StringRes.PCD_CYLINDER + iIndex.ToString() + StringRes.PCD_NAME_CIRCLE_CONSTRUCTED;
                     break;
-                case CommandType.MeasurePlane:
+                case CommandType.PCD_Plane:
                     retVal = StringRes.PCD_PLANE + iIndex.ToString() ;
                     break;
-                case CommandType.MeasurePoint:
-                case CommandType.MeasureVectorPoint:
+                case CommandType.PCD_Point:
+                case CommandType.PCD_Skewed_Point:
                     retVal = StringRes.PCD_MSG_POINT.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.PointConstructed:
+                case CommandType.PCD_Construct_Point:
                     retVal = StringRes.PCD_MSG_POINT.ToUpper() + iIndex.ToString() + StringRes.PCD_NAME_CIRCLE_CONSTRUCTED;
                     break;
-                case CommandType.MeasureLine:
+                case CommandType.PCD_Line:
                     retVal = StringRes.LINE_FEATURE.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.LineConstructed:
+                case CommandType.PCD_Construct_Line:
                     retVal = StringRes.LINE_FEATURE.ToUpper() + iIndex.ToString() + StringRes.PCD_NAME_CIRCLE_CONSTRUCTED;
                     break;
-                case CommandType.MeasureCylinderInside:
+                case CommandType.PCD_Cylinder_Bore:
                     retVal = StringRes.PCD_CYLINDER + iIndex.ToString() + StringRes.PCD_NAME_BORE;
                     break;
-                case CommandType.MeasureCylinderOutside:
+                case CommandType.PCD_Cylinder_Boss:
                     retVal = StringRes.PCD_CYLINDER + iIndex.ToString() + StringRes.PCD_NAME_BOSS;
                     break;
-                case CommandType.MeasureConeInside:
+                case CommandType.PCD_Cone_Inside:
                     retVal = StringRes.PCD_CONE + iIndex.ToString() + StringRes.PCD_NAME_INSIDE;
                     break;
-                case CommandType.MeasureConeOutside:
+                case CommandType.PCD_Cone_Outside:
                     retVal = StringRes.PCD_CONE + iIndex.ToString() + StringRes.PCD_NAME_OUTSIDE;
                     break;
-                case CommandType.MeasureWeb:
+                case CommandType.PCD_Web:
                     retVal = StringRes.PCD_WEB + iIndex.ToString() ;
                     break;
-                case CommandType.MeasurePocket:
+                case CommandType.PCD_Pocket:
                     retVal = StringRes.PCD_MSG_POCKET.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.MeasureCornerOutside:
+                case CommandType.PCD_Corner_Outside:
                     retVal = StringRes.PCD_CORNER + iIndex.ToString() + StringRes.PCD_NAME_OUTSIDE;
                     break;
-                case CommandType.MeasureCornerInside:
+                case CommandType.PCD_Corner_Inside:
                     retVal = StringRes.PCD_CORNER + iIndex.ToString() + StringRes.PCD_NAME_INSIDE;
                     break;
-                case CommandType.MeasureSphere:
+                case CommandType.PCD_Sphere_Outside:
                     retVal = StringRes.MSG_SPHERE.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.MeasureKeyway:
+                case CommandType.PCD_Keyway:
                     retVal = StringRes.PCD_KEYWAY + iIndex.ToString() ;
                     break;
-                case CommandType.MeasureKey:
+                case CommandType.PCD_Key:
                     retVal = StringRes.PCD_KEY.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.MeasureFlat:
+                case CommandType.PCD_Flat:
                     retVal = StringRes.PCD_FLAT + iIndex.ToString() ;
                     break;
-                case CommandType.MeasureCurve:
+                case CommandType.PCD_Curve3D:
                     retVal = StringRes.PCD_CURVE + iIndex.ToString();
                     break;
-                case CommandType.MeasureToolPrecisionSphereCalibration:
+                case CommandType.PCD_Sphere_Calibration:
                     retVal = StringRes.PCD_TITLE_SPHERE_CALIBRATION;
                     break;
-                case CommandType.MeasureToolPrecisionRingCalibration:
+                case CommandType.PCD_Ring_Calibration:
                     retVal = StringRes.PCD_TITLE_RING_CALIBRATION;
                     break;
-                case CommandType.CalibRotateTableCalibration:
+                case CommandType.PCD_RotTable_Calibration:
                     retVal = StringRes.PCD_ROTTABLE_CALIBRATION;
                     break;
-                case CommandType.MeasurePostMillTurnProbeCal:
+                case CommandType.PCD_MILLTURN_FIND_SPHERE_CENTER:
                     retVal = StringRes.PCD_TITLE_MILL_TURN_PRB_CAL;
                     break;
-                case CommandType.CNCMoveToCalibration:
+                case CommandType.PCD_Move_Point:
                     retVal = StringRes.PCD_MOVE + iIndex.ToString();
                     break;
-                case CommandType.RotateTable:
+                case CommandType.PCD_Table_Rotation:
                     retVal = StringRes.PCD_ROTATE_TABLE + iIndex.ToString();
                     break;
-                case CommandType.RotateMasterTool:
+                case CommandType.PCD_ROTATE_HEAD:
                     retVal = StringRes.PCD_ROTATE_HEAD + iIndex.ToString();
                     break;
                 case CommandType.PCD_Clearance_Plane:
@@ -2164,31 +2164,31 @@ namespace NCLiteCore
                     retVal = StringRes.PCD_PROBE + iIndex.ToString() ;
                     break;
 
-                case CommandType.Angle2FeaturesConstructed:
+                case CommandType.PCD_Dimension_Angle:
                     retVal = StringRes.PCD_ANGLE + iIndex.ToString();
                     break;
-                case CommandType.MeasureParallelism:
+                case CommandType.PCD_Dimension_Parallelism:
                     retVal = StringRes.PCD_MSG_PARALLELISM.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.MeasurePerpendicularity:
+                case CommandType.PCD_Dimension_Perpendicularity:
                     retVal = StringRes.PCD_MSG_PERPENDICULARITY.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.Distance2FeaturesConstructed:
+                case CommandType.PCD_Dimension_Distance:
                     retVal = StringRes.PCD_NAME_DISTANCE + iIndex.ToString() ;
                     break;
-                case CommandType.MeasureConcentricity:
+                case CommandType.PCD_Location_Concentricity:
                     retVal =  StringRes.PCD_MSG_CONCENTRICITY.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.ConstructCommand:
+                case CommandType.PCD_Update_Work_Offset_With_Features:
                     retVal = StringRes.PCD_NAME_UPDATE_WORK_OFFSET + iIndex.ToString();
                     break;
-                case CommandType.ConstructCommandFeature:
+                case CommandType.PCD_G68_Rotate_Coordinate:
                     retVal = StringRes.PCD_NAME_G68 + iIndex.ToString();
                     break;
-                case CommandType.Variable:
+                case CommandType.PCD_Write_Variable:
                     retVal = StringRes.PCD_NAME_WRITE_VAR + iIndex.ToString();
                     break;
-                case CommandType.UpdateToolOffset:
+                case CommandType.PCD_Update_Tool_Length:
                     retVal = StringRes.PCD_TITLE_UPDATE_TOOL_OFFSET + iIndex.ToString();
                     break;
                 case CommandType.PCD_MOVE_ROTARY_AXES:
@@ -2592,7 +2592,7 @@ namespace NCLiteCore
                         // Files using UpdateToolOffset_OLD are loaded as UpdateToolOffset.
                         if (cmdType == CommandType.UpdateToolOffset_OLD)
                         {
-                            cmdType = CommandType.UpdateToolOffset;
+                            cmdType = CommandType.PCD_Update_Tool_Length;
                         }
                         #endregion
 

@@ -1088,74 +1088,74 @@ namespace NCLiteCore
 
             switch (cmdType)
             {
-                case Utilities.CommandType.FEAT_CIR: //0
-                case Utilities.CommandType.FEAT_CIR4P: //1
+                case Utilities.CommandType.PCD_Circle_Bore: //0
+                case Utilities.CommandType.PCD_Circle_Boss: //1
                 case Utilities.CommandType.FEAT_ONPCIRCLE: //19
-                case Utilities.CommandType.FEAT_THRUCIRCLE: //21
-                case Utilities.CommandType.FEAT_PATTERNARC: //235
+                case Utilities.CommandType.PCD_Circle_Shaft: //21
+                case Utilities.CommandType.PCD_Construct_Circle: //235
                     fNode = getNode(Constant.FEAT_CIR, list);
                     break;
 
-                case Utilities.CommandType.FEAT_CONE: //7
-                case Utilities.CommandType.FEAT_ONPCONE: //8
+                case Utilities.CommandType.PCD_Cone_Inside: //7
+                case Utilities.CommandType.PCD_Cone_Outside: //8
                     fNode = getNode(Constant.FEAT_CONE, list);
                     break;
 
-                case Utilities.CommandType.FEAT_CORNER: //11
-                case Utilities.CommandType.FEAT_ONPCORNER: //12
+                case Utilities.CommandType.PCD_Corner_Inside: //11
+                case Utilities.CommandType.PCD_Corner_Outside: //12
                     fNode = getNode(Constant.FEAT_CORNER, list);
                     break;
 
-                case Utilities.CommandType.FEAT_CYN: //5
-                case Utilities.CommandType.FEAT_ONPCYLINDER: //6
-                case Utilities.CommandType.FEAT_ONPARC: //243
+                case Utilities.CommandType.PCD_Cylinder_Bore: //5
+                case Utilities.CommandType.PCD_Cylinder_Boss: //6
+                case Utilities.CommandType.PCD_Construct_Cylinder: //243
                     fNode = getNode(Constant.FEAT_CYN, list);
                     break;
 
-                case Utilities.CommandType.FEAT_LIN: //LIN=4
-                case Utilities.CommandType.FEAT_ONPLINE: //234
+                case Utilities.CommandType.PCD_Line: //LIN=4
+                case Utilities.CommandType.PCD_Construct_Line: //234
                     fNode = getNode(Constant.FEAT_LIN, list);
                     break;
 
-                case Utilities.CommandType.FEAT_PLN: //2
+                case Utilities.CommandType.PCD_Plane: //2
                     fNode = getNode(Constant.FEAT_PLN, list);
                     break;
 
-                case Utilities.CommandType.FEAT_POCKET: //10
+                case Utilities.CommandType.PCD_Pocket: //10
                     fNode = getNode(Constant.FEAT_POCKET, list);
                     break;
 
-                case Utilities.CommandType.FEAT_PNT: //3
-                case Utilities.CommandType.FEAT_SINGLEPOINT_MOVE: //14
-                case Utilities.CommandType.FEAT_ONPPOINT: //233
+                case Utilities.CommandType.PCD_Point: //3
+                case Utilities.CommandType.PCD_Skewed_Point: //14
+                case Utilities.CommandType.PCD_Construct_Point: //233
                     fNode = getNode(Constant.FEAT_PNT, list);
                     break;
 
-                case Utilities.CommandType.FEAT_SPH: //13
+                case Utilities.CommandType.PCD_Sphere_Outside: //13
                     fNode = getNode(Constant.FEAT_SPH, list);
                     break;
 
-                case Utilities.CommandType.FEAT_WEB: //9
+                case Utilities.CommandType.PCD_Web: //9
                     fNode = getNode(Constant.FEAT_WEB, list);
                     break;
 
-                case Utilities.CommandType.DIM_ANGLEBETWEEN: // 236
+                case Utilities.CommandType.PCD_Dimension_Angle: // 236
                     fNode = getNode(Constant.DIM_ANGLEBETWEEN, list);
                     break;
 
-                case Utilities.CommandType.DIM_DISTBETWEEN:// 237
+                case Utilities.CommandType.PCD_Dimension_Distance:// 237
                     fNode = getNode(Constant.DIM_DISTBETWEEN, list);
                     break;
 
-                case Utilities.CommandType.FEAT_KEYWAY:
+                case Utilities.CommandType.PCD_Keyway:
                     fNode = getNode(Constant.FEAT_KEYWAY, list);
                     break;
 
-                case Utilities.CommandType.FEAT_KEY:
+                case Utilities.CommandType.PCD_Key:
                     fNode = getNode(Constant.FEAT_KEY, list);
                     break;
 
-                case Utilities.CommandType.FEAT_FLAT:
+                case Utilities.CommandType.PCD_Flat:
                     fNode = getNode(Constant.FEAT_FLAT, list);
                     break;
 

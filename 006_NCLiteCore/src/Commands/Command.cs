@@ -3780,7 +3780,7 @@ namespace NCLiteCore.Commands
             if ( cmd != null )
             {
                 double[] snapMeasuredProbeVector = moveRTAxisCmd.GetProbeVectorInPartCoordinates();
-                if ( cmd.CategoryType == CommandType.FEATURE )
+                if ( cmd.CategoryType == CommandType.PCD_Measured_Feature )
                 {
                     // FEATURE-category commands use this actual point and the probe vector as a
                     // line together with cmd's actual point.

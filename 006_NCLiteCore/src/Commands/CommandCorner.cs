@@ -29,7 +29,7 @@ public class CommandCorner:CommandFeature
         TipObject tip):
           base(ref executeManager, commandID, tip)
         {
-            m_categoryType = CommandType.ECOMMANDTYPE_CORNER;
+            m_categoryType = CommandType.PCD_Corner;
             m_createdType = CommandType.ECOMMANDTYPE_CORNER_MESSIREG;
             m_nominal = new FeatureCorner();
             m_actual = new FeatureCorner();

@@ -64,7 +64,7 @@ namespace NCLiteCore.Commands
 			// nominal and actual features are separate FeatureCylinder objects, so learning and
 			// measuring never overwrite the nominal by accident; only CopyLearnedToNominal and
 			// Load write it.
-			m_categoryType = Utilities.CommandType.CT_PositionOrientation;
+			m_categoryType = Utilities.CommandType.PCD_Cylinder;
 			m_createdType = Utilities.CommandType.PCD_Circle;
 			m_nominal = new Features.FeatureCylinder();
 			m_actual = new Features.FeatureCylinder();

@@ -48,7 +48,7 @@ namespace NCLiteCore.Commands
         public CommandLine(ref ExecuteManager.ExecuteManagerClass executeManager, int commandID, CommandType ctype, TipObject  tip)
 			: base(ref executeManager, commandID, tip)
 		{
-            m_categoryType = CommandType.CMD_TYPE_POINT_LINEINTERSECT;
+            m_categoryType = CommandType.PCD_Category_Line;
             m_createdType = CommandType.CMD_TYPE_MEASUREMENT;
             m_nominal = new Features.FeatureLine();
             m_actual = new Features.FeatureLine();

@@ -19,7 +19,7 @@ namespace NCLiteCore.Commands
         public CommandMeasureSurfacePoint(ref NCLiteCore.ExecuteManager.ExecuteManagerClass executeManager, int commandID, CommandType ctype, TipObject tip)
             : base(ref executeManager, commandID, ctype, tip)
         {
-            m_categoryType = CommandType.CATEGORY_MeasurementCmds;
+            m_categoryType = CommandType.PCD_Measured_Feature;
             m_createdType = CommandType.CNC_MEASURE_POINT_MOVE;
 
             // Set the feature pointers 
