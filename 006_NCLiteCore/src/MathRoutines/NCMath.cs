@@ -372,7 +372,7 @@ namespace NCLiteCore.MathRoutines
         /// </summary>
         public static double Round(double value, int digits)
         {
-            return Math.Round(value, Math.Max(0, Math.Min(15, digits)), MidpointRounding.AwayFromZero);
+            return Math.Round(value, digits, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>
@@ -490,7 +490,7 @@ namespace NCLiteCore.MathRoutines
         {
             int i = (k + 1) % 3, j = (k + 2) % 3;
             double den = d1[i] * d2[j] - d1[j] * d2[i];
-            if (Math.Abs(den) < TINY)
+            if (Math.Abs(den) <= TINY * Hypot(d1[i], d1[j]) * Hypot(d2[i], d2[j]))
                 return;
             double t = ((p2[i] - p1[i]) * d2[j] - (p2[j] - p1[j]) * d2[i]) / den;
             double[] r = new double[3];
