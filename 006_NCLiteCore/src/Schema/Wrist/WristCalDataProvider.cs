@@ -9,6 +9,7 @@ using System;
 using System.IO;
 using System.Xml.Serialization;
 using Utilities;
+using Utilities.LogFileOutput;
 using GlobalResource;
 using NCLiteCore.Commands.CalibrationCommand;
 using NCLiteCore.Stastistics;
@@ -73,7 +74,7 @@ namespace NCLiteCore.Schema.Wrist
                         }
                         else
                         {
-                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.DIAGNOSTIC_LOGIC_FLOW_OUTPUT, "Wrist calibration file does not match any schema: " + strFileName);
+                            Bugout.WriteFile(DebugLevels.Error, "Wrist calibration file does not match any schema: " + strFileName);
                             status = false;
                         }
                     }
@@ -82,7 +83,7 @@ namespace NCLiteCore.Schema.Wrist
             catch (Exception ex)
             {
                 status = false;
-                LogFileOutput.Bugout.CreateException(ex);
+                Bugout.CreateException(ex);
             }
             return status;
         }
@@ -109,7 +110,7 @@ namespace NCLiteCore.Schema.Wrist
             catch (Exception x)
             {
                 Console.WriteLine("WristCalData provider exception : " + x.StackTrace);
-                LogFileOutput.Bugout.CreateException(x);
+                Bugout.CreateException(x);
             }
             return returnStatus;
         }
@@ -133,7 +134,7 @@ namespace NCLiteCore.Schema.Wrist
             catch (Exception x)
             {
                 Console.WriteLine("WristCalData provider exception : " + x.StackTrace);
-                LogFileOutput.Bugout.CreateException(x);
+                Bugout.CreateException(x);
             }
             return returnStatus;
         }
