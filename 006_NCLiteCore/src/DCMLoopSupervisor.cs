@@ -10,14 +10,12 @@ using System;
 using System.Text;
 using System.IO;
 using Utilities.LogFileOutput;
-using Utilities.Communication;
 using Utilities;
 using Utilities.EventArgs;
 using GlobalResource;
-using NCLiteCore.Languages;
-using NCLiteCore.MachineConfiguration;
 using NCLiteCore.Errors;
-using Kinematics;
+using Utilities.Kinematics;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore
 {
@@ -154,7 +152,7 @@ namespace NCLiteCore
                 _StartDCMMode = false;
 
                 // Reset variable _ncstatus
-                SetStatusToControl(SlaveState.none);
+                SetStatusToControl(SlaveState.NONE);
 
                 // Clear machine state which is saved in MachineManager.
                 Core.MachineManager.SetSlaveMode(false);
@@ -257,13 +255,13 @@ namespace NCLiteCore
                         // From here the name is the bare host name. It gets the extension appended
                         // just below, so _dcmProgramID and the loaded-event text carry the
                         // extension too.
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Level1, "[DCMSupervisor]Detect the program <{0}> and execute it.", executeProgramName);
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[DCMSupervisor]Detect the program <{0}> and execute it.", executeProgramName);
 
                         // Get NC program name with full path name.
                         executeProgramName = GetProgramFullName(executeProgramName);
 
                         // Reset variable _ncstatus
-                        SetStatusToControl(SlaveState.none);
+                        SetStatusToControl(SlaveState.NONE);
 
                         // Load DCM program
                         string programFullPath = NCGUtility.PublicDocPath + ConstantDef.PCD_FILE_FOLDER + executeProgramName;
@@ -277,7 +275,7 @@ namespace NCLiteCore
                             mcmgr.SetUnit(Core.GlobalManager.MeasurementUnit);
                             // 20110922 Write Used spindle to the variable.
                             mcmgr.WriteActiveSpindleToMonitor(Core.GlobalManager.SaveSpindleType);
-                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Level1,
+                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important,
                                 "[DCMSupervisor] Write Used spindle in the program to the variable. {0} ",
                                 Core.GlobalManager.SaveSpindleType.ToString());
 
@@ -390,7 +388,7 @@ namespace NCLiteCore
             bool bLoadSuccess = false;
             try
             {
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Level1,
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important,
                     "<DCMSupervisor> Load DCM program ({0})",
                     programFullPath);
 

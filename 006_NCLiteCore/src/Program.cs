@@ -21,13 +21,12 @@ using NCLiteCore.MathRoutines;
 using NCLiteCore.Errors;
 using NCLiteCore.Commands;
 using NCLiteCore.Commands.ConstructedFeature;
-using NCLiteCore.Commands.CNCMove;
 using NCLiteCore.Commands.Move;
 using Utilities.Kinematics;
 using Utilities.LogFileOutput;
 using NCLiteCore.Features;
-using Utilities.Measure;
 using GlobalResource;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore
 {
@@ -328,7 +327,7 @@ namespace NCLiteCore
 
             if((curCmd is CommandFeature)
                 || (curCmd is ConstructCommandFeature)
-                || curCmd.Type == CommandType.ConstructCommand)
+                || curCmd.Type == CommandType.PCD_Update_Work_Offset_With_Features)
             {
                 curCmd.CheckForThingsToDo();
 
@@ -354,7 +353,7 @@ namespace NCLiteCore
                 if (feat != null)
                 {
                     #region---Abort all feature commands  ---
-                    if (feat.Status == CommandStatus.EXECUTING || feat.Status == CommandStatus.PROBING)
+                    if (feat.Status == CommandStatus.Measuring || feat.Status == CommandStatus.Measuring)
                     {
                         feat.Abort();
                     }
@@ -514,7 +513,7 @@ namespace NCLiteCore
                 EventUtilities.CommandExecutingArgs eventArgs = null;
                 Console.WriteLine("ThreadExecuteCommands Start Run!");
 
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "##### Program.ThreadExecuteCommands Thread Started " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "##### Program.ThreadExecuteCommands Thread Started " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
                 // Set only when a command's Execute returns false for a reason other than
                 // licensing or being a construct type; it chooses which closing event is sent.
                 bool processFailed = false;     //failed status while processing the commands
@@ -552,7 +551,7 @@ namespace NCLiteCore
                 if (DCMLoopSupervisor.DCMRunning && TestSetting.TestEnabled)
                 {
                     int sleepTime = TestSetting.ReadTestSettingInt();
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[DCM Mode]TestSetting is enabled before executing the program. The sleep time is {0} milli-seconds.", sleepTime.ToString());
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[DCM Mode]TestSetting is enabled before executing the program. The sleep time is {0} milli-seconds.", sleepTime.ToString());
                     Thread.Sleep(sleepTime);
                 }
 
@@ -595,7 +594,7 @@ namespace NCLiteCore
                         {
                             if (!bReleayReset)
                             {
-                                if (command.Type != CommandType.CommandSelectProbe)
+                                if (command.Type != CommandType.PCD_Select_Probe)
                                 {
                                     command = SearchEffectiveProbe(executeCommandIndex, true);           //查找从起始index到最开始的指令内能生效的Probe
                                     command.Status = CommandStatus.NOT_QUEUED;
@@ -615,7 +614,7 @@ namespace NCLiteCore
                                 if (Core.MachineManager.IsAxesMoreThan3Machine
                                     && (ProgramsManager.GetCurrentProgram().HasRotaryAxes))
                                 {
-                                    if (command.Type != CommandType.MoveRotationAxes)
+                                    if (command.Type != CommandType.PCD_MOVE_ROTARY_AXES)
                                     {
                                         command = SearchEffectiveMoveRotaryAxes(executeCommandIndex);
                                         command.Status = CommandStatus.NOT_QUEUED;
@@ -647,7 +646,7 @@ namespace NCLiteCore
 
                         #region ---If this is a work offset command then assign the new work offset values
                         //If this is a work offset command then assign the new work offset values
-                        if (command.Type == CommandType.CommandSelectWorkOffset)
+                        if (command.Type == CommandType.PCD_Select_Work_Offset)
                         {
                             // The executed work offset command becomes active and its axes are
                             // refreshed from the machine. That refreshed offset is what the else
@@ -665,8 +664,8 @@ namespace NCLiteCore
                         #endregion
 
                         //If this is a CLP command then set member variable - otherwise use the old setting
-                        if (command.Type == CommandType.CommandSelectClearancePlane
-                            || command.Type == CommandType.CommandSelectClearancePlaneC)
+                        if (command.Type == CommandType.PCD_Clearance_Plane
+                            || command.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                         {
                             // A clearance plane command replaces the plane for everything after
                             // it, and features copy face, height and use flag from the latest one.
@@ -686,7 +685,7 @@ namespace NCLiteCore
                     }
 
                     Console.WriteLine("Executing {0} ...", command.DisplayName);
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Support1, String.Format("Executing {0} ...", command.DisplayName));
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Important, String.Format("Executing {0} ...", command.DisplayName));
                     // Unlicensed types are not executed at all and fall into the failure branch
                     // with bExecuted false.
                     bool bExecuted = IsTypeLicensed(command.Type) ? command.Execute(false) : false;
@@ -697,7 +696,7 @@ namespace NCLiteCore
                         // The first event reports the status Execute left; the one after the wait
                         // reports the final status.
                         eventArgs.ExecutingStatus = command.Status;
-                        LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "Start executing the command <{0}>, status is {1}", command.DisplayName, command.Status.ToString());
+                        LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "Start executing the command <{0}>, status is {1}", command.DisplayName, command.Status.ToString());
                         PostProgramExecutingEvent(eventArgs);
 
                         // Polls every 200 ms until the command completes. It also leaves on
@@ -706,7 +705,7 @@ namespace NCLiteCore
                         // or NOT_QUEUED. That last check comes before the sleep, so such a command
                         // is not waited on, and the current error text, if any, goes into the
                         // event.
-                        while ((command.Status != CommandStatus.COMPLETED) && (NCGUtility.ApplicationRunning) && Executing)
+                        while ((command.Status != CommandStatus.Done) && (NCGUtility.ApplicationRunning) && Executing)
                         {
                             #region---Command.Status =  RESPONSE_PENDING || NOT_QUEUED    ---
                             if (command.Status == CommandStatus.RESPONSE_PENDING || command.Status == CommandStatus.NOT_QUEUED)
@@ -728,20 +727,20 @@ namespace NCLiteCore
                             }
                             #endregion
 
-                            LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[Execute Program] {0} is {1}", command.DisplayName, command.Status.ToString());
+                            LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[Execute Program] {0} is {1}", command.DisplayName, command.Status.ToString());
                             System.Threading.Thread.Sleep(200);
 
                             #region---Command.Status = COMPLETED   ---
-                            if (command.Status == CommandStatus.COMPLETED)
+                            if (command.Status == CommandStatus.Done)
                             {
-                                LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "The execution of command {0} is completed.", command.DisplayName);
+                                LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "The execution of command {0} is completed.", command.DisplayName);
                                 Console.WriteLine("----------------Command ({0}) is executed completely", command.DisplayName);
                                 break;
                             }
                             #endregion
 
                             #region ---Check monitor is running
-                            LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[DCM Check] Check the running of slave monitor when executing the command <{0}>", command.DisplayName);
+                            LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[DCM Check] Check the running of slave monitor when executing the command <{0}>", command.DisplayName);
                             bool bIsMonitorRunning = machMgr.CheckSlaveMonitorRunning();
 
                             // In DCM mode a stopped slave monitor ends the command. The machine is
@@ -757,7 +756,7 @@ namespace NCLiteCore
 
                                 machMgr.InitMonitor();
                                 eventArgs.MessageText = StringRes.MSG_CANCEL_PRG_EXEC;
-                                LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "Machine is reset. Measurement Routine is stopped at the Command {0}, SlaveMode: {1}, Monitor Running: {2}",
+                                LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "Machine is reset. Measurement Routine is stopped at the Command {0}, SlaveMode: {1}, Monitor Running: {2}",
                                     command.DisplayName, DCMLoopSupervisor.DCMRunning, bIsMonitorRunning);
                                 break;
                             }
@@ -768,18 +767,18 @@ namespace NCLiteCore
                         // the closing event after the loop takes the completed path.
                         if (eventArgs.IsFailed)
                         {
-                            LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[Execute Program] {0} is failed. Event Message: {1}", command.DisplayName, eventArgs.MessageText);
+                            LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[Execute Program] {0} is failed. Event Message: {1}", command.DisplayName, eventArgs.MessageText);
                             break;
                         }
 
                         eventArgs.ExecutingStatus = command.Status;
                         PostProgramExecutingEvent(eventArgs);       //show this command is completed
-                        LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, command.DisplayName + command.Status.ToString());
+                        LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, command.DisplayName + command.Status.ToString());
                         #endregion
                     }
                     else  //command execution failed
                     {
-                        LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "NCLiteCore.Program.ThreadExecuteCommands() error happen");
+                        LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "NCLiteCore.Program.ThreadExecuteCommands() error happen");
 
                         #region---Unlicensed commands are cancelled and skipped   ---
                         // Licence failure: the command is marked CANCELLED and skipped. For a
@@ -801,7 +800,7 @@ namespace NCLiteCore
                         // A construct command whose Execute returns false does not end the run.
                         // Its status is reported and the next command follows, with the same
                         // replay rule as above.
-                        if (command.Type == CommandType.ConstructCommand || command.Type == CommandType.ConstructCommandFeature)
+                        if (command.Type == CommandType.PCD_Update_Work_Offset_With_Features || command.Type == CommandType.PCD_G68_Rotate_Coordinate)
                         {
                             eventArgs.ExecutingStatus = command.Status;
                             PostProgramExecutingEvent(eventArgs);
@@ -826,7 +825,7 @@ namespace NCLiteCore
                         }
 
                         eventArgs.MessageText = errMgr.GetCurrentError().ToString();
-                        LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "NCLiteCore.Program.ThreadExecuteCommands() error is " + eventArgs.MessageText);
+                        LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "NCLiteCore.Program.ThreadExecuteCommands() error is " + eventArgs.MessageText);
                         break;
                         #endregion
                     }
@@ -834,7 +833,7 @@ namespace NCLiteCore
                     // runs on the next pass.
                     if (!bOperateTableCommand)
                     {
-                        LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[Execute Program] {0} is done. Move to next command <index = {1}, last command index = {2}", command.DisplayName, m_iStart, m_iEnd);
+                        LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[Execute Program] {0} is done. Move to next command <index = {1}, last command index = {2}", command.DisplayName, m_iStart, m_iEnd);
                         m_iStart++;
                     }
                 }
@@ -855,7 +854,7 @@ namespace NCLiteCore
                         if (m_iStart > m_iEnd && Executing)
                         {
                             eventArgs.IsLastCommand = true;
-                            LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[DCM Check] NCG program has finished execution on the control.");
+                            LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[DCM Check] NCG program has finished execution on the control.");
                         }
                         if (!Executing)
                         {
@@ -873,7 +872,7 @@ namespace NCLiteCore
                     {
                         eventArgs.ExecutingStatus = CommandStatus.RESPONSE_PENDING;
                         PostProgramExecutingEvent(eventArgs);
-                        LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "##### Program.ThreadExecuteCommands Thread : Command execute return false " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
+                        LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "##### Program.ThreadExecuteCommands Thread : Command execute return false " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
                     }
                 }
 
@@ -886,13 +885,13 @@ namespace NCLiteCore
                 // Any exception clears the run flag, including the ThreadAbortException raised
                 // when Execute aborts this thread. The runtime rethrows a ThreadAbortException at
                 // the end of the catch block, and the finally block still runs.
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "NCLiteCore.Program.ThreadExecuteCommands() catch exception!");
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "NCLiteCore.Program.ThreadExecuteCommands() catch exception!");
                 LogFileOutput.Bugout.CreateException(e);
 
                 SetExecutingStatus(false);
                 if (e is System.Threading.ThreadAbortException)
                 {
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "##### Program.ThreadExecuteCommands Thread Is Ending Abnormally " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "##### Program.ThreadExecuteCommands Thread Is Ending Abnormally " + Thread.CurrentThread.ManagedThreadId.ToString() + " " + Thread.CurrentThread.Name);
                 }
                 Console.WriteLine(e.Message);
                 LogFileOutput.Bugout.WriteException(e);
@@ -912,7 +911,7 @@ namespace NCLiteCore
                 if (machMgr.IsMonitorRunning() && bIsMonitorRunning)
                 {
                     machMgr.SuspendMonitor();
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "Suspend monitor at Thread execute commands");
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "Suspend monitor at Thread execute commands");
                 }
                 machMgr.EndExecutionThread();
                 NCGUtility.DecrementalThread();
@@ -933,10 +932,10 @@ namespace NCLiteCore
                 // command early in the list decides the result; an empty list reports COMPLETED.
                 foreach (Command cmd in m_commandList)
                 {
-                    if (cmd.Status != CommandStatus.COMPLETED)
+                    if (cmd.Status != CommandStatus.Done)
                         return cmd.Status;
                 }
-                return CommandStatus.COMPLETED;
+                return CommandStatus.Done;
             }
         }
 
@@ -969,7 +968,7 @@ namespace NCLiteCore
             {
                 if (command.Type == cmd.Type && command.FeatureTypeUsedIndex == cmd.FeatureTypeUsedIndex)
                 {
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[Program] find the same command in program, type={0}, typeId = {1}", cmd.Type.ToString(), cmd.FeatureTypeUsedIndex);
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[Program] find the same command in program, type={0}, typeId = {1}", cmd.Type.ToString(), cmd.FeatureTypeUsedIndex);
 
                     bFind = true;
                     break;
@@ -991,7 +990,7 @@ namespace NCLiteCore
             bool bRetVal = false;
             foreach (Command cmd in m_commandList)
             {
-                if (cmd.Type == CommandType.CommandSelectWorkOffset && ((CommandSelectWorkOffset)cmd).WorkOffset.gName == wko.gName)
+                if (cmd.Type == CommandType.PCD_Select_Work_Offset && ((CommandSelectWorkOffset)cmd).WorkOffset.gName == wko.gName)
                 {
                     MachineAxes gAxes = new MachineAxes();
                     gAxes.X = wko.gAxes.X == -1e20 ? ((CommandSelectWorkOffset)cmd).WorkOffset.gAxes.X : wko.gAxes.X;
@@ -1112,11 +1111,11 @@ namespace NCLiteCore
             if (i_cmd == null || i_nlocation < 0)
                 return false;
 
-            if (i_cmd.Type != CommandType.CommandSelectWorkOffset
-                && i_cmd.Type != CommandType.CommandSelectClearancePlane
-                && i_cmd.Type != CommandType.CommandSelectClearancePlaneC)
+            if (i_cmd.Type != CommandType.PCD_Select_Work_Offset
+                && i_cmd.Type != CommandType.PCD_Clearance_Plane
+                && i_cmd.Type != CommandType.PCD_Cylinder_Clearance_Plane)
             {
-                if (i_cmd.Type == CommandType.MoveRotationAxes)
+                if (i_cmd.Type == CommandType.PCD_MOVE_ROTARY_AXES)
                 {
                     return true;
                 }
@@ -1127,8 +1126,8 @@ namespace NCLiteCore
                         Command preCommand = GetCommand(i_nlocation);
                         if (preCommand != null)
                         {
-                            if (preCommand.Type == CommandType.CommandSelectClearancePlane
-                                || preCommand.Type == CommandType.CommandSelectClearancePlaneC)
+                            if (preCommand.Type == CommandType.PCD_Clearance_Plane
+                                || preCommand.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                                 return true;
                         }
                     }
@@ -1136,14 +1135,14 @@ namespace NCLiteCore
             }
             else
             {
-                if (i_cmd.Type == CommandType.CommandSelectWorkOffset)
+                if (i_cmd.Type == CommandType.PCD_Select_Work_Offset)
                 {
                     return true;
                 }
                 else if (i_nlocation > 0)
                 {
-                    if (i_cmd.Type == CommandType.CommandSelectClearancePlane
-                        || i_cmd.Type == CommandType.CommandSelectClearancePlaneC)
+                    if (i_cmd.Type == CommandType.PCD_Clearance_Plane
+                        || i_cmd.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                         return true;
                 }
             }
@@ -1159,9 +1158,9 @@ namespace NCLiteCore
         {
             if (cmd == null)
                 return false;
-            if (cmd.Type == CommandType.CommandSelectWorkOffset
-                || cmd.Type == CommandType.CommandSelectProbe
-                || cmd.Type == CommandType.CommandSelectSpindle
+            if (cmd.Type == CommandType.PCD_Select_Work_Offset
+                || cmd.Type == CommandType.PCD_Select_Probe
+                || cmd.Type == CommandType.PCD_Select_Spindle
                 )
             {
                 return false;
@@ -1180,7 +1179,7 @@ namespace NCLiteCore
         {
             if (cmd == null)
                 return true;
-            if (cmd.Type == CommandType.CommandSelectWorkOffset)
+            if (cmd.Type == CommandType.PCD_Select_Work_Offset)
             {
                 Command nextCommand = null;
                 int cmdIndex = GetCommandIndex(cmd);
@@ -1190,12 +1189,12 @@ namespace NCLiteCore
                 nextCommand = GetCommand(cmdIndex + 1);
                 if (nextCommand == null)
                     return true;
-                if (nextCommand.Type == CommandType.CommandSelectWorkOffset)
+                if (nextCommand.Type == CommandType.PCD_Select_Work_Offset)
                     return true;
             }
 
-            else if (cmd.Type == CommandType.CommandSelectClearancePlane
-                    || cmd.Type == CommandType.CommandSelectClearancePlaneC)
+            else if (cmd.Type == CommandType.PCD_Clearance_Plane
+                    || cmd.Type == CommandType.PCD_Cylinder_Clearance_Plane)
             {
                 Command nextCommand = null;
                 int cmdIndex = GetCommandIndex(cmd);
@@ -1205,25 +1204,25 @@ namespace NCLiteCore
                 nextCommand = GetCommand(cmdIndex + 1);
                 if (nextCommand == null)
                     return true;
-                if (nextCommand.Type == CommandType.CommandSelectClearancePlane
-                    || nextCommand.Type == CommandType.CommandSelectClearancePlaneC)
+                if (nextCommand.Type == CommandType.PCD_Clearance_Plane
+                    || nextCommand.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                     return true;
             }
 
-            else if (cmd.Type == CommandType.CommandSelectProbe)
+            else if (cmd.Type == CommandType.PCD_Select_Probe)
             {
                 Command nextCommand = null;
                 int cmdIndex = GetCommandIndex(cmd);
                 nextCommand = GetCommand(cmdIndex + 1);
-                if (nextCommand == null || nextCommand.Type == CommandType.CommandSelectProbe)
+                if (nextCommand == null || nextCommand.Type == CommandType.PCD_Select_Probe)
                     return true;
             }
-            else if (cmd.Type == CommandType.CommandSelectSpindle)
+            else if (cmd.Type == CommandType.PCD_Select_Spindle)
             {
                 Command nextCommand = null;
                 int cmdIndex = GetCommandIndex(cmd);
                 nextCommand = GetCommand(cmdIndex + 1);
-                if (nextCommand != null && nextCommand.Type == CommandType.CommandSelectProbe)
+                if (nextCommand != null && nextCommand.Type == CommandType.PCD_Select_Probe)
                     return false;
                 return true;
             }
@@ -1242,7 +1241,7 @@ namespace NCLiteCore
             while (pos >= 0)
             {
                 cmdWKO = GetCommand(pos);
-                if (cmdWKO.Type == CommandType.CommandSelectWorkOffset)
+                if (cmdWKO.Type == CommandType.PCD_Select_Work_Offset)
                 {
                     break;
                 }
@@ -1260,8 +1259,8 @@ namespace NCLiteCore
             while (pos >= 0)
             {
                 cmdCLP = GetCommand(pos);
-                if (cmdCLP.Type == CommandType.CommandSelectClearancePlane
-                    || cmdCLP.Type == CommandType.CommandSelectClearancePlaneC)
+                if (cmdCLP.Type == CommandType.PCD_Clearance_Plane
+                    || cmdCLP.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                 {
                     break;
                 }
@@ -1286,7 +1285,7 @@ namespace NCLiteCore
 
             while (cmd != null)
             {
-                if (cmd.Type == CommandType.CommandSelectWorkOffset)
+                if (cmd.Type == CommandType.PCD_Select_Work_Offset)
                 {
                     wokCmd = cmd;
                     break;
@@ -1308,7 +1307,7 @@ namespace NCLiteCore
             // both commands must trace back through PrevCommand to work offset commands that
             // compare Equal. When either side has none, only a probe select target is accepted.
             bool bRetVal = false;
-            if (insertedafter.Type == CommandType.CommandSelectWorkOffset)
+            if (insertedafter.Type == CommandType.PCD_Select_Work_Offset)
             {
                 return bRetVal;//can't insert work offset command before work offset command
             }
@@ -1324,7 +1323,7 @@ namespace NCLiteCore
             }
             else
             {
-                if (targetcmd.Type == CommandType.CommandSelectProbe)//4.0 workoffset can insert before probe
+                if (targetcmd.Type == CommandType.PCD_Select_Probe)//4.0 workoffset can insert before probe
                 {
                     bRetVal = true;
                 }
@@ -1346,7 +1345,7 @@ namespace NCLiteCore
 
             while (cmd != null)
             {
-                if (cmd.Type == CommandType.CommandSelectProbe)
+                if (cmd.Type == CommandType.PCD_Select_Probe)
                 {
                     prbCmd = cmd;
                     break;
@@ -1370,10 +1369,10 @@ namespace NCLiteCore
             // back to probe select commands that compare Equal, and a missing probe on either side
             // refuses.
             bool bRetVal = false;
-            if ((insertedafter.Type == CommandType.CommandSelectProbe) && (targetcmd.Type == CommandType.CommandSelectProbe))   //4.0 commandselectprobe can be insert into another commandselectprobe's next position
+            if ((insertedafter.Type == CommandType.PCD_Select_Probe) && (targetcmd.Type == CommandType.PCD_Select_Probe))   //4.0 commandselectprobe can be insert into another commandselectprobe's next position
             {
                 Command next = insertedafter.NextCommand;
-                if (next == null || next.Type == CommandType.CommandSelectProbe)
+                if (next == null || next.Type == CommandType.PCD_Select_Probe)
                 {
                     bRetVal = true;
                     return bRetVal;
@@ -1432,8 +1431,8 @@ namespace NCLiteCore
 
             while (cmd != null)
             {
-                if (cmd.Type == CommandType.CommandSelectClearancePlane
-                    || cmd.Type == CommandType.CommandSelectClearancePlaneC)
+                if (cmd.Type == CommandType.PCD_Clearance_Plane
+                    || cmd.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                 {
                     clpCmd = cmd;
                     break;
@@ -1464,13 +1463,13 @@ namespace NCLiteCore
             Command command = null;
             if (cmd == null)
                 return command;
-            if (cmd.Type == CommandType.CommandSelectWorkOffset || cmd.Type == CommandType.CommandSelectProbe)
+            if (cmd.Type == CommandType.PCD_Select_Work_Offset || cmd.Type == CommandType.PCD_Select_Probe)
                 return command;
 
             while (cmd != null)
             {
-                if (cmd.Type == CommandType.CommandSelectClearancePlane
-                    || cmd.Type == CommandType.CommandSelectClearancePlaneC)
+                if (cmd.Type == CommandType.PCD_Clearance_Plane
+                    || cmd.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                 {
                     command = cmd;
                     break;
@@ -1496,9 +1495,9 @@ namespace NCLiteCore
             CommandFeature targetCLPCmd = targetcmd as CommandFeature;
             if (targetCLPCmd != null)//4.0 clp allow insert
             {
-                if (targetCLPCmd.Type == CommandType.CNCMoveToCalibration
-                    || targetCLPCmd.Type == CommandType.CommandSelectClearancePlane
-                    || targetCLPCmd.Type == CommandType.CommandSelectClearancePlaneC)
+                if (targetCLPCmd.Type == CommandType.PCD_Move_Point
+                    || targetCLPCmd.Type == CommandType.PCD_Clearance_Plane
+                    || targetCLPCmd.Type == CommandType.PCD_Cylinder_Clearance_Plane)
                 {
                     bRetVal = true;
                 }
@@ -1507,7 +1506,7 @@ namespace NCLiteCore
                     if (targetCLPCmd.GetSafeHeight() <= sourceCLPPlane.Height)
                         bRetVal = true;
                 }
-                else if (targetcmd.Type == CommandType.CommandSelectProbe)//4.0 CLP can insert before probe
+                else if (targetcmd.Type == CommandType.PCD_Select_Probe)//4.0 CLP can insert before probe
                 {
                     bRetVal = true;
                 }
@@ -1538,7 +1537,7 @@ namespace NCLiteCore
             bool bRetVal = false;
             foreach (Command cmd in m_commandList)
             {
-                if (cmd.Type == CommandType.CommandSelectProbe)
+                if (cmd.Type == CommandType.PCD_Select_Probe)
                 {
                     if (((CommandSelectProbe)cmd).ProbeObject.PocketNumber == pocket)
                     {
@@ -1613,7 +1612,7 @@ namespace NCLiteCore
         {
             // Backward search over the whole list, so the probe select nearest the end is
             // returned.
-            Command searchedCmd = SearchCommand(CommandType.CommandSelectProbe, false);
+            Command searchedCmd = SearchCommand(CommandType.PCD_Select_Probe, false);
             if (searchedCmd != null)
             {
                 return searchedCmd as CommandSelectProbe;
@@ -1639,8 +1638,8 @@ namespace NCLiteCore
                 cmdProbe = GetCommand(pos);
                 if ((Core.MachineManager.isMillTurn()
                         && (!probeCommandOnly)
-                        && (cmdProbe.Type == CommandType.RotateMasterTool || cmdProbe.Type == CommandType.RotateTable))
-                    || (cmdProbe.Type == CommandType.CommandSelectProbe))
+                        && (cmdProbe.Type == CommandType.PCD_ROTATE_HEAD || cmdProbe.Type == CommandType.PCD_Table_Rotation))
+                    || (cmdProbe.Type == CommandType.PCD_Select_Probe))
                     break;
                 pos--;
             }
@@ -1670,7 +1669,7 @@ namespace NCLiteCore
             while (pos >= 0)
             {
                 cmdMoveRotaryAxes = GetCommand(pos);
-                if (cmdMoveRotaryAxes.Type == CommandType.MoveRotationAxes)
+                if (cmdMoveRotaryAxes.Type == CommandType.PCD_MOVE_ROTARY_AXES)
                     break;
                 pos--;
             }
@@ -1810,7 +1809,7 @@ namespace NCLiteCore
                         }
                         m_commandList.Remove(cmd);
                         Core.GlobalManager.SetDirty();
-                        if (cmd.Type == CommandType.CommandSelectWorkOffset)
+                        if (cmd.Type == CommandType.PCD_Select_Work_Offset)
                         {
                             WorkOffsets emptyWorkOffset = new WorkOffsets();
                             Core.GlobalManager.ChangeActiveWorkOffset(emptyWorkOffset);
@@ -1997,49 +1996,49 @@ namespace NCLiteCore
             CommandType type = featType;
             switch (featType)
             {
-                case CommandType.MeasureBore: 
-                case CommandType.MeasureBoss: 
-                case CommandType.Soldier:
-                case CommandType.CircleConstructed:
-                    type = CommandType.MeasureCircle;
+                case CommandType.PCD_Circle_Bore: 
+                case CommandType.PCD_Circle_Boss: 
+                case CommandType.PCD_Circle_Shaft:
+                case CommandType.PCD_Construct_Circle:
+                    type = CommandType.PCD_Circle;
                     break;
-                case CommandType.MeasureConeInside:
-                case CommandType.MeasureConeOutside:
-                    type = CommandType.MeasureCone;
+                case CommandType.PCD_Cone_Inside:
+                case CommandType.PCD_Cone_Outside:
+                    type = CommandType.PCD_Cone;
                     break;
-                case CommandType.MeasureCornerInside:
-                case CommandType.MeasureCornerOutside:
-                    type = CommandType.MeasureCorner;
+                case CommandType.PCD_Corner_Inside:
+                case CommandType.PCD_Corner_Outside:
+                    type = CommandType.PCD_Corner;
                     break;
-                case CommandType.MeasureCylinderInside:
-                case CommandType.MeasureCylinderOutside:
-                case CommandType.PostMeasureFeature:
-                    type = CommandType.MeasureCylinder;
+                case CommandType.PCD_Cylinder_Bore:
+                case CommandType.PCD_Cylinder_Boss:
+                case CommandType.PCD_Construct_Cylinder:
+                    type = CommandType.PCD_Cylinder;
                     break;
-                case CommandType.MeasureLine:
-                case CommandType.LineConstructed:
-                    type = CommandType.CategoryLine;
+                case CommandType.PCD_Line:
+                case CommandType.PCD_Construct_Line:
+                    type = CommandType.PCD_Category_Line;
                     break;
-                case CommandType.MeasurePoint:
-                case CommandType.MeasureVectorPoint:
-                case CommandType.PointConstructed:
-                    type = CommandType.CategoryPoint;
+                case CommandType.PCD_Point:
+                case CommandType.PCD_Skewed_Point:
+                case CommandType.PCD_Construct_Point:
+                    type = CommandType.PCD_Category_Point;
                     break;
-                case CommandType.CommandSelectClearancePlane:
-                case CommandType.CommandSelectClearancePlaneC:
-                    type = CommandType.CategoryClearancePlane;
+                case CommandType.PCD_Clearance_Plane:
+                case CommandType.PCD_Cylinder_Clearance_Plane:
+                    type = CommandType.PCD_Category_Clearance;
                     break;
-                case CommandType.MeasureKeyway:
-                    type = CommandType.MeasureKeyway;
+                case CommandType.PCD_Keyway:
+                    type = CommandType.PCD_Keyway;
                     break;
-                case CommandType.MeasureKey:
-                    type = CommandType.MeasureKey;
+                case CommandType.PCD_Key:
+                    type = CommandType.PCD_Key;
                     break;
-                case CommandType.MeasureFlat:
-                    type = CommandType.MeasureFlat;
+                case CommandType.PCD_Flat:
+                    type = CommandType.PCD_Flat;
                     break;
-                case CommandType.MeasureCurve:
-                    type = CommandType.MeasureCurve;
+                case CommandType.PCD_Curve3D:
+                    type = CommandType.PCD_Curve3D;
                     break;
                 default:
                     break;
@@ -2060,142 +2059,142 @@ namespace NCLiteCore
             string retVal = "";
             switch (featType)
             {
-                case CommandType.MeasureBore:
+                case CommandType.PCD_Circle_Bore:
                     retVal = StringRes.PCD_NAME_CIRCLE + iIndex.ToString() + StringRes.PCD_NAME_BORE;
                     break;
-                case CommandType.MeasureBoss:
+                case CommandType.PCD_Circle_Boss:
                     retVal = StringRes.PCD_NAME_CIRCLE + iIndex.ToString() + StringRes.PCD_NAME_BOSS;
                     break;
-                case CommandType.Soldier:
+                case CommandType.PCD_Circle_Shaft:
                     retVal = StringRes.PCD_NAME_CIRCLE + iIndex.ToString() + StringRes.PCD_NAME_SHAFT;
                     break;
-                case CommandType.CircleConstructed:
+                case CommandType.PCD_Construct_Circle:
                     retVal = StringRes.PCD_NAME_CIRCLE + iIndex.ToString() + StringRes.PCD_NAME_CIRCLE_CONSTRUCTED;
                     break;
-                case CommandType.PostMeasureFeature:
+                case CommandType.PCD_Construct_Cylinder:
                     retVal = StringRes.PCD_CYLINDER + iIndex.ToString() + StringRes.PCD_NAME_CIRCLE_CONSTRUCTED;
                     break;
-                case CommandType.MeasurePlane:
+                case CommandType.PCD_Plane:
                     retVal = StringRes.PCD_PLANE + iIndex.ToString() ;
                     break;
-                case CommandType.MeasurePoint:
-                case CommandType.MeasureVectorPoint:
+                case CommandType.PCD_Point:
+                case CommandType.PCD_Skewed_Point:
                     retVal = StringRes.PCD_MSG_POINT.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.PointConstructed:
+                case CommandType.PCD_Construct_Point:
                     retVal = StringRes.PCD_MSG_POINT.ToUpper() + iIndex.ToString() + StringRes.PCD_NAME_CIRCLE_CONSTRUCTED;
                     break;
-                case CommandType.MeasureLine:
+                case CommandType.PCD_Line:
                     retVal = StringRes.LINE_FEATURE.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.LineConstructed:
+                case CommandType.PCD_Construct_Line:
                     retVal = StringRes.LINE_FEATURE.ToUpper() + iIndex.ToString() + StringRes.PCD_NAME_CIRCLE_CONSTRUCTED;
                     break;
-                case CommandType.MeasureCylinderInside:
+                case CommandType.PCD_Cylinder_Bore:
                     retVal = StringRes.PCD_CYLINDER + iIndex.ToString() + StringRes.PCD_NAME_BORE;
                     break;
-                case CommandType.MeasureCylinderOutside:
+                case CommandType.PCD_Cylinder_Boss:
                     retVal = StringRes.PCD_CYLINDER + iIndex.ToString() + StringRes.PCD_NAME_BOSS;
                     break;
-                case CommandType.MeasureConeInside:
+                case CommandType.PCD_Cone_Inside:
                     retVal = StringRes.PCD_CONE + iIndex.ToString() + StringRes.PCD_NAME_INSIDE;
                     break;
-                case CommandType.MeasureConeOutside:
+                case CommandType.PCD_Cone_Outside:
                     retVal = StringRes.PCD_CONE + iIndex.ToString() + StringRes.PCD_NAME_OUTSIDE;
                     break;
-                case CommandType.MeasureWeb:
+                case CommandType.PCD_Web:
                     retVal = StringRes.PCD_WEB + iIndex.ToString() ;
                     break;
-                case CommandType.MeasurePocket:
+                case CommandType.PCD_Pocket:
                     retVal = StringRes.PCD_MSG_POCKET.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.MeasureCornerOutside:
+                case CommandType.PCD_Corner_Outside:
                     retVal = StringRes.PCD_CORNER + iIndex.ToString() + StringRes.PCD_NAME_OUTSIDE;
                     break;
-                case CommandType.MeasureCornerInside:
+                case CommandType.PCD_Corner_Inside:
                     retVal = StringRes.PCD_CORNER + iIndex.ToString() + StringRes.PCD_NAME_INSIDE;
                     break;
-                case CommandType.MeasureSphere:
+                case CommandType.PCD_Sphere_Outside:
                     retVal = StringRes.MSG_SPHERE.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.MeasureKeyway:
+                case CommandType.PCD_Keyway:
                     retVal = StringRes.PCD_KEYWAY + iIndex.ToString() ;
                     break;
-                case CommandType.MeasureKey:
+                case CommandType.PCD_Key:
                     retVal = StringRes.PCD_KEY.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.MeasureFlat:
+                case CommandType.PCD_Flat:
                     retVal = StringRes.PCD_FLAT + iIndex.ToString() ;
                     break;
-                case CommandType.MeasureCurve:
+                case CommandType.PCD_Curve3D:
                     retVal = StringRes.PCD_CURVE + iIndex.ToString();
                     break;
-                case CommandType.MeasureToolPrecisionSphereCalibration:
+                case CommandType.PCD_Sphere_Calibration:
                     retVal = StringRes.PCD_TITLE_SPHERE_CALIBRATION;
                     break;
-                case CommandType.MeasureToolPrecisionRingCalibration:
+                case CommandType.PCD_Ring_Calibration:
                     retVal = StringRes.PCD_TITLE_RING_CALIBRATION;
                     break;
-                case CommandType.CalibRotateTableCalibration:
+                case CommandType.PCD_RotTable_Calibration:
                     retVal = StringRes.PCD_ROTTABLE_CALIBRATION;
                     break;
-                case CommandType.MeasurePostMillTurnProbeCal:
+                case CommandType.PCD_MILLTURN_FIND_SPHERE_CENTER:
                     retVal = StringRes.PCD_TITLE_MILL_TURN_PRB_CAL;
                     break;
-                case CommandType.CNCMoveToCalibration:
+                case CommandType.PCD_Move_Point:
                     retVal = StringRes.PCD_MOVE + iIndex.ToString();
                     break;
-                case CommandType.RotateTable:
+                case CommandType.PCD_Table_Rotation:
                     retVal = StringRes.PCD_ROTATE_TABLE + iIndex.ToString();
                     break;
-                case CommandType.RotateMasterTool:
+                case CommandType.PCD_ROTATE_HEAD:
                     retVal = StringRes.PCD_ROTATE_HEAD + iIndex.ToString();
                     break;
-                case CommandType.CommandSelectClearancePlane:
+                case CommandType.PCD_Clearance_Plane:
                     retVal = StringRes.PCD_CLEARANCE_PLANE.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.CommandSelectClearancePlaneC:
+                case CommandType.PCD_Cylinder_Clearance_Plane:
                     retVal = StringRes.PCD_CYLINDER_CLEARANCE_PLANE + iIndex.ToString();
                     break;
 
-                case CommandType.CommandSelectWorkOffset:
+                case CommandType.PCD_Select_Work_Offset:
                     retVal = StringRes.PCD_WORK_OFFSET + iIndex.ToString();
                     break;
-                case CommandType.CommandSelectProbe:
+                case CommandType.PCD_Select_Probe:
                     retVal = StringRes.PCD_PROBE + iIndex.ToString() ;
                     break;
 
-                case CommandType.Angle2FeaturesConstructed:
+                case CommandType.PCD_Dimension_Angle:
                     retVal = StringRes.PCD_ANGLE + iIndex.ToString();
                     break;
-                case CommandType.MeasureParallelism:
+                case CommandType.PCD_Dimension_Parallelism:
                     retVal = StringRes.PCD_MSG_PARALLELISM.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.MeasurePerpendicularity:
+                case CommandType.PCD_Dimension_Perpendicularity:
                     retVal = StringRes.PCD_MSG_PERPENDICULARITY.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.Distance2FeaturesConstructed:
+                case CommandType.PCD_Dimension_Distance:
                     retVal = StringRes.PCD_NAME_DISTANCE + iIndex.ToString() ;
                     break;
-                case CommandType.MeasureConcentricity:
+                case CommandType.PCD_Location_Concentricity:
                     retVal =  StringRes.PCD_MSG_CONCENTRICITY.ToUpper() + iIndex.ToString() ;
                     break;
-                case CommandType.ConstructCommand:
+                case CommandType.PCD_Update_Work_Offset_With_Features:
                     retVal = StringRes.PCD_NAME_UPDATE_WORK_OFFSET + iIndex.ToString();
                     break;
-                case CommandType.ConstructCommandFeature:
+                case CommandType.PCD_G68_Rotate_Coordinate:
                     retVal = StringRes.PCD_NAME_G68 + iIndex.ToString();
                     break;
-                case CommandType.Variable:
+                case CommandType.PCD_Write_Variable:
                     retVal = StringRes.PCD_NAME_WRITE_VAR + iIndex.ToString();
                     break;
-                case CommandType.UpdateToolOffset:
+                case CommandType.PCD_Update_Tool_Length:
                     retVal = StringRes.PCD_TITLE_UPDATE_TOOL_OFFSET + iIndex.ToString();
                     break;
-                case CommandType.MoveRotationAxes:
+                case CommandType.PCD_MOVE_ROTARY_AXES:
                     retVal = StringRes.PCD_MOVE_ROTARY_AXES + iIndex.ToString();
                     break;
-                case CommandType.CommandSelectSpindle:
+                case CommandType.PCD_Select_Spindle:
                     retVal = StringRes.PCD_STRING_ACTIVE_SPINDLE;
                     break;
                 case CommandType.MMMachine:
@@ -2213,7 +2212,7 @@ namespace NCLiteCore
             get
             {
                 bool bRetvalue = false;
-                if (SearchCommand(CommandType.CommandSelectWorkOffset, true) != null)
+                if (SearchCommand(CommandType.PCD_Select_Work_Offset, true) != null)
                     bRetvalue = true;
                 return bRetvalue;
             }
@@ -2228,7 +2227,7 @@ namespace NCLiteCore
             get
             {
                 bool bRetvalue = false;
-                if (SearchCommand(CommandType.CommandSelectSpindle, true) != null)
+                if (SearchCommand(CommandType.PCD_Select_Spindle, true) != null)
                     bRetvalue = true;
                 return bRetvalue;
             }
@@ -2243,7 +2242,7 @@ namespace NCLiteCore
             get
             {
                 bool bRetvalue = false;
-                if (SearchCommand(CommandType.MoveRotationAxes, true) != null)
+                if (SearchCommand(CommandType.PCD_MOVE_ROTARY_AXES, true) != null)
                     bRetvalue = true;
                 return bRetvalue;
             }
@@ -2257,7 +2256,7 @@ namespace NCLiteCore
             get
             {
                 bool bRetvalue = false;
-                if (SearchCommand(CommandType.CommandSelectClearancePlane, true) != null)
+                if (SearchCommand(CommandType.PCD_Clearance_Plane, true) != null)
                     bRetvalue = true;
                 return bRetvalue;
             }
@@ -2271,7 +2270,7 @@ namespace NCLiteCore
             get
             {
                 bool bRetvalue = false;
-                if (SearchCommand(CommandType.CommandSelectProbe, true) != null)
+                if (SearchCommand(CommandType.PCD_Select_Probe, true) != null)
                     bRetvalue = true;
                 return bRetvalue;
             }
@@ -2287,7 +2286,7 @@ namespace NCLiteCore
             while (idx > 0)
             {
                 idx--;
-                if ((GetCommand(idx)).Type == CommandType.CommandSelectProbe)
+                if ((GetCommand(idx)).Type == CommandType.PCD_Select_Probe)
                     break;
             }
             return idx;
@@ -2340,13 +2339,13 @@ namespace NCLiteCore
             {
                 RotaryAxisData rtAxesData = rotAxes[i];
 
-                int rtAxesIndex = rtAxesData.AxisName - Axis.A_AXIS;
+                int rtAxesIndex = rtAxesData.AxisName - MachineAxesEnum.A;
 
                 // The first mismatch logs the expected and current angle and ends the check with
                 // the table position message.
                 if (!NCMath.CheckRotAnglesSame(rtAngles[rtAxesIndex], machPosNoWKO.ABC[rtAxesIndex]))
                 {
-                    Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Support1, "Expected Machine Rotary Axes {0} Angle is: {1}, Current Angle is: {2}.",
+                    Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Important, "Expected Machine Rotary Axes {0} Angle is: {1}, Current Angle is: {2}.",
                         rtAxesData.AxisName, rtAngles[rtAxesIndex], machPosNoWKO.ABC[rtAxesIndex]);
 
                     bWorkOffsetOK = false;
@@ -2362,7 +2361,7 @@ namespace NCLiteCore
             {
                 //for sub-spindle, need check if main or sub spindle is flipped through checking strokeendposition value.
                 double curStrokeEndPosition = machMgr.GetCurrentStrokeEndPosition();
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Support2, "[CheckTableNotUnderCurMoveRotaryAxes] NCG Program used StrokeEnd = {0}, Current StrokeEnd={1}.",
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Debug, "[CheckTableNotUnderCurMoveRotaryAxes] NCG Program used StrokeEnd = {0}, Current StrokeEnd={1}.",
                     strokeEndPosition, curStrokeEndPosition);
                 // The sub-spindle check runs only when all angles matched; a different stroke end
                 // position gives its own message.
@@ -2408,14 +2407,14 @@ namespace NCLiteCore
                     if (rotAxesDef != null)
                     {
 
-                        if (rotAxesDef.NextCommand != null && rotAxesDef.NextCommand.CategoryType == CommandType.CategoryClearancePlane)
+                        if (rotAxesDef.NextCommand != null && rotAxesDef.NextCommand.CategoryType == CommandType.PCD_Category_Clearance)
                             bMeasureAllowed = true;
                     }
                 }
             }
             else
             {
-                if (this.HasWorkOffset && SearchCommand(CommandType.CommandSelectClearancePlane, true) != null)
+                if (this.HasWorkOffset && SearchCommand(CommandType.PCD_Clearance_Plane, true) != null)
                     bMeasureAllowed = true;
             }
 
@@ -2453,7 +2452,7 @@ namespace NCLiteCore
                 {
                     cmdList.Add(command);
                 }
-                else if (command.Type == CommandType.MoveRotationAxes)
+                else if (command.Type == CommandType.PCD_MOVE_ROTARY_AXES)
                 {
                     break;
                 }
@@ -2579,12 +2578,12 @@ namespace NCLiteCore
                         // On machines with more than three axes and a sub spindle, a main spindle
                         // select is created and added before the first probe select when the list
                         // has none yet. HasSpindle is true after that, so later probes add none.
-                        if (cmdType == CommandType.CommandSelectProbe)
+                        if (cmdType == CommandType.PCD_Select_Probe)
                         {
                             if(machMgr.IsAxesMoreThan3Machine && machMgr.HasSubSpindle && !HasSpindle)
                             {
-                                Command subSpindle = progMgr.CreateCommand(CommandType.CommandSelectSpindle, true, false, tipMgr.GetDefaultTip());
-                                subSpindle.SelectedSpindle = eSpindleType.MAIN;
+                                Command subSpindle = progMgr.CreateCommand(CommandType.PCD_Select_Spindle, true, false, tipMgr.GetDefaultTip());
+                                subSpindle.SelectedSpindle = eSpindleType.Main;
                                 subSpindle.DisplayName = get_CommandName(subSpindle);
                                 AddCommand(subSpindle);
                             }
@@ -2593,7 +2592,7 @@ namespace NCLiteCore
                         // Files using UpdateToolOffset_OLD are loaded as UpdateToolOffset.
                         if (cmdType == CommandType.UpdateToolOffset_OLD)
                         {
-                            cmdType = CommandType.UpdateToolOffset;
+                            cmdType = CommandType.PCD_Update_Tool_Length;
                         }
                         #endregion
 
@@ -2603,7 +2602,7 @@ namespace NCLiteCore
                         {
                             currentcommand.Load(xmlDoc, cmdelem);
 
-                            if (currentcommand.Type == CommandType.CommandSelectWorkOffset)
+                            if (currentcommand.Type == CommandType.PCD_Select_Work_Offset)
                             {
                                 wko_cmd_cnt++;
                                 if (wko_cmd_cnt > 1)
@@ -2627,13 +2626,13 @@ namespace NCLiteCore
                                     globalMgr.ChangeActiveWorkOffset(selWKOCmd.WorkOffset);
                                 }
                             }
-                            else if (currentcommand.Type == CommandType.CommandSelectProbe)
+                            else if (currentcommand.Type == CommandType.PCD_Select_Probe)
                             {
                                 // A loaded probe select replaces Core.TipManager with its
                                 // ProbeObject.
-                                Core.TipManager = (currentcommand as CommandSelectProbe).ProbeObject;
+                                Core.SetTipManager((currentcommand as CommandSelectProbe).ProbeObject);
                             }
-                            else if (currentcommand.Type == CommandType.CommandSelectSpindle)
+                            else if (currentcommand.Type == CommandType.PCD_Select_Spindle)
                             {
                                 // A spindle select stores its spindle type in the global manager
                                 // and has the machine manager apply it.
@@ -2649,7 +2648,7 @@ namespace NCLiteCore
                             Bugout.WriteException(e);
                             Bugout.CreateException(e);
                             string msg = String.Format(StringRes.MSG_ERR_SERIALIZATION, sCmdType, currentcommand.DisplayName, e.Message);
-                            errMgr.AddError(ErrorLevel.FAILURE, FailureReason.ProgramSerializationError, msg);
+                            errMgr.AddError(ErrorLevel.Fatal, FailureReason.SerializationError, msg);
                             Console.WriteLine("  Serialization Error: " + e);
                             continue;
                         }
@@ -2675,7 +2674,7 @@ namespace NCLiteCore
                 Bugout.WriteException( e);
                 Bugout.CreateException(e);
                 string msg = String.Format(StringRes.MSG_SERIALIZATION_PROBLEM, e.Message);
-                errMgr.AddError(ErrorLevel.CRITICAL, FailureReason.ProgramSerializationError, msg);
+                errMgr.AddError(ErrorLevel.Fatal, FailureReason.SerializationError, msg);
                 Console.WriteLine(msg);
                 result = false;
             }
@@ -2713,7 +2712,7 @@ namespace NCLiteCore
             Command cmd = target;
             while (cmd != null)
             {
-                if (cmd.Type == CommandType.MoveRotationAxes)
+                if (cmd.Type == CommandType.PCD_MOVE_ROTARY_AXES)
                 {
                     break;
                 }
@@ -2730,7 +2729,7 @@ namespace NCLiteCore
             // Below function level T60 a type must be enabled individually; at T60 or above every
             // type counts as licensed.
             bool bRetVal = true;
-            if (Utilities.NCGUtility.FunctionLevel < T60FunctionLevel.T60 && !Utilities.NCGUtility.CommandTypeEnabled(type))
+            if (Utilities.NCGUtility.FunctionLevel < LicensePack.AdvancedPack && !Utilities.NCGUtility.CommandTypeEnabled(type))
             {
                 bRetVal = false;
             }
@@ -2805,7 +2804,7 @@ namespace NCLiteCore
 
             // Takes the first work offset command by category, not the one in force at a
             // particular position.
-            int cmdIndex = GetCommandTypeIndex(CommandType.CommandSelectWorkOffset);
+            int cmdIndex = GetCommandTypeIndex(CommandType.PCD_Select_Work_Offset);
             Command cmdWKO = null;
             if (cmdIndex != -1)
                 cmdWKO = GetCommand(cmdIndex);

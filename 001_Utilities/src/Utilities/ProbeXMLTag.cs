@@ -100,11 +100,15 @@ namespace Utilities
 		    AuxiliaryAxis = (8),
 		    SubSpindle2 = (9),
 		    Slide = (10),
+		    // Spellings the core uses for this enumeration.
+		    Hidden,
 	    }
         public enum eTablePosition
         {
             Upper = (0),
-            Lower = (1)
+            Lower = (1),
+            // Spellings the core uses for this enumeration.
+            APC_PALLET_LEFT,
         }
 
     	public enum eMechanicalUnitType
@@ -127,7 +131,12 @@ namespace Utilities
 		    Part = (2),
 		    Position = (3),
 		    Buffer = (4),
-		    Remain = (5)
+		    Remain = (5),
+		    // Spellings the core uses for this enumeration.
+		    DUAL_LEFT_TOP,
+		    DUAL_RIGHT_TOP,
+		    FIXTURE,
+		    WPS,
 	    }
 
     	public enum eControlModel
@@ -139,7 +148,10 @@ namespace Utilities
 		    Pelvavel = (4),
 		    Heidenhain = (5),
 		    Selvotro = (6),
-		    None = (7)
+		    None = (7),
+		    // Spellings the core uses for this enumeration.
+		    LatheMode,
+		    OTHER,
 	    }
 
 
@@ -261,6 +273,10 @@ namespace Utilities
 	pathfinderLType,
 	pelvavelPartnerE1,
 	pelvavelPartnerE2,
+// Spellings the core uses for this enumeration.
+GT_NEXUS,
+GT_NEXUS_VC,
+GT_NEXUS_VC_SN,
 	}
 
     public enum tagMacroType

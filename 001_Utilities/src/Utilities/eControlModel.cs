@@ -39,7 +39,10 @@ namespace Utilities
     public enum ShaftMeasureType
     {
         WithRotation,
-        WithOutRotation
+        WithOutRotation,
+        // Spellings the core uses for this enumeration.
+        Radial,
+        RotaryTable,
     }
     
     public enum eOEMType
@@ -62,6 +65,29 @@ namespace Utilities
         eVNL,
         eNBB,
         eMeasuringCellManufacturer,
+        // Spellings the core uses for this enumeration.
+        DMGG1,
+        DMGG10,
+        DMGG11,
+        DMGG12,
+        DMGG13,
+        DMGG14,
+        DMGG2,
+        DMGG3,
+        DMGG4,
+        DMGG5,
+        DMGG6,
+        DMGG7,
+        INSP,
+        MICRON,
+        OEM_TYPE_SHANGHAI_DRARAZO_CNC,
+        TACTICAL,
+        TYPE_Garrilia,
+        Torlalor,
+        Zenlelio,
+        eOEMBBT,
+        eOEMGeneric,
+        MAZATROL,
     };
 
 
@@ -79,6 +105,9 @@ namespace Utilities
 
         // Members the controller layer uses
         EXIT = 4,
+        // Spellings the core uses for this enumeration.
+        NotRunning = 5,
+        fileNotFound = 6,
     }
 
 
@@ -177,7 +206,11 @@ namespace Utilities
         CalibrationView,
         ProgramMainView,
         SingleCoordView,
-        DashBoardView
+        DashBoardView,
+        // Spellings the core uses for this enumeration.
+        VIEW_DUAL,
+        VIEW_MACHINE,
+        VIEW_WORKOFFSET,
     };
 
     public enum eTableType
@@ -193,7 +226,9 @@ namespace Utilities
     public enum ePivotType
     {
         WristCenter,
-        WristZero
+        WristZero,
+        // Spellings the core uses for this enumeration.
+        WRISTING,
     }
 
     public enum eSpindleType
@@ -207,6 +242,14 @@ namespace Utilities
 
         // Members the controller layer uses
         Wrist = 2,
+        // Spellings the core uses for this enumeration.
+        ACQ = 3,
+        BORE = 4,
+        Clockwise = 5,
+        Master = 6,
+        Mill = 7,
+        Slave = 8,
+        TableProbe = 9,
     }
 
     public enum eParameterGetMethod
@@ -219,6 +262,9 @@ namespace Utilities
     {
         eSingle,
         eStar,
+        // Spellings the core uses for this enumeration.
+        Length_axis,
+        Linear,
     }
 
     public enum eToolPositionNumber

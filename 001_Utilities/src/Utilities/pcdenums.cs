@@ -54,7 +54,10 @@ namespace Utilities
     {
         DefaultForVertical,
         DefaultForHorizontal,
-        Customized
+        Customized,
+        // Spellings the core uses for this enumeration.
+        PCDS,
+        Std,
     }
 
     /// <summary>
@@ -77,7 +80,10 @@ namespace Utilities
         Intersection,
         Projection,
         Midpoint,
-        OffsetPoint
+        OffsetPoint,
+        // Spellings the core uses for this enumeration.
+        PERPENDICULAR_POINT,
+        TRUE_POSITION,
     }
 
     public enum TypeOfLineConstruction
@@ -104,7 +110,16 @@ namespace Utilities
         X,
         Y,
         Z,
-        Distance3D
+        Distance3D,
+        // Spellings the core uses for this enumeration.
+        EUCLIDEAN,
+        LIMITED_TO_WORK_PLANE,
+        MAJOR_AXIS_ONLY,
+        MINOR_AXIS_ONLY,
+        OTHER_AXIS_ONLY,
+        OTHER_ROTARY_ONLY,
+        OTHER_UNIQUE_ONLY,
+        THREE_DIMENSIONAL,
     }
 
     public enum PrimaryDirectionType
@@ -118,7 +133,9 @@ namespace Utilities
         ZPlus,
         XMinus,
         YMinus,
-        ZMinus
+        ZMinus,
+        // Spellings the core uses for this enumeration.
+        Right,
     }
 
     public enum PlaneMeasureMethod
@@ -135,7 +152,11 @@ namespace Utilities
         /// </summary>
         NONE = -1,
         ClockWise = 0,
-        AntiClockWise = 1
+        AntiClockWise = 1,
+        // Spellings the core uses for this enumeration.
+        Nagative = 2,
+        POSTIVITE = 3,
+        Positive = 4,
     }
 
     public enum StatisticVariableType
@@ -179,7 +200,10 @@ namespace Utilities
     {
         eDefault,
         ePart,
-        eFeatureFrame
+        eFeatureFrame,
+        // Spellings the core uses for this enumeration.
+        NONE,
+        OVERRIDE,
     }
 
 
@@ -252,6 +276,10 @@ namespace Utilities
         ShankLength,
         ShankDiameter,
         FlutLength,
+        // Spellings the core uses for this enumeration.
+        EXT3_MEAS,
+        EXT_ABRASION,
+        EXT_MEASUREMENT,
     }
 }
 
@@ -651,7 +679,87 @@ public enum PCDObjectTypes
     END_HYPER_FORM = 12351,
     HYPER_CUSTOM = 12352,
     HYPER_TEMPLATE = 12353,
-    HYPER_REPORT = 12355
+    HYPER_REPORT = 12355,
+    // Spellings the core uses for this enumeration.
+    ANGLE_COMMAND = 12356,
+    AXIS_X_LOCATION = 12357,
+    AXIS_Y_LOCATION = 12358,
+    AXIS_Z_LOCATION = 12359,
+    AngleAxis = 12360,
+    CIRCLE = 12361,
+    CrossSection = 12362,
+    DIAMETER = 12363,
+    DiameterAxis = 12364,
+    DimensionLocationX = 12365,
+    DimensionLocationY = 12366,
+    DimensionLocationZ = 12367,
+    E_OBJ_CORNER = 12368,
+    E_OBJ_CORNER_ANGLE = 12369,
+    E_OBJ_ERROR_CORNER_X = 12370,
+    E_OBJ_ERROR_CORNER_Y = 12371,
+    E_OBJ_ERROR_CORNER_Z = 12372,
+    FeaturePlane = 12373,
+    FormAxis = 12374,
+    LINE_COMMAND = 12375,
+    LocationD = 12376,
+    LocationFORM = 12377,
+    LocationRunoutCenterline = 12378,
+    LocationX = 12379,
+    LocationY = 12380,
+    LocationZ = 12381,
+    PCDCMD_CHAR_X_LOC = 12386,
+    PCDCMD_CHAR_Y_LOC = 12387,
+    PCDCMD_CHAR_Z_LOC = 12388,
+    PCDCMD_PT_INTERSECTION = 12389,
+    PCDCMD_PT_MIDPOINT = 12390,
+    PCDCMD_PT_PERPENDICULAR = 12391,
+    PCDCMD_PT_TRUE_POSITION = 12392,
+    PCDOT_FEATURE_LINE = 12393,
+    Parallelism = 12394,
+    PocketCmd = 12395,
+    SPHERICITY = 12396,
+    ShaftCircleType = 12397,
+    ToleranceLocationAngle = 12398,
+    ToleranceLocationMachineX = 12399,
+    ToleranceLocationMachineY = 12400,
+    ToleranceLocationMachineZ = 12401,
+    ToleranceLocationPocketWidth = 12402,
+    WIDTH_COMMAND = 12403,
+    XLocAxis = 12404,
+    X_COMMAND = 12405,
+    Xrst = 12406,
+    YLocAxis = 12407,
+    Y_COMMAND = 12408,
+    ZLocAxis = 12409,
+    Z_COMMAND = 12410,
+    eCYLINDER = 12411,
+    eCYLINDER_FORM = 12412,
+    eD = 12413,
+    eX = 12414,
+    eY = 12415,
+    eZ = 12416,
+    CMM_ANGLE = 12417,
+    CMM_DISTANCE = 12418,
+    FeatureAngle = 12419,
+    FeatureCone = 12420,
+    FormCone = 12421,
+    Hole = 12422,
+    OT_CYLINDER = 12423,
+    OT_LOCATION_CYLINDERICITY = 12424,
+    OT_LOCATION_D = 12425,
+    OT_LOCATION_X = 12426,
+    OT_LOCATION_Y = 12427,
+    OT_LOCATION_Z = 12428,
+    PCDOT_FEATUREFORMDISTANCEROUNDNESS_S = 12429,
+    PCDOT_FEATUREORIENTATION_A = 12430,
+    PCDOT_FEATURE_X = 12431,
+    PCDOT_FEATURE_Y = 12432,
+    PCDOT_FEATURE_Z = 12433,
+    POINT_TYPE = 12434,
+    X_LOCATION_TYPE = 12435,
+    Y_LOCATION_TYPE = 12436,
+    Z_LOCATION_TYPE = 12437,
+    ePERPENDICULARITY = 12438,
     };
 #endregion // Enum Definitions for PCD
 

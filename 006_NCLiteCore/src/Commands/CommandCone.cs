@@ -12,12 +12,9 @@ namespace NCLiteCore.Commands
 {
 	using System;
 	using System.Xml;
-	using NCLiteCore.CADCode;
 	using NCLiteCore.Features;
 	using NCLiteCore.MathRoutines;
-	using NCLiteCore.ProbeCode;
 	using NCLiteCore.ExecuteManager;
-	using NCLiteCore.ReportManager;
 	using Utilities;
 
 
@@ -59,8 +56,8 @@ namespace NCLiteCore.Commands
 		{
 			// The category and created type are always Cone, while ctype picks the inside or
 			// outside learning set-up below; nominal and actual start as empty cone features.
-			m_categoryType = Utilities.CommandType.Cone;
-			m_createdType = Utilities.CommandType.Cone;
+			m_categoryType = Utilities.CommandType.PCD_Cone;
+			m_createdType = Utilities.CommandType.PCD_Cone;
 			m_nominal = new FeatureCone();
 			m_actual = new FeatureCone();
 			m_commandType = ctype;
@@ -84,17 +81,17 @@ namespace NCLiteCore.Commands
 			// Inside cones teach two positions, bottom center then top center. Outside cones teach
 			// three: a bottom-level point, a top-level point and a point on the top center, used
 			// as the boss point.
-			if (m_commandType == Utilities.CommandType.ConeInside) {
+			if (m_commandType == Utilities.CommandType.PCD_Cone_Inside) {
 				//cone inside
 				m_learningMessages = new string[2];
 				m_learnPointType = new Utilities.LearnPointType[2];
 				m_learningMessages[0] = GlobalResource.StringRes.MSG_CONE_INSIDE_POSITION_BOTTOM;
 				m_learningMessages[1] = GlobalResource.StringRes.MSG_CONE_INSIDE_POSITION_TOP;
-				m_learnPointType[0] = NCLiteCore.Utilities.LearnPointType.PositionLearn;
-				m_learnPointType[1] = NCLiteCore.Utilities.LearnPointType.PositionLearn;
+				m_learnPointType[0] = Utilities.LearnPointType.PositionLearn;
+				m_learnPointType[1] = Utilities.LearnPointType.PositionLearn;
 				// Only inside cones use a search distance; it starts at the global default and
 				// Load overwrites it for newer files.
-				m_searchDistance = Core.get_GlobalManager().SearchDistance;
+				m_searchDistance = Core.GlobalManager.SearchDistance;
 			}
 			else
 			{
@@ -107,16 +104,16 @@ namespace NCLiteCore.Commands
 					m_learningMessages[0] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_MEASURE_BOTTOM_LEVEL;
 					m_learningMessages[1] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_MEASURE_TOP_LEVEL;
 					m_learningMessages[2] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_MEASURE_TOP_CENTER;
-					m_learnPointType[0] = NCLiteCore.Utilities.LearnPointType.NominalLearn;
-					m_learnPointType[1] = NCLiteCore.Utilities.LearnPointType.NominalLearn;
-					m_learnPointType[2] = NCLiteCore.Utilities.LearnPointType.PositionLearn;
+					m_learnPointType[0] = Utilities.LearnPointType.NominalLearn;
+					m_learnPointType[1] = Utilities.LearnPointType.NominalLearn;
+					m_learnPointType[2] = Utilities.LearnPointType.PositionLearn;
 				} else {
 					m_learningMessages[0] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_POSITION_BOTTOM_LEVEL;
 					m_learningMessages[1] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_POSITION_TOP_LEVEL;
 					m_learningMessages[2] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_MEASURE_TOP_CENTER;
-					m_learnPointType[0] = NCLiteCore.Utilities.LearnPointType.PositionLearn;
-					m_learnPointType[1] = NCLiteCore.Utilities.LearnPointType.PositionLearn;
-					m_learnPointType[2] = NCLiteCore.Utilities.LearnPointType.PositionLearn;
+					m_learnPointType[0] = Utilities.LearnPointType.PositionLearn;
+					m_learnPointType[1] = Utilities.LearnPointType.PositionLearn;
+					m_learnPointType[2] = Utilities.LearnPointType.PositionLearn;
 				}
 			}
 		}
@@ -157,7 +154,7 @@ namespace NCLiteCore.Commands
 			CommonStartLearn();
 			BuildFeatureTransform(destPosition);
 
-			if (m_commandType == Utilities.CommandType.ConeInside) {
+			if (m_commandType == Utilities.CommandType.PCD_Cone_Inside) {
 				m_currentLearnPoint = 0;
 				m_totalLearnPoints = 2;
 			} else {
@@ -199,7 +196,7 @@ namespace NCLiteCore.Commands
 			// them with axial distances from the apex once the learn sequence ends.
 			m_levels[1] = m_learnCenterTop[2];
 
-			if (m_commandType == Utilities.CommandType.ConeInside) {
+			if (m_commandType == Utilities.CommandType.PCD_Cone_Inside) {
 				// Inside learn probes start at each taught center and move outward by this
 				// distance, so the search distance must reach the wall.
 				m_learnRadius = m_searchDistance;
@@ -263,13 +260,13 @@ namespace NCLiteCore.Commands
 		public override CommandTestFailure TestParameters(CommandTestStage stage)
 		{
 			if (m_pointsPerLevel < 3 || m_numLevels < 2) {
-				return CommandTestFailure.TooFewPointsToMeasure;
+				return CommandTestFailure.NotEnoughPoints;
 			}
-			if (m_commandType == NCLiteCore.Utilities.CommandType.ConeInside && m_searchDistance <= 0.0) {
-				return CommandTestFailure.SearchDistance;
+			if (m_commandType == Utilities.CommandType.PCD_Cone_Inside && m_searchDistance <= 0.0) {
+				return CommandTestFailure.BadSearchDistance;
 			}
 			if (SweepAnglesOkay() == false) {
-				return CommandTestFailure.StartEndAngle;
+				return CommandTestFailure.BadSweepAngles;
 			}
 			if (stage == CommandTestStage.InLearnMode) {
 				//the measure point by the cone cannot be too close.
@@ -295,7 +292,7 @@ namespace NCLiteCore.Commands
 				if (m_levels[1] - m_levels[0] < 0.5) {
 					return CommandTestFailure.MeasureTooClose;
 				}
-				if (m_commandType == NCLiteCore.Utilities.CommandType.ConeInside) {
+				if (m_commandType == Utilities.CommandType.PCD_Cone_Inside) {
 					// For an inside cone the horizontal offset between the two taught centers is
 					// compared with a quarter of the search distance; for example, a search
 					// distance of 4 gives a limit of 1.0.
@@ -325,12 +322,12 @@ namespace NCLiteCore.Commands
 				// The nominal angle must lie strictly between 0 and 90 degrees, because the
 				// execution paths take its tangent and cosine to place every probe.
 				if (m_nominal.Angle <= 0.0 || m_nominal.Angle >= 90.0) {
-					return CommandTestFailure.ConeAngle;
+					return CommandTestFailure.BadHalfAngle;
 				}
 			}
 
 			CommandTestFailure ret = TestPrehit();
-			if (ret != CommandTestFailure.NoFailure) {
+			if (ret != CommandTestFailure.OK) {
 				return ret;
 			}
 
@@ -345,7 +342,7 @@ namespace NCLiteCore.Commands
 			MachineToPart(false, direction, ref direction);
 
 			double ret = 0.0;
-			if (m_IDOD == NCLiteCore.Utilities.DiameterType.Inside) {
+			if (m_IDOD == Utilities.DiameterType.ID) {
 				ret = NCMath.dot(3, direction, NominalMeasurePoint);
 				ret += (m_levels[1] - m_levels[0]);
 			} else {
@@ -368,7 +365,7 @@ namespace NCLiteCore.Commands
 			double[] tipV = m_tip.NormalVector;
 			MachineToPart(false, tipV, ref tipV);
 			double m_checkHeight = 0.0;
-			if (m_IDOD == NCLiteCore.Utilities.DiameterType.Inside) {
+			if (m_IDOD == Utilities.DiameterType.ID) {
 				if (learning) {
 					m_checkHeight = m_learnCenterBottom[2];
 				} else {
@@ -387,11 +384,11 @@ namespace NCLiteCore.Commands
 			// The margin of one tip diameter plus one prehit is the same one GetSafeHeight adds.
 			m_checkHeight += m_tip.Diameter_Measured + m_motion.m_prehit;
 			FeaturePlane plane = new FeaturePlane();
-			Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref plane);
+			Core.ProgramsManager.ClearancePlaneForCommand(this, ref plane);
 			if (m_checkHeight > plane.Height) {
 				//Failure
-				m_status = CommandStatus.Error;
-				AddError(ErrorLevel.Severe, FailureReason.ClearanceHeightViolation);
+				m_status = CommandStatus.Failure;
+				AddError(ErrorLevel.Fatal, FailureReason.ClearanceHeightViolation);
 				return false;
 			}
 			return true;
@@ -405,10 +402,10 @@ namespace NCLiteCore.Commands
 		/// </summary>
 		public override void SetLearnClearancePlane()
 		{
-			Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref m_clearancePlane);
+			Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
 			if (m_clearancePlane.ClearancePlaneUse == false) {
 				double[] tipV = m_tip.NormalVector;
-				if (m_IDOD == NCLiteCore.Utilities.DiameterType.Inside) {
+				if (m_IDOD == Utilities.DiameterType.ID) {
 					m_clearancePlane.Height = NCMath.dot(3, tipV, m_learnCenterTop) +
 						3.0f * m_motion.m_prehit;
 				} else {
@@ -430,7 +427,7 @@ namespace NCLiteCore.Commands
 		public override bool Learn(int step)
 		{
 			m_learningStep = step;
-			m_status = NCLiteCore.Utilities.CommandStatus.New;
+			m_status = Utilities.CommandStatus.Empty;
 
 			double[] arrTarget = new double[3];
 			double[] xyTip = new double[3];
@@ -454,9 +451,9 @@ namespace NCLiteCore.Commands
 				iripple = (end - start) / (learnPointsPerLevel - 1);
 				// An inside cone with a local clearance plane can only be taught over a full
 				// circle.
-				if (m_commandType == Utilities.CommandType.ConeInside && m_localClearancePlane) {
-					m_status = NCLiteCore.Utilities.CommandStatus.Error;
-					AddError(ErrorLevel.Severe, FailureReason.LocalClearancePlanePartialSweep);
+				if (m_commandType == Utilities.CommandType.PCD_Cone_Inside && m_localClearancePlane) {
+					m_status = Utilities.CommandStatus.Failure;
+					AddError(ErrorLevel.Fatal, FailureReason.LocalClearancePlanePartialSweep);
 					return false;
 				}
 			}
@@ -539,7 +536,7 @@ namespace NCLiteCore.Commands
 					arrTarget[1] = m_learnCenterTop[1] + m_learnRadius * NCMath.DSin(start);
 					arrTarget[2] = m_learnCenterTop[2];
 					execID = CreatePrehitMeasureRequest(m_learnCenterTop, arrTarget, false, "", "");
-					if (m_measMode == Utilities.MeasurementMode.Learn) {
+					if (m_measMode == Utilities.MeasurementMode.LearnOnly) {
 						suspendID = CreateSuspendRequest();
 					} else {
 						suspendID = execID;
@@ -702,7 +699,7 @@ namespace NCLiteCore.Commands
 					//generate a move request command,back to the boss point.
 					arrTarget[2] = m_bossTop[2];
 					suspendID = CreateMoveRequest(arrTarget, "", "");
-					if (m_measMode == Utilities.MeasurementMode.Learn) {
+					if (m_measMode == Utilities.MeasurementMode.LearnOnly) {
 						suspendID = CreateSuspendRequest();
 					}
 					m_executeManager.Execute(execID, suspendID);
@@ -753,14 +750,14 @@ namespace NCLiteCore.Commands
 
 			double r2, datar;
 			if (NCMath.FitCircle(out l1c[0], out l1c[1], out r, out datar) != 0) {
-				AddError(ErrorLevel.Severe, FailureReason.ConeFitFailure);
+				AddError(ErrorLevel.Fatal, FailureReason.ConeFitFailure);
 				return false;
 			}
 			if (m_pointBuffer.PartialTransferBuffer2D(false, 0, 1, 2, m_numPointsInBuffer - 3, m_numPointsInBuffer - 1) == false)
 				return false;
 
 			if (NCMath.FitCircle(out l2c[0], out l2c[1], out r2, out datar) != 0) {
-				AddError(ErrorLevel.Severe, FailureReason.ConeFitFailure);
+				AddError(ErrorLevel.Fatal, FailureReason.ConeFitFailure);
 				return false;
 			}
 
@@ -787,7 +784,7 @@ namespace NCLiteCore.Commands
 			// now dump the raw points and re pull them in for cone compensattion
 			m_pointBuffer.TransferBuffer3D(false);
 			if (NCMath.FitCone(ref p, ref n, ref theta, out datar) != 0) {
-				AddError(ErrorLevel.Severe, FailureReason.ConeFitFailure);
+				AddError(ErrorLevel.Fatal, FailureReason.ConeFitFailure);
 				return false;
 			}
 			NCMath.normalize(3, ref n);
@@ -811,7 +808,7 @@ namespace NCLiteCore.Commands
 				// The compensation direction points from the axis to the point for an outside cone
 				// and from the point to the axis for an inside cone, matching the side the tip
 				// touched.
-				if (m_IDOD == NCLiteCore.Utilities.DiameterType.Inside) {
+				if (m_IDOD == Utilities.DiameterType.ID) {
 					vector[0] = pcenter[0] - pdm[0];
 					vector[1] = pcenter[1] - pdm[1];
 					vector[2] = pcenter[2] - pdm[2];
@@ -827,7 +824,7 @@ namespace NCLiteCore.Commands
 			// NOW, dump transfer buffer and it will refit to compensated points
 			m_pointBuffer.TransferBuffer3D(true);
 			if (NCMath.FitCone(ref p, ref n, ref theta, out datar) != 0) {
-				AddError(ErrorLevel.Severe, FailureReason.ConeFitFailure);
+				AddError(ErrorLevel.Fatal, FailureReason.ConeFitFailure);
 				return false;
 			}
 			// The axis is turned to point toward positive Z in the feature frame before anything
@@ -899,28 +896,28 @@ namespace NCLiteCore.Commands
 			// A New status means this fit ended a learn run. The fit becomes nominal, and in
 			// LearnAndExecute mode the nominal probing path is queued at once and the command
 			// waits as ReadyToExecute.
-			if (m_status == NCLiteCore.Utilities.CommandStatus.New) {
+			if (m_status == Utilities.CommandStatus.Empty) {
 				if (bret == false) {
-					m_status = NCLiteCore.Utilities.CommandStatus.Error;
+					m_status = Utilities.CommandStatus.Failure;
 				} else {
 					CopyLearnedToNominal();
-					if (m_measMode == Utilities.MeasurementMode.LearnAndExecute) {
+					if (m_measMode == Utilities.MeasurementMode.LearnThenMeasure) {
 						// we measured it while learning, execute the nominal points
 						BuildExecutionQueue(true, false);
-						m_status = NCLiteCore.Utilities.CommandStatus.ReadyToExecute;
+						m_status = Utilities.CommandStatus.Pending;
 					} else
-						m_status = NCLiteCore.Utilities.CommandStatus.Measured;
+						m_status = Utilities.CommandStatus.CS_Measured;
 				}
 			} else {
 				if (bret == false) {
-					m_status = NCLiteCore.Utilities.CommandStatus.Error;
+					m_status = Utilities.CommandStatus.Failure;
 				} else {
 					// An execution run in LearnAndExecute mode overwrites the nominal with the new
 					// fit every time.
-					if (m_measMode == Utilities.MeasurementMode.LearnAndExecute)	// we previously learned,now executing, copy new values into nominal
+					if (m_measMode == Utilities.MeasurementMode.LearnThenMeasure)	// we previously learned,now executing, copy new values into nominal
 						CopyLearnedToNominal();
 
-					m_status = NCLiteCore.Utilities.CommandStatus.Measured;
+					m_status = Utilities.CommandStatus.CS_Measured;
 				}
 			}
 
@@ -1049,7 +1046,7 @@ namespace NCLiteCore.Commands
 				measureID = CreateSuspendRequest();
 			}
 			m_executeManager.Execute(startID, measureID);
-			m_status = Utilities.CommandStatus.ReadyToExecute;
+			m_status = Utilities.CommandStatus.Pending;
 			return true;
 		}
 
@@ -1176,7 +1173,7 @@ namespace NCLiteCore.Commands
 			}
 			EndMove(lastMove, ref measureID);
 
-			m_status = Utilities.CommandStatus.ReadyToExecute;
+			m_status = Utilities.CommandStatus.Pending;
 
 			if (suspendAfter) {
 				measureID = CreateSuspendRequest();
@@ -1209,7 +1206,7 @@ namespace NCLiteCore.Commands
 			// queued.
 			if (m_numPointsToMeasure < 6)
 			{
-				AddError(ErrorLevel.Severe, FailureReason.TooFewPointsToMeasure);
+				AddError(ErrorLevel.Fatal, FailureReason.NotEnoughPoints);
 				return false;
 			}
 
@@ -1225,7 +1222,7 @@ namespace NCLiteCore.Commands
 			// Clearing the learn point stops Compute from ignoring the execution points.
 			m_currentLearnPoint = -1;
 
-			if (m_IDOD == NCLiteCore.Utilities.DiameterType.Inside) {
+			if (m_IDOD == Utilities.DiameterType.ID) {
 				return BuildExecutionQueueConeInside(suspendAfter);
 			}
 
@@ -1237,7 +1234,7 @@ namespace NCLiteCore.Commands
 		{
 			if (suspend)
 				GetLearnOffset();
-			m_measMode = Utilities.MeasurementMode.Execute;
+			m_measMode = Utilities.MeasurementMode.MeasureOnly;
 			return BuildExecutionQueue(suspend, false);
 		}                
 
@@ -1292,7 +1289,7 @@ namespace NCLiteCore.Commands
 			// need to call the below for base class to perform a base class report so variables get set.
 			// for example, some sequences look at m_numReportTheo, m_numReportMeas. etc.
 
-			Utilities.EvaluationStruct e;
+			EvaluationStruct e;
 			e = m_report.getX();
 			EvaluateParameter(ref e, nominal[0], actual[0], true);
 
@@ -1319,7 +1316,7 @@ namespace NCLiteCore.Commands
 		/// </summary>
 		public override Command Clone()
 		{
-			CommandFeature newa = Core.get_ProgramsManager().CreateCommand(Type, false, false, m_tip) as CommandFeature;
+			CommandFeature newa = Core.ProgramsManager.CreateCommand(Type, false, false, m_tip) as CommandFeature;
 			CloneCommand(newa);
 
 			newa.IDOD = IDOD;
@@ -1412,7 +1409,7 @@ namespace NCLiteCore.Commands
 				Utilities.XMLUtilities.AddAttribute(xmlDoc, e, "minTol", m_report.getForm().m_minusTol, true);
 			}
 
-			if (Type == NCLiteCore.Utilities.CommandType.ConeInside && ProgramsManager.FileVersion > 8)
+			if (Type == Utilities.CommandType.PCD_Cone_Inside && ProgramsManager.FileVersion > 8)
 			{
 				element = xmlDoc.CreateElement("Search");
 				xmlParent.AppendChild(element);
@@ -1473,7 +1470,7 @@ namespace NCLiteCore.Commands
 
 			// Older files keep the search distance taken from the global default in the
 			// constructor.
-			if (Type == NCLiteCore.Utilities.CommandType.ConeInside && ProgramsManager.LoadedFileVersion > 8)
+			if (Type == Utilities.CommandType.PCD_Cone_Inside && ProgramsManager.LoadedFileVersion > 8)
 			{
 				Utilities.XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Search", "Distance", out m_searchDistance);
 			}
@@ -1489,11 +1486,11 @@ namespace NCLiteCore.Commands
 		public override void XmlOutput(XmlDocument xmlDoc, XmlNode xmlNode)
 		{
 			XmlElement element;
-			element = Utilities.XMLUtilities.CreateElement(xmlDoc, xmlNode, "FeatureCmd", "Type", NCLiteCore.Utilities.PCDObjectTypes.FeatureCone);
+			element = Utilities.XMLUtilities.CreateElement(xmlDoc, xmlNode, "FeatureCmd", "Type", Utilities.PCDObjectTypes.FeatureCone);
 			Utilities.XMLUtilities.AddProperty(xmlDoc, element, "ID", DisplayName);
-			Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, element, "TheoCentroid", Utilities.GlobalUtility.ArrayToInchUnit(m_nominal.Position));
+			Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, element, "TheoCentroid", GlobalUtility.ArrayToInchUnit(m_nominal.Position));
 			Utilities.XMLUtilities.CreateElementIJK(xmlDoc, element, "TheoVector", m_nominal.Normal);
-			Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, element, "MeasCentroid", Utilities.GlobalUtility.ArrayToInchUnit(m_actual.Position));
+			Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, element, "MeasCentroid", GlobalUtility.ArrayToInchUnit(m_actual.Position));
 
 			double xPlusTol;
 			double xMinusTol;
@@ -1509,28 +1506,28 @@ namespace NCLiteCore.Commands
 			if (MeasuredUsableX() == true) {
 				xPlusTol = m_report.getX().m_plusTol;
 				xMinusTol = m_report.getX().m_minusTol;
-				Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, NCLiteCore.Utilities.PCDObjectTypes.LocationX, "X", DisplayName, Utilities.GlobalUtility.ToInchUnit(m_nominal.Position[0]), Utilities.GlobalUtility.ToInchUnit(m_actual.Position[0]), xPlusTol, xMinusTol, DisplayName);
+				Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.LocationX, "X", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Position[0]), GlobalUtility.ToInchUnit(m_actual.Position[0]), xPlusTol, xMinusTol, DisplayName);
 			}
 
 			if (MeasuredUsableY() == true) {
 				yPlusTol = m_report.getY().m_plusTol;
 				yMinusTol = m_report.getY().m_minusTol;
-				Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, NCLiteCore.Utilities.PCDObjectTypes.LocationY, "Y", DisplayName, Utilities.GlobalUtility.ToInchUnit(m_nominal.Position[1]), Utilities.GlobalUtility.ToInchUnit(m_actual.Position[1]), yPlusTol, yMinusTol, DisplayName);
+				Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.LocationY, "Y", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Position[1]), GlobalUtility.ToInchUnit(m_actual.Position[1]), yPlusTol, yMinusTol, DisplayName);
 			}
 
 			if (MeasuredUsableZ() == true) {
 				zPlusTol = m_report.getZ().m_plusTol;
 				zMinusTol = m_report.getZ().m_minusTol;
-				Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, NCLiteCore.Utilities.PCDObjectTypes.LocationZ, "Z", DisplayName, Utilities.GlobalUtility.ToInchUnit(m_nominal.Position[2]), Utilities.GlobalUtility.ToInchUnit(m_actual.Position[2]), zPlusTol, zMinusTol, DisplayName);
+				Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.LocationZ, "Z", DisplayName, GlobalUtility.ToInchUnit(m_nominal.Position[2]), GlobalUtility.ToInchUnit(m_actual.Position[2]), zPlusTol, zMinusTol, DisplayName);
 			}
 
 			anglePlusTol = m_report.getAngle().m_plusTol;
 			angleMinusTol = m_report.getAngle().m_minusTol;
-			Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, NCLiteCore.Utilities.PCDObjectTypes.FeatureAngle, "Angle", DisplayName, m_nominal.Angle, m_actual.Angle, anglePlusTol, angleMinusTol, DisplayName);
+			Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.FeatureAngle, "Angle", DisplayName, m_nominal.Angle, m_actual.Angle, anglePlusTol, angleMinusTol, DisplayName);
 
 			formPlusTol = m_report.getForm().m_plusTol;
 			formMinusTol = m_report.getForm().m_minusTol;
-			Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, NCLiteCore.Utilities.PCDObjectTypes.FormCone, "ConeForm", DisplayName, 0.0, Utilities.GlobalUtility.ToInchUnit(FormError), formPlusTol, formMinusTol, DisplayName);
+			Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.FormCone, "ConeForm", DisplayName, 0.0, GlobalUtility.ToInchUnit(FormError), formPlusTol, formMinusTol, DisplayName);
 
 		}
 

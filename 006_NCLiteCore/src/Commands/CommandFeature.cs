@@ -195,7 +195,7 @@ namespace NCLiteCore.Commands
                 double[] angles = new double[2];
                 double[] normal = new double[3];
                 NominalNormal.CopyTo(normal, 0);
-                if (m_commandType == Utilities.CommandType.CORNER_OD)
+                if (m_commandType == Utilities.CommandType.PCD_Corner_Outside)
                 {
                     NCMath.dscale(3, -1.0, ref normal);
                 }
@@ -206,7 +206,7 @@ namespace NCLiteCore.Commands
             {
                 double[] normal = new double[3];
                 ConvertAnglesTo3DVector(value, ref normal);
-                if (m_commandType == Utilities.CommandType.CORNER_OD)
+                if (m_commandType == Utilities.CommandType.PCD_Corner_Outside)
                 {
                     NCMath.dscale(3, -1.0, ref normal);
                 }
@@ -226,7 +226,7 @@ namespace NCLiteCore.Commands
                 double[] angles = new double[2];
                 double[] normal = new double[3];
                 ActualNormal.CopyTo(normal, 0);
-                if (m_commandType == Utilities.CommandType.CORNER_OD)
+                if (m_commandType == Utilities.CommandType.PCD_Corner_Outside)
                 {
                     NCMath.dscale(3, -1.0, ref normal);
                 }
@@ -268,7 +268,7 @@ namespace NCLiteCore.Commands
         {
             get
             {
-                return m_isMeasured && m_status == CommandStatus.COMMAND_COMPLETED;
+                return m_isMeasured && m_status == CommandStatus.Done;
             }
         }
 
@@ -604,7 +604,7 @@ namespace NCLiteCore.Commands
             {
                 if (m_currentLearnPoint < 0)
                 {
-                    if (m_status == CommandStatus.COMMAND_COMPLETED)
+                    if (m_status == CommandStatus.Done)
                     {
                         return GlobalResource.StringRes.MSG_SAVE_COMMAND_START_NEW;
                     }
@@ -639,7 +639,7 @@ namespace NCLiteCore.Commands
         {
             get
             {
-                return m_status == Utilities.CommandStatus.COMMAND_COMPLETED;
+                return m_status == Utilities.CommandStatus.Done;
             }
         }
 
@@ -711,7 +711,7 @@ namespace NCLiteCore.Commands
         {
             get 
             { 
-                return (m_learningStep > 0 && m_status == CommandStatus.COMMAND_LEARNING); 
+                return (m_learningStep > 0 && m_status == CommandStatus.Learning); 
             }
         }
 
@@ -723,7 +723,7 @@ namespace NCLiteCore.Commands
         {
             get
             {
-                if ((m_status != CommandStatus.COMMAND_INCOMPLETE && m_status != CommandStatus.COMMAND_LEARNING) || m_currentLearnPoint > 0)
+                if ((m_status != CommandStatus.COMMAND_INCOMPLETE && m_status != CommandStatus.Learning) || m_currentLearnPoint > 0)
                     return true;
                 else
                     return false;
@@ -738,7 +738,7 @@ namespace NCLiteCore.Commands
         {
             get
             {
-                return (m_learningStep > 0 && m_status == CommandStatus.COMMAND_LEARNING) || m_status == CommandStatus.COMMAND_MEASURING;
+                return (m_learningStep > 0 && m_status == CommandStatus.Learning) || m_status == CommandStatus.Measuring;
             }
         }
 
@@ -1071,7 +1071,7 @@ namespace NCLiteCore.Commands
         /// </summary>
         public virtual CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.SUCCESS;
+            return CommandTestFailure.OK;
         }
 
         /// <summary>
@@ -1081,11 +1081,11 @@ namespace NCLiteCore.Commands
         {
             if (m_motion.m_moveSpeed <= 0.0)
             {
-                return CommandTestFailure.FAILURE_BAD_FEEDRATE;
+                return CommandTestFailure.InvalidFeedRate;
             }
             else
             {
-                return CommandTestFailure.SUCCESS;
+                return CommandTestFailure.OK;
             }
         }
 
@@ -1097,11 +1097,11 @@ namespace NCLiteCore.Commands
         {
             if (m_motion.m_prehit <= 0.0)
             {
-                return CommandTestFailure.FAILURE_BAD_PREHIT_DISTANCE;
+                return CommandTestFailure.BadPrehit;
             }
             else
             {
-                return CommandTestFailure.SUCCESS;
+                return CommandTestFailure.OK;
             }
         }
 
@@ -1112,7 +1112,7 @@ namespace NCLiteCore.Commands
         /// </summary>
         protected CommandTestFailure TestWristPosition()
         {
-            CommandTestFailure failure = CommandTestFailure.SUCCESS;
+            CommandTestFailure failure = CommandTestFailure.OK;
             double wristAngle = 0.0;
             MachineManager mm = Core.MachineManager;
             MachineAxes machAxes;
@@ -1134,12 +1134,12 @@ namespace NCLiteCore.Commands
         /// </summary>
         protected virtual CommandTestFailure TestClearancePlane(CommandTestStage stage)
         {
-            CommandTestFailure failure = CommandTestFailure.SUCCESS;
+            CommandTestFailure failure = CommandTestFailure.OK;
             if (stage == CommandTestStage.LEARN_COMPLETED || stage == CommandTestStage.COMPUTE)
             {
                 if (!ClearanceHeightOkay(false))
                 {
-                    failure = CommandTestFailure.FAILURE_CLEARANCE_PLANE;
+                    failure = CommandTestFailure.ClearancePlaneHeightTooLow;
                 }
             }
             return failure;
@@ -1167,8 +1167,8 @@ namespace NCLiteCore.Commands
                 {
                     int tag = CreateReadCounterRequest(isCalibrating);
                     m_executeManager.Execute(tag, tag);
-                    m_status = CommandStatus.COMMAND_LEARNING;
-                    Bugout.WriteFile(DebugLevels.API_COMMAND, "Trigger set status to Learning");
+                    m_status = CommandStatus.Learning;
+                    Bugout.WriteFile(DebugLevels.Command, "Trigger set status to Learning");
                 }
             }
         }
@@ -1196,8 +1196,8 @@ namespace NCLiteCore.Commands
                 {
                     int tag = CreateManualMeasureRequest(false);
                     m_executeManager.Execute(tag, tag);
-                    m_status = Utilities.CommandStatus.COMMAND_LEARNING;
-                    Bugout.WriteFile(DebugLevels.API_COMMAND, "RemovePoint set status to Learning");
+                    m_status = Utilities.CommandStatus.Learning;
+                    Bugout.WriteFile(DebugLevels.Command, "RemovePoint set status to Learning");
                 }
                 TriggerUI();
             }
@@ -1230,7 +1230,7 @@ namespace NCLiteCore.Commands
             ma.Y = offset[1];
             ma.Z = offset[2];
             
-            if (Core.MachineManager.SetMachineWorkOffset(gName, ma) == Utilities.ErrorCode.SUCCESS)
+            if (Core.MachineManager.SetMachineWorkOffset(gName, ma) == Utilities.ErrorCode.ok)
             {
                 WorkOffsets wof = new WorkOffsets();
                 wof.gName = gName;
@@ -1253,7 +1253,7 @@ namespace NCLiteCore.Commands
         {
             get
             {
-                if (m_status == CommandStatus.COMMAND_COMPLETED)
+                if (m_status == CommandStatus.Done)
                     return true;
                 else
                     return false;
@@ -1329,59 +1329,59 @@ namespace NCLiteCore.Commands
             {
                 saveStatus = m_status;
             }
-            if (m_status == CommandStatus.COMMAND_ERROR)
+            if (m_status == CommandStatus.Failure)
             {
                 return;
             }
-            else if (m_status == CommandStatus.COMMAND_LEARNING)
+            else if (m_status == CommandStatus.Learning)
             {
                 if (QueueCompleted())
                 {
-                    Bugout.WriteFile(DebugLevels.API_COMMAND, "QueueCompleted for Learning " + m_dispName);
+                    Bugout.WriteFile(DebugLevels.Command, "QueueCompleted for Learning " + m_dispName);
                     if (Compute(true))
                     {
-                        if (m_status == CommandStatus.COMMAND_COMPLETED)
+                        if (m_status == CommandStatus.Done)
                         {
                             TriggerUI();
                         }
                     }
                     else
                     {
-                        m_status = Utilities.CommandStatus.COMMAND_ERROR;
+                        m_status = Utilities.CommandStatus.Failure;
                     }
                 }
             }
-            else if (m_status == CommandStatus.COMMAND_MEASURING)
+            else if (m_status == CommandStatus.Measuring)
             {
                 if (QueueCompleted())
                 {
-                    Bugout.WriteFile(DebugLevels.API_COMMAND, "QueueCompleted for Measuring " + m_dispName);
+                    Bugout.WriteFile(DebugLevels.Command, "QueueCompleted for Measuring " + m_dispName);
                     if (Compute(false))
                     {
                         TriggerUI();
                     }
                     else
                     {
-                        m_status = Utilities.CommandStatus.COMMAND_ERROR;
+                        m_status = Utilities.CommandStatus.Failure;
                     }
                 }
             }
-            else if (m_status == CommandStatus.COMMAND_PENDING)
+            else if (m_status == CommandStatus.Pending)
             {
                 if (QueueCompleted())
                 {
-                    Bugout.WriteFile(DebugLevels.API_COMMAND, "QueueCompleted for Pending" + m_dispName);
+                    Bugout.WriteFile(DebugLevels.Command, "QueueCompleted for Pending" + m_dispName);
                     if (Compute(false))
                     {
-                        m_status = CommandStatus.COMMAND_COMPLETED;
+                        m_status = CommandStatus.Done;
                     }
                     else
                     {
-                        m_status = Utilities.CommandStatus.COMMAND_ERROR;
+                        m_status = Utilities.CommandStatus.Failure;
                     }
                 }
             }
-            if ((m_status == CommandStatus.COMMAND_ERROR) && (!ProgramsManager.GetCurrentProgram().Executing))
+            if ((m_status == CommandStatus.Failure) && (!ProgramsManager.GetCurrentProgram().Executing))
             {
                 // if it is running, then RunManager will call TriggerUI()
                 TriggerUI();
@@ -1401,7 +1401,7 @@ namespace NCLiteCore.Commands
                 }
                 else
                 {
-                    AddError(Utilities.ErrorLevel.READ_ERROR, FailureReason.BAD_CLEARANCEPLANE_FACE);
+                    AddError(Utilities.ErrorLevel.READ_ERROR, FailureReason.BadClearancePlane);
                     return false;
                 }
             }
@@ -1432,13 +1432,13 @@ namespace NCLiteCore.Commands
                 {
                     if (obj != null)
                     {
-                        Bugout.WriteFile(DebugLevels.API_COMMAND, "Command " + obj.ToString() + " is pending. Obj interface tag is " + obj.Tag);
+                        Bugout.WriteFile(DebugLevels.Command, "Command " + obj.ToString() + " is pending. Obj interface tag is " + obj.Tag);
                     }
                     complete = false;
                     break;
                 }
-                Bugout.WriteFile(DebugLevels.API_COMMAND, "Command " + obj.ToString() + " is pending. Obj interface tag is " + obj.Tag);
-                Bugout.WriteFile(DebugLevels.API_COMMAND, "CommandFeature -- Command in Queue Completed" + obj.ToString() + " " + obj.Status.ToString() + " Tag is " + obj.Tag);
+                Bugout.WriteFile(DebugLevels.Command, "Command " + obj.ToString() + " is pending. Obj interface tag is " + obj.Tag);
+                Bugout.WriteFile(DebugLevels.Command, "CommandFeature -- Command in Queue Completed" + obj.ToString() + " " + obj.Status.ToString() + " Tag is " + obj.Tag);
 
                 // Every consumed object restarts the timeout, so IsTimedOut measures time since
                 // the last completion rather than since the queue started.
@@ -1447,7 +1447,7 @@ namespace NCLiteCore.Commands
 
                 if (obj.Status == InterfaceObjectStatus.Error)
                 {
-                    m_status = CommandStatus.COMMAND_ERROR;
+                    m_status = CommandStatus.Failure;
                     m_errMsg = obj.ecd;
                     complete = false;
 
@@ -1496,18 +1496,18 @@ namespace NCLiteCore.Commands
                     m_pointBuffer.m_cmd = this;
                     if (objType == ObjectType.Measure)
                     {
-                        Bugout.WriteFile(DebugLevels.API_COMMAND, "Measure Object Satisfied: " +
+                        Bugout.WriteFile(DebugLevels.Command, "Measure Object Satisfied: " +
                             obj.Tag.ToString() + " (" + point[0].ToString() + ", " + point[1].ToString() + ", " + point[2].ToString() + ", " + angles[0].ToString() + ", " + angles[1].ToString()
                             + ", " + angles[2].ToString() + ")");
                     }
                     if(objType == ObjectType.SearchMeasure)
                     {
-                        Bugout.WriteFile(DebugLevels.API_COMMAND, "Search Measure Object Satisfied: " +
+                        Bugout.WriteFile(DebugLevels.Command, "Search Measure Object Satisfied: " +
                              obj.Tag.ToString() + " (" + point[0].ToString() + ", " + point[1].ToString() + ", " + point[2].ToString() + ", " + angles[0].ToString() + ", " + angles[1].ToString()
                              + ", " + angles[2].ToString() + ")");
                     }
                     if (objType == ObjectType.MeasureRotary)
-                        Bugout.WriteFile(DebugLevels.API_COMMAND, "Measure Rotary Object Satisfied: " +
+                        Bugout.WriteFile(DebugLevels.Command, "Measure Rotary Object Satisfied: " +
                             obj.Tag.ToString() + " (" + point[0].ToString() + ", " + point[1].ToString() + ", " + point[2].ToString() + ", " + angles[0].ToString() + ", " + angles[1].ToString()
                             + ", " + angles[2].ToString() + ")");
                     if (objType == ObjectType.ManualMeasure)
@@ -1518,7 +1518,7 @@ namespace NCLiteCore.Commands
                     // pointer to -1 first. If the next point is MANUAL in manual-points mode, its
                     // manual measure is queued at once, so the operator flow continues without a
                     // trigger.
-                    if (m_status == CommandStatus.COMMAND_LEARNING && m_currentLearnPoint>= 0 && m_totalLearnPoints > 0)
+                    if (m_status == CommandStatus.Learning && m_currentLearnPoint>= 0 && m_totalLearnPoints > 0)
                     {
                         m_currentLearnPoint++;
                         if (m_currentLearnPoint < m_totalLearnPoints)
@@ -1527,7 +1527,7 @@ namespace NCLiteCore.Commands
                             {
                                 int tag = CreateManualMeasureRequest(false);
                                 m_executeManager.Execute(tag, tag);
-                                m_status = CommandStatus.COMMAND_LEARNING;
+                                m_status = CommandStatus.Learning;
                             }
                         }
                         else
@@ -1620,17 +1620,17 @@ namespace NCLiteCore.Commands
         public bool MoveToClearancePlane(ref NCLiteCore.Features.FeaturePlane pl, ref MachineAxesEnum axis, ref double[] movePt)
         {
             bool retVal = false;
-            axis = MachineAxesEnum.zAxis;
-            if (m_clearancePlane.Face == MeasurementFace.XFACE || m_clearancePlane.Face == MeasurementFace.NORMAL_XFACE)
+            axis = MachineAxesEnum.Z;
+            if (m_clearancePlane.Face == MeasurementFace.XFace || m_clearancePlane.Face == MeasurementFace.NORMAL_XFACE)
             {
                 movePt[0] = m_clearancePlane.Height;
-                axis = MachineAxesEnum.xAxis;
+                axis = MachineAxesEnum.X;
                 retVal = true;
             }
-            else if (m_clearancePlane.Face == MeasurementFace.YFACE || m_clearancePlane.Face == MeasurementFace.NORMAL_YFACE)
+            else if (m_clearancePlane.Face == MeasurementFace.YFace || m_clearancePlane.Face == MeasurementFace.NORMAL_YFACE)
             {
                 movePt[1] = m_clearancePlane.Height;
-                axis = MachineAxesEnum.yAxis;
+                axis = MachineAxesEnum.Y;
                 retVal = true;
             }
             else
@@ -1646,7 +1646,7 @@ namespace NCLiteCore.Commands
         /// right branch. Resetting the buffer keeps the points learned earlier from mixing with the
         /// new measurement.
         /// </summary>
-        protected void ExecuteQueue(int tag_start, int tag_end, Utilities.CommandStatus status, bool bResetPointBuffer)
+        protected void ExecuteQueue(int tag_start, int tag_end, Utilities.CommandStatus status, bool bResetPointBuffer = true)
         {
             if (bResetPointBuffer)
             {
@@ -1655,7 +1655,7 @@ namespace NCLiteCore.Commands
             }
 
             m_status = status;
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "\nExecuting object list for >>>{0}, Tag from {1} to {2}", DisplayName, tag_start, tag_end);
+            Bugout.WriteFile(DebugLevels.Command, "\nExecuting object list for >>>{0}, Tag from {1} to {2}", DisplayName, tag_start, tag_end);
             m_executeManager.Execute(tag_start, tag_end);
         }
 
@@ -2121,15 +2121,15 @@ namespace NCLiteCore.Commands
         /// </summary>
         protected virtual void FeatureClean()
         {
-            if (m_status == Utilities.CommandStatus.COMMAND_LEARNING)
+            if (m_status == Utilities.CommandStatus.Learning)
             {
                 CommonStartLearn();
                 return;
             }
-            else if (m_status == Utilities.CommandStatus.COMMAND_COMPLETED ||
-                     m_status == Utilities.CommandStatus.COMMAND_MEASURING ||
-                     m_status == Utilities.CommandStatus.COMMAND_PENDING  ||
-                     m_status == Utilities.CommandStatus.COMMAND_ERROR)
+            else if (m_status == Utilities.CommandStatus.Done ||
+                     m_status == Utilities.CommandStatus.Measuring ||
+                     m_status == Utilities.CommandStatus.Pending  ||
+                     m_status == Utilities.CommandStatus.Failure)
             {
                 m_status = Utilities.CommandStatus.COMMAND_INCOMPLETE;
             }
@@ -2146,8 +2146,8 @@ namespace NCLiteCore.Commands
         {
             SetPartTransform();
             m_currentLearnPoint = 0;
-            m_status = Utilities.CommandStatus.COMMAND_LEARNING;
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CommonStartLearn set status to Learning");
+            m_status = Utilities.CommandStatus.Learning;
+            Bugout.WriteFile(DebugLevels.Command, "CommonStartLearn set status to Learning");
             m_numPointsInBuffer = 0;
             m_pointBuffer.Reset();
             return true;
@@ -2254,7 +2254,7 @@ namespace NCLiteCore.Commands
             {
                 line2Dir.CopyTo(line1Normal, 0);
                 line1Dir.CopyTo(line2Normal, 0);
-                if (m_IDOD == DiameterType.INNER)
+                if (m_IDOD == DiameterType.ID)
                 {
                     NCMath.dscale(3, -1.0, ref line1Normal);
                     NCMath.dscale(3, -1.0, ref line2Normal);
@@ -2520,7 +2520,7 @@ namespace NCLiteCore.Commands
                 tagEnd = CreateSuspendRequest();
             }
 
-            ExecuteQueue(tagStart, tagEnd, Utilities.CommandStatus.COMMAND_MEASURING, true);
+            ExecuteQueue(tagStart, tagEnd, Utilities.CommandStatus.Measuring, true);
             return true;
         }
 
@@ -2607,7 +2607,7 @@ namespace NCLiteCore.Commands
                 double[] pntCurrentUVW = new double[3];
                 if (!Core.MachineManager.IsConnected())
                 {
-                    AddError(ErrorLevel.READ_ERROR, FailureReason.NOT_CONNECTED);
+                    AddError(ErrorLevel.READ_ERROR, FailureReason.LostConnection);
                     return false;
                 }
                 GetCurrentPosition(ref pntCurrent, ref pntCurrentUVW);
@@ -2661,7 +2661,7 @@ namespace NCLiteCore.Commands
                 tagEnd = CreateSuspendRequest();
             }
 
-            ExecuteQueue(tagStart, tagEnd, Utilities.CommandStatus.COMMAND_MEASURING, true);
+            ExecuteQueue(tagStart, tagEnd, Utilities.CommandStatus.Measuring, true);
             return true;
         }
 
@@ -2673,7 +2673,7 @@ namespace NCLiteCore.Commands
             // NOT_ENOUGH_POINTS_TO_MEASURE.
             if (numPointsToMeasure < 4)
             {
-                AddError(ErrorLevel.READ_ERROR, FailureReason.NOT_ENOUGH_POINTS_TO_MEASURE);
+                AddError(ErrorLevel.READ_ERROR, FailureReason.NotEnoughPoints);
                 return false;
             }
             // The clearance plane passes through the current tip position, normal to the tip
@@ -2863,7 +2863,7 @@ namespace NCLiteCore.Commands
             }
             if (numPointsToMeasure < 4)
             {
-                AddError(ErrorLevel.READ_ERROR, FailureReason.NOT_ENOUGH_POINTS_TO_MEASURE);
+                AddError(ErrorLevel.READ_ERROR, FailureReason.NotEnoughPoints);
                 return false;
             }
 
@@ -3033,7 +3033,7 @@ namespace NCLiteCore.Commands
             }
             if (numPointsToMeasure < 4)
             {
-                AddError(ErrorLevel.READ_ERROR, FailureReason.NOT_ENOUGH_POINTS_TO_MEASURE);
+                AddError(ErrorLevel.READ_ERROR, FailureReason.NotEnoughPoints);
                 return false;
             }
             int numLevels = 0;
@@ -3638,7 +3638,7 @@ namespace NCLiteCore.Commands
             double[] pointInMachine = new double[3];
             FeatureToMachine(true, pntInFeature, ref pointInMachine);
             GM.LastMovePosition = pointInMachine;
-            Bugout.WriteFile(DebugLevels.API_COMMAND,string.Format("Set LastCommandedPosition:{0} {1} {2}", GM.LastMovePosition[0], GM.LastMovePosition[1], GM.LastMovePosition[2]));
+            Bugout.WriteFile(DebugLevels.Command,string.Format("Set LastCommandedPosition:{0} {1} {2}", GM.LastMovePosition[0], GM.LastMovePosition[1], GM.LastMovePosition[2]));
         }
 
         /// <summary>
@@ -3748,7 +3748,7 @@ namespace NCLiteCore.Commands
             newObj.Calibrating = isCalibrating;
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateReadCounterRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateReadCounterRequest For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
 
@@ -3767,7 +3767,7 @@ namespace NCLiteCore.Commands
             newObj.UnitId = objId;
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateMoveRequest For " + m_dispName + " " + string.Format("{0}, {1}, {2}", movePt[0], movePt[1], movePt[2]) + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateMoveRequest For " + m_dispName + " " + string.Format("{0}, {1}, {2}", movePt[0], movePt[1], movePt[2]) + tagNumber.ToString());
             Console.WriteLine("CreateMoveRequest " + string.Format("{0}, {1}, {2}", movePt[0], movePt[1], movePt[2]) + " --- " + tagNumber.ToString());
             return tagNumber;
         }
@@ -3785,7 +3785,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateOneAxisMoveRequest(axis, target, m_motion.m_moveSpeed, out newObj, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateOneAxisMoveRequest For " + m_dispName + " " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateOneAxisMoveRequest For " + m_dispName + " " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString());
             return tagNumber;
         }
 
@@ -3803,7 +3803,7 @@ namespace NCLiteCore.Commands
             newObj.UnitId = objId;
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateMoveRotaryTableRequest For " + m_dispName + " " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateMoveRotaryTableRequest For " + m_dispName + " " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString());
             Console.WriteLine("CreateMoveRotaryTableRequest " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString() + " --- " + m_motion.m_rotationSpeed);
             ++m_RotTableMoveNumber;
             return tagNumber;
@@ -3820,7 +3820,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateSearchMoveRotaryTableRequest(axis, target, speed, out newObj, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateSearchMoveRotaryTableRequest For " + m_dispName + " " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateSearchMoveRotaryTableRequest For " + m_dispName + " " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString());
             Console.WriteLine("CreateSearchMoveRotaryTableRequest " + string.Format("{0}, {1}", axis, target) + " --- " + tagNumber.ToString() + " --- " + m_motion.m_rotationSpeed);
             ++m_RotTableMoveNumber;
             return tagNumber;
@@ -3837,7 +3837,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateMeasureRotaryRequest(axis, target, bSearch, speed, out newObj, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateMeasureRotaryRequest For " + m_dispName + " " + string.Format("Axis = {0}, target = {1}, Speed = {2}", axis, target, speed) + " --- " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateMeasureRotaryRequest For " + m_dispName + " " + string.Format("Axis = {0}, target = {1}, Speed = {2}", axis, target, speed) + " --- " + tagNumber.ToString());
             Console.WriteLine("CreateMeasureRotaryRequest " + string.Format("{0}, {1}, {2}", axis, target, bSearch) + " --- " + tagNumber.ToString() + " --- " + m_motion.m_RotaryMeasureSpeed);
 
             ++m_RotTableMoveNumber;
@@ -3851,7 +3851,7 @@ namespace NCLiteCore.Commands
               m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateMoveWristRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateMoveWristRequest For " + m_dispName + " " + tagNumber.ToString());
 
             ++m_RotTableMoveNumber;
             return tagNumber;
@@ -3869,7 +3869,7 @@ namespace NCLiteCore.Commands
             newObj.Vector = ijk;
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateMeasureRequest For " + m_dispName + " " + "Target " + string.Format("{0}, {1}, {2}", target[0], target[1], target[2]) + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateMeasureRequest For " + m_dispName + " " + "Target " + string.Format("{0}, {1}, {2}", target[0], target[1], target[2]) + tagNumber.ToString());
             return tagNumber;
         }
 
@@ -3893,13 +3893,13 @@ namespace NCLiteCore.Commands
 
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreatePrehitMeasureRequest For " + m_dispName + string.Format("Prehit {0}, {1}, {2}", prehitPt[0], prehitPt[1], prehitPt[2]) + "Target " + string.Format("{0}, {1}, {2}", movePt[0], movePt[1], movePt[2]) + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreatePrehitMeasureRequest For " + m_dispName + string.Format("Prehit {0}, {1}, {2}", prehitPt[0], prehitPt[1], prehitPt[2]) + "Target " + string.Format("{0}, {1}, {2}", movePt[0], movePt[1], movePt[2]) + " " + tagNumber.ToString());
             Console.WriteLine("CreatePrehitMeasureRequest Prehit" + string.Format("{0}, {1}, {2}", prehitPt[0], prehitPt[1], prehitPt[2]) + " --- " + tagNumber.ToString());
             return tagNumber;
         }
 
 
-        protected int CreateSearchMeasureRequest(double[] prehitPt, double[] measurePt, bool isCalibrating)
+        protected int CreateSearchMeasureRequest(double[] prehitPt, double[] measurePt, bool isCalibrating = false)
         {
             this.SetLastCommandPostion(prehitPt);
 
@@ -3911,9 +3911,9 @@ namespace NCLiteCore.Commands
             newObj.Calibrating = isCalibrating;
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateSearchMeasureRequest For " + m_dispName + " " + tagNumber.ToString() + " with speed " + m_motion.m_moveSpeed);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateSearchMeasureRequest prehit position is {0}", prehitPt);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateSearchMeasureRequest target position is {0}", movePt);
+            Bugout.WriteFile(DebugLevels.Command, "CreateSearchMeasureRequest For " + m_dispName + " " + tagNumber.ToString() + " with speed " + m_motion.m_moveSpeed);
+            Bugout.WriteFile(DebugLevels.Command, "CreateSearchMeasureRequest prehit position is {0}", prehitPt);
+            Bugout.WriteFile(DebugLevels.Command, "CreateSearchMeasureRequest target position is {0}", movePt);
 
             Console.WriteLine("CreateSearchMeasureRequest " + string.Format("{0}, {1}, {2}", prehitPt[0], prehitPt[1], prehitPt[2]) + " ---  --- " + tagNumber.ToString());
             return tagNumber;
@@ -3926,7 +3926,7 @@ namespace NCLiteCore.Commands
             newObj.Calibrating = isCalibrating;
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateManualMeasureRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateManualMeasureRequest For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
 
@@ -3936,7 +3936,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateProbeRotationRequest(angle, out newObj, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateProbeRotationRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateProbeRotationRequest For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
         protected int CreateLoadProbeRequest(int i_PocketNumber)
@@ -3954,7 +3954,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateActiveWorkOffsetRequest(gcode, out newObj, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateActiveWorkOffsetObj For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateActiveWorkOffsetObj For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
         protected int CreateUpdateToolOffsetRequest(string toolNumber, double lengthWear, double diameterWear)
@@ -3963,7 +3963,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateUpdateToolOffsetRequest(out newObj, toolNumber, lengthWear, diameterWear, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateUpdateToolOffsetRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateUpdateToolOffsetRequest For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
         protected int CreateUpdateWorkOffsetRequest(string gName, WorkOffsets workOffsetAxes)
@@ -3972,7 +3972,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateUpdateWorkOffsetRequest(out newObj, gName, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(newObj);
             m_executeManager.AddToList(newObj);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateUpdateWorkOffsetRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateUpdateWorkOffsetRequest For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
 
@@ -3982,7 +3982,7 @@ namespace NCLiteCore.Commands
             int tagNumber = m_executeManager.CreateSuspendRequest(out suspend, m_tip, m_workOffset, m_transform);
             m_executeList.AddToList(suspend);
             m_executeManager.AddToList(suspend);
-            Bugout.WriteFile(DebugLevels.API_COMMAND, "CreateSuspendRequest For " + m_dispName + " " + tagNumber.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "CreateSuspendRequest For " + m_dispName + " " + tagNumber.ToString());
             return tagNumber;
         }
 
@@ -4026,14 +4026,14 @@ namespace NCLiteCore.Commands
         {
             double snapValue = Core.GlobalManager.SnapValue;
 
-            if (Core.GlobalManager.MeasurementUnit == MeasurementUnits.INCH)
+            if (Core.GlobalManager.MeasurementUnit == MeasurementUnits.Inch)
             {
                 value = value / Utilities.NCGUtility.INCHTOMM;
             }
 
             double result = SnapIt(value, snapValue);
 
-            if (Core.GlobalManager.MeasurementUnit == MeasurementUnits.INCH)
+            if (Core.GlobalManager.MeasurementUnit == MeasurementUnits.Inch)
             {
                 result = result * Utilities.NCGUtility.INCHTOMM;
             }

@@ -10,7 +10,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using Kinematics;
 using NCLiteCore.ExecuteManager;
 using NCLiteCore.Features;
 using NCLiteCore.MathRoutines;
@@ -18,6 +17,7 @@ using GlobalResource;
 using Utilities;
 using Utilities.EventArgs;
 using Utilities.Kinematics;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Commands
 {
@@ -66,7 +66,7 @@ namespace NCLiteCore.Commands
 
             // Manual Points.
             m_learnPointType = new LearnPointType[1];
-            m_learnPointType[0] = LearnPointType.MOVE;
+            m_learnPointType[0] = LearnPointType.Move;
 
             m_needMonitorRunning = true;
 
@@ -85,7 +85,7 @@ namespace NCLiteCore.Commands
                     if (m_numTables > 1)
                     { break; }
                 }
-                if (a.AxisEnabled && a.KinematicsType == AxisType.WRIST)
+                if (a.AxisEnabled && a.KinematicsType == AxisType.wrist)
                 {
                     m_wristAxes[m_numWrists] = a.MaptoNCGAxisID;
                     m_numWrists++;
@@ -105,7 +105,7 @@ namespace NCLiteCore.Commands
             m_learningMessages = new string[1];
             m_learningMessages[0] = StringRes.MSG_FEATURE_FRAME_LEARN1;
             m_learnPointType = new LearnPointType[1];
-            m_learnPointType[0] = LearnPointType.MOVE;
+            m_learnPointType[0] = LearnPointType.Move;
         }
 
         public void SetAxisLearned(int axis, double val)
@@ -167,7 +167,7 @@ namespace NCLiteCore.Commands
 
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.NONE;
+            return CommandTestFailure.OK;
         }
         public override void SetLearnClearancePlane()
         {
@@ -228,7 +228,7 @@ namespace NCLiteCore.Commands
                 // Only a pending measure request is promoted to COMPLETE; any other status is left
                 // as it is.
                 if (m_status == CommandStatus.REQUESTMEASURE)
-                { m_status = CommandStatus.COMPLETE; }
+                { m_status = CommandStatus.Done; }
                 m_numPointsInBuffer = 0;
                 m_pointBuffer.Reset();
             }
@@ -435,7 +435,7 @@ namespace NCLiteCore.Commands
             // PART_ZERO takes the point learned in part coordinates, and every other origin type
             // takes the RWO-based point. The values are copied into the existing m_translatePoint
             // array.
-            if (m_featureFrameOrigin == FeatureFrameOriginType.PART_ZERO)
+            if (m_featureFrameOrigin == FeatureFrameOriginType.Part)
             {
                 m_learnedPointPart.CopyTo(m_translatePoint, 0);
             }

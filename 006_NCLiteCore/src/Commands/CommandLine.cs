@@ -48,7 +48,7 @@ namespace NCLiteCore.Commands
         public CommandLine(ref ExecuteManager.ExecuteManagerClass executeManager, int commandID, CommandType ctype, TipObject  tip)
 			: base(ref executeManager, commandID, tip)
 		{
-            m_categoryType = CommandType.CMD_TYPE_POINT_LINEINTERSECT;
+            m_categoryType = CommandType.PCD_Category_Line;
             m_createdType = CommandType.CMD_TYPE_MEASUREMENT;
             m_nominal = new Features.FeatureLine();
             m_actual = new Features.FeatureLine();
@@ -69,8 +69,8 @@ namespace NCLiteCore.Commands
                 m_learnPointType = new LearnPointType[2];
                 m_learningMessages[0] = GlobalResource.StringRes.MSG_LINE_MEASURE_FIRST;
                 m_learningMessages[1] = GlobalResource.StringRes.MSG_LINE_MEASURE_SECOND;
-                m_learnPointType[0] = LearnPointType.MEASURE;
-                m_learnPointType[1] = LearnPointType.MEASURE;
+                m_learnPointType[0] = LearnPointType.Probe;
+                m_learnPointType[1] = LearnPointType.Probe;
             }
             else
             {
@@ -225,7 +225,7 @@ namespace NCLiteCore.Commands
             }
             m_learningStep = 1;
             BuildExecutionQueue(suspend, bFindFirst);
-            m_status = CommandStatus.MEASURING;
+            m_status = CommandStatus.Measuring;
             TriggerUI();
             return true;
         }
@@ -240,7 +240,7 @@ namespace NCLiteCore.Commands
        /// </summary>
        public override CommandTestFailure TestParameters(CommandTestStage stage)
        {
-           if (m_numPointsToMeasure < 2) return  CommandTestFailure.CMD_NOT_ENOUGH_POINTS;
+           if (m_numPointsToMeasure < 2) return  CommandTestFailure.NotEnoughPoints;
            if (stage == CommandTestStage.CMD_INITIAL)
            {
                double[] pt1 = new double[3];
@@ -278,7 +278,7 @@ namespace NCLiteCore.Commands
 
            // The prehit and clearance tests run at every stage, not only the initial one.
            CommandTestFailure failure = TestPrehit();
-           if (failure != CommandTestFailure.CMD_TEST_SUCCESS)
+           if (failure != CommandTestFailure.OK)
            {
                return failure;
            }
@@ -321,7 +321,7 @@ namespace NCLiteCore.Commands
             height = NCLiteCore.MathRoutines.NCMath.dot(3, feel, this.NominalMeasurePoint);
             height += m_tip.Diameter_Measured + m_motion.m_prehit;
             Features.FeaturePlane pln = new Features.FeaturePlane();
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref pln);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref pln);
             if (height > pln.Height)
             {
                 m_status = CommandStatus.PROBLEM_NOT_MEASURED;
@@ -339,7 +339,7 @@ namespace NCLiteCore.Commands
         public override void SetLearnClearancePlane()
         {
             // Use prehit distance
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref m_clearancePlane);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
             if (m_clearancePlane.ClearancePlaneUse == false)
             {
                 double[] feel = m_tip.NormalVector;
@@ -364,7 +364,7 @@ namespace NCLiteCore.Commands
         /// </summary>
         public override Command Clone()
         {
-            CommandFeature lClone = Core.get_ProgramsManager().CreateCommand(Type, false, false, m_tip) as CommandFeature;
+            CommandFeature lClone = Core.ProgramsManager.CreateCommand(Type, false, false, m_tip) as CommandFeature;
             CommandLine lSence = (CommandLine)lClone;
             CloneCommand(lClone);
             lSence.MeasureToRight = MeasureToRight;
@@ -417,7 +417,7 @@ namespace NCLiteCore.Commands
             double A, B, C, test, norm;
             if (NCLiteCore.MathRoutines.NCMath.FitLine(out A, out B, out C, out norm, out test) != 0)
             {
-                AddError(ErrorLevel.ERROR_OPERATIONABORTED, FailureReason.POINT_CALCULATION_ERROR);
+                AddError(ErrorLevel.ERROR_OPERATIONABORTED, FailureReason.MathError);
                 return false;
             }
 
@@ -461,7 +461,7 @@ namespace NCLiteCore.Commands
             m_pointBuffer.TransferBuffer2D(true, 0, 1, 2);
             if (NCLiteCore.MathRoutines.NCMath.FitLine(out A, out B, out C, out norm, out test) != 0)
             {
-                AddError(ErrorLevel.ERROR_OPERATIONABORTED, FailureReason.POINT_CALCULATION_ERROR);
+                AddError(ErrorLevel.ERROR_OPERATIONABORTED, FailureReason.MathError);
                 return false;
             }
             double[] temp = new double[3];
@@ -538,13 +538,13 @@ namespace NCLiteCore.Commands
                     CopyLearnedToNominal();
                     if (this.m_measMode == MeasurementMode.INSPECT)
                     {
-                        m_status = CommandStatus.EXECUTING;
+                        m_status = CommandStatus.Measuring;
                         BuildExecutionQueue(true, false);
                     }
                     else
                     {
                         m_learnExecuting = false;
-                        m_status = CommandStatus.DONE;
+                        m_status = CommandStatus.Done;
                     }			
                 }				
 			}
@@ -561,7 +561,7 @@ namespace NCLiteCore.Commands
                     {
                         CopyLearnedToNominal();
                     }
-                    m_status = CommandStatus.DONE;
+                    m_status = CommandStatus.Done;
                 }				
 			}			
 			// The buffer is cleared on success and on failure alike, so the next pass starts
@@ -572,7 +572,7 @@ namespace NCLiteCore.Commands
             // so EXECUTING is kept.
             if (m_setStatusDone && m_learnExecuting == false)
             {
-                m_status = CommandStatus.DONE;
+                m_status = CommandStatus.Done;
             }
             return retVal;
 		}
@@ -699,7 +699,7 @@ namespace NCLiteCore.Commands
 			{
 				ms2 = CreateSuspendRequest();	
 			}            
-            ExecuteQueue(ms1, ms2, CommandStatus.EXECUTING, true);
+            ExecuteQueue(ms1, ms2, CommandStatus.Measuring, true);
             return true;
         }
 		/// <summary>
@@ -712,7 +712,7 @@ namespace NCLiteCore.Commands
             {
                 GetLearnOffset();
             }
-			m_measMode = MeasurementMode.MEASURE;
+			m_measMode = MeasurementMode.MeasureOnly;
             return BuildExecutionQueue(suspend, false);
 
 
@@ -925,31 +925,31 @@ namespace NCLiteCore.Commands
             Utilities.XMLUtilities.AddProperty(xmlDoc, xmlCommand, "ID", this.DisplayName);
 
             // Nominal and Actual points
-            Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, xmlCommand, "TheoCentroid", Utilities.GlobalUtility.ArrayToInchUnit(m_nominal.Position));
+            Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, xmlCommand, "TheoCentroid", GlobalUtility.ArrayToInchUnit(m_nominal.Position));
 			Utilities.XMLUtilities.CreateElementIJK(xmlDoc, xmlCommand, "TheoVector", m_nominal.Normal);
 
-			Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, xmlCommand, "MeasCentroid", Utilities.GlobalUtility.ArrayToInchUnit(m_actual.Position));
+			Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, xmlCommand, "MeasCentroid", GlobalUtility.ArrayToInchUnit(m_actual.Position));
 
 			// With the current overrides these checks always fail, so no X, Y or Z location
 			// outputs are written.
 			if (MeasuredUsableX())
 			{
                 Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.PCDOT_FEATURE_X, "X", this.DisplayName,
-					Utilities.GlobalUtility.ToInchUnit(m_nominal.Position[0]), Utilities.GlobalUtility.ToInchUnit(m_actual.Position[0]),
+					GlobalUtility.ToInchUnit(m_nominal.Position[0]), GlobalUtility.ToInchUnit(m_actual.Position[0]),
 					this.m_report.getX().m_plusTol, this.m_report.getX().m_minusTol, DisplayName);
 			}
 
 			if (MeasuredUsableY())
 			{
                 Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.PCDOT_FEATURE_Y, "Y", this.DisplayName,
-					Utilities.GlobalUtility.ToInchUnit(m_nominal.Position[1]), Utilities.GlobalUtility.ToInchUnit(m_actual.Position[1]),
+					GlobalUtility.ToInchUnit(m_nominal.Position[1]), GlobalUtility.ToInchUnit(m_actual.Position[1]),
 					this.m_report.getY().m_plusTol, this.m_report.getY().m_minusTol, DisplayName);
 			}
 
 			if (MeasuredUsableZ())
 			{
                 Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.PCDOT_FEATURE_Z, "Z", this.DisplayName,
-					Utilities.GlobalUtility.ToInchUnit(m_nominal.Position[2]), Utilities.GlobalUtility.ToInchUnit(m_actual.Position[2]),
+					GlobalUtility.ToInchUnit(m_nominal.Position[2]), GlobalUtility.ToInchUnit(m_actual.Position[2]),
 					this.m_report.getZ().m_plusTol, this.m_report.getZ().m_minusTol, DisplayName);
 			}
 
@@ -960,7 +960,7 @@ namespace NCLiteCore.Commands
 
             // Line Straightness
             Utilities.XMLUtilities.AddLocationOutput(xmlDoc, xmlNode, Utilities.PCDObjectTypes.PCDOT_FEATUREFORMDISTANCEROUNDNESS_S, "Straightness", this.DisplayName, 
-				0.0, Utilities.GlobalUtility.ToInchUnit(this.FormError),
+				0.0, GlobalUtility.ToInchUnit(this.FormError),
                 m_report.getForm().m_plusTol, m_report.getForm().m_minusTol, DisplayName);    
 		}
 

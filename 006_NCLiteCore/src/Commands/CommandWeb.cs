@@ -221,7 +221,7 @@ namespace NCLiteCore.Commands
 
             // The command now waits for the queued cycle; the returned points are handled by
             // Compute.
-            m_status = CommandStatus.LEARN_AWAIT_EXECUTE;
+            m_status = CommandStatus.Pending;
             TriggerUI();
             return true;
 
@@ -272,7 +272,7 @@ namespace NCLiteCore.Commands
             // Prehit and clearance-plane checks run for every stage, in this order, and the first
             // failure is returned.
             CommandTestFailure result = TestPrehit();
-            if (result != CommandTestFailure.NO_FAILURE)
+            if (result != CommandTestFailure.OK)
             {
                 return result;
             }
@@ -317,15 +317,15 @@ namespace NCLiteCore.Commands
 
             // get the clearance plane
             FeaturePlane cp = new FeaturePlane();
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref cp);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref cp);
 
             // check the height - if it is greater than the clearance plane height, return false
             if (height > cp.Height)
             {
                 // A height exactly on the plane passes; only a higher one fails, setting the
                 // compute-error status and logging a critical failure.
-                m_status = CommandStatus.CMPUTE_ERROR;
-                AddError(ErrorLevel.ERROR_CRITICAL, FailureReason.FEATURE_HEIGHT_EXCEEDS_CLEARANCE_HEIGHT);
+                m_status = CommandStatus.Failure;
+                AddError(ErrorLevel.Fatal, FailureReason.FEATURE_HEIGHT_EXCEEDS_CLEARANCE_HEIGHT);
                 return false;
             }
 
@@ -340,14 +340,14 @@ namespace NCLiteCore.Commands
         /// </summary>
         public override void SetLearnClearancePlane()
         {
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref m_clearancePlane);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
             if (m_clearancePlane.ClearancePlaneUse == false)
             {
                 double[] n = m_tip.NormalVector;
                 MachineToPart(false, n, ref n);
                 double height = NCMath.dot(3, n, NominalMeasurePoint);
                 m_clearancePlane.Height = height + 3.0 * m_motion.m_prehit;
-                m_clearAxis = MachineAxesEnum.Z_AXIS;
+                m_clearAxis = MachineAxesEnum.Z;
             }
             m_useClearancePlane = true;
         }
@@ -509,7 +509,7 @@ namespace NCLiteCore.Commands
             {
                 if (ret == false)
                 {
-                    m_status = CommandStatus.CMPUTE_ERROR;
+                    m_status = CommandStatus.Failure;
                 }
                 else
                 {
@@ -531,7 +531,7 @@ namespace NCLiteCore.Commands
             {
                 if (ret == false)
                 {
-                    m_status = CommandStatus.CMPUTE_ERROR;
+                    m_status = CommandStatus.Failure;
                 }
                 else
                 {
@@ -775,7 +775,7 @@ namespace NCLiteCore.Commands
             // A fresh command of the same type is created through the programs manager and
             // receives base data, nominals, report and common properties; measured values are
             // copied only if the command has run.
-            CommandFeature retVal = Core.get_ProgramsManager().CreateCommand(Type, false, false, m_tip) as CommandFeature;
+            CommandFeature retVal = Core.ProgramsManager.CreateCommand(Type, false, false, m_tip) as CommandFeature;
             // clone the base class
             CloneCommand(retVal);
 

@@ -34,7 +34,7 @@ namespace NCLiteCore.InterfaceObject
 
     public override ErrorCode Execute()
     {
-      Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.kDetail, "Execute Table Rotation Object " + m_axis.ToString() + " / " + m_targetAngle.ToString() + " / " + m_angularSpeed.ToString() + " / " + m_tagNumber.ToString());
+      Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "Execute Table Rotation Object " + m_axis.ToString() + " / " + m_targetAngle.ToString() + " / " + m_angularSpeed.ToString() + " / " + m_tagNumber.ToString());
       CommandInformation cmdInfo = new CommandInformation(BelongedCommandId, SubFeatureId, UnitId);
       m_Ecd = m_machineapi.MoveRotaryTable(m_tagNumber, m_axis, m_targetAngle, m_angularSpeed, cmdInfo);
 
@@ -53,10 +53,10 @@ namespace NCLiteCore.InterfaceObject
       ErrorCode ecode = base.ProcessResponse(msg);
 
       // check for positive result
-      if (ecode == ErrorCode.kOk)
+      if (ecode == ErrorCode.ok)
       {
         // cache angles maintained in GlobalManager since this object sets an axis
-        int x = m_axis - MachineAxesEnum.kRotA;
+        int x = m_axis - MachineAxesEnum.A;
         // The index is the axis's distance from kRotA; only indices 0 to 2 update the cache, and
         // other axes leave it unchanged.
         if (x >= 0 && x < 3)

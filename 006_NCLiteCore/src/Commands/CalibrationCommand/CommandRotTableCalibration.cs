@@ -71,7 +71,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
         /// </summary>
         private int m_numPositions = 4;
         private int m_numPointsPerSphere = 5;
-        private MachineAxesEnum m_axisID = MachineAxesEnum.NotDefine;
+        private MachineAxesEnum m_axisID = MachineAxesEnum.NONE;
         public CommandRotTableCalibration(ref ExecuteManagerClass executeManager, int commandID,
                                             CommandType ctype, TipObject tip)
             : base(ref executeManager, commandID, tip)
@@ -82,7 +82,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             m_actual = new FeatureRing();
             m_commandType = ctype;
             m_numPointsInBuffer = 0;
-            m_IDOD = DiameterType.OuterDiameter;
+            m_IDOD = DiameterType.OD;
             m_currentLearnPoint = 0;
             m_totalLearnPoints = 0;
 
@@ -128,11 +128,11 @@ namespace NCLiteCore.Commands.CalibrationCommand
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
             if (stage == CommandTestStage.RSpace)
-                return CommandTestFailure.NONE;
+                return CommandTestFailure.OK;
 
             CommandTestFailure result = TestPrehit();
 
-            if (result != CommandTestFailure.NONE)
+            if (result != CommandTestFailure.OK)
                 return result;
 
             result = TestClearancePlane(stage);
@@ -175,11 +175,11 @@ namespace NCLiteCore.Commands.CalibrationCommand
             success = ComputeGeometry(learning);
             if (!success)
             {
-                m_status = CommandStatus.ComputeFailure;
+                m_status = CommandStatus.Failure;
             }
             else
             {
-                m_status = CommandStatus.Success;
+                m_status = CommandStatus.Done;
             }
             // The buffer is cleared after success and failure alike, so the next run starts from
             // empty.
@@ -204,7 +204,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             AxisDef[] axesColl = mm.Axes;
             double[] pivotCoord = new double[3];
             MachineAxesEnum machDomin = mm.MachineDominantAxis;
-            if (machDomin != MachineAxesEnum.NotDefine)
+            if (machDomin != MachineAxesEnum.NONE)
             {
                 foreach (AxisDef axis in axesColl)
                 {
@@ -217,7 +217,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                             // Used as an index into three-element arrays, so it must fall in 0 to
                             // 2.
                             int dim = (int)kAxisID - 6;
-                            int dirCoeff = axis.RotateDirection == RotaryDirection.RotateCW ? 1 : -1;
+                            int dirCoeff = axis.RotateDirection == RotaryDirection.ClockWise ? 1 : -1;
                             NCMath.RotatePoint2D(dim, pivotCoord, sphereCenter, dirCoeff * this.SphereToolTableAngle[dim], ref sphereCenter);
                             NCMath.RotatePoint2D(dim, pivotCoord, stemVector, dirCoeff * this.SphereToolTableAngle[dim], ref stemVector);
                             
@@ -235,7 +235,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                         MachineAxesEnum kAxisID = axis.MaptoNCGAxisID;
                         axis.PivotXYZ.CopyTo(pivotCoord, 0);
                         int dim = (int)kAxisID - 6;
-                        int dirCoeff = axis.RotateDirection == RotaryDirection.RotateCW ? 1 : -1;
+                        int dirCoeff = axis.RotateDirection == RotaryDirection.ClockWise ? 1 : -1;
                         NCMath.RotatePoint2D(dim, pivotCoord, sphereCenter, dirCoeff * this.SphereToolTableAngle[dim], ref sphereCenter);
                         NCMath.RotatePoint2D(dim, pivotCoord, stemVector, dirCoeff * this.SphereToolTableAngle[dim], ref stemVector);
                     }
@@ -307,7 +307,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                         double dReq = axis.MaptoNCGAxisID != machDomin ? this.SphereToolTableAngle[dim] : 0.0;
                         prevMoveIndex = CreateMoveRotaryTableRequest(kAxisID, dReq);
                         axis.PivotXYZ.CopyTo(pivotCoord, 0);
-                        int dirCoeff = axis.RotateDirection == RotaryDirection.RotateCW ? -1 : 1;
+                        int dirCoeff = axis.RotateDirection == RotaryDirection.ClockWise ? -1 : 1;
                         NCMath.RotatePoint2D(dim, pivotCoord, sphereCenter, dirCoeff * dReq, ref sphereCenter);
                         NCMath.RotatePoint2D(dim, pivotCoord, stemVector, dirCoeff * dReq, ref stemVector);
                     }
@@ -349,7 +349,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             mm.GetRotaryAxisDegreeIndex(AxisID, out deg_index);
             
             m_isClockwise = mm.IsRotInClockWise(m_axisID);
-            Bugout.WriteFile(DebugLevels.Medium, "Rotary table calibration <BuildExecutionQueue> ID: {0}, isClockwise: {1}", m_axisID, m_isClockwise);
+            Bugout.WriteFile(DebugLevels.Debug, "Rotary table calibration <BuildExecutionQueue> ID: {0}, isClockwise: {1}", m_axisID, m_isClockwise);
 
             DetermineAxes();
             double[] rotPivot;
@@ -357,7 +357,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // the nominal ring position; this pivot serves only the planar rotation branch below.
             GetMeasuredRotaryCenter(out rotPivot);
 
-            Bugout.WriteFile(DebugLevels.Medium, "Rotary table pivot XYZ (from GetMeasuredRotaryCenter): {0}", rotPivot);
+            Bugout.WriteFile(DebugLevels.Debug, "Rotary table pivot XYZ (from GetMeasuredRotaryCenter): {0}", rotPivot);
 
             double[] tipNormal = m_tip.NormalVector;
             // +1 when the tip points negative along the third axis; the clearance plane then lies
@@ -373,8 +373,8 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // known reference.
             TransformTo00Position(ref sphereCenter, ref stemVector);
 
-            Bugout.WriteFile(DebugLevels.Medium, "Artifact Sphere tool Vector: {0}", stemVector);
-            Bugout.WriteFile(DebugLevels.Medium, "Artifact Sphere tool Center position: {0}", this.SphereToolCenter);
+            Bugout.WriteFile(DebugLevels.Debug, "Artifact Sphere tool Vector: {0}", stemVector);
+            Bugout.WriteFile(DebugLevels.Debug, "Artifact Sphere tool Center position: {0}", this.SphereToolCenter);
 
             //Get Probe position
             double[] pos = new double[3];
@@ -512,7 +512,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             double[] sphereCenter = new double[3];
             SphereToolCenter.CopyTo(sphereCenter, 0);
             int dirCoeff = m_tip.TipDirection[m_third] < 0.0 ? 1 : -1;
-            if(AxisID == MachineAxesEnum.definedAxis_C)
+            if(AxisID == MachineAxesEnum.C)
             {
                 // For the C axis the artifact centre height stays fixed while the table turns, so
                 // only the sphere radius, tip radius and prehit are added on the tip side.
@@ -564,14 +564,14 @@ namespace NCLiteCore.Commands.CalibrationCommand
         {
             switch (axisID)
             {
-                case MachineAxesEnum.definedAxis_A:
-                    m_face = MeasurementFace.I_PLUS;
+                case MachineAxesEnum.A:
+                    m_face = MeasurementFace.XPlus;
                     break;
-                case MachineAxesEnum.definedAxis_B:
-                    m_face = MeasurementFace.J_PLUS;
+                case MachineAxesEnum.B:
+                    m_face = MeasurementFace.YPlus;
                     break;
-                case MachineAxesEnum.definedAxis_C:
-                    m_face = MeasurementFace.K_PLUS;
+                case MachineAxesEnum.C:
+                    m_face = MeasurementFace.ZPlus;
                     break;
                 default:
                     break;
@@ -614,7 +614,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // Unit vector along the calibrated axis, negated for minus faces; a fitted normal
             // (0,0,-1) on a C axis with a plus face has dot -1 and is flipped to (0,0,1).
             assmDefVect[axisID] = 1d;
-            if (m_face == MeasurementFace.I_MINUS || m_face == MeasurementFace.J_MINUS || m_face == MeasurementFace.K_MINUS)
+            if (m_face == MeasurementFace.XMinus || m_face == MeasurementFace.YMinus || m_face == MeasurementFace.ZMinus)
             {
                 assmDefVect[axisID] = -1d;
             }
@@ -624,7 +624,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             if (NCMath.FitPlane(ref bestFitP, ref m_planeNormal, out rms) != 0)
             {
-                AddError(ErrorLevel.Severe, FailureReason.CircleFitFailed);
+                AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
                 return false;
             }
             Console.WriteLine("Plane Fit IJK " + m_planeNormal[0] + " " + m_planeNormal[1] + " " + m_planeNormal[2]);
@@ -664,7 +664,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 Console.WriteLine("3D Point " + pt[0] + " " + pt[1] + " " + pt[2]);
                 Console.WriteLine("Xformed  " + transformedPt[0] + " " + transformedPt[1] + " " + transformedPt[2]);
             }
-            cpb.TransferBuffer2D(false);
+            cpb.TransferBuffer2D(false, 0, 1, 2);
 
             double circleLX, circleLY, circleLR;
             double circleRange = Math.Abs(m_rangeAngle);
@@ -682,7 +682,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
                 if (NCMath.FitCircleR(out circleLX, out circleLY, ref circleLR, out rms) != 0)
                 {
-                    AddError(ErrorLevel.Severe, FailureReason.CircleFitFailed);
+                    AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
                     return false;
                 }
             }
@@ -690,7 +690,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             {
                 if (NCMath.FitCircle(out circleLX, out circleLY, out circleLR, out rms) != 0)
                 {
-                    AddError(ErrorLevel.Severe, FailureReason.CircleFitFailed);
+                    AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
                     return false;
                 }
             }
@@ -705,13 +705,13 @@ namespace NCLiteCore.Commands.CalibrationCommand
             tform.aaback(true, dummy1, ref bestFitP);
             Console.WriteLine("Circle Computed XYZ " + bestFitP[0] + " " + bestFitP[1] + " " + bestFitP[2]);
             Console.WriteLine("Circle Computed Radius " + circleLR);
-            Kinematics.KinematicsModel mm = Core.MachineManager.GetActiveModel();
+            KinematicsModel mm = Core.MachineManager.GetActiveModel();
             // With two tables, this axis line (centre and normal) is intersected with the other
             // table's axis line, and the coordinate along this axis index is taken from the
             // intersection point.
             if (mm.NumTables == 2)
             {
-                MachineAxesEnum otherAxisID = MachineAxesEnum.NotDefine;
+                MachineAxesEnum otherAxisID = MachineAxesEnum.NONE;
                 if (mm.GetOtherTableAxis(AxisID, ref otherAxisID))
                 {
                     double[] otherPivot = new double[3];
@@ -774,7 +774,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 m_pointBuffer.TransferBuffer3D(false, m_numPointsPerSphere * i, m_numPointsPerSphere);
                 if (NCMath.FitSphere(ref bestFitP, out radius, out rms) != 0)
                 {
-                    AddError(ErrorLevel.Severe, FailureReason.CircleFitFailed);
+                    AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
                     return false;
                 }
                 int k;
@@ -796,7 +796,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 m_pointBuffer.TransferBuffer3D(true, m_numPointsPerSphere * i, m_numPointsPerSphere);
                 if (NCMath.FitSphere(ref bestFitP, out radius, out rms) != 0)
                 {
-                    AddError(ErrorLevel.Severe, FailureReason.CircleFitFailed);
+                    AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
                     return false;
                 }
 

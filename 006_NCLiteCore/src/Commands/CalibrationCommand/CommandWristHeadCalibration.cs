@@ -121,7 +121,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // Prehit is tested first; a prehit failure is returned without running the clearance
             // plane test.
             CommandTestFailure result = TestPrehit();
-            if (result != CommandTestFailure.None)
+            if (result != CommandTestFailure.OK)
                 return result;            // if prehit failure, then no need to test further
 
             result = TestClearancePlane(stage);
@@ -191,11 +191,11 @@ namespace NCLiteCore.Commands.CalibrationCommand
             bool ret = ComputeGeometry(learning);               // compute geometry
             if (!ret) // compute failed
             {
-                m_status = CommandStatus.ComputeFailed;
+                m_status = CommandStatus.Failure;
             }
             else // compute succeeds
             {
-                m_status = CommandStatus.ResultPassed;
+                m_status = CommandStatus.Done;
             }
 
             // The buffer is emptied whether the compute passed or failed, so a failed result needs
@@ -305,10 +305,10 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 int index = 0;
                 // An existing wrist tip for this angle is reused from probeObject; otherwise a new
                 // tip is created for the angle.
-                TipObject currentTip = probeObject.GetTip(wrapangle, CalType.Wrist, ref index);
+                TipObject currentTip = probeObject.GetTip(wrapangle, CalType.WristHead, ref index);
                 if (currentTip == null)
                     currentTip = new TipObject(probeObject, wrapangle, false);
-                currentTip.TipCalType = CalType.Wrist;          // Fix  #597
+                currentTip.TipCalType = CalType.WristHead;          // Fix  #597
                 currentTip.NumberOfMeasuredPoints = NumPointsPerSphere;
                 m_calData[ii].NumberOfMeasuredPoints = NumPointsPerSphere;
                 //find new probe location
@@ -345,7 +345,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
                 // The wrist rotates only after the retract, so the arm swings at clearance height;
                 // the first queued request is kept as the queue's start.
-                tempRequest = CreateMoveWristRequest(m_axisID, wrapangle, MachineAxesEnum.Nothing, 0);
+                tempRequest = CreateMoveWristRequest(m_axisID, wrapangle, MachineAxesEnum.NONE, 0);
                 if (firstRequest < 0) // set first request
                 {
                     firstRequest = tempRequest;
@@ -492,7 +492,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             int ret = NCMath.FitPlane(ref m_circleCenter, ref m_planeNormal, out resErr);
             if (ret != 0)
             {
-                AddError(ErrorLevel.Advisory, FailureReason.WristCalibrationFit);
+                AddError(ErrorLevel.Warning, FailureReason.WristCalibrationFit);
                 return false;
             }
             // The plane normal is flipped to point along the positive wrist axis, so the axial
@@ -530,7 +530,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             ret = NCMath.FitCircle(out clx, out cly, out clr, out resErr);
             if (ret != 0)
             {
-                AddError(ErrorLevel.Advisory, FailureReason.WristCalibrationFit);
+                AddError(ErrorLevel.Warning, FailureReason.WristCalibrationFit);
                 return false;
             }
 
@@ -542,7 +542,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             Tout.aaback(true, testpointInCenterInCircle, ref testpointIn3dCenter);
             testpointIn3dCenter.CopyTo(m_circleCenter, 0);
             
-            Bugout.WriteFile(DebugLevels.DebugAll, "[WristHead Cal]Wrist Center from Fit2DCircle: {0}", m_circleCenter);
+            Bugout.WriteFile(DebugLevels.Debug2, "[WristHead Cal]Wrist Center from Fit2DCircle: {0}", m_circleCenter);
 
             m_actual.Position = m_circleCenter;
             // clr is the radius on which the measured sphere centres rotate about the wrist.
@@ -597,7 +597,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 m_pointBuffer.TransferBuffer3D(false, offsetIndex, numPoints); //sphere that has the tip angle
                 if (NCMath.FitSphere(ref center, out radius, out resErr) != 0)
                 {
-                    AddError(ErrorLevel.Advisory, FailureReason.WristCalibrationFit);
+                    AddError(ErrorLevel.Warning, FailureReason.WristCalibrationFit);
                     return false;
                 }
 
@@ -623,7 +623,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 m_pointBuffer.TransferBuffer3D(true, offsetIndex, numPoints);   //redo with compenseted points
                 if (NCMath.FitSphere(ref center, out radius, out resErr) != 0)
                 {
-                    AddError(ErrorLevel.Advisory, FailureReason.WristCalibrationFit);
+                    AddError(ErrorLevel.Warning, FailureReason.WristCalibrationFit);
                     return false;
                 }
                 tipData.formError = resErr;
@@ -846,7 +846,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
         /// Wrist rotation axis, filled in the constructor and used as the key in the calibration
         /// file.
         /// </summary>
-        MachineAxesEnum m_axisID = MachineAxesEnum.Nothing;
+        MachineAxesEnum m_axisID = MachineAxesEnum.NONE;
         #endregion
         #region SphereTool
 
@@ -1015,7 +1015,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     m_calData = new TipCalData[tips.Count];
                     for (int i = 0; i < tips.Count; i++)
                     {
-                        if (tips[i].TipCalType == CalType.Wrist)
+                        if (tips[i].TipCalType == CalType.WristHead)
                         {
                             m_calData[i] = new TipCalData();
                             m_calData[i].TipAngle = tips[i].AngleLocation;
@@ -1081,7 +1081,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             tip.Radial_Error = data.radialError;
             tip.RotaryABC = m_RotaryABC;
             tip.Tangential_Error = data.tangentialError;
-            tip.TipCalType = CalType.Wrist;
+            tip.TipCalType = CalType.WristHead;
             tip.UsedWorkoffset = m_workOffset.gName;
             tip.NumberOfMeasuredPoints = NumPointsPerSphere;
         }
@@ -1138,22 +1138,22 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // Builds a right-handed frame on the fitted circle: Z is the plane normal, X lies
             // along the line between the first sphere centre and the circle centre, projected into
             // the plane, and Y is Z cross X; each centre is then measured in this frame.
-            Bugout.WriteFile(DebugLevels.DebugAll, "**************Tangential Error Output**************");
-            Bugout.WriteFile(DebugLevels.DebugAll, "Parameters");
-            Bugout.WriteFile(DebugLevels.DebugAll, "Circle Center: {0}", origin);
-            Bugout.WriteFile(DebugLevels.DebugAll, "Z Axis: {0}", zAxis);
-            Bugout.WriteFile(DebugLevels.DebugAll, "Circle Radius: {0}", fitRadius);
+            Bugout.WriteFile(DebugLevels.Debug2, "**************Tangential Error Output**************");
+            Bugout.WriteFile(DebugLevels.Debug2, "Parameters");
+            Bugout.WriteFile(DebugLevels.Debug2, "Circle Center: {0}", origin);
+            Bugout.WriteFile(DebugLevels.Debug2, "Z Axis: {0}", zAxis);
+            Bugout.WriteFile(DebugLevels.Debug2, "Circle Radius: {0}", fitRadius);
 
             Transform trans = new Transform();
             double[] vectorForXAxis = new double[3];
             double[] yAxis = new double[3];
             NCMath.vminus(3, origin, baseSphereCenter, ref vectorForXAxis);               // get X-Axis vector
-            Bugout.WriteFile(DebugLevels.DebugAll, "3D X axis: {0}", vectorForXAxis);
+            Bugout.WriteFile(DebugLevels.Debug2, "3D X axis: {0}", vectorForXAxis);
             // Projection removes any component along the wrist axis, so X lies in the rotation
             // plane even when the first centre is off the plane.
             NCMath.VectorProjectPlane(zAxis, vectorForXAxis, ref vectorForXAxis);        // project z to xy
             NCMath.normalize(3, ref vectorForXAxis);                                     // normalize
-            Bugout.WriteFile(DebugLevels.DebugAll, "Projected X axis for transform: {0}", vectorForXAxis);
+            Bugout.WriteFile(DebugLevels.Debug2, "Projected X axis for transform: {0}", vectorForXAxis);
             NCMath.cross(zAxis, vectorForXAxis, ref yAxis);                              // find Y axis
             NCMath.normalize(3, ref yAxis);                                              // normalize
             trans.Set(origin, vectorForXAxis, yAxis, zAxis);                    // create transform
@@ -1172,25 +1172,25 @@ namespace NCLiteCore.Commands.CalibrationCommand
             for (int i = 0; i < centerPointBuffer.NumberPoints; i++)
             {
                 centerPointBuffer.GetUncompedPoint(i, ref uncompedPointInCenterOfBuffer);
-                Bugout.WriteFile(DebugLevels.DebugAll, "Center Point No.{0}", (double)(i + 1));
-                Bugout.WriteFile(DebugLevels.DebugAll, "3D Point (no comp): {0}", uncompedPointInCenterOfBuffer);
+                Bugout.WriteFile(DebugLevels.Debug2, "Center Point No.{0}", (double)(i + 1));
+                Bugout.WriteFile(DebugLevels.Debug2, "3D Point (no comp): {0}", uncompedPointInCenterOfBuffer);
 
                 TipCalData data = GetTipCalData(m_wristCalAngleList[i]);
                 trans.aaforw(true, uncompedPointInCenterOfBuffer, ref transformedPoint);                    // transform point
-                Bugout.WriteFile(DebugLevels.DebugAll, "3D Point transformed: {0}", transformedPoint);
+                Bugout.WriteFile(DebugLevels.Debug2, "3D Point transformed: {0}", transformedPoint);
                 // The height above the rotation plane is the axial error.
                 data.axialError = transformedPoint[2];                                                    // z is axial error
-                Bugout.WriteFile(DebugLevels.DebugAll, "Axial Error from transformed Point: {0}", data.axialError);
+                Bugout.WriteFile(DebugLevels.Debug2, "Axial Error from transformed Point: {0}", data.axialError);
                 // Radial error is the distance in the plane minus the fitted radius: a centre at
                 // (10.02, 0, 0.003) with radius 10.0 gives radial error 0.02 and axial error
                 // 0.003.
                 data.radialError = NCMath.Length(2, transformedPoint) - fitRadius;                       // x,y is radial error
-                Bugout.WriteFile(DebugLevels.DebugAll, "Radial Error from transformed 2D Point: {0}", data.radialError);
+                Bugout.WriteFile(DebugLevels.Debug2, "Radial Error from transformed 2D Point: {0}", data.radialError);
                 // The measured offset is the difference between the fitted centre and the artifact
                 // centre, and its length is stored as the measured tip length.
                 NCMath.vminus(3, uncompedPointInCenterOfBuffer, m_sphereCenter, ref offset);
                 offset.CopyTo(data.MeasuredOffset, 0);
-                Bugout.WriteFile(DebugLevels.DebugAll, "3D Offset: {0}", offset);
+                Bugout.WriteFile(DebugLevels.Debug2, "3D Offset: {0}", offset);
                 m_calData[i].MeasuredLength = NCMath.Length(3, offset);
                 // tangential error
                 double[] temp2dVect = new double[3];
@@ -1208,7 +1208,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     startAngle = NCMath.MapAngleMinus180To180(startAngle);
 
                     data.tangentialError = startAngle - NCMath.MapAngleMinus180To180(anglelocation);                  // the tangential error at first is zero.start angle is actual zero in work
-                    Bugout.WriteFile(DebugLevels.DebugAll, "First position is referenced position and is always 0.");
+                    Bugout.WriteFile(DebugLevels.Debug2, "First position is referenced position and is always 0.");
                 }
                 else
                 {
@@ -1223,7 +1223,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     // same sign; a measured 90.02 against an expected 90 gives 0.02.
                     data.tangentialError = (realAngle - scanAngle) * direction;
                 }
-                Bugout.WriteFile(DebugLevels.DebugAll, "Tangential Error From Transformed 2D Vector: {0}", data.tangentialError);
+                Bugout.WriteFile(DebugLevels.Debug2, "Tangential Error From Transformed 2D Vector: {0}", data.tangentialError);
             }
 
 

@@ -15,10 +15,8 @@ using Utilities;
 using Utilities.SupportInterface;
 using NCLiteCore.Commands;
 using NCLiteCore.Machine;
-using NCLiteCore.Communications;
 using NCLiteCore.Machine.ToolOffset;
 using NCLiteCore.Commands.ConstructedFeature;
-using NCLiteCore.Machine.ToolOffset.Implementation;
 
 namespace NCLiteCore.Commands.SetMachine
 {
@@ -80,7 +78,7 @@ namespace NCLiteCore.Commands.SetMachine
         /// </summary>
         public CommandUpdateToolLength(int commandID, TipObject tip) : base( commandID, tip)
         {
-            m_commandType = CommandType.UPDATETOOLLENGTH;
+            m_commandType = CommandType.PCD_Update_Tool_Length;
 
             this.ToolEntryIndex = 0;
             this.IsDiameterOn = false;
@@ -129,7 +127,7 @@ namespace NCLiteCore.Commands.SetMachine
                 ret = targetCmd.GetDeviationInNormalForUpdateTool();
 
                 //일단 Cmd에서 Measuring을 진행했기 때문에 직경인지에 따라서 값 계산
-                if (targetCmd.CategoryType == CommandCategoryType.DiamAndRad
+                if (targetCmd.CategoryType == CommandType.DiamAndRad
                     || targetCmd.Type == CommandType.TURNINGDIAMETER
                     || targetCmd.Type == CommandType.BORINGDIAMETER)
                 {
@@ -144,7 +142,7 @@ namespace NCLiteCore.Commands.SetMachine
 
             //2.  Mazatrol의 보정 테이블에 Measurement Offset이 존재한다면 그 값에 따라서 값을
             //    재계산함.
-            if (tableType == eToolTableType.MAZATROL)
+            if (tableType == eToolTableType.MazatrolToolData)
             {
                 // These three Mazatrol offset kinds take the deviation with the opposite sign. Any
                 // other offset type or table type skips this flip.
@@ -178,7 +176,7 @@ namespace NCLiteCore.Commands.SetMachine
                 ret = targetCmd.GetDeviationInNormalForUpdateTool();
 
                 //일단 Cmd에서 Measuring을 진행했기 때문에 직경인지에 따라서 값 계산
-                if (targetCmd.CategoryType == CommandCategoryType.DiamAndRad
+                if (targetCmd.CategoryType == CommandType.DiamAndRad
                     || targetCmd.Type == CommandType.TURNINGDIAMETER
                     || targetCmd.Type == CommandType.BORINGDIAMETER)
                 {
@@ -249,12 +247,12 @@ namespace NCLiteCore.Commands.SetMachine
                 this.UpdatePelvavelToolByDifference();
             }
 
-            if (mmgr.CtrlManufacturer == Utilities.eControlModel.FANUC)
+            if (mmgr.CtrlManufacturer == Utilities.eControlModel.Fanuc)
             {
                 this.UpdateFanucToolByDifference();
             }
 
-            m_status = CommandStatus.DONE;
+            m_status = CommandStatus.Done;
             return true;
         }
 
@@ -270,7 +268,7 @@ namespace NCLiteCore.Commands.SetMachine
             ToolManager tmgr = new ToolManager(this.ToolNumber);
             ToolOffsetData offsetData = null;
 
-            if (ToolTableType == eToolTableType.STANDARD)
+            if (ToolTableType == eToolTableType.EIAToolOffset)
             {
                 if (tmgr.OffsetMemoryType == Utilities.MemoryType.A)
                 {
@@ -286,7 +284,7 @@ namespace NCLiteCore.Commands.SetMachine
                     offsetData = new ToolOffsetTypeCD(this.ToolNumber);
                 }
             }
-            else if (ToolTableType == eToolTableType.MAZATROL)
+            else if (ToolTableType == eToolTableType.MazatrolToolData)
             {
                 offsetData = new MazatrolToolData(this.ToolNumber);
                 (offsetData as MazatrolToolData).ActiveIndex = this.ToolEntryIndex;
@@ -299,7 +297,7 @@ namespace NCLiteCore.Commands.SetMachine
             tmgr.GetToolOffset(this.ToolTableType, ref offsetData);
             object retValue = null;
 
-            offsetData.GetValueByType(this.OffsetType, ref retValue);
+            offsetData.GetValueByType(this.OffsetType, out retValue);
 
             double olddif = 0.0;
 
@@ -343,7 +341,7 @@ namespace NCLiteCore.Commands.SetMachine
             tmgr.GetToolOffset(this.ToolTableType, ref offsetData);
             object retValue = null;
 
-            offsetData.GetValueByType(this.OffsetType, ref retValue);
+            offsetData.GetValueByType(this.OffsetType, out retValue);
 
             double olddif = 0.0;
 
@@ -363,7 +361,7 @@ namespace NCLiteCore.Commands.SetMachine
 
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
-            return CommandTestFailure.None;
+            return CommandTestFailure.OK;
         }
 
         /// <summary>

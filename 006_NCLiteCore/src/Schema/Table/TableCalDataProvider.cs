@@ -15,6 +15,7 @@ using NCLiteCore.Commands.CalibrationCommand;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using NCLiteCore.Stastistics;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Schema.Table
 {
@@ -342,7 +343,7 @@ namespace NCLiteCore.Schema.Table
 					}
 				}
 				Utilities.Kinematics.AxisDef aDef = Core.MachineManager.GetMachineAxis(axis);
-				cmd.IsClockwise = (aDef.RotateDirection == RotaryDirection.RotateCW);
+				cmd.IsClockwise = (aDef.RotateDirection == RotaryDirection.ClockWise);
 
 				RestoreTableCalibrationResults(cmd, m_tables.RotaryTable[iAxis]);
 				RestoreTableCalibrationSettings(cmd, m_tables.RotaryTable[iAxis]);
