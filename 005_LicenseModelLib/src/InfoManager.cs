@@ -199,7 +199,7 @@ namespace LicenseModelLib
                     serialNumber = sb.ToString();
                 }
             }
-            else if (NCGUtility.OEM == eOEMType.eOemFenvilin)
+            else if (NCGUtility.OEM == eOEMType.eFenvilin)
             {
                 // The registry reader's own bool decides success here.
                 if (CRegistryManager.ReadFenvilinSerialNumber(out serialNumber))
@@ -211,14 +211,14 @@ namespace LicenseModelLib
                 // eOK and the string is non-empty.
                 if (machMgr != null && machMgr.ControlType == tagControllerType.eFanucOITF)
                 {
-                    if (machMgr.GetMachineSerialNumber(ref serialNumber) == ErrorCode.eOK && !string.IsNullOrEmpty(serialNumber))
+                    if (machMgr.GetMachineSerialNumber(out serialNumber) == ErrorCode.eOK && !string.IsNullOrEmpty(serialNumber))
                     {
                         retCode = MURC_SUCCESS;                        
                     }
                 }
                 else 
                 {
-                    if (machMgr.GetMachineSerialNumber(ref serialNumber) == ErrorCode.eOK && !string.IsNullOrEmpty(serialNumber))
+                    if (machMgr.GetMachineSerialNumber(out serialNumber) == ErrorCode.eOK && !string.IsNullOrEmpty(serialNumber))
                     {
                         retCode = MURC_SUCCESS;
                     }
@@ -228,7 +228,7 @@ namespace LicenseModelLib
             else if (NCGUtility.OEM == eOEMType.eOemPrilaVan || NCGUtility.OEM == eOEMType.eOemCyteren)
             {
                 // The same acceptance rule as above: eOK plus a non-empty serial.
-                if (machMgr.GetMachineSerialNumber(ref serialNumber) == ErrorCode.eOK && !string.IsNullOrEmpty(serialNumber))
+                if (machMgr.GetMachineSerialNumber(out serialNumber) == ErrorCode.eOK && !string.IsNullOrEmpty(serialNumber))
                 {
                     retCode = MURC_SUCCESS;
                 }

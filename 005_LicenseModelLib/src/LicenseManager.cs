@@ -16,6 +16,7 @@ using System.Xml;
 using System.IO;
 using Utilities;
 using Utilities.License;
+using LogFileOutput = Utilities.LogFileOutput;
 using GlobalResource;
 
 namespace LicenseModelLib
@@ -592,7 +593,7 @@ namespace LicenseModelLib
         {
             string strPath = LicenseModel._licenseFullPath;
             if (string.IsNullOrEmpty(strPath))
-                strPath = RENLETECUtility.PublicDocPath + ConstantDef.PCD_LIC_FILE_NAME;
+                strPath = NCGUtility.PublicDocPath + ConstantDef.PCD_LIC_FILE_NAME;
             return this.SaveFile(strPath, keyCode);
         }
 
@@ -654,7 +655,7 @@ namespace LicenseModelLib
 
                     // The plain code and the result share one variable, so on success keyCode
                     // holds the encrypted code.
-                    bRes = CryptoHelper.EncryptKeyCode(keyCode, encryptKey, ref keyCode);
+                    bRes = CryptoHelper.EncryptKeyCode(keyCode, encryptKey, out keyCode);
                 }
 
             }

@@ -15,6 +15,7 @@ using System.Globalization;
 using System.Runtime.InteropServices;
 using Utilities;
 using Utilities.License;
+using LogFileOutput = Utilities.LogFileOutput;
 using GlobalResource;
 
 using LicenseModelLib.Forms;
@@ -99,7 +100,7 @@ namespace LicenseModelLib
             // Only nPro and nBasicCreation get their feature list applied by ResetLicensing, so
             // the two categories added here reach NCGUtility while the base model's empty list
             // does not.
-            _licMgr._licenseStruct._LicenseLevel = LicensePack.nPro;
+            _licMgr._licenseStruct._LicenseLevel = LicensePack.AdvancedPack;
             _licMgr._licenseStruct._FuncList.Add(eFunctionCategory.PostProcessing);
             _licMgr._licenseStruct._FuncList.Add(eFunctionCategory.Simulation);
             _licMgr._licenseStruct._LicMethod = LicensingMethod.eDemoType;
@@ -120,7 +121,7 @@ namespace LicenseModelLib
             string prefix = typeof(LicenseModel).GUID.ToString().ToUpper();
             _licMgr = new LicenseManager(prefix);
             // With level nBase, ResetLicensing clears the category list and adds nothing back.
-            _licMgr._licenseStruct._LicenseLevel = LicensePack.nBase;
+            _licMgr._licenseStruct._LicenseLevel = LicensePack.BasicPack;
             _licMgr._licenseStruct._LicMethod = LicensingMethod.eFullLicenseType;
             _licMgr._licenseStruct._isUpgradeWithDays = false;
             _licValidation = new LicenseValidation();
@@ -143,7 +144,7 @@ namespace LicenseModelLib
             string strReg = String.Empty;
 
             // read installed date from registry first
-            bRet = CRegistryManager.ReadInstallationInfo(out strReg);
+            bRet = NCGUtility.RegistryServiceInstance.ReadInstallationInfo(out strReg);
             if (!bRet)
             {
                 // read information error or the corresponding registry key not exist
@@ -539,8 +540,8 @@ namespace LicenseModelLib
                     string decCode = string.Empty;
                     // Decryption writes _randomVal and _serialNumber on the shared manager through
                     // ref, so they change even when the later format check fails.
-                    bRet = CryptoHelper.DecryptKeyCode(keyCode, ref _licMgr._randomVal, 
-                        ref _licMgr._serialNumber, ref decCode);
+                    bRet = CryptoHelper.DecryptKeyCode(keyCode, out _licMgr._randomVal, 
+                        out _licMgr._serialNumber, out decCode);
                     if (!bRet)
                     {
                         LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel, "[Licensing] Failed to decrypt the key code.");
@@ -591,8 +592,8 @@ namespace LicenseModelLib
                     string decCode = string.Empty;
                     // As in LoadBeforeValidation, a successful decrypt overwrites the manager's
                     // random value and serial number before the format is checked.
-                    bRet = CryptoHelper.DecryptKeyCode(keyCode, ref _licMgr._randomVal,
-                        ref _licMgr._serialNumber, ref decCode);
+                    bRet = CryptoHelper.DecryptKeyCode(keyCode, out _licMgr._randomVal,
+                        out _licMgr._serialNumber, out decCode);
                     if (!bRet)
                     {
                         LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel, "[Licensing] Failed to decrypt the key code.");
@@ -635,7 +636,7 @@ namespace LicenseModelLib
                 // Any exception from encryption or the registry write is caught and reported as
                 // false.
                 strData = CryptoHelper.Encrypt(strData, prefix);
-                CRegistryManager.WriteRegistryInfo(strData);
+                NCGUtility.RegistryServiceInstance.WriteRegistryInfo("InstallInfo", strData);
                 bRet = true;
             }
             catch (System.Exception)
@@ -700,8 +701,8 @@ namespace LicenseModelLib
             NCGUtility.ResetCategoryList();
             // The category list was just cleared, so any level other than nPro or nBasicCreation
             // ends with no licensed categories.
-            if (_licMgr._licenseStruct._LicenseLevel == LicensePack.nPro
-                    || _licMgr._licenseStruct._LicenseLevel == LicensePack.nBasicCreation)
+            if (_licMgr._licenseStruct._LicenseLevel == LicensePack.AdvancedPack
+                    || _licMgr._licenseStruct._LicenseLevel == LicensePack.CategoryModule)
             {
                 if (_licMgr._licenseStruct._FuncList.Count > 0)
                 {

@@ -20,6 +20,7 @@ using System.Reflection;
 using System.Management;
 using Utilities;
 using Utilities.License;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace LicenseModelLib
 {

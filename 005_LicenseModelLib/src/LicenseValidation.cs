@@ -33,13 +33,13 @@ namespace LicenseModelLib
         /// FailValidation and ValidateLicense use this field, while ValidateLicenseByMacchineNumber
         /// and ValidateKeyCode read LicenseModel.LicMgrObj again into a local of the same name.
         /// </summary>
-        private LicenseManager _licMgrObj = LicenseModel.LicMgrObj; 
+        private LicenseManager _licMgrObj = LicenseModel.get_LicMgrObj(); 
         /// <summary>
         /// Holds the state persisted on this PC: creation time, last visit, activation date, stored
         /// licence generation time, trial type and trial counter. ValidateTime reassigns it from
         /// LicenseModel.MemsysObj before loading.
         /// </summary>
-        private MemSystem _memSysObj = LicenseModel.MemsysObj;                       
+        private MemSystem _memSysObj = LicenseModel.get_MemsysObj();                       
 
         internal LicenseValidation()
         { 
@@ -612,7 +612,7 @@ namespace LicenseModelLib
 
             // Replaces the field with LicenseModel.MemsysObj as it is now, so later methods on
             // this instance also use that object.
-            _memSysObj = LicenseModel.MemsysObj;
+            _memSysObj = LicenseModel.get_MemsysObj();
 
             // Load the file to get times
             bPass = _memSysObj.MappsLoad();
@@ -800,7 +800,7 @@ namespace LicenseModelLib
 
             // This local hides the field for the rest of the method, while FailValidation still
             // works on the field.
-            LicenseManager _licMgrObj = LicenseModel.LicMgrObj;
+            LicenseManager _licMgrObj = LicenseModel.get_LicMgrObj();
 
             //get MachineSerialNumber
 
@@ -818,7 +818,7 @@ namespace LicenseModelLib
             serialNum = NCGMD5.GetMD5HashString(serialNum);
 
             // Encrypt serial node number
-            CryptoHelper.EncryptSerialNumber(serialNum, _licMgrObj._randomVal, ref encrySerialNum);
+            CryptoHelper.EncryptSerialNumber(serialNum, _licMgrObj._randomVal, out encrySerialNum);
             // Only the hashed form of the serial number is written to the log.
             LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Machine Serial Number is {0}", serialNum);
 
@@ -843,7 +843,7 @@ namespace LicenseModelLib
             // days with the build-date allowance, or one year with the recorded-version ceiling. A
             // demo expires at _CreatedTime plus _upgradeDays.
             errMsg = string.Empty;
-            LicenseManager _licMgrObj = LicenseModel.LicMgrObj;
+            LicenseManager _licMgrObj = LicenseModel.get_LicMgrObj();
             LicenseStruct context = _licMgrObj._licenseStruct;
 
             if (context._LicMethod == LicensingMethod.eFullLicenseType)
@@ -1004,7 +1004,7 @@ namespace LicenseModelLib
             // callers can return its result directly. Later reads of _LicenseLevel on this manager
             // see eBasicPack.
             NCGUtility.InfoManager.AddInformation(errMsg);
-            _licMgrObj._licenseStruct._LicenseLevel = LicensePack.eBasicPack;
+            _licMgrObj._licenseStruct._LicenseLevel = LicensePack.BasicPack;
 
             NCGUtility.InfoManager.AddInformation(StringRes.MSG_TRIAL_EXPIRED_DROP_TO_BASIC);
 
@@ -1058,37 +1058,37 @@ namespace LicenseModelLib
             int iNum = funcList.Count;
 
             // Power addon
-            if (level == LicensePack.eAdvancedPack)
+            if (level == LicensePack.AdvancedPack)
             {
                 NCGUtility.InfoManager.AddInformation(StringRes.OPT_LIC_POWER_ADVANCED);
                 
                 // Extra axis
-                if (HasOption(funcList, eFunctionCategory.eFunc_ExtraAxis))
+                if (HasOption(funcList, eFunctionCategory.eExtraAxis))
                     NCGUtility.InfoManager.AddInformation(string.Format(StringRes.LIC_MSG_AUTHORIZED_OPTION, StringRes.LIC_FUNC_ITEM_EXTRA_AXIS));
                 else
                     NCGUtility.InfoManager.AddInformation(string.Format(StringRes.LIC_MSG_DISABLED_OPTION, StringRes.LIC_FUNC_ITEM_EXTRA_AXIS));
 
                 // Kinermatic
-                if (HasOption(funcList, eFunctionCategory.eFunc_KinematicAnalysis))
+                if (HasOption(funcList, eFunctionCategory.eKinematicsAnalysis))
                     NCGUtility.InfoManager.AddInformation(string.Format(StringRes.LIC_MSG_AUTHORIZED_OPTION, StringRes.LIC_FUNC_ITEM_KINEMATICS_ANALYSIS));
                 else
                     NCGUtility.InfoManager.AddInformation(string.Format(StringRes.LIC_MSG_DISABLED_OPTION, StringRes.LIC_FUNC_ITEM_KINEMATICS_ANALYSIS));
 
                 // 3D curve measurement
-                if (HasOption(funcList, eFunctionCategory.eFunc_3DCurveMeasurement))
+                if (HasOption(funcList, eFunctionCategory.eMeasure3DCurve))
                     NCGUtility.InfoManager.AddInformation(string.Format(StringRes.LIC_MSG_AUTHORIZED_OPTION, StringRes.LIC_FUNC_ITEM_MEASURE_3D_CURVE));
                 else
                     NCGUtility.InfoManager.AddInformation(string.Format(StringRes.LIC_MSG_DISABLED_OPTION, StringRes.LIC_FUNC_ITEM_MEASURE_3D_CURVE));
 
             }
-            else if (level == LicensePack.eStandardPack)
+            else if (level == LicensePack.CategoryModule)
             {
                 // Module information
                 NCGUtility.InfoManager.AddInformation(StringRes.OPT_LIC_CATEGORY_MODULE);
 
                 // The standard pack reports just this one module option; the advanced options are
                 // not listed for it.
-                if (HasOption(funcList, eFunctionCategory.eFunc_KinematicOnly))
+                if (HasOption(funcList, eFunctionCategory.eKineSetupOnly))
                     NCGUtility.InfoManager.AddInformation(string.Format(StringRes.LIC_MSG_AUTHORIZED_OPTION, StringRes.LIC_FUNC_ITEM_KINE_ONLY));
                 else
                     NCGUtility.InfoManager.AddInformation(string.Format(StringRes.LIC_MSG_DISABLED_OPTION, StringRes.LIC_FUNC_ITEM_KINE_ONLY));
