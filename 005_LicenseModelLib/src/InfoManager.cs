@@ -191,7 +191,7 @@ namespace LicenseModelLib
             MachineManager machMgr = NCLiteCore.Core.MachineManager;
 
             // An OEM value that matches none of these branches returns false with an empty serial.
-            if (NCGUtility.OEM == eOEMType.eOemTordedor)
+            if (NCGUtility.OEM == eOEMType.eTordedor)
             {
                 retCode = GetSerialNumber(sb, (int)sb.Capacity);
                 if (retCode == MURC_SUCCESS)
@@ -205,30 +205,30 @@ namespace LicenseModelLib
                 if (CRegistryManager.ReadFenvilinSerialNumber(out serialNumber))
                     retCode = MURC_SUCCESS;
             }
-            else if (NCGUtility.OEM == eOEMType.eOemPrisalia)
+            else if (NCGUtility.OEM == eOEMType.ePrisalia)
             {
                 // In both controller branches, the result is accepted only when the call returns
                 // eOK and the string is non-empty.
-                if (machMgr != null && machMgr.ControlType == tagControllerType.eFanucOITF)
+                if (machMgr != null && machMgr.ControlType == tagControllerType.fanuc0im)
                 {
-                    if (machMgr.GetMachineSerialNumber(out serialNumber) == ErrorCode.eOK && !string.IsNullOrEmpty(serialNumber))
+                    if (machMgr.GetMachineSerialNumber(out serialNumber) == ErrorCode.ok && !string.IsNullOrEmpty(serialNumber))
                     {
                         retCode = MURC_SUCCESS;                        
                     }
                 }
                 else 
                 {
-                    if (machMgr.GetMachineSerialNumber(out serialNumber) == ErrorCode.eOK && !string.IsNullOrEmpty(serialNumber))
+                    if (machMgr.GetMachineSerialNumber(out serialNumber) == ErrorCode.ok && !string.IsNullOrEmpty(serialNumber))
                     {
                         retCode = MURC_SUCCESS;
                     }
                 }
 
             }
-            else if (NCGUtility.OEM == eOEMType.eOemPrilaVan || NCGUtility.OEM == eOEMType.eOemCyteren)
+            else if (NCGUtility.OEM == eOEMType.ePrilaVan || NCGUtility.OEM == eOEMType.eCyteren)
             {
                 // The same acceptance rule as above: eOK plus a non-empty serial.
-                if (machMgr.GetMachineSerialNumber(out serialNumber) == ErrorCode.eOK && !string.IsNullOrEmpty(serialNumber))
+                if (machMgr.GetMachineSerialNumber(out serialNumber) == ErrorCode.ok && !string.IsNullOrEmpty(serialNumber))
                 {
                     retCode = MURC_SUCCESS;
                 }

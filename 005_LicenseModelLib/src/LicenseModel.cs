@@ -101,8 +101,8 @@ namespace LicenseModelLib
             // the two categories added here reach NCGUtility while the base model's empty list
             // does not.
             _licMgr._licenseStruct._LicenseLevel = LicensePack.AdvancedPack;
-            _licMgr._licenseStruct._FuncList.Add(eFunctionCategory.PostProcessing);
-            _licMgr._licenseStruct._FuncList.Add(eFunctionCategory.Simulation);
+            _licMgr._licenseStruct._FuncList.Add(eFunctionCategory.ePostProcessing);
+            _licMgr._licenseStruct._FuncList.Add(eFunctionCategory.eSimulation);
             _licMgr._licenseStruct._LicMethod = LicensingMethod.eDemoType;
             _licMgr._licenseStruct._upgradeDays = 90;
             _licValidation = new LicenseValidation();

@@ -202,17 +202,17 @@ namespace LicenseModelLib
             // flags set yields a list holding only eCateMultiChannel.
             licReq._orderStruct._OrderPackage = _ciControl.LicenseLevel;
             licReq._orderStruct._FuncList = new List<eFunctionCategory>();
-            if (_ciControl.LicenseLevel != LicensePack.ePackEnterprise)
+            if (_ciControl.LicenseLevel != LicensePack.EnterprisePack)
             {
                 if (_ciControl.Enable5AxisOption)
-                    licReq._orderStruct._FuncList.Add(eFunctionCategory.eCatePack);
+                    licReq._orderStruct._FuncList.Add(eFunctionCategory.eExtraAxis);
                 if (_ciControl.EnableKinematics)
-                    licReq._orderStruct._FuncList.Add(eFunctionCategory.eCateKinematics);
+                    licReq._orderStruct._FuncList.Add(eFunctionCategory.eKinematicsAnalysis);
             }
             else
             {
                 if (_ciControl.Enable5AxisOption)
-                    licReq._orderStruct._FuncList.Add(eFunctionCategory.eCateMultiChannel);
+                    licReq._orderStruct._FuncList.Add(eFunctionCategory.eMultiChannel);
             }
         }
 

@@ -300,7 +300,8 @@ namespace Utilities
         None = 0,
         BasicPack = 1,
         AdvancedPack = 2,
-        CategoryModule = 4
+        CategoryModule = 4,
+        EnterprisePack = 8
     }
 
     /// <summary>

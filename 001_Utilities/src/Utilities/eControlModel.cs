@@ -34,6 +34,9 @@ namespace Utilities
         eKineSetupOnly = 8,
         eMeasure3DCurve = 0x0010,
         eLicOnly = 0x0020,
+        eMultiChannel = 0x0040,
+        ePostProcessing = 0x0080,
+        eSimulation = 0x0100,
     }
 
     public enum ShaftMeasureType
@@ -56,7 +59,11 @@ namespace Utilities
         eZaldaNo,
         eLorvelio,
         eIxvavex,
-        eWeltalio
+        eWeltalio,
+        eTordedor,
+        ePrisalia,
+        ePrilaVan,
+        eCyteren
     };
 
 

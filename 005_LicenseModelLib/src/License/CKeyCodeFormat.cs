@@ -4,10 +4,10 @@
  *   0      format version
  *   1      licensing method
  *   2      licence level
- *   3-4    function categories, one bit each
- *   5      1 when the upgrade period is counted in days
- *   6-8    upgrade days
- *   9-14   creation date, in days since 2000-01-01 (UTC)
+ *   3-5    function categories, one bit each
+ *   6      1 when the upgrade period is counted in days
+ *   7-9    upgrade days
+ *   10-14  creation date, in days since 2000-01-01 (UTC)
  */
 using System;
 using System.Collections.Generic;
@@ -56,11 +56,11 @@ namespace Utilities.License
             foreach (eFunctionCategory category in m_license._FuncList)
                 mask |= (int)category;
             int days = (int)Math.Floor((m_license._CreatedTime.ToUniversalTime() - m_dateOrigin).TotalDays);
-            if (mask > 0xFF || m_license._upgradeDays < 0 || m_license._upgradeDays > 0xFFF || days < 0 || days > 0xFFFFFF
+            if (mask > 0xFFF || m_license._upgradeDays < 0 || m_license._upgradeDays > 0xFFF || days < 0 || days > 0xFFFFF
                 || (int)m_license._LicMethod > 0xF || (int)m_license._LicenseLevel > 0xF)
                 return false;
 
-            plain = string.Format("{0:X1}{1:X1}{2:X1}{3:X2}{4:X1}{5:X3}{6:X6}", FormatVersion, (int)m_license._LicMethod,
+            plain = string.Format("{0:X1}{1:X1}{2:X1}{3:X3}{4:X1}{5:X3}{6:X5}", FormatVersion, (int)m_license._LicMethod,
                 (int)m_license._LicenseLevel, mask, m_license._isUpgradeWithDays ? 1 : 0, m_license._upgradeDays, days);
             return true;
         }
@@ -80,16 +80,16 @@ namespace Utilities.License
 
             m_license._LicMethod = (LicensingMethod)Digits(plain, 1, 1);
             m_license._LicenseLevel = (LicensePack)Digits(plain, 2, 1);
-            int mask = Digits(plain, 3, 2);
+            int mask = Digits(plain, 3, 3);
             m_license._FuncList = new List<eFunctionCategory>();
-            for (int bit = 1; bit <= 0x80; bit <<= 1)
+            for (int bit = 1; bit <= 0x800; bit <<= 1)
             {
                 if ((mask & bit) != 0)
                     m_license._FuncList.Add((eFunctionCategory)bit);
             }
-            m_license._isUpgradeWithDays = Digits(plain, 5, 1) == 1;
-            m_license._upgradeDays = Digits(plain, 6, 3);
-            m_license._CreatedTime = m_dateOrigin.AddDays(Digits(plain, 9, 6));
+            m_license._isUpgradeWithDays = Digits(plain, 6, 1) == 1;
+            m_license._upgradeDays = Digits(plain, 7, 3);
+            m_license._CreatedTime = m_dateOrigin.AddDays(Digits(plain, 10, 5));
             return true;
         }
 
