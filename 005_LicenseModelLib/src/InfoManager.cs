@@ -202,7 +202,7 @@ namespace LicenseModelLib
             else if (NCGUtility.OEM == eOEMType.eFenvilin)
             {
                 // The registry reader's own bool decides success here.
-                if (CRegistryManager.ReadFenvilinSerialNumber(out serialNumber))
+                if (NCGUtility.RegistryServiceInstance.ReadRegistryInfo("SerialNumber", out serialNumber))
                     retCode = MURC_SUCCESS;
             }
             else if (NCGUtility.OEM == eOEMType.ePrisalia)
