@@ -148,7 +148,7 @@ namespace LicenseModelLib
             if (!bRet)
             {
                 // read information error or the corresponding registry key not exist
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel,"[Licensing] Failed to read install information.");
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error,"[Licensing] Failed to read install information.");
                 return false;
             }
             else
@@ -165,7 +165,7 @@ namespace LicenseModelLib
                 bRet = DateTime.TryParse(strReg, CultureInfo.InvariantCulture, style, out dtInstalled);
                 if (!bRet)
                 {
-                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel, "[Licensing] Failed to parse the installed date time.");
+                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error, "[Licensing] Failed to parse the installed date time.");
                 }
                 return bRet;
             }
@@ -295,7 +295,7 @@ namespace LicenseModelLib
                 errMsg = StringRes.LIC_MSG_LIC_REQUIRED;
             }
             // result in debug form
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel, "[Licensing] {0}.", errMsg);
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error, "[Licensing] {0}.", errMsg);
             // errMsg is written to the log at error level on every path, including success, where
             // it carries whatever the validator returned.
             return bRet;
@@ -544,7 +544,7 @@ namespace LicenseModelLib
                         out _licMgr._serialNumber, out decCode);
                     if (!bRet)
                     {
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel, "[Licensing] Failed to decrypt the key code.");
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error, "[Licensing] Failed to decrypt the key code.");
                         errMsg = GlobalResource.StringRes.MSG_LIC_CODE_INVALID;
                         return false;
                     }
@@ -554,14 +554,14 @@ namespace LicenseModelLib
                     bRet = _licMgr.LoadKeyCode(decCode); // verify key code format
                     if (!bRet)
                     {
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel,"[Licensing] Failed to load the key code.");
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error,"[Licensing] Failed to load the key code.");
                         errMsg = GlobalResource.StringRes.MSG_LIC_CODE_INVALID;
                         return false;
                     }
                 }
                 else
                 {
-                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel,"[Licensing] License file is missing or corrupted.");
+                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error,"[Licensing] License file is missing or corrupted.");
                     errMsg = GlobalResource.StringRes.MSG_LIC_FILE_CORRUPTED; // license reload error
                     return false;
                 }
@@ -596,7 +596,7 @@ namespace LicenseModelLib
                         out _licMgr._serialNumber, out decCode);
                     if (!bRet)
                     {
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel, "[Licensing] Failed to decrypt the key code.");
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error, "[Licensing] Failed to decrypt the key code.");
                         errMsg = GlobalResource.StringRes.MSG_LIC_CODE_INVALID;
                         return false;
                     }
@@ -604,7 +604,7 @@ namespace LicenseModelLib
                     bRet = _licMgr.LoadKeyCode(decCode); // verify key code format
                     if (!bRet)
                     {
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel, "[Licensing] Failed to load the key code.");
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error, "[Licensing] Failed to load the key code.");
                         errMsg = GlobalResource.StringRes.MSG_LIC_CODE_INVALID;
                         return false;
                     }

@@ -63,7 +63,7 @@ namespace LicenseModelLib
             }
             else
             {
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Target PC doesn't match.");
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] Target PC doesn't match.");
             }
 
             return bPass;
@@ -80,11 +80,11 @@ namespace LicenseModelLib
             if (_licMgrObj._sysCreated.CompareTo(_memSysObj._sysCreated) != 0
                 || DateTime.UtcNow.Subtract(_memSysObj._sysLastVisit).Minutes < 0)
             {
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] The created time of system file doesn't match.");
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] The created time of system file doesn't match.");
                 // Re-tests the future-visit condition only to tell the two causes apart in the
                 // log; the returned message is the same for both.
                 if(DateTime.UtcNow.Subtract(_memSysObj._sysLastVisit).Minutes < 0)
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] The last visit to system file shouldn't be later than the current time.");
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] The last visit to system file shouldn't be later than the current time.");
                 errMsg = StringRes.MSG_SYS_FILE_CHANGED;
 
                 return false;
@@ -114,7 +114,7 @@ namespace LicenseModelLib
             // Check expire time
             if (bPass && ts.TotalMinutes <= 0)
             {
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Due time in system file is reached.");
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] Due time in system file is reached.");
                 bPass = false;
                 errMsg = StringRes.MSG_LICENSE_EXPIRED;
             }
@@ -189,7 +189,7 @@ namespace LicenseModelLib
                         // passes with a build dated 15 May but fails with a build dated 10 June.
                         if (ts.TotalMinutes <= 0)
                         {
-                            LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] The free upgrade for full license has expired.");
+                            LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] The free upgrade for full license has expired.");
                             bPass = false;
                             errMsg = StringRes.LIC_MSG_FREE_UPGRADE_EXPIRED;
                         }
@@ -244,7 +244,7 @@ namespace LicenseModelLib
                         // 3.2.9 passes through the major.minor test.
                         if (!bVerFree)
                         {
-                            LogFileOutput.Bugout.WriteFile(DebugLevels.Production,
+                            LogFileOutput.Bugout.WriteFile(DebugLevels.Important,
                                 "[Licensing] 1 Year Free upgrade period has expired. Target version: {0}, existing version: {1}",
                                 LicenseModel._AppVersion, version);
                             bPass = false;
@@ -298,7 +298,7 @@ namespace LicenseModelLib
                 // text.
                 if (ts.TotalMinutes <= 0)
                 {
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] The Specified free upgrade date time for full license has expired.");
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] The Specified free upgrade date time for full license has expired.");
                     bPass = false;
                     errMsg = string.Format(StringRes.LIC_FMT_EXPIRED_FOR_VERSION, LicenseModel._AppVersion);
                     seMessage += errMsg;
@@ -340,7 +340,7 @@ namespace LicenseModelLib
                         // Reached once the counter equals or exceeds the allowance; with 5
                         // allowed, a counter of 5 fails.
                         bPass = false;
-                        LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] The trial license has expired.");
+                        LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] The trial license has expired.");
                         errMsg = StringRes.LIC_MSG_TRIAL_EXPIRED;
                         seMessage += errMsg;
                         NCGUtility.InfoManager.AddInformation(errMsg);
@@ -383,7 +383,7 @@ namespace LicenseModelLib
                 {
                     // This expiry path sets bPass to false and posts LIC_MSG_DEMO_EXPIRED as a
                     // status line, but it assigns errMsg no text.
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] The demo license has expired.");
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] The demo license has expired.");
                     bPass = false;
                     seMessage += StringRes.LIC_MSG_DEMO_EXPIRED;
                     NCGUtility.InfoManager.AddInformation(StringRes.LIC_MSG_DEMO_EXPIRED);
@@ -499,7 +499,7 @@ namespace LicenseModelLib
             {
                 // A file that is absent gets its own message, separate from a file that exists but
                 // fails to load below.
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] System file is missing.");
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] System file is missing.");
                 errMsg = StringRes.MSG_SYS_FILE_MISSING;
                 return false;
             }
@@ -511,7 +511,7 @@ namespace LicenseModelLib
                 // than reporting a missing file.
                 errMsg = StringRes.LIC_MSG_NEED_UPDATE;
 
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Load System File --Failed. Error: {0}", errMsg);
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] Load System File --Failed. Error: {0}", errMsg);
 
                 return bPass;
             }
@@ -541,7 +541,7 @@ namespace LicenseModelLib
                 }
                 _memSysObj._sysLicGenTime = _licMgrObj._licGenTime;
                 _memSysObj.SaveAsFile();
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] System file is created on the PC.");
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] System file is created on the PC.");
             }
             else if (_memSysObj._sysLicGenTime.CompareTo(_licMgrObj._licGenTime) != 0 )
             {
@@ -561,7 +561,7 @@ namespace LicenseModelLib
                     _memSysObj._sysbActivatedLic = true;
                     _memSysObj._sysLicActivatedFrom = DateTime.UtcNow;
 
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] New License is imported.");
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] New License is imported.");
                 }
                 else
                 {                	
@@ -620,7 +620,7 @@ namespace LicenseModelLib
             {
                 // A load failure returns WARN_MISSED_INSTALL_INFO before memTime can be set, so
                 // callers receive DateTime_InitValue in that case.
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Failed to load system file. The system file is corrupted or missing.");
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] Failed to load system file. The system file is corrupted or missing.");
                 errMsg = StringRes.WARN_MISSED_INSTALL_INFO;
                 return bPass;
             }
@@ -641,7 +641,7 @@ namespace LicenseModelLib
                 // second, for example when the clock was set back a day after the last run.
                 bPass = false;
                 errMsg = StringRes.WARN_LAST_LATER_THAN_SYSTEM;
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] The last visit time to system file shouldn't be later than current time.");
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] The last visit time to system file shouldn't be later than current time.");
                 return bPass;
             }
 
@@ -701,7 +701,7 @@ namespace LicenseModelLib
                 }
                 else
                 {
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] The OEM Demo license has expired, Drop to basic level.");
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] The OEM Demo license has expired, Drop to basic level.");
                     // The expired-demo path returns with needQuit false, and the level drops to
                     // basic through FailValidation.
                     needQuit = false;
@@ -769,7 +769,7 @@ namespace LicenseModelLib
             DateTime dtInstalled;
             bPass = LicenseModel.ReadInstalledTime(out dtInstalled);
 
-            LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "NC Gage was installed on {0}, {1}",
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "NC Gage was installed on {0}, {1}",
                 dtInstalled.ToShortTimeString(), dtInstalled.ToShortDateString());
             if(!bPass)
             {
@@ -809,7 +809,7 @@ namespace LicenseModelLib
             string encrySerialNum = string.Empty;
             if (!bPass)
             {
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Failed to access machine serial number.");
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] Failed to access machine serial number.");
                 errMsg = StringRes.MSG_LIC_FAILED_GET_SERIAL_NUMBER;
                 return FailValidation(errMsg);
             }
@@ -820,14 +820,14 @@ namespace LicenseModelLib
             // Encrypt serial node number
             CryptoHelper.EncryptSerialNumber(serialNum, _licMgrObj._randomVal, out encrySerialNum);
             // Only the hashed form of the serial number is written to the log.
-            LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Machine Serial Number is {0}", serialNum);
+            LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] Machine Serial Number is {0}", serialNum);
 
             // string.Compare with ignoreCase true makes the encrypted codes match regardless of
             // letter case.
             if (string.Compare(_licMgrObj._serialNumber, encrySerialNum, true) != 0)
             {
 
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Machine serial number doesn't match!");
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] Machine serial number doesn't match!");
                 errMsg = StringRes.MSG_LIC_CODE_INVALID;
                 return FailValidation(errMsg);
             }
@@ -857,7 +857,7 @@ namespace LicenseModelLib
                     DateTime expireDate = context._CreatedTime.AddDays(context._upgradeDays);
                     TimeSpan ts = expireDate.Subtract(DateTime.UtcNow);
 
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Full lic is created on {0}, {1} with upgrade days {2}. Now is {3}, {4}. ",
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] Full lic is created on {0}, {1} with upgrade days {2}. Now is {3}, {4}. ",
                         context._CreatedTime.ToShortTimeString(), context._CreatedTime.ToShortDateString(), context._upgradeDays,
                         DateTime.UtcNow.ToShortTimeString(), DateTime.UtcNow.ToShortDateString());
                     // The expired text appears only for a strictly negative span, while the
@@ -880,7 +880,7 @@ namespace LicenseModelLib
                         // LicenseModel._BuildDate.
                         if (ts.TotalMinutes <= 0)
                         {
-                            LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Free upgrade period has expired.");
+                            LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] Free upgrade period has expired.");
                             errMsg = StringRes.LIC_MSG_FREE_UPGRADE_EXPIRED;
                             
                             return FailValidation(errMsg);
@@ -896,7 +896,7 @@ namespace LicenseModelLib
                     DateTime expireDate = context._CreatedTime.AddYears(1);
                     TimeSpan ts = expireDate.Subtract(DateTime.UtcNow);
 
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Full lic is created on {0}, {1} with 1 year upgrade. Now is {2}, {3}. ",
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] Full lic is created on {0}, {1} with 1 year upgrade. Now is {2}, {3}. ",
                         context._CreatedTime.ToShortTimeString(), context._CreatedTime.ToShortDateString(),
                         DateTime.UtcNow.ToShortTimeString(), DateTime.UtcNow.ToShortDateString());
                     NCGUtility.InfoManager.AddInformation(StringRes.LIC_FMT_FREE_UPGRADE_LEFT,
@@ -928,7 +928,7 @@ namespace LicenseModelLib
                         {
                             errMsg = StringRes.LIC_MSG_FREE_YEAR_EXPIRED;
 
-                            LogFileOutput.Bugout.WriteFile(DebugLevels.Production,
+                            LogFileOutput.Bugout.WriteFile(DebugLevels.Important,
                                 "[Licensing] 1 Year Free upgrade period has expired. Target version: {0}, existing version: {1}",
                                 LicenseModel._AppVersion, version);
 
@@ -955,7 +955,7 @@ namespace LicenseModelLib
                 DateTime expiredTime = context._CreatedTime.AddDays(context._upgradeDays);
                 TimeSpan ts = expiredTime.Subtract(DateTime.UtcNow);
 
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Demo lic is created on {0}, {1} with {2} year upgrade. Now is {3}, {4}. ",
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] Demo lic is created on {0}, {1} with {2} year upgrade. Now is {3}, {4}. ",
                         context._CreatedTime.ToShortTimeString(), context._CreatedTime.ToShortDateString(),
                         context._upgradeDays,
                         DateTime.UtcNow.ToShortTimeString(), DateTime.UtcNow.ToShortDateString());
@@ -977,7 +977,7 @@ namespace LicenseModelLib
                 }
                 else
                 {
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Demo License has expired.");
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] Demo License has expired.");
                     errMsg = StringRes.LIC_MSG_DEMO_EXPIRED;
                     
                     return FailValidation(errMsg);
@@ -985,7 +985,7 @@ namespace LicenseModelLib
             }
             else
             {
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] License Type is not supported.");
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] License Type is not supported.");
                 errMsg = StringRes.MSG_LIC_TYPE_UNSUPPORTED;
                 return FailValidation(errMsg);
             }
@@ -1025,7 +1025,7 @@ namespace LicenseModelLib
                 // The variable holds the licence creation time, which is the lower bound the clock
                 // must pass.
                 DateTime expireDate = _licMgrObj._licenseStruct._CreatedTime;
-                LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] Current license is created on {0}, {1}. Now is {2}, {3}.",
+                LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] Current license is created on {0}, {1}. Now is {2}, {3}.",
                         expireDate.ToShortTimeString(), expireDate.ToShortDateString(),
                         DateTime.UtcNow.ToShortTimeString(), DateTime.UtcNow.ToShortDateString());
 
@@ -1036,7 +1036,7 @@ namespace LicenseModelLib
                 else
                 {
                     errMsg = string.Format(StringRes.MSG_SYS_TIME_NEED_CHANGE, expireDate.ToShortDateString());
-                    LogFileOutput.Bugout.WriteFile(DebugLevels.Production, "[Licensing] {0}", errMsg);
+                    LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "[Licensing] {0}", errMsg);
                     return false;
                 }
             }

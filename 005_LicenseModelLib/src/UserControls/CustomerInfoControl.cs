@@ -5,7 +5,6 @@
  */
 using System;
 using System.Windows.Forms;
-using GlobalResource;
 using Utilities;
 using Utilities.License;
 
@@ -22,8 +21,8 @@ namespace LicenseModelLib.UserControls
         {
             InitializeComponent();
             Utility.SetupPackOptions(cb_Package);
-            cb_5AxisOption.Items.AddRange(new object[] { StringRes.PCD_YES, StringRes.PCD_NO });
-            cb_Kinematics.Items.AddRange(new object[] { StringRes.PCD_YES, StringRes.PCD_NO });
+            Utility.SetupBoolOption(cb_5AxisOption);
+            Utility.SetupBoolOption(cb_Kinematics);
             cb_5AxisOption.SelectedIndex = 1;
             cb_Kinematics.SelectedIndex = 1;
         }
