@@ -15,6 +15,7 @@ using System.Globalization;
 using System.Runtime.InteropServices;
 using Utilities;
 using Utilities.License;
+using LogFileOutput = Utilities.LogFileOutput;
 using GlobalResource;
 
 using LicenseModelLib.Forms;
@@ -99,9 +100,9 @@ namespace LicenseModelLib
             // Only nPro and nBasicCreation get their feature list applied by ResetLicensing, so
             // the two categories added here reach NCGUtility while the base model's empty list
             // does not.
-            _licMgr._licenseStruct._LicenseLevel = LicensePack.nPro;
-            _licMgr._licenseStruct._FuncList.Add(eFunctionCategory.PostProcessing);
-            _licMgr._licenseStruct._FuncList.Add(eFunctionCategory.Simulation);
+            _licMgr._licenseStruct._LicenseLevel = LicensePack.AdvancedPack;
+            _licMgr._licenseStruct._FuncList.Add(eFunctionCategory.ePostProcessing);
+            _licMgr._licenseStruct._FuncList.Add(eFunctionCategory.eSimulation);
             _licMgr._licenseStruct._LicMethod = LicensingMethod.eDemoType;
             _licMgr._licenseStruct._upgradeDays = 90;
             _licValidation = new LicenseValidation();
@@ -120,7 +121,7 @@ namespace LicenseModelLib
             string prefix = typeof(LicenseModel).GUID.ToString().ToUpper();
             _licMgr = new LicenseManager(prefix);
             // With level nBase, ResetLicensing clears the category list and adds nothing back.
-            _licMgr._licenseStruct._LicenseLevel = LicensePack.nBase;
+            _licMgr._licenseStruct._LicenseLevel = LicensePack.BasicPack;
             _licMgr._licenseStruct._LicMethod = LicensingMethod.eFullLicenseType;
             _licMgr._licenseStruct._isUpgradeWithDays = false;
             _licValidation = new LicenseValidation();
@@ -143,11 +144,11 @@ namespace LicenseModelLib
             string strReg = String.Empty;
 
             // read installed date from registry first
-            bRet = CRegistryManager.ReadInstallationInfo(out strReg);
+            bRet = NCGUtility.RegistryServiceInstance.ReadInstallationInfo(out strReg);
             if (!bRet)
             {
                 // read information error or the corresponding registry key not exist
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel,"[Licensing] Failed to read install information.");
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error,"[Licensing] Failed to read install information.");
                 return false;
             }
             else
@@ -164,7 +165,7 @@ namespace LicenseModelLib
                 bRet = DateTime.TryParse(strReg, CultureInfo.InvariantCulture, style, out dtInstalled);
                 if (!bRet)
                 {
-                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel, "[Licensing] Failed to parse the installed date time.");
+                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error, "[Licensing] Failed to parse the installed date time.");
                 }
                 return bRet;
             }
@@ -294,7 +295,7 @@ namespace LicenseModelLib
                 errMsg = StringRes.LIC_MSG_LIC_REQUIRED;
             }
             // result in debug form
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel, "[Licensing] {0}.", errMsg);
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error, "[Licensing] {0}.", errMsg);
             // errMsg is written to the log at error level on every path, including success, where
             // it carries whatever the validator returned.
             return bRet;
@@ -539,11 +540,11 @@ namespace LicenseModelLib
                     string decCode = string.Empty;
                     // Decryption writes _randomVal and _serialNumber on the shared manager through
                     // ref, so they change even when the later format check fails.
-                    bRet = CryptoHelper.DecryptKeyCode(keyCode, ref _licMgr._randomVal, 
-                        ref _licMgr._serialNumber, ref decCode);
+                    bRet = CryptoHelper.DecryptKeyCode(keyCode, out _licMgr._randomVal, 
+                        out _licMgr._serialNumber, out decCode);
                     if (!bRet)
                     {
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel, "[Licensing] Failed to decrypt the key code.");
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error, "[Licensing] Failed to decrypt the key code.");
                         errMsg = GlobalResource.StringRes.MSG_LIC_CODE_INVALID;
                         return false;
                     }
@@ -553,14 +554,14 @@ namespace LicenseModelLib
                     bRet = _licMgr.LoadKeyCode(decCode); // verify key code format
                     if (!bRet)
                     {
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel,"[Licensing] Failed to load the key code.");
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error,"[Licensing] Failed to load the key code.");
                         errMsg = GlobalResource.StringRes.MSG_LIC_CODE_INVALID;
                         return false;
                     }
                 }
                 else
                 {
-                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel,"[Licensing] License file is missing or corrupted.");
+                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error,"[Licensing] License file is missing or corrupted.");
                     errMsg = GlobalResource.StringRes.MSG_LIC_FILE_CORRUPTED; // license reload error
                     return false;
                 }
@@ -591,11 +592,11 @@ namespace LicenseModelLib
                     string decCode = string.Empty;
                     // As in LoadBeforeValidation, a successful decrypt overwrites the manager's
                     // random value and serial number before the format is checked.
-                    bRet = CryptoHelper.DecryptKeyCode(keyCode, ref _licMgr._randomVal,
-                        ref _licMgr._serialNumber, ref decCode);
+                    bRet = CryptoHelper.DecryptKeyCode(keyCode, out _licMgr._randomVal,
+                        out _licMgr._serialNumber, out decCode);
                     if (!bRet)
                     {
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel, "[Licensing] Failed to decrypt the key code.");
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error, "[Licensing] Failed to decrypt the key code.");
                         errMsg = GlobalResource.StringRes.MSG_LIC_CODE_INVALID;
                         return false;
                     }
@@ -603,7 +604,7 @@ namespace LicenseModelLib
                     bRet = _licMgr.LoadKeyCode(decCode); // verify key code format
                     if (!bRet)
                     {
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ErrorLevel, "[Licensing] Failed to load the key code.");
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Error, "[Licensing] Failed to load the key code.");
                         errMsg = GlobalResource.StringRes.MSG_LIC_CODE_INVALID;
                         return false;
                     }
@@ -635,7 +636,7 @@ namespace LicenseModelLib
                 // Any exception from encryption or the registry write is caught and reported as
                 // false.
                 strData = CryptoHelper.Encrypt(strData, prefix);
-                CRegistryManager.WriteRegistryInfo(strData);
+                NCGUtility.RegistryServiceInstance.WriteRegistryInfo("InstallInfo", strData);
                 bRet = true;
             }
             catch (System.Exception)
@@ -700,8 +701,8 @@ namespace LicenseModelLib
             NCGUtility.ResetCategoryList();
             // The category list was just cleared, so any level other than nPro or nBasicCreation
             // ends with no licensed categories.
-            if (_licMgr._licenseStruct._LicenseLevel == LicensePack.nPro
-                    || _licMgr._licenseStruct._LicenseLevel == LicensePack.nBasicCreation)
+            if (_licMgr._licenseStruct._LicenseLevel == LicensePack.AdvancedPack
+                    || _licMgr._licenseStruct._LicenseLevel == LicensePack.CategoryModule)
             {
                 if (_licMgr._licenseStruct._FuncList.Count > 0)
                 {

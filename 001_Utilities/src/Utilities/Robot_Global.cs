@@ -359,6 +359,7 @@ namespace Utilities
         CategoryModule = 4,
         // Spellings the core uses for this enumeration.
         LEARN = 8,
+        EnterprisePack = 16
     }
 
     /// <summary>
