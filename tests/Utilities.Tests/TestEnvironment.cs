@@ -14,7 +14,7 @@ namespace Utilities.Tests
 {
     internal static class TestEnvironment
     {
-        private const string SubKey = @"Software\Metrology\NC Gage";
+        private static readonly string SubKey = @"Software\" + GlobalResource.ConstantDef.PCD_WAI_NCGAGE;
         private static readonly object m_lock = new object();
         private static string m_dataDrive;
 
