@@ -86,7 +86,7 @@ namespace CtrlrInterface
                 if (FailureReason.None == iret)
                 {
                     // The result of InitiateComm is ignored, so this still returns true for a
-                    // controller type with no Comm; CreateMachineAPI then reports NOT_INITIALIZED.
+                    // controller type with no Comm; CreateMachineAPI then reports no_machine.
                     InitiateComm(_machineDef.CtrlrType);
                     ret = true;
                 }
@@ -223,6 +223,11 @@ namespace CtrlrInterface
                     case tagControllerType.fanuc32im:
                     case tagControllerType.fanuc31it:
                     case tagControllerType.fanucTest:
+                    case tagControllerType.fanuc31iLathe:
+                    case tagControllerType.fanuc30im_5axes:
+                    case tagControllerType.fanuc30im_6axes:
+                    case tagControllerType.fanuc15mTest:
+                    case tagControllerType.pelvavelDemo:
                         m_Comm = new FanucComm();
                         break;
                     case tagControllerType.siemensA2100:
@@ -253,6 +258,9 @@ namespace CtrlrInterface
                     case tagControllerType.pelvavelSmoothMultiTasking:
                     case tagControllerType.pelvavelMATRIXMultiTasking:
                     case tagControllerType.pelvavelSMART:
+                    case tagControllerType.pelvavelSmoothMachiningCenterVTC:
+                    case tagControllerType.pelvavelPartnerE1:
+                    case tagControllerType.pelvavelPartnerE2:
                         m_Comm = new PelvavelComm();
                         break;
                 }
