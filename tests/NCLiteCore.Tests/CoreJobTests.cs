@@ -1,33 +1,369 @@
+/*
+ * One test per core job that needs no machine: part program save and load, ISO 286 limits, default
+ * settings, global setup, probe file and tip lookup, report-axis defaults, calibration statistics,
+ * XML results to CSV and the RTF report. Core is built and initialised once for the class, in a
+ * fresh data folder with no machine definition file, so no controller connection is attempted.
+ */
 using System;
-using System.Diagnostics;
+using System.Globalization;
 using System.IO;
-using NCLiteCore;
+using System.Linq;
+using System.Xml;
+using GlobalResource;
+using NCLiteCore.Commands;
+using NCLiteCore.Commands.ConstructedFeature;
+using NCLiteCore.Commands.Move;
+using NCLiteCore.Commands.SetMachine;
+using NCLiteCore.ISO_TOL;
+using NCLiteCore.Schema.Table;
 using Utilities;
 using Utilities.Tests;
 using Xunit;
 
 namespace NCLiteCore.Tests
 {
+    /// <summary>
+    /// Builds and initialises Core once; the schemas are read from the test assembly's folder.
+    /// </summary>
     public class CoreFixture
     {
         public CoreFixture()
         {
             TestEnvironment.Init();
-            NCGUtility.UnitTest_SetAppInstalledPath(Path.GetDirectoryName(typeof(CoreFixture).Assembly.Location) + "\\");
-            Stopwatch sw = Stopwatch.StartNew();
+            NCGUtility.UnitTest_SetAppInstalledPath(BinFolder + "\\");
             Core core = new Core();
-            Console.WriteLine("ctor " + sw.ElapsedMilliseconds);
             core.Init();
-            Console.WriteLine("init " + sw.ElapsedMilliseconds);
+        }
+
+        public static string BinFolder
+        {
+            get { return Path.GetDirectoryName(typeof(CoreFixture).Assembly.Location); }
         }
     }
 
     public class CoreJobTests : IClassFixture<CoreFixture>
     {
-        [Fact]
-        public void Probe()
+        const double TOL = 1e-9;
+
+        static TipObject Tip
         {
-            Console.WriteLine(NCGUtility.PublicDocPath);
+            get { return Core.TipManager.GetDefaultTip(); }
+        }
+
+        static T Create<T>(CommandType type) where T : Command
+        {
+            T cmd = (T)Core.ProgramsManager.CreateCommand(type, false, false, Tip);
+            ProgramsManager.GetCurrentProgram().AddCommand(cmd);
+            return cmd;
+        }
+
+        /// <summary>
+        /// A bore whose nominal and actual centre are given, marked done as a run leaves it.
+        /// </summary>
+        static Command MeasuredBore(double[] nominal, double[] actual)
+        {
+            Command bore = Create<Command>(CommandType.PCD_Circle_Bore);
+            bore.NominalMeasurePoint = nominal;
+            bore.ActualMeasurePoint = actual;
+            bore.NominalDiameter = bore.ActualDiameter = 12;
+            bore.Status = CommandStatus.Done;
+            return bore;
+        }
+
+        /// <summary>
+        /// A new program "PART7" with two bores 40.00 apart nominally and 40.05 actually, and a 3D
+        /// distance between them toleranced +/-0.02, run through the program's evaluation pass, so
+        /// the distance is out of tolerance.
+        /// </summary>
+        static CommandDistance ProgramWithDistance()
+        {
+            Core.ProgramsManager.CreateProgram("PART7", false);
+            Command b1 = MeasuredBore(new double[] { 10, 20, 0 }, new double[] { 10, 20, 0 });
+            Command b2 = MeasuredBore(new double[] { 50, 20, 0 }, new double[] { 50.05, 20, 0 });
+            CommandDistance d = Create<CommandDistance>(CommandType.PCD_Dimension_Distance);
+            d.DistanceOption = TypeOfDistance.THREE_DIMENSIONAL;
+            d.AddFeature(b1.DisplayName);
+            d.AddFeature(b2.DisplayName);
+            EvaluationStruct tol = d.ToleranceParameters.getDistanceBetween();
+            tol.m_plusTol = 0.02;
+            tol.m_minusTol = -0.02;
+            Assert.True(d.Construct(true));
+            Assert.True(d.Execute(false));
+            d.Status = CommandStatus.Done;
+            Core.ProgramsManager.DoEvaluationWork(null);
+            return d;
+        }
+
+        [Fact]
+        public void PartProgram_SaveAndLoad_RoundTripsCommands()
+        {
+            ProgramsManager pm = Core.ProgramsManager;
+            Program prg = pm.CreateProgram("RT", false);
+            prg.Comment = "round trip";
+            CommandClearancePlane clear = Create<CommandClearancePlane>(CommandType.PCD_Clearance_Plane);
+            clear.ClearancePlaneHeight = 50.5;
+            Command bore = Create<Command>(CommandType.PCD_Circle_Bore);
+            bore.NominalMeasurePoint = new double[] { 10, 20, -5 };
+            bore.NominalDiameter = 25.4;
+            bore.Comment = "bore A";
+            CommandWriteVariable var = Create<CommandWriteVariable>(CommandType.PCD_Write_Variable);
+            var.MacroVariableAddress = 500;
+            var.SelectedText = bore.DisplayName;
+            var.DiemensionType = ExpressionType.D;
+
+            string path = Path.Combine(TestEnvironment.NewFolder("prg"), "RT.NCG");
+            Assert.True(pm.SaveProgramAs(path, false));
+            pm.CreateProgram("other", false);
+            Assert.True(pm.LoadProgram(path));
+
+            Program loaded = ProgramsManager.GetCurrentProgram();
+            Assert.Equal("RT.NCG", loaded.Name);
+            Assert.Equal("round trip", loaded.Comment);
+            Assert.Equal(3, loaded.CommandsCount);
+            Assert.Equal(50.5, loaded.GetCommand(0).ClearancePlaneHeight, 9);
+            Command bore2 = loaded.GetCommand(1);
+            Assert.Equal(CommandType.PCD_Circle_Bore, bore2.Type);
+            Assert.Equal(bore.DisplayName, bore2.DisplayName);
+            Assert.Equal(new double[] { 10, 20, -5 }, bore2.NominalMeasurePoint);
+            Assert.Equal(25.4, bore2.NominalDiameter, 9);
+            Assert.Equal("bore A", bore2.Comment);
+            CommandWriteVariable var2 = Assert.IsType<CommandWriteVariable>(loaded.GetCommand(2));
+            Assert.Equal(500, var2.MacroVariableAddress);
+            Assert.Equal(bore.DisplayName, var2.SelectedText);
+            Assert.Equal(ExpressionType.D, var2.DiemensionType);
+        }
+
+        [Theory]
+        [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_H, ISO_TOL_GRADE.ISO_TOL_GRADE_IT7, 25.0, true, 0.021, 0.0)]
+        [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_G, ISO_TOL_GRADE.ISO_TOL_GRADE_IT6, 25.0, false, -0.007, -0.020)]
+        [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_P, ISO_TOL_GRADE.ISO_TOL_GRADE_IT7, 25.0, true, -0.014, -0.035)]
+        [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_K, ISO_TOL_GRADE.ISO_TOL_GRADE_IT6, 25.0, true, 0.002, -0.011)]
+        [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_F, ISO_TOL_GRADE.ISO_TOL_GRADE_IT8, 40.0, true, 0.064, 0.025)]
+        [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_F, ISO_TOL_GRADE.ISO_TOL_GRADE_IT7, 10.0, false, -0.013, -0.028)]
+        [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_K, ISO_TOL_GRADE.ISO_TOL_GRADE_IT6, 25.0, false, 0.015, 0.002)]
+        [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_JS, ISO_TOL_GRADE.ISO_TOL_GRADE_IT7, 25.0, false, 0.0105, -0.0105)]
+        [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_H, ISO_TOL_GRADE.ISO_TOL_GRADE_IT7, 0.0, true, 0.0, 0.0)]
+        public void IsoLimits_FromTables_MatchIso286(ISO_TOL_CLASS cls, ISO_TOL_GRADE grade, double dia, bool hole, double esExpected, double eiExpected)
+        {
+            double es, ei;
+            ISOTolerance.get_iso_tolerance_from_tables(cls, grade, dia, hole, out es, out ei);
+            Assert.Equal(esExpected, es, 6);
+            Assert.Equal(eiExpected, ei, 6);
+        }
+
+        [Fact]
+        public void DefaultSettings_SaveAndLoad_ProbeSpindleAndCalibrationDefaults()
+        {
+            Core.GlobalManager.SaveSpindleType = eSpindleType.Mill;
+            DefaultSetting saved = new DefaultSetting();
+            saved.LastUsedProbeFileName = "TP20.CAL";
+            saved.LastManualPointsMode = true;
+            saved.SaveDefaultProbe();
+            saved.SaveDefaultSpindle(eSpindleType.Mill);
+            saved.ArtifactCenter = new double[] { 100, 200, -300 };
+            saved.ArtifactDiameter = 25.4;
+            saved.WorkOffsetName = "G54";
+            saved.SaveCalDefault(CalType.Probe);
+
+            DefaultSetting read = new DefaultSetting();
+            Assert.True(read.LoadProbeFileInfo(eSpindleType.Mill));
+            Assert.Equal("TP20.CAL", read.LastUsedProbeFileName);
+            Assert.True(read.LastManualPointsMode);
+            eSpindleType spindle;
+            Assert.True(read.LoadDefaultSpindle(out spindle));
+            Assert.Equal(eSpindleType.Mill, spindle);
+            Assert.True(read.LoadCalDefault(CalType.Probe));
+            Assert.Equal(new double[] { 100, 200, -300 }, read.ArtifactCenter);
+            Assert.Equal(25.4, read.ArtifactDiameter, 9);
+            Assert.Equal("G54", read.WorkOffsetName);
+            Assert.False(read.LoadCalDefault(CalType.RotaryTable));
+        }
+
+        [Fact]
+        public void GlobalSetup_SaveAndLoad_RestoresSettings()
+        {
+            GlobalManager gm = Core.GlobalManager;
+            string reportPath = TestEnvironment.NewFolder("reports");
+            gm.PreHit = 4.5;
+            gm.SearchDistance = 12.5;
+            gm.PlusTol = 0.03;
+            gm.MinusTol = -0.02;
+            gm.ReportPath = reportPath;
+            gm.ToleranceMap[3].pTol = 0.07;
+            gm.ToleranceMap[3].mTol = -0.06;
+            string file = Path.Combine(TestEnvironment.NewFolder("setup"), "Setup.xml");
+            gm.SaveSetupFile(file);
+
+            gm.PreHit = 1;
+            gm.SearchDistance = 1;
+            gm.PlusTol = 1;
+            gm.MinusTol = -1;
+            gm.ReportPath = "";
+            gm.ToleranceMap[3].pTol = 1;
+            gm.ToleranceMap[3].mTol = -1;
+            Assert.True(gm.LoadSetup(file));
+
+            Assert.Equal(4.5, gm.PreHit, 9);
+            Assert.Equal(12.5, gm.SearchDistance, 9);
+            Assert.Equal(0.03, gm.PlusTol, 9);
+            Assert.Equal(-0.02, gm.MinusTol, 9);
+            Assert.Equal(reportPath, gm.ReportPath);
+            Assert.Equal(0.07, gm.ToleranceMap[3].pTol, 9);
+            Assert.Equal(-0.06, gm.ToleranceMap[3].mTol, 9);
+
+            gm.SaveDefaultSetupFile();
+            gm.PreHit = 1;
+            Assert.True(gm.LoadLastSetup());
+            Assert.Equal(4.5, gm.PreHit, 9);
+        }
+
+        [Fact]
+        public void ProbeFile_SaveLoadAndTipLookup()
+        {
+            DateTime calibrated = new DateTime(2024, 5, 6, 7, 8, 9);
+            TipManager written = new TipManager();
+            written.FileName = "T6.CAL";
+            written.PocketNumber = 6;
+            written.DefinedTipRadius = 1.5;
+            written.DefinedLength = 100;
+            written.ProbeInstruction = "ruby 3 mm";
+            TipObject t0 = new TipObject(written, 0, false);
+            t0.TipCalType = CalType.ProbeRadCal;
+            t0.Radius_Measured = 1.4963;
+            t0.CalibrationTime = calibrated;
+            TipObject t90 = new TipObject(written, 90, false);
+            t90.TipCalType = CalType.WristHead;
+            t90.Radius_Measured = 1.4971;
+            t90.CalibrationTime = calibrated;
+            written.AddTipObject(t0);
+            written.AddTipObject(t90);
+            Core.GlobalManager.StatSavePath = TestEnvironment.NewFolder("probestat");
+            File.Copy(Path.Combine(CoreFixture.BinFolder, "XSLT", ConstantDef.PCD_QDAS_ASQDEF_XSLT), Path.Combine(Core.GlobalManager.StatSavePath, ConstantDef.PCD_QDAS_ASQDEF_XSLT));
+            Assert.True(written.SaveProbeFile());
+            Assert.True(File.Exists(NCGUtility.PublicDocPath + ConstantDef.PCD_PROBE_FOLDER + "T6.CAL"));
+
+            TipManager read = new TipManager();
+            Assert.True(read.LoadProbeFile("T6.CAL"));
+            Assert.Equal(6, read.PocketNumber);
+            Assert.Equal(1.5, read.DefinedTipRadius, 9);
+            Assert.Equal(100, read.DefinedLength, 9);
+            Assert.Equal("ruby 3 mm", read.ProbeInstruction);
+            Assert.Equal(2, read.GetAllTips().Count);
+
+            TipObject at90 = read.GetTip(90, false);
+            Assert.Equal(CalType.WristHead, at90.TipCalType);
+            Assert.Equal(1.4971, at90.Radius_Measured, 9);
+            Assert.True(at90.IsCalibrated);
+            Assert.Null(read.GetTip(45, false));
+            // No wrist calibration on this 3-axis machine: the lookup falls back to the first tip.
+            TipObject at45 = read.GetTip(45, true);
+            Assert.Equal(0, at45.AngleLocation, 9);
+            Assert.Equal(1.4963, at45.Radius_Measured, 9);
+
+            Assert.False(read.LoadProbeFile("MISSING.CAL"));
+            Assert.True(File.Exists(NCGUtility.PublicDocPath + ConstantDef.PCD_PROBE_FOLDER + "1.CAL"));
+        }
+
+        [Fact]
+        public void ReportAxes_DefaultsFile_WrittenAndLookedUp()
+        {
+            NCLiteCore.ReportAxesManager.ReportAxisObject plane;
+            Assert.True(Core.ReportAxesManager.getAxisObjectByType(CommandType.GEOPLANE, out plane));
+            Assert.True(plane.checkAxisDefault(ExpressionType.Z));
+            Assert.True(plane.checkAxisDefault(ExpressionType.FORM));
+            Assert.False(plane.checkAxisDefault(ExpressionType.X));
+
+            string file = NCGUtility.LocalUserPath + ConstantDef.PCD_REPORT_AXES_FILE;
+            File.Delete(file);
+            Core.ReportAxesManager.Close();
+            XmlDocument doc = new XmlDocument();
+            doc.Load(file);
+            XmlElement table = (XmlElement)doc.SelectSingleNode("/ReportAxis/AxisTable");
+            XmlElement geoPlane = table.ChildNodes.OfType<XmlElement>().First(e => e.GetAttribute("Type") == "GEOPLANE");
+            Assert.Equal(table.ChildNodes.OfType<XmlElement>().Count().ToString(), table.GetAttribute("FeatureCount"));
+            Assert.Equal("7", geoPlane.GetAttribute("AxesCount"));
+            XmlElement z = geoPlane.ChildNodes.OfType<XmlElement>().First(e => e.GetAttribute("Name") == "Z");
+            Assert.Equal("True", z.GetAttribute("SetDefault"), ignoreCase: true);
+        }
+
+        [Fact]
+        public void CalibrationStatistics_ProbeAndTable_WrittenWithMachineBlock()
+        {
+            GlobalManager gm = Core.GlobalManager;
+            gm.StatSavePath = TestEnvironment.NewFolder("stat");
+            gm.AutoSaveTypeStat = AutoSaveType.File;
+            // The Q-DAS stylesheet the program copies into the statistics folder from the XSLT
+            // folder beside the executable (here the test runner).
+            File.Copy(Path.Combine(CoreFixture.BinFolder, "XSLT", ConstantDef.PCD_QDAS_ASQDEF_XSLT), Path.Combine(gm.StatSavePath, ConstantDef.PCD_QDAS_ASQDEF_XSLT));
+
+            TipManager probe = new TipManager();
+            probe.FileName = "STATPRB.CAL";
+            TipObject tip = new TipObject(probe, 0, false);
+            tip.TipCalType = CalType.ProbeRadCal;
+            tip.Radius_Measured = 2.4987;
+            probe.AddTipObject(tip);
+            Assert.True(probe.SaveProbeFile());
+            XmlDocument probeStat = new XmlDocument();
+            probeStat.Load(Path.Combine(gm.StatSavePath, "Calibration", "STATPRB.xml"));
+            Assert.Equal(gm.MachineName, probeStat.SelectSingleNode("/ProbeData/Machine/Name/@Value").Value);
+            XmlNode radius = probeStat.SelectSingleNode("/ProbeData/Tips/Tip/MeasuredRadius/@Value");
+            Assert.Equal(2.4987, double.Parse(radius.Value, CultureInfo.InvariantCulture), 6);
+
+            File.WriteAllBytes(NCGUtility.PublicDocPath + ConstantDef.PCD_CALIBRATION_ROTARY_TABLE_FILE, StringRes.DEFAULT_TABLE_CAL_DATA);
+            TableCalDataProvider table = new TableCalDataProvider();
+            Assert.True(table.LoadFile());
+            string tableStatFile = Path.Combine(gm.StatSavePath, "table.xml");
+            Assert.True(table.SaveStatisticsFile(tableStatFile));
+            XmlDocument tableStat = new XmlDocument();
+            tableStat.Load(tableStatFile);
+            XmlDocument source = new XmlDocument();
+            source.Load(new MemoryStream(StringRes.DEFAULT_TABLE_CAL_DATA));
+            Assert.Equal(gm.MachineName, tableStat.SelectSingleNode("/RotaryTables/Machine/Name/@Value").Value);
+            Assert.Equal(source.DocumentElement.SelectNodes("*[local-name()='RotaryTable']").Count,
+                tableStat.SelectNodes("/RotaryTables/RotaryTable").Count);
+        }
+
+        [Fact]
+        public void XmlResults_ExportedThenTurnedIntoCsv()
+        {
+            CommandDistance d = ProgramWithDistance();
+            string folder = TestEnvironment.NewFolder("xml");
+            string xmlPath = Path.Combine(folder, "results.xml");
+            new XmlOutputData().ExportToXML(xmlPath);
+
+            XmlDocument doc = new XmlDocument();
+            doc.Load(xmlPath);
+            Assert.Equal("PART7", doc.SelectSingleNode("/ExecutionTransaction/PartData/@PartName").Value);
+            XmlNode dim = doc.SelectSingleNode("/ExecutionTransaction/FeatureCmd[Property[@Name='ID']/@Value='" + d.DisplayName + "']/Dimension");
+            Assert.Equal(GlobalUtility.ToInchUnit(40.05), double.Parse(dim.Attributes["Actual"].Value, CultureInfo.InvariantCulture), 6);
+
+            // The stylesheet the program copies beside the file from its XSLT folder.
+            File.Copy(Path.Combine(CoreFixture.BinFolder, "XSLT", ConstantDef.PCD_CSV_XSLT), Path.Combine(folder, ConstantDef.PCD_CSV_XSLT));
+            new XmlOutputData().XmlToCSV(xmlPath);
+            Assert.False(File.Exists(xmlPath));
+            string[] csv = File.ReadAllLines(Path.Combine(folder, "results.csv"));
+            string line = csv.First(l => l.StartsWith(d.DisplayName + ","));
+            Assert.Contains(GlobalUtility.ToInchUnit(40.05).ToString(CultureInfo.InvariantCulture), line);
+        }
+
+        [Fact]
+        public void RtfReport_ListsToleranceResults()
+        {
+            CommandDistance d = ProgramWithDistance();
+            Assert.Equal(1, d.NumTolFailed);
+            Assert.Equal(1, Core.ProgramsManager.CheckToleranceCommandNumber);
+            GlobalManager gm = Core.GlobalManager;
+            gm.ReportPath = TestEnvironment.NewFolder("rtf");
+            string fileName;
+            string result = Core.ReportManager.GenerateRTFReport(out fileName, false);
+            Assert.True(File.Exists(fileName), result);
+            Assert.StartsWith(gm.ReportPath, fileName);
+            string rtf = File.ReadAllText(fileName);
+            Assert.StartsWith("{\\rtf1", rtf);
+            Assert.Contains("PART7", rtf);
+            Assert.Contains(d.DisplayName, rtf);
+            Assert.Contains("40.05", rtf);
+            Assert.Contains("\\red255\\green0\\blue0", rtf);
         }
     }
 }
