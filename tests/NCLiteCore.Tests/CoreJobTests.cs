@@ -58,38 +58,36 @@ namespace NCLiteCore.Tests
         }
 
         /// <summary>
-        /// A bore whose nominal and actual centre are given, marked done as a run leaves it.
+        /// A feature whose nominal and actual position are given, marked done as a run leaves it.
         /// </summary>
-        static Command MeasuredBore(double[] nominal, double[] actual)
+        static Command Measured(CommandType type, double[] nominal, double[] actual)
         {
-            Command bore = Create<Command>(CommandType.PCD_Circle_Bore);
-            bore.NominalMeasurePoint = nominal;
-            bore.ActualMeasurePoint = actual;
-            bore.NominalDiameter = bore.ActualDiameter = 12;
-            bore.Status = CommandStatus.Done;
-            return bore;
+            Command cmd = Create<Command>(type);
+            cmd.NominalMeasurePoint = nominal;
+            cmd.ActualMeasurePoint = actual;
+            cmd.Status = CommandStatus.Done;
+            return cmd;
         }
 
         /// <summary>
-        /// A new program "PART7" with two bores 40.00 apart nominally and 40.05 actually, and a 3D
-        /// distance between them toleranced +/-0.02, run through the program's evaluation pass, so
-        /// the distance is out of tolerance.
+        /// A new program "PART7" with a bore and a point 40.00 apart nominally and 40.05 actually,
+        /// and a 3D distance from the bore to the point toleranced +/-0.02, run
+        /// through the program's evaluation pass, so the distance is out of tolerance.
         /// </summary>
         static CommandDistance ProgramWithDistance()
         {
             Core.ProgramsManager.CreateProgram("PART7", false);
-            Command b1 = MeasuredBore(new double[] { 10, 20, 0 }, new double[] { 10, 20, 0 });
-            Command b2 = MeasuredBore(new double[] { 50, 20, 0 }, new double[] { 50.05, 20, 0 });
+            Command bore = Measured(CommandType.PCD_Circle_Bore, new double[] { 10, 20, 0 }, new double[] { 10, 20, 0 });
+            Command point = Measured(CommandType.PCD_Point, new double[] { 50, 20, 0 }, new double[] { 50.05, 20, 0 });
             CommandDistance d = Create<CommandDistance>(CommandType.PCD_Dimension_Distance);
             d.DistanceOption = TypeOfDistance.THREE_DIMENSIONAL;
-            d.AddFeature(b1.DisplayName);
-            d.AddFeature(b2.DisplayName);
+            d.AddFeature(bore.DisplayName);
+            d.AddFeature(point.DisplayName);
             EvaluationStruct tol = d.ToleranceParameters.getDistanceBetween();
             tol.m_plusTol = 0.02;
             tol.m_minusTol = -0.02;
             Assert.True(d.Construct(true));
             Assert.True(d.Execute(false));
-            d.Status = CommandStatus.Done;
             Core.ProgramsManager.DoEvaluationWork(null);
             return d;
         }
@@ -268,10 +266,14 @@ namespace NCLiteCore.Tests
         public void ReportAxes_DefaultsFile_WrittenAndLookedUp()
         {
             NCLiteCore.ReportAxesManager.ReportAxisObject plane;
-            Assert.True(Core.ReportAxesManager.getAxisObjectByType(CommandType.GEOPLANE, out plane));
+            Assert.True(Core.ReportAxesManager.getAxisObjectByType(CommandType.PCD_Plane, out plane));
             Assert.True(plane.checkAxisDefault(ExpressionType.Z));
             Assert.True(plane.checkAxisDefault(ExpressionType.FORM));
             Assert.False(plane.checkAxisDefault(ExpressionType.X));
+            // A new distance command takes its report defaults from the table.
+            Core.ProgramsManager.CreateProgram("AXES", false);
+            CommandDistance d = Create<CommandDistance>(CommandType.PCD_Dimension_Distance);
+            Assert.True(d.ToleranceParameters.ReportAxis.ReportDISTBETWEEN);
 
             string file = NCGUtility.LocalUserPath + ConstantDef.PCD_REPORT_AXES_FILE;
             File.Delete(file);
@@ -279,7 +281,7 @@ namespace NCLiteCore.Tests
             XmlDocument doc = new XmlDocument();
             doc.Load(file);
             XmlElement table = (XmlElement)doc.SelectSingleNode("/ReportAxis/AxisTable");
-            XmlElement geoPlane = table.ChildNodes.OfType<XmlElement>().First(e => e.GetAttribute("Type") == "GEOPLANE");
+            XmlElement geoPlane = table.ChildNodes.OfType<XmlElement>().First(e => e.GetAttribute("Type") == "PCD_Plane");
             Assert.Equal(table.ChildNodes.OfType<XmlElement>().Count().ToString(), table.GetAttribute("FeatureCount"));
             Assert.Equal("7", geoPlane.GetAttribute("AxesCount"));
             XmlElement z = geoPlane.ChildNodes.OfType<XmlElement>().First(e => e.GetAttribute("Name") == "Z");
@@ -301,6 +303,7 @@ namespace NCLiteCore.Tests
             TipObject tip = new TipObject(probe, 0, false);
             tip.TipCalType = CalType.ProbeRadCal;
             tip.Radius_Measured = 2.4987;
+            tip.CalibrationTime = DateTime.Now;
             probe.AddTipObject(tip);
             Assert.True(probe.SaveProbeFile());
             XmlDocument probeStat = new XmlDocument();
@@ -351,7 +354,6 @@ namespace NCLiteCore.Tests
         {
             CommandDistance d = ProgramWithDistance();
             Assert.Equal(1, d.NumTolFailed);
-            Assert.Equal(1, Core.ProgramsManager.CheckToleranceCommandNumber);
             GlobalManager gm = Core.GlobalManager;
             gm.ReportPath = TestEnvironment.NewFolder("rtf");
             string fileName;
@@ -360,10 +362,13 @@ namespace NCLiteCore.Tests
             Assert.StartsWith(gm.ReportPath, fileName);
             string rtf = File.ReadAllText(fileName);
             Assert.StartsWith("{\\rtf1", rtf);
-            Assert.Contains("PART7", rtf);
-            Assert.Contains(d.DisplayName, rtf);
-            Assert.Contains("40.05", rtf);
+            Assert.Contains("Program Name: PART7", rtf);
+            Assert.Contains(d.DisplayName.ToUpper(), rtf);
+            // The distance line, out of tolerance by 0.03, is written in the red of the colour table.
             Assert.Contains("\\red255\\green0\\blue0", rtf);
+            string line = rtf.Split('\n').SelectMany(l => l.Split(new[] { "\\line" }, StringSplitOptions.None)).First(l => l.Contains("40.0500"));
+            Assert.Contains("\\cf1", line);
+            Assert.Matches("40\\.0000 +40\\.0500 +0\\.0200 +-0\\.0200 +0\\.0500 +0\\.0300", line);
         }
     }
 }

@@ -119,7 +119,7 @@ namespace Utilities
         OTHER_AXIS_ONLY,
         OTHER_ROTARY_ONLY,
         OTHER_UNIQUE_ONLY,
-        THREE_DIMENSIONAL,
+        THREE_DIMENSIONAL = Distance3D,
     }
 
     public enum PrimaryDirectionType

@@ -302,7 +302,7 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             _objList.Add(tmpObj);
             //平面
-            tmpObj = new ReportAxisObject(CommandType.GEOPLANE);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Plane);
             // For the plane, X and Y start off and Z starts on, which is the opposite of most
             // features, where Z starts off.
             tmpObj.AddAxis(ExpressionType.X, false);
@@ -422,26 +422,26 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.Cylindricity, true);
             _objList.Add(tmpObj);
             //距離
-            tmpObj = new ReportAxisObject(CommandType.GEODIST);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Dimension_Distance);
             tmpObj.AddAxis(ExpressionType.DISTBETWEEN, true);
             _objList.Add(tmpObj);
             //夾角
-            tmpObj = new ReportAxisObject(CommandType.GEOINCLANGLE);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Dimension_Angle);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             _objList.Add(tmpObj);
             #region 公差
             //平行度
-            tmpObj = new ReportAxisObject(CommandType.GEOPARALLELISM);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Dimension_Parallelism);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             tmpObj.AddAxis(ExpressionType.Parallelism, true);
             _objList.Add(tmpObj);
             //垂直度
-            tmpObj = new ReportAxisObject(CommandType.GEOPERPENDICULARITY);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Dimension_Perpendicularity);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             tmpObj.AddAxis(ExpressionType.Perpendicularity, true);
             _objList.Add(tmpObj);
             //同心度
-            tmpObj = new ReportAxisObject(CommandType.GEOCONCENTRICITY);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Location_Concentricity);
             tmpObj.AddAxis(ExpressionType.Concentricity, true);
             _objList.Add(tmpObj);
             #endregion 公差
