@@ -2,7 +2,7 @@
  * One test per core job that needs no machine: part program save and load, ISO 286 limits, default
  * settings, global setup, probe file and tip lookup, report-axis defaults, calibration statistics,
  * XML results to CSV and the RTF report. Core is built and initialised once for the class, in a
- * fresh data folder with no machine definition file, so no controller connection is attempted.
+ * fresh data folder holding the default machine definition; its controller is not running.
  */
 using System;
 using System.Globalization;
@@ -24,15 +24,31 @@ namespace NCLiteCore.Tests
 {
     /// <summary>
     /// Builds and initialises Core once; the schemas are read from the test assembly's folder.
+    /// The controller layer is shut down at the end.
     /// </summary>
-    public class CoreFixture
+    public class CoreFixture : IDisposable
     {
         public CoreFixture()
         {
             TestEnvironment.Init();
             NCGUtility.UnitTest_SetAppInstalledPath(BinFolder + "\\");
+            // The installed default machine definition: a 3-axis machine on the test controller at
+            // 127.0.0.1:5800, where nothing listens, so the controller layer only retries in the
+            // background.
+            File.WriteAllBytes(NCGUtility.PublicDocPath + ConstantDef.CONFIG_CONTROLLER_SETTINGS, StringRes.DEFAULT_NCGAGE_DAT);
             Core core = new Core();
             core.Init();
+        }
+
+        /// <summary>
+        /// The machine part of Core.Destroy (the program and execute loops were never started):
+        /// ends the monitor and the execution thread and destroys the machine object.
+        /// </summary>
+        public void Dispose()
+        {
+            Core.MachineManager.ExitMonitor();
+            Core.MachineManager.EndExecutionThread();
+            Core.MachineManager.Destroy();
         }
 
         public static string BinFolder
