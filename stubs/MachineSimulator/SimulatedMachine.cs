@@ -18,14 +18,16 @@ namespace CtrlrInterface.Simulator
     {
         #region Wire status
         /// <summary>
-        /// Status numbers at the head of a completion. 0 is success (ErrorCode None, SUCCESS and
-        /// NO_ERROR on the client); failures are negative and distinct, as the client only aborts a
-        /// command on a negative status.
+        /// Status numbers at the head of a completion: the client reads them as Utilities.ErrorCode.
+        /// 0 is success (ErrorCode.ok); the failures are the negative members FocasTest stores as the
+        /// command status, so the client aborts the command: Failed_to_execute_command for a request
+        /// that can't be carried out, path_obstructed when the probe is already touching at the
+        /// start, point_not_found when the probing move reaches its target without a touch.
         /// </summary>
         public const int STATUS_OK = 0;
-        public const int STATUS_ERR_APPLICATION = -100;
-        public const int STATUS_ERR_PROBE_HIT = -101;
-        public const int STATUS_ERR_NO_PROBE_HIT = -102;
+        public const int STATUS_ERR_APPLICATION = -6;
+        public const int STATUS_ERR_PROBE_HIT = -75;
+        public const int STATUS_ERR_NO_PROBE_HIT = -76;
         #endregion
 
         #region Fields
@@ -51,43 +53,17 @@ namespace CtrlrInterface.Simulator
         private double[] m_g68 = new double[4];
         private static readonly IFormatProvider Inv = CultureInfo.InvariantCulture;
 
-        /// <summary>Standard table fields: geometry length, wear length, geometry radius, wear radius.</summary>
-        private static readonly string[][] StandardNames =
+        /// <summary>
+        /// Field names of each tool table, as Utilities.ToolOffsetType member names (the client
+        /// sends type.ToString()), in the order of the reply.
+        /// </summary>
+        private static readonly string[] StandardNames = { "GeoLength", "WearLength", "GeoRadius", "WearRadius" };
+        private static readonly string[] EIANames =
         {
-            new[] { "GeoLength", "Geometry", "OFFSET_GEOMETRY_LENGTH", "OFFSET_GEOMETRY", "Offset", "Length" },
-            new[] { "WearLength", "Wear", "OFFSET_WEAR_LENGTH" },
-            new[] { "GeoRadius", "OFFSET_GEOMETRY_RADIUS", "GeoR" },
-            new[] { "WearRadius", "OFFSET_WEAR_RADIUS", "WearR" },
+            "GeoLength", "WearLength", "GeoRadius", "WearRadius", "GeoX", "GeoY", "GeoZ",
+            "PositionB", "PositionC", "ShankLength", "ShankDiameter", "FlutLength", "Length"
         };
-        /// <summary>EIA table fields in reply order.</summary>
-        private static readonly string[][] EIANames =
-        {
-            new[] { "Geometry", "OFFSET_GEOMETRY", "OFFSET_GEOMETRY_LENGTH", "GeoLength", "Offset" },
-            new[] { "Wear", "OFFSET_WEAR_LENGTH", "WearLength" },
-            new[] { "GeoRadius", "OFFSET_GEOMETRY_RADIUS", "GeoR" },
-            new[] { "WearRadius", "OFFSET_WEAR_RADIUS", "WearR" },
-            new[] { "PositionX", "OFFSET_GEOMETRY_X", "GeoX" },
-            new[] { "PositionY", "OFFSET_GEOMETRY_Y", "GeoY" },
-            new[] { "PositionZ", "OFFSET_GEOMETRY_Z", "GeoZ" },
-            new[] { "PositionB" },
-            new[] { "PositionC" },
-            new[] { "ShankLength" },
-            new[] { "ShankDiameter" },
-            new[] { "FlutLength" },
-            new[] { "ToolLength", "Length" },
-        };
-        /// <summary>Mazatrol entry fields in reply order.</summary>
-        private static readonly string[][] MazatrolNames =
-        {
-            new[] { "WearX", "OFFSET_WEAR_X" },
-            new[] { "WearY", "OFFSET_WEAR_Y" },
-            new[] { "WearZ", "OFFSET_WEAR_Z" },
-            new[] { "Length", "ToolLength", "LengthA" },
-            new[] { "LengthB" },
-            new[] { "Diameter" },
-            new[] { "ToolSetX" },
-            new[] { "ToolSetZ" },
-        };
+        private static readonly string[] MazatrolNames = { "WearX", "WearY", "WearZ", "Length", "LengthB", "Diameter", "ToolSetX", "ToolSetZ" };
         #endregion
 
         #region Constructor
@@ -467,17 +443,14 @@ namespace CtrlrInterface.Simulator
         #endregion
 
         #region Tool tables
-        private static int Field(string[][] names, string name)
+        private static int Field(string[] names, string name)
         {
             for (int i = 0; i < names.Length; i++)
             {
-                foreach (string n in names[i])
-                {
-                    if (string.Equals(n, name, StringComparison.OrdinalIgnoreCase))
-                        return i;
-                }
+                if (string.Equals(names[i], name, StringComparison.OrdinalIgnoreCase))
+                    return i;
             }
-            throw new FormatException("unknown tool offset field " + name);
+            throw new FormatException("no tool offset field " + name + " in this table");
         }
 
         private static double[] Row(Dictionary<int, double[]> table, int tool, int size)
