@@ -49,11 +49,15 @@ namespace Utilities
 
     public static double CalibrationJogTolerance = 6;
 
-    public static string CounterName { set; get; }
+    public static string CounterName { set { ConstCounter = value; } get { return ConstCounter; } }
 
     public static int NominalRoundDecimalDigit = 3;
 
-    public static string ConstCounter { set; get; }
+    /// <summary>
+    /// Pseudo work-offset name that stands for the machine coordinates (the counters); CounterName
+    /// is the same value under the name the controller layer reads.
+    /// </summary>
+    public static string ConstCounter { set; get; } = "Counter";
 
     /// <summary>
     /// Stays null until some other code assigns a font.

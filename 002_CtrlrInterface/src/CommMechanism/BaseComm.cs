@@ -406,6 +406,9 @@ namespace CtrlrInterface.CommMechanism
             //SearchMoveRotaryTable
             m_callbackcmdsmap.Add(eCommand.searchMoveRotaryTable);
 
+            //Manual measure: completes in CheckManualCommand once the probe has triggered
+            m_callbackcmdsmap.Add(eCommand.manualmeasure);
+
             DefineAdditionalCallbackCmds();
             #endregion
         }

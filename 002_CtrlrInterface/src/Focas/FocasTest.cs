@@ -385,6 +385,16 @@ namespace CtrlrInterface.Focas
                               "Load Probe : {0}", retval.ToString());
             return retval;
         }
+        public override bool EnableProbe()
+        {
+            m_lastOP = 24;
+            return m_tcpMachine.EnableProbe(tag()) == ErrorCode.ok;
+        }
+        public override bool DisableProbe()
+        {
+            m_lastOP = 1;
+            return m_tcpMachine.DisableProbe(tag()) == ErrorCode.ok;
+        }
         public override bool WriteCurrentPocketToMonitor(ushort pocketNumber)
         {
             return true; ;
@@ -798,7 +808,6 @@ namespace CtrlrInterface.Focas
 
         public override bool SetG68(int plane, double majorVal, double minorVal, double rotationVal)
         {
-            m_lastOP = 36;
             if (m_tcpMachine.SetG68(tag(), plane, majorVal, minorVal, rotationVal)
                != ErrorCode.ok)
             {

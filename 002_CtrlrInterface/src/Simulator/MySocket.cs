@@ -126,8 +126,8 @@ namespace CtrlrInterface.Simulator
 
         /// <summary>
         /// Expects the tool offset text as a leading field followed by up to 13 values. For "0 1 2"
-        /// the result starts {1, 2, 0, ...}. A field that is missing, or that the integer check
-        /// rejects, becomes 0, so a fraction such as "1.5" is read as 0.
+        /// the result starts {1, 2, 0, ...}. A field that is missing, or that is not a number,
+        /// becomes 0.
         /// </summary>
         private double[] GetToolOffset()
         {
@@ -137,7 +137,7 @@ namespace CtrlrInterface.Simulator
             int iCount = toolOffsetLine.Length;
             for (int i = 0; i < 13; i++)
             {
-                if (iCount > i + 1 && NCConvert.StringToInt(toolOffsetLine[i + 1], out bStatus) == (int)ErrorCode.ok)
+                if (iCount > i + 1 && double.TryParse(toolOffsetLine[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out toolDatas[i]))
                     toolDatas[i] = Convert.ToDouble(toolOffsetLine[i + 1], CultureInfo.InvariantCulture);
                 else
                     toolDatas[i] = 0;
@@ -827,9 +827,8 @@ namespace CtrlrInterface.Simulator
                                         char[] seperators = {' '};
                                         string[] variableLine = msg.Text.Split(seperators);
                                         errorCode = (ErrorCode)NCConvert.StringToInt(variableLine[0], out bSuccess);
-                                        // A failed read or an error code stores nothing. These
-                                        // replies never pulse lockObject, so a waiting
-                                        // GetMacroVarible wakes only on some other reply.
+                                        // A failed read or an error code stores nothing and
+                                        // wakes no waiter, so GetMacroVarible times out.
                                         if (!bSuccess || errorCode != ErrorCode.ok)
                                             break;
                                         int variableIndex = Convert.ToInt32(variableLine[1]);
@@ -843,6 +842,7 @@ namespace CtrlrInterface.Simulator
                                         {
                                             this._variableMap.Add(variableIndex, m_ReadVariable);
                                         }
+                                        lock (lockObject) { Monitor.Pulse(lockObject); }
                                         break;
                                     }
 
