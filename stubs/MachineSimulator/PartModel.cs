@@ -97,7 +97,6 @@ namespace CtrlrInterface.Simulator
 
         #region Properties
         public double BallRadius { get { return m_ballRadius; } }
-        public Vec3 Stylus { get { return m_stylus; } }
         public double[] Home { get { return (double[])m_home.Clone(); } }
         public int FeatureCount { get { return m_features.Count; } }
         #endregion
@@ -230,22 +229,6 @@ namespace CtrlrInterface.Simulator
         #endregion
 
         #region Geometry
-        /// <summary>
-        /// True when the axis is a table axis that carries features.
-        /// </summary>
-        public bool IsTableAxis(int axis)
-        {
-            return m_rotary.ContainsKey(axis) && m_rotary[axis].IsTable;
-        }
-
-        /// <summary>
-        /// True when the axis is a wrist axis that turns the stylus.
-        /// </summary>
-        public bool IsWristAxis(int axis)
-        {
-            return m_rotary.ContainsKey(axis) && !m_rotary[axis].IsTable;
-        }
-
         /// <summary>
         /// Ball centre for the machine axes (mm, degrees): the XYZ point plus the stylus vector
         /// turned by the probe rotation about Z and then by the wrist axes, the last listed wrist

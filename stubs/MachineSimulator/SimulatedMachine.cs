@@ -81,11 +81,6 @@ namespace CtrlrInterface.Simulator
         /// <summary>When true every request and reply is written to the console.</summary>
         public bool Verbose { get; set; }
 
-        /// <summary>The position in mm and degrees (a copy).</summary>
-        public double[] Axes
-        {
-            get { lock (m_lock) { return (double[])m_axes.Clone(); } }
-        }
         #endregion
 
         #region Public

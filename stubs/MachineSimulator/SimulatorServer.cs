@@ -33,7 +33,6 @@ namespace CtrlrInterface.Simulator
         #region Properties
         /// <summary>The port listened on (useful when started on port 0).</summary>
         public int Port { get; private set; }
-        public SimulatedMachine Machine { get { return m_machine; } }
         #endregion
 
         #region Public
