@@ -1,0 +1,146 @@
+/*
+ * One test per job of the controller layer: loading the built-in and a user machine definition,
+ * migrating a definition in an older format, choosing the driver for the controller model, and the
+ * simulator client's line encoding. The machine definition lives in static state (MachineAPI, the
+ * data folder of NCGUtility), so the tests run one after another.
+ */
+using System;
+using System.IO;
+using System.Reflection;
+using CtrlrInterface.CommMechanism;
+using CtrlrInterface.Focas;
+using CtrlrInterface.Interfaces.Pelvavel;
+using CtrlrInterface.OkumaI;
+using CtrlrInterface.Simulator;
+using GlobalResource;
+using Utilities;
+using Utilities.Kinematics;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CtrlrInterface.Tests
+{
+    public class CtrlrInterfaceJobTests
+    {
+        private readonly string m_dataFolder;
+
+        public CtrlrInterfaceJobTests()
+        {
+            TestEnvironment.Init();
+            // The schemas ship beside the CtrlrInterface assembly (and are copied beside this one).
+            string installed = Path.GetDirectoryName(new Uri(typeof(MachineDef).Assembly.CodeBase).LocalPath);
+            NCGUtility.UnitTest_SetAppInstalledPath(installed + Path.DirectorySeparatorChar);
+            m_dataFolder = TestEnvironment.NewFolder("machinedef");
+            NCGUtility.UnitTest_SetPublicDocPath(m_dataFolder + Path.DirectorySeparatorChar);
+        }
+
+        private void WriteUserDefinition(string content)
+        {
+            File.WriteAllText(Path.Combine(m_dataFolder, ConstantDef.CONFIG_CONTROLLER_SETTINGS), content);
+        }
+
+        [Fact]
+        public void DefaultDefinition_IsValidAndDescribesTheTestMachine()
+        {
+            string xsd = NCGUtility.AppInstalledFolder + ConstantDef.CONFIG_CONTROLLER_SCHEMA;
+            Assert.True(XMLUtilities.Validate(new MemoryStream(StringRes.DEFAULT_NCGAGE_DAT), xsd));
+
+            MachineDef def = new MachineDef();
+            Assert.Equal(tagControllerType.fanucTest, def.CtrlrType);
+            Assert.Equal(eCommType.Ethernet, def.CommType);
+            Assert.Equal("127.0.0.1", def.IpAddress);
+            Assert.Equal(5800, def.Port);
+            Assert.Equal(3, def.NumAxes);
+            Assert.Equal(new[] { MachineAxesEnum.X, MachineAxesEnum.Y, MachineAxesEnum.Z },
+                         Array.ConvertAll(def.Axes, a => a.MaptoNCGAxisID));
+            Assert.Equal(MeasurementUnits.mm, def.Unit);
+
+            // Without a user file the built-in definition stays active.
+            Assert.Equal(FailureReason.MachineConfigureFileNotFound, def.LoadActiveMachineDef());
+            Assert.Equal(tagControllerType.fanucTest, def.CtrlrType);
+        }
+
+        [Fact]
+        public void UserDefinition_IsLoadedFromTheDataFolder()
+        {
+            WriteUserDefinition(MachineDefinitionFiles.CurrentFormat("pelvavelDemo", "127.0.0.1:5801"));
+
+            MachineDef def = new MachineDef();
+            Assert.Equal(FailureReason.None, def.LoadActiveMachineDef());
+            Assert.Equal(tagControllerType.pelvavelDemo, def.CtrlrType);
+            Assert.Equal(5801, def.Port);
+            Assert.Equal(9000, def.MonitorMacro);
+            Assert.Equal(100, def.VariablesBase);
+        }
+
+        [Fact]
+        public void LegacyDefinition_IsMigratedOnLoad()
+        {
+            WriteUserDefinition(MachineDefinitionFiles.Legacy30);
+
+            MachineDef def = new MachineDef();
+            Assert.Equal(FailureReason.None, def.LoadActiveMachineDef());
+            Assert.Equal(34, def.NCDataObject.FileVersion);
+            Assert.Equal("Old Mill", def.MachineName);
+            Assert.Equal(tagControllerType.okumaRemote, def.CtrlrType);
+            Assert.Equal("127.0.0.1", def.IpAddress);
+            Assert.Equal(5802, def.Port);
+            Assert.Equal(8000, def.MonitorMacro);
+            AxisDef[] axes = def.Axes;
+            Assert.Equal(3, axes.Length);
+            Assert.Equal(MachineAxesEnum.A, axes[2].MaptoNCGAxisID);
+            Assert.Equal(AxisType.rotary_table, axes[2].KinematicsType);
+            Assert.Equal(RotaryDirection.ClockWise, axes[2].RotateDirection);
+            Assert.Equal(new DateTime(2020, 1, 2, 3, 4, 5), axes[2].CalibratedTime);
+        }
+
+        [Fact]
+        public void ControllerModel_ReachesItsDriver()
+        {
+            AssertDriver("fanucTest", typeof(FanucComm), typeof(FocasTest));
+            AssertDriver("pelvavelDemo", typeof(FanucComm), typeof(PelvavelTest));
+            AssertDriver("okumaMachiningCenterThinc", typeof(OkumaComm), typeof(OkumaInterface));
+        }
+
+        private void AssertDriver(string model, Type comm, Type driver)
+        {
+            WriteUserDefinition(MachineDefinitionFiles.CurrentFormat(model, "127.0.0.1:5800"));
+
+            MachineAPI api = new MachineAPI();
+            Assert.True(api.InitMachineComm());
+            Assert.Equal(model, MachineAPI.MachineDef.CtrlrType.ToString());
+
+            object commObject = typeof(MachineAPI).GetField("m_Comm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
+            Assert.IsType(comm, commObject);
+            object control = typeof(BaseComm).GetField("m_control", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(commObject);
+            Assert.IsType(driver, control);
+        }
+
+        [Fact]
+        public void MachineMsg_EncodesAndDecodesLines()
+        {
+            MachineMsg request = new MachineMsg(CommFunc.getPosition, 17, "X");
+            Assert.Equal("11 17 X\n", request.Encode());
+
+            MachineMsg reply = new MachineMsg();
+            Assert.True(reply.Decode("11 17 0 1.5 -2.25 30"));
+            Assert.Equal(CommFunc.getPosition, reply.Command);
+            Assert.Equal(17, reply.Tag);
+            Assert.Equal(ErrorCode.ok, reply.GetResponseCode());
+
+            MachineAxes axes = new MachineAxes();
+            Assert.True(reply.DecodeAxes(ref axes));
+            double x = 0, y = 0, z = 0;
+            Assert.True(axes.GetAxis(MachineAxesEnum.X, ref x) & axes.GetAxis(MachineAxesEnum.Y, ref y) & axes.GetAxis(MachineAxesEnum.Z, ref z));
+            Assert.Equal(new[] { 1.5, -2.25, 30.0 }, new[] { x, y, z });
+
+            MachineMsg failed = new MachineMsg();
+            Assert.True(failed.Decode(new MachineMsg(CommFunc.measure, 3, ((int)ErrorCode.point_not_found).ToString()).Encode()));
+            Assert.Equal(CommFunc.measure, failed.Command);
+            Assert.Equal(ErrorCode.point_not_found, failed.GetResponseCode());
+
+            Assert.False(new MachineMsg().Decode(" 3 17 x"));
+        }
+    }
+}
