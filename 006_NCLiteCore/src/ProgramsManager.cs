@@ -1347,8 +1347,8 @@ namespace NCLiteCore
                 case CommandType.PCD_Set_Rotary_Axis_With_Flat:
                     command = new CommandSetRotaryAxisFlat(ref theExecuteManager, m_currentID, CommandType.PCD_Set_Rotary_Axis_With_Flat, tip);
                     break;
-                case CommandType.MoveFeatureToMachineZeroLine:
-                    command = new CommandMoveRotaryAxes(ref theExecuteManager, m_currentID, CommandType.MoveFeatureToMachineZeroLine, tip);
+                case CommandType.PCD_MOVE_ROTARY_AXES:
+                    command = new CommandMoveRotaryAxes(ref theExecuteManager, m_currentID, CommandType.PCD_MOVE_ROTARY_AXES, tip);
                     break;
 
                 //Since we could handle Spindle for three axes machine, so we need to add this code
@@ -1489,7 +1489,7 @@ namespace NCLiteCore
                         && isWorkoffsetDefined;
                     break;
                 case CommandType.PCD_Move_Point:
-                case CommandType.MoveFeatureToMachineZeroLine:
+                case CommandType.PCD_MOVE_ROTARY_AXES:
                     isOKToLearn = isProbeCalled && isWorkoffsetDefined;
                     break;
 
@@ -1575,7 +1575,7 @@ namespace NCLiteCore
             while (itor.MoveNext())
             {
                 Command command = itor.Current as Command;
-                if (command.CreatedType == CommandType.Construct)
+                if (command.CreatedType == CommandType.PCD_Constructed_Feature)
                 {
                     ConstructCommand cc = command as ConstructCommand;
 
@@ -1606,7 +1606,7 @@ namespace NCLiteCore
                     // Null entries are skipped and do not change the result.
                     if (lsm == null)
                         continue;
-                    if (lsm != null && (lsm.CreatedType == CommandType.Construct))
+                    if (lsm != null && (lsm.CreatedType == CommandType.PCD_Constructed_Feature))
                     {
                         ConstructCommand lscmd = lsm as ConstructCommand;
                         // A nested constructed command is checked against its own references only;
@@ -1680,7 +1680,7 @@ namespace NCLiteCore
             {
                 // Ordinary commands need a clearance plane in effect at the target. Constructed
                 // commands instead need all their references at or before the target.
-                if (newCmd.CreatedType != CommandType.Construct)
+                if (newCmd.CreatedType != CommandType.PCD_Constructed_Feature)
                 {
                     // will not be able to insert a feature or construct command before the first efective clearance plane
                     if (m_CurrentProgram.SearchEffectiveClearancePlane(commandForTargetPosition) != null)
@@ -1752,7 +1752,7 @@ namespace NCLiteCore
             // MoveFeatureToMachineZeroLine.
             for (Command command = featCmd.PrevCommand; command != null; command = command.PrevCommand)
             {
-                if (command.Type == CommandType.MoveFeatureToMachineZeroLine)
+                if (command.Type == CommandType.PCD_MOVE_ROTARY_AXES)
                 {
                     ffcmd = command as CommandMoveRotaryAxes;
                     found = true;
@@ -1780,7 +1780,7 @@ namespace NCLiteCore
             // to have at least one command.
             for (Command command = m_CurrentProgram.CommandList[m_CurrentProgram.CommandsCount - 1]; command != null; command = command.PrevCommand)
             {
-                if (command.Type == CommandType.MoveFeatureToMachineZeroLine)
+                if (command.Type == CommandType.PCD_MOVE_ROTARY_AXES)
                 {
                     LastCmra = command as CommandMoveRotaryAxes;
                     found = true;

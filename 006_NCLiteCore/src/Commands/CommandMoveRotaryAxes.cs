@@ -656,7 +656,7 @@ namespace NCLiteCore.Commands
         {
             if (Core.GlobalManager.IsSubSpindle)
             {
-                List<Command> cmds = ProgramsManager.GetCurrentProgram().getCommandsByType(CommandType.WAMPCMD);
+                List<Command> cmds = ProgramsManager.GetCurrentProgram().getCommandsByType(CommandType.PCD_MOVE_ROTARY_AXES);
                 if (cmds.Count > 0)
                 {
                     CommandMoveRotaryAxes wampCMD = cmds[0] as CommandMoveRotaryAxes;

@@ -420,7 +420,7 @@ namespace NCLiteCore.Commands.SetMachine
             m_execManager = executeManager;
             
             // Default type -- this will only be restored from XML files
-            m_commandType = CommandType.UPDATEWKOFF;
+            m_commandType = CommandType.PCD_Update_Work_Offset_With_Features;
             // Builds the axis map from the kinematics model that is active at construction; only
             // Load replaces it later.
             initCommand();
