@@ -492,7 +492,7 @@ namespace NCLiteCore
                 if (command.NumTolChecked > 0) m_numberToleranceCheck++;
                 // A command counts as out of tolerance only when both conditions hold: Warn status
                 // alone, or failures under another status, are not counted.
-                if (command.Status == CommandStatus.Warn && command.NumTolFailed > 0) m_numberOutofTolerance++; 
+                if (command.Status == CommandStatus.Done && command.NumTolFailed > 0) m_numberOutofTolerance++; 
             }
         }
 

@@ -373,7 +373,7 @@ namespace NCLiteCore.Commands
             // Only a start height strictly above the plane fails; an equal height passes.
             if (startheight > cplane.Height)
             {
-                m_status = CommandStatus.Invalid;
+                m_status = CommandStatus.Failure;
                 AddError(ErrorLevel.Fatal, FailureReason.Start_Height_Below_Clearance);
                 return false;
             }
@@ -914,7 +914,7 @@ namespace NCLiteCore.Commands
             {
                 if (!res) // if unsuccessful
                 {
-                    m_status = CommandStatus.Invalid;
+                    m_status = CommandStatus.Failure;
                 }
                 else
                 {
@@ -939,7 +939,7 @@ namespace NCLiteCore.Commands
             {
                 if (!res) // if unsuccessful
                 {
-                    m_status = CommandStatus.Invalid;
+                    m_status = CommandStatus.Failure;
                 }
                 else
                 {

@@ -324,7 +324,7 @@ namespace NCLiteCore.Commands
             Core.ProgramsManager.ClearancePlaneForCommand(this, ref pln);
             if (height > pln.Height)
             {
-                m_status = CommandStatus.PROBLEM_NOT_MEASURED;
+                m_status = CommandStatus.Failure;
                 AddError(ErrorLevel.ERROR_OPERATIONABORTED, FailureReason.CLEARANCE_HEIGHT_MOVE_TOO_LOW);
                 return false;
             }
@@ -529,7 +529,7 @@ namespace NCLiteCore.Commands
 			{
                 if (retVal == false)
                 {
-                    m_status = CommandStatus.PROBLEM_NOT_MEASURED;
+                    m_status = CommandStatus.Failure;
                 }
                 else
                 {
@@ -553,7 +553,7 @@ namespace NCLiteCore.Commands
                 m_learnExecuting = false;			
                 if (retVal == false)
                 {
-                    m_status = CommandStatus.PROBLEM_NOT_MEASURED;
+                    m_status = CommandStatus.Failure;
                 }
                 else
                 {

@@ -230,7 +230,7 @@ namespace NCLiteCore.Commands
             // cleared and true is returned.
             if (!ComputeGeometry(learning))
             {
-                m_status = CommandStatus.FAILTESTED;
+                m_status = CommandStatus.Failure;
             }
             else
             {

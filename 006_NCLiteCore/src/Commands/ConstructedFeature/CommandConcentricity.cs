@@ -168,7 +168,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             m_nomConcentricity = 0; 
             m_actConcentricity = 0;
             m_Features.Clear();
-            m_status = CommandStatus.INITIATING; ;
+            m_status = CommandStatus.Empty; ;
             m_isCreationCompleted = false;
         }
 

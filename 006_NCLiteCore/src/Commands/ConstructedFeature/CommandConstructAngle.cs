@@ -54,7 +54,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 			// Abort drops both features, clears both angles, and returns the command to INITIATING
 			// with creation incomplete.
 			m_Features.Clear();
-			m_status = CommandStatus.INITIATING;
+			m_status = CommandStatus.Empty;
 			m_isCreationCompleted = false;
 		}
         

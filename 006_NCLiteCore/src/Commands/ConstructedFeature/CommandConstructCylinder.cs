@@ -397,7 +397,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             m_actual = new FeatureCircle();
             m_Features.Clear();
 
-            m_status = CommandStatus.eUNKNOWN;
+            m_status = CommandStatus.Empty;
             m_isCreationCompleted = false;
             m_actualVectorAngles = new double[2];
         }

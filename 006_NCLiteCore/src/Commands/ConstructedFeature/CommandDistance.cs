@@ -404,7 +404,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             // Unlike ClearConstructionResults, this also clears the features; the distance type
             // and line end point are kept.
             m_Features.Clear();
-            m_status = CommandStatus.INITIATING;
+            m_status = CommandStatus.Empty;
             m_isCreationCompleted = false;
         }
         

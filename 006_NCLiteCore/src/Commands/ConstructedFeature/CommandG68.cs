@@ -359,7 +359,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             // instead; both cases return false.
             if (m_Features.Count != 3)
             {
-                m_status = CommandStatus.AlertingUser;
+                m_status = CommandStatus.Failure;
                 return false;
             }
             Construct(false);
@@ -379,9 +379,9 @@ namespace NCLiteCore.Commands.ConstructedFeature
             
             // 执行结果
             if(errCode == ErrorCode.ok)
-                m_status = CommandStatus.Satisfied;
+                m_status = CommandStatus.Done;
             else
-                m_status = CommandStatus.AlertingUser;
+                m_status = CommandStatus.Failure;
 
             // Returns true whenever a command was sent; the machine's answer is recorded only in
             // m_status.
@@ -443,7 +443,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                         break;
                     }
                 }
-                if (m_status != CommandStatus.Satisfied)
+                if (m_status != CommandStatus.Done)
                     res = false;
                 return res;
             }

@@ -181,7 +181,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                     // The outer Math.Abs keeps the result non-negative even when the tangent term
                     // is negative. A difference of 0 gives 0 for any length.
                     m_ActualParallelism = Math.Abs(NCMath.DTan(Math.Abs(m_ActualangleBetween - m_NominalangleBetween)) * m_EvaluateLength);
-                    m_status = Utilities.CommandStatus.Satisfied;
+                    m_status = Utilities.CommandStatus.Done;
                 }
             }
             // Only the unsupported-feature case reaches here with res false, since the count and
@@ -218,7 +218,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         {
             if (m_Features.Count != 2)
             {
-                m_status = CommandStatus.AlertingUser;
+                m_status = CommandStatus.Failure;
                 return false;
             }
             Command fcmd = m_Features[0];
@@ -226,14 +226,14 @@ namespace NCLiteCore.Commands.ConstructedFeature
 
             if (fcmd == null || scmd == null)
             {
-                m_status = CommandStatus.AlertingUser;
+                m_status = CommandStatus.Failure;
                 return false;
             }
 
             // Uses the features' Status rather than IsExecuted. If both are Satisfied but lack
             // angle support, m_status is left unchanged and true is still returned. False is
             // returned only for a wrong count or a null feature.
-            if ((fcmd.Status == CommandStatus.Satisfied) && (scmd.Status == CommandStatus.Satisfied))
+            if ((fcmd.Status == CommandStatus.Done) && (scmd.Status == CommandStatus.Done))
             {
                 if (fcmd.IsSupportConstructAngle() && scmd.IsSupportConstructAngle())
                 {
@@ -245,7 +245,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                     // Same formula as in Construct; the two must be changed together.
                     m_ActualParallelism = Math.Abs(NCMath.DTan(Math.Abs(m_ActualangleBetween - m_NominalangleBetween)) * m_EvaluateLength);
 
-                    m_status = Utilities.CommandStatus.Satisfied;
+                    m_status = Utilities.CommandStatus.Done;
                     return true;
                 }
             }

@@ -258,7 +258,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             m_EvaluateLength = 0.0;
             m_Features.Clear();
 
-            m_status = Utilities.CommandStatus.eUNKNOWN;
+            m_status = Utilities.CommandStatus.Empty;
             m_isCreationCompleted = false;
         }
 

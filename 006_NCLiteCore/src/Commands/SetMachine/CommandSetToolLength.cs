@@ -212,7 +212,7 @@ namespace NCLiteCore.Commands.SetMachine
             // nominal and a measuring run with suspend is queued.
             if (!learning)
             {
-                m_status = CommandStatus.Updated;
+                m_status = CommandStatus.Done;
             }
             else
             {

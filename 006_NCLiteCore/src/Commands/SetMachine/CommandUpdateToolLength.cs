@@ -225,7 +225,7 @@ namespace NCLiteCore.Commands.SetMachine
 
         public override void Abort()
         {
-            m_status = CommandStatus.INIT;
+            m_status = CommandStatus.Empty;
         }
 
         public override bool Execute(bool suspend)

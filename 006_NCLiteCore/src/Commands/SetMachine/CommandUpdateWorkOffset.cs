@@ -592,7 +592,7 @@ namespace NCLiteCore.Commands.SetMachine
                 
                 // Set the COMMAND status to is updated (even when I thought that's what it was set to before)
                 if (m_updateWksObj.Status == InterfaceObjectStatus.Complete)
-                    m_status = CommandStatus.Updated;
+                    m_status = CommandStatus.Done;
             }
 
             return bRtn;
@@ -694,7 +694,7 @@ namespace NCLiteCore.Commands.SetMachine
             // The error code is cleared and the status is set to Exec before queuing, so the
             // command reads as running until a final state is seen.
             m_updateWksObj.ecd = ErrorCode.ok;
-            m_status = CommandStatus.Exec;
+            m_status = CommandStatus.Measuring;
             m_execManager.AddToList(m_updateWksObj);
             // The same ID is passed as the first and last item, so only this request is executed.
             ErrorCode ec = m_execManager.Execute(controllerItemID, controllerItemID);
@@ -713,7 +713,7 @@ namespace NCLiteCore.Commands.SetMachine
             {
                 if (m_updateWksObj.Status == InterfaceObjectStatus.Complete)
                 {
-                    m_status = CommandStatus.Updated;
+                    m_status = CommandStatus.Done;
                 }
                 else if (m_updateWksObj.Status == InterfaceObjectStatus.Error)
                 {
@@ -721,12 +721,12 @@ namespace NCLiteCore.Commands.SetMachine
                 }
                 else
                 {
-                    m_status = CommandStatus.Exec;
+                    m_status = CommandStatus.Measuring;
                 }
             }
             else
             {
-                m_status = CommandStatus.Updated;
+                m_status = CommandStatus.Done;
             }
         }
 
