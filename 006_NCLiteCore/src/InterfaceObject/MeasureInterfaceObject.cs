@@ -110,7 +110,7 @@ namespace NCLiteCore.InterfaceObject
                 m_Ecd = m_machineapi.Measure(m_tagNumber, axes, m_moveSpeed);
             }
 
-            if (m_Ecd == ErrorCode.kNotOk)
+            if (m_Ecd == ErrorCode.adding_to_queue)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;

@@ -50,7 +50,7 @@ namespace NCLiteCore.InterfaceObject
       CommandInformation cmdInfo = new CommandInformation(BelongedCommandId, SubFeatureId, UnitId);
       m_Ecd = m_machineapi.Move(m_tagNumber, axes, m_moveSpeed, cmdInfo);
 
-      if (m_Ecd == ErrorCode.kNotOk)
+      if (m_Ecd == ErrorCode.adding_to_queue)
         m_objectStatus = InterfaceObjectStatus.Pending;
       else
         m_objectStatus = InterfaceObjectStatus.Error;

@@ -38,7 +38,7 @@ namespace NCLiteCore.InterfaceObject
       CommandInformation cmdInfo = new CommandInformation(BelongedCommandId, SubFeatureId, UnitId);
       m_Ecd = m_machineapi.MoveRotaryTable(m_tagNumber, m_axis, m_targetAngle, m_angularSpeed, cmdInfo);
 
-      if (m_Ecd == ErrorCode.kNotOk)
+      if (m_Ecd == ErrorCode.adding_to_queue)
         m_objectStatus = InterfaceObjectStatus.Pending;
       else
         m_objectStatus = InterfaceObjectStatus.Error;

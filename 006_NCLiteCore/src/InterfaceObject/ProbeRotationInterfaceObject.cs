@@ -35,7 +35,7 @@ namespace NCLiteCore.InterfaceObject
       // No command ids are passed with this call.
       m_Ecd = m_machineapi.ProbeRotation(m_tagNumber, m_angle);
 
-      if (m_Ecd == ErrorCode.kNotOk)
+      if (m_Ecd == ErrorCode.adding_to_queue)
         m_objectStatus = InterfaceObjectStatus.Pending;
       else
         m_objectStatus = InterfaceObjectStatus.Error;

@@ -32,7 +32,7 @@ namespace NCLiteCore.InterfaceObject
       // and not in ProcessResponse.
       m_Ecd = m_machineapi.GetCounters(out axes);
 
-      if (m_Ecd == ErrorCode.kNotOk)
+      if (m_Ecd == ErrorCode.adding_to_queue)
         m_objectStatus = InterfaceObjectStatus.Pending;
           
       else if (m_Ecd == ErrorCode.ok)

@@ -34,7 +34,7 @@ namespace NCLiteCore.InterfaceObject
 
     public override ErrorCode Execute()
     {
-      if (m_Ecd == ErrorCode.kNotOk)
+      if (m_Ecd == ErrorCode.adding_to_queue)
         m_objectStatus = InterfaceObjectStatus.Pending;
       else
         m_objectStatus = InterfaceObjectStatus.Error;

@@ -34,7 +34,7 @@ namespace NCLiteCore.InterfaceObject
       // The axes sent are the raw work offset values copied in the constructor.
       m_Ecd = m_machineapi.UpdateWorkOffset(m_tagNumber, m_gName, m_workOffsetAxes);
 
-      if (m_Ecd == ErrorCode.kNotOk)
+      if (m_Ecd == ErrorCode.adding_to_queue)
         m_objectStatus = InterfaceObjectStatus.Pending;
       else if (m_Ecd == ErrorCode.ok)
         m_objectStatus = InterfaceObjectStatus.Complete;
