@@ -1149,14 +1149,13 @@ namespace Utilities
         NOT_SUPPORT_COMMAND = -17,
         NO_LOCATE = -18,
         // Spellings the core uses for this enumeration.
-        CommandNoteComputable = 2,
-        ERR_INTERNAL = 3,
-        ExecutingOnCNCThread = 4,
-        Fail = 5,
-        InvalidExecuteListArgument = 6,
-        NOT_AVAILBLE = 7,
-        ProbeAngleMoved = 8,
-        kNotOk = 9,
+        CommandNoteComputable = -78,
+        ERR_INTERNAL = -79,
+        Fail = -80,
+        InvalidExecuteListArgument = -81,
+        NOT_AVAILBLE = -82,
+        ProbeAngleMoved = -83,
+        kNotOk = -84,
     };
 
     #endregion

@@ -279,7 +279,7 @@ namespace NCLiteCore.ExecuteManager
 					Bugout.WriteFile(DebugLevels.ProgramDebug, "Requesting Execute For tag number " + obj.Tag);
 					returnCode = obj.Execute();
 					// If the return code came back as ExecutingOnCNCThread (the proper value), don't remove the item from the list
-					if (returnCode != ErrorCode.ExecutingOnCNCThread)
+					if (returnCode != ErrorCode.adding_to_queue)
 						m_executeList.Remove(obj);
 				}
 				else
@@ -287,7 +287,7 @@ namespace NCLiteCore.ExecuteManager
 
 				// Any code other than NoError or ExecutingOnCNCThread stops the run and leaves
 				// later tags queued; the last code seen is returned.
-				if (returnCode != ErrorCode.ok && returnCode != ErrorCode.ExecutingOnCNCThread)
+				if (returnCode != ErrorCode.ok && returnCode != ErrorCode.adding_to_queue)
 					break;
 			}
 			return returnCode;

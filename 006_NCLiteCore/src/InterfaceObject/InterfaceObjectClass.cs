@@ -45,7 +45,7 @@ namespace NCLiteCore.InterfaceObject
             // any other code marks it Error straight away and is returned to the caller.
             m_Ecd = m_machineapi.ActiveWorkOffset(m_tagNumber, m_gcode);
 
-            if (m_Ecd == ErrorCode.ok)
+            if (m_Ecd == ErrorCode.adding_to_queue)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -100,7 +100,7 @@ namespace NCLiteCore.InterfaceObject
 
             m_Ecd = m_machineapi.SearchMeasure(m_tagNumber, prehit, target, m_moveSpeed);
 
-            if (m_Ecd == ErrorCode.ok)
+            if (m_Ecd == ErrorCode.adding_to_queue)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -190,7 +190,7 @@ namespace NCLiteCore.InterfaceObject
 
             m_Ecd = m_machineapi.MeasureRotary(m_tagNumber, m_axis, m_targetAngle, m_angularSpeed, m_bSearch);
 
-            if (m_Ecd == ErrorCode.ok)
+            if (m_Ecd == ErrorCode.adding_to_queue)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -258,7 +258,7 @@ namespace NCLiteCore.InterfaceObject
             // this point.
             m_Ecd = m_machineapi.LoadProbe(m_tagNumber, (ushort)m_tipPocket);
 
-            if (m_Ecd == ErrorCode.ok)
+            if (m_Ecd == ErrorCode.adding_to_queue)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -294,7 +294,7 @@ namespace NCLiteCore.InterfaceObject
         {
             m_Ecd = m_machineapi.ManualMeasure(m_tagNumber);
 
-            if (m_Ecd == ErrorCode.ok)
+            if (m_Ecd == ErrorCode.adding_to_queue)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -424,7 +424,7 @@ namespace NCLiteCore.InterfaceObject
 
             m_Ecd = m_machineapi.MoveWrist(m_tagNumber, m_axis1, m_targetAngle1, m_axis2, m_targetAngle2, m_angularSpeed);
 
-            if (m_Ecd == ErrorCode.ok)
+            if (m_Ecd == ErrorCode.adding_to_queue)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -488,7 +488,7 @@ namespace NCLiteCore.InterfaceObject
 
             m_Ecd = m_machineapi.SearchMoveRotaryTable(m_tagNumber, m_axis, m_targetAngle, m_angularSpeed);
 
-            if (m_Ecd == ErrorCode.ok)
+            if (m_Ecd == ErrorCode.adding_to_queue)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -513,7 +513,7 @@ namespace NCLiteCore.InterfaceObject
 
             // Accepted goes straight to Complete, unlike the other commands, so this object never
             // waits in Pending.
-            if (m_Ecd == ErrorCode.ok)
+            if (m_Ecd == ErrorCode.adding_to_queue)
                 m_objectStatus = InterfaceObjectStatus.Complete;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
@@ -560,7 +560,7 @@ namespace NCLiteCore.InterfaceObject
             // the converted value.
             m_Ecd = m_machineapi.MoveAxis(m_tagNumber, m_axis, m_target, m_moveSpeed);
 
-            if (m_Ecd == ErrorCode.ok)
+            if (m_Ecd == ErrorCode.adding_to_queue)
                 m_objectStatus = InterfaceObjectStatus.Pending;
             else
                 m_objectStatus = InterfaceObjectStatus.Error;
