@@ -470,9 +470,6 @@ namespace Utilities
         max_axis = 9,
         // Spellings the core uses for this enumeration.
         AXIS_K = 10,
-        Bx = 11,
-        Cx = 12,
-        Cy = 13,
         RAXIS = 14,
         Table1 = 15,
     }

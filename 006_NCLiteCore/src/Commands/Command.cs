@@ -1949,11 +1949,11 @@ namespace NCLiteCore.Commands
             // the angle, Cy is shifted by 90 degrees, and the result is wrapped once toward
             // 0..360. Example: 30 degrees on a counter-clockwise Cy axis becomes -30, then -120,
             // then 240.
-            if (axis == MachineAxesEnum.Bx)
+            if (axis == MachineAxesEnum.A)
             {
                 rAngle = 0.0;
             }
-            else if (axis == MachineAxesEnum.Cy)
+            else if (axis == MachineAxesEnum.B)
             {
                 rAngle = 90.0;
             }
@@ -3227,12 +3227,12 @@ namespace NCLiteCore.Commands
             PartToMachine(false, Zaxis, ref Zaxis);
             MachineManager mm = Core.MachineManager;
 
-            MachineAxesEnum wristAxis = MachineAxesEnum.Cy;
+            MachineAxesEnum wristAxis = MachineAxesEnum.B;
 
             if (mm.GetWristAxis(ref wristAxis))
             {
                 // The wrist axis becomes an index by its distance from Bx in the enum.
-                int idx = (int)wristAxis - (int)MachineAxesEnum.Bx;
+                int idx = (int)wristAxis - (int)MachineAxesEnum.A;
                 Yaxis[idx] = 1;
             }
 
@@ -3728,13 +3728,13 @@ namespace NCLiteCore.Commands
             MeasurementFace wokeFace = (MeasurementFace)(-1);
             switch(axisId)
             {
-                case MachineAxesEnum.Bx:
+                case MachineAxesEnum.A:
                     wokeFace = MeasurementFace.XPlus;
                     break;
-                case MachineAxesEnum.Cy:
+                case MachineAxesEnum.B:
                     wokeFace = MeasurementFace.YPlus;
                     break;
-                case MachineAxesEnum.Cx:
+                case MachineAxesEnum.C:
                     wokeFace = MeasurementFace.ZPlus;
                     break;
             }
@@ -3750,15 +3750,15 @@ namespace NCLiteCore.Commands
             {
                 case MeasurementFace.XMinus:
                 case MeasurementFace.XPlus:
-                    axis = MachineAxesEnum.Bx;
+                    axis = MachineAxesEnum.A;
                     break;
                 case MeasurementFace.YMinus:
                 case MeasurementFace.YPlus:
-                    axis = MachineAxesEnum.Cy;
+                    axis = MachineAxesEnum.B;
                     break;
                 case MeasurementFace.ZMinus:
                 case MeasurementFace.ZPlus:
-                    axis = MachineAxesEnum.Cx;
+                    axis = MachineAxesEnum.C;
                     break;
             }
             return axis;
@@ -3831,13 +3831,13 @@ namespace NCLiteCore.Commands
             // listed leaves the face at -1, so no case below matches and the angle stays 0.
             switch( axisId )
             {
-                case MachineAxesEnum.Bx:
+                case MachineAxesEnum.A:
                     wokeFace = MeasurementFace.XMinus;
                     break;
-                case MachineAxesEnum.Cy:
+                case MachineAxesEnum.B:
                     wokeFace = MeasurementFace.YMinus;
                     break;
-                case MachineAxesEnum.Cx:
+                case MachineAxesEnum.C:
                     wokeFace = MeasurementFace.ZMinus;
                     break;
             }
@@ -3994,13 +3994,13 @@ namespace NCLiteCore.Commands
             MeasurementFace wokeFace = (MeasurementFace)(-1);
             switch ( axisId )
             {
-                case MachineAxesEnum.Bx:
+                case MachineAxesEnum.A:
                     wokeFace = MeasurementFace.XMinus;
                     break;
-                case MachineAxesEnum.Cy:
+                case MachineAxesEnum.B:
                     wokeFace = MeasurementFace.YMinus;
                     break;
-                case MachineAxesEnum.Cx:
+                case MachineAxesEnum.C:
                     wokeFace = MeasurementFace.ZMinus;
                     break;
             }
@@ -4067,9 +4067,9 @@ namespace NCLiteCore.Commands
                 // Set when the converted normal is parallel to the other table's axis; for the
                 // non-dominant axis such a normal forces the angle to 0 at the end.
                 bool isZeroVecInTable = false;
-                if ( axisDef.MaptoNCGAxisID == MachineAxesEnum.Bx )
+                if ( axisDef.MaptoNCGAxisID == MachineAxesEnum.A )
                 {
-                    if ( othAxesEnum == MachineAxesEnum.Cx )
+                    if ( othAxesEnum == MachineAxesEnum.C )
                     {
                         tempVect = new double[] { 0.0, 0.0, 1.0 };
                         isZeroVecInTable = NCMath.IsParallel( 3, tempVect, vecInMachine );
@@ -4084,7 +4084,7 @@ namespace NCLiteCore.Commands
                         Bugout.WriteFile( DebugLevels.Important, "Face Normal under machine coordinate: ({0})", outAnges.XYZDisplayString );
                         Bugout.WriteFile( DebugLevels.Important, "Face Normal rotated: ({0}, {1}, {2})", target[0], target[1], target[2] );
                     }
-                    else if ( othAxesEnum == MachineAxesEnum.Cy )
+                    else if ( othAxesEnum == MachineAxesEnum.B )
                     {
                         tempVect = new double[] { 0.0, 1.0, 0.0 };
                         isZeroVecInTable = NCMath.IsParallel( 3, tempVect, vecInMachine );
@@ -4119,15 +4119,15 @@ namespace NCLiteCore.Commands
                         angle = 0.0;
                     }
                 }
-                else if ( axisDef.MaptoNCGAxisID == MachineAxesEnum.Cx )
+                else if ( axisDef.MaptoNCGAxisID == MachineAxesEnum.C )
                 {
-                    if ( othAxesEnum == MachineAxesEnum.Cy )
+                    if ( othAxesEnum == MachineAxesEnum.B )
                     {
                         tempVect = new double[] { 0.0, 0.0, 1.0 };
                         isZeroVecInTable = NCMath.IsParallel( 3, tempVect, vecInMachine );
                         NCMath.RotateVector2D( 2, outAnges.XYZ, p * themachAngles, ref target );
                     }
-                    else if ( othAxesEnum == MachineAxesEnum.Bx )
+                    else if ( othAxesEnum == MachineAxesEnum.A )
                     {
                         tempVect = new double[] { 1.0, 0.0, 0.0 };
                         isZeroVecInTable = NCMath.IsParallel( 3, tempVect, vecInMachine );
