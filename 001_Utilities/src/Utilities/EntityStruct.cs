@@ -77,9 +77,6 @@ namespace Utilities
         NEGATIVE = 20,
         NORMAL_XFACE = 21,
         NORMAL_YFACE = 22,
-        NegativeXFace = 23,
-        NegativeYFace = 24,
-        NegativeZFace = 25,
         PLANE = 26,
         RightFace = 27,
         Side = 28,
@@ -87,12 +84,9 @@ namespace Utilities
         SideFrntRight = 30,
         TOOL = 31,
         X = 32,
-        XFace = 34,
         XY = 35,
         Y = 36,
-        YFace = 38,
         Z = 39,
-        ZFace = 40,
     }
 
     public enum MeasurementMode

@@ -1621,13 +1621,13 @@ namespace NCLiteCore.Commands
         {
             bool retVal = false;
             axis = MachineAxesEnum.Z;
-            if (m_clearancePlane.Face == MeasurementFace.XFace || m_clearancePlane.Face == MeasurementFace.NORMAL_XFACE)
+            if (m_clearancePlane.Face == MeasurementFace.XPlus || m_clearancePlane.Face == MeasurementFace.NORMAL_XFACE)
             {
                 movePt[0] = m_clearancePlane.Height;
                 axis = MachineAxesEnum.X;
                 retVal = true;
             }
-            else if (m_clearancePlane.Face == MeasurementFace.YFace || m_clearancePlane.Face == MeasurementFace.NORMAL_YFACE)
+            else if (m_clearancePlane.Face == MeasurementFace.YPlus || m_clearancePlane.Face == MeasurementFace.NORMAL_YFACE)
             {
                 movePt[1] = m_clearancePlane.Height;
                 axis = MachineAxesEnum.Y;

@@ -211,17 +211,17 @@ namespace NCLiteCore.Features
 			get
 			{
 				if (m_Normal[0] < -0.8)
-					return MeasurementFace.NegativeXFace;
+					return MeasurementFace.XMinus;
 				else if (m_Normal[0] > 0.8)
-					return MeasurementFace.XFace;
+					return MeasurementFace.XPlus;
 				else if (m_Normal[1] < -0.8)
-					return MeasurementFace.NegativeYFace;
+					return MeasurementFace.YMinus;
 				else if (m_Normal[1] > 0.8)
-					return MeasurementFace.YFace;
+					return MeasurementFace.YPlus;
 				else if (m_Normal[2] < -0.8)
-					return MeasurementFace.NegativeZFace;
+					return MeasurementFace.ZMinus;
 				else
-					return MeasurementFace.ZFace;
+					return MeasurementFace.ZPlus;
 			}
 			set
 			{
@@ -229,19 +229,19 @@ namespace NCLiteCore.Features
 
 				switch (value)
 				{
-					case MeasurementFace.NegativeXFace:
+					case MeasurementFace.XMinus:
 						m_Normal[0] = -1.0;
 						break;
-					case MeasurementFace.XFace:
+					case MeasurementFace.XPlus:
 						m_Normal[0] = 1.0;
 						break;
-					case MeasurementFace.NegativeYFace:
+					case MeasurementFace.YMinus:
 						m_Normal[1] = -1.0;
 						break;
-					case MeasurementFace.YFace:
+					case MeasurementFace.YPlus:
 						m_Normal[1] = 1.0;
 						break;
-					case MeasurementFace.NegativeZFace:
+					case MeasurementFace.ZMinus:
 						m_Normal[2] = -1.0;
 						break;
 					default:
