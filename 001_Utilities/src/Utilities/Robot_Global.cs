@@ -80,8 +80,6 @@ namespace Utilities
         LinearNoWork = 5,
         NoOp = 6,
         ROTARY = 7,
-        RotaryAxis = 8,
-        RotationAroundZ = 9,
         YawRoll = 10,
     };
 

@@ -210,7 +210,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 {
                     if (axis.AxisEnabled && axis.MaptoNCGAxisID == machDomin)
                     {
-                        if (axis.KinematicsType == AxisType.RotaryAxis)
+                        if (axis.KinematicsType == AxisType.rotary_table)
                         {
                             MachineAxesEnum kAxisID = axis.MaptoNCGAxisID;
                             axis.PivotXYZ.CopyTo(pivotCoord, 0);
@@ -230,7 +230,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             {
                 if (axis.AxisEnabled && axis.MaptoNCGAxisID != machDomin)
                 {
-                    if (axis.KinematicsType == AxisType.RotaryAxis)
+                    if (axis.KinematicsType == AxisType.rotary_table)
                     {
                         MachineAxesEnum kAxisID = axis.MaptoNCGAxisID;
                         axis.PivotXYZ.CopyTo(pivotCoord, 0);
@@ -254,7 +254,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             foreach (AxisDef axis in axesColl)
             {
-                if (axis.AxisEnabled && axis.KinematicsType == AxisType.RotaryAxis && axis.MaptoNCGAxisID == m_axisID)
+                if (axis.AxisEnabled && axis.KinematicsType == AxisType.rotary_table && axis.MaptoNCGAxisID == m_axisID)
                 {
                     axis.PivotXYZ.CopyTo(rotPivot, 0);
                     axis.RotationIJK.CopyTo(rotVector, 0);
@@ -300,7 +300,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             {
                 if (axis.AxisEnabled && axis.MaptoNCGAxisID != m_axisID)
                 {
-                    if (axis.KinematicsType == AxisType.RotaryAxis)
+                    if (axis.KinematicsType == AxisType.rotary_table)
                     {
                         MachineAxesEnum kAxisID = axis.MaptoNCGAxisID;
                         int dim = (int)kAxisID - 6;

@@ -78,7 +78,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             for (int index = 0; index < axes.Length; index++)
             {
                 AxisDef pAxis = axes[index];
-                if (pAxis.AxisEnabled && pAxis.KinematicsType == AxisType.RotationAroundZ)
+                if (pAxis.AxisEnabled && pAxis.KinematicsType == AxisType.rotary_table)
                 {
                     if (pAxis.MaptoNCGAxisID == m_lowerAxis)
                     {
