@@ -1176,7 +1176,7 @@ namespace NCLiteCore {
         /// True only for the Slave spindle; Master or any other value counts as the main spindle.
         /// </summary>
         public bool IsSubSpindle {
-            get { return _spindleType == eSpindleType.Slave; }
+            get { return _spindleType == eSpindleType.Sub; }
         }
 
         public OutputFormat StatFileFormat {
@@ -1368,9 +1368,9 @@ namespace NCLiteCore {
         public string GetCurrentSpindleString() {
             string s = "";
             if (NCGUtility.OEM == eOEMType.eLorvelio) {
-                s = (this.SaveSpindleType == eSpindleType.Master) ? StringRes.PCD_FIRST : StringRes.PCD_SECOND;
+                s = (this.SaveSpindleType == eSpindleType.Main) ? StringRes.PCD_FIRST : StringRes.PCD_SECOND;
             } else {
-                s = (this.SaveSpindleType == eSpindleType.Master) ? StringRes.PCD_MAIN_SPINDLE : StringRes.PCD_SUB_SPINDLE;
+                s = (this.SaveSpindleType == eSpindleType.Main) ? StringRes.PCD_MAIN_SPINDLE : StringRes.PCD_SUB_SPINDLE;
             }
             return s;
         }
@@ -2260,7 +2260,7 @@ namespace NCLiteCore {
             MachineManager mgr = Core.MachineManager;
             string targetfile = ConstantDef.EMBEDDED_INSTALL_PATH + ConstantDef.EMBEDDED_MACRO_FOLDER + mgr.MacroTargetPath;
             string path = NCGUtility.PublicDocPath + ConstantDef.PCD_MACROS_FOLDER;
-            if (type == eSpindleType.Slave) {
+            if (type == eSpindleType.Sub) {
                 string subfile = path + ConstantDef.PCD_LORVELIO_SUB_SPINDLE_FILE_NAME;
                 CheckandCopy(subfile, targetfile);
             } else {

@@ -87,7 +87,7 @@ namespace NCLiteCore
             {
                 // For that OEM, Clockwise is written as First and every other spindle type as
                 // Second; all other OEMs get the enum name.
-                curSpindleType = Core.GlobalManager.SaveSpindleType == eSpindleType.Clockwise ? FIRST : SECOND;
+                curSpindleType = Core.GlobalManager.SaveSpindleType == eSpindleType.Main ? FIRST : SECOND;
             }
             else
             {

@@ -245,10 +245,7 @@ namespace Utilities
         // Spellings the core uses for this enumeration.
         ACQ = 3,
         BORE = 4,
-        Clockwise = 5,
-        Master = 6,
         Mill = 7,
-        Slave = 8,
         TableProbe = 9,
     }
 
