@@ -260,7 +260,6 @@ namespace Utilities
         None = 2,
         // Spellings the core uses for this enumeration.
         ANY_POINT = 3,
-        AUTOMATIC = 4,
         AxisPosition = 5,
         DIRECTIONAL = 6,
         FLOAT_POINT = 7,
@@ -270,7 +269,6 @@ namespace Utilities
         LPT_Point = 11,
         LT_ROTARY = 12,
         Locational = 13,
-        MANUAL = 14,
         ManualMeasure = 16,
         Move = 17,
         MovePointAndMeasure = 18,
@@ -284,7 +282,6 @@ namespace Utilities
         initialPt = 26,
         uncompensated = 27,
         NominalLearn = 28,
-        PositionLearn = 29,
         Recorded = 30,
         StartMeasure = 31,
         VIRTUAL_GUIDE = 32,

@@ -87,8 +87,8 @@ namespace NCLiteCore.Commands
 				m_learnPointType = new Utilities.LearnPointType[2];
 				m_learningMessages[0] = GlobalResource.StringRes.MSG_CONE_INSIDE_POSITION_BOTTOM;
 				m_learningMessages[1] = GlobalResource.StringRes.MSG_CONE_INSIDE_POSITION_TOP;
-				m_learnPointType[0] = Utilities.LearnPointType.PositionLearn;
-				m_learnPointType[1] = Utilities.LearnPointType.PositionLearn;
+				m_learnPointType[0] = Utilities.LearnPointType.Read;
+				m_learnPointType[1] = Utilities.LearnPointType.Read;
 				// Only inside cones use a search distance; it starts at the global default and
 				// Load overwrites it for newer files.
 				m_searchDistance = Core.GlobalManager.SearchDistance;
@@ -106,14 +106,14 @@ namespace NCLiteCore.Commands
 					m_learningMessages[2] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_MEASURE_TOP_CENTER;
 					m_learnPointType[0] = Utilities.LearnPointType.NominalLearn;
 					m_learnPointType[1] = Utilities.LearnPointType.NominalLearn;
-					m_learnPointType[2] = Utilities.LearnPointType.PositionLearn;
+					m_learnPointType[2] = Utilities.LearnPointType.Read;
 				} else {
 					m_learningMessages[0] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_POSITION_BOTTOM_LEVEL;
 					m_learningMessages[1] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_POSITION_TOP_LEVEL;
 					m_learningMessages[2] = GlobalResource.StringRes.MSG_CONE_OUTSIDE_MEASURE_TOP_CENTER;
-					m_learnPointType[0] = Utilities.LearnPointType.PositionLearn;
-					m_learnPointType[1] = Utilities.LearnPointType.PositionLearn;
-					m_learnPointType[2] = Utilities.LearnPointType.PositionLearn;
+					m_learnPointType[0] = Utilities.LearnPointType.Read;
+					m_learnPointType[1] = Utilities.LearnPointType.Read;
+					m_learnPointType[2] = Utilities.LearnPointType.Read;
 				}
 			}
 		}

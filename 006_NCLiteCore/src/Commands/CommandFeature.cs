@@ -656,7 +656,7 @@ namespace NCLiteCore.Commands
 
                 if (m_currentLearnPoint >= 0 && m_currentLearnPoint < m_totalLearnPoints)
                 {
-                    if (m_learnPointType[m_currentLearnPoint] == LearnPointType.AUTOMATIC)
+                    if (m_learnPointType[m_currentLearnPoint] == LearnPointType.Read)
                     {
                         show = true;
                     }
@@ -1163,7 +1163,7 @@ namespace NCLiteCore.Commands
         {
             if (m_currentLearnPoint >= 0 && m_currentLearnPoint < m_totalLearnPoints)
             {
-                if (m_learnPointType[m_currentLearnPoint] == LearnPointType.AUTOMATIC || !m_manualPoints)
+                if (m_learnPointType[m_currentLearnPoint] == LearnPointType.Read || !m_manualPoints)
                 {
                     int tag = CreateReadCounterRequest(isCalibrating);
                     m_executeManager.Execute(tag, tag);
@@ -1192,7 +1192,7 @@ namespace NCLiteCore.Commands
                 m_status = CommandStatus.COMMAND_INCOMPLETE;
                 m_executeManager.ClearQueue();
                 m_executeList.ClearQueue();
-                if (m_learnPointType[m_currentLearnPoint] == LearnPointType.MANUAL && this.m_manualPoints)
+                if (m_learnPointType[m_currentLearnPoint] == LearnPointType.Probe && this.m_manualPoints)
                 {
                     int tag = CreateManualMeasureRequest(false);
                     m_executeManager.Execute(tag, tag);
@@ -1523,7 +1523,7 @@ namespace NCLiteCore.Commands
                         m_currentLearnPoint++;
                         if (m_currentLearnPoint < m_totalLearnPoints)
                         {
-                            if (m_learnPointType[m_currentLearnPoint] == LearnPointType.MANUAL && this.m_manualPoints)
+                            if (m_learnPointType[m_currentLearnPoint] == LearnPointType.Probe && this.m_manualPoints)
                             {
                                 int tag = CreateManualMeasureRequest(false);
                                 m_executeManager.Execute(tag, tag);

@@ -68,7 +68,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			if (Core.ManualPoints())
 			{
 				m_learningMessages[0] = StringRes.MSG_CIRCLE_BOSS_MEASURE_EDGE;
-				m_learnPointType[0] = LearnPointType.MANUAL;
+				m_learnPointType[0] = LearnPointType.Probe;
 			}
 			else
 			{

@@ -38,10 +38,10 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 m_learningMessages[1] = StringRes.MSG_CORNER_MEASURE_FIRST_SIDE_SECOND_POINT;
                 m_learningMessages[2] = StringRes.MSG_CORNER_MEASURE_SECOND_SIDE_FIRST_POINT;
                 m_learningMessages[3] = StringRes.MSG_CORNER_MEASURE_SECOND_SIDE_SECOND_POINT;
-                m_learnPointType[0] = LearnPointType.MANUAL;
-                m_learnPointType[1] = LearnPointType.MANUAL;
-                m_learnPointType[2] = LearnPointType.MANUAL;
-                m_learnPointType[3] = LearnPointType.MANUAL;
+                m_learnPointType[0] = LearnPointType.Probe;
+                m_learnPointType[1] = LearnPointType.Probe;
+                m_learnPointType[2] = LearnPointType.Probe;
+                m_learnPointType[3] = LearnPointType.Probe;
             }
             else
             {
