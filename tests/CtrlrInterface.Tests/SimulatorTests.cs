@@ -4,6 +4,7 @@
  * a block 100 x 80 x 50 with its top face at Z 0 on rotary table C, a bore D20 at X30 Y40, a boss
  * D16 at X70 Y40 and a reference sphere, probed with a ball of radius 2.5. One test per job.
  */
+extern alias sim;
 using System;
 using System.Globalization;
 using System.IO;
@@ -15,6 +16,9 @@ using Utilities.EventArgs;
 using Utilities.Kinematics;
 using Utilities.SupportInterface;
 using Xunit;
+using PartModel = sim::CtrlrInterface.Simulator.PartModel;
+using SimulatedMachine = sim::CtrlrInterface.Simulator.SimulatedMachine;
+using SimulatorServer = sim::CtrlrInterface.Simulator.SimulatorServer;
 
 namespace CtrlrInterface.Tests
 {
