@@ -9,4 +9,4 @@ dlls=$(ls "$root"/tests/*/bin/Debug/net48/*.Tests.dll 2>/dev/null || true)
 [ -n "$dlls" ] || { echo "no test assemblies"; exit 0; }
 work=$(mktemp -d)
 cd "$work"
-HOME="$work" MONO_IOMAP=all xvfb-run -a mono "$runner" $dlls -noappdomain
+HOME="$work" MONO_IOMAP=all xvfb-run -a mono "$runner" $dlls
