@@ -22,20 +22,12 @@ namespace MitsubishiAPI
         #endregion
 
         /// <summary>
-        /// Host the connection was opened to.
-        /// </summary>
-        public string Host { get; private set; }
-
-        public bool IsOpen { get { return m_open; } }
-
-        /// <summary>
         /// Opens the connection to the control.
         /// </summary>
         public bool Open(string host, int port)
         {
-            Host = host;
-            m_open = true;
-            return true;
+            m_open = !string.IsNullOrEmpty(host);
+            return m_open;
         }
 
         /// <summary>

@@ -23,9 +23,12 @@ namespace RXOSPAPILib
             return string.Join(",", ss, major, subscript, minor, style);
         }
 
+        /// <summary>
+        /// Version of this stand-in.
+        /// </summary>
         public string GetVersion()
         {
-            return "1.0";
+            return typeof(DataL).Assembly.GetName().Version.ToString();
         }
 
         public int StartUpdate(int type = 0, int autowait = 1)

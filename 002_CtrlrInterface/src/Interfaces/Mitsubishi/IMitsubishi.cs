@@ -38,11 +38,19 @@ namespace CtrlrInterface.Interfaces.Mitsubishi
         }
 
         /// <summary>
-        /// The monitor program is put on the control by uploading its file; there is no separate load step.
+        /// Writes the monitor program file ("O" and the program number, from the macros folder of
+        /// the data folder) to the control under its program name.
         /// </summary>
         public override bool LoadMonitorProgram()
         {
-            return m_bConnected;
+            if (!m_bConnected)
+                return false;
+            string program = "O" + m_monitorMacro.ToString("0000");
+            string file = NCGUtility.PublicDocPath + GlobalResource.ConstantDef.PCD_MACROS_FOLDER + program;
+            controller.CloseFile();
+            bool bRet = controller.WriteFile(file, program);
+            Bugout.WriteFile(DebugLevels.Information, "Mitsubishi LoadMonitorProgram {0}: {1}", program, bRet);
+            return bRet;
         }
 
         public override bool GetCurrentTool(ref int pocketNumber)

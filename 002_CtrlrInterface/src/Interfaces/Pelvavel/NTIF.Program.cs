@@ -12,12 +12,12 @@ namespace CtrlrInterface.Interfaces.Pelvavel
     {
         /// <summary>
         /// Downloads the monitor macro program with the given number to the control. The program
-        /// file is named after its number ("O" and four digits) and is taken from the macro
-        /// folder of the installation.
+        /// file is named after its number ("O" and four digits) and is taken from the macros
+        /// folder of the data folder.
         /// </summary>
         public bool LoadMonitorProgram(int progno)
         {
-            string folder = System.IO.Path.Combine(NCGUtility.PublicDocPath, "Macros");
+            string folder = NCGUtility.PublicDocPath + GlobalResource.ConstantDef.PCD_MACROS_FOLDER;
             string fileName = "O" + progno.ToString("0000");
             R ret = UploadProgram(folder, fileName, true);
             Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, string.Format("NTIF LoadMonitorProgram {0}: {1}", fileName, ret.IsSuccess), false);
