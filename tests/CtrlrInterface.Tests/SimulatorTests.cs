@@ -30,31 +30,8 @@ namespace CtrlrInterface.Tests
         public SimulatorFixture()
         {
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-            UseHomeForData();
+            TestEnvironment.Init();
             Start();
-        }
-
-        /// <summary>
-        /// NCGUtility's static set-up takes its data folders from the installed-program record of
-        /// the current user's registry (kept under HOME by Mono): point it at a folder of HOME
-        /// before the driver first touches it, so the files it makes stay in the test's folder.
-        /// </summary>
-        private static void UseHomeForData()
-        {
-            string home = Environment.GetEnvironmentVariable("HOME");
-            string data = Path.Combine(string.IsNullOrEmpty(home) ? Environment.CurrentDirectory : home, "data");
-            Directory.CreateDirectory(data);
-            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Metrology\NC Gage"))
-            {
-                if (key.GetValue("DataDrive") == null)
-                {
-                    key.SetValue("InstallInfo", "installed");
-                    key.SetValue("OEM", "Selvotro");
-                    key.SetValue("DataDrive", data);
-                    key.SetValue("Language", "en-US");
-                }
-                key.Flush();
-            }
         }
 
         private void Start()
