@@ -4,12 +4,13 @@
  * a block 100 x 80 x 50 with its top face at Z 0 on rotary table C, a bore D20 at X30 Y40, a boss
  * D16 at X70 Y40 and a reference sphere, probed with a ball of radius 2.5. One test per job.
  */
+extern alias simulator;
 using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
 using CtrlrInterface.Focas;
-using CtrlrInterface.Simulator;
+using simulator::CtrlrInterface.Simulator;
 using Utilities;
 using Utilities.EventArgs;
 using Utilities.Kinematics;
