@@ -19,6 +19,13 @@ namespace MitsubishiAPI
         private readonly List<string> m_axisNames = new List<string> { "X", "Y", "Z" };
         private readonly Dictionary<int, double> m_toolOffsets = new Dictionary<int, double>();
         private int m_currentTool = 0;
+        private readonly Dictionary<int, double> m_variables = new Dictionary<int, double>();
+        private readonly double[] m_positions = new double[16];
+        private readonly Dictionary<long, double> m_workOffsets = new Dictionary<long, double>();
+        private int m_activeWorkOffset = 1;
+        private string m_program = string.Empty;
+        private bool m_running = false;
+        private bool m_inch = false;
         #endregion
 
         /// <summary>
@@ -101,6 +108,82 @@ namespace MitsubishiAPI
                 return false;
             m_toolOffsets[number] = value;
             return true;
+        }
+
+        /// <summary>
+        /// Number of NC axes of the control.
+        /// </summary>
+        public int GetAxisCount()
+        {
+            return m_axisNames.Count;
+        }
+
+        public bool GetUnit(ref bool inch)
+        {
+            inch = m_inch;
+            return m_open;
+        }
+
+        /// <summary>
+        /// Machine position of the axis with the 1-based number axis.
+        /// </summary>
+        public bool GetPosition(int axis, ref double value)
+        {
+            if (!m_open || axis < 1 || axis > m_positions.Length)
+                return false;
+            value = m_positions[axis - 1];
+            return true;
+        }
+
+        public bool ReadVariable(int number, ref double value)
+        {
+            if (!m_open)
+                return false;
+            m_variables.TryGetValue(number, out value);
+            return true;
+        }
+
+        public bool WriteVariable(int number, double value)
+        {
+            if (!m_open)
+                return false;
+            m_variables[number] = value;
+            return true;
+        }
+
+        /// <summary>
+        /// Value of a work offset (1 = G54 ...) on the axis with the 1-based number axis.
+        /// </summary>
+        public bool GetWorkOffset(int number, int axis, ref double value)
+        {
+            if (!m_open)
+                return false;
+            m_workOffsets.TryGetValue(((long)number << 16) + axis, out value);
+            return true;
+        }
+
+        public bool SetWorkOffset(int number, int axis, double value)
+        {
+            if (!m_open)
+                return false;
+            m_workOffsets[((long)number << 16) + axis] = value;
+            return true;
+        }
+
+        public bool GetActiveWorkOffset(ref int number)
+        {
+            number = m_activeWorkOffset;
+            return m_open;
+        }
+
+        /// <summary>
+        /// The selected program and whether it runs.
+        /// </summary>
+        public bool GetProgram(ref string program, ref bool running)
+        {
+            program = m_program;
+            running = m_running;
+            return m_open;
         }
     }
 }

@@ -9,6 +9,7 @@ using System.IO;
 using System.Reflection;
 using CtrlrInterface.CommMechanism;
 using CtrlrInterface.Focas;
+using CtrlrInterface.Interfaces.Mitsubishi;
 using CtrlrInterface.Interfaces.Pelvavel;
 using CtrlrInterface.OkumaI;
 using CtrlrInterface.Simulator;
@@ -101,6 +102,7 @@ namespace CtrlrInterface.Tests
             AssertDriver("fanucTest", typeof(FanucComm), typeof(FocasTest));
             AssertDriver("pelvavelDemo", typeof(FanucComm), typeof(PelvavelTest));
             AssertDriver("okumaMachiningCenterThinc", typeof(OkumaComm), typeof(OkumaInterface));
+            AssertDriver("mitsubishiM700", typeof(MitsubishiComm), typeof(MitsubishiEthernet));
         }
 
         private void AssertDriver(string model, Type comm, Type driver)

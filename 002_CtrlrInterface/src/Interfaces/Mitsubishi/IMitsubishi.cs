@@ -17,6 +17,12 @@ namespace CtrlrInterface.Interfaces.Mitsubishi
         public MitsubishiAPI.NCCommunication controller = new MitsubishiAPI.NCCommunication();
         #endregion
 
+        protected IMitsubishi()
+        {
+            // Macro variables, positions, work offsets and the like go through the controller view.
+            m_ctrlr = new MitsubishiController(controller);
+        }
+
         #region ConnectDisconnect
         protected abstract override bool Connect();
 
@@ -38,18 +44,14 @@ namespace CtrlrInterface.Interfaces.Mitsubishi
         }
 
         /// <summary>
-        /// Writes the monitor program file ("O" and the program number, from the macros folder of
-        /// the data folder) to the control under its program name.
+        /// Writes the monitor program file to the control (see MitsubishiController.LoadMonitorProgram).
         /// </summary>
         public override bool LoadMonitorProgram()
         {
             if (!m_bConnected)
                 return false;
-            string program = "O" + m_monitorMacro.ToString("0000");
-            string file = NCGUtility.PublicDocPath + GlobalResource.ConstantDef.PCD_MACROS_FOLDER + program;
-            controller.CloseFile();
-            bool bRet = controller.WriteFile(file, program);
-            Bugout.WriteFile(DebugLevels.Information, "Mitsubishi LoadMonitorProgram {0}: {1}", program, bRet);
+            bool bRet = m_ctrlr.LoadMonitorProgram(m_monitorMacro);
+            Bugout.WriteFile(DebugLevels.Information, "Mitsubishi LoadMonitorProgram {0}: {1}", m_monitorMacro, bRet);
             return bRet;
         }
 
