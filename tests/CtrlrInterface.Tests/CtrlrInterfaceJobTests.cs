@@ -99,13 +99,13 @@ namespace CtrlrInterface.Tests
         [Fact]
         public void ControllerModel_ReachesItsDriver()
         {
-            AssertDriver("fanucTest", typeof(FanucComm), typeof(FocasTest));
-            AssertDriver("pelvavelDemo", typeof(FanucComm), typeof(PelvavelTest));
-            AssertDriver("okumaMachiningCenterThinc", typeof(OkumaComm), typeof(OkumaInterface));
-            AssertDriver("mitsubishiM700", typeof(MitsubishiComm), typeof(MitsubishiEthernet));
+            AssertDriver("fanucTest", "FanucComm", typeof(FocasTest));
+            AssertDriver("pelvavelDemo", "FanucComm", typeof(PelvavelTest));
+            AssertDriver("okumaMachiningCenterThinc", "OkumaComm", typeof(OkumaInterface));
+            AssertDriver("mitsubishiM700", "MitsubishiComm", typeof(MitsubishiEthernet));
         }
 
-        private void AssertDriver(string model, Type comm, Type driver)
+        private void AssertDriver(string model, string comm, Type driver)
         {
             WriteUserDefinition(MachineDefinitionFiles.CurrentFormat(model, "127.0.0.1:5800"));
 
@@ -114,7 +114,7 @@ namespace CtrlrInterface.Tests
             Assert.Equal(model, MachineAPI.MachineDef.CtrlrType.ToString());
 
             object commObject = typeof(MachineAPI).GetField("m_Comm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
-            Assert.IsType(comm, commObject);
+            Assert.Equal(comm, commObject.GetType().Name);
             object control = typeof(BaseComm).GetField("m_control", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(commObject);
             Assert.IsType(driver, control);
         }
