@@ -73,6 +73,16 @@ namespace CtrlrInterface.Tests
             Assert.Equal(5801, def.Port);
             Assert.Equal(9000, def.MonitorMacro);
             Assert.Equal(100, def.VariablesBase);
+
+            // A saved definition is again a valid file of the current format.
+            def.Port = 5803;
+            def.SaveMachineDef();
+            string xsd = NCGUtility.AppInstalledFolder + ConstantDef.CONFIG_CONTROLLER_SCHEMA;
+            using (FileStream saved = File.OpenRead(def.SavePath))
+                Assert.True(XMLUtilities.Validate(saved, xsd));
+            MachineDef reloaded = new MachineDef();
+            Assert.Equal(FailureReason.None, reloaded.LoadActiveMachineDef());
+            Assert.Equal(5803, reloaded.Port);
         }
 
         [Fact]
