@@ -2,16 +2,20 @@
  * The test driver FocasTest talks through TcpMachineClient/MySocket to the machine simulator
  * (stubs/MachineSimulator), started here in-process on a free 127.0.0.1 port with the sample part:
  * a block 100 x 80 x 50 with its top face at Z 0 on rotary table C, a bore D20 at X30 Y40, a boss
- * D16 at X70 Y40 and a reference sphere, probed with a ball of radius 2.5. One test per job.
+ * D16 at X70 Y40 and a reference sphere, probed with a ball of radius 2.5. One test per job; the
+ * last one runs commands through the command loop (MachineAPI, BaseComm) as the jobs do.
  */
 extern alias simulator;
 using System;
+using System.Collections.Concurrent;
 using System.Globalization;
 using System.IO;
 using System.Threading;
 using CtrlrInterface.Focas;
 using simulator::CtrlrInterface.Simulator;
+using GlobalResource;
 using Utilities;
+using Utilities.CommandDef;
 using Utilities.EventArgs;
 using Utilities.Kinematics;
 using Utilities.SupportInterface;
@@ -227,6 +231,73 @@ namespace CtrlrInterface.Tests
             Assert.True(Driver.MoveRotaryTable(MachineAxesEnum.C, 0, 1000));
             Assert.True(m_sim.WaitCompleted());
             Assert.Equal(0, m_sim.Position().C, 6);
+        }
+    }
+
+    public class SimulatorCommandLoopTests
+    {
+        private readonly BlockingCollection<CmdMsg> m_responses = new BlockingCollection<CmdMsg>();
+
+        private CmdMsg Response(int tag)
+        {
+            CmdMsg msg;
+            while (m_responses.TryTake(out msg, 10000))
+            {
+                if (msg.Tag == tag)
+                    return msg;
+            }
+            throw new TimeoutException("no response for tag " + tag);
+        }
+
+        [Fact]
+        public void CommandLoop_EnablesProbeMovesAndMeasures()
+        {
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            TestEnvironment.Init();
+            string installed = Path.GetDirectoryName(new Uri(typeof(MachineDef).Assembly.CodeBase).LocalPath);
+            NCGUtility.UnitTest_SetAppInstalledPath(installed + Path.DirectorySeparatorChar);
+            string data = TestEnvironment.NewFolder("commandloop");
+            NCGUtility.UnitTest_SetPublicDocPath(data + Path.DirectorySeparatorChar);
+
+            string part = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample-part.txt");
+            SimulatorServer server = new SimulatorServer(new SimulatedMachine(PartModel.Load(part)));
+            server.Start(0);
+            File.WriteAllText(Path.Combine(data, ConstantDef.CONFIG_CONTROLLER_SETTINGS),
+                MachineDefinitionFiles.CurrentFormat("fanucTest", "127.0.0.1:" + server.Port.ToString(CultureInfo.InvariantCulture)));
+
+            MachineAPI api = new MachineAPI();
+            try
+            {
+                Assert.True(api.InitMachineComm());
+                api.MachineAPICallback += (sender, e) => m_responses.Add(((ResponseArgs)e).cmdinfo);
+                Assert.Equal(ErrorCode.ok, api.CreateMachineAPI());
+                DateTime end = DateTime.Now.AddSeconds(20);
+                while (!api.IsConnected() && DateTime.Now < end)
+                    Thread.Sleep(100);
+                Assert.True(api.IsConnected());
+
+                api.EnableProbe(1);
+                Assert.Equal(ErrorCode.ok, Response(1).Result);
+
+                api.Move(2, new MachineAxes(10, 10, 20), 2000);
+                Assert.Equal(ErrorCode.ok, Response(2).Result);
+
+                api.Measure(3, new MachineAxes(10, 10, -10), 500);
+                CmdMsg measured = Response(3);
+                Assert.Equal(ErrorCode.ok, measured.Result);
+                Assert.Equal(2.5, measured.RetAxes.Z, 6);
+
+                // The operator's touch: straight onto the top face under the probe.
+                api.ManualMeasure(4);
+                CmdMsg manual = Response(4);
+                Assert.Equal(ErrorCode.ok, manual.Result);
+                Assert.Equal(2.5, manual.RetAxes.Z, 6);
+            }
+            finally
+            {
+                api.DestroyMachineObject();
+                server.Stop();
+            }
         }
     }
 }
