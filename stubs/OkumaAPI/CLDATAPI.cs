@@ -6,14 +6,14 @@ using System;
 
 namespace Okuma.CLDATAPI.Enumerations
 {
-    public enum SubSystemEnum { Lathe, Mill, Mcs }
+    public enum SubSystemEnum { Lathe, Mcs }
     public enum AxisIndex1Enum { VirtualR1AxisBInPCSMill }
     public enum AxisIndex4Enum { ShiftedAxisXInLatheSubSystem, VirtualR1AxisYInMillSubSystem, AxesZInLatheSubSystem, AxisCInLatheAndMillSubSystem }
     public enum AxisIndex6Enum { ShiftedAxisXInLatheSubSystem, AxisZInLatheSubSystem, AxisCInLatheSubSystem, ShiftedAxisXInMachineCoord, AxisYInMachineCoord, AxisZInMachineCoord }
     public enum ToolCuttingPositionEnum { Default }
     public enum ToolEdgeEnum { Default }
-    public enum ToolOffsetAxisIndexEnum { AxisXInToolOffsetCoord, AxisZInToolOffsetCoord }
-    public enum ToolWearOffsetAxisIndexEnum { AxisXInToolOffsetCoord, AxisZInToolOffsetCoord }
+    public enum ToolOffsetAxisIndexEnum { AxisZInToolOffsetCoord }
+    public enum ToolWearOffsetAxisIndexEnum { AxisZInToolOffsetCoord }
     public enum IOTypeEnum { SystemInput, SystemOutput }
     public enum OnOffStateEnum { Off, On }
     public enum BitsEnum { Bit0 = 0, Bit1, Bit2, Bit3, Bit4, Bit5, Bit6, Bit7, Bit8, Bit9, Bit10, Bit11, Bit12, Bit13, Bit14, Bit15 }

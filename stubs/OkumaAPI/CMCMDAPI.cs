@@ -3,7 +3,7 @@
 // API stand-in reads (NCMemory).
 namespace Okuma.CMCMDAPI.Enumerations
 {
-    public enum FileReadModeEnum { Repeatable, Cache }
+    public enum FileReadModeEnum { Repeatable }
 }
 
 namespace Okuma.CMCMDAPI.CommandAPI

@@ -6,11 +6,11 @@ using System;
 namespace Okuma.CMEBTAPI.Enumerations
 {
     public enum AxisIndexEnum { X = 0, Y, Z, W, A, B, C, U, V }
-    public enum ExecuteBlockTypeEnum { MainProgram, SubProgram, ExtraBlockNormal, MdiBlock }
+    public enum ExecuteBlockTypeEnum { ExtraBlockNormal, MdiBlock }
     public enum IOTypeEnum { Input, Output }
     public enum OnOffStateEnum { OFF, ON }
     public enum BitsEnum { Bit0 = 0, Bit1, Bit2, Bit3, Bit4, Bit5, Bit6, Bit7, Bit8, Bit9, Bit10, Bit11, Bit12, Bit13, Bit14, Bit15 }
-    public enum FileReadModeEnum { Repeatable, Cache }
+    public enum FileReadModeEnum { Cache }
 }
 
 namespace Okuma.CMEBTAPI
