@@ -17,6 +17,12 @@ namespace CtrlrInterface.Interfaces.Mitsubishi
         public MitsubishiAPI.NCCommunication controller = new MitsubishiAPI.NCCommunication();
         #endregion
 
+        protected IMitsubishi()
+        {
+            // Macro variables, positions, work offsets and the like go through the controller view.
+            m_ctrlr = new MitsubishiController(controller);
+        }
+
         #region ConnectDisconnect
         protected abstract override bool Connect();
 
@@ -38,11 +44,15 @@ namespace CtrlrInterface.Interfaces.Mitsubishi
         }
 
         /// <summary>
-        /// The monitor program is put on the control by uploading its file; there is no separate load step.
+        /// Writes the monitor program file to the control (see MitsubishiController.LoadMonitorProgram).
         /// </summary>
         public override bool LoadMonitorProgram()
         {
-            return m_bConnected;
+            if (!m_bConnected)
+                return false;
+            bool bRet = m_ctrlr.LoadMonitorProgram(m_monitorMacro);
+            Bugout.WriteFile(DebugLevels.Information, "Mitsubishi LoadMonitorProgram {0}: {1}", m_monitorMacro, bRet);
+            return bRet;
         }
 
         public override bool GetCurrentTool(ref int pocketNumber)
