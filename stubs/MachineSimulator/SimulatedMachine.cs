@@ -28,6 +28,8 @@ namespace CtrlrInterface.Simulator
         public const int STATUS_ERR_APPLICATION = -6;
         public const int STATUS_ERR_PROBE_HIT = -75;
         public const int STATUS_ERR_NO_PROBE_HIT = -76;
+        /// <summary>A value of a search measure that found nothing.</summary>
+        private const double SEARCH_NOT_FOUND = 9999;
         #endregion
 
         #region Fields
@@ -389,7 +391,9 @@ namespace CtrlrInterface.Simulator
 
         /// <summary>
         /// Completion of a probing move: the ball centre and the axes at the touch, or the no-touch
-        /// / already-touching error. The axes stay where the motion stopped.
+        /// / already-touching error. A search measure that touches nothing completes normally with
+        /// A = 9999, the value by which the caller's point buffer marks a search point as not found.
+        /// The axes stay where the motion stopped.
         /// </summary>
         private void ProbeReply(CommFunc cmd, string tag, PartModel.TouchResult result, double[] at, double scale, List<string> replies)
         {
@@ -399,7 +403,7 @@ namespace CtrlrInterface.Simulator
                 return;
             }
             m_axes = at;
-            if (result == PartModel.TouchResult.NoTouch)
+            if (result == PartModel.TouchResult.NoTouch && cmd != CommFunc.searchMeasure)
             {
                 replies.Add(Line(cmd, tag, STATUS_ERR_NO_PROBE_HIT.ToString(Inv)));
                 return;
@@ -407,6 +411,8 @@ namespace CtrlrInterface.Simulator
             Vec3 c = m_part.BallCentre(at, m_probeRotation);
             double[] hit = (double[])at.Clone();
             hit[0] = c.X; hit[1] = c.Y; hit[2] = c.Z;
+            if (result == PartModel.TouchResult.NoTouch)
+                hit[6] = SEARCH_NOT_FOUND;
             replies.Add(Line(cmd, tag, STATUS_OK.ToString(Inv) + " " + AxesText(hit, scale)));
         }
 

@@ -170,6 +170,12 @@ namespace CtrlrInterface.Tests
             Driver.GetCmdStatus(ref status);
             Assert.Equal((long)ErrorCode.point_not_found, status);
             Driver.PutCmdStatus(0);
+
+            // A search that finds nothing completes, marked by A = 9999.
+            Assert.True(Driver.SearchMeasure(new MachineAxes(30, 40, 20), new MachineAxes(30, 40, -45), 1000));
+            Assert.True(m_sim.WaitCompleted());
+            Assert.True(Driver.GetLastHitPosition(ref hit));
+            Assert.Equal(9999, hit.A, 6);
         }
 
         [Fact]
