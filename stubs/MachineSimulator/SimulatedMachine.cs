@@ -24,10 +24,10 @@ namespace CtrlrInterface.Simulator
         /// that can't be carried out, path_obstructed when the probe is already touching at the
         /// start, point_not_found when the probing move reaches its target without a touch.
         /// </summary>
-        public const int STATUS_OK = 0;
-        public const int STATUS_ERR_APPLICATION = -6;
-        public const int STATUS_ERR_PROBE_HIT = -75;
-        public const int STATUS_ERR_NO_PROBE_HIT = -76;
+        public const int STATUS_OK = (int)Utilities.ErrorCode.ok;
+        public const int STATUS_ERR_APPLICATION = (int)Utilities.ErrorCode.Failed_to_execute_command;
+        public const int STATUS_ERR_PROBE_HIT = (int)Utilities.ErrorCode.path_obstructed;
+        public const int STATUS_ERR_NO_PROBE_HIT = (int)Utilities.ErrorCode.point_not_found;
         /// <summary>A value of a search measure that found nothing.</summary>
         private const double SEARCH_NOT_FOUND = 9999;
         #endregion
