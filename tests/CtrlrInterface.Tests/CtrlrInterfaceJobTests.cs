@@ -9,6 +9,7 @@ using System.IO;
 using System.Reflection;
 using CtrlrInterface.CommMechanism;
 using CtrlrInterface.Focas;
+using CtrlrInterface.Interfaces.Mitsubishi;
 using CtrlrInterface.Interfaces.Pelvavel;
 using CtrlrInterface.OkumaI;
 using CtrlrInterface.Simulator;
@@ -72,6 +73,16 @@ namespace CtrlrInterface.Tests
             Assert.Equal(5801, def.Port);
             Assert.Equal(9000, def.MonitorMacro);
             Assert.Equal(100, def.VariablesBase);
+
+            // A saved definition is again a valid file of the current format.
+            def.Port = 5803;
+            def.SaveMachineDef();
+            string xsd = NCGUtility.AppInstalledFolder + ConstantDef.CONFIG_CONTROLLER_SCHEMA;
+            using (FileStream saved = File.OpenRead(def.SavePath))
+                Assert.True(XMLUtilities.Validate(saved, xsd));
+            MachineDef reloaded = new MachineDef();
+            Assert.Equal(FailureReason.None, reloaded.LoadActiveMachineDef());
+            Assert.Equal(5803, reloaded.Port);
         }
 
         [Fact]
@@ -98,12 +109,13 @@ namespace CtrlrInterface.Tests
         [Fact]
         public void ControllerModel_ReachesItsDriver()
         {
-            AssertDriver("fanucTest", typeof(FanucComm), typeof(FocasTest));
-            AssertDriver("pelvavelDemo", typeof(FanucComm), typeof(PelvavelTest));
-            AssertDriver("okumaMachiningCenterThinc", typeof(OkumaComm), typeof(OkumaInterface));
+            AssertDriver("fanucTest", "FanucComm", typeof(FocasTest));
+            AssertDriver("pelvavelDemo", "FanucComm", typeof(PelvavelTest));
+            AssertDriver("okumaMachiningCenterThinc", "OkumaComm", typeof(OkumaInterface));
+            AssertDriver("mitsubishiM700", "MitsubishiComm", typeof(MitsubishiEthernet));
         }
 
-        private void AssertDriver(string model, Type comm, Type driver)
+        private void AssertDriver(string model, string comm, Type driver)
         {
             WriteUserDefinition(MachineDefinitionFiles.CurrentFormat(model, "127.0.0.1:5800"));
 
@@ -112,7 +124,7 @@ namespace CtrlrInterface.Tests
             Assert.Equal(model, MachineAPI.MachineDef.CtrlrType.ToString());
 
             object commObject = typeof(MachineAPI).GetField("m_Comm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
-            Assert.IsType(comm, commObject);
+            Assert.Equal(comm, commObject.GetType().Name);
             object control = typeof(BaseComm).GetField("m_control", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(commObject);
             Assert.IsType(driver, control);
         }
