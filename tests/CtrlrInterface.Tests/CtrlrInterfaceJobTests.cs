@@ -16,6 +16,7 @@ using CtrlrInterface.Simulator;
 using GlobalResource;
 using Utilities;
 using Utilities.Kinematics;
+using Utilities.Tests;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

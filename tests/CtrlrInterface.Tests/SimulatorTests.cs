@@ -19,6 +19,7 @@ using Utilities.CommandDef;
 using Utilities.EventArgs;
 using Utilities.Kinematics;
 using Utilities.SupportInterface;
+using Utilities.Tests;
 using Xunit;
 
 namespace CtrlrInterface.Tests
