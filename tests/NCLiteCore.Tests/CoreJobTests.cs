@@ -53,7 +53,8 @@ namespace NCLiteCore.Tests
 
         public static string BinFolder
         {
-            get { return Path.GetDirectoryName(typeof(CoreFixture).Assembly.Location); }
+            // The code base is the build folder also when the runner shadow-copies the assembly.
+            get { return Path.GetDirectoryName(new Uri(typeof(CoreFixture).Assembly.CodeBase).LocalPath); }
         }
     }
 
