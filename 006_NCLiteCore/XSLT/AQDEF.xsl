@@ -11,6 +11,10 @@
 
   <xsl:template match="/ExecutionTransaction">
     <xsl:variable name="dims" select="FeatureCmd[Dimension]"/>
+    <!-- The execution time is written yyyyMMddHHmmss...; Q-DAS takes dd.MM.yyyy/HH:mm:ss. -->
+    <xsl:variable name="t" select="@DateTime"/>
+    <xsl:variable name="time" select="concat(substring($t, 7, 2), '.', substring($t, 5, 2), '.', substring($t, 1, 4), '/',
+      substring($t, 9, 2), ':', substring($t, 11, 2), ':', substring($t, 13, 2))"/>
     <xsl:text>K0100 </xsl:text>
     <xsl:value-of select="count($dims)"/>
     <xsl:text>&#10;K1001 </xsl:text>
@@ -36,7 +40,7 @@
       <xsl:call-template name="field"><xsl:with-param name="key" select="'K0001'"/><xsl:with-param name="k" select="$k"/>
         <xsl:with-param name="value" select="Dimension/@Actual"/></xsl:call-template>
       <xsl:call-template name="field"><xsl:with-param name="key" select="'K0004'"/><xsl:with-param name="k" select="$k"/>
-        <xsl:with-param name="value" select="/ExecutionTransaction/@DateTime"/></xsl:call-template>
+        <xsl:with-param name="value" select="$time"/></xsl:call-template>
       <xsl:call-template name="field"><xsl:with-param name="key" select="'K0014'"/><xsl:with-param name="k" select="$k"/>
         <xsl:with-param name="value" select="/ExecutionTransaction/Machine/Name/@Value"/></xsl:call-template>
     </xsl:for-each>
