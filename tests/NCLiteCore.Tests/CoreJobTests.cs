@@ -60,8 +60,6 @@ namespace NCLiteCore.Tests
 
     public class CoreJobTests : IClassFixture<CoreFixture>
     {
-        const double TOL = 1e-9;
-
         static TipObject Tip
         {
             get { return Core.TipManager.GetDefaultTip(); }
@@ -88,8 +86,8 @@ namespace NCLiteCore.Tests
 
         /// <summary>
         /// A new program "PART7" with a bore and a point 40.00 apart nominally and 40.05 actually,
-        /// and a 3D distance from the bore to the point toleranced +/-0.02, run
-        /// through the program's evaluation pass, so the distance is out of tolerance.
+        /// and a 3D distance from the bore to the point toleranced +/-0.02, run through the
+        /// program's evaluation pass, so the distance is out of tolerance.
         /// </summary>
         static CommandDistance ProgramWithDistance()
         {
@@ -125,6 +123,15 @@ namespace NCLiteCore.Tests
             var.MacroVariableAddress = 500;
             var.SelectedText = bore.DisplayName;
             var.DiemensionType = ExpressionType.D;
+            Command point = Create<Command>(CommandType.PCD_Point);
+            point.NominalMeasurePoint = new double[] { 50, 20, -5 };
+            CommandDistance dist = Create<CommandDistance>(CommandType.PCD_Dimension_Distance);
+            dist.DistanceOption = TypeOfDistance.THREE_DIMENSIONAL;
+            dist.AddFeature(bore.DisplayName);
+            dist.AddFeature(point.DisplayName);
+            dist.ToleranceParameters.getDistanceBetween().m_plusTol = 0.02;
+            dist.ToleranceParameters.getDistanceBetween().m_minusTol = -0.01;
+            Assert.True(dist.Construct(true));
 
             string path = Path.Combine(TestEnvironment.NewFolder("prg"), "RT.NCG");
             Assert.True(pm.SaveProgramAs(path, false));
@@ -134,7 +141,7 @@ namespace NCLiteCore.Tests
             Program loaded = ProgramsManager.GetCurrentProgram();
             Assert.Equal("RT.NCG", loaded.Name);
             Assert.Equal("round trip", loaded.Comment);
-            Assert.Equal(3, loaded.CommandsCount);
+            Assert.Equal(5, loaded.CommandsCount);
             Assert.Equal(50.5, loaded.GetCommand(0).ClearancePlaneHeight, 9);
             Command bore2 = loaded.GetCommand(1);
             Assert.Equal(CommandType.PCD_Circle_Bore, bore2.Type);
@@ -146,6 +153,13 @@ namespace NCLiteCore.Tests
             Assert.Equal(500, var2.MacroVariableAddress);
             Assert.Equal(bore.DisplayName, var2.SelectedText);
             Assert.Equal(ExpressionType.D, var2.DiemensionType);
+            CommandDistance dist2 = Assert.IsType<CommandDistance>(loaded.GetCommand(4));
+            Assert.Same(bore2, dist2.FirstCommand);
+            Assert.Same(loaded.GetCommand(3), dist2.SecondCommand);
+            Assert.Equal(TypeOfDistance.THREE_DIMENSIONAL, dist2.DistanceOption);
+            Assert.Equal(40.0, dist2.NominalDistanceBetween, 9);
+            Assert.Equal(0.02, dist2.ToleranceParameters.getDistanceBetween().m_plusTol, 9);
+            Assert.Equal(-0.01, dist2.ToleranceParameters.getDistanceBetween().m_minusTol, 9);
         }
 
         [Theory]

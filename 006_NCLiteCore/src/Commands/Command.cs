@@ -3601,8 +3601,8 @@ namespace NCLiteCore.Commands
                     XMLUtilities.GetElementValue( xmlDoc, Report, "Position", "minTol", out this.m_report.getPosition().m_minusTol );
                 }
 
-                // Width applies to WIDTH and DISTANCE commands, and DistanceBetween only to
-                // DISTANCE_BETWEEN commands.
+                // Width applies to WIDTH and distance commands, and DistanceBetween, which only
+                // CommandDistance writes, to distance commands.
                 if (this.m_commandType == CommandType.WIDTH || this.m_commandType == CommandType.PCD_Dimension_Distance)
                 {
                     if (ProgramsManager.LoadedFileVersion > 214 && XMLUtilities.GetElementValue(xmlDoc, Report, "Width", "Enabled", out IsEnabled))
@@ -3613,7 +3613,7 @@ namespace NCLiteCore.Commands
                     XMLUtilities.GetElementValue(xmlDoc, Report, "Width", "minTol", out this.m_report.getWidth().m_minusTol);
                 }
 
-                if (this.m_commandType == CommandType.DISTANCE_BETWEEN)
+                if (this.m_commandType == CommandType.PCD_Dimension_Distance)
                 {
                     if (ProgramsManager.LoadedFileVersion > 214 && XMLUtilities.GetElementValue(xmlDoc, Report, "DistanceBetween", "Enabled", out IsEnabled))
                     {
