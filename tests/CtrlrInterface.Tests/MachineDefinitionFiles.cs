@@ -20,6 +20,41 @@ namespace CtrlrInterface.Tests
         }
 
         /// <summary>
+        /// The built-in default definition at another address, with the rotary table C of the
+        /// simulator's sample part (turning about the Z line through X50 Y40).
+        /// </summary>
+        public static string WithTableC(string connectText)
+        {
+            return CurrentFormat("fanucTest", connectText)
+                .Replace("          </Axes>",
+@"            <Axis>
+              <AxisID>C</AxisID>
+              <Name>C</Name>
+              <Enabled>true</Enabled>
+              <Type>rotary_table</Type>
+              <GroupType>Table</GroupType>
+              <ControlAxisIndex>3</ControlAxisIndex>
+              <MacroAxis>C</MacroAxis>
+              <DIAx>false</DIAx>
+              <Offset>4</Offset>
+              <negLimit>-360</negLimit>
+              <plusLimit>360</plusLimit>
+              <Lock />
+              <Unlock />
+              <Rotary>
+                <Clockwise>false</Clockwise>
+                <RotVector>0,0,1</RotVector>
+                <PivotPosition>50,40,0</PivotPosition>
+                <CalibratedTime>2026-01-01T00:00:00</CalibratedTime>
+                <TableType>Single_Table</TableType>
+                <TablePosition>Lower</TablePosition>
+              </Rotary>
+            </Axis>
+          </Axes>")
+                .Replace("<DominantRotaryTable>NONE</DominantRotaryTable>", "<DominantRotaryTable>C</DominantRotaryTable>");
+        }
+
+        /// <summary>
         /// One machine with X, Y and an A table, written in the 3.0 format (no axis group types,
         /// speeds with a slow rotary value).
         /// </summary>

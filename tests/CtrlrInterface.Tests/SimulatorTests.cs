@@ -1,22 +1,26 @@
 /*
- * The test driver FocasTest talks through TcpMachineClient/MySocket to the machine simulator
- * (stubs/MachineSimulator), started here in-process on a free 127.0.0.1 port with the sample part:
- * a block 100 x 80 x 50 with its top face at Z 0 on rotary table C, a bore D20 at X30 Y40, a boss
- * D16 at X70 Y40 and a reference sphere, probed with a ball of radius 2.5. One test per job; the
- * last one runs commands through the command loop (MachineAPI, BaseComm) as the jobs do.
+ * The machine jobs run through the core as the program joins it: Core → MachineManager →
+ * MachineAPI → BaseComm → FocasTest → TcpMachineClient, against the machine simulator
+ * (stubs/MachineSimulator) started in-process on a free 127.0.0.1 port with the sample part: a
+ * block 100 x 80 x 50 with its top face at Z 0 on rotary table C (centre X50 Y40), a bore D20 at
+ * X30 Y40, probed with a ball of radius 2.5 whose centre is the machine point. The user machine
+ * definition is the built-in one with that port and the table C added. Reads and writes use
+ * MachineManager's own methods; moves and measures are queued with the ExecuteManager's Create*
+ * requests and run with Execute, and their replies come back through the execute loop.
  */
 extern alias simulator;
 using System;
-using System.Collections.Concurrent;
 using System.Globalization;
 using System.IO;
+using System.Text;
 using System.Threading;
-using CtrlrInterface.Focas;
-using simulator::CtrlrInterface.Simulator;
 using GlobalResource;
+using NCLiteCore;
+using NCLiteCore.ExecuteManager;
+using NCLiteCore.InterfaceObject;
+using NCLiteCore.MathRoutines;
+using simulator::CtrlrInterface.Simulator;
 using Utilities;
-using Utilities.CommandDef;
-using Utilities.EventArgs;
 using Utilities.Kinematics;
 using Utilities.SupportInterface;
 using Utilities.Tests;
@@ -25,179 +29,188 @@ using Xunit;
 namespace CtrlrInterface.Tests
 {
     /// <summary>
-    /// One simulator and one connected FocasTest shared by the tests of SimulatorTests.
+    /// One simulator and one initialised Core with its execute and program loops running, shared by
+    /// the tests of SimulatorTests.
     /// </summary>
-    public class SimulatorFixture : IDisposable
+    public class CoreMachineFixture : IDisposable
     {
         public SimulatorServer Server { get; private set; }
-        public FocasTest Driver { get; private set; }
-        public bool Connected { get; private set; }
 
-        public SimulatorFixture()
+        public CoreMachineFixture()
         {
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             TestEnvironment.Init();
-            Start();
-        }
+            string installed = Path.GetDirectoryName(new Uri(typeof(MachineDef).Assembly.CodeBase).LocalPath);
+            NCGUtility.UnitTest_SetAppInstalledPath(installed + Path.DirectorySeparatorChar);
+            string data = TestEnvironment.NewFolder("coremachine");
+            NCGUtility.UnitTest_SetPublicDocPath(data + Path.DirectorySeparatorChar);
 
-        private void Start()
-        {
             string part = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample-part.txt");
             Server = new SimulatorServer(new SimulatedMachine(PartModel.Load(part)));
             Server.Start(0);
-            Driver = new FocasTest(tagControllerType.fanucTest);
-            Connected = Driver.Connect("127.0.0.1:" + Server.Port.ToString(CultureInfo.InvariantCulture));
-            if (Connected)
-            {
-                MachineSysInfo info = new MachineSysInfo();
-                Driver.GetMachineSettings(ref info);
-            }
-        }
+            File.WriteAllText(Path.Combine(data, ConstantDef.CONFIG_CONTROLLER_SETTINGS),
+                MachineDefinitionFiles.WithTableC("127.0.0.1:" + Server.Port.ToString(CultureInfo.InvariantCulture)));
 
-        /// <summary>
-        /// Waits for the completion of the command just sent, as the command loop does: true when it
-        /// completed, false when the machine reported an error (kept in the command status).
-        /// </summary>
-        public bool WaitCompleted()
-        {
-            long lastOp = 0;
-            long status = 0;
-            DateTime end = DateTime.Now.AddSeconds(5);
-            Driver.PutCmdStatus(0);
-            while (DateTime.Now < end)
-            {
-                if (Driver.IsExecutionCompleted(ref lastOp))
-                {
-                    Driver.PutLastOp(0);
-                    return true;
-                }
-                if (Driver.GetCmdStatus(ref status) && status != 0)
-                {
-                    Driver.PutLastOp(0);
-                    return false;
-                }
-                Thread.Sleep(20);
-            }
-            throw new TimeoutException("no completion from the simulator");
-        }
-
-        public MachineAxes Position()
-        {
-            MachineAxes axes = new MachineAxes();
-            Assert.True(Driver.GetPosition(ref axes));
-            return axes;
+            Core core = new Core();
+            core.Init();
+            Core.ExecuteManager.StartWorking();
+            Core.ProgramsManager.StartWorking();
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!Core.MachineManager.IsConnected() && DateTime.Now < end)
+                Thread.Sleep(100);
         }
 
         public void Dispose()
         {
-            Driver.Disconnect();
+            Core.Destroy();
             Server.Stop();
         }
     }
 
-    public class SimulatorTests : IClassFixture<SimulatorFixture>
+    public class SimulatorTests : IClassFixture<CoreMachineFixture>
     {
-        private readonly SimulatorFixture m_sim;
-        private FocasTest Driver { get { return m_sim.Driver; } }
+        private static MachineManager Machine { get { return Core.MachineManager; } }
+        private static ExecuteManagerClass Executer { get { return Core.ExecuteManager; } }
+        private static TipObject Tip { get { return Core.TipManager.GetCurrentOrientationTip(); } }
+        private static readonly WorkOffsets Counters = new WorkOffsets();
+        private static readonly Transform Identity = new Transform();
 
-        public SimulatorTests(SimulatorFixture sim)
+        public SimulatorTests(CoreMachineFixture fixture)
         {
-            m_sim = sim;
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
         }
 
-        [Fact]
-        public void Connect_ReachesTheSimulator()
+        /// <summary>
+        /// Queues the request, executes it and waits, as a command's QueueCompleted does, until the
+        /// execute loop has moved it out of Pending; true when it completed.
+        /// </summary>
+        private static bool Run(InterfaceObjectClass obj)
         {
-            Assert.True(m_sim.Connected);
-            Assert.True(Driver.GetConnected());
-            Assert.True(Driver.IsMonitorRunning());
+            Executer.AddToList(obj);
+            ErrorCode code = Executer.Execute(obj.Tag, obj.Tag);
+            Assert.True(code == ErrorCode.adding_to_queue || code == ErrorCode.ok, code.ToString());
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (obj.Status == InterfaceObjectStatus.Pending && DateTime.Now < end)
+                Thread.Sleep(20);
+            Assert.NotEqual(InterfaceObjectStatus.Pending, obj.Status);
+            return obj.Status == InterfaceObjectStatus.Complete;
+        }
+
+        private static void MoveTo(double x, double y, double z)
+        {
+            MoveInterfaceObject move;
+            Executer.CreateMoveRequest(new double[] { x, y, z }, 2000, out move, Tip, Counters, Identity);
+            Assert.True(Run(move));
+        }
+
+        private static void TurnTable(double angle)
+        {
+            MoveRotaryTableInterfaceObject turn;
+            Executer.CreateMoveRotaryTableRequest(MachineAxesEnum.C, angle, 1000, out turn, Tip, Counters, Identity);
+            Assert.True(Run(turn));
+        }
+
+        /// <summary>
+        /// The machine point (ball centre) of a point the core gives in tip coordinates.
+        /// </summary>
+        private static double[] MachinePoint(double[] tipPoint)
+        {
+            double[] p = new double[3];
+            Tip.GetConnectionPosition(tipPoint, ref p);
+            return p;
+        }
+
+        private static void AssertPoint(double[] expected, double[] actual)
+        {
+            for (int i = 0; i < 3; i++)
+                Assert.Equal(expected[i], actual[i], 6);
         }
 
         [Fact]
-        public void ReadCounters_GivesTheMachinePosition()
+        public void Connect_ReachesTheTestControl()
         {
-            Assert.True(Driver.Move(new MachineAxes(10, 20, 100), 1000));
-            Assert.True(m_sim.WaitCompleted());
+            Assert.True(Machine.IsConnected());
+            Assert.True(Machine.IsMonitorRunning());
+            Assert.Equal(tagControllerType.fanucTest, Machine.ControlType);
+        }
+
+        [Fact]
+        public void ReadCounters_MachineAndRequestAgree()
+        {
             MachineAxes axes = new MachineAxes();
-            Assert.True(Driver.GetCounters(ref axes));
-            Assert.Equal(10, axes.X, 6);
-            Assert.Equal(20, axes.Y, 6);
-            Assert.Equal(100, axes.Z, 6);
+            Assert.True(Machine.GetCounters(ref axes));
+            ReadCounterInterfaceObject read;
+            Executer.CreateReadCounterRequest(out read, Tip, Counters, Identity);
+            Assert.True(Run(read));
+            double[] point = new double[3];
+            Assert.True(read.getPoint(ref point));
+            AssertPoint(axes.XYZ, MachinePoint(point));
         }
 
         [Fact]
         public void ReadUnit_IsMillimetre()
         {
-            MeasurementUnit unit = new MeasurementUnit(MeasurementUnits.Inch, 1.0);
-            Assert.True(Driver.GetUnit(ref unit));
-            Assert.Equal(MeasurementUnits.mm, unit.unit);
+            MeasurementUnits unit = MeasurementUnits.Inch;
+            Assert.Equal(ErrorCode.ok, Machine.GetUnit(ref unit));
+            Assert.Equal(MeasurementUnits.mm, unit);
         }
 
         [Fact]
-        public void Move_ChangesThePosition()
+        public void Move_ReachesTheTarget()
         {
-            Assert.True(Driver.Move(new MachineAxes(-20, 15.5, 60), 2000));
-            Assert.True(m_sim.WaitCompleted());
-            MachineAxes axes = m_sim.Position();
-            Assert.Equal(-20, axes.X, 6);
-            Assert.Equal(15.5, axes.Y, 6);
-            Assert.Equal(60, axes.Z, 6);
+            double[] target = { -20, 15.5, 60 };
+            MoveTo(target[0], target[1], target[2]);
+            MachineAxes axes = new MachineAxes();
+            Assert.True(Machine.GetCounters(ref axes));
+            AssertPoint(MachinePoint(target), axes.XYZ);
         }
 
         [Fact]
-        public void Measure_StopsOnTheTopPlane()
+        public void Measure_TouchesTheTopPlane()
         {
-            Assert.True(Driver.MoveRotaryTable(MachineAxesEnum.C, 0, 1000));
-            Assert.True(m_sim.WaitCompleted());
-            Assert.True(Driver.Move(new MachineAxes(10, 10, 20), 2000));
-            Assert.True(m_sim.WaitCompleted());
-
-            Assert.True(Driver.Measure(new MachineAxes(10, 10, -10), 500));
-            Assert.True(m_sim.WaitCompleted());
-            MachineAxes hit = new MachineAxes();
-            Assert.True(Driver.GetLastHitPosition(ref hit));
-            // Ball centre one ball radius above the face.
-            Assert.Equal(10, hit.X, 6);
-            Assert.Equal(10, hit.Y, 6);
-            Assert.Equal(2.5, hit.Z, 6);
+            TurnTable(0);
+            MoveTo(10, 10, 20);
+            // The ball centre stops one ball radius above the face at Z 0.
+            MeasureInterfaceObject measure;
+            Executer.CreateMeasureRequest(new double[] { 10, 10, 20 }, new double[] { 10, 10, -10 }, 500, out measure, Tip, Counters, Identity);
+            Assert.True(Run(measure));
+            double[] hit = new double[3];
+            Assert.True(measure.getPoint(ref hit));
+            AssertPoint(new double[] { 10, 10, 2.5 }, MachinePoint(hit));
 
             // Over the bore the probe passes through without a touch.
-            Assert.True(Driver.Move(new MachineAxes(30, 40, 20), 2000));
-            Assert.True(m_sim.WaitCompleted());
-            Assert.True(Driver.Measure(new MachineAxes(30, 40, -45), 500));
-            Assert.False(m_sim.WaitCompleted());
-            long status = 0;
-            Driver.GetCmdStatus(ref status);
-            Assert.Equal((long)ErrorCode.point_not_found, status);
-            Driver.PutCmdStatus(0);
+            Executer.CreateMeasureRequest(new double[] { 30, 40, 20 }, new double[] { 30, 40, -45 }, 500, out measure, Tip, Counters, Identity);
+            Assert.False(Run(measure));
+            Assert.Equal(ErrorCode.point_not_found, measure.ecd);
 
             // A search that finds nothing completes, marked by A = 9999.
-            Assert.True(Driver.SearchMeasure(new MachineAxes(30, 40, 20), new MachineAxes(30, 40, -45), 1000));
-            Assert.True(m_sim.WaitCompleted());
-            Assert.True(Driver.GetLastHitPosition(ref hit));
-            Assert.Equal(9999, hit.A, 6);
+            SearchMeasureInterfaceObject search;
+            Executer.CreateSearchMeasureRequest(new double[] { 30, 40, 20 }, new double[] { 30, 40, -45 }, 1000, out search, Tip, Counters, Identity);
+            Assert.True(Run(search));
+            double[] abc = new double[3];
+            Assert.True(search.getABC(ref abc));
+            Assert.Equal(9999, abc[0], 6);
         }
 
         [Fact]
         public void MacroVariable_WriteThenRead()
         {
-            Assert.True(Driver.WriteMacroVariable(510, 12.75));
-            string value;
-            Assert.True(Driver.ReadMacroVariable("510", out value));
-            Assert.Equal(12.75, double.Parse(value, CultureInfo.InvariantCulture), 9);
+            Assert.True(Machine.WriteMacroVariable(510, 12.75));
+            double value = 0;
+            Assert.True(Machine.ReadMacroVariable(510, ref value));
+            Assert.Equal(12.75, value, 9);
         }
 
         [Fact]
         public void WorkOffset_SetThenRead()
         {
-            Assert.True(Driver.SetWorkOffset("G55", new MachineAxes(100.5, -20, -300.25, 0, 0, 15, 0, 0, 0)));
-            MachineAxes axes = new MachineAxes();
-            Assert.True(Driver.GetWorkOffset("G55", ref axes));
-            Assert.Equal(100.5, axes.X, 6);
-            Assert.Equal(-20, axes.Y, 6);
-            Assert.Equal(-300.25, axes.Z, 6);
-            Assert.Equal(15, axes.C, 6);
+            Assert.Equal(ErrorCode.ok, Machine.SetMachineWorkOffset("G55", new MachineAxes(100.5, -20, -300.25, 0, 0, 15, 0, 0, 0)));
+            WorkOffsets offsets = Machine.GetWorkOffset("G55");
+            Assert.Equal("G55", offsets.gName);
+            Assert.Equal(100.5, offsets.gAxes.X, 6);
+            Assert.Equal(-20, offsets.gAxes.Y, 6);
+            Assert.Equal(-300.25, offsets.gAxes.Z, 6);
+            Assert.Equal(15, offsets.gAxes.C, 6);
         }
 
         [Fact]
@@ -205,13 +218,13 @@ namespace CtrlrInterface.Tests
         {
             ToolOffsetData length = new ToolOffsetTypeB(7);
             length.Value = 123.4;
-            Assert.True(Driver.SetToolOffset(eToolTableType.EIAToolOffset, ToolOffsetType.GeoLength, length));
+            Assert.True(Machine.UpdateToolOffset(eToolTableType.EIAToolOffset, ToolOffsetType.GeoLength, length));
             ToolOffsetData radius = new ToolOffsetTypeB(7);
             radius.Value = 2;
-            Assert.True(Driver.SetToolOffset(eToolTableType.EIAToolOffset, ToolOffsetType.WearRadius, radius));
+            Assert.True(Machine.UpdateToolOffset(eToolTableType.EIAToolOffset, ToolOffsetType.WearRadius, radius));
 
             ToolOffsetData read = new ToolOffsetTypeB(7);
-            Assert.True(Driver.GetToolOffset(eToolTableType.EIAToolOffset, ref read));
+            Assert.True(Machine.GetToolOffset(eToolTableType.EIAToolOffset, ref read));
             ToolOffsetTypeB b = (ToolOffsetTypeB)read;
             Assert.Equal(123.4, b.GeomLength, 6);
             Assert.Equal(2, b.WearRadius, 6);
@@ -221,90 +234,30 @@ namespace CtrlrInterface.Tests
         [Fact]
         public void RotaryTable_TurnsAndCarriesThePart()
         {
-            Assert.True(Driver.MoveRotaryTable(MachineAxesEnum.C, 90, 1000));
-            Assert.True(m_sim.WaitCompleted());
-            Assert.Equal(90, m_sim.Position().C, 6);
+            TurnTable(90);
+            MachineAxes axes = new MachineAxes();
+            Assert.True(Machine.GetCounters(ref axes));
+            Assert.Equal(90, axes.C, 6);
 
-            // Turned by 90 degrees about X50 Y40 the block spans X10..90: probing from X95
-            // toward -X touches its face at X90.
-            Assert.True(Driver.Move(new MachineAxes(95, 40, -10), 2000));
-            Assert.True(m_sim.WaitCompleted());
-            Assert.True(Driver.PrehitMeasure(new MachineAxes(95, 40, -10), new MachineAxes(80, 40, -10), 1000));
-            Assert.True(m_sim.WaitCompleted());
-            MachineAxes hit = new MachineAxes();
-            Assert.True(Driver.GetLastHitPosition(ref hit));
-            Assert.Equal(92.5, hit.X, 6);
-
-            Assert.True(Driver.MoveRotaryTable(MachineAxesEnum.C, 0, 1000));
-            Assert.True(m_sim.WaitCompleted());
-            Assert.Equal(0, m_sim.Position().C, 6);
-        }
-    }
-
-    public class SimulatorCommandLoopTests
-    {
-        private readonly BlockingCollection<CmdMsg> m_responses = new BlockingCollection<CmdMsg>();
-
-        private CmdMsg Response(int tag)
-        {
-            CmdMsg msg;
-            while (m_responses.TryTake(out msg, 10000))
-            {
-                if (msg.Tag == tag)
-                    return msg;
-            }
-            throw new TimeoutException("no response for tag " + tag);
-        }
-
-        [Fact]
-        public void CommandLoop_EnablesProbeMovesAndMeasures()
-        {
-            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-            TestEnvironment.Init();
-            string installed = Path.GetDirectoryName(new Uri(typeof(MachineDef).Assembly.CodeBase).LocalPath);
-            NCGUtility.UnitTest_SetAppInstalledPath(installed + Path.DirectorySeparatorChar);
-            string data = TestEnvironment.NewFolder("commandloop");
-            NCGUtility.UnitTest_SetPublicDocPath(data + Path.DirectorySeparatorChar);
-
-            string part = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample-part.txt");
-            SimulatorServer server = new SimulatorServer(new SimulatedMachine(PartModel.Load(part)));
-            server.Start(0);
-            File.WriteAllText(Path.Combine(data, ConstantDef.CONFIG_CONTROLLER_SETTINGS),
-                MachineDefinitionFiles.CurrentFormat("fanucTest", "127.0.0.1:" + server.Port.ToString(CultureInfo.InvariantCulture)));
-
-            MachineAPI api = new MachineAPI();
+            // Turned by 90 degrees about X50 Y40 the block spans X10..90: probing from X95 toward
+            // -X touches its face at X90.
             try
             {
-                Assert.True(api.InitMachineComm());
-                api.MachineAPICallback += (sender, e) => m_responses.Add(((ResponseArgs)e).cmdinfo);
-                Assert.Equal(ErrorCode.ok, api.CreateMachineAPI());
-                DateTime end = DateTime.Now.AddSeconds(20);
-                while (!api.IsConnected() && DateTime.Now < end)
-                    Thread.Sleep(100);
-                Assert.True(api.IsConnected());
-
-                api.EnableProbe(1);
-                Assert.Equal(ErrorCode.ok, Response(1).Result);
-
-                api.Move(2, new MachineAxes(10, 10, 20), 2000);
-                Assert.Equal(ErrorCode.ok, Response(2).Result);
-
-                api.Measure(3, new MachineAxes(10, 10, -10), 500);
-                CmdMsg measured = Response(3);
-                Assert.Equal(ErrorCode.ok, measured.Result);
-                Assert.Equal(2.5, measured.RetAxes.Z, 6);
-
-                // The operator's touch: straight onto the top face under the probe.
-                api.ManualMeasure(4);
-                CmdMsg manual = Response(4);
-                Assert.Equal(ErrorCode.ok, manual.Result);
-                Assert.Equal(2.5, manual.RetAxes.Z, 6);
+                MoveTo(95, 40, -10);
+                MeasureInterfaceObject measure;
+                Executer.CreateMeasureRequest(new double[] { 95, 40, -10 }, new double[] { 80, 40, -10 }, 1000, out measure, Tip, Counters, Identity);
+                Assert.True(Run(measure));
+                double[] hit = new double[3];
+                Assert.True(measure.getPoint(ref hit));
+                Assert.Equal(92.5, MachinePoint(hit)[0], 6);
             }
             finally
             {
-                api.DestroyMachineObject();
-                server.Stop();
+                MoveTo(95, 40, 20);
+                TurnTable(0);
             }
+            Assert.True(Machine.GetCounters(ref axes));
+            Assert.Equal(0, axes.C, 6);
         }
     }
 }

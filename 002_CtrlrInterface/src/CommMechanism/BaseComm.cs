@@ -965,7 +965,7 @@ namespace CtrlrInterface.CommMechanism
                         // Slot 0 is only replaced on success, so on failure it keeps whatever the
                         // caller put there.
                         if (ret)
-                            ((object[])msg.Parameters)[0] = unit;
+                            ((object[])msg.Parameters)[0] = unit.unit;
                     }
                     break;
                 case eCommand.setUnit:
