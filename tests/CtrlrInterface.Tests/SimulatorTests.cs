@@ -163,6 +163,13 @@ namespace CtrlrInterface.Tests
             MachineAxes axes = new MachineAxes();
             Assert.True(Machine.GetCounters(ref axes));
             AssertPoint(MachinePoint(target), axes.XYZ);
+
+            MoveOneAxisInterfaceObject lift;
+            Executer.CreateOneAxisMoveRequest(MachineAxesEnum.Z, 80, 2000, out lift, Tip, Counters, Identity);
+            Assert.True(Run(lift));
+            Assert.True(Machine.GetCounters(ref axes));
+            target[2] = 80;
+            AssertPoint(MachinePoint(target), axes.XYZ);
         }
 
         [Fact]
@@ -176,6 +183,13 @@ namespace CtrlrInterface.Tests
             Assert.True(Run(measure));
             double[] hit = new double[3];
             Assert.True(measure.getPoint(ref hit));
+            AssertPoint(new double[] { 10, 10, 2.5 }, MachinePoint(hit));
+
+            // The operator's touch: straight onto the top face under the probe.
+            ManualMeasureInterfaceObject manual;
+            Executer.CreateManualMeasureRequest(out manual, Tip, Counters, Identity);
+            Assert.True(Run(manual));
+            Assert.True(manual.getPoint(ref hit));
             AssertPoint(new double[] { 10, 10, 2.5 }, MachinePoint(hit));
 
             // Over the bore the probe passes through without a touch.
@@ -211,6 +225,21 @@ namespace CtrlrInterface.Tests
             Assert.Equal(-20, offsets.gAxes.Y, 6);
             Assert.Equal(-300.25, offsets.gAxes.Z, 6);
             Assert.Equal(15, offsets.gAxes.C, 6);
+
+            // As the work-offset commands set one: an update request, then the offset made active.
+            WorkOffsets g56 = new WorkOffsets();
+            g56.gName = "G56";
+            g56.gAxes = new MachineAxes(-7.5, 30, -250, 0, 0, 0, 0, 0, 0);
+            UpdateWorkOffsetInterfaceObject update;
+            Executer.CreateUpdateWorkOffsetRequest(out update, "G56", Tip, g56, Identity);
+            Assert.True(Run(update));
+            ActiveWorkOffsetInterfaceObject active;
+            Executer.CreateActiveWorkOffsetRequest("G56", out active, Tip, Counters, Identity);
+            Assert.True(Run(active));
+            offsets = Machine.GetWorkOffset("G56");
+            Assert.Equal(-7.5, offsets.gAxes.X, 6);
+            Assert.Equal(30, offsets.gAxes.Y, 6);
+            Assert.Equal(-250, offsets.gAxes.Z, 6);
         }
 
         [Fact]
@@ -234,6 +263,7 @@ namespace CtrlrInterface.Tests
         [Fact]
         public void RotaryTable_TurnsAndCarriesThePart()
         {
+            Assert.Equal(1, Machine.NumTables);
             TurnTable(90);
             MachineAxes axes = new MachineAxes();
             Assert.True(Machine.GetCounters(ref axes));
