@@ -21,6 +21,8 @@ using NCLiteCore.InterfaceObject;
 using NCLiteCore.MathRoutines;
 using simulator::CtrlrInterface.Simulator;
 using Utilities;
+using Utilities.CommandDef;
+using Utilities.EventArgs;
 using Utilities.Kinematics;
 using Utilities.SupportInterface;
 using Utilities.Tests;
@@ -132,6 +134,33 @@ namespace CtrlrInterface.Tests
             Assert.True(Machine.IsConnected());
             Assert.True(Machine.IsMonitorRunning());
             Assert.Equal(tagControllerType.fanucTest, Machine.ControlType);
+
+            // Enabling the probe is a command of the core's MachineAPI that no request queues; its
+            // reply is watched on the API's callback.
+            const int tag = 100000;
+            MachineAPI api = Machine.GetMachineAPI();
+            ManualResetEvent replied = new ManualResetEvent(false);
+            ErrorCode result = ErrorCode.Fail;
+            EventHandler watch = (sender, e) =>
+            {
+                CmdMsg msg = ((ResponseArgs)e).cmdinfo;
+                if (msg.Tag == tag)
+                {
+                    result = msg.Result;
+                    replied.Set();
+                }
+            };
+            api.MachineAPICallback += watch;
+            try
+            {
+                Assert.Equal(ErrorCode.adding_to_queue, api.EnableProbe(tag));
+                Assert.True(replied.WaitOne(10000));
+                Assert.Equal(ErrorCode.ok, result);
+            }
+            finally
+            {
+                api.MachineAPICallback -= watch;
+            }
         }
 
         [Fact]
