@@ -12,7 +12,6 @@ extern alias simulator;
 using System;
 using System.Globalization;
 using System.IO;
-using System.Text;
 using System.Threading;
 using GlobalResource;
 using NCLiteCore;
