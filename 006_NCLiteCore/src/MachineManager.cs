@@ -3117,7 +3117,7 @@ namespace NCLiteCore
             Utilities.ErrorCode ret = Utilities.ErrorCode.ok;
             if (m_api != null)
             {
-                ret = m_api.UploadMacroProgram(filepath, filename, String.Empty, bOverwrite).IsSuccess ? Utilities.ErrorCode.ok : Utilities.ErrorCode.Failed_to_uploade_macro_program;
+                ret = m_api.UploadMacroProgram(filepath, filename, bOverwrite);
             }
             return ret == Utilities.ErrorCode.ok;
         }
