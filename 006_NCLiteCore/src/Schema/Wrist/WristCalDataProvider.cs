@@ -187,11 +187,12 @@ namespace NCLiteCore.Schema.Wrist
                 return NOT_FOUND;
             }
 
-            MachineAxesType axisID = WristCalData.Convert(axis);
+            // The stored axis is converted to the machine enum (every schema axis has a
+            // counterpart there), so an axis the schema does not know simply matches nothing.
             MachineSpindleType spindle = ToXSDType(spindleType);
             for (int i = 0; i < m_wristHead.Wrist.Length; ++i)
             {
-                if (m_wristHead.Wrist[i] != null && m_wristHead.Wrist[i].AxisID == axisID && m_wristHead.Wrist[i].SpindleType == spindle)
+                if (m_wristHead.Wrist[i] != null && WristCalData.Convert(m_wristHead.Wrist[i].AxisID) == axis && m_wristHead.Wrist[i].SpindleType == spindle)
                 {
                     return i;
                 }
