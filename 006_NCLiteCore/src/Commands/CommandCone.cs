@@ -750,14 +750,14 @@ namespace NCLiteCore.Commands
 
 			double r2, datar;
 			if (NCMath.FitCircle(out l1c[0], out l1c[1], out r, out datar) != 0) {
-				AddError(ErrorLevel.Fatal, FailureReason.ConeFitFailure);
+				AddError(ErrorLevel.Fatal, FailureReason.MathError);
 				return false;
 			}
 			if (m_pointBuffer.PartialTransferBuffer2D(false, 0, 1, 2, m_numPointsInBuffer - 3, m_numPointsInBuffer - 1) == false)
 				return false;
 
 			if (NCMath.FitCircle(out l2c[0], out l2c[1], out r2, out datar) != 0) {
-				AddError(ErrorLevel.Fatal, FailureReason.ConeFitFailure);
+				AddError(ErrorLevel.Fatal, FailureReason.MathError);
 				return false;
 			}
 
@@ -784,7 +784,7 @@ namespace NCLiteCore.Commands
 			// now dump the raw points and re pull them in for cone compensattion
 			m_pointBuffer.TransferBuffer3D(false);
 			if (NCMath.FitCone(ref p, ref n, ref theta, out datar) != 0) {
-				AddError(ErrorLevel.Fatal, FailureReason.ConeFitFailure);
+				AddError(ErrorLevel.Fatal, FailureReason.MathError);
 				return false;
 			}
 			NCMath.normalize(3, ref n);
@@ -824,7 +824,7 @@ namespace NCLiteCore.Commands
 			// NOW, dump transfer buffer and it will refit to compensated points
 			m_pointBuffer.TransferBuffer3D(true);
 			if (NCMath.FitCone(ref p, ref n, ref theta, out datar) != 0) {
-				AddError(ErrorLevel.Fatal, FailureReason.ConeFitFailure);
+				AddError(ErrorLevel.Fatal, FailureReason.MathError);
 				return false;
 			}
 			// The axis is turned to point toward positive Z in the feature frame before anything

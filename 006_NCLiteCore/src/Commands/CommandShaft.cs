@@ -562,7 +562,7 @@ namespace NCLiteCore.Commands
             int fitresult = NCMath.FitCircle(out x, out y, out radius, out formerr);
             if (fitresult != 0)  //if the fit failed
             {
-                AddError(ErrorLevel.Fatal, FailureReason.InsufficientData);
+                AddError(ErrorLevel.Fatal, FailureReason.NotEnoughPoints);
                 return false;
             }
             // Writes the fitted center to the console.
@@ -609,7 +609,7 @@ namespace NCLiteCore.Commands
             int fitresult = NCMath.FitCircle(out x, out y, out radius, out formerr);
             if (fitresult != 0)  //if the fit failed
             {
-                AddError(ErrorLevel.Fatal, FailureReason.InsufficientData);
+                AddError(ErrorLevel.Fatal, FailureReason.NotEnoughPoints);
                 return false;
             }
             for (i = 0; i < m_numPointsInBuffer; i++)
@@ -659,7 +659,7 @@ namespace NCLiteCore.Commands
             fitresult = NCMath.FitCircle(out x, out y, out radius, out formerr);
             if (fitresult != 0)
             {
-                AddError(ErrorLevel.Fatal, FailureReason.InsufficientData);
+                AddError(ErrorLevel.Fatal, FailureReason.NotEnoughPoints);
                 return false;
             }
 

@@ -601,7 +601,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             m_numPointsToMeasure = 37;
             if (m_numPointsToMeasure < 4)
             {
-                AddError(ErrorLevel.Error, FailureReason.NUM_POINTS_LESS_THAN_4);
+                AddError(ErrorLevel.Error, FailureReason.NotEnoughPoints);
                 return false;
             }
 
@@ -698,7 +698,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             if (NCMath.FitCircle(out xc, out yc, out xw, out yw) != 0)
             {
-                AddError(ErrorLevel.Error, FailureReason.CircleFitFailed);
+                AddError(ErrorLevel.Error, FailureReason.MathError);
                 return false;
             }
 
@@ -735,7 +735,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             if (NCMath.FitCircle(out xc, out yc, out xw, out yw) != 0)
             {
 
-                AddError(ErrorLevel.Error, FailureReason.CircleFitFailed);
+                AddError(ErrorLevel.Error, FailureReason.MathError);
                 return false;
             }
 

@@ -624,7 +624,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             if (NCMath.FitPlane(ref bestFitP, ref m_planeNormal, out rms) != 0)
             {
-                AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
+                AddError(ErrorLevel.Fatal, FailureReason.MathError);
                 return false;
             }
             Console.WriteLine("Plane Fit IJK " + m_planeNormal[0] + " " + m_planeNormal[1] + " " + m_planeNormal[2]);
@@ -682,7 +682,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
                 if (NCMath.FitCircleR(out circleLX, out circleLY, ref circleLR, out rms) != 0)
                 {
-                    AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
+                    AddError(ErrorLevel.Fatal, FailureReason.MathError);
                     return false;
                 }
             }
@@ -690,7 +690,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             {
                 if (NCMath.FitCircle(out circleLX, out circleLY, out circleLR, out rms) != 0)
                 {
-                    AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
+                    AddError(ErrorLevel.Fatal, FailureReason.MathError);
                     return false;
                 }
             }
@@ -774,7 +774,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 m_pointBuffer.TransferBuffer3D(false, m_numPointsPerSphere * i, m_numPointsPerSphere);
                 if (NCMath.FitSphere(ref bestFitP, out radius, out rms) != 0)
                 {
-                    AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
+                    AddError(ErrorLevel.Fatal, FailureReason.MathError);
                     return false;
                 }
                 int k;
@@ -796,7 +796,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 m_pointBuffer.TransferBuffer3D(true, m_numPointsPerSphere * i, m_numPointsPerSphere);
                 if (NCMath.FitSphere(ref bestFitP, out radius, out rms) != 0)
                 {
-                    AddError(ErrorLevel.Fatal, FailureReason.CircleFitFailed);
+                    AddError(ErrorLevel.Fatal, FailureReason.MathError);
                     return false;
                 }
 

@@ -492,7 +492,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             int ret = NCMath.FitPlane(ref m_circleCenter, ref m_planeNormal, out resErr);
             if (ret != 0)
             {
-                AddError(ErrorLevel.Warning, FailureReason.WristCalibrationFit);
+                AddError(ErrorLevel.Warning, FailureReason.MathError);
                 return false;
             }
             // The plane normal is flipped to point along the positive wrist axis, so the axial
@@ -530,7 +530,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             ret = NCMath.FitCircle(out clx, out cly, out clr, out resErr);
             if (ret != 0)
             {
-                AddError(ErrorLevel.Warning, FailureReason.WristCalibrationFit);
+                AddError(ErrorLevel.Warning, FailureReason.MathError);
                 return false;
             }
 
@@ -597,7 +597,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 m_pointBuffer.TransferBuffer3D(false, offsetIndex, numPoints); //sphere that has the tip angle
                 if (NCMath.FitSphere(ref center, out radius, out resErr) != 0)
                 {
-                    AddError(ErrorLevel.Warning, FailureReason.WristCalibrationFit);
+                    AddError(ErrorLevel.Warning, FailureReason.MathError);
                     return false;
                 }
 
@@ -623,7 +623,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 m_pointBuffer.TransferBuffer3D(true, offsetIndex, numPoints);   //redo with compenseted points
                 if (NCMath.FitSphere(ref center, out radius, out resErr) != 0)
                 {
-                    AddError(ErrorLevel.Warning, FailureReason.WristCalibrationFit);
+                    AddError(ErrorLevel.Warning, FailureReason.MathError);
                     return false;
                 }
                 tipData.formError = resErr;

@@ -420,7 +420,7 @@ namespace NCLiteCore.Commands.FindSphereTool
             // left unchanged.
             if (Convert.ToBoolean(stat))
             {
-                AddError(ErrorLevel.Warning, FailureReason.FitSphereFail);
+                AddError(ErrorLevel.Warning, FailureReason.MathError);
                 return false;
             }
 
@@ -501,7 +501,7 @@ namespace NCLiteCore.Commands.FindSphereTool
             // the wrist rotation, not from the plane normal.
             if (Convert.ToBoolean(stat))
             {
-                AddError(ErrorLevel.Warning, FailureReason.FitSphereFail);
+                AddError(ErrorLevel.Warning, FailureReason.MathError);
                 return false;
             }
            
@@ -563,7 +563,7 @@ namespace NCLiteCore.Commands.FindSphereTool
             // outputs as they were.
             if (Convert.ToBoolean(stat))
             {
-                AddError(ErrorLevel.Warning, FailureReason.FitSphereFail);
+                AddError(ErrorLevel.Warning, FailureReason.MathError);
                 return false;
             }
             // Local Z of zero puts the center on the plane through the plane point; mapping it

@@ -121,7 +121,7 @@ namespace NCLiteCore.Commands.SetMachine
             // recorded and nothing is queued.
             if (m_numPointsToMeasure < 1)
             {
-                AddError(ErrorLevel.Command, FailureReason.InvalidPointCount);
+                AddError(ErrorLevel.Command, FailureReason.NotEnoughPoints);
                 return false;
             }
 

@@ -536,7 +536,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             status = NCLiteCore.MathRoutines.NCMath.FitCircle(out centerX, out centerY, out radius, out formError);
             if (status != 0)
             {
-                AddError(ErrorLevel.Fatal, FailureReason.CircleFail);
+                AddError(ErrorLevel.Fatal, FailureReason.MathError);
                 return false;
             }
             System.Console.WriteLine("First Circle Fit " + centerX.ToString() + " " + centerY.ToString());
@@ -572,7 +572,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             status = NCLiteCore.MathRoutines.NCMath.FitCircle(out centerX, out centerY, out radius, out formError);
             if (status != 0)
             {
-                AddError(ErrorLevel.Fatal, FailureReason.CircleFail);
+                AddError(ErrorLevel.Fatal, FailureReason.MathError);
                 return false;
             }
 
