@@ -497,7 +497,7 @@ namespace NCLiteCore.Commands
 			if (distance > plane.Height)
 			{
 				m_status = CommandStatus.SimulationFailed;
-				AddError(ErrorLevel.Error, FailureReason.NoClearance);
+				AddError(ErrorLevel.Error, FailureReason.BadClearancePlane);
 				return false;
 			}
 

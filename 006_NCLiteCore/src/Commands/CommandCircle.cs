@@ -374,7 +374,7 @@ namespace NCLiteCore.Commands
             if (startheight > cplane.Height)
             {
                 m_status = CommandStatus.Failure;
-                AddError(ErrorLevel.Fatal, FailureReason.Start_Height_Below_Clearance);
+                AddError(ErrorLevel.Fatal, FailureReason.BadClearanceHeight);
                 return false;
             }
             return true;

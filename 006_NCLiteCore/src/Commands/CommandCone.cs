@@ -388,7 +388,7 @@ namespace NCLiteCore.Commands
 			if (m_checkHeight > plane.Height) {
 				//Failure
 				m_status = CommandStatus.Failure;
-				AddError(ErrorLevel.Fatal, FailureReason.ClearanceHeightViolation);
+				AddError(ErrorLevel.Fatal, FailureReason.BadClearanceHeight);
 				return false;
 			}
 			return true;

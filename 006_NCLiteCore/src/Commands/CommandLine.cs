@@ -325,7 +325,7 @@ namespace NCLiteCore.Commands
             if (height > pln.Height)
             {
                 m_status = CommandStatus.Failure;
-                AddError(ErrorLevel.ERROR_OPERATIONABORTED, FailureReason.CLEARANCE_HEIGHT_MOVE_TOO_LOW);
+                AddError(ErrorLevel.ERROR_OPERATIONABORTED, FailureReason.BadClearanceHeight);
                 return false;
             }
             return true;

@@ -513,7 +513,7 @@ namespace NCLiteCore.Commands
             if (height > plane.Height)
             {
                 this.m_status = CommandStatus.Failure;
-                AddError(ErrorLevel.Error, FailureReason.UnsafeClearanceHeight);
+                AddError(ErrorLevel.Error, FailureReason.BadClearanceHeight);
                 return false;
             }
             return true;

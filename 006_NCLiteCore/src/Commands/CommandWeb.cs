@@ -325,7 +325,7 @@ namespace NCLiteCore.Commands
                 // A height exactly on the plane passes; only a higher one fails, setting the
                 // compute-error status and logging a critical failure.
                 m_status = CommandStatus.Failure;
-                AddError(ErrorLevel.Fatal, FailureReason.FEATURE_HEIGHT_EXCEEDS_CLEARANCE_HEIGHT);
+                AddError(ErrorLevel.Fatal, FailureReason.BadClearanceHeight);
                 return false;
             }
 
