@@ -1,57 +1,61 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!--
-  Turns a results file written by XmlOutputData (root ExecutionTransaction) into Q-DAS ASCII
-  transfer format (AQDEF): the number of characteristics (K0100), the part (K1001, K1002), one
-  block of characteristic fields per reported dimension (K2001 number, K2002 description,
-  K2101 nominal, K2112 upper allowance, K2113 lower allowance) and one value line per
-  characteristic (K0001 measured value, K0004 execution time, K0014 machine name).
+  Turns a results file (ExecutionTransaction, as written by XmlOutputData) in the statistics
+  folder into an AQDEF transfer file for statistics software. Every FeatureCmd with a Dimension
+  element is one characteristic:
+    K0100        number of characteristics
+    K1001/K1002  part name
+    K1081/K1086  machine name / serial number from the Machine block
+    K2001/i      characteristic number (feature ID and axis)    K2002/i description
+    K2101/i      nominal       K2110/i, K2111/i lower and upper specification limit
+    K2112/i, K2113/i  lower and upper allowance (signed tolerances)
+    K0001/i      measured value    K0004/i  date and time of the run
+  ReportManager.get_StatFolder copies this file beside the statistics files.
 -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
-  <xsl:output method="text" encoding="utf-8"/>
+  <xsl:output method="text" encoding="utf-8" />
 
-  <xsl:template match="/ExecutionTransaction">
-    <xsl:variable name="dims" select="FeatureCmd[Dimension]"/>
-    <!-- The execution time is written yyyyMMddHHmmss...; Q-DAS takes dd.MM.yyyy/HH:mm:ss. -->
-    <xsl:variable name="t" select="@DateTime"/>
-    <xsl:variable name="time" select="concat(substring($t, 7, 2), '.', substring($t, 5, 2), '.', substring($t, 1, 4), '/',
-      substring($t, 9, 2), ':', substring($t, 11, 2), ':', substring($t, 13, 2))"/>
-    <xsl:text>K0100 </xsl:text>
-    <xsl:value-of select="count($dims)"/>
-    <xsl:text>&#10;K1001 </xsl:text>
-    <xsl:value-of select="PartData/@PartName"/>
-    <xsl:text>&#10;K1002 </xsl:text>
-    <xsl:value-of select="PartData/@PartName"/>
-    <xsl:text>&#10;</xsl:text>
-    <xsl:for-each select="$dims">
-      <xsl:variable name="k" select="position()"/>
-      <xsl:call-template name="field"><xsl:with-param name="key" select="'K2001'"/><xsl:with-param name="k" select="$k"/>
-        <xsl:with-param name="value" select="concat(Property[@Name='ID']/@Value, '.', Property[@Name='Axis']/@Value)"/></xsl:call-template>
-      <xsl:call-template name="field"><xsl:with-param name="key" select="'K2002'"/><xsl:with-param name="k" select="$k"/>
-        <xsl:with-param name="value" select="concat(@Type, ' ', Property[@Name='Axis']/@Value)"/></xsl:call-template>
-      <xsl:call-template name="field"><xsl:with-param name="key" select="'K2101'"/><xsl:with-param name="k" select="$k"/>
-        <xsl:with-param name="value" select="Dimension/@Nominal"/></xsl:call-template>
-      <xsl:call-template name="field"><xsl:with-param name="key" select="'K2112'"/><xsl:with-param name="k" select="$k"/>
-        <xsl:with-param name="value" select="Dimension/@PlusTol"/></xsl:call-template>
-      <xsl:call-template name="field"><xsl:with-param name="key" select="'K2113'"/><xsl:with-param name="k" select="$k"/>
-        <xsl:with-param name="value" select="Dimension/@MinusTol"/></xsl:call-template>
-    </xsl:for-each>
-    <xsl:for-each select="$dims">
-      <xsl:variable name="k" select="position()"/>
-      <xsl:call-template name="field"><xsl:with-param name="key" select="'K0001'"/><xsl:with-param name="k" select="$k"/>
-        <xsl:with-param name="value" select="Dimension/@Actual"/></xsl:call-template>
-      <xsl:call-template name="field"><xsl:with-param name="key" select="'K0004'"/><xsl:with-param name="k" select="$k"/>
-        <xsl:with-param name="value" select="$time"/></xsl:call-template>
-      <xsl:call-template name="field"><xsl:with-param name="key" select="'K0014'"/><xsl:with-param name="k" select="$k"/>
-        <xsl:with-param name="value" select="/ExecutionTransaction/Machine/Name/@Value"/></xsl:call-template>
-    </xsl:for-each>
+  <xsl:variable name="nl" select="'&#13;&#10;'" />
+
+  <xsl:template match="/">
+    <xsl:apply-templates select="ExecutionTransaction" />
   </xsl:template>
 
-  <!-- One line "Kxxxx/k value". -->
-  <xsl:template name="field">
-    <xsl:param name="key"/>
-    <xsl:param name="k"/>
-    <xsl:param name="value"/>
-    <xsl:value-of select="concat($key, '/', $k, ' ', $value)"/>
-    <xsl:text>&#10;</xsl:text>
+  <xsl:template match="ExecutionTransaction">
+    <xsl:variable name="chars" select="FeatureCmd[Dimension]" />
+    <!-- DateTime is yyyyMMddHHmmss followed by the milliseconds; AQDEF wants dd.MM.yyyy/HH:mm:ss -->
+    <xsl:variable name="dt" select="string(@DateTime)" />
+    <xsl:variable name="when" select="concat(substring($dt, 7, 2), '.', substring($dt, 5, 2), '.', substring($dt, 1, 4), '/',
+                                             substring($dt, 9, 2), ':', substring($dt, 11, 2), ':', substring($dt, 13, 2))" />
+
+    <xsl:value-of select="concat('K0100 ', count($chars), $nl)" />
+    <xsl:value-of select="concat('K1001 ', PartData/@PartName, $nl)" />
+    <xsl:value-of select="concat('K1002 ', PartData/@PartName, $nl)" />
+    <xsl:value-of select="concat('K1081 ', Machine/Name/@Value, $nl)" />
+    <xsl:value-of select="concat('K1086 ', Machine/SerialNumber/@Value, $nl)" />
+
+    <xsl:for-each select="$chars">
+      <xsl:variable name="i" select="position()" />
+      <xsl:variable name="name" select="concat(Property[@Name='ID']/@Value, '.', Property[@Name='Axis']/@Value)" />
+      <xsl:variable name="nominal" select="number(Dimension/@Nominal)" />
+      <xsl:variable name="plus" select="number(Dimension/@PlusTol)" />
+      <xsl:variable name="minus" select="number(Dimension/@MinusTol)" />
+      <xsl:value-of select="concat('K2001/', $i, ' ', $name, $nl)" />
+      <xsl:value-of select="concat('K2002/', $i, ' ', $name, $nl)" />
+      <xsl:value-of select="concat('K2101/', $i, ' ', Dimension/@Nominal, $nl)" />
+      <!-- Limits only for a real band: minus tolerance below plus tolerance. -->
+      <xsl:if test="$minus &lt; $plus">
+        <xsl:value-of select="concat('K2110/', $i, ' ', $nominal + $minus, $nl)" />
+        <xsl:value-of select="concat('K2111/', $i, ' ', $nominal + $plus, $nl)" />
+        <xsl:value-of select="concat('K2112/', $i, ' ', Dimension/@MinusTol, $nl)" />
+        <xsl:value-of select="concat('K2113/', $i, ' ', Dimension/@PlusTol, $nl)" />
+      </xsl:if>
+    </xsl:for-each>
+
+    <xsl:for-each select="$chars">
+      <xsl:variable name="i" select="position()" />
+      <xsl:value-of select="concat('K0001/', $i, ' ', Dimension/@Actual, $nl)" />
+      <xsl:value-of select="concat('K0004/', $i, ' ', $when, $nl)" />
+    </xsl:for-each>
   </xsl:template>
 </xsl:stylesheet>
