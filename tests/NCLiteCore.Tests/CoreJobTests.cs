@@ -312,10 +312,10 @@ namespace NCLiteCore.Tests
             XmlDocument doc = new XmlDocument();
             doc.Load(file);
             XmlElement table = (XmlElement)doc.SelectSingleNode("/ReportAxis/AxisTable");
-            XmlElement geoPlane = table.ChildNodes.OfType<XmlElement>().First(e => e.GetAttribute("Type") == "PCD_Plane");
+            XmlElement planeEntry = table.ChildNodes.OfType<XmlElement>().First(e => e.GetAttribute("Type") == "PCD_Plane");
             Assert.Equal(table.ChildNodes.OfType<XmlElement>().Count().ToString(), table.GetAttribute("FeatureCount"));
-            Assert.Equal("7", geoPlane.GetAttribute("AxesCount"));
-            XmlElement z = geoPlane.ChildNodes.OfType<XmlElement>().First(e => e.GetAttribute("Name") == "Z");
+            Assert.Equal("7", planeEntry.GetAttribute("AxesCount"));
+            XmlElement z = planeEntry.ChildNodes.OfType<XmlElement>().First(e => e.GetAttribute("Name") == "Z");
             Assert.Equal("True", z.GetAttribute("SetDefault"), ignoreCase: true);
         }
 
