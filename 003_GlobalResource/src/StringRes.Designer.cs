@@ -144,12 +144,12 @@ namespace GlobalResource {
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Byte[] (file Resources\NCGAGE.DAT, embedded as
-        ///   manifest resource "GlobalResource.Resources.NCGAGE.DAT").
+        ///   Looks up a localized resource of type System.Byte[] (file Resources\DefaultMachineDefinition.xml, embedded as
+        ///   manifest resource "GlobalResource.Resources.DefaultMachineDefinition.xml").
         /// </summary>
         public static byte[] DEFAULT_NCGAGE_DAT {
             get {
-                return ReadManifestBytes("GlobalResource.Resources.NCGAGE.DAT");
+                return ReadManifestBytes("GlobalResource.Resources.DefaultMachineDefinition.xml");
             }
         }
         
