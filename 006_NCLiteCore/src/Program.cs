@@ -1999,7 +1999,6 @@ namespace NCLiteCore
                 case CommandType.PCD_Circle_Bore: 
                 case CommandType.PCD_Circle_Boss: 
                 case CommandType.PCD_Circle_Shaft:
-                case CommandType.PCD_Construct_Circle:
                     type = CommandType.PCD_Circle;
                     break;
                 case CommandType.PCD_Cone_Inside:
@@ -2012,21 +2011,24 @@ namespace NCLiteCore
                     break;
                 case CommandType.PCD_Cylinder_Bore:
                 case CommandType.PCD_Cylinder_Boss:
-                case CommandType.PCD_Construct_Cylinder:
                     type = CommandType.PCD_Cylinder;
                     break;
                 case CommandType.PCD_Line:
-                case CommandType.PCD_Construct_Line:
                     type = CommandType.PCD_Category_Line;
                     break;
                 case CommandType.PCD_Point:
                 case CommandType.PCD_Skewed_Point:
-                case CommandType.PCD_Construct_Point:
                     type = CommandType.PCD_Category_Point;
                     break;
                 case CommandType.PCD_Clearance_Plane:
                 case CommandType.PCD_Cylinder_Clearance_Plane:
                     type = CommandType.PCD_Category_Clearance;
+                    break;
+                case CommandType.PCD_Construct_Point:
+                case CommandType.PCD_Construct_Line:
+                case CommandType.PCD_Construct_Circle:
+                case CommandType.PCD_Construct_Cylinder:
+                    type = CommandType.PCD_Constructed_Feature;
                     break;
                 case CommandType.PCD_Keyway:
                     type = CommandType.PCD_Keyway;

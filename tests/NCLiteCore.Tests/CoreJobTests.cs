@@ -162,6 +162,48 @@ namespace NCLiteCore.Tests
             Assert.Equal(-0.01, dist2.ToleranceParameters.getDistanceBetween().m_minusTol, 9);
         }
 
+        [Fact]
+        public void CommandNames_NumberedWithinTheirCategory()
+        {
+            Core.ProgramsManager.CreateProgram("NAMES", false);
+            Assert.Equal("POINT1", Create<Command>(CommandType.PCD_Point).DisplayName);
+            Assert.Equal("POINT2", Create<Command>(CommandType.PCD_Skewed_Point).DisplayName);
+            Assert.Equal("POINT3", Create<Command>(CommandType.PCD_Point).DisplayName);
+            string clear1 = Create<Command>(CommandType.PCD_Clearance_Plane).DisplayName;
+            Assert.NotEqual(clear1, Create<Command>(CommandType.PCD_Clearance_Plane).DisplayName);
+            string shaft1 = Create<Command>(CommandType.PCD_Circle_Shaft).DisplayName;
+            Assert.NotEqual(shaft1, Create<Command>(CommandType.PCD_Circle_Shaft).DisplayName);
+            string circle1 = Create<Command>(CommandType.PCD_Construct_Circle).DisplayName;
+            Assert.NotEqual(circle1, Create<Command>(CommandType.PCD_Construct_Circle).DisplayName);
+        }
+
+        /// <summary>
+        /// A distance from a point to a bore, measured in the XY plane: the bore is taken as its
+        /// axis, and the XML export names the 2D mode.
+        /// </summary>
+        [Fact]
+        public void Distance_PointToBoreInWorkPlane_ConstructedAndExported()
+        {
+            Core.ProgramsManager.CreateProgram("PART8", false);
+            Command point = Measured(CommandType.PCD_Point, new double[] { 50, 20, 7 }, new double[] { 50, 20.03, 7 });
+            Command bore = Measured(CommandType.PCD_Circle_Bore, new double[] { 10, 20, 0 }, new double[] { 10, 20, 0 });
+            CommandDistance d = Create<CommandDistance>(CommandType.PCD_Dimension_Distance);
+            d.DistanceOption = TypeOfDistance.XY;
+            d.AddFeature(point.DisplayName);
+            d.AddFeature(bore.DisplayName);
+            Assert.True(d.Construct(true));
+            Assert.Equal(40.0, d.NominalDistanceBetween, 9);
+            Assert.True(d.Execute(false));
+            Core.ProgramsManager.DoEvaluationWork(null);
+
+            string xmlPath = Path.Combine(TestEnvironment.NewFolder("xml2d"), "results.xml");
+            new XmlOutputData().ExportToXML(xmlPath);
+            XmlDocument doc = new XmlDocument();
+            doc.Load(xmlPath);
+            XmlNode dim = doc.SelectSingleNode("/ExecutionTransaction/FeatureCmd[Property[@Name='ID']/@Value='" + d.DisplayName + "']/Dimension");
+            Assert.Equal(GlobalUtility.ToInchUnit(40.0), double.Parse(dim.Attributes["Nominal"].Value, CultureInfo.InvariantCulture), 6);
+        }
+
         [Theory]
         [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_H, ISO_TOL_GRADE.ISO_TOL_GRADE_IT7, 25.0, true, 0.021, 0.0)]
         [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_G, ISO_TOL_GRADE.ISO_TOL_GRADE_IT6, 25.0, false, -0.007, -0.020)]
@@ -305,6 +347,11 @@ namespace NCLiteCore.Tests
             Core.ProgramsManager.CreateProgram("AXES", false);
             CommandDistance d = Create<CommandDistance>(CommandType.PCD_Dimension_Distance);
             Assert.True(d.ToleranceParameters.ReportAxis.ReportDISTBETWEEN);
+            // A new bore takes the bore entry: diameter and position on, concentricity off.
+            Command bore = Create<Command>(CommandType.PCD_Circle_Bore);
+            Assert.True(bore.ToleranceParameters.ReportAxis.ReportD);
+            Assert.True(bore.ToleranceParameters.ReportAxis.ReportPOSITION);
+            Assert.False(bore.ToleranceParameters.ReportAxis.ReportCONCENTRICITY);
 
             string file = NCGUtility.LocalUserPath + ConstantDef.PCD_REPORT_AXES_FILE;
             File.Delete(file);

@@ -423,9 +423,9 @@ namespace Utilities
         Y = 1,
         Z = 2,
         // Spellings the core uses for this enumeration.
-        Linear = 3,
-        Rotary = 4,
-        Unique = 5,
+        Linear = X,
+        Rotary = Y,
+        Unique = Z,
     }
 
     /// <summary>

@@ -111,14 +111,15 @@ namespace Utilities
         Y,
         Z,
         Distance3D,
-        // Spellings the core uses for this enumeration.
-        EUCLIDEAN,
-        LIMITED_TO_WORK_PLANE,
-        MAJOR_AXIS_ONLY,
-        MINOR_AXIS_ONLY,
-        OTHER_AXIS_ONLY,
-        OTHER_ROTARY_ONLY,
-        OTHER_UNIQUE_ONLY,
+        // Spellings the core uses for this enumeration: the 2D modes XY, YZ and XZ,
+        // the single-axis modes X, Y and Z and the 3D mode under the core's names.
+        EUCLIDEAN = Distance3D,
+        LIMITED_TO_WORK_PLANE = XY,
+        MAJOR_AXIS_ONLY = YZ,
+        MINOR_AXIS_ONLY = XZ,
+        OTHER_AXIS_ONLY = X,
+        OTHER_ROTARY_ONLY = Y,
+        OTHER_UNIQUE_ONLY = Z,
         THREE_DIMENSIONAL = Distance3D,
     }
 

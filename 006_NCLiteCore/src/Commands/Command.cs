@@ -513,6 +513,9 @@ namespace NCLiteCore.Commands
                 switch (this.Type)
                 {
                     case CommandType.PCD_Cylinder:
+                    case CommandType.PCD_Cylinder_Bore:
+                    case CommandType.PCD_Cylinder_Boss:
+                    case CommandType.PCD_Construct_Cylinder:
                     case CommandType.SPHERE:
                     case CommandType.PCD_Plane:
                     case CommandType.PCD_Line:
@@ -521,13 +524,19 @@ namespace NCLiteCore.Commands
                     case CommandType.PCD_Dimension_Angle:
                     case CommandType.FLATNESS:
                     case CommandType.PCD_Circle:
+                    case CommandType.PCD_Circle_Bore:
+                    case CommandType.PCD_Circle_Boss:
+                    case CommandType.PCD_Circle_Shaft:
+                    case CommandType.PCD_Construct_Circle:
                     case CommandType.GROOVE:
                     case CommandType.PCD_Construct_Line:
                     case CommandType.CONSTRUCT_PLANE:
-                        type = FeatureBasicType.SURFACE;
+                        type = FeatureBasicType.Line_Type;
                         break;
 
                     case CommandType.PCD_Corner:
+                    case CommandType.PCD_Corner_Inside:
+                    case CommandType.PCD_Corner_Outside:
                     case CommandType.PCD_Point:
                     case CommandType.SLOT:
                     case CommandType.STUD:
@@ -3780,7 +3789,7 @@ namespace NCLiteCore.Commands
             if ( cmd != null )
             {
                 double[] snapMeasuredProbeVector = moveRTAxisCmd.GetProbeVectorInPartCoordinates();
-                if ( cmd.CategoryType == CommandType.PCD_Measured_Feature )
+                if ( cmd.CategoryType == CommandType.PCD_Category_Point )
                 {
                     // FEATURE-category commands use this actual point and the probe vector as a
                     // line together with cmd's actual point.

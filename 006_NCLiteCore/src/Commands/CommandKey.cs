@@ -40,7 +40,7 @@ namespace NCLiteCore.Commands
             : base(ref executeManager, commandID, ctype, tip)
         {
             // command type, category type, created type
-            m_categoryType = CommandType.CT_WIDTH;
+            m_categoryType = CommandType.PCD_Key;
             m_createdType = CommandType.CT_ROTARYFLANK;
 
             m_nominal = new FeatureKey();

@@ -27,7 +27,7 @@ namespace NCLiteCore.Commands
             TipObject tip)
             : base(ref executeManager, commandID, tip)
         {
-            m_categoryType = Utilities.CommandType.PCD_Measured_Feature;
+            m_categoryType = Utilities.CommandType.PCD_Category_Point;
             m_createdType = Utilities.CommandType.PCD_Point;
             m_nominal = new Features.FeaturePoint();
             m_actual = new Features.FeaturePoint();

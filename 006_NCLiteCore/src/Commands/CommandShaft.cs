@@ -124,7 +124,7 @@ namespace NCLiteCore.Commands
         {
             // The nominal and actual features are circles; the form error is reported as
             // roundness.
-            m_categoryType = CommandType.PCD_Measured_Feature;
+            m_categoryType = CommandType.PCD_Circle;
             m_createdType = CommandType.ShaftCircle_Created;
             m_nominal = new FeatureCircle();
             m_actual = new FeatureCircle();

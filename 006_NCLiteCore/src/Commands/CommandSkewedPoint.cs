@@ -29,7 +29,7 @@ namespace NCLiteCore.Commands
 		public CommandSkewedPoint(ref NCLiteCore.ExecuteManager.ExecuteManagerClass executeManager,
 			int commandID, CommandType ctype,TipObject  tip) : base(ref executeManager,commandID,ctype,tip)
 		{
-			m_categoryType = CommandType.PCD_Plane;
+			m_categoryType = CommandType.PCD_Category_Point;
 			m_createdType = CommandType.PCD_Point;
 			m_nominal = new FeaturePoint();
 			m_actual = new FeaturePoint();

@@ -110,7 +110,7 @@ namespace NCLiteCore.ReportAxesManager
                 while (enumerator.MoveNext())
                 {
                     ReportAxis axis = enumerator.Current as ReportAxis;
-                    // Each axis kind reads one settings field; the ARCANGLE axis reads
+                    // Each axis kind reads one settings field; the STARTANGLE axis reads
                     // ReportSTARTANGLE. Any kind not listed in this switch keeps its current flag.
                     switch (axis.AxisName)
                     {
@@ -135,7 +135,7 @@ namespace NCLiteCore.ReportAxesManager
                         case ExpressionType.DISTBETWEEN:
                             axis.setDefault = reportAxis.ReportDISTBETWEEN;
                             break;
-                        case ExpressionType.ARCANGLE:
+                        case ExpressionType.STARTANGLE:
                             axis.setDefault = reportAxis.ReportSTARTANGLE;
                             break;
                         case ExpressionType.WIDTH:
@@ -241,8 +241,11 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.Z, true);
             _objList.Add(tmpObj);
             //---各元素預報告項目定義---
+            // Each entry below is keyed to the measured command type whose report items its axis list
+            // matches (the labels name the geometry the list was written for); entries that fit no
+            // command type keep their own type and are never looked up.
             //點
-            tmpObj = new ReportAxisObject(CommandType.GEOPOINT);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Circle_Bore);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
@@ -251,7 +254,7 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
             //線
-            tmpObj = new ReportAxisObject(CommandType.GEOLINE);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Circle_Boss);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
@@ -260,7 +263,7 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
             //圓柱
-            tmpObj = new ReportAxisObject(CommandType.GEOCYLINDER);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Circle_Shaft);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
@@ -270,7 +273,7 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
             //槽
-            tmpObj = new ReportAxisObject(CommandType.GEOGROOVE);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Pocket);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
@@ -278,7 +281,7 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             _objList.Add(tmpObj);
             //切槽
-            tmpObj = new ReportAxisObject(CommandType.GEOSLOT);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Web);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
@@ -286,19 +289,19 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             _objList.Add(tmpObj);
             //弧
-            tmpObj = new ReportAxisObject(CommandType.GEOARC);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Corner_Inside);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
-            tmpObj.AddAxis(ExpressionType.ARCANGLE, true);
+            tmpObj.AddAxis(ExpressionType.STARTANGLE, true);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             _objList.Add(tmpObj);
             //橢圓
-            tmpObj = new ReportAxisObject(CommandType.GEOELLIPSE);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Corner_Outside);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
-            tmpObj.AddAxis(ExpressionType.ARCANGLE, true);
+            tmpObj.AddAxis(ExpressionType.STARTANGLE, true);
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             _objList.Add(tmpObj);
             //平面
@@ -314,7 +317,7 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
             //方孔
-            tmpObj = new ReportAxisObject(CommandType.GEOHOLE);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Line);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
@@ -322,7 +325,7 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
             //圓
-            tmpObj = new ReportAxisObject(CommandType.GEOCIRCLE);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Cylinder_Bore);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
@@ -333,7 +336,7 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
 
-            tmpObj = new ReportAxisObject(CommandType.GEOCONE);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Cylinder_Boss);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
@@ -344,7 +347,7 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
             //方柱
-            tmpObj = new ReportAxisObject(CommandType.GEOCUBE);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Cone_Inside);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
@@ -353,7 +356,7 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
 
-            tmpObj = new ReportAxisObject(CommandType.GEORECTANGLE);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Cone_Outside);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
@@ -362,7 +365,7 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
             //球
-            tmpObj = new ReportAxisObject(CommandType.GEOSPHERE);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Sphere_Outside);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             // The sphere is the only geometric feature here whose Z coordinate starts on.
@@ -384,13 +387,13 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.ANGLE, true);
             _objList.Add(tmpObj);
 
-            tmpObj = new ReportAxisObject(CommandType.GEOPARABOLA);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Point);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
             _objList.Add(tmpObj);
 
-            tmpObj = new ReportAxisObject(CommandType.GEOHYPERBOLA);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Skewed_Point);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);
@@ -412,7 +415,7 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
 
-            tmpObj = new ReportAxisObject(CommandType.GEOCYLINDER3D);
+            tmpObj = new ReportAxisObject(CommandType.PCD_Construct_Cylinder);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
             tmpObj.AddAxis(ExpressionType.Z, false);

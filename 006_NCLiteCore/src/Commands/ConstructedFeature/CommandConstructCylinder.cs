@@ -82,7 +82,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
         {
             // Nominal and actual are FeatureCircle objects holding position, diameter and normal.
             // The form error is named as cylindricity.
-            m_categoryType = CommandType.eFEATURES;
+            m_categoryType = CommandType.PCD_Constructed_Feature;
             m_commandType = CommandType.PCD_Construct_Cylinder;
             m_nominal = new FeatureCircle();
             m_actual = new FeatureCircle();

@@ -30,7 +30,7 @@ namespace NCLiteCore.Commands.Move
 		{
 			m_commandType = ctype;
 			m_nominal = new FeaturePlane();
-			m_categoryType = CommandType.PCD_Clearance_Plane;
+			m_categoryType = CommandType.PCD_Category_Clearance;
 			m_currentLearnPoint = -1;
 			m_totalLearnPoints = 0;
 			m_learningMessages = new string[1];

@@ -27,7 +27,7 @@ namespace NCLiteCore.Commands.Move
 		public CommandCylinderClearancePlane(ref ExecuteManagerClass executeManager, int commandID, CommandType ctype, TipObject tip)
 			: base(ref executeManager, commandID, tip)
 		{
-			m_categoryType = CommandType.PCD_Clearance_Plane;
+			m_categoryType = CommandType.PCD_Category_Clearance;
 			m_commandType = ctype;
 			m_nominal = new FeaturePlane();
 			m_currentLearnPoint = -1;
