@@ -958,7 +958,7 @@ namespace NCLiteCore
                 foreach (Utilities.ReportLine lineItem in rpList)
                 {
                     //Name_Block
-                    if (lineItem.LineType == Utilities.FeatureReportLineType.Header)
+                    if (lineItem.LineType == Utilities.FeatureReportLineType.FeatureName)
                     {
                         // GetMaxLine is recomputed for each line, but the list does not change
                         // inside the loop, so every call returns the same value.

@@ -19,12 +19,13 @@ namespace Utilities
         Comment = 2,
         DataHeader = 3,
         AxesData = 4,
-        // Spellings the core uses for this enumeration.
-        FEATURE_INFO = 5,
-        Header = 6,
-        Normal = 7,
-        HeaderItem = 8,
-        Item = 9,
+        // Spellings the core uses for this enumeration: the feature name line, the column
+        // heading line (Header when written, HeaderItem when read) and the value lines.
+        FEATURE_INFO = FeatureName,
+        Header = DataHeader,
+        Normal = AxesData,
+        HeaderItem = DataHeader,
+        Item = AxesData,
     }
 
     public enum FileType

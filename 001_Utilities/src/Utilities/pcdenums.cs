@@ -82,7 +82,7 @@ namespace Utilities
         Midpoint,
         OffsetPoint,
         // Spellings the core uses for this enumeration.
-        PERPENDICULAR_POINT,
+        PERPENDICULAR_POINT = Projection,
         TRUE_POSITION,
     }
 
