@@ -325,6 +325,8 @@ namespace NCLiteCore.Tests
             Assert.Equal(CalType.WristHead, at90.TipCalType);
             Assert.Equal(1.4971, at90.Radius_Measured, 9);
             Assert.True(at90.IsCalibrated);
+            // The radius-calibrated tip comes back as the calibrated one.
+            Assert.Equal(CalType.ProbeRadCal, read.GetTip(0, false).TipCalType);
             Assert.Null(read.GetTip(45, false));
             // No wrist calibration on this 3-axis machine: the lookup falls back to the first tip.
             TipObject at45 = read.GetTip(45, true);

@@ -367,15 +367,16 @@ namespace Utilities
         RING,
         WristHead,
         RotaryTable,
-        // Spellings the core uses for this enumeration.
-        ArtifactCal,
-        Probe,
-        ProbeRadCal,
-        RecalCtd,
-        SINGLE,
-        STYLUSTIPRECAL,
-        Tool,
-        WristAngle,
+        // Spellings the core uses for this enumeration. A tip calibrated on the sphere is
+        // stamped STYLUSTIPRECAL, looked up as ProbeRadCal and filed as SPHERE: one value.
+        ArtifactCal = 5,
+        Probe = 6,
+        ProbeRadCal = SPHERE,
+        RecalCtd = 8,
+        SINGLE = 9,
+        STYLUSTIPRECAL = SPHERE,
+        Tool = 11,
+        WristAngle = 12,
     }
 
     /// <summary>
