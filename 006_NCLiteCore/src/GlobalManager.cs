@@ -151,8 +151,8 @@ namespace NCLiteCore {
         private string _ReportPath;
         private string _statPath;
         private OutputFormat _statFileFormat;
-        private AutoSaveType _reportSaveType = AutoSaveType.AutoSave;
-        private AutoSaveType _statSaveType = AutoSaveType.AutoSave;
+        private AutoSaveType _reportSaveType = AutoSaveType.TimeStamp;
+        private AutoSaveType _statSaveType = AutoSaveType.TimeStamp;
         /// <summary>
         /// Backing arrays for LastMovePosition and LastCommandedAngles. The properties copy data in
         /// and out, so callers never hold a reference to these arrays.
@@ -218,12 +218,12 @@ namespace NCLiteCore {
         #endregion
 
         /// <summary>
-        /// For one OEM type, report saving stays on AutoSave while statistics switch to
+        /// For one OEM type, report saving stays on TimeStamp while statistics switch to
         /// AutoSaveType.Ask; every other type keeps both on the field defaults.
         /// </summary>
         public GlobalManager() {
             if (NCGUtility.OEM == eOEMType.eIxvavex) {
-                _reportSaveType = AutoSaveType.AutoSave;
+                _reportSaveType = AutoSaveType.TimeStamp;
                 _statSaveType = AutoSaveType.Ask;
             }
         }

@@ -1297,9 +1297,9 @@ namespace NCLiteCore
             }
 
             string result;
-            // Any save mode other than File gets a time-stamped name. File mode uses "M-" plus the
+            // Any save mode other than Overwrite gets a time-stamped name. Overwrite uses "M-" plus the
             // base name, so repeated saves target the same path.
-            if (gm.AutoSaveTypeReport != AutoSaveType.File)
+            if (gm.AutoSaveTypeReport != AutoSaveType.Overwrite)
             {
                 result = string.Format("{0}{1}.rtf", reportDrive,GetTimeStampedName(true));
             }
@@ -1586,9 +1586,9 @@ namespace NCLiteCore
             // Only the file name without its extension is kept; e.g. C:\Probes\P1.prb gives P1.
             string prName = Path.GetFileNameWithoutExtension(probeName);
 
-            // Save modes other than File add a timestamp, so every calibration file is kept; File
+            // Modes other than Overwrite add a timestamp, so every calibration file is kept; Overwrite
             // mode writes P1.xml each time.
-            if (gm.AutoSaveTypeStat != AutoSaveType.File)
+            if (gm.AutoSaveTypeStat != AutoSaveType.Overwrite)
             {
                 fileName = string.Format("{0}{1}_{2}.xml", calibrationPath, prName, DateTime.Now.ToString("yyyyMMddHHmmss"));
             }
@@ -1614,7 +1614,7 @@ namespace NCLiteCore
 
             // With _reportName unset, timestamp mode gives a file named only ".xml" in the
             // statistics folder.
-            if (gm.AutoSaveTypeStat != AutoSaveType.File)
+            if (gm.AutoSaveTypeStat != AutoSaveType.Overwrite)
             {
                 fileName = string.Format("{0}{1}.xml", driveAndFolder, GetTimeStampedName(false));
             }

@@ -373,7 +373,7 @@ namespace NCLiteCore.Tests
         {
             GlobalManager gm = Core.GlobalManager;
             gm.StatSavePath = TestEnvironment.NewFolder("stat");
-            gm.AutoSaveTypeStat = AutoSaveType.File;
+            gm.AutoSaveTypeStat = AutoSaveType.Overwrite;
             // The Q-DAS stylesheet the program copies into the statistics folder from the XSLT
             // folder beside the executable (here the test runner).
             File.Copy(Path.Combine(CoreFixture.BinFolder, "XSLT", ConstantDef.PCD_QDAS_ASQDEF_XSLT), Path.Combine(gm.StatSavePath, ConstantDef.PCD_QDAS_ASQDEF_XSLT));
