@@ -55,9 +55,10 @@ namespace Utilities
         DefaultForVertical,
         DefaultForHorizontal,
         Customized,
-        // Spellings the core uses for this enumeration.
-        PCDS,
-        Std,
+        // Spellings the core uses for this enumeration: Std is the vertical preset (top ZPlus),
+        // PCDS the horizontal one (top YMinus).
+        PCDS = DefaultForHorizontal,
+        Std = DefaultForVertical,
     }
 
     /// <summary>
