@@ -119,6 +119,7 @@ namespace NCLiteCore.Tests
             bore.NominalMeasurePoint = new double[] { 10, 20, -5 };
             bore.NominalDiameter = 25.4;
             bore.Comment = "bore A";
+            bore.ToleranceParameters.getD().m_plusTol = 0.03;
             CommandWriteVariable var = Create<CommandWriteVariable>(CommandType.PCD_Write_Variable);
             var.MacroVariableAddress = 500;
             var.SelectedText = bore.DisplayName;
@@ -149,6 +150,7 @@ namespace NCLiteCore.Tests
             Assert.Equal(new double[] { 10, 20, -5 }, bore2.NominalMeasurePoint);
             Assert.Equal(25.4, bore2.NominalDiameter, 9);
             Assert.Equal("bore A", bore2.Comment);
+            Assert.Equal(0.03, bore2.ToleranceParameters.getD().m_plusTol, 9);
             CommandWriteVariable var2 = Assert.IsType<CommandWriteVariable>(loaded.GetCommand(2));
             Assert.Equal(500, var2.MacroVariableAddress);
             Assert.Equal(bore.DisplayName, var2.SelectedText);

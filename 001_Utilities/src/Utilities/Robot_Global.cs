@@ -892,7 +892,10 @@ namespace Utilities
         /// </summary>
         PCD_NONE = 998,
         // Spellings the core uses for this enumeration.
-        ANGULAR = 999,
+        // Category spellings the report loader and the tool update read, each the category
+        // member its commands set: corners (angle and start angle), circles (diameter),
+        // lines (form and angle).
+        ANGULAR = PCD_Corner,
         ARC = 1000,
         BORINGDIAMETER = 1003,
         CHAIN_TYPE = 1005,
@@ -908,11 +911,11 @@ namespace Utilities
         Caxis = 1018,
         Conic = 1020,
         Cornersphere = 1024,
-        DIMENSION = 1025,
+        DIMENSION = PCD_Circle,
         DISTANCE_BETWEEN = 1026,
         Daxis = 1027,
         ECOMMANDTYPE_CORNER_MESSIREG = 1030,
-        ELEMENT = 1031,
+        ELEMENT = PCD_Category_Line,
         FLATNESS = 1033,
         FaceX = 1034,
         FaceY = 1035,
@@ -983,7 +986,7 @@ namespace Utilities
         Zline = 1140,
         eFEATURES = 1141,
         FEAT_ONPCIRCLE = 1155,
-        DiamAndRad = 1169,
+        DiamAndRad = PCD_Circle,
     };
     #endregion
 
