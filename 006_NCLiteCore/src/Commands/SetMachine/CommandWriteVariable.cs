@@ -187,16 +187,16 @@ namespace NCLiteCore.Commands.SetMachine
 		
 		public string DiemensionTypeToString()
 		{ 
-			// For a single angle, the first matching report parameter's FormTitle is preferred,
+			// For form, the first matching report parameter's FormTitle is preferred,
 			// and the generic table label is the fallback.
-			if (DiemensionType == Utilities.ExpressionType.SingleAngle)
+			if (DiemensionType == Utilities.ExpressionType.FORM)
 			{
 					if (FirstCommand != null)
 					{
 					  List<EvaluationStruct> reportParaLst = FirstCommand.GetReportParametersList();
 					  foreach (var para in reportParaLst)
 					  {
-							if (para.m_type == Utilities.ExpressionType.SingleAngle
+							if (para.m_type == Utilities.ExpressionType.FORM
 							&& para.FormTitle != null)
 							{
 								return para.FormTitle;
@@ -204,7 +204,7 @@ namespace NCLiteCore.Commands.SetMachine
 					  }
 					}
 					
-					return GlobalEnumToString.ExpressionTypeToString[Utilities.ExpressionType.SingleAngle];
+					return GlobalEnumToString.ExpressionTypeToString[Utilities.ExpressionType.FORM];
 		    }
 			else if(GlobalEnumToString.ExpressionTypeToString.ContainsKey(DiemensionType))
 			{
