@@ -206,6 +206,20 @@ namespace NCLiteCore.Tests
             Assert.Equal(GlobalUtility.ToInchUnit(40.0), double.Parse(dim.Attributes["Nominal"].Value, CultureInfo.InvariantCulture), 6);
         }
 
+        [Fact]
+        public void ConstructCylinder_FromTwoBores()
+        {
+            Core.ProgramsManager.CreateProgram("PART9", false);
+            Command upper = Measured(CommandType.PCD_Circle_Bore, new double[] { 10, 20, 0 }, new double[] { 10, 20, 0 });
+            Command lower = Measured(CommandType.PCD_Circle_Bore, new double[] { 10, 20, -20 }, new double[] { 10, 20, -20 });
+            upper.NominalDiameter = lower.NominalDiameter = 12;
+            ConstructCommand cyl = Create<ConstructCommand>(CommandType.PCD_Construct_Cylinder);
+            cyl.AddFeature(upper.DisplayName);
+            cyl.AddFeature(lower.DisplayName);
+            Assert.True(cyl.Construct(true));
+            Assert.Equal(12, cyl.NominalDiameter, 6);
+        }
+
         [Theory]
         [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_H, ISO_TOL_GRADE.ISO_TOL_GRADE_IT7, 25.0, true, 0.021, 0.0)]
         [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_G, ISO_TOL_GRADE.ISO_TOL_GRADE_IT6, 25.0, false, -0.007, -0.020)]

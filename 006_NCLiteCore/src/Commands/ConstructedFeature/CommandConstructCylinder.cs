@@ -350,7 +350,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 if (cmd.Type != CommandType.PCD_Point &&
                     cmd.Type != CommandType.PCD_Line &&
                     cmd.Type != CommandType.PCD_Plane &&
-                    cmd.Type != CommandType.PCD_Circle)
+                    cmd.CategoryType != CommandType.PCD_Circle)
                     return false;
             }
             return true;
