@@ -1857,12 +1857,12 @@ namespace NCLiteCore.Commands
 
         public bool IsSupportConcentricity()
         {
-            return this.Type == CommandType.PCD_Cylinder || this.Type == CommandType.SPHERE || this.Type == CommandType.CONSTRUCT_PLANE || this.Type == CommandType.GROOVE;
+            return this.CategoryType == CommandType.PCD_Cylinder || this.Type == CommandType.SPHERE || this.Type == CommandType.CONSTRUCT_PLANE || this.Type == CommandType.GROOVE;
         }
 
         public bool IsSupportConstructCylinder()
         {
-            return this.Type == CommandType.PCD_Cylinder || this.Type == CommandType.GROOVE || this.Type == CommandType.SPHERE;
+            return this.CategoryType == CommandType.PCD_Cylinder || this.Type == CommandType.GROOVE || this.Type == CommandType.SPHERE;
         }
         
 
