@@ -1,7 +1,8 @@
 /*
- * One test per core job that needs no machine: part program save and load, ISO 286 limits, default
- * settings, global setup, probe file and tip lookup, report-axis defaults, calibration statistics,
- * XML results to CSV and the RTF report. Core is built and initialised once for the class, in a
+ * One test per core job that needs no machine: part program save and load, command naming, a
+ * work-plane distance and a constructed cylinder, ISO 286 limits, default settings, global setup,
+ * probe file and tip lookup, report-axis defaults, calibration statistics, XML results to CSV and
+ * the RTF report. Core is built and initialised once for the class, in a
  * fresh data folder holding the default machine definition; its controller is not running.
  */
 using System;
