@@ -172,13 +172,3 @@ namespace NCLiteCore.MathRoutines
     }
 }
 
-namespace NCLiteCore.MathRoutines.Matrix
-{
-    // Named by "using" directives of the rotary-axes commands; it declares no types.
-}
-
-namespace Utilities.MathRoutines
-{
-    // Named by "using" directives of CommandAngleBetween and Measure3DCurveCommand, whose math
-    // comes from NCLiteCore.MathRoutines; it declares no types.
-}
