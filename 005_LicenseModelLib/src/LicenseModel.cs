@@ -97,7 +97,7 @@ namespace LicenseModelLib
             // level and feature list that ResetLicensing applies.
             string prefix = typeof(LicenseModel).GUID.ToString().ToUpper();
             _licMgr = new LicenseManager(prefix);
-            // Only nPro and nBasicCreation get their feature list applied by ResetLicensing, so
+            // Only AdvancedPack and CategoryModule get their feature list applied by ResetLicensing, so
             // the two categories added here reach NCGUtility while the base model's empty list
             // does not.
             _licMgr._licenseStruct._LicenseLevel = LicensePack.AdvancedPack;
@@ -120,7 +120,7 @@ namespace LicenseModelLib
         {
             string prefix = typeof(LicenseModel).GUID.ToString().ToUpper();
             _licMgr = new LicenseManager(prefix);
-            // With level nBase, ResetLicensing clears the category list and adds nothing back.
+            // With level BasicPack, ResetLicensing clears the category list and adds nothing back.
             _licMgr._licenseStruct._LicenseLevel = LicensePack.BasicPack;
             _licMgr._licenseStruct._LicMethod = LicensingMethod.eFullLicenseType;
             _licMgr._licenseStruct._isUpgradeWithDays = false;
@@ -699,7 +699,7 @@ namespace LicenseModelLib
             }
             // add licensed categories
             NCGUtility.ResetCategoryList();
-            // The category list was just cleared, so any level other than nPro or nBasicCreation
+            // The category list was just cleared, so any level other than AdvancedPack or CategoryModule
             // ends with no licensed categories.
             if (_licMgr._licenseStruct._LicenseLevel == LicensePack.AdvancedPack
                     || _licMgr._licenseStruct._LicenseLevel == LicensePack.CategoryModule)

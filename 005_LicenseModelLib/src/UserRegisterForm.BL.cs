@@ -197,9 +197,9 @@ namespace LicenseModelLib
             licReq._orderStruct._OrderType = _ciControl.Order_Type;
 
             // The option flags map differently per package. Below Enterprise, the 5-axis flag adds
-            // eCatePack and the kinematics flag adds eCateKinematics. For Enterprise, the 5-axis
-            // flag adds eCateMultiChannel and kinematics is ignored. Example: Enterprise with both
-            // flags set yields a list holding only eCateMultiChannel.
+            // eExtraAxis and the kinematics flag adds eKinematicsAnalysis. For Enterprise, the 5-axis
+            // flag adds eMultiChannel and kinematics is ignored. Example: Enterprise with both
+            // flags set yields a list holding only eMultiChannel.
             licReq._orderStruct._OrderPackage = _ciControl.LicenseLevel;
             licReq._orderStruct._FuncList = new List<eFunctionCategory>();
             if (_ciControl.LicenseLevel != LicensePack.EnterprisePack)
