@@ -57,7 +57,7 @@ namespace NCLiteCore
         /// The calibration time also acts as the calibrated flag that IsCalibrated reads.
         /// </summary>
         protected DateTime m_dtCalTime = GlobalConstParameters.DateTime_InitCalibration;
-        private CalType m_tipCalType = CalType.None;
+        private CalType m_tipCalType = CalType.NONE;
 
         /// <summary>
         /// Set when the last calibration produced an error map, or as read from storage.
@@ -109,7 +109,7 @@ namespace NCLiteCore
         {
             InitDefaultParameters();
             m_probeObject = pObject;
-            m_spindleType = Core.get_GlobalManager().SaveSpindleType;
+            m_spindleType = Core.GlobalManager.SaveSpindleType;
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace NCLiteCore
         public TipObject()
         {
             InitDefaultParameters();
-            m_spindleType = Core.get_GlobalManager().SaveSpindleType;
+            m_spindleType = Core.GlobalManager.SaveSpindleType;
         }
 
         public TipObject(TipManager pObject, double i_RotateAngle, bool i_isVirtualTip)
@@ -129,11 +129,11 @@ namespace NCLiteCore
             // The angle is rounded to the global number of decimal places, which matters because
             // GetEffectiveRadius compares angles with ==. For example, 44.99999 with 3 places
             // becomes 45.0.
-            m_dAngleLocation = Math.Round(i_RotateAngle,(Core.get_GlobalManager().DecimalPlaces));
+            m_dAngleLocation = Math.Round(i_RotateAngle,(Core.GlobalManager.DecimalPlaces));
 
             m_isVirtual = i_isVirtualTip;
             m_probeObject = pObject;
-            m_spindleType = Core.get_GlobalManager().SaveSpindleType;
+            m_spindleType = Core.GlobalManager.SaveSpindleType;
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace NCLiteCore
         {
             m_tipRadiusMeasured = 0.0;
 
-            m_tipCalType = CalType.None;
+            m_tipCalType = CalType.NONE;
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace NCLiteCore
             tip.AngleLocation = m_dAngleLocation;
             tip.CalibrationTime = m_dtCalTime;
             tip.NumberOfMeasuredPoints = m_NumberOfPoints;
-            tip.SpindleType = (Core.get_GlobalManager().SaveSpindleType);
+            tip.SpindleType = (Core.GlobalManager.SaveSpindleType);
         }
 
         public eSpindleType SpindleType
@@ -780,8 +780,8 @@ namespace NCLiteCore
                     // against 22.998 gives +0.002.
                     double formError = (measuredRadius - NCMath.normalize(3, ref vector));
 
-                    Bugout.WriteFile(DebugLevels.Probe, "    UnComped " + i.ToString() + "  " + uncompPoint[0].ToString() + " " + uncompPoint[1].ToString() + " " + uncompPoint[2].ToString());
-                    Bugout.WriteFile(DebugLevels.Probe, "    Vector   " + i.ToString() + "V " + vector[0].ToString() + " " + vector[1].ToString() + " " + vector[2].ToString()+ " FE " + formError.ToString());
+                    Bugout.WriteFile(DebugLevels.Command, "    UnComped " + i.ToString() + "  " + uncompPoint[0].ToString() + " " + uncompPoint[1].ToString() + " " + uncompPoint[2].ToString());
+                    Bugout.WriteFile(DebugLevels.Command, "    Vector   " + i.ToString() + "V " + vector[0].ToString() + " " + vector[1].ToString() + " " + vector[2].ToString()+ " FE " + formError.ToString());
                     m_vectorCompNew.DefineError(i, vector, formError);                   
 
                 }
@@ -830,11 +830,11 @@ namespace NCLiteCore
             double[] wristaxis = new double[3] { 0, 0, 1 };
             // The wrist axis starts as Z and is replaced by the machine's nominal wrist vector for
             // this tip's angle. The map's frame is built from it.
-            Core.get_MachineManager().GetNominalMillturnWristVector(AngleLocation, ref wristaxis);
+            Core.MachineManager.GetNominalMillturnWristVector(AngleLocation, ref wristaxis);
             m_calibrationTransform = new Transform(wristaxis);
 
-            Bugout.WriteFile(DebugLevels.Probe, "ComputeCalibration Artifact " + m_artifactCenter[0].ToString() + " " + m_artifactCenter[1].ToString() + " " + m_artifactCenter[2].ToString() + " R " + m_artifactRadius.ToString());
-            Bugout.WriteFile(DebugLevels.Probe, "ComputeCalibration Measured " + measuredCenter[0].ToString() + " " + measuredCenter[1].ToString() + " " + measuredCenter[2].ToString() + " R " + measuredRadius.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "ComputeCalibration Artifact " + m_artifactCenter[0].ToString() + " " + m_artifactCenter[1].ToString() + " " + m_artifactCenter[2].ToString() + " R " + m_artifactRadius.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "ComputeCalibration Measured " + measuredCenter[0].ToString() + " " + measuredCenter[1].ToString() + " " + measuredCenter[2].ToString() + " R " + measuredRadius.ToString());
 
             // On a sphere, the probed centre path is larger than the sphere by the tip radius. A
             // measured radius of 13.7 against a 12.7 sphere gives a tip radius of 1.0.
@@ -842,7 +842,7 @@ namespace NCLiteCore
             // Here the offset is measured centre minus artifact centre, the reverse of the ring
             // case.
             NCMath.vminus(3,measuredCenter,m_artifactCenter,ref m_tipDirectionMeasured);
-            Bugout.WriteFile(DebugLevels.Probe, "ComputeCalibration Offset " + m_tipDirectionMeasured[0].ToString() + " " + m_tipDirectionMeasured[1].ToString() + " " + m_tipDirectionMeasured[2].ToString() + " PR " + m_tipRadiusMeasured.ToString());
+            Bugout.WriteFile(DebugLevels.Command, "ComputeCalibration Offset " + m_tipDirectionMeasured[0].ToString() + " " + m_tipDirectionMeasured[1].ToString() + " " + m_tipDirectionMeasured[2].ToString() + " PR " + m_tipRadiusMeasured.ToString());
             // Same normalize step and Measured_Length sign rule as in the ring calibration.
             Measured_Length = m_tipLengthMeasured = NCMath.normalize(3, ref m_tipDirectionMeasured);
 
@@ -877,8 +877,8 @@ namespace NCLiteCore
                     // +0.001.
                     double formError = (NCMath.normalize(3, ref vector) - measuredRadius);
 
-                    Bugout.WriteFile(DebugLevels.Probe, "    UnComped " + i.ToString() + "  " + uncompPoint[0].ToString() + " " + uncompPoint[1].ToString() + " " + uncompPoint[2].ToString());
-                    Bugout.WriteFile(DebugLevels.Probe, "    Vector   " + i.ToString() + "V " + vector[0].ToString() + " " + vector[1].ToString() + " " + vector[2].ToString()+ " FE " + formError.ToString());
+                    Bugout.WriteFile(DebugLevels.Command, "    UnComped " + i.ToString() + "  " + uncompPoint[0].ToString() + " " + uncompPoint[1].ToString() + " " + uncompPoint[2].ToString());
+                    Bugout.WriteFile(DebugLevels.Command, "    Vector   " + i.ToString() + "V " + vector[0].ToString() + " " + vector[1].ToString() + " " + vector[2].ToString()+ " FE " + formError.ToString());
                     m_vectorCompNew.DefineError(i, vector, formError);
                 }
             }
@@ -900,7 +900,7 @@ namespace NCLiteCore
         /// </summary>
         public double GetEffectiveRadius(double[] ijk)
         {
-            TipManager tipManager = Core.get_TipManager();
+            TipManager tipManager = Core.TipManager;
 
             TipObject fullCalTip = null;
             double result = m_tipRadiusMeasured;
@@ -911,25 +911,25 @@ namespace NCLiteCore
             }
 
             result = fullCalTip.Radius_Measured;
-            Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Find a fully calibrated tip at angle {0}", fullCalTip.AngleLocation);
+            Bugout.WriteFile(DebugLevels.Error, "[Vector Comp]Find a fully calibrated tip at angle {0}", fullCalTip.AngleLocation);
             
             // Get the error vector
             double[] error = new double[3];
             ijk.CopyTo(error, 0);
             
 
-            Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Error Vector is {0}", ijk);
-            Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Current Tip Angle is {0}, IsFullyCalibrated={1}", this.AngleLocation, this.m_useVectorComp.ToString());
+            Bugout.WriteFile(DebugLevels.Error, "[Vector Comp]Error Vector is {0}", ijk);
+            Bugout.WriteFile(DebugLevels.Error, "[Vector Comp]Current Tip Angle is {0}, IsFullyCalibrated={1}", this.AngleLocation, this.m_useVectorComp.ToString());
 
-            MachineManager machine = Core.get_MachineManager();
+            MachineManager machine = Core.MachineManager;
             double vecErrorComp = 0.0;
             // Exact == comparison; this is why the constructor rounds angles.
             if (this.AngleLocation == fullCalTip.AngleLocation)
             {
                 vecErrorComp = fullCalTip.VectorMap.GetError(error);
 
-                Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Error Vector is compensated by same tip, err is {0}", vecErrorComp);
-                Bugout.WriteFile(DebugLevels.Probe,
+                Bugout.WriteFile(DebugLevels.Error, "[Vector Comp]Error Vector is compensated by same tip, err is {0}", vecErrorComp);
+                Bugout.WriteFile(DebugLevels.Command,
                     string.Format("Vector Comp returned Adjustment {0} For Vector {1} {2} {3}",
                         vecErrorComp, error[0], error[1], error[2]
                     )
@@ -938,8 +938,8 @@ namespace NCLiteCore
             else if (machine.NumWrists > 0)
             {
                 double calAngle = fullCalTip.AngleLocation;
-                MachineManager machineMgr = Core.get_MachineManager();
-                RotaryDirection wristCalDirection = RotaryDirection.NotApplicable;
+                MachineManager machineMgr = Core.MachineManager;
+                RotaryDirection wristCalDirection = RotaryDirection.NONE;
                 machineMgr.GetWristAxisRotDirection(ref wristCalDirection);
                 // Example: a tip calibrated at 90 and this tip at 0 give 90, and a negative wrist
                 // rotation direction turns it into -90.
@@ -951,13 +951,13 @@ namespace NCLiteCore
                 // direction as the calibrated tip would see it.
                 NCMath.RotateVector2D(machineMgr.GetWristAxisIndex(), ijk, deltaWristAngle * dir, ref ijk);
 
-                Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Error Vector is rotated to {0}", ijk);
+                Bugout.WriteFile(DebugLevels.Error, "[Vector Comp]Error Vector is rotated to {0}", ijk);
 
                 vecErrorComp = fullCalTip.VectorMap.GetError(ijk);
                 result = fullCalTip.Radius_Measured;
             }
 
-            Bugout.WriteFile(DebugLevels.Errors, "[Vector Comp]Measured Tip Radius is {0}, Finally the error value is {1}", result, vecErrorComp);
+            Bugout.WriteFile(DebugLevels.Error, "[Vector Comp]Measured Tip Radius is {0}, Finally the error value is {1}", result, vecErrorComp);
             // Example: a radius of 1.0 and a map error of 0.002 give 1.002.
             return (result + vecErrorComp);
         }
@@ -993,7 +993,7 @@ namespace NCLiteCore
             // Both branches yield the signed Measured_Length, so the sign survives a save and
             // load.
             tipParam.MeasuredLength = (m_tipLengthMeasured != Measured_Length) ? Measured_Length : m_tipLengthMeasured;
-            Bugout.WriteFile(DebugLevels.Errors, "[Tip Measured Length] m_tipLengthMeasured = {0}, Measured_Length = {1}", 
+            Bugout.WriteFile(DebugLevels.Error, "[Tip Measured Length] m_tipLengthMeasured = {0}, Measured_Length = {1}", 
                 m_tipLengthMeasured, Measured_Length);
             tipParam.MeasuredRadius = GlobalUtility.FormatStatValue(m_tipRadiusMeasured, 6);
             tipParam.MeasuredOffset = GlobalUtility.FormatStatValue(Probe_Offset_Measured, 6);
@@ -1094,7 +1094,7 @@ namespace NCLiteCore
 
                     // The ring flag follows the calibration type, as in the calibrations.
                     m_vectorCompNew = new VectorCompensation( tipParam.vectorComp.VectorErrors.Length,
-                                (m_tipCalType == CalType.Ring) ? true : false );
+                                (m_tipCalType == CalType.RING) ? true : false );
                     m_vectorCompNew.SetupErrorMap(tipParam.vectorComp.VectorErrors);
                 }
             }
@@ -1179,7 +1179,7 @@ namespace NCLiteCore
                     Utilities.XMLUtilities.GetElementValue(xmlDoc, xmlElem, "Distance", "Pivot", out tipOffsetAndPivotSum);
                 }
 
-                if (!Core.get_MachineManager().isMillTurn())
+                if (!Core.MachineManager.isMillTurn())
                 {
                     tipOffsetAndPivotSum = 0;
                 }
@@ -1258,7 +1258,7 @@ namespace NCLiteCore
                 // layout. The ring flag follows the calibration type.
                 XmlElement elem = Utilities.XMLUtilities.GetElement(xmlDoc, xmlElem, "VectorCompensation");
                 bool isRing = false;
-                if (m_tipCalType == CalType.Ring)
+                if (m_tipCalType == CalType.RING)
                 {
                     isRing = true;
                 }
@@ -1405,7 +1405,7 @@ namespace NCLiteCore
                 // artifactCenter and artifactRadius.
                 if (oldFileVersion < 15)
                 {
-                    if (m_tipCalType == CalType.Ring)
+                    if (m_tipCalType == CalType.RING)
                     {
                         artifactCenter = artifactRingCenter;
                         artifactRadius = artifactRingRadius;
@@ -1427,8 +1427,8 @@ namespace NCLiteCore
                 }
                 else
                 {
-                    feedRate = Core.get_GlobalManager().TraverseFeedRate;
-                    prehit = Core.get_GlobalManager().PreHit;
+                    feedRate = Core.GlobalManager.TraverseFeedRate;
+                    prehit = Core.GlobalManager.PreHit;
                 }
 
                 // The work offset name is stored from version 7 on. Otherwise the global constant
@@ -1440,7 +1440,7 @@ namespace NCLiteCore
                 }
                 else
                 {
-                    MachineManager machine = Core.get_MachineManager();
+                    MachineManager machine = Core.MachineManager;
                     usedWorkOffset = GlobalConstParameters.CounterName;
                 }
 
@@ -1458,7 +1458,7 @@ namespace NCLiteCore
                 {
                     elem = Utilities.XMLUtilities.GetElement(xmlOldDoc, xmlOldElem, "VectorCompensation");
                     bool isRing = false;
-                    if (m_tipCalType == CalType.Ring)
+                    if (m_tipCalType == CalType.RING)
                     {
                         isRing = true;
                     }

@@ -13,6 +13,7 @@ using Utilities;
 using NCLiteCore.MathRoutines;
 using NCLiteCore.Features;
 using GlobalResource;
+using LogFileOutput = Utilities.LogFileOutput;
 namespace NCLiteCore.Commands
 {
 	/// <summary>
@@ -64,7 +65,7 @@ namespace NCLiteCore.Commands
 			// measuring never overwrite the nominal by accident; only CopyLearnedToNominal and
 			// Load write it.
 			m_categoryType = Utilities.CommandType.CT_PositionOrientation;
-			m_createdType = Utilities.CommandType.CT_Circle;
+			m_createdType = Utilities.CommandType.PCD_Circle;
 			m_nominal = new Features.FeatureCylinder();
 			m_actual = new Features.FeatureCylinder();
 
@@ -301,18 +302,18 @@ namespace NCLiteCore.Commands
 			// per level or fewer than two levels always fails first.
 			if( m_pointsPerLevel < 3 || m_numLevels < 2 )
 			{
-				return CommandTestFailure.CTF_NotEnoughPoints;
+				return CommandTestFailure.NotEnoughPoints;
 			}
 			if( m_commandType == CommandType.CT_Cone )
 			{
 				if( m_searchDistance <= 0.0 )
 				{
-					return CommandTestFailure.CTF_BadSearchDistance;
+					return CommandTestFailure.BadSearchDistance;
 				}
 			}
 			if( !SweepAnglesOkay() )
 			{
-				return CommandTestFailure.CTF_BadSweepAngles;
+				return CommandTestFailure.BadSweepAngles;
 			}
 			// While learning, the stored levels come from the first two raw learn points
 			// transformed into a temporary feature frame, so the test sees the operator's actual
@@ -386,7 +387,7 @@ namespace NCLiteCore.Commands
 				// in either order.
 				if( Math.Abs( m_levels[1] - m_levels[0] ) < 0.5 )
 				{
-					return CommandTestFailure.CTF_BadLevels;
+					return CommandTestFailure.BadLevels;
 				}
 			}
 			if( stage == CommandTestStage.CTS_Learned || stage == CommandTestStage.CTS_Execution )
@@ -398,14 +399,14 @@ namespace NCLiteCore.Commands
 					// positive diameter.
 					if( m_nominal.Diameter <= 1.2 * m_tip.Diameter_Measured )
 					{
-						return CommandTestFailure.CTF_BadDiameter;
+						return CommandTestFailure.BadDiameter;
 					}
 				}
 				else
 				{
 					if( m_nominal.Diameter <= 0.0 )
 					{
-						return CommandTestFailure.CTF_BadDiameter;
+						return CommandTestFailure.BadDiameter;
 					}
 				}
 
@@ -413,7 +414,7 @@ namespace NCLiteCore.Commands
 			// The prehit and clearance-plane tests run last, so their failures are reported only
 			// when every shape check passes.
 			CommandTestFailure fail = TestPrehit(); 
-			if( fail != CommandTestFailure.CTF_Okay )
+			if( fail != CommandTestFailure.OK )
 			{
 				return fail;
 			}
@@ -459,8 +460,8 @@ namespace NCLiteCore.Commands
 			// 40 + 4 + 2 = 46 against a plane at 45 fails.
 			if( val > plane.Height )
 			{
-				m_status = CommandStatus.CS_Failed;
-				AddError( ErrorLevel.EL_Fatal, FailureReason.FR_CylinderClearance );
+				m_status = CommandStatus.Failure;
+				AddError( ErrorLevel.Fatal, FailureReason.FR_CylinderClearance );
 				return false;
 			}
 			return true;
@@ -478,7 +479,7 @@ namespace NCLiteCore.Commands
 			if( !m_clearancePlane.ClearancePlaneUse )
 			{
 				double[] machineDir = m_tip.NormalVector;
-				if( m_IDOD == DiameterType.Diameter_Inside )
+				if( m_IDOD == DiameterType.ID )
 				{
 					m_clearancePlane.Height = NCMath.dot( 3, machineDir, m_learnCenter ) + 
 						3.0 * m_motion.m_prehit;
@@ -533,8 +534,8 @@ namespace NCLiteCore.Commands
 				// queued.
 				if( m_commandType == Utilities.CommandType.CT_Cone && m_localClearancePlane )
 				{
-					m_status = CommandStatus.CS_Failed;
-					AddError( ErrorLevel.EL_Fatal, FailureReason.FR_ConeLocalClearanceHeight );
+					m_status = CommandStatus.Failure;
+					AddError( ErrorLevel.Fatal, FailureReason.FR_ConeLocalClearanceHeight );
 					return false;
 				}
 			}
@@ -708,7 +709,7 @@ namespace NCLiteCore.Commands
 					// The end step queues one final move. In learn-learn-learn mode a suspend
 					// request follows and ends the range; otherwise the move alone is executed.
 					firstPoint = CreateMoveRequest( dirTo1, "", "" );
-					if( m_measMode == MeasurementMode.MM_LearnLearn_Learn )
+					if( m_measMode == MeasurementMode.LearnOnly )
 					{
 						rid = CreateSuspendRequest();
 					}
@@ -726,7 +727,7 @@ namespace NCLiteCore.Commands
 				point[1] = m_learnRadius * NCMath.DSin( a1 + 3.0 * da );
 				point[2] = m_safeHeight;
 				firstPoint = CreateMoveRequest( point, "", "" );
-				if( m_measMode == MeasurementMode.MM_LearnLearn_Learn )
+				if( m_measMode == MeasurementMode.LearnOnly )
 				{
 					rid = CreateSuspendRequest();
 				}
@@ -773,7 +774,7 @@ namespace NCLiteCore.Commands
 			m_pointBuffer.PartialTransferBuffer2D( false,0, 1, 2, 0, 2  );
 			if( NCMath.FitCircle( out center[0], out center[1], out radius, out formError ) != 0 )
 			{
-				AddError( Utilities.ErrorLevel.EL_Fatal, Utilities.FailureReason.FR_FitOperationFailed );
+				AddError( Utilities.ErrorLevel.Fatal, Utilities.FailureReason.MathError );
 				return false;
 			}
 
@@ -784,7 +785,7 @@ namespace NCLiteCore.Commands
 			m_pointBuffer.TransferBuffer3D( false );
 			if( NCMath.FitCylinder(ref center, ref normal, ref radius, out  formError ) != 0 )
 			{
-				AddError( Utilities.ErrorLevel.EL_Fatal, Utilities.FailureReason.FR_FitOperationFailed );
+				AddError( Utilities.ErrorLevel.Fatal, Utilities.FailureReason.MathError );
 				return false;
 			}
 
@@ -798,7 +799,7 @@ namespace NCLiteCore.Commands
 			{
 				m_pointBuffer.GetUncompedPoint( i, ref  d);
 				NCMath.PointLineDistance( center, normal, d, ref p2 );
-				if( m_IDOD == Utilities.DiameterType.Diameter_Inside )
+				if( m_IDOD == Utilities.DiameterType.ID )
 				{
 					dir[0] = p2[0] - d[0];
 					dir[1] = p2[1] - d[1];
@@ -815,7 +816,7 @@ namespace NCLiteCore.Commands
 			}
 			// The seed radius is moved by the tip radius to match the compensated points. Example:
 			// a fit of 10 with a tip radius of 1 gives 11 for a bore and 9 for a boss.
-			if( m_IDOD == Utilities.DiameterType.Diameter_Inside )
+			if( m_IDOD == Utilities.DiameterType.ID )
 			{
 				radius += m_tip.Radius_Measured;
 			}
@@ -828,7 +829,7 @@ namespace NCLiteCore.Commands
 			m_pointBuffer.TransferBuffer3D( true );
 			if( NCMath.FitCylinder(ref center, ref normal, ref radius, out formError ) != 0 )
 			{
-				AddError( Utilities.ErrorLevel.EL_Fatal, Utilities.FailureReason.FR_FitOperationFailed );
+				AddError( Utilities.ErrorLevel.Fatal, Utilities.FailureReason.MathError );
 				return false;
 			}
 			
@@ -932,8 +933,8 @@ namespace NCLiteCore.Commands
 				double a,b,c,d ;
 				if( NCMath.FitCircle( out a, out b, out c, out d ) != 0 )
 				{
-					AddError( Utilities.ErrorLevel.EL_Fatal, Utilities.FailureReason.FR_FitOperationFailed );
-					m_status = CommandStatus.CS_Failed;
+					AddError( Utilities.ErrorLevel.Fatal, Utilities.FailureReason.MathError );
+					m_status = CommandStatus.Failure;
 					return false;
 				}
 
@@ -950,7 +951,7 @@ namespace NCLiteCore.Commands
 				// The learn hits are uncomped, so the fitted radius is moved by the tip radius.
 				// Example: a fit of 12.5 with a tip of radius 1 gives 13.5 for a bore and 11.5 for
 				// a boss.
-				if( m_IDOD == Utilities.DiameterType.Diameter_Inside )
+				if( m_IDOD == Utilities.DiameterType.ID )
 				{
 					m_actual.Radius = c + prehit;
 				}
@@ -961,7 +962,7 @@ namespace NCLiteCore.Commands
 				CopyLearnedToNominal();
 				// In learn-execute mode the learned values feed the nominal, and the execution
 				// queue is built straight away. Otherwise the learn result is final.
-				if( m_measMode == MeasurementMode.MM_LearnExecute )
+				if( m_measMode == MeasurementMode.LearnThenMeasure )
 				{
 					m_status = CommandStatus.CS_PreExecution;
 					BuildExecutionQueue( true, false );
@@ -978,13 +979,13 @@ namespace NCLiteCore.Commands
 				goodFlag = ComputeGeometry( learning );
 				if( goodFlag )
 				{
-					if( m_measMode == MeasurementMode.MM_LearnExecute )
+					if( m_measMode == MeasurementMode.LearnThenMeasure )
 						CopyLearnedToNominal();
 					m_status = CommandStatus.CS_Measured;
 				}
 				else
 				{
-					m_status = CommandStatus.CS_Failed;
+					m_status = CommandStatus.Failure;
 				}
 			}
 			// Whenever the command ends measured, including right after a preview, each hit's
@@ -992,7 +993,7 @@ namespace NCLiteCore.Commands
 			// result is also logged.
 			if( m_status == CommandStatus.CS_Measured )
 			{
-				LogFileOutput.Bugout.WriteFile( LogFileOutput.DebugLevels.DL_CommandOutput,
+				LogFileOutput.Bugout.WriteFile( LogFileOutput.DebugLevels.Command,
 					"----------Output Measured positions of the command {0} --------------", new object[] { DisplayName } );
 				m_pointBuffer.getPoints( true, out m_hitPoints );
 				int index = 0;
@@ -1002,11 +1003,11 @@ namespace NCLiteCore.Commands
 					FeatureToPart( true, hit.CompedPoint, ref partPoint );
 					hit.UncompedPoint = partPoint;
 					string text = string.Format( "({0}, {1}, {2})", partPoint[0], partPoint[1], partPoint[2] );
-					LogFileOutput.Bugout.WriteFile( LogFileOutput.DebugLevels.DL_CommandOutput,
+					LogFileOutput.Bugout.WriteFile( LogFileOutput.DebugLevels.Command,
 						"Comped {0} - {1}", new object[] { index, text } );
 					index++;
 				}
-				LogFileOutput.Bugout.WriteFile( LogFileOutput.DebugLevels.DL_CommandOutput,
+				LogFileOutput.Bugout.WriteFile( LogFileOutput.DebugLevels.Command,
 					"----------End of Output for the command {0} --------------", new object[] { DisplayName } );
 			}
 			return goodFlag;
@@ -1136,13 +1137,13 @@ namespace NCLiteCore.Commands
 
 			// An inside feature whose nominal radius is below 1.2 tip radii is refused without an
 			// error. Example: a tip radius of 1 refuses radii under 1.2.
-			if( m_nominal.Radius < 1.2 * prehit && m_IDOD == Utilities.DiameterType.Diameter_Inside )
+			if( m_nominal.Radius < 1.2 * prehit && m_IDOD == Utilities.DiameterType.ID )
 			{
 				return false;
 			}
 			if( m_numLevels < 2 || m_pointsPerLevel < 3 )
 			{
-				AddError( Utilities.ErrorLevel.EL_Fatal, Utilities.FailureReason.FR_InsufficientPoints );
+				AddError( Utilities.ErrorLevel.Fatal, Utilities.FailureReason.NotEnoughPoints );
 				return false;
 			}
 			// The clearance check is skipped while finding and is otherwise checked against the
@@ -1156,7 +1157,7 @@ namespace NCLiteCore.Commands
 			SetPartTransform(); // current location
 			BuildFeatureTransform(m_nominal.Position); 
 			m_currentLearnPoint = -1;
-			if( m_IDOD == Utilities.DiameterType.Diameter_Inside )
+			if( m_IDOD == Utilities.DiameterType.ID )
 			{
 				return BuildExecutionQueueBore( suspendAfter, finding );
 			}
@@ -1180,7 +1181,7 @@ namespace NCLiteCore.Commands
 			{
 				GetLearnOffset();
 			}
-			m_measMode = MeasurementMode.MM_Execute;
+			m_measMode = MeasurementMode.MeasureOnly;
 			return BuildExecutionQueue( suspend, false );
 		}
 		/// <summary>
@@ -1312,11 +1313,11 @@ namespace NCLiteCore.Commands
             CloneCommand( retVal );
             if( Type == Utilities.CommandType.CT_Cone )
             {
-                retVal.IDOD = Utilities.DiameterType.Diameter_Inside;
+                retVal.IDOD = Utilities.DiameterType.ID;
             }
             else
             {
-                retVal.IDOD = Utilities.DiameterType.Diameter_Outside;
+                retVal.IDOD = Utilities.DiameterType.OD;
             }
             retVal.PointsToMeasure = PointsToMeasure;
 			retVal.NominalDiameter = NominalDiameter;

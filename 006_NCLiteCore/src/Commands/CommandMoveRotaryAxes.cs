@@ -10,18 +10,13 @@
 using System;
 using System.Collections.Generic;
 using GlobalResource;
-using NCLiteCore.Devices;
 using NCLiteCore.ExecuteManager;
-using CtrlrInterface.Definitions;
 using Utilities;
 using Utilities.Kinematics;
 using Utilities.EventArgs;
-using Utilities.DataBoard;
 using Utilities.LogFileOutput;
-using Utilities.MiscUtils;
 using System.Xml;
 using NCLiteCore.Features;
-using NCLiteCore.MathRoutines.Matrix;
 using NCLiteCore.MathRoutines;
 using NCLiteCore.Commands.Move;
 
@@ -118,7 +113,7 @@ namespace NCLiteCore.Commands
             wristAngle = 0.0;
             foreach (RotaryAxisData rtObj in new List<RotaryAxisData>(m_MoveRotAxesList))
             {
-                if (rtObj.AxisDef.KinematicsType == AxisType.WristAxis)
+                if (rtObj.AxisDef.KinematicsType == AxisType.wrist)
                 {
                     getRotaryAngleByAxis(rtObj.AxisDef.MaptoNCGAxisID, out wristAngle);
                     moveWrist = true;
@@ -287,7 +282,7 @@ namespace NCLiteCore.Commands
                 {   //如果角度指令沒有完成則退出
                     return false;
                 }
-                if (m_status == CommandStatus.Executing)
+                if (m_status == CommandStatus.Measuring)
                     m_status = CommandStatus.Learned;
 
                 return true;
@@ -429,9 +424,9 @@ namespace NCLiteCore.Commands
                 double currentW = this.GetCurrentStrokeEndPosition();
                 if (!NCMath.CheckDoubleClosetoSame(currentW, this.StrokeEndPosition))
                 {
-                    Bugout.WriteFile(DebugLevels.Sensitive, "[MoveRotaryAxes-Execute] Current Stroke End W={0}, Command property W={1}", currentW, this.StrokeEndPosition);
+                    Bugout.WriteFile(DebugLevels.Debug2, "[MoveRotaryAxes-Execute] Current Stroke End W={0}, Command property W={1}", currentW, this.StrokeEndPosition);
                     Status = CommandStatus.ErrorDetecting;
-                    Core.ErrorManager.AddError(ErrorLevel.FailureShutdown, FailureReason.SubspindleStrokeEnd, string.Empty);
+                    Core.ErrorManager.AddError(ErrorLevel.Fatal, FailureReason.StrokeEndPositionforSubspindleNotMatch, string.Empty);
                     return false;
                 }
             }
@@ -506,14 +501,14 @@ namespace NCLiteCore.Commands
                     foreach (RotaryAxisData rtObj in (m_MoveRotAxesList as List<RotaryAxisData>))
                     {
                         int iRotAngleIDverycomplex = (int)(rtObj.AxisDef.MaptoNCGAxisID) - (int)MachineAxesEnum.A;
-                        if (rtObj.AxisDef.KinematicsType == AxisType.RotaryTableAxis)
+                        if (rtObj.AxisDef.KinematicsType == AxisType.rotary_table)
                         {   //如果是Rotary table 軸向
                             // Angles are compared exactly, so only an axis whose live angle equals
                             // the target to the last bit skips its request.
                             if (actualABC[iRotAngleIDverycomplex] != rtObj.TargetValue) //只有目標位置不一致時才做命令建立
                                 command = CreateMoveRotaryTableRequest(rtObj.AxisName, rtObj.TargetValue, "", "");
                         }
-                        else if (rtObj.AxisDef.KinematicsType == AxisType.WristAxis)
+                        else if (rtObj.AxisDef.KinematicsType == AxisType.wrist)
                         {  //如果是 Wrist rotation 軸向
                             if (actualABC[iRotAngleIDverycomplex] != rtObj.TargetValue )  //目標位置和目前位置不同才下命令
                                 command = CreateMoveWristRequest(rtObj.AxisName, rtObj.TargetValue, (MachineAxesEnum)(-1), 0);  //建立每個軸向所需的命令
@@ -531,7 +526,7 @@ namespace NCLiteCore.Commands
             // With no rotary move counted, the command is complete at once; otherwise Compute
             // keeps returning false in execute mode while this flag stays false.
             m_RotTableCompleted = (m_RotTableMoveNumber == 0);  //移動旋轉軸向後，若是個次數是 0,表示完成此次旋轉移動指令
-            ExecuteQueue(firstStepId, command, CommandStatus.Executing, true);
+            ExecuteQueue(firstStepId, command, CommandStatus.Measuring, true);
             return true;
         }
 
@@ -665,12 +660,12 @@ namespace NCLiteCore.Commands
                 if (cmds.Count > 0)
                 {
                     CommandMoveRotaryAxes wampCMD = cmds[0] as CommandMoveRotaryAxes;
-                    Bugout.WriteFile(DebugLevels.Sensitive, "[MoveRotaryAxes - TestParameters] W in NCG Program = {0}, Current Command W={1}", wampCMD.StrokeEndPosition, this.StrokeEndPosition);
+                    Bugout.WriteFile(DebugLevels.Debug2, "[MoveRotaryAxes - TestParameters] W in NCG Program = {0}, Current Command W={1}", wampCMD.StrokeEndPosition, this.StrokeEndPosition);
                     if (wampCMD.StrokeEndPosition != this.StrokeEndPosition)
                         return CommandTestFailure.ProgramWMismatch;
                 }
             }
-            return CommandTestFailure.None;
+            return CommandTestFailure.OK;
         }
 
         /// <summary>

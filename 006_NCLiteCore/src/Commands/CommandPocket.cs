@@ -15,12 +15,10 @@ using System.Xml;
 using System.Windows.Forms;
 using Utilities;
 using NCLiteCore.MathRoutines;
-using NCLiteCore.UI;
 using NCLiteCore.Features;
 using GlobalResource;
 using NCLiteCore;
 using NCLiteCore.Commands;
-using NCLiteCore.Commands.ManageCommand;
 
 #endregion
 
@@ -38,7 +36,7 @@ namespace NCLiteCore.Commands {
       m_nominal = new FeaturePocket();
       m_actual = new FeaturePocket();
       m_commandType = ctype;
-      m_createdType = CommandType.Pocket;
+      m_createdType = CommandType.PCD_Pocket;
       m_numPointsInBuffer = 0;
       m_numLevels = 1;
       m_currentLearnPoint = -1;
@@ -195,18 +193,18 @@ namespace NCLiteCore.Commands {
     	  //all we need to do now is measure the distance between p2 and
     	  //the line, and that will be the width of the pocket.
     	  if (width <= .5) {
-    		return CommandTestFailure.TooShortWidth;
+    		return CommandTestFailure.BadWidth;
     	  }
     	}
       if ((stage == CommandTestStage.BeforeOptimization)||(stage == CommandTestStage.AfterOptimization)) {
         // The width must be greater than the nominal tip diameter. Example: with a 6 mm tip, a 6
         // mm width fails and a 6.1 mm width passes.
         if (m_nominal.Width <= m_tip.Diameter_Nominal) {
-          return CommandTestFailure.WidthTooSmallToProbe;
+          return CommandTestFailure.BadWidth;
         }
       }
       rc = TestPrehit();
-      if (rc != CommandTestFailure.Okay) {
+      if (rc != CommandTestFailure.OK) {
         return rc;
       }
       rc = TestClearancePlane(stage);
@@ -230,11 +228,11 @@ namespace NCLiteCore.Commands {
       double height = NCMath.dot(3, normVec, NominalMeasurePoint) + 
           (m_tip.Diameter_Measured + m_motion.m_prehit);
       FeaturePlane cPlane = new FeaturePlane();
-      Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref cPlane);
+      Core.ProgramsManager.ClearancePlaneForCommand(this, ref cPlane);
       // A safe height above the plane is fatal and puts the command in error. Example: a height of
       // 18 against a plane at 15 fails.
       if (height > cPlane.Height) {
-        m_status = CommandStatus.Error;
+        m_status = CommandStatus.Failure;
         AddError(ErrorLevel.Fatal, FailureReason.SafeHeightTooHigh_ForClearance);
         return false;
       }
@@ -244,7 +242,7 @@ namespace NCLiteCore.Commands {
     public override void SetLearnClearancePlane() {
       // Takes the program's clearance plane. If that plane is unused, a local one is made 3 ×
       // prehit above the nominal height along Z. Example: projection 10 and prehit 2 gives 16.
-      Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref m_clearancePlane);
+      Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
       if (m_clearancePlane.ClearancePlaneUse == false) {
         double[] normVec = m_tip.NormalVector;
         MachineToPart(false, normVec, ref normVec);
@@ -356,7 +354,7 @@ namespace NCLiteCore.Commands {
       // execute.
       if (learning) {
           if (!b) {
-              m_status = CommandStatus.Error;
+              m_status = CommandStatus.Failure;
           } else {
               this.CopyLearnedToNominal();
               if (m_measMode == MeasurementMode.Drift) {
@@ -368,7 +366,7 @@ namespace NCLiteCore.Commands {
           }
       } else {
           if (!b) {
-              m_status = CommandStatus.Error;
+              m_status = CommandStatus.Failure;
           } else {
               // In Drift mode each execution also moves the actual into the nominal, so the next
               // run starts from the last measurement.
@@ -495,7 +493,7 @@ namespace NCLiteCore.Commands {
     public override NCLiteCore.Commands.Command Clone() {
       // Nominal values are always copied. Actual values are copied only once this command has
       // executed.
-      CommandFeature c = Core.get_ProgramsManager().CreateCommand(this.Type, false, false, m_tip) as CommandFeature;
+      CommandFeature c = Core.ProgramsManager.CreateCommand(this.Type, false, false, m_tip) as CommandFeature;
       this.CloneCommand(c);
       c.IDOD = this.IDOD;
       c.NominalMeasurePoint = this.NominalMeasurePoint;

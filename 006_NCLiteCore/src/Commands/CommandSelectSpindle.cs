@@ -42,7 +42,7 @@ namespace NCLiteCore.Commands
 
 		public override CommandTestFailure TestParameters(CommandTestStage stage)
 		{
-            return CommandTestFailure.TEST_OK;
+            return CommandTestFailure.OK;
 		}
 
 
@@ -89,7 +89,7 @@ namespace NCLiteCore.Commands
 			if (! m_activeWorkOffsetCompleted)
 				return false;
 
-			m_status = CommandStatus.COMPLETE;
+			m_status = CommandStatus.Done;
 
 			return true;
 
@@ -108,9 +108,9 @@ namespace NCLiteCore.Commands
 		public override bool BuildExecutionQueue(bool suspendAfter, bool finding)     
 		{
 			
-			NCLiteCore.Core.get_MachineManager().WriteActiveSpindleToMonitor (m_SpindleType);
+			NCLiteCore.Core.MachineManager.WriteActiveSpindleToMonitor (m_SpindleType);
 
-			m_status = CommandStatus.COMPLETE;
+			m_status = CommandStatus.Done;
 
 			return true;
 
@@ -132,7 +132,7 @@ namespace NCLiteCore.Commands
 			CommandFeature selecSpindleCommand;
 
 			//Create the command of the approptiate type
-			selecSpindleCommand = Core.get_ProgramsManager().CreateCommand(Type, false, false, m_tip) as CommandFeature;
+			selecSpindleCommand = Core.ProgramsManager.CreateCommand(Type, false, false, m_tip) as CommandFeature;
 
 			selecSpindleCommand.SelectedSpindle = this.m_SpindleType;
 

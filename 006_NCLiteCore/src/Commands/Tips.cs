@@ -10,14 +10,13 @@
  * XML node.
  */
 using System;
-using NCLiteCore.Stats;
 using NCLiteCore.Features;
 using NCLiteCore.MathRoutines;
 using Utilities;
 using Utilities.LogFileOutput;
 using System.Collections.Generic;
-using NCLiteCore.Motion;
 using GlobalResource;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Commands
 {
@@ -87,9 +86,9 @@ namespace NCLiteCore.Commands
 
 				int		retPocketNumberTool1	= -1;
 
-				Core.get_MachineManager().GetCurrentTool(ref retPocketNumberTool1);
+				Core.MachineManager.GetCurrentTool(ref retPocketNumberTool1);
 
-				if ( retPocketNumberTool1 == Core.get_TipManager().PocketNumber)
+				if ( retPocketNumberTool1 == Core.TipManager.PocketNumber)
 				{
 					retValue = true;	
 				}
@@ -124,7 +123,7 @@ namespace NCLiteCore.Commands
 				// this run.
 				m_selectProbeCompleted = false;
 
-				ExecuteQueue(firstCommand, currCommand, CommandStatus.CST_EXECUTED, true);		// execute
+				ExecuteQueue(firstCommand, currCommand, CommandStatus.Done, true);		// execute
 
 				return true;
 			}
@@ -155,8 +154,8 @@ namespace NCLiteCore.Commands
 					m_status = CommandStatus.CST_READY_TO_ACCEPT;
 
 					// save default probe name since it's used for saving recent used probe
-					Core.get_DefaultSetting().LastUsedProbeFileName = Core.get_TipManager().FileName;
-					Core.get_DefaultSetting().SaveDefaultProbe();
+					Core.DefaultSetting.LastUsedProbeFileName = Core.TipManager.FileName;
+					Core.DefaultSetting.SaveDefaultProbe();
 
 					return true;
 				}
@@ -169,11 +168,11 @@ namespace NCLiteCore.Commands
 			}
 
 			public override
-				NCLiteCore.Command Clone()
+				Command Clone()
 			{
 				// The command is created with a null tip. Assigning ProbeObject afterwards sets
 				// the clone's tip and makes the clone refer to the same probe object.
-				CommandSelectProbe	cmd	= Core.get_ProgramsManager().CreateCommand(Type, false, false, null) as CommandSelectProbe;
+				CommandSelectProbe	cmd	= Core.ProgramsManager.CreateCommand(Type, false, false, null) as CommandSelectProbe;
 
 				cmd.ProbeObject = m_probeObj;
 
@@ -215,7 +214,7 @@ namespace NCLiteCore.Commands
 					probeFileName = probeFileName.Replace(".prb",".cal");
 
 				// load probe from DataFiles folder
-				m_probeObj = Core.get_TipManager();
+				m_probeObj = Core.TipManager;
 
 				// A failed load only writes a message to the console. The command still keeps the
 				// probe manager and takes its default tip.
@@ -284,7 +283,7 @@ namespace NCLiteCore.Commands
 			public override 
 			CommandTestFailure TestParameters(CommandTestStage stage)
 			{
-				return CommandTestFailure.CTF_NONE;
+				return CommandTestFailure.OK;
             }
 
 			/// <summary>
@@ -310,12 +309,12 @@ namespace NCLiteCore.Commands
             public override
             bool Learn( int step )
             {
-				m_status = CommandStatus.CST_EXECUTING;
+				m_status = CommandStatus.Measuring;
 		
-				Core.get_MachineManager().GetMachineWorkOffset(m_workOffset.gName, ref m_workOffset.gAxes);
+				Core.MachineManager.GetMachineWorkOffset(m_workOffset.gName, ref m_workOffset.gAxes);
 
                 m_learningStep = step;
-                m_status = CommandStatus.CST_EXECUTING;
+                m_status = CommandStatus.Measuring;
 
 				switch (step)
 				{
@@ -381,7 +380,7 @@ namespace NCLiteCore.Commands
 			{
 				// The status is set to CST_EXECUTED before the requests are queued. The queue goes
 				// straight to m_executeManager.Execute rather than through ExecuteQueue.
-				m_status = CommandStatus.CST_EXECUTED;
+				m_status = CommandStatus.Done;
 				m_activeWorkOffsetCompleted = false;
 
 				int		firstCommand	= 0;
@@ -406,11 +405,11 @@ namespace NCLiteCore.Commands
             }
 
             public override
-            NCLiteCore.Command Clone()
+            Command Clone()
             {
                 // Only the offset name is copied. The clone's axes are read from the machine the
                 // next time Learn runs.
-                ProgramsManager prgManger = Core.get_ProgramsManager();
+                ProgramsManager prgManger = Core.ProgramsManager;
                 CommandFeature cmd = prgManger.CreateCommand(Type, false, false, m_tip) as CommandFeature;
                 cmd.WorkOffset.gName   = m_workOffset.gName;
 
@@ -494,7 +493,7 @@ namespace NCLiteCore.Commands
             m_learnPointType = new LearnPointType[1];
             m_learningMessages[0] = StringRes.MSG_SPHERE_POSITION_TOP;
             m_learnPointType[0] = LearnPointType.LPT_PLANE;
-            m_searchDistance = Core.get_GlobalManager().SearchDistance;
+            m_searchDistance = Core.GlobalManager.SearchDistance;
          }
   
          /// <summary>
@@ -540,19 +539,19 @@ namespace NCLiteCore.Commands
 	     CommandTestFailure TestParameters(CommandTestStage stage)
 	     {
                 if (m_numPointsToMeasure < 4) return CommandTestFailure.CTF_POINTS_MEASURED;
-                if (m_searchDistance <= 0.0) return CommandTestFailure.CTF_NO_SEARCH_DIST;
-                if (m_levels[0] < 0.0 || m_levels[0] > 90.0) return CommandTestFailure.CTF_SPHERE_ANGLES;
-                if (m_levels[1] < 0.0 || m_levels[1] > 90.0) return CommandTestFailure.CTF_SPHERE_ANGLES;
-                if (Math.Abs(m_levels[0]-m_levels[1]) < 20.0) return CommandTestFailure.CTF_SPHERE_ANGLES;
+                if (m_searchDistance <= 0.0) return CommandTestFailure.BadSearchDistance;
+                if (m_levels[0] < 0.0 || m_levels[0] > 90.0) return CommandTestFailure.BadSphereAngles;
+                if (m_levels[1] < 0.0 || m_levels[1] > 90.0) return CommandTestFailure.BadSphereAngles;
+                if (Math.Abs(m_levels[0]-m_levels[1]) < 20.0) return CommandTestFailure.BadSphereAngles;
                 
                 if (stage == CommandTestStage.CTS_EXECUTE || stage == CommandTestStage.CTS_TEACH)
                 {
-					if (m_nominal.Diameter <= 0) return CommandTestFailure.CTF_NO_DIAMETER;
+					if (m_nominal.Diameter <= 0) return CommandTestFailure.BadDiameter;
                 }
 				
 				// enum for clearance height errors
 				CommandTestFailure retValue = TestPrehit();
-				if (retValue != CommandTestFailure.CTF_NONE)
+				if (retValue != CommandTestFailure.OK)
 					return retValue;
 					
 				retValue = TestClearancePlane(stage);
@@ -596,12 +595,12 @@ namespace NCLiteCore.Commands
           
 		    dist += m_nominal.Radius + m_tip.Radius_Measured + m_motion.m_prehit;
             FeaturePlane   tPlane = new FeaturePlane();
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref tPlane);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref tPlane);
 		    
 			if (tPlane.ClearancePlaneUse && dist > tPlane.Height)
             {
-				m_status   = CommandStatus.CST_READY_TO_EXECUTE;
-				AddError( ErrorLevel.EL_WARNING, FailureReason.FR_NEED_CLEARNACE_PLANE );
+				m_status   = CommandStatus.Pending;
+				AddError( ErrorLevel.Warning, FailureReason.BadClearancePlane );
 				return false;
             }
 			return true;
@@ -611,7 +610,7 @@ namespace NCLiteCore.Commands
 		 void SetLearnClearancePlane()
 	     {
             // The plane set for this command in the program is copied into m_clearancePlane.
-            Core.get_ProgramsManager().ClearancePlaneForCommand(this, ref m_clearancePlane);
+            Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
             
 			// When the program plane is not in use, the height is the top point projected on the
 			// tip normal plus the prehit. Example: normal (0,0,1), top z 40 and prehit 2 give 42.
@@ -634,7 +633,7 @@ namespace NCLiteCore.Commands
 	     bool Learn( int step )
          {  
 			m_learningStep = step;
-            m_status = CommandStatus.CST_EXECUTING;
+            m_status = CommandStatus.Measuring;
 
 			// A failed clearance or face check stops teaching before anything is queued.
 			if (!ClearanceAndFaceOkay()) return false;
@@ -643,8 +642,8 @@ namespace NCLiteCore.Commands
             // the command back to CST_READY_TO_EXECUTE.
             if (m_levels[1] != 90.0) 
             {
-				m_status   = CommandStatus.CST_READY_TO_EXECUTE;
-				AddError( ErrorLevel.EL_WARNING, FailureReason.FR_TEACH_WRONG_NUM_POINTS );
+				m_status   = CommandStatus.Pending;
+				AddError( ErrorLevel.Warning, FailureReason.FR_TEACH_WRONG_NUM_POINTS );
 				return false;
             }
             double[]      pptr = new double[3];
@@ -736,7 +735,7 @@ namespace NCLiteCore.Commands
 			 // point is then compensated along the normalized vector from center minus point, and
 			 // the fit runs again. A nonzero fit code at either pass adds the warning and returns
 			 // false. The points stay in the buffer.
-			 LogFileOutput.Bugout.WriteFile(DebugLevels.DLPOINADBUG, "Sphere compute 1");
+			 LogFileOutput.Bugout.WriteFile(DebugLevels.Debug2, "Sphere compute 1");
             m_pointBuffer.TransferBuffer3D(false);
 			double[]	center = new double[3];
 
@@ -745,13 +744,13 @@ namespace NCLiteCore.Commands
 
             if (result_code != 0)
             {
-				AddError( ErrorLevel.EL_WARNING, FailureReason.FR_CIRCLE_FORM_ERROR );
-				LogFileOutput.Bugout.WriteFile(DebugLevels.DLPOINADBUG, "Sphere compute" + FailureReason.FR_CIRCLE_FORM_ERROR.ToString());
+				AddError( ErrorLevel.Warning, FailureReason.FR_CIRCLE_FORM_ERROR );
+				LogFileOutput.Bugout.WriteFile(DebugLevels.Debug2, "Sphere compute" + FailureReason.FR_CIRCLE_FORM_ERROR.ToString());
 				return false;
             }
 
 			
-			LogFileOutput.Bugout.WriteFile(DebugLevels.DLPOINADBUG, "Sphere compute 2");
+			LogFileOutput.Bugout.WriteFile(DebugLevels.Debug2, "Sphere compute 2");
             int       i;
             double[]      v = new double[3];
             double[]      tmpPt = new double[3];
@@ -771,7 +770,7 @@ namespace NCLiteCore.Commands
 			result_code = NCMath.FitSphere(ref center, out radius, out formError);
 			if (result_code != 0)
             {
-				AddError( ErrorLevel.EL_WARNING, FailureReason.FR_CIRCLE_FORM_ERROR );
+				AddError( ErrorLevel.Warning, FailureReason.FR_CIRCLE_FORM_ERROR );
 				return false;
             }
 			
@@ -825,7 +824,7 @@ namespace NCLiteCore.Commands
 			{			
 				currCommand = CreateSuspendRequest();
 			}
-			ExecuteQueue(firstCommand, currCommand, CommandStatus.CST_EXECUTED, true);// execute
+			ExecuteQueue(firstCommand, currCommand, CommandStatus.Done, true);// execute
 			return not_comped;
 		 }
 
@@ -877,13 +876,13 @@ namespace NCLiteCore.Commands
 		  bool measured_okay = ComputeGeometry(learning);
 		  // CST_EXECUTING is the status Learn sets, so this branch ends a teach run. A run started
 		  // through BuildExecutionQueue takes the else branch.
-		  if ( m_status == CommandStatus.CST_EXECUTING )
+		  if ( m_status == CommandStatus.Measuring )
 		  {
 			// check for clearance plane updates and whether learned position meets clearance
 			SetLearnClearancePlane();
 			if (!measured_okay)
             {
-				m_status  = CommandStatus.CST_READY_TO_EXECUTE;
+				m_status  = CommandStatus.Pending;
             }
             else
             {
@@ -892,7 +891,7 @@ namespace NCLiteCore.Commands
 				// queues an execution that ends in a suspend.
 				if (m_measMode == MeasurementMode.MM_AUTO_POINT)
 				{
-					m_status = CommandStatus.CST_EXECUTED;
+					m_status = CommandStatus.Done;
 					BuildExecutionQueue(true, false);
 				}
 				else
@@ -903,7 +902,7 @@ namespace NCLiteCore.Commands
           {
 			 if (!measured_okay)
              {
-				m_status  = CommandStatus.CST_READY_TO_EXECUTE;
+				m_status  = CommandStatus.Pending;
              }
              else
              {
@@ -929,7 +928,7 @@ namespace NCLiteCore.Commands
 				GetLearnOffset();
             // Forcing MM_EXECUTE means a later Compute takes neither MM_AUTO_POINT branch for this
             // run.
-            m_measMode = MeasurementMode.MM_EXECUTE;
+            m_measMode = MeasurementMode.MeasureOnly;
             return BuildExecutionQueue(suspend, false);
          }
 
@@ -995,9 +994,9 @@ namespace NCLiteCore.Commands
 		}
 
          public override
-         NCLiteCore.Command Clone()
+         Command Clone()
          {
-            ProgramsManager prgManger = Core.get_ProgramsManager();
+            ProgramsManager prgManger = Core.ProgramsManager;
             CommandFeature cmd = prgManger.CreateCommand(Type, false, false, m_tip) as CommandFeature;
             
 			CloneCommand(cmd);

@@ -94,8 +94,8 @@ namespace NCLiteCore.InterfaceObject
 
             if (m_doPrehit == true)
             {
-                Bugout.WriteFile(DebugLevels.kDetail, "Execute Prehit Object " + m_prehit[0].ToString() + " " + m_prehit[1].ToString() + " " + m_prehit[2].ToString() + " / " + m_tagNumber.ToString());
-                Bugout.WriteFile(DebugLevels.kDetail, "Execute Measure Object " + m_target[0].ToString() + " " + m_target[1].ToString() + " " + m_target[2].ToString() + " / " + m_tagNumber.ToString());
+                Bugout.WriteFile(DebugLevels.Debug, "Execute Prehit Object " + m_prehit[0].ToString() + " " + m_prehit[1].ToString() + " " + m_prehit[2].ToString() + " / " + m_tagNumber.ToString());
+                Bugout.WriteFile(DebugLevels.Debug, "Execute Measure Object " + m_target[0].ToString() + " " + m_target[1].ToString() + " " + m_target[2].ToString() + " / " + m_tagNumber.ToString());
                 Utilities.Kinematics.MachineAxes prehit = new Utilities.Kinematics.MachineAxes();
                 prehit.X = m_prehit[0];
                 prehit.Y = m_prehit[1];
@@ -106,7 +106,7 @@ namespace NCLiteCore.InterfaceObject
             }
             else
             {
-                Bugout.WriteFile(DebugLevels.kDetail, "Execute Measure Object " + m_target[0].ToString() + " " + m_target[1].ToString() + " " + m_target[2].ToString() + " / " + m_tagNumber.ToString());
+                Bugout.WriteFile(DebugLevels.Debug, "Execute Measure Object " + m_target[0].ToString() + " " + m_target[1].ToString() + " " + m_target[2].ToString() + " / " + m_tagNumber.ToString());
                 m_Ecd = m_machineapi.Measure(m_tagNumber, axes, m_moveSpeed);
             }
 
@@ -121,12 +121,12 @@ namespace NCLiteCore.InterfaceObject
         public override ErrorCode ProcessResponse(CmdMsg msg)
         {
             ErrorCode ecode = msg.Result;
-            if (ecode != ErrorCode.kOk)
+            if (ecode != ErrorCode.ok)
             {
                 m_objectStatus = InterfaceObjectStatus.Error;
                 m_Ecd = ecode;
             }
-            else if (msg.Result == ErrorCode.kOk)
+            else if (msg.Result == ErrorCode.ok)
             {
                 // Copies the reply axes into a local instance before their X, Y, Z and A, B, C are
                 // loaded into the return arrays.

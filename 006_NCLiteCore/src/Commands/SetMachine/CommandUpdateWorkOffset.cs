@@ -14,7 +14,6 @@ namespace NCLiteCore.Commands.SetMachine
     using System.Collections.Generic;
     using System.Xml;
 
-    using Kinematics;
     using Utilities;
     using Utilities.Kinematics;
     using Utilities.LogFileOutput;
@@ -204,7 +203,7 @@ namespace NCLiteCore.Commands.SetMachine
             {
                 double[] refDir = new double[3];
                 double[] refDirMach = new double[3];
-                Bugout.WriteFile(DebugLevels.L4, "---------------Update work offset - Selected Feature:{0}---------------", cmd.DisplayName);
+                Bugout.WriteFile(DebugLevels.Debug2, "---------------Update work offset - Selected Feature:{0}---------------", cmd.DisplayName);
 
                 // After execution, the nominal vector gives the part-value angle and the actual
                 // vector gives the machine-value angle; before execution, both angles come from
@@ -336,15 +335,15 @@ namespace NCLiteCore.Commands.SetMachine
             WorkOffsets updateWK = new WorkOffsets();
             updateWK.gName = gName;
             axes.CopyTo(ref updateWK.gAxes);
-            Bugout.WriteFile(DebugLevels.L4, "<Update work offset> - {0} - ", gName);
-            Bugout.WriteFile(DebugLevels.L4, "<Update work offset> - XYZ: {0} ", updateWK.gAxes.XYZ);
-            Bugout.WriteFile(DebugLevels.L4, "<Update work offset> - ABC: {0} ", updateWK.gAxes.ABC);
+            Bugout.WriteFile(DebugLevels.Debug2, "<Update work offset> - {0} - ", gName);
+            Bugout.WriteFile(DebugLevels.Debug2, "<Update work offset> - XYZ: {0} ", updateWK.gAxes.XYZ);
+            Bugout.WriteFile(DebugLevels.Debug2, "<Update work offset> - ABC: {0} ", updateWK.gAxes.ABC);
 
             // The request runs at once; both OK and NoCode count as success.
             ErrorCode code = ExecuteUpdateWorkOffset(gName, updateWK);
-            if (code == ErrorCode.OK || code == ErrorCode.NoCode)
+            if (code == ErrorCode.ok || code == ErrorCode.ok)
             {
-                Bugout.WriteFile(DebugLevels.L4, "<Update work offset> - Result : OK ");
+                Bugout.WriteFile(DebugLevels.Debug2, "<Update work offset> - Result : OK ");
                 WorkOffsets wks = new WorkOffsets();
                 wks.gName = gName;
                 wks.gAxes = axes;
@@ -441,7 +440,7 @@ namespace NCLiteCore.Commands.SetMachine
                 if (axisdef.AxisEnabled &&
                          (axisdef.KinematicsType != AxisType.LinearNoWork) &&
                          (axisdef.KinematicsType != AxisType.NoOp) &&
-                         !(axisdef.KinematicsType == AxisType.Linear && axisdef.GroupedPart == eConnectType.Hidden))
+                         !(axisdef.KinematicsType == AxisType.linear && axisdef.GroupedPart == eConnectType.Hidden))
                 {
                     m_axisMap.Add(axisdef.MaptoNCGAxisID);
                 }
@@ -542,7 +541,7 @@ namespace NCLiteCore.Commands.SetMachine
 
             if (!bRtn)
             {
-                m_status = CommandStatus.Error;
+                m_status = CommandStatus.Failure;
                 return bRtn;
             }
 
@@ -650,7 +649,7 @@ namespace NCLiteCore.Commands.SetMachine
 
 
                 System.Console.WriteLine("[Update Work Offset] Update the value {0} to the work offset axis {1}. m_values[index]=(index={2}, value={3})", pValue, axisId.ToString(), ind, m_values[ind].Val);
-                Bugout.WriteFile(DebugLevels.L4, "[Update Work Offset] Update the value {0} to the work offset axis {1}. m_values[index]={2}", pValue, axisId.ToString(), m_values[ind].Val);
+                Bugout.WriteFile(DebugLevels.Debug2, "[Update Work Offset] Update the value {0} to the work offset axis {1}. m_values[index]={2}", pValue, axisId.ToString(), m_values[ind].Val);
             }
         }
         /// <summary>
@@ -694,12 +693,12 @@ namespace NCLiteCore.Commands.SetMachine
             int controllerItemID = m_execManager.CreateUpdateWorkOffsetRequest(out m_updateWksObj, gcode, m_tip, axesOffsets, m_transform);
             // The error code is cleared and the status is set to Exec before queuing, so the
             // command reads as running until a final state is seen.
-            m_updateWksObj.ecd = ErrorCode.NoCode;
+            m_updateWksObj.ecd = ErrorCode.ok;
             m_status = CommandStatus.Exec;
             m_execManager.AddToList(m_updateWksObj);
             // The same ID is passed as the first and last item, so only this request is executed.
             ErrorCode ec = m_execManager.Execute(controllerItemID, controllerItemID);
-            Bugout.WriteFile(DebugLevels.L4, "CreateUpdateWorkOffsetObj For " + m_dispName + " " + controllerItemID.ToString());
+            Bugout.WriteFile(DebugLevels.Debug2, "CreateUpdateWorkOffsetObj For " + m_dispName + " " + controllerItemID.ToString());
 
             return ec;
 
@@ -718,7 +717,7 @@ namespace NCLiteCore.Commands.SetMachine
                 }
                 else if (m_updateWksObj.Status == InterfaceObjectStatus.Error)
                 {
-                    m_status = CommandStatus.Error;
+                    m_status = CommandStatus.Failure;
                 }
                 else
                 {
@@ -734,7 +733,7 @@ namespace NCLiteCore.Commands.SetMachine
         public override CommandTestFailure TestParameters(CommandTestStage stage)
         {
             // There are no parameters to check, so this always succeeds.
-            return CommandTestFailure.Success;
+            return CommandTestFailure.OK;
         }
         #endregion
         #region Reporting

@@ -11,8 +11,7 @@ using System;
 using NCLiteCore.MathRoutines;
 using Utilities;
 using Utilities.Kinematics;
-using Kinematics;
-using Database;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Commands.SetWorkOffsetCommand
 {
@@ -159,7 +158,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             counters.GetAxis((int)(m_lowerAxis), ref m_lowerAngle);
             counters.GetAxis((int)(m_upperAxis), ref m_upperAngle);
 
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                 "[SetWOPlane] Machine lower Angle: {0}, uppler Angle:{1}", m_lowerAngle, m_upperAngle);
 
             // Copies with 360 added once when negative, e.g. -30 becomes 330; values below -360
@@ -180,7 +179,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             {
                 MapOffsetToRange(ref m_lowerAngle, m_lowerAxis);
                 MapOffsetToRange(ref m_upperAngle, m_upperAxis);
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                     "[SetWOPlane] Return Mapped lower Angle: {0}, uppler Angle:{1}", m_lowerAngle, m_upperAngle);
                 return true;
             }
@@ -193,7 +192,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             MachineAxes curPosCNC = new MachineAxes(ActualNormal[0], ActualNormal[1], ActualNormal[2], counters.A, counters.B, counters.C, 0, 0, 0);
             MachineAxes curPosCNCSrc = new MachineAxes();
             pActiveModel.ConvertCNCToZero(curPosCNC, curPosSrc, false, ref curPosCNCSrc);
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose, "[SetWOPlane]Plane vector under machine coordinates:{0}", curPosCNCSrc.XYZ);
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2, "[SetWOPlane]Plane vector under machine coordinates:{0}", curPosCNCSrc.XYZ);
             //得到当前的向量, 而不是原点向量
 
             double upAngle = 0;
@@ -203,7 +202,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 RotaryAxisData ad = mm.GetRotaryAxisFromMachine(dominantAxis.MaptoNCGAxisID);
 
                 //判断主动轴的方向
-                bool dominantDirection = ad.AxisDef.RotateDirection == RotaryDirection.Clockwise ? true : false;
+                bool dominantDirection = ad.AxisDef.RotateDirection == RotaryDirection.ClockWise ? true : false;
 
                 //得到另一个轴从底轴到最高轴方向顺序
                 MachineAxesEnum upTableAxisName;
@@ -215,7 +214,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 double[] upVector = new double[3];
                 // A clockwise upper axis rotates the normal by the negative displayed angle,
                 // otherwise by the positive one.
-                int upAxisDirection = otherAxis.AxisDef.RotateDirection == RotaryDirection.Clockwise ? -1 : 1;
+                int upAxisDirection = otherAxis.AxisDef.RotateDirection == RotaryDirection.ClockWise ? -1 : 1;
                 if (dominantAxis.MaptoNCGAxisID == MachineAxesEnum.A)
                 {
                     // With A dominant, the normal is rotated about Z (index 2) when C is the upper
@@ -230,11 +229,11 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                         Console.WriteLine("Face Normal under machine coordinate: ({0})", curPosCNCSrc.XYZDisplayString);
                         Console.WriteLine("Face Normal rotated: ({0}, {1}, {2})", upVector[0], upVector[1], upVector[2]);
 
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                             "C coordinate angle:{0}, C display Angle:{1}", temp_angle, dispUpAngle);
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                             "Face Normal under machine coordinate: ({0})", curPosCNCSrc.XYZDisplayString);
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                             "Face Normal rotated: ({0}, {1}, {2})", upVector[0], upVector[1], upVector[2]);
                     }
                     else if (upTableAxisName == MachineAxesEnum.B)
@@ -258,7 +257,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                         }
                     }
                     Console.WriteLine("A coordinate angle transformed: {0}", upAngle);
-                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                         "A coordinate angle transformed: {0}", upAngle);
                 }
                 else if (dominantAxis.MaptoNCGAxisID == MachineAxesEnum.B)
@@ -286,9 +285,9 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 Console.WriteLine(".............Feature Name: {0}   --- C axis is upper table output...............", DisplayName);
                 Console.WriteLine("Nominal Angle: {0}, Actual Angle: {1}, Current Angle: {2}", nominalAngle, actualAngle, dispUpAngle);
                 
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                     ".............Feature Name: {0}   --- C axis is upper table output...............", DisplayName);
-                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                      "Nominal Angle: {0}, Actual Angle: {1}, Current Angle: {2}", nominalAngle, actualAngle, dispUpAngle);
 
                 // Snaps the upper angle to nominalAngle plus the multiple of 90 nearest the
@@ -330,7 +329,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             // The lower angle always comes from upAngle here, not from the counter.
             m_lowerAngle = upAngle;
 
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                      "[SetWOPlane] Adjusted -> lower Angle: {0}, uppler Angle:{1}", m_lowerAngle, m_upperAngle);
 
             // Both angles are mapped into their axis travel ranges before being kept;
@@ -338,7 +337,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             MapOffsetToRange(ref m_lowerAngle, m_lowerAxis);
             MapOffsetToRange(ref m_upperAngle, m_upperAxis);
 
-            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Verbose,
+            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Debug2,
                      "[SetWOPlane] Mapped to machine limits -> lower Angle: {0}, uppler Angle:{1}", m_lowerAngle, m_upperAngle);
             return true;
         }
@@ -397,7 +396,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
         /// </summary>
         public override bool UpdateWorkOffset(string gName, double[] wof)
         {
-            if (m_status == CommandStatus.Finished)
+            if (m_status == CommandStatus.Done)
             {
                 // Every axis starts at -1e20; only the two rotary axes are replaced before the
                 // offset is passed on.
