@@ -350,8 +350,12 @@ namespace Utilities
         BasicPack = 1,
         AdvancedPack = 2,
         CategoryModule = 4,
+<<<<<<< HEAD
         // Spellings the core uses for this enumeration.
         LEARN = 5,
+=======
+        EnterprisePack = 8
+>>>>>>> license
     }
 
     /// <summary>
