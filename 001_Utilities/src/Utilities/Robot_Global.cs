@@ -350,12 +350,9 @@ namespace Utilities
         BasicPack = 1,
         AdvancedPack = 2,
         CategoryModule = 4,
-<<<<<<< HEAD
         // Spellings the core uses for this enumeration.
         LEARN = 5,
-=======
         EnterprisePack = 8
->>>>>>> license
     }
 
     /// <summary>
