@@ -1,0 +1,477 @@
+/*
+ * Console start of the core. On launch it checks the licence (a failed check leaves the basic
+ * level), builds Core, wires the core's callbacks to lines on standard output, runs Core.Init with
+ * this program's own command-line switches, loads the last setup and starts the execute and
+ * program loops. It then reads one typed command a line from standard input and runs the core's
+ * own entry for that job, printing its result. "help" lists the commands.
+ */
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+
+using GlobalResource;
+using LicenseModelLib;
+using NCLiteCore;
+using NCLiteCore.Commands;
+using NCLiteCore.Commands.CalibrationCommand;
+using NCLiteCore.Commands.ConstructedFeature;
+using NCLiteCore.InterfaceObject;
+using NCLiteCore.Schema.Table;
+using Utilities;
+using Utilities.EventArgs;
+
+using CoreProgram = NCLiteCore.Program;
+
+namespace Start
+{
+    /// <summary>
+    /// Creates the core, sets it going and runs one job per typed command line.
+    /// </summary>
+    public static class Launcher
+    {
+        #region Fields
+        /// <summary>
+        /// Result of the last licence check; false means the basic level is in force.
+        /// </summary>
+        private static bool m_licenceValid;
+        /// <summary>
+        /// Seconds to wait for a machine reply, a learn step or a whole run.
+        /// </summary>
+        private const int STEP_TIMEOUT = 60;
+        private const int RUN_TIMEOUT = 900;
+        /// <summary>
+        /// Width handed to GenerateReportLines for console lines.
+        /// </summary>
+        private const int REPORT_WIDTH = 12;
+
+        private const string HELP =
+            "commands: load FILE | save FILE | learn TYPE X,Y,Z [X,Y,Z ...] | construct TYPE NAME [NAME ...] |\n" +
+            "          run [FIRST LAST] | abort | report | xml FILE | csv FILE | dcm on|off | register | quit";
+        #endregion
+
+        #region Start and stop
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            Thread.CurrentThread.CurrentUICulture = CultureInfo.InvariantCulture;
+
+            CheckLicence();
+
+            // Core reads its switches itself (ProcessCommandLine uses the process command line).
+            Core core = new Core();
+            WireCallbacks();
+            core.Init();
+            Say("setup", Core.GlobalManager.LoadLastSetup() ? "last setup loaded" : "no last setup, defaults in use");
+            Core.ExecuteManager.StartWorking();
+            Core.ProgramsManager.StartWorking();
+            Say("ready", "machine " + (Core.MachineManager.IsConnected() ? "connected" : "not connected") + "; " + HELP);
+
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0)
+                    continue;
+                if (line == "quit")
+                    break;
+                try
+                {
+                    Dispatch(line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
+                }
+                catch (Exception ex)
+                {
+                    Say("error", ex.GetType().Name + ": " + ex.Message);
+                }
+                Console.WriteLine("> done: " + line);
+            }
+            Quit();
+            return 0;
+        }
+
+        /// <summary>
+        /// Sets the licence paths, builds the base model and validates the licence file. On failure
+        /// the base model's level is applied, so the basic level is in force.
+        /// </summary>
+        private static void CheckLicence()
+        {
+            LicenseModel.MemSystemFileFullPath = NCGUtility.PublicDocPath + "System\\ncsys.dll";
+            LicenseModel.LicenseFilePath = NCGUtility.PublicDocPath + ConstantDef.PCD_LIC_FILE_NAME;
+            LicenseModel model = new LicenseModel();
+            Version ver = typeof(Launcher).Assembly.GetName().Version;
+            model.SetApplicationInfo(ver.ToString(2), ver.Build.ToString(), File.GetLastWriteTime(typeof(Launcher).Assembly.Location));
+            model.InitBaseModel();
+            string msg;
+            m_licenceValid = LicenseModel.ValidateLicense(out msg);
+            if (!m_licenceValid)
+            {
+                model.InitBaseModel();
+                LicenseModel.ResetLicensing();
+                Say("licence", "check failed (" + msg + "); basic level in force");
+            }
+            else
+            {
+                Say("licence", "valid, level " + NCGUtility.FunctionLevel);
+            }
+        }
+
+        /// <summary>
+        /// Saves the setup (and a recovery copy of a changed program) and ends the core.
+        /// </summary>
+        private static void Quit()
+        {
+            if (DCMLoopSupervisor.DCMRunning)
+                DCMLoopSupervisor.DCMInstance.EnableDCMRunning(false);
+            Core.GlobalManager.SaveDefaultSetupFile();
+            Core.GlobalManager.SaveTempFile();
+            Core.Destroy();
+            NCGUtility.ApplicationRunning = false;
+            Say("quit", "setup saved, core destroyed");
+        }
+
+        /// <summary>
+        /// Every callback the core offers the user interface becomes a line on standard output.
+        /// </summary>
+        private static void WireCallbacks()
+        {
+            MachineManager machine = Core.MachineManager;
+            machine.hMgr_ErrorReport = a => Say("machine error", a.warningLevel + " " + a.Reason + " " + a.errmsg);
+            machine.hMgr_MachineState = a => Say("machine state", a.state.ToString());
+            machine.hMgr_ProgramStatus = a => Say("machine program", a.cncProgram == null ? "" : a.cncProgram.ToString());
+            Core.ErrorManager.err_mgr_passingerrorhandler = a => Say("error", a.warningLevel + " " + a.Reason + " " + a.errmsg);
+            Core.GlobalManager.g_eventMessageDialog = a => Say("message", a.Message);
+            DCMLoopSupervisor.DCMProgramLoaded = a => Say("dcm", "program loaded " + a.TextObject);
+            DCMLoopSupervisor.DCMDetectProgram = () => Say("dcm", "program named by the control");
+            DCMLoopSupervisor.DCMErrorMessage = a => Say("dcm error", a.errmsg);
+            DCMLoopSupervisor.DCMProgramExecution = a =>
+            {
+                Say("dcm", a.CommandText + " " + a.ExecutingStatus + " " + a.MessageText);
+                if (a.IsLastCommand)
+                    PrintProgramReport(0, CoreProgram_Current().CommandsCount - 1);
+            };
+        }
+
+        private static void Say(string what, string text)
+        {
+            Console.WriteLine("[" + what + "] " + text);
+        }
+        #endregion
+
+        #region Commands
+        private static void Dispatch(string[] w)
+        {
+            ProgramsManager pm = Core.ProgramsManager;
+            switch (w[0])
+            {
+                case "load":
+                    Need(w, 2, "load FILE");
+                    Say("load", pm.LoadProgram(Path.GetFullPath(w[1])) ? "loaded " + CoreProgram_Current().Name + ", " + CoreProgram_Current().CommandsCount + " commands" : "load failed" + Errors());
+                    break;
+                case "save":
+                    Need(w, 2, "save FILE");
+                    Say("save", pm.SaveProgramAs(Path.GetFullPath(w[1]), false) ? "saved " + w[1] : "save failed" + Errors());
+                    break;
+                case "learn":
+                    Need(w, 3, "learn TYPE X,Y,Z [X,Y,Z ...]");
+                    Learn(ParseType(w[1]), w);
+                    break;
+                case "construct":
+                    Need(w, 3, "construct TYPE NAME [NAME ...]");
+                    Construct(ParseType(w[1]), w);
+                    break;
+                case "run":
+                    Run(w);
+                    break;
+                case "abort":
+                    Core.Abort();
+                    Say("abort", "done");
+                    break;
+                case "report":
+                    string rtf;
+                    Core.ReportManager.GenerateRTFReport(out rtf, !m_licenceValid);
+                    Say("report", File.Exists(rtf) ? "written " + rtf : "not written" + Errors());
+                    break;
+                case "xml":
+                    Need(w, 2, "xml FILE");
+                    new XmlOutputData().ExportToXML(Path.GetFullPath(w[1]));
+                    Say("xml", "written " + w[1]);
+                    break;
+                case "csv":
+                    Need(w, 2, "csv FILE");
+                    string xml = Path.GetFullPath(w[1]);
+                    if (!File.Exists(xml))
+                        new XmlOutputData().ExportToXML(xml);
+                    new XmlOutputData().XmlToCSV(xml);
+                    string csv = Path.ChangeExtension(xml, ".csv");
+                    Say("csv", File.Exists(csv) ? "written " + csv : "not written");
+                    break;
+                case "dcm":
+                    if (w.Length != 2 || (w[1] != "on" && w[1] != "off"))
+                        throw new ArgumentException("usage: dcm on|off");
+                    if (w[1] == "on")
+                        PrepareMachine();
+                    DCMLoopSupervisor.DCMInstance.EnableDCMRunning(w[1] == "on");
+                    Say("dcm", DCMLoopSupervisor.DCMRunning ? "on" : "off");
+                    break;
+                case "register":
+                    LicenseModel model = new LicenseModel();
+                    model.InitRequestModel();
+                    Say("register", model.StartLicensing().ToString());
+                    CheckLicence();
+                    break;
+                case "help":
+                    Say("help", HELP);
+                    break;
+                default:
+                    throw new ArgumentException("unknown command '" + w[0] + "'; " + HELP);
+            }
+        }
+
+        /// <summary>
+        /// Creates the command, teaches it at the given points (moving the machine to each one and
+        /// triggering), lets it measure, adds it to the program and prints its report.
+        /// </summary>
+        private static void Learn(CommandType type, string[] w)
+        {
+            List<double[]> points = new List<double[]>();
+            for (int i = 2; i < w.Length; i++)
+                points.Add(ParsePoint(w[i]));
+            ProgramsManager pm = Core.ProgramsManager;
+            TipObject tip = Core.TipManager.GetCurrentOrientationTip();
+            if (!pm.CommandOKToLearn(type, tip))
+                throw new InvalidOperationException(type + " cannot be learned here" + Errors());
+            CommandFeature cmd = pm.CreateCommand(type, false, false, tip) as CommandFeature;
+            if (cmd == null)
+                throw new ArgumentException(type + " is not a learned command");
+            PrepareMachine();
+            if (!cmd.StartLearn())
+                throw new InvalidOperationException("start of learning failed" + Errors());
+            foreach (double[] p in points)
+            {
+                MoveTo(p, tip);
+                int before = cmd.CurrentLearnPoint;
+                cmd.Trigger();
+                if (!WaitFor(() => cmd.CurrentLearnPoint != before || cmd.Status == CommandStatus.Failure, STEP_TIMEOUT))
+                    throw new TimeoutException("no learn point taken at " + string.Join(",", p));
+                Say("learn", "point " + cmd.CurrentLearnPoint + " of " + cmd.TotalLearnPoints);
+            }
+            if (!cmd.LearnMeasure())
+                throw new InvalidOperationException("learn measure failed" + Errors());
+            if (!WaitFor(() => cmd.Status == CommandStatus.Done || cmd.Status == CommandStatus.Failure, RUN_TIMEOUT))
+                throw new TimeoutException(cmd.DisplayName + " did not complete");
+            if (cmd.Status != CommandStatus.Done)
+                throw new InvalidOperationException(cmd.DisplayName + " failed: " + cmd.Reason + Errors());
+            CoreProgram_Current().AddCommand(cmd);
+            PrintReport(cmd);
+            SaveCalibration(cmd);
+        }
+
+        /// <summary>
+        /// Builds a constructed feature or dimension from named features of the program.
+        /// </summary>
+        private static void Construct(CommandType type, string[] w)
+        {
+            ConstructCommand cmd = Core.ProgramsManager.CreateCommand(type, false, false, Core.TipManager.GetCurrentOrientationTip()) as ConstructCommand;
+            if (cmd == null)
+                throw new ArgumentException(type + " is not a construction");
+            for (int i = 2; i < w.Length; i++)
+            {
+                if (CoreProgram_Current().GetCommand(w[i]) == null)
+                    throw new ArgumentException("no feature named " + w[i] + " in the program");
+                cmd.AddFeature(w[i]);
+            }
+            if (!cmd.Construct(true))
+                throw new InvalidOperationException("construction failed: " + cmd.CommandMessage + Errors());
+            CoreProgram_Current().AddCommand(cmd);
+            PrintReport(cmd);
+        }
+
+        /// <summary>
+        /// Executes the program (or a range of it) on the machine and prints each command's report.
+        /// </summary>
+        private static void Run(string[] w)
+        {
+            CoreProgram prg = CoreProgram_Current();
+            int first = 0, last = prg.CommandsCount - 1;
+            if (w.Length == 3)
+            {
+                first = int.Parse(w[1], CultureInfo.InvariantCulture);
+                last = int.Parse(w[2], CultureInfo.InvariantCulture);
+            }
+            else if (w.Length != 1)
+                throw new ArgumentException("usage: run [FIRST LAST]");
+            if (first < 0 || last >= prg.CommandsCount || first > last)
+                throw new ArgumentException("range " + first + ".." + last + " is outside the program's " + prg.CommandsCount + " commands");
+            prg.programEventHandler = e =>
+            {
+                CommandExecutingArgs a = e as CommandExecutingArgs;
+                Say("progress", a != null ? a.CommandText + " " + a.ExecutingStatus + " " + a.MessageText : e.TextObject);
+            };
+            PrepareMachine();
+            prg.Execute(first, last);
+            bool seen = WaitFor(() => prg.Executing, 5);
+            if (seen && !WaitFor(() => !prg.Executing, RUN_TIMEOUT))
+                throw new TimeoutException("program still running");
+            PrintProgramReport(first, last);
+        }
+
+        private static void PrintProgramReport(int first, int last)
+        {
+            CoreProgram prg = CoreProgram_Current();
+            for (int i = first; i <= last && i < prg.CommandsCount; i++)
+            {
+                Command cmd = prg.GetCommand(i);
+                PrintReport(cmd);
+                SaveCalibration(cmd);
+            }
+        }
+        #endregion
+
+        #region Machine
+        /// <summary>
+        /// The same preparation the DCM loop makes before a run: clean, start the monitor, set the unit.
+        /// </summary>
+        private static void PrepareMachine()
+        {
+            MachineManager mm = Core.MachineManager;
+            mm.CleanMachine();
+            mm.InitMonitor();
+            mm.SetUnit(Core.GlobalManager.MeasurementUnit);
+            Core.GlobalManager.IsMonitorStart = true;
+        }
+
+        /// <summary>
+        /// Moves the machine to a part point through the core's own move request and waits for it.
+        /// </summary>
+        private static void MoveTo(double[] p, TipObject tip)
+        {
+            var em = Core.ExecuteManager;
+            MoveInterfaceObject obj;
+            int tag = em.CreateMoveRequest(p, Core.GlobalManager.TraverseFeedRate, out obj, tip, Core.GlobalManager.ActiveWorkOffset, new NCLiteCore.MathRoutines.Transform());
+            em.AddToList(obj);
+            ErrorCode rc = em.Execute(tag, tag);
+            if (rc != ErrorCode.ok && rc != ErrorCode.ExecutingOnCNCThread)
+                throw new InvalidOperationException("move refused: " + rc + Errors());
+            if (!WaitFor(() => obj.Status != InterfaceObjectStatus.Pending, STEP_TIMEOUT))
+                throw new TimeoutException("move to " + string.Join(",", p) + " not completed");
+            if (obj.Status == InterfaceObjectStatus.Error)
+                throw new InvalidOperationException("move to " + string.Join(",", p) + " failed: " + obj.ecd + Errors());
+        }
+        #endregion
+
+        #region Results
+        private static void PrintReport(Command cmd)
+        {
+            Say("result", cmd.DisplayName + " " + cmd.Type + " " + cmd.Status);
+            LineInfo[] lines;
+            cmd.GenerateReportLines(out lines, REPORT_WIDTH);
+            foreach (LineInfo li in lines)
+            {
+                if (!string.IsNullOrEmpty(li.LineText))
+                    Console.WriteLine("  " + li.LineText.TrimEnd());
+            }
+        }
+
+        /// <summary>
+        /// After a completed calibration its results are kept through the code's own save calls.
+        /// </summary>
+        private static void SaveCalibration(Command cmd)
+        {
+            if (cmd.Status != CommandStatus.Done)
+                return;
+            if (cmd is CommandCalibration)
+            {
+                Say("calibration", Core.TipManager.SaveProbeFile() ? "probe file saved" : "probe file not saved");
+            }
+            else if (cmd is CommandRotTableCalibration)
+            {
+                CommandRotTableCalibration rt = (CommandRotTableCalibration)cmd;
+                TableCalDataProvider table = new TableCalDataProvider();
+                table.LoadFile();
+                table.SetTableInfo(rt.AxisID, Core.GlobalManager.SaveSpindleType, rt);
+                bool ok = table.SaveFile(NCGUtility.PublicDocPath + ConstantDef.PCD_CALIBRATION_ROTARY_TABLE_FILE)
+                    & table.SaveStatisticsFile(Core.ReportManager.get_StatCalibrationFilePath(ConstantDef.PCD_CALIBRATION_ROTARY_TABLE_FILE));
+                Core.MachineManager.UpdateActiveModeltoCalibrationData();
+                Say("calibration", ok ? "rotary table file saved" : "rotary table file not saved");
+            }
+            else if (cmd is CommandWristHeadCalibration)
+            {
+                CommandWristHeadCalibration wc = (CommandWristHeadCalibration)cmd;
+                wc.SaveCalibrationData();
+                wc.StoreResultsToProbeObject();
+                Core.MachineManager.UpdateActiveModeltoCalibrationData();
+                Say("calibration", "wrist calibration and probe file saved");
+            }
+        }
+
+        /// <summary>
+        /// The errors the core has collected since the last call, as text (the list is then emptied).
+        /// </summary>
+        private static string Errors()
+        {
+            string text = string.Empty;
+            for (int i = 0; i < Core.ErrorManager.Count; i++)
+            {
+                if (Core.ErrorManager.GetError(i) != null)
+                    text += "; " + Core.ErrorManager.GetError(i).ToString();
+            }
+            Core.ErrorManager.ResetList();
+            return text;
+        }
+        #endregion
+
+        #region Parsing and waiting
+        private static CoreProgram CoreProgram_Current()
+        {
+            return ProgramsManager.GetCurrentProgram();
+        }
+
+        private static void Need(string[] w, int count, string usage)
+        {
+            if (w.Length < count)
+                throw new ArgumentException("usage: " + usage);
+        }
+
+        /// <summary>
+        /// A command type by its name, with or without the PCD_ prefix (case ignored).
+        /// </summary>
+        private static CommandType ParseType(string name)
+        {
+            foreach (string candidate in new[] { name, "PCD_" + name })
+            {
+                foreach (string n in Enum.GetNames(typeof(CommandType)))
+                {
+                    if (string.Equals(n, candidate, StringComparison.OrdinalIgnoreCase))
+                        return (CommandType)Enum.Parse(typeof(CommandType), n);
+                }
+            }
+            throw new ArgumentException("unknown command type '" + name + "'");
+        }
+
+        private static double[] ParsePoint(string text)
+        {
+            string[] f = text.Split(',');
+            double[] p = new double[3];
+            if (f.Length != 3 || !double.TryParse(f[0], NumberStyles.Float, CultureInfo.InvariantCulture, out p[0])
+                || !double.TryParse(f[1], NumberStyles.Float, CultureInfo.InvariantCulture, out p[1])
+                || !double.TryParse(f[2], NumberStyles.Float, CultureInfo.InvariantCulture, out p[2]))
+                throw new ArgumentException("point '" + text + "' is not X,Y,Z");
+            return p;
+        }
+
+        private static bool WaitFor(Func<bool> done, int seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!done())
+            {
+                if (DateTime.Now > end)
+                    return false;
+                Thread.Sleep(50);
+            }
+            return true;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,16 @@
+#!/usr/bin/env bash
+# Starts the machine simulator on a loopback port with the sample part, then the console start
+# under Xvfb, from a fresh temporary folder that is also HOME; stops the simulator afterwards.
+# Builds nothing: build the solution (and stubs/MachineSimulator) first.
+# Usage: Start/run.sh [switches for Core, e.g. -d4]   (commands are read from standard input)
+# PORT (default 5800) must match the ConnectText of the machine definition in use.
+set -u
+root=$(cd "$(dirname "$0")/.." && pwd)
+port=${PORT:-5800}
+work=$(mktemp -d)
+mono "$root/stubs/MachineSimulator/bin/Debug/net48/MachineSimulator.exe" "$port" "$root/stubs/MachineSimulator/sample-part.txt" >"$work/simulator.log" 2>&1 &
+sim=$!
+trap 'kill $sim 2>/dev/null; wait $sim 2>/dev/null' EXIT
+sleep 1
+cd "$work"
+HOME="$work" MONO_IOMAP=all xvfb-run -a mono "$root/Start/bin/Debug/net48/Start.exe" "$@"
