@@ -12,6 +12,7 @@ using Utilities;
 using GlobalResource;
 using NCLiteCore.Commands.CalibrationCommand;
 using NCLiteCore.Stastistics;
+using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Schema.Wrist
 {
@@ -73,7 +74,7 @@ namespace NCLiteCore.Schema.Wrist
                         }
                         else
                         {
-                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.DIAGNOSTIC_LOGIC_FLOW_OUTPUT, "Wrist calibration file does not match any schema: " + strFileName);
+                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ProgramDebug, "Wrist calibration file does not match any schema: " + strFileName);
                             status = false;
                         }
                     }
