@@ -1,0 +1,255 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Start.Tests
+{
+    /// <summary>
+    /// One job per test, typed into the console start while the machine stand-in serves the sample
+    /// part on a free loopback port.
+    /// </summary>
+    public class StartTests
+    {
+        [Fact]
+        public void LearnMeasuresBoreAndPlane()
+        {
+            using (StartSession s = new StartSession())
+            {
+                s.LearnSetup();
+                Assert.Contains("Done", s.Learn("learn Circle_Bore 30,40,-10"));
+                Assert.Contains("Done", s.Learn("learn Plane 10,10,5 90,10,5 50,70,5"));
+            }
+        }
+
+        [Fact]
+        public void ConstructsDistanceBetweenBoreAndBoss()
+        {
+            using (StartSession s = new StartSession())
+            {
+                s.LearnSetup();
+                string bore = s.NameOf(s.Learn("learn Circle_Bore 30,40,-10"));
+                string boss = s.NameOf(s.Learn("learn Circle_Boss 70,40,10"));
+                string text = s.Send("construct Dimension_Distance " + bore + " " + boss);
+                Assert.Contains("Done", text);
+                Assert.DoesNotContain("[error]", text);
+            }
+        }
+
+        [Fact]
+        public void SavesLoadsAndRunsProgram()
+        {
+            using (StartSession s = new StartSession())
+            {
+                s.LearnSetup();
+                s.Learn("learn Circle_Bore 30,40,-10");
+                Assert.Contains("saved", s.Send("save part.NCG"));
+                Assert.Contains("loaded", s.Send("load part.NCG"));
+                string run = s.Send("run");
+                Assert.Matches("\\[result\\] \\S+ PCD_Circle_Bore Done", run);
+            }
+        }
+
+        [Fact]
+        public void SetsWorkOffsetFromBore()
+        {
+            using (StartSession s = new StartSession())
+            {
+                s.LearnSetup();
+                Assert.Contains("Done", s.Learn("learn SetTwoAxes_Bore_Work_Offset 30,40,-10"));
+            }
+        }
+
+        [Fact]
+        public void SphereCalibrationSavesProbeFile()
+        {
+            using (StartSession s = new StartSession())
+            {
+                s.LearnSetup();
+                string text = s.Learn("learn Sphere_Calibration 50,-40,40");
+                Assert.Contains("[calibration] probe file saved", text);
+                Assert.NotEmpty(Directory.GetFiles(Path.Combine(s.DocPath, "PROBE")));
+            }
+        }
+
+        [Fact]
+        public void WritesReportXmlAndCsv()
+        {
+            using (StartSession s = new StartSession())
+            {
+                s.LearnSetup();
+                s.Learn("learn Circle_Bore 30,40,-10");
+                Assert.Contains("[report] written", s.Send("report"));
+                s.Send("xml out.xml");
+                Assert.True(File.Exists(Path.Combine(s.Home, "out.xml")));
+                s.Send("csv res.xml");
+                Assert.True(File.Exists(Path.Combine(s.Home, "res.csv")));
+            }
+        }
+
+        [Fact]
+        public void DcmLoopRunsTheProgramTheControlNames()
+        {
+            using (StartSession s = new StartSession("DCMPART"))
+            {
+                s.LearnSetup();
+                s.Learn("learn Circle_Bore 30,40,-10");
+                s.Send("save " + Path.Combine(s.DocPath, "PRG", "DCMPART.NCG"));
+                s.Send("dcm on");
+                Assert.Contains("[dcm] program loaded", s.WaitFor("\\[result\\] \\S+ PCD_Circle_Bore Done", 300));
+                s.Send("dcm off");
+            }
+        }
+
+        [Fact]
+        public void WrongCommandsAreAnsweredWithTheirError()
+        {
+            using (StartSession s = new StartSession())
+            {
+                Assert.Contains("unknown command 'frobnicate'", s.Send("frobnicate"));
+                Assert.Contains("'1,2' is not X,Y,Z", s.Send("learn Circle_Bore 1,2"));
+                Assert.Contains("unknown command type 'Blob'", s.Send("learn Blob 1,2,3"));
+                Assert.Contains("usage: save FILE", s.Send("save"));
+                Assert.Contains("outside the program", s.Send("run 5 9"));
+            }
+        }
+    }
+
+    /// <summary>
+    /// The stand-in machine on a free port and the console start in a fresh folder (HOME and working
+    /// directory), talked to one command line at a time.
+    /// </summary>
+    internal sealed class StartSession : IDisposable
+    {
+        private readonly Process m_sim;
+        private readonly Process m_start;
+        private readonly BlockingCollection<string> m_lines = new BlockingCollection<string>();
+        private readonly StringBuilder m_all = new StringBuilder();
+        public readonly string Home;
+        public readonly string DocPath;
+
+        public StartSession(string programNamedByControl = null)
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "NCLite.sln")))
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            Home = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
+            DocPath = Path.Combine(Home, "Metrology", "NC Gage");
+            Directory.CreateDirectory(DocPath);
+
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string dat = Encoding.UTF8.GetString(GlobalResource.StringRes.DEFAULT_NCGAGE_DAT);
+            Assert.Contains("127.0.0.1:5800", dat);
+            File.WriteAllText(Path.Combine(DocPath, "NCGAGE.DAT"), dat.Replace("127.0.0.1:5800", "127.0.0.1:" + port));
+
+            string simArgs = port + " \"" + Path.Combine(root, "stubs", "MachineSimulator", "sample-part.txt") + "\"";
+            if (programNamedByControl != null)
+                simArgs += " -program " + programNamedByControl;
+            m_sim = Launch(Path.Combine(root, "stubs", "MachineSimulator", "bin", "Debug", "net48", "MachineSimulator.exe"), simArgs, false);
+            m_start = Launch(Path.Combine(root, "Start", "bin", "Debug", "net48", "Start.exe"), "", true);
+            WaitFor("^\\[ready\\]", 180);
+        }
+
+        private Process Launch(string exe, string args, bool talk)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + args);
+            psi.UseShellExecute = false;
+            psi.WorkingDirectory = Home;
+            psi.EnvironmentVariables["HOME"] = Home;
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            psi.RedirectStandardInput = talk;
+            psi.RedirectStandardOutput = true;
+            psi.RedirectStandardError = true;
+            Process p = new Process { StartInfo = psi };
+            if (talk)
+            {
+                p.OutputDataReceived += (o, e) => { if (e.Data != null) m_lines.Add(e.Data); };
+                p.ErrorDataReceived += (o, e) => { if (e.Data != null) m_lines.Add("stderr: " + e.Data); };
+            }
+            p.Start();
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
+            return p;
+        }
+
+        /// <summary>
+        /// Types one command line and returns the output up to the start's "done" line.
+        /// </summary>
+        public string Send(string line, int seconds = 300)
+        {
+            m_start.StandardInput.WriteLine(line);
+            return WaitFor("^> done: " + Regex.Escape(line) + "$", seconds);
+        }
+
+        /// <summary>
+        /// Learn command whose result must come back completed.
+        /// </summary>
+        public string Learn(string line)
+        {
+            string text = Send(line);
+            Assert.Matches("\\[result\\] \\S+ \\S+ Done", text);
+            return text;
+        }
+
+        /// <summary>
+        /// The clearance plane every measured feature needs before it can be learned.
+        /// </summary>
+        public void LearnSetup()
+        {
+            Learn("learn Clearance_Plane 30,40,30");
+        }
+
+        /// <summary>
+        /// Display name in the first result line of a learn or construct.
+        /// </summary>
+        public string NameOf(string text)
+        {
+            return Regex.Match(text, "\\[result\\] (\\S+) ").Groups[1].Value;
+        }
+
+        public string WaitFor(string pattern, int seconds)
+        {
+            StringBuilder got = new StringBuilder();
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            string l;
+            while (m_lines.TryTake(out l, Math.Max(0, (int)(end - DateTime.Now).TotalMilliseconds)))
+            {
+                got.AppendLine(l);
+                m_all.AppendLine(l);
+                if (Regex.IsMatch(l, pattern))
+                    return got.ToString();
+            }
+            throw new TimeoutException("no '" + pattern + "' within " + seconds + " s; output so far:\n" + m_all);
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                m_start.StandardInput.WriteLine("quit");
+                if (!m_start.WaitForExit(30000))
+                    m_start.Kill();
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            if (!m_sim.HasExited)
+                m_sim.Kill();
+            try
+            {
+                Directory.Delete(Home, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+    }
+}
