@@ -63,6 +63,11 @@ namespace Utilities
         eLorvelio,
         eIxvavex,
         eWeltalio,
+
+        // Members the controller layer uses
+        eVNL,
+        eNBB,
+        eMeasuringCellManufacturer,
         // Spellings the core uses for this enumeration.
         DMGG1,
         DMGG10,
@@ -104,9 +109,12 @@ namespace Utilities
         EXECUTE,
         DONE,
         ERROR,
+
+        // Members the controller layer uses
+        EXIT = 4,
         // Spellings the core uses for this enumeration.
-        NotRunning = 4,
-        fileNotFound = 5,
+        NotRunning = 5,
+        fileNotFound = 6,
     }
 
 
@@ -216,7 +224,10 @@ namespace Utilities
     {
         SingleTable,
         StackedTable,
-        DualTable
+        DualTable,
+
+        // Members the controller layer uses
+        TiltTable,
     };
 
     public enum ePivotType
@@ -235,14 +246,17 @@ namespace Utilities
         None = -1,
         Main = 0,
         Sub = 1,
+
+        // Members the controller layer uses
+        Wrist = 2,
         // Spellings the core uses for this enumeration.
-        ACQ = 2,
-        BORE = 3,
-        Clockwise = 4,
-        Master = 5,
-        Mill = 6,
-        Slave = 7,
-        TableProbe = 8,
+        ACQ = 3,
+        BORE = 4,
+        Clockwise = 5,
+        Master = 6,
+        Mill = 7,
+        Slave = 8,
+        TableProbe = 9,
     }
 
     public enum eParameterGetMethod
@@ -315,7 +329,11 @@ namespace Utilities
         CuttingFeed,
         MDI,
         Edit,
-        Teachin
+        Teachin,
+
+        // Members the controller layer uses
+        Jog,
+        Handle,
     }
 
     public enum eMachineState

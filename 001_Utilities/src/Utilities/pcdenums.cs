@@ -232,7 +232,12 @@ namespace Utilities
         VerticalAxisLimits,
         DecimalPlaces,
         FiveAxisDefinition,
-        Version
+        Version,
+
+        // Members the controller layer uses
+        UseMacroVariables,
+        IsSpindleOrientationNeeded,
+        MachineType,
     };
 
     public enum ToolOffsetType
@@ -260,6 +265,17 @@ namespace Utilities
         LengthB,
         Diameter,
         LengthA,
+
+        // Members the controller layer uses
+        All,
+        LengthX,
+        LengthY,
+        LengthZ,
+        PositionB,
+        PositionC,
+        ShankLength,
+        ShankDiameter,
+        FlutLength,
         // Spellings the core uses for this enumeration.
         EXT3_MEAS,
         EXT_ABRASION,
@@ -691,10 +707,6 @@ public enum PCDObjectTypes
     LocationX = 12379,
     LocationY = 12380,
     LocationZ = 12381,
-    Location_d = 12382,
-    Location_x = 12383,
-    Location_y = 12384,
-    Location_z = 12385,
     PCDCMD_CHAR_X_LOC = 12386,
     PCDCMD_CHAR_Y_LOC = 12387,
     PCDCMD_CHAR_Z_LOC = 12388,
