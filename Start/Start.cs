@@ -67,7 +67,7 @@ namespace Start
             Say("setup", Core.GlobalManager.LoadLastSetup() ? "last setup loaded" : "no last setup, defaults in use");
             Core.ExecuteManager.StartWorking();
             Core.ProgramsManager.StartWorking();
-            Say("ready", "machine " + (Core.MachineManager.IsConnected() ? "connected" : "not connected") + "; " + HELP);
+            Say("ready", "machine " + (Core.MachineManager.IsConnected() ? "connected" : "not connected") + ", data folder " + NCGUtility.PublicDocPath + "; " + HELP);
 
             string line;
             while ((line = Console.ReadLine()) != null)

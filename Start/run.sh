@@ -1,7 +1,9 @@
 #!/usr/bin/env bash
 # Starts the machine simulator on a loopback port with the sample part, then the console start
 # under Xvfb, from a fresh temporary folder that is also HOME; stops the simulator afterwards.
-# Builds nothing: build the solution (and stubs/MachineSimulator) first.
+# Builds nothing: build the solution (and stubs/MachineSimulator) first. The built start is copied
+# into the temporary folder and run from there, because without an installation the data folders
+# (machine definition, programs, probe files, reports) are made beside the executable.
 # Usage: Start/run.sh [switches for Core, e.g. -d4]   (commands are read from standard input)
 # PORT (default 5800) must match the ConnectText of the machine definition in use.
 set -u
@@ -13,4 +15,5 @@ sim=$!
 trap 'kill $sim 2>/dev/null; wait $sim 2>/dev/null' EXIT
 sleep 1
 cd "$work"
-HOME="$work" MONO_IOMAP=all xvfb-run -a mono "$root/Start/bin/Debug/net48/Start.exe" "$@"
+cp -r "$root/Start/bin/Debug/net48" "$work/app"
+HOME="$work" MONO_IOMAP=all xvfb-run -a mono "$work/app/Start.exe" "$@"

@@ -139,7 +139,11 @@ namespace Start.Tests
             while (!File.Exists(Path.Combine(root, "NCLite.sln")))
                 root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
             Home = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
-            DocPath = Path.Combine(Home, "Metrology", "NC Gage");
+            // The start runs from its own copy: without an installation its data folders are made
+            // beside the executable.
+            string app = Path.Combine(Home, "app");
+            CopyFolder(Path.Combine(root, "Start", "bin", "Debug", "net48"), app);
+            DocPath = Path.Combine(app, "Metrology", "NC Gage", "Data Center");
             Directory.CreateDirectory(DocPath);
 
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -154,8 +158,17 @@ namespace Start.Tests
             if (programNamedByControl != null)
                 simArgs += " -program " + programNamedByControl;
             m_sim = Launch(Path.Combine(root, "stubs", "MachineSimulator", "bin", "Debug", "net48", "MachineSimulator.exe"), simArgs, false);
-            m_start = Launch(Path.Combine(root, "Start", "bin", "Debug", "net48", "Start.exe"), "", true);
+            m_start = Launch(Path.Combine(app, "Start.exe"), "", true);
             WaitFor("^\\[ready\\]", 180);
+        }
+
+        private static void CopyFolder(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string f in Directory.GetFiles(from))
+                File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+            foreach (string d in Directory.GetDirectories(from))
+                CopyFolder(d, Path.Combine(to, Path.GetFileName(d)));
         }
 
         private Process Launch(string exe, string args, bool talk)
