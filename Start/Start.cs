@@ -246,6 +246,8 @@ namespace Start
             if (cmd == null)
                 throw new ArgumentException(type + " is not a learned command");
             PrepareMachine();
+            if (cmd is CommandPlane)
+                ((CommandPlane)cmd).SetLearningSteps();
             if (!cmd.StartLearn())
                 throw new InvalidOperationException("start of learning failed" + Errors());
             foreach (double[] p in points)

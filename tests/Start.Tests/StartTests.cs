@@ -23,19 +23,19 @@ namespace Start.Tests
             {
                 s.LearnSetup();
                 Assert.Contains("Done", s.Learn("learn Circle_Bore 30,40,-10"));
-                Assert.Contains("Done", s.Learn("learn Plane 10,10,5 90,10,5 50,70,5"));
+                Assert.Contains("Done", s.Learn("learn Plane 10,10,5 90,70,5"));
             }
         }
 
         [Fact]
-        public void ConstructsDistanceBetweenBoreAndBoss()
+        public void ConstructsDistanceBetweenBoreAndPlane()
         {
             using (StartSession s = new StartSession())
             {
                 s.LearnSetup();
                 string bore = s.NameOf(s.Learn("learn Circle_Bore 30,40,-10"));
-                string boss = s.NameOf(s.Learn("learn Circle_Boss 70,40,10"));
-                string text = s.Send("construct Dimension_Distance " + bore + " " + boss);
+                string plane = s.NameOf(s.Learn("learn Plane 10,10,5 90,70,5"));
+                string text = s.Send("construct Dimension_Distance " + bore + " " + plane);
                 Assert.Contains("Done", text);
                 Assert.DoesNotContain("[error]", text);
             }
