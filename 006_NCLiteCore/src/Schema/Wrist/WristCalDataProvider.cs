@@ -9,10 +9,10 @@ using System;
 using System.IO;
 using System.Xml.Serialization;
 using Utilities;
+using Utilities.LogFileOutput;
 using GlobalResource;
 using NCLiteCore.Commands.CalibrationCommand;
 using NCLiteCore.Stastistics;
-using LogFileOutput = Utilities.LogFileOutput;
 
 namespace NCLiteCore.Schema.Wrist
 {
@@ -74,7 +74,7 @@ namespace NCLiteCore.Schema.Wrist
                         }
                         else
                         {
-                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.ProgramDebug, "Wrist calibration file does not match any schema: " + strFileName);
+                            Bugout.WriteFile(DebugLevels.Error, "Wrist calibration file does not match any schema: " + strFileName);
                             status = false;
                         }
                     }
@@ -83,7 +83,7 @@ namespace NCLiteCore.Schema.Wrist
             catch (Exception ex)
             {
                 status = false;
-                LogFileOutput.Bugout.CreateException(ex);
+                Bugout.CreateException(ex);
             }
             return status;
         }
@@ -110,7 +110,7 @@ namespace NCLiteCore.Schema.Wrist
             catch (Exception x)
             {
                 Console.WriteLine("WristCalData provider exception : " + x.StackTrace);
-                LogFileOutput.Bugout.CreateException(x);
+                Bugout.CreateException(x);
             }
             return returnStatus;
         }
@@ -134,7 +134,7 @@ namespace NCLiteCore.Schema.Wrist
             catch (Exception x)
             {
                 Console.WriteLine("WristCalData provider exception : " + x.StackTrace);
-                LogFileOutput.Bugout.CreateException(x);
+                Bugout.CreateException(x);
             }
             return returnStatus;
         }
