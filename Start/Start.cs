@@ -354,7 +354,7 @@ namespace Start
             int tag = em.CreateMoveRequest(p, Core.GlobalManager.TraverseFeedRate, out obj, tip, Core.GlobalManager.ActiveWorkOffset, new NCLiteCore.MathRoutines.Transform());
             em.AddToList(obj);
             ErrorCode rc = em.Execute(tag, tag);
-            if (rc != ErrorCode.ok && rc != ErrorCode.ExecutingOnCNCThread)
+            if (rc != ErrorCode.ok && rc != ErrorCode.adding_to_queue)
                 throw new InvalidOperationException("move refused: " + rc + Errors());
             if (!WaitFor(() => obj.Status != InterfaceObjectStatus.Pending, STEP_TIMEOUT))
                 throw new TimeoutException("move to " + string.Join(",", p) + " not completed");
