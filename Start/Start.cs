@@ -45,9 +45,17 @@ namespace Start
         /// Width handed to GenerateReportLines for console lines.
         /// </summary>
         private const int REPORT_WIDTH = 12;
+        /// <summary>
+        /// Statuses in which a command being learned has finished, well or not.
+        /// </summary>
+        private static readonly HashSet<CommandStatus> m_finished = new HashSet<CommandStatus>
+        {
+            CommandStatus.Done, CommandStatus.CST_READY_TO_ACCEPT, CommandStatus.Learned, CommandStatus.LEARN_SUCCEEDED,
+            CommandStatus.LEARNING_COMPLETE, CommandStatus.Failure, CommandStatus.CANCELLED
+        };
 
         private const string HELP =
-            "commands: load FILE | save FILE | learn TYPE X,Y,Z [X,Y,Z ...] | construct TYPE NAME [NAME ...] |\n" +
+            "commands: load FILE | save FILE | learn TYPE [X,Y,Z ...] | construct TYPE NAME [NAME ...] |\n" +
             "          run [FIRST LAST] | abort | report | xml FILE | csv FILE | dcm on|off | register | quit";
         #endregion
 
@@ -67,6 +75,7 @@ namespace Start
             Say("setup", Core.GlobalManager.LoadLastSetup() ? "last setup loaded" : "no last setup, defaults in use");
             Core.ExecuteManager.StartWorking();
             Core.ProgramsManager.StartWorking();
+            WaitFor(() => Core.MachineManager.IsConnected(), 20);
             Say("ready", "machine " + (Core.MachineManager.IsConnected() ? "connected" : "not connected") + ", data folder " + NCGUtility.PublicDocPath + "; " + HELP);
 
             string line;
@@ -138,8 +147,6 @@ namespace Start
         {
             MachineManager machine = Core.MachineManager;
             machine.hMgr_ErrorReport = a => Say("machine error", a.warningLevel + " " + a.Reason + " " + a.errmsg);
-            machine.hMgr_MachineState = a => Say("machine state", a.state.ToString());
-            machine.hMgr_ProgramStatus = a => Say("machine program", a.cncProgram == null ? "" : a.cncProgram.ToString());
             Core.ErrorManager.err_mgr_passingerrorhandler = a => Say("error", a.warningLevel + " " + a.Reason + " " + a.errmsg);
             Core.GlobalManager.g_eventMessageDialog = a => Say("message", a.Message);
             DCMLoopSupervisor.DCMProgramLoaded = a => Say("dcm", "program loaded " + a.TextObject);
@@ -163,6 +170,8 @@ namespace Start
         private static void Dispatch(string[] w)
         {
             ProgramsManager pm = Core.ProgramsManager;
+            // Errors collected earlier have already gone out through the callbacks.
+            Core.ErrorManager.ResetList();
             switch (w[0])
             {
                 case "load":
@@ -174,7 +183,7 @@ namespace Start
                     Say("save", pm.SaveProgramAs(Path.GetFullPath(w[1]), false) ? "saved " + w[1] : "save failed" + Errors());
                     break;
                 case "learn":
-                    Need(w, 3, "learn TYPE X,Y,Z [X,Y,Z ...]");
+                    Need(w, 2, "learn TYPE [X,Y,Z ...]");
                     Learn(ParseType(w[1]), w);
                     break;
                 case "construct":
@@ -241,29 +250,39 @@ namespace Start
             ProgramsManager pm = Core.ProgramsManager;
             TipObject tip = Core.TipManager.GetCurrentOrientationTip();
             if (!pm.CommandOKToLearn(type, tip))
-                throw new InvalidOperationException(type + " cannot be learned here" + Errors());
+                throw new InvalidOperationException(type + " cannot be learned now: it needs a calibrated probe, and measured features also a work offset and a clearance plane in the program" + Errors());
             CommandFeature cmd = pm.CreateCommand(type, false, false, tip) as CommandFeature;
             if (cmd == null)
                 throw new ArgumentException(type + " is not a learned command");
             PrepareMachine();
             if (cmd is CommandPlane)
                 ((CommandPlane)cmd).SetLearningSteps();
-            if (!cmd.StartLearn())
-                throw new InvalidOperationException("start of learning failed" + Errors());
-            foreach (double[] p in points)
+            // Some commands start their own sequence in StartLearn from where the machine stands,
+            // so the machine is at the first point before it is called. Its result (and that of
+            // LearnMeasure) is false for commands that have no such step, so the status decides.
+            for (int i = 0; i < points.Count; i++)
             {
-                MoveTo(p, tip);
+                MoveTo(points[i], tip);
+                if (i == 0)
+                    cmd.StartLearn();
                 int before = cmd.CurrentLearnPoint;
+                if (before < 0 || before >= cmd.TotalLearnPoints)
+                {
+                    Say("learn", "no learn point pending, moved only");
+                    continue;
+                }
                 cmd.Trigger();
                 if (!WaitFor(() => cmd.CurrentLearnPoint != before || cmd.Status == CommandStatus.Failure, STEP_TIMEOUT))
-                    throw new TimeoutException("no learn point taken at " + string.Join(",", p));
+                    throw new TimeoutException("no learn point taken at " + string.Join(",", points[i]));
                 Say("learn", "point " + cmd.CurrentLearnPoint + " of " + cmd.TotalLearnPoints);
             }
-            if (!cmd.LearnMeasure())
+            if (points.Count == 0)
+                cmd.StartLearn();
+            if (!cmd.LearnMeasure() && HasErrors())
                 throw new InvalidOperationException("learn measure failed" + Errors());
-            if (!WaitFor(() => cmd.Status == CommandStatus.Done || cmd.Status == CommandStatus.Failure, RUN_TIMEOUT))
-                throw new TimeoutException(cmd.DisplayName + " did not complete");
-            if (cmd.Status != CommandStatus.Done)
+            if (!WaitFor(() => m_finished.Contains(cmd.Status), RUN_TIMEOUT))
+                throw new TimeoutException(cmd.DisplayName + " did not complete (" + cmd.Status + ")");
+            if (cmd.Status == CommandStatus.Failure || cmd.Status == CommandStatus.CANCELLED)
                 throw new InvalidOperationException(cmd.DisplayName + " failed: " + cmd.Reason + Errors());
             CoreProgram_Current().AddCommand(cmd);
             PrintReport(cmd);
@@ -406,6 +425,20 @@ namespace Start
                 Core.MachineManager.UpdateActiveModeltoCalibrationData();
                 Say("calibration", "wrist calibration and probe file saved");
             }
+        }
+
+        /// <summary>
+        /// Whether the core has collected a warning or worse since the command began.
+        /// </summary>
+        private static bool HasErrors()
+        {
+            for (int i = 0; i < Core.ErrorManager.Count; i++)
+            {
+                NCLiteCore.Errors.NCLiteError e = Core.ErrorManager.GetError(i);
+                if (e != null && e.m_level != ErrorLevel.None && e.m_level != ErrorLevel.Info)
+                    return true;
+            }
+            return false;
         }
 
         /// <summary>

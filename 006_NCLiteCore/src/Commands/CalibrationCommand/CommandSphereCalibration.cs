@@ -139,7 +139,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             GetLearnOffset();
 
             m_learningStep = step;
-            m_status = CommandStatus.Measuring;
+            m_status = CommandStatus.Learning;
             double[] position = new double[3] ;
             double[] learnedNosePos = new double[3] ;
             double[] clearanceMovePoint = new double[3];
@@ -154,7 +154,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     tag = CreateReadCounterRequest(true);
                     Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "Created Read Counter Request " + tag.ToString());
                     // Execute queue will start teach mode and set up variables to monitor movement
-                    ExecuteQueue( tag, tag, CommandStatus.Measuring);
+                    ExecuteQueue( tag, tag, CommandStatus.Learning);
 					break;
 
                 case 11:
@@ -189,7 +189,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
                     tag = CreatePrehitMeasureRequest(position, clearanceMovePoint, true, "", "");
 
-                    ExecuteQueue(tag, tag, CommandStatus.Measuring);
+                    ExecuteQueue(tag, tag, CommandStatus.Learning);
                     break;
             }
 
@@ -502,7 +502,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             }
             else
             {
-                ExecuteQueue(tag_start, tag_end, CommandStatus.Measuring, false);
+                ExecuteQueue(tag_start, tag_end, CommandStatus.Learning, false);
             }
         }
 
