@@ -55,7 +55,7 @@ namespace Start
         };
 
         private const string HELP =
-            "commands: load FILE | save FILE | learn TYPE [X,Y,Z ...] | construct TYPE NAME [NAME ...] |\n" +
+            "commands: load FILE | save FILE | learn TYPE [X,Y,Z ...] [nominal X,Y,Z [D]] | construct TYPE NAME [NAME ...] |\n" +
             "          run [FIRST LAST] | abort | report | xml FILE | csv FILE | dcm on|off | register | quit";
         #endregion
 
@@ -183,7 +183,7 @@ namespace Start
                     Say("save", pm.SaveProgramAs(Path.GetFullPath(w[1]), false) ? "saved " + w[1] : "save failed" + Errors());
                     break;
                 case "learn":
-                    Need(w, 2, "learn TYPE [X,Y,Z ...]");
+                    Need(w, 2, "learn TYPE [X,Y,Z ...] [nominal X,Y,Z [DIAMETER]]");
                     Learn(ParseType(w[1]), w);
                     break;
                 case "construct":
@@ -244,9 +244,25 @@ namespace Start
         /// </summary>
         private static void Learn(CommandType type, string[] w)
         {
+            // "nominal X,Y,Z [DIAMETER]" gives the feature's nominal, as the learn dialog asks it for
+            // a calibration artifact.
             List<double[]> points = new List<double[]>();
+            double[] nominal = null;
+            double diameter = 0.0;
             for (int i = 2; i < w.Length; i++)
-                points.Add(ParsePoint(w[i]));
+            {
+                if (w[i] != "nominal")
+                {
+                    points.Add(ParsePoint(w[i]));
+                    continue;
+                }
+                if (i + 1 >= w.Length || i + 3 < w.Length)
+                    throw new ArgumentException("usage: ... nominal X,Y,Z [DIAMETER] (last on the line)");
+                nominal = ParsePoint(w[i + 1]);
+                if (i + 2 < w.Length && !double.TryParse(w[i + 2], NumberStyles.Float, CultureInfo.InvariantCulture, out diameter))
+                    throw new ArgumentException("diameter '" + w[i + 2] + "' is not a number");
+                break;
+            }
             ProgramsManager pm = Core.ProgramsManager;
             TipObject tip = Core.TipManager.GetCurrentOrientationTip();
             if (!pm.CommandOKToLearn(type, tip))
@@ -254,6 +270,10 @@ namespace Start
             CommandFeature cmd = pm.CreateCommand(type, false, false, tip) as CommandFeature;
             if (cmd == null)
                 throw new ArgumentException(type + " is not a learned command");
+            if (nominal != null)
+                cmd.NominalMeasurePoint = nominal;
+            if (diameter > 0.0)
+                cmd.NominalDiameter = diameter;
             PrepareMachine();
             if (cmd is CommandPlane)
                 ((CommandPlane)cmd).SetLearningSteps();
