@@ -55,7 +55,7 @@ namespace Start
         };
 
         private const string HELP =
-            "commands: load FILE | save FILE | learn TYPE [X,Y,Z ...] [nominal X,Y,Z [D]] | construct TYPE NAME [NAME ...] |\n" +
+            "commands: probe DIAMETER LENGTH | load FILE | save FILE | learn TYPE [X,Y,Z ...] [nominal X,Y,Z [D]] | construct TYPE NAME [NAME ...] |\n" +
             "          run [FIRST LAST] | abort | report | xml FILE | csv FILE | dcm on|off | register | quit";
         #endregion
 
@@ -182,6 +182,10 @@ namespace Start
                     Need(w, 2, "save FILE");
                     Say("save", pm.SaveProgramAs(Path.GetFullPath(w[1]), false) ? "saved " + w[1] : "save failed" + Errors());
                     break;
+                case "probe":
+                    Need(w, 3, "probe DIAMETER LENGTH");
+                    DefineProbe(ParseNumber(w[1]), ParseNumber(w[2]));
+                    break;
                 case "learn":
                     Need(w, 2, "learn TYPE [X,Y,Z ...] [nominal X,Y,Z [DIAMETER]]");
                     Learn(ParseType(w[1]), w);
@@ -239,6 +243,24 @@ namespace Start
         }
 
         /// <summary>
+        /// Gives the probe in use its nominal tip (ball diameter, stylus length straight down), as
+        /// the probe set-up does before a first calibration, and saves the probe file.
+        /// </summary>
+        private static void DefineProbe(double diameter, double length)
+        {
+            TipManager tm = Core.TipManager;
+            TipObject tip = tm.GetDefaultTip();
+            tip.Diameter_Nominal = diameter;
+            // The direction is taken from a unit vector, then the length is set on its own, so a
+            // length of 0 keeps the direction.
+            tip.Probe_Offset_Nominal = new double[] { 0.0, 0.0, -1.0 };
+            tip.NominalLength = length;
+            tm.DefinedTipRadius = diameter / 2.0;
+            tm.DefinedLength = length;
+            Say("probe", "tip diameter " + diameter + ", length " + length + (tm.SaveProbeFile() ? ", probe file saved" : ", probe file not saved"));
+        }
+
+        /// <summary>
         /// Creates the command, teaches it at the given points (moving the machine to each one and
         /// triggering), lets it measure, adds it to the program and prints its report.
         /// </summary>
@@ -259,8 +281,8 @@ namespace Start
                 if (i + 1 >= w.Length || i + 3 < w.Length)
                     throw new ArgumentException("usage: ... nominal X,Y,Z [DIAMETER] (last on the line)");
                 nominal = ParsePoint(w[i + 1]);
-                if (i + 2 < w.Length && !double.TryParse(w[i + 2], NumberStyles.Float, CultureInfo.InvariantCulture, out diameter))
-                    throw new ArgumentException("diameter '" + w[i + 2] + "' is not a number");
+                if (i + 2 < w.Length)
+                    diameter = ParseNumber(w[i + 2]);
                 break;
             }
             ProgramsManager pm = Core.ProgramsManager;
@@ -503,6 +525,14 @@ namespace Start
                 }
             }
             throw new ArgumentException("unknown command type '" + name + "'");
+        }
+
+        private static double ParseNumber(string text)
+        {
+            double d;
+            if (!double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
+                throw new ArgumentException("'" + text + "' is not a number");
+            return d;
         }
 
         private static double[] ParsePoint(string text)
