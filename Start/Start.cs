@@ -76,6 +76,7 @@ namespace Start
             Core.ExecuteManager.StartWorking();
             Core.ProgramsManager.StartWorking();
             WaitFor(() => Core.MachineManager.IsConnected(), 20);
+            ProgramsManager.GetCurrentProgram();
             Say("ready", "machine " + (Core.MachineManager.IsConnected() ? "connected" : "not connected") + ", data folder " + NCGUtility.PublicDocPath + "; " + HELP);
 
             string line;
@@ -249,6 +250,8 @@ namespace Start
         private static void DefineProbe(double diameter, double length)
         {
             TipManager tm = Core.TipManager;
+            if (string.IsNullOrEmpty(tm.FileName))
+                tm.FileName = "1." + ConstantDef.PCD_PROBE_EXTENSION;
             TipObject tip = tm.GetDefaultTip();
             tip.Diameter_Nominal = diameter;
             // The direction is taken from a unit vector, then the length is set on its own, so a
@@ -257,7 +260,13 @@ namespace Start
             tip.NominalLength = length;
             tm.DefinedTipRadius = diameter / 2.0;
             tm.DefinedLength = length;
-            Say("probe", "tip diameter " + diameter + ", length " + length + (tm.SaveProbeFile() ? ", probe file saved" : ", probe file not saved"));
+            if (!tm.SaveProbeFile())
+                throw new InvalidOperationException("probe file " + tm.FileName + " not saved" + Errors());
+            // The probe becomes the default one, and the program starts again with it selected.
+            Core.DefaultSetting.LastUsedProbeFileName = tm.FileName;
+            Core.DefaultSetting.SaveDefaultProbe();
+            Core.ProgramsManager.ResetCurrentProgram();
+            Say("probe", "tip diameter " + diameter + ", length " + length + ", saved as " + tm.FileName + "; new program with this probe");
         }
 
         /// <summary>
