@@ -4,12 +4,13 @@
  * a block 100 x 80 x 50 with its top face at Z 0 on rotary table C, a bore D20 at X30 Y40, a boss
  * D16 at X70 Y40 and a reference sphere, probed with a ball of radius 2.5. One test per job.
  */
+extern alias simulator;
 using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
 using CtrlrInterface.Focas;
-using CtrlrInterface.Simulator;
+using simulator::CtrlrInterface.Simulator;
 using Utilities;
 using Utilities.EventArgs;
 using Utilities.Kinematics;
@@ -30,31 +31,8 @@ namespace CtrlrInterface.Tests
         public SimulatorFixture()
         {
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-            UseHomeForData();
+            TestEnvironment.Init();
             Start();
-        }
-
-        /// <summary>
-        /// NCGUtility's static set-up takes its data folders from the installed-program record of
-        /// the current user's registry (kept under HOME by Mono): point it at a folder of HOME
-        /// before the driver first touches it, so the files it makes stay in the test's folder.
-        /// </summary>
-        private static void UseHomeForData()
-        {
-            string home = Environment.GetEnvironmentVariable("HOME");
-            string data = Path.Combine(string.IsNullOrEmpty(home) ? Environment.CurrentDirectory : home, "data");
-            Directory.CreateDirectory(data);
-            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Metrology\NC Gage"))
-            {
-                if (key.GetValue("DataDrive") == null)
-                {
-                    key.SetValue("InstallInfo", "installed");
-                    key.SetValue("OEM", "Selvotro");
-                    key.SetValue("DataDrive", data);
-                    key.SetValue("Language", "en-US");
-                }
-                key.Flush();
-            }
         }
 
         private void Start()

@@ -656,7 +656,7 @@ namespace NCLiteCore.Commands
 
                 if (m_currentLearnPoint >= 0 && m_currentLearnPoint < m_totalLearnPoints)
                 {
-                    if (m_learnPointType[m_currentLearnPoint] == LearnPointType.AUTOMATIC)
+                    if (m_learnPointType[m_currentLearnPoint] == LearnPointType.Read)
                     {
                         show = true;
                     }
@@ -1163,7 +1163,7 @@ namespace NCLiteCore.Commands
         {
             if (m_currentLearnPoint >= 0 && m_currentLearnPoint < m_totalLearnPoints)
             {
-                if (m_learnPointType[m_currentLearnPoint] == LearnPointType.AUTOMATIC || !m_manualPoints)
+                if (m_learnPointType[m_currentLearnPoint] == LearnPointType.Read || !m_manualPoints)
                 {
                     int tag = CreateReadCounterRequest(isCalibrating);
                     m_executeManager.Execute(tag, tag);
@@ -1192,7 +1192,7 @@ namespace NCLiteCore.Commands
                 m_status = CommandStatus.COMMAND_INCOMPLETE;
                 m_executeManager.ClearQueue();
                 m_executeList.ClearQueue();
-                if (m_learnPointType[m_currentLearnPoint] == LearnPointType.MANUAL && this.m_manualPoints)
+                if (m_learnPointType[m_currentLearnPoint] == LearnPointType.Probe && this.m_manualPoints)
                 {
                     int tag = CreateManualMeasureRequest(false);
                     m_executeManager.Execute(tag, tag);
@@ -1523,7 +1523,7 @@ namespace NCLiteCore.Commands
                         m_currentLearnPoint++;
                         if (m_currentLearnPoint < m_totalLearnPoints)
                         {
-                            if (m_learnPointType[m_currentLearnPoint] == LearnPointType.MANUAL && this.m_manualPoints)
+                            if (m_learnPointType[m_currentLearnPoint] == LearnPointType.Probe && this.m_manualPoints)
                             {
                                 int tag = CreateManualMeasureRequest(false);
                                 m_executeManager.Execute(tag, tag);
@@ -1621,13 +1621,13 @@ namespace NCLiteCore.Commands
         {
             bool retVal = false;
             axis = MachineAxesEnum.Z;
-            if (m_clearancePlane.Face == MeasurementFace.XFace || m_clearancePlane.Face == MeasurementFace.NORMAL_XFACE)
+            if (m_clearancePlane.Face == MeasurementFace.XPlus || m_clearancePlane.Face == MeasurementFace.NORMAL_XFACE)
             {
                 movePt[0] = m_clearancePlane.Height;
                 axis = MachineAxesEnum.X;
                 retVal = true;
             }
-            else if (m_clearancePlane.Face == MeasurementFace.YFace || m_clearancePlane.Face == MeasurementFace.NORMAL_YFACE)
+            else if (m_clearancePlane.Face == MeasurementFace.YPlus || m_clearancePlane.Face == MeasurementFace.NORMAL_YFACE)
             {
                 movePt[1] = m_clearancePlane.Height;
                 axis = MachineAxesEnum.Y;
