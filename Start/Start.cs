@@ -252,21 +252,28 @@ namespace Start
             TipManager tm = Core.TipManager;
             if (string.IsNullOrEmpty(tm.FileName))
                 tm.FileName = "1." + ConstantDef.PCD_PROBE_EXTENSION;
-            TipObject tip = tm.GetDefaultTip();
-            tip.Diameter_Nominal = diameter;
-            // The direction is taken from a unit vector, then the length is set on its own, so a
-            // length of 0 keeps the direction.
-            tip.Probe_Offset_Nominal = new double[] { 0.0, 0.0, -1.0 };
-            tip.NominalLength = length;
             tm.DefinedTipRadius = diameter / 2.0;
             tm.DefinedLength = length;
+            SetNominalTip(tm.GetDefaultTip(), diameter, length);
             if (!tm.SaveProbeFile())
                 throw new InvalidOperationException("probe file " + tm.FileName + " not saved" + Errors());
             // The probe becomes the default one, and the program starts again with it selected.
             Core.DefaultSetting.LastUsedProbeFileName = tm.FileName;
             Core.DefaultSetting.SaveDefaultProbe();
             Core.ProgramsManager.ResetCurrentProgram();
+            // Reloading the file gives an uncalibrated tip its nominal from the measured offset
+            // (none yet), so the nominal is set again on the tip now in use.
+            SetNominalTip(Core.TipManager.GetDefaultTip(), diameter, length);
             Say("probe", "tip diameter " + diameter + ", length " + length + ", saved as " + tm.FileName + "; new program with this probe");
+        }
+
+        private static void SetNominalTip(TipObject tip, double diameter, double length)
+        {
+            tip.Diameter_Nominal = diameter;
+            // The direction is taken from a unit vector, then the length is set on its own, so a
+            // length of 0 keeps the direction.
+            tip.Probe_Offset_Nominal = new double[] { 0.0, 0.0, -1.0 };
+            tip.NominalLength = length;
         }
 
         /// <summary>
