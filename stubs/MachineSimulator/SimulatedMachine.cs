@@ -388,7 +388,8 @@ namespace CtrlrInterface.Simulator
         }
 
         /// <summary>
-        /// Completion of a probing move: the ball centre and the axes at the touch, or the no-touch
+        /// Completion of a probing move: the axes at the touch (the XYZ point, which the core turns
+        /// into the ball centre with its tip offset, as it does for its targets), or the no-touch
         /// / already-touching error. The axes stay where the motion stopped.
         /// </summary>
         private void ProbeReply(CommFunc cmd, string tag, PartModel.TouchResult result, double[] at, double scale, List<string> replies)
@@ -404,10 +405,7 @@ namespace CtrlrInterface.Simulator
                 replies.Add(Line(cmd, tag, STATUS_ERR_NO_PROBE_HIT.ToString(Inv)));
                 return;
             }
-            Vec3 c = m_part.BallCentre(at, m_probeRotation);
-            double[] hit = (double[])at.Clone();
-            hit[0] = c.X; hit[1] = c.Y; hit[2] = c.Z;
-            replies.Add(Line(cmd, tag, STATUS_OK.ToString(Inv) + " " + AxesText(hit, scale)));
+            replies.Add(Line(cmd, tag, STATUS_OK.ToString(Inv) + " " + AxesText(at, scale)));
         }
 
         /// <summary>

@@ -449,7 +449,7 @@ namespace NCLiteCore.Commands
         public override bool Learn(int step)
         {
             m_learningStep = step;
-            m_status = CommandStatus.Empty;
+            m_status = CommandStatus.Learning;
 
             double[] measurevector = new double[3];
             double[] nextpoint = new double[3]; // point in feature coordinates
@@ -908,9 +908,9 @@ namespace NCLiteCore.Commands
 
             bool res = ComputeGeometry(learning);
 
-            // Learn sets status None, so this branch handles teaching results; other statuses come
+            // Learn sets status Learning, so this branch handles teaching results; other statuses come
             // from execution.
-            if (m_status == CommandStatus.Empty)
+            if (m_status == CommandStatus.Learning)
             {
                 if (!res) // if unsuccessful
                 {

@@ -321,7 +321,7 @@ namespace NCLiteCore.MathRoutines
                 return (int)fit.NOT_ENOUGH_POINTS;
             double[] p0 = Pt(0), p1 = Pt(m_numPoints - 1), mid = new double[3], chord = new double[3];
             p0[2] = p1[2] = 0.0;
-            vminus(3, p1, p0, ref chord);
+            vminus(3, p0, p1, ref chord);
             double half = normalize(3, ref chord) / 2.0;
             if (half <= 0.0)
                 return (int)fit.SINGULAR;
@@ -331,7 +331,7 @@ namespace NCLiteCore.MathRoutines
             // mean offset from the chord.
             double[] m = Centroid(2), dm = new double[3];
             m[2] = 0.0;
-            vminus(3, m, mid, ref dm);
+            vminus(3, mid, m, ref dm);
             if (dot(3, dm, toCenter) > 0.0)
                 dscale(3, -1.0, ref toCenter);
             double r = Math.Max(Math.Abs(radius), half);
@@ -392,7 +392,7 @@ namespace NCLiteCore.MathRoutines
             double a = 0.5 * Math.Atan2(2.0 * sxy, sxx - syy);
             double[] d = { Math.Cos(a), Math.Sin(a), 0.0 }, first = Pt(0), last = Pt(m_numPoints - 1), run = new double[3];
             first[2] = last[2] = 0.0;
-            vminus(3, last, first, ref run);
+            vminus(3, first, last, ref run);
             Orient(d, null, run);
             double[] e = new double[m_numPoints];
             for (int i = 0; i < m_numPoints; i++)
@@ -420,7 +420,7 @@ namespace NCLiteCore.MathRoutines
             if (val[2] <= 0.0)
                 return (int)fit.SINGULAR;
             double[] d = vec[2], run = new double[3], foot = new double[3];
-            vminus(3, Pt(m_numPoints - 1), Pt(0), ref run);
+            vminus(3, Pt(0), Pt(m_numPoints - 1), ref run);
             Orient(d, direction, run);
             double max = 0.0;
             for (int i = 0; i < m_numPoints; i++)
@@ -458,7 +458,7 @@ namespace NCLiteCore.MathRoutines
             double[] e = new double[m_numPoints], d = new double[3];
             for (int i = 0; i < m_numPoints; i++)
             {
-                vminus(3, Pt(i), c, ref d);
+                vminus(3, c, Pt(i), ref d);
                 e[i] = dot(3, d, n);
             }
             formError = PeakToValley(e);
@@ -485,7 +485,7 @@ namespace NCLiteCore.MathRoutines
             for (int i = 0; i < m_numPoints; i++)
             {
                 double[] p = Pt(i);
-                vminus(3, p, c, ref p);
+                vminus(3, c, p, ref p);
                 double[] row = { p[0], p[1], p[2], 1.0 };
                 for (int q = 0; q < 4; q++)
                 {

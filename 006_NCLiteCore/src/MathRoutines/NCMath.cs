@@ -119,13 +119,18 @@ namespace NCLiteCore.MathRoutines
         }
 
         /// <summary>
-        /// result = a − b over the first n components.
+        /// result = b − a over the first n components: the vector from a to b. The callers read it
+        /// so: a sphere point's compensation vector vminus(centre, point) is its outward normal,
+        /// as CommandCircle builds it for a boss; a probing return vector vminus(target, prehit)
+        /// points back to the prehit; the sphere calibration's vminus(measured, artifact) is the
+        /// same artifact-minus-measured tip offset that UpdateTipOffset and the ring calibration
+        /// compute.
         /// </summary>
         public static void vminus(int n, double[] a, double[] b, ref double[] result)
         {
             double[] r = new double[n];
             for (int i = 0; i < n; i++)
-                r[i] = a[i] - b[i];
+                r[i] = b[i] - a[i];
             Put(r, ref result, n);
         }
 
@@ -168,7 +173,7 @@ namespace NCLiteCore.MathRoutines
         public static double PointPointDistance(double[] a, double[] b)
         {
             double[] d = new double[3];
-            vminus(3, a, b, ref d);
+            vminus(3, b, a, ref d);
             return Length(3, d);
         }
 
@@ -178,7 +183,7 @@ namespace NCLiteCore.MathRoutines
         public static double PointPointDistance2D(int k, double[] a, double[] b)
         {
             double[] d = new double[3];
-            vminus(3, a, b, ref d);
+            vminus(3, b, a, ref d);
             d[k] = 0.0;
             return Length(3, d);
         }
@@ -418,7 +423,7 @@ namespace NCLiteCore.MathRoutines
         {
             double[] u = { dir[0], dir[1], dir[2] }, d = new double[3], r = new double[3];
             normalize(3, ref u);
-            vminus(3, point, linePoint, ref d);
+            vminus(3, linePoint, point, ref d);
             double t = dot(3, d, u);
             delta(linePoint, t, u, ref r);
             Put(r, ref projected);
@@ -508,7 +513,7 @@ namespace NCLiteCore.MathRoutines
         {
             double a = dot(3, d1, d1), b = dot(3, d1, d2), c = dot(3, d2, d2);
             double[] w = new double[3];
-            vminus(3, p1, p2, ref w);
+            vminus(3, p2, p1, ref w);
             double d = dot(3, d1, w), e = dot(3, d2, w);
             double den = a * c - b * b;
             if (den <= 1e-12 * a * c)
@@ -546,7 +551,7 @@ namespace NCLiteCore.MathRoutines
         public static void RotatePoint2D(int k, double[] pivot, double[] p, double angleDeg, ref double[] result)
         {
             double[] d = new double[3];
-            vminus(3, p, pivot, ref d);
+            vminus(3, pivot, p, ref d);
             RotateVector2D(k, d, angleDeg, ref d);
             delta(pivot, 1.0, d, ref d);
             d[k] = p[k];
@@ -574,7 +579,7 @@ namespace NCLiteCore.MathRoutines
         public static void RotatePoint3D(double[] pivot, double[] axis, double[] p, double angleDeg, ref double[] result)
         {
             double[] d = new double[3];
-            vminus(3, p, pivot, ref d);
+            vminus(3, pivot, p, ref d);
             RotateVector3D(d, axis, angleDeg, ref d);
             delta(pivot, 1.0, d, ref d);
             Put(d, ref result);

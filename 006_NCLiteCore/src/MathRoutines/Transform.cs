@@ -138,7 +138,7 @@ namespace NCLiteCore.MathRoutines
         {
             double[] d = Copy3(input), r = new double[3];
             if (isPoint)
-                NCMath.vminus(3, d, m_origin, ref d);
+                NCMath.vminus(3, m_origin, d, ref d);
             for (int k = 0; k < 3; k++)
                 r[k] = NCMath.dot(3, m_axes[k], d);
             Put(r, ref output);
