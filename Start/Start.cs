@@ -40,6 +40,7 @@ namespace Start
         /// Seconds to wait for a machine reply, a learn step or a whole run.
         /// </summary>
         private const int STEP_TIMEOUT = 60;
+        private const int LEARN_TIMEOUT = 180;
         private const int RUN_TIMEOUT = 900;
         /// <summary>
         /// Width handed to GenerateReportLines for console lines.
@@ -51,7 +52,7 @@ namespace Start
         private static readonly HashSet<CommandStatus> m_finished = new HashSet<CommandStatus>
         {
             CommandStatus.Done, CommandStatus.CST_READY_TO_ACCEPT, CommandStatus.Learned, CommandStatus.LEARN_SUCCEEDED,
-            CommandStatus.LEARNING_COMPLETE, CommandStatus.Failure, CommandStatus.CANCELLED
+            CommandStatus.LEARNING_COMPLETE, CommandStatus.Repairable, CommandStatus.Failure, CommandStatus.CANCELLED
         };
 
         private const string HELP =
@@ -338,7 +339,7 @@ namespace Start
                 cmd.StartLearn();
             if (!cmd.LearnMeasure() && HasErrors())
                 throw new InvalidOperationException("learn measure failed" + Errors());
-            if (!WaitFor(() => m_finished.Contains(cmd.Status), RUN_TIMEOUT))
+            if (!WaitFor(() => m_finished.Contains(cmd.Status), LEARN_TIMEOUT))
                 throw new TimeoutException(cmd.DisplayName + " did not complete (" + cmd.Status + ")");
             if (cmd.Status == CommandStatus.Failure || cmd.Status == CommandStatus.CANCELLED)
                 throw new InvalidOperationException(cmd.DisplayName + " failed: " + cmd.Reason + Errors());

@@ -1050,9 +1050,9 @@ namespace Utilities
         None = 22,
         // Spellings the core uses for this enumeration.
         ARCANGLE = 23,
-        XAxis = 24,
-        YAxis = 25,
-        ZAxis = 26,
+        XAxis = X,
+        YAxis = Y,
+        ZAxis = Z,
         BoundingDiameter = 27,
         EndOfLength = 28,
         Invalid = 29,

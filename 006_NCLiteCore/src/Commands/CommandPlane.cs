@@ -706,7 +706,7 @@ namespace NCLiteCore.Commands
                     this.CopyLearnedToNominal();
                     if (this.m_measMode == MeasurementMode.LearnOnly)
                     {
-                        this.m_status = CommandStatus.SelectSomethingToMeasure;
+                        this.m_status = CommandStatus.Pending;
                         this.BuildExecutionQueue(true, false);
                     }
                     else
@@ -961,7 +961,7 @@ namespace NCLiteCore.Commands
             {
                 endMove = this.CreateSuspendRequest();
             }
-            this.ExecuteQueue(startMove, endMove, CommandStatus.SelectSomethingToMeasure, true);
+            this.ExecuteQueue(startMove, endMove, CommandStatus.Pending, true);
             return true;
         }
 
