@@ -94,7 +94,7 @@ namespace Start
                 }
                 catch (Exception ex)
                 {
-                    Say("error", ex.GetType().Name + ": " + ex.Message);
+                    Say("error", ex.GetType().Name + ": " + ex.Message + (ex is ArgumentException || ex is InvalidOperationException || ex is TimeoutException ? "" : " (" + (ex.StackTrace ?? "").Split('\n')[0].Trim() + ")"));
                 }
                 Console.WriteLine("> done: " + line);
             }
