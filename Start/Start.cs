@@ -94,7 +94,7 @@ namespace Start
                 }
                 catch (Exception ex)
                 {
-                    Say("error", ex.GetType().Name + ": " + ex.Message + (ex is ArgumentException || ex is InvalidOperationException || ex is TimeoutException ? "" : " (" + (ex.StackTrace ?? "").Split('\n')[0].Trim() + ")"));
+                    Say("error", ex.GetType().Name + ": " + ex.Message + (ex is ArgumentException || ex is InvalidOperationException || ex is TimeoutException ? "" : " (" + Where(ex) + ")"));
                 }
                 Console.WriteLine("> done: " + line);
             }
@@ -160,6 +160,19 @@ namespace Start
                 if (a.IsLastCommand)
                     PrintProgramReport(0, CoreProgram_Current().CommandsCount - 1);
             };
+        }
+
+        /// <summary>
+        /// The first frame of the project's own code in an exception's stack.
+        /// </summary>
+        private static string Where(Exception ex)
+        {
+            foreach (string frame in (ex.StackTrace ?? string.Empty).Split('\n'))
+            {
+                if (frame.Contains("NCLiteCore.") || frame.Contains("Utilities.") || frame.Contains("CtrlrInterface."))
+                    return frame.Trim();
+            }
+            return (ex.StackTrace ?? string.Empty).Split('\n')[0].Trim();
         }
 
         private static void Say(string what, string text)
