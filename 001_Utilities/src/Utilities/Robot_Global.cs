@@ -441,7 +441,7 @@ namespace Utilities
         Vector,
         NoUnits,
         // Spellings the core uses for this enumeration.
-        DRO_DISPLAY,
+        DRO_DISPLAY = NoUnits,
         TO_MACHINE,
     }
 
