@@ -390,7 +390,8 @@ namespace CtrlrInterface.Simulator
         }
 
         /// <summary>
-        /// Completion of a probing move: the ball centre and the axes at the touch, or the no-touch
+        /// Completion of a probing move: the axes at the touch (the XYZ point, which the core turns
+        /// into the ball centre with its tip offset, as it does for its targets), or the no-touch
         /// / already-touching error. A search measure that touches nothing completes normally with
         /// A = 9999, the value by which the caller's point buffer marks a search point as not found.
         /// The axes stay where the motion stopped.
@@ -408,9 +409,7 @@ namespace CtrlrInterface.Simulator
                 replies.Add(Line(cmd, tag, STATUS_ERR_NO_PROBE_HIT.ToString(Inv)));
                 return;
             }
-            Vec3 c = m_part.BallCentre(at, m_probeRotation);
             double[] hit = (double[])at.Clone();
-            hit[0] = c.X; hit[1] = c.Y; hit[2] = c.Z;
             if (result == PartModel.TouchResult.NoTouch)
                 hit[6] = SEARCH_NOT_FOUND;
             replies.Add(Line(cmd, tag, STATUS_OK.ToString(Inv) + " " + AxesText(hit, scale)));
