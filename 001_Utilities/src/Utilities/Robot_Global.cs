@@ -1056,9 +1056,9 @@ namespace Utilities
         None = 22,
         // Spellings the core uses for this enumeration.
         ARCANGLE = 23,
-        XAxis = X,
-        YAxis = Y,
-        ZAxis = Z,
+        XAxis = 24,
+        YAxis = 25,
+        ZAxis = 26,
         BoundingDiameter = 27,
         EndOfLength = 28,
         Invalid = 29,

@@ -2068,15 +2068,15 @@ namespace NCLiteCore.Commands
                 {
                     if (m_report.ReportAxis.ReportX)
                     {
-                        type.Add(ExpressionType.XAxis);
+                        type.Add(ExpressionType.X);
                     }
                     if (m_report.ReportAxis.ReportY)
                     {
-                        type.Add(ExpressionType.YAxis);
+                        type.Add(ExpressionType.Y);
                     }
                     if (m_report.ReportAxis.ReportZ)
                     {
-                        type.Add(ExpressionType.ZAxis);
+                        type.Add(ExpressionType.Z);
                     }
                     if (m_report.ReportAxis.ReportD)
                     {
@@ -2201,7 +2201,7 @@ namespace NCLiteCore.Commands
             int vectorCount = 0;
             for (int i = 0; i < typeList.Length; ++i)
             {
-                if (typeList[i] == ExpressionType.XAxis || typeList[i] == ExpressionType.YAxis || typeList[i] == ExpressionType.ZAxis)
+                if (typeList[i] == ExpressionType.X || typeList[i] == ExpressionType.Y || typeList[i] == ExpressionType.Z)
                 {
                     axisCount++;
                 }
@@ -2225,7 +2225,7 @@ namespace NCLiteCore.Commands
             {
                 if (shouldReportAxis)
                 {
-                    if (typeList[i] == ExpressionType.XAxis || typeList[i] == ExpressionType.YAxis || typeList[i] == ExpressionType.ZAxis)
+                    if (typeList[i] == ExpressionType.X || typeList[i] == ExpressionType.Y || typeList[i] == ExpressionType.Z)
                     {
                         // Major, minor and third are X, Y and Z in some order, so every axis entry
                         // matches one branch and is added under its own type.
@@ -2369,7 +2369,7 @@ namespace NCLiteCore.Commands
             int vectorCount = 0;
             for (int i = 0; i < typeList.Length; ++i)
             {
-                if (typeList[i] == ExpressionType.XAxis || typeList[i] == ExpressionType.YAxis || typeList[i] == ExpressionType.ZAxis)
+                if (typeList[i] == ExpressionType.X || typeList[i] == ExpressionType.Y || typeList[i] == ExpressionType.Z)
                 {
                     axisCount++;
                 }
@@ -2391,7 +2391,7 @@ namespace NCLiteCore.Commands
             {
                 if (shouldReportAxis)
                 {
-                    if (typeList[i] == ExpressionType.XAxis || typeList[i] == ExpressionType.YAxis || typeList[i] == ExpressionType.ZAxis)
+                    if (typeList[i] == ExpressionType.X || typeList[i] == ExpressionType.Y || typeList[i] == ExpressionType.Z)
                     {
                         if (typeList[i] == majorAxisType)
                         {
@@ -2720,15 +2720,15 @@ namespace NCLiteCore.Commands
             // Any index other than 0 or 1 maps to Z, and VectorType below follows the same rule.
             if (axis == 0)
             {
-                return ExpressionType.XAxis;
+                return ExpressionType.X;
             }
             else if (axis == 1)
             {
-                return ExpressionType.YAxis;
+                return ExpressionType.Y;
             }
             else
             {
-                return ExpressionType.ZAxis;
+                return ExpressionType.Z;
             }
         }
 
