@@ -931,7 +931,7 @@ namespace NCLiteCore.Commands
                     }
                     else
                     {
-                        m_status = CommandStatus.Repairable;
+                        m_status = CommandStatus.Done;
                     }
                 }
             }
@@ -948,11 +948,11 @@ namespace NCLiteCore.Commands
                     {
                         CopyLearnedToNominal();
                     }
-                    m_status = CommandStatus.Repairable;
+                    m_status = CommandStatus.Done;
                 }
             }
 
-            if (m_status == CommandStatus.Repairable)
+            if (m_status == CommandStatus.Done)
             {
                 LogFileOutput.Bugout.WriteFile(DebugLevels.Important, "----------Output Measured positions of the command {0} --------------", DisplayName);
                 // Each hit's uncompensated point is replaced by its compensated point in part
@@ -1009,7 +1009,7 @@ namespace NCLiteCore.Commands
                 lastID = CreateSuspendRequest();
             }
 
-            ExecuteQueue(firstID, lastID, CommandStatus.Done, true);
+            ExecuteQueue(firstID, lastID, CommandStatus.Measuring, true);
             return true;
         }
 
@@ -1031,7 +1031,7 @@ namespace NCLiteCore.Commands
                 lastID = CreateSuspendRequest();
             }
 
-            ExecuteQueue(firstID, lastID, CommandStatus.Done, true);
+            ExecuteQueue(firstID, lastID, CommandStatus.Measuring, true);
             return true;
         }
 
