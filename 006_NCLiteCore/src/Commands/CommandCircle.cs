@@ -980,7 +980,7 @@ namespace NCLiteCore.Commands
 
         /// <summary>
         /// Queues one level of bore touches around the nominal measure point, optionally followed
-        /// by a suspend, and starts the run expecting status Executed.
+        /// by a suspend, and starts the run in the measuring state that CheckForThingsToDo computes.
         /// </summary>
         protected Boolean BuildExecutionQueueBore(Boolean suspendAfter, Boolean finding)
         {
