@@ -127,7 +127,7 @@ namespace Start.Tests
 
         public StartSession()
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
+            string root = Path.GetDirectoryName(typeof(StartSession).Assembly.Location);
             while (!File.Exists(Path.Combine(root, "NCLite.sln")))
                 root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
             Home = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
