@@ -375,6 +375,9 @@ namespace Start
                     throw new ArgumentException("no feature named " + w[i] + " in the program");
                 cmd.AddFeature(w[i]);
             }
+            // The distance kind is the dialog's choice; the start takes the distance in space.
+            if (cmd is CommandDistance)
+                ((CommandDistance)cmd).DistanceOption = TypeOfDistance.THREE_DIMENSIONAL;
             if (!cmd.Construct(true))
                 throw new InvalidOperationException("construction failed: " + cmd.CommandMessage + Errors());
             CoreProgram_Current().AddCommand(cmd);

@@ -160,7 +160,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             this.m_learningStep = step;			
             // Executing status tells Compute that a learn pass is running, so a good fit is copied
             // to the nominal.
-            this.m_status = CommandStatus.Measuring;
+            this.m_status = CommandStatus.Learning;
             double[] start = new double[3];
             double[] end = new double[3];
             double[] hitPoint = new double[3];
@@ -390,7 +390,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             bool retVal = ComputeGeometry(learning);
             // In a learn pass a good fit becomes the nominal, and the full measurement queue is
             // built.
-            if(m_status == CommandStatus.Measuring)
+            if(m_status == CommandStatus.Learning)
             {
                 if (!retVal)
                 {
@@ -508,7 +508,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 id1 = CreateSuspendRequest();
             }
 
-            ExecuteQueue(id, id1, CommandStatus.Done, true); // finished after measurement
+            ExecuteQueue(id, id1, CommandStatus.Measuring, true); // finished after measurement
             return true;
         }
         public override void CopyLearnedToNominal()
