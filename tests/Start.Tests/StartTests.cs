@@ -127,7 +127,7 @@ namespace Start.Tests
 
         public StartSession()
         {
-            string root = Path.GetDirectoryName(typeof(StartSession).Assembly.Location);
+            string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "NCLite.sln")))
                 root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
             Home = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
@@ -135,7 +135,7 @@ namespace Start.Tests
             // beside the executable.
             string app = Path.Combine(Home, "app");
             CopyFolder(Path.Combine(root, "Start", "bin", "Debug", "net48"), app);
-            DocPath = Path.Combine(app, "Metrology", "NC Gage", "Data Center");
+            DocPath = Path.Combine(app, GlobalResource.ConstantDef.PCD_WAI_NCGAGE.Replace('\\', Path.DirectorySeparatorChar), "Data Center");
             Directory.CreateDirectory(DocPath);
 
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
