@@ -46,7 +46,11 @@ namespace CtrlrInterface.Tests
             string data = TestEnvironment.NewFolder("coremachine");
             NCGUtility.UnitTest_SetPublicDocPath(data + Path.DirectorySeparatorChar);
 
-            string part = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample-part.txt");
+            // The sample part with a stylus of no length, so the XYZ point is the ball centre.
+            string part = Path.Combine(data, "sample-part.txt");
+            File.WriteAllText(part, System.Text.RegularExpressions.Regex.Replace(
+                File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample-part.txt")),
+                @"(?m)^stylus .*$", "stylus 0 0 0"));
             Server = new SimulatorServer(new SimulatedMachine(PartModel.Load(part)));
             Server.Start(0);
             File.WriteAllText(Path.Combine(data, ConstantDef.CONFIG_CONTROLLER_SETTINGS),
