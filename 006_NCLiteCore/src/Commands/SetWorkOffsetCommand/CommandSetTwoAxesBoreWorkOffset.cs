@@ -412,7 +412,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 else
                 {
                     // After a measuring pass in Fast mode the result is copied to the nominal and
-                    // the queue rebuilt; the status is then left idle.
+                    // the queue rebuilt; the computed result is then marked done.
                     if (m_measMode == MeasurementMode.Fast)
                     {
                         CopyLearnedToNominal();
@@ -420,7 +420,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                         BuildExecutionQueue(true, false); // not from finding - requires own execution
                     }
                     
-                    m_status = CommandStatus.Empty;
+                    m_status = CommandStatus.Done;
                 }
             }
             // The buffer is cleared whether or not the fit succeeded; the fit result is what is
