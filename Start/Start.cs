@@ -195,7 +195,8 @@ namespace Start
                     break;
                 case "save":
                     Need(w, 2, "save FILE");
-                    Say("save", pm.SaveProgramAs(Path.GetFullPath(w[1]), false) ? "saved " + w[1] : "save failed" + Errors());
+                    string file = string.Join(" ", w, 1, w.Length - 1);
+                    Say("save", pm.SaveProgramAs(Path.GetFullPath(file), false) ? "saved " + file : "save failed" + Errors());
                     break;
                 case "probe":
                     Need(w, 3, "probe DIAMETER LENGTH");

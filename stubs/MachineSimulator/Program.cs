@@ -8,8 +8,9 @@ using System.Threading;
 namespace CtrlrInterface.Simulator
 {
     /// <summary>
-    /// mono MachineSimulator.exe [port] [part-file] [-v]
+    /// mono MachineSimulator.exe [port] [part-file] [-v] [-slave name]
     /// The port defaults to 5800; the part file defaults to sample-part.txt beside the program.
+    /// -slave names the program the control asks the host to run in slave mode.
     /// -v writes every request and reply. Runs until Ctrl+C or until it is ended.
     /// </summary>
     public static class Program
@@ -19,10 +20,14 @@ namespace CtrlrInterface.Simulator
             int port = 5800;
             string partFile = null;
             bool verbose = false;
-            foreach (string arg in args)
+            string slaveProgram = "";
+            for (int i = 0; i < args.Length; i++)
             {
+                string arg = args[i];
                 int p;
-                if (arg == "-v")
+                if (arg == "-slave" && i + 1 < args.Length)
+                    slaveProgram = args[++i];
+                else if (arg == "-v")
                     verbose = true;
                 else if (int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out p))
                     port = p;
@@ -47,7 +52,7 @@ namespace CtrlrInterface.Simulator
                 return 2;
             }
 
-            SimulatedMachine machine = new SimulatedMachine(part) { Verbose = verbose };
+            SimulatedMachine machine = new SimulatedMachine(part) { Verbose = verbose, SlaveProgram = slaveProgram };
             SimulatorServer server = new SimulatorServer(machine);
             server.Start(port);
             Console.WriteLine("Machine simulator listening on 127.0.0.1:{0}, part {1} ({2} features, ball radius {3})",

@@ -83,6 +83,16 @@ namespace CtrlrInterface.Simulator
         /// <summary>When true every request and reply is written to the console.</summary>
         public bool Verbose { get; set; }
 
+        /// <summary>
+        /// Name of the program the control asks the host to run in slave mode (without folder or
+        /// extension); empty when none is pending. checkExecuteProgramForSlaveMode answers it.
+        /// </summary>
+        public string SlaveProgram
+        {
+            get { return m_slaveProgram; }
+            set { m_slaveProgram = value ?? ""; }
+        }
+
         #endregion
 
         #region Public
@@ -225,6 +235,9 @@ namespace CtrlrInterface.Simulator
                     break;
                 case CommFunc.changeSlaveStateVariableValue:
                     m_slaveState = int.Parse(a[0], Inv);
+                    // The host writing the slave state answers the pending request, so the
+                    // control stops naming the program.
+                    m_slaveProgram = "";
                     break;
                 case CommFunc.resetCnc:
                     m_monitorSuspended = false;

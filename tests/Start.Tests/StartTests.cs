@@ -80,10 +80,10 @@ namespace Start.Tests
 
     public class DcmTests
     {
-        [Fact(Skip = "the machine stand-in has no way yet to name a program on the control (checkExecuteProgramForSlaveMode always answers empty)")]
+        [Fact]
         public void DcmLoopRunsTheProgramTheControlNames()
         {
-            using (StartSession s = new StartSession())
+            using (StartSession s = new StartSession("-slave DCMPART"))
             {
                 s.LearnSetup();
                 s.Learn("learn Circle_Bore 30,40,-10");
@@ -125,7 +125,7 @@ namespace Start.Tests
         public readonly string Home;
         public readonly string DocPath;
 
-        public StartSession()
+        public StartSession(string simOptions = "")
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "NCLite.sln")))
@@ -146,7 +146,7 @@ namespace Start.Tests
             Assert.Contains("127.0.0.1:5800", dat);
             File.WriteAllText(Path.Combine(DocPath, "NCGAGE.DAT"), dat.Replace("127.0.0.1:5800", "127.0.0.1:" + port));
 
-            string simArgs = port + " \"" + Path.Combine(root, "stubs", "MachineSimulator", "sample-part.txt") + "\"";
+            string simArgs = port + " \"" + Path.Combine(root, "stubs", "MachineSimulator", "sample-part.txt") + "\" " + simOptions;
             m_sim = Launch(Path.Combine(root, "stubs", "MachineSimulator", "bin", "Debug", "net48", "MachineSimulator.exe"), simArgs, false);
             m_start = Launch(Path.Combine(app, "Start.exe"), "", true);
             WaitFor("^\\[ready\\]", 180);
