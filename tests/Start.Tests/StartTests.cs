@@ -144,7 +144,7 @@ namespace Start.Tests
             probe.Stop();
             string dat = Encoding.UTF8.GetString(GlobalResource.StringRes.DEFAULT_NCGAGE_DAT);
             Assert.Contains("127.0.0.1:5800", dat);
-            File.WriteAllText(Path.Combine(DocPath, "NCGAGE.DAT"), dat.Replace("127.0.0.1:5800", "127.0.0.1:" + port));
+            File.WriteAllText(Path.Combine(DocPath, GlobalResource.ConstantDef.CONFIG_CONTROLLER_SETTINGS), dat.Replace("127.0.0.1:5800", "127.0.0.1:" + port));
 
             string simArgs = port + " \"" + Path.Combine(root, "stubs", "MachineSimulator", "sample-part.txt") + "\" " + simOptions;
             m_sim = Launch(Path.Combine(root, "stubs", "MachineSimulator", "bin", "Debug", "net48", "MachineSimulator.exe"), simArgs, false);
