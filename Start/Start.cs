@@ -297,6 +297,7 @@ namespace Start
         /// </summary>
         private static void Learn(CommandType type, string[] w)
         {
+            Dictionary<string, string> options = TakeOptions(ref w);
             // "nominal X,Y,Z [DIAMETER]" gives the feature's nominal, as the learn dialog asks it for
             // a calibration artifact.
             List<double[]> points = new List<double[]>();
@@ -367,6 +368,7 @@ namespace Start
         /// </summary>
         private static void Construct(CommandType type, string[] w)
         {
+            Dictionary<string, string> options = TakeOptions(ref w);
             ConstructCommand cmd = Core.ProgramsManager.CreateCommand(type, false, false, Core.TipManager.GetCurrentOrientationTip()) as ConstructCommand;
             if (cmd == null)
                 throw new ArgumentException(type + " is not a construction");
@@ -559,6 +561,26 @@ namespace Start
                 }
             }
             throw new ArgumentException("unknown command type '" + name + "'");
+        }
+
+        /// <summary>
+        /// Takes the KEY=VALUE words (the choices the program's dialogs would make) out of a
+        /// command line's words.
+        /// </summary>
+        private static Dictionary<string, string> TakeOptions(ref string[] w)
+        {
+            Dictionary<string, string> options = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            List<string> rest = new List<string>();
+            foreach (string word in w)
+            {
+                int eq = word.IndexOf('=');
+                if (eq > 0)
+                    options[word.Substring(0, eq)] = word.Substring(eq + 1);
+                else
+                    rest.Add(word);
+            }
+            w = rest.ToArray();
+            return options;
         }
 
         private static double ParseNumber(string text)
