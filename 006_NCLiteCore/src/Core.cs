@@ -406,7 +406,13 @@ namespace NCLiteCore
             {
                 _pcdMonitor = new PCDMonitor();
                 _machineManager.LoadPCDSetting(ref _pcdMonitor);
-                _pcdMonitor.StartMonitor();
+                // Its first query goes to the control, so the monitor starts once the machine is connected.
+                new System.Threading.Thread(() =>
+                {
+                    while (!_machineManager.IsConnected())
+                        System.Threading.Thread.Sleep(200);
+                    _pcdMonitor.StartMonitor();
+                }) { IsBackground = true }.Start();
             }
         }
 

@@ -307,7 +307,8 @@ namespace NCLiteCore
 
             FileSystemWatcher _PDMISProgramFolderWatcher = new FileSystemWatcher
             {
-                Path = monitorDirectory,
+                // Mono watches the folder only under its own separators.
+                Path = monitorDirectory.Replace('\\', System.IO.Path.DirectorySeparatorChar),
                 NotifyFilter = NotifyFilters.FileName | NotifyFilters.LastWrite,
                 IncludeSubdirectories = false,
                 Filter = "*.EIA"

@@ -10,7 +10,8 @@ namespace CtrlrInterface.Simulator
     /// <summary>
     /// mono MachineSimulator.exe [port] [part-file] [-v] [-slave name]
     /// The port defaults to 5800; the part file defaults to sample-part.txt beside the program.
-    /// -slave names the program the control asks the host to run in slave mode.
+    /// -slave names the program the control asks the host to run in slave mode. From another
+    /// connection, "57 0 NAME" makes NAME pending later and "58 0 0" clears it.
     /// -v writes every request and reply. Runs until Ctrl+C or until it is ended.
     /// </summary>
     public static class Program

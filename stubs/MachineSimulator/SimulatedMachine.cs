@@ -231,6 +231,10 @@ namespace CtrlrInterface.Simulator
                     replies.Add(Line(cmd, tag, m_spindle.ToString(Inv)));
                     break;
                 case CommFunc.checkExecuteProgramForSlaveMode:
+                    // The client asks with an empty text; a name sent from outside (another
+                    // connection) makes that program pending, as -slave does at start.
+                    if (a.Length > 0)
+                        m_slaveProgram = a[0];
                     replies.Add(Line(cmd, tag, m_slaveProgram));
                     break;
                 case CommFunc.changeSlaveStateVariableValue:

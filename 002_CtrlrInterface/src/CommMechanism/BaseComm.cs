@@ -1158,8 +1158,7 @@ namespace CtrlrInterface.CommMechanism
                         R ret_type = (ctrlrHandle as IPCDMonitor).UploadMacroProgram(name,
                             programContent, programPath, overwrite);
                         ((object[])msg.Parameters)[4] = ret_type.ErrorMessage;
-                        // This case sets Result itself, but ret stays false, so the common tail
-                        // below overwrites Result with Unknown and the message ends up Aborted.
+                        ret = ret_type.IsSuccess;
                         msg.Result = ret_type.IsSuccess ? ErrorCode.ok : (ErrorCode)ErrorCode.Failed_to_uploade_macro_program;
                     }
                     break;

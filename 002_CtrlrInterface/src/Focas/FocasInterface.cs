@@ -2787,10 +2787,11 @@ namespace CtrlrInterface.Focas
         {
             int mainProgramNum = 0;
 
-            Bugout.WriteFile(DebugLevels.Debug2, "<UploadMacroProgram> --- Start", true);
+            // Logged without a message box: this runs on the monitor's watcher thread, where a modal box blocks the upload.
+            Bugout.WriteFile(DebugLevels.Debug2, "<UploadMacroProgram> --- Start", false);
 
             Int16 rv = FocasCommon.CncRdprgnum(ref mainProgramNum);
-            Bugout.WriteFile(DebugLevels.Debug2, string.Format("<CncRdRunningprgnum> --- MainProgramNum {0}", mainProgramNum), true);
+            Bugout.WriteFile(DebugLevels.Debug2, string.Format("<CncRdRunningprgnum> --- MainProgramNum {0}", mainProgramNum), false);
 
             if (rv != EW_OK)
             {
@@ -2837,26 +2838,26 @@ namespace CtrlrInterface.Focas
             {
                 mainProgramNum = mainProgramNum > 0 ? mainProgramNum : list2[0];
                 rese = CheckAndDeleteProgNum(DummyProg, mainProgramNum);
-                Bugout.WriteFile(DebugLevels.Debug2, string.Format("UploadMacroProgram Delete Dummy {0} {1}", rese.IsSuccess, rese.ErrorMessage), true);
+                Bugout.WriteFile(DebugLevels.Debug2, string.Format("UploadMacroProgram Delete Dummy {0} {1}", rese.IsSuccess, rese.ErrorMessage), false);
 
                 rese = UploadMacroProgram(dummyProg(), controlPath, isUseDownLoad2);
-                Bugout.WriteFile(DebugLevels.Debug2, string.Format("UploadMacroProgram Dummy {0} {1}", rese.IsSuccess, rese.ErrorMessage), true);
+                Bugout.WriteFile(DebugLevels.Debug2, string.Format("UploadMacroProgram Dummy {0} {1}", rese.IsSuccess, rese.ErrorMessage), false);
 
                 list2.ForEach(p =>
                 {
                     // Each delete searches the temporary program again afterwards, so the control
                     // never ends up on a program that has just been deleted.
                     rese = CheckAndDeleteProgNum(p, DummyProg);
-                    Bugout.WriteFile(DebugLevels.Debug2, string.Format("CheckAndDeleteProgNum MainProgram {0} {1}", rese.IsSuccess, rese.ErrorMessage), true);
+                    Bugout.WriteFile(DebugLevels.Debug2, string.Format("CheckAndDeleteProgNum MainProgram {0} {1}", rese.IsSuccess, rese.ErrorMessage), false);
                 });
 
                 // The whole file is sent as one line. Only the last step's result is returned, so
                 // earlier failures are only logged.
                 rese = UploadMacroProgram(System.IO.File.ReadAllText(path), controlPath, isUseDownLoad2);
-                Bugout.WriteFile(DebugLevels.Debug2, string.Format("UploadMacroProgram MainProgram {0} {1}", rese.IsSuccess, rese.ErrorMessage), true);
+                Bugout.WriteFile(DebugLevels.Debug2, string.Format("UploadMacroProgram MainProgram {0} {1}", rese.IsSuccess, rese.ErrorMessage), false);
 
                 rese = CheckAndDeleteProgNum(DummyProg, mainProgramNum);
-                Bugout.WriteFile(DebugLevels.Debug2, string.Format("CheckAndDeleteProgNum Dummy {0} {1}", rese.IsSuccess, rese.ErrorMessage), true);
+                Bugout.WriteFile(DebugLevels.Debug2, string.Format("CheckAndDeleteProgNum Dummy {0} {1}", rese.IsSuccess, rese.ErrorMessage), false);
             }
             else
             {
