@@ -51,6 +51,15 @@ namespace LicenseModelLib
         internal UserRegisterForm()
         {
             InitializeComponent();
+            // Mono cannot take the tables' row and column sizes from the resources, so each row
+            // and column of the three tables gets an equal share here.
+            foreach (TableLayoutPanel tlp in new TableLayoutPanel[] { tableLayoutPanel1, tlp_requestTrip, tlp_LicStrip })
+            {
+                for (int i = 0; i < tlp.ColumnCount; i++)
+                    tlp.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / tlp.ColumnCount));
+                for (int i = 0; i < tlp.RowCount; i++)
+                    tlp.RowStyles.Add(new RowStyle(SizeType.Percent, 100f / tlp.RowCount));
+            }
             this.Text = StringRes.PCD_NC_GAGE_LICENSE_MANAGER;
             lbl_titleText.Text = StringRes.PCD_NC_GAGE_LICENSE_REQUEST;
             btn_LoadLicense.Text = StringRes.PCD_I_HAVE_A_LICENSE;

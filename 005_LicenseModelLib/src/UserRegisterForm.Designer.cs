@@ -90,7 +90,7 @@ namespace LicenseModelLib
             this.panel_RegisterSteps.Controls.Add(this.tlp_LicStrip);
             resources.ApplyResources(this.panel_RegisterSteps, "panel_RegisterSteps");
             this.panel_RegisterSteps.Name = "panel_RegisterSteps";
-            this.tableLayoutPanel1.SetRowSpan(this.panel_RegisterSteps, 27);
+            this.tableLayoutPanel1.SetRowSpan(this.panel_RegisterSteps, 26);
             // 
             // tlp_LicStrip
             // 

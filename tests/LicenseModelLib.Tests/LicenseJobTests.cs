@@ -45,8 +45,12 @@ namespace LicenseModelLib.Tests
             {
                 Button next = Field<Button>(form, "btn_GenLicReq");
                 Panel steps = Field<Panel>(form, "panel_RegisterSteps");
+                Panel strip = Field<Panel>(form, "panel_buttonStrip");
                 UserControls.CustomerInfoControl customer = Field<UserControls.CustomerInfoControl>(form, "_ciControl");
                 Assert.False(next.Enabled);
+                // Each page fills most of the form, with the button strip below it, not over it.
+                Assert.True(steps.Height > form.ClientSize.Height / 2 && strip.Top >= steps.Bottom && strip.Bottom <= form.ClientSize.Height, steps.Bounds + " " + strip.Bounds);
+                Assert.Equal(steps.ClientSize, customer.Size);
 
                 Field<TextBox>(customer, "tb_Company").Text = "Acme Parts";
                 Field<TextBox>(customer, "tb_OrderNumber").Text = "PO-4711";
@@ -57,7 +61,12 @@ namespace LicenseModelLib.Tests
                 Assert.True(next.Enabled);
 
                 next.PerformClick();
-                Assert.IsType<UserControls.RequestInfoControl>(steps.Controls[0]);
+                UserControls.RequestInfoControl requestPage = Assert.IsType<UserControls.RequestInfoControl>(steps.Controls[0]);
+                Assert.Equal(steps.ClientSize, requestPage.Size);
+                // Without WMI (Mono) no request text is made: no file, and the page says so.
+                string requestFile = Path.Combine(TestEnvironment.NewFolder("req"), "site.req");
+                Assert.False((bool)requestPage.GetType().GetMethod("SaveRequest", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(requestPage, new object[] { requestFile }));
+                Assert.False(File.Exists(requestFile));
                 Assert.Equal(StringRes.PCD_BACK, next.Text);
                 LicenseRequest request = LicenseModel.get_LicReqObj();
                 Assert.Equal("Acme Parts", request._customerStruct._CustomerCompany);

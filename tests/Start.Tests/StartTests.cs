@@ -112,6 +112,28 @@ namespace Start.Tests
         }
     }
 
+    public class PcdMonitorTests
+    {
+        [Fact]
+        public void DroppedProgramIsRewrittenUploadedAndMoved()
+        {
+            using (StartSession s = new StartSession("", "-pcdnc"))
+            {
+                string pcd = Path.Combine(s.Home, "app", GlobalResource.ConstantDef.PCD_WAI_SubPath, "PCDMIS");
+                string dropped = Path.Combine(pcd, "NC Program", "P1.EIA");
+                string moved = Path.Combine(pcd, "Uploaded", "P1.EIA");
+                // The monitor starts watching once the machine is connected; the test driver
+                // answers with the machine definition's setting base (500) + 27 and + 28.
+                System.Threading.Thread.Sleep(3000);
+                File.WriteAllText(dropped, "%\nO1234\n#1133=1\n#1034=#1135\nM30\n%\n");
+                for (int i = 0; i < 60 && !File.Exists(moved); i++)
+                    System.Threading.Thread.Sleep(500);
+                Assert.False(File.Exists(dropped));
+                Assert.Equal("%\nO1234\n#527=1\n#528=#527\nM30\n%\n", File.ReadAllText(moved));
+            }
+        }
+    }
+
     /// <summary>
     /// The stand-in machine on a free port and the console start in a fresh folder (HOME and working
     /// directory), talked to one command line at a time.
@@ -125,7 +147,7 @@ namespace Start.Tests
         public readonly string Home;
         public readonly string DocPath;
 
-        public StartSession(string simOptions = "")
+        public StartSession(string simOptions = "", string startSwitches = "")
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "NCLite.sln")))
@@ -148,7 +170,7 @@ namespace Start.Tests
 
             string simArgs = port + " \"" + Path.Combine(root, "stubs", "MachineSimulator", "sample-part.txt") + "\" " + simOptions;
             m_sim = Launch(Path.Combine(root, "stubs", "MachineSimulator", "bin", "Debug", "net48", "MachineSimulator.exe"), simArgs, false);
-            m_start = Launch(Path.Combine(app, "Start.exe"), "", true);
+            m_start = Launch(Path.Combine(app, "Start.exe"), startSwitches, true);
             WaitFor("^\\[ready\\]", 180);
         }
 

@@ -17,13 +17,20 @@ namespace LicenseModelLib.UserControls
         }
 
         /// <summary>
-        /// Generates the request and writes it to path; true when a non-empty file stands there.
+        /// Generates the request and writes it to path; true when it was made and written. When
+        /// no request text can be made (the hardware information cannot be read), no file is
+        /// written and the page says that the request could not be made.
         /// </summary>
         internal bool SaveRequest(string path)
         {
-            LicenseModel.get_LicReqObj().SaveAsFile(path, true);
-            bool saved = File.Exists(path) && new FileInfo(path).Length > 0;
-            lbl_status.Text = saved ? path : string.Empty;
+            LicenseRequest request = LicenseModel.get_LicReqObj();
+            bool saved = !string.IsNullOrEmpty(request.genRequestText());
+            if (saved)
+            {
+                request.SaveAsFile(path, false);
+                saved = File.Exists(path);
+            }
+            lbl_status.Text = saved ? path : "The licence request could not be made.";
             return saved;
         }
 
