@@ -1,9 +1,10 @@
 /*
- * One test per core job that needs no machine: part program save and load, command naming, a
- * work-plane distance and a constructed cylinder, ISO 286 limits, default settings, global setup,
- * probe file and tip lookup, report-axis defaults, calibration statistics, XML results to CSV and
- * the RTF report. Core is built and initialised once for the class, in a
- * fresh data folder holding the default machine definition; its controller is not running.
+ * One test per core job that needs no machine: part program save and load (with a construction),
+ * command naming, a work-plane distance, a distance to a plane and a constructed cylinder, ISO 286
+ * limits, default settings, global setup, probe file and tip lookup, report-axis defaults,
+ * calibration statistics, XML results to CSV and the RTF report. Core is built and initialised
+ * once for the class, in a fresh data folder holding the default machine definition; its
+ * controller is not running.
  */
 using System;
 using System.Globalization;
@@ -134,6 +135,13 @@ namespace NCLiteCore.Tests
             dist.ToleranceParameters.getDistanceBetween().m_plusTol = 0.02;
             dist.ToleranceParameters.getDistanceBetween().m_minusTol = -0.01;
             Assert.True(dist.Construct(true));
+            // A constructed feature (its Save writes no ISO settings) loads again too.
+            Command point2 = Create<Command>(CommandType.PCD_Point);
+            point2.NominalMeasurePoint = new double[] { 50, 60, -5 };
+            ConstructCommand line = Create<ConstructCommand>(CommandType.PCD_Construct_Line);
+            line.AddFeature(point.DisplayName);
+            line.AddFeature(point2.DisplayName);
+            Assert.True(line.Construct(true));
 
             string path = Path.Combine(TestEnvironment.NewFolder("prg"), "RT.NCG");
             Assert.True(pm.SaveProgramAs(path, false));
@@ -143,7 +151,7 @@ namespace NCLiteCore.Tests
             Program loaded = ProgramsManager.GetCurrentProgram();
             Assert.Equal("RT.NCG", loaded.Name);
             Assert.Equal("round trip", loaded.Comment);
-            Assert.Equal(5, loaded.CommandsCount);
+            Assert.Equal(7, loaded.CommandsCount);
             Assert.Equal(50.5, loaded.GetCommand(0).ClearancePlaneHeight, 9);
             Command bore2 = loaded.GetCommand(1);
             Assert.Equal(CommandType.PCD_Circle_Bore, bore2.Type);
@@ -163,6 +171,10 @@ namespace NCLiteCore.Tests
             Assert.Equal(40.0, dist2.NominalDistanceBetween, 9);
             Assert.Equal(0.02, dist2.ToleranceParameters.getDistanceBetween().m_plusTol, 9);
             Assert.Equal(-0.01, dist2.ToleranceParameters.getDistanceBetween().m_minusTol, 9);
+            CommandConstructLine line2 = Assert.IsType<CommandConstructLine>(loaded.GetCommand(6));
+            Assert.Same(loaded.GetCommand(3), line2.FirstCommand);
+            Assert.Same(loaded.GetCommand(5), line2.SecondCommand);
+            Assert.Equal(new double[] { 0, 1, 0 }, line2.NominalDirection);
         }
 
         [Fact]
@@ -205,6 +217,26 @@ namespace NCLiteCore.Tests
             doc.Load(xmlPath);
             XmlNode dim = doc.SelectSingleNode("/ExecutionTransaction/FeatureCmd[Property[@Name='ID']/@Value='" + d.DisplayName + "']/Dimension");
             Assert.Equal(GlobalUtility.ToInchUnit(40.0), double.Parse(dim.Attributes["Nominal"].Value, CultureInfo.InvariantCulture), 6);
+        }
+
+        /// <summary>
+        /// A distance in space from a bore to a plane is the bore centre's distance to the plane,
+        /// not to the line through the plane's centre along its normal.
+        /// </summary>
+        [Fact]
+        public void Distance_BoreToPlane_AlongThePlaneNormal()
+        {
+            Core.ProgramsManager.CreateProgram("PART10", false);
+            Command bore = Measured(CommandType.PCD_Circle_Bore, new double[] { 30, 40, -10 }, new double[] { 30, 40, -10.02 });
+            Command plane = Measured(CommandType.PCD_Plane, new double[] { 50, 40, 0 }, new double[] { 50, 40, 0 });
+            plane.NominalNormal = plane.ActualNormal = new double[] { 0, 0, 1 };
+            CommandDistance d = Create<CommandDistance>(CommandType.PCD_Dimension_Distance);
+            d.DistanceOption = TypeOfDistance.THREE_DIMENSIONAL;
+            d.AddFeature(bore.DisplayName);
+            d.AddFeature(plane.DisplayName);
+            Assert.True(d.Construct(true));
+            Assert.Equal(10.0, d.NominalDistanceBetween, 9);
+            Assert.Equal(10.02, d.ActualDistanceBetween, 9);
         }
 
         [Fact]

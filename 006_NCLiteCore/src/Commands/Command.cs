@@ -3693,7 +3693,7 @@ namespace NCLiteCore.Commands
                     // ISO limits-and-fits settings are read for dimensions and constructions other
                     // than CONSTRUCT_PLANE and CONE, above version 12. Enum.Parse throws if a
                     // stored class or grade name is not a member of its enum, which stops the
-                    // load.
+                    // load; a command whose Save writes no ISO settings keeps the defaults.
                     if(ProgramsManager.LoadedFileVersion>12 && m_commandType!=CommandType.CONSTRUCT_PLANE && m_commandType!=CommandType.CONE)
                     {
                         string m_isoClass = "";
@@ -3704,21 +3704,21 @@ namespace NCLiteCore.Commands
                             "ISOSettings",
                             "useISO",
                             out this.m_report.useISOLimitsandFits);
-                        XMLUtilities.GetElementValue(
+                        if (XMLUtilities.GetElementValue(
                             xmlDoc,
                             Report,
                             "ISOSettings",
                             "ISOClass",
-                            out m_isoClass);
+                            out m_isoClass))
                         m_report.isoClass = (ISO_TOL.ISO_TOL_CLASS)Enum.Parse(
                             typeof(ISO_TOL.ISO_TOL_CLASS),
                             m_isoClass);
-                        XMLUtilities.GetElementValue(
+                        if (XMLUtilities.GetElementValue(
                             xmlDoc,
                             Report,
                             "ISOSettings",
                             "ISOGrade",
-                            out m_isoGrade);
+                            out m_isoGrade))
                         m_report.isoGrade = (ISO_TOL.ISO_TOL_GRADE)Enum.Parse(
                             typeof(ISO_TOL.ISO_TOL_GRADE),
                             m_isoGrade);

@@ -233,8 +233,9 @@ namespace NCLiteCore.Commands.ConstructedFeature
             double[] secondPoint = new double[3]; 
 			bool needProject = (secondCmd.Type == Utilities.CommandType.PCD_Plane);
 			// The second feature's basic type chooses between point-to-point and point-to-line
-			// distance; any other basic type fails the command.
-			if (secondCmd.BasicType == Utilities.FeatureBasicType.Point_Type)
+			// distance; any other basic type fails the command. A plane (a line-type feature) is
+			// taken in the point branch, where the point is projected onto it.
+			if (needProject || secondCmd.BasicType == Utilities.FeatureBasicType.Point_Type)
 			{
 				firstCmd.NominalConstructionPoint.CopyTo(firstPoint, 0); 
 				if (needProject)
@@ -321,7 +322,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             double[] firstPoint = new double[3];
             double[] secondPoint = new double[3];
 			bool needProject = (secondCmd.Type == Utilities.CommandType.PCD_Plane);
-			if (secondCmd.BasicType == Utilities.FeatureBasicType.Point_Type)
+			if (needProject || secondCmd.BasicType == Utilities.FeatureBasicType.Point_Type)
 			{
 				firstCmd.NominalConstructionPoint.CopyTo(firstPoint, 0); 
 				if (needProject)
