@@ -415,6 +415,28 @@ namespace NCLiteCore.ReportAxesManager
             tmpObj.AddAxis(ExpressionType.FORM, true);
             _objList.Add(tmpObj);
 
+            // Constructed point, line and circle: the axes their XML output writes.
+            tmpObj = new ReportAxisObject(CommandType.PCD_Construct_Point);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
+            _objList.Add(tmpObj);
+
+            tmpObj = new ReportAxisObject(CommandType.PCD_Construct_Line);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
+            tmpObj.AddAxis(ExpressionType.ANGLE, true);
+            _objList.Add(tmpObj);
+
+            tmpObj = new ReportAxisObject(CommandType.PCD_Construct_Circle);
+            tmpObj.AddAxis(ExpressionType.X, true);
+            tmpObj.AddAxis(ExpressionType.Y, true);
+            tmpObj.AddAxis(ExpressionType.Z, false);
+            tmpObj.AddAxis(ExpressionType.D, true);
+            tmpObj.AddAxis(ExpressionType.FORM, true);
+            _objList.Add(tmpObj);
+
             tmpObj = new ReportAxisObject(CommandType.PCD_Construct_Cylinder);
             tmpObj.AddAxis(ExpressionType.X, true);
             tmpObj.AddAxis(ExpressionType.Y, true);
@@ -499,7 +521,7 @@ namespace NCLiteCore.ReportAxesManager
                 XMLUtilities.AddAttribute(xdoc, root, "Version", _ReportAxisFileSchemaNumber, true);
 
                 XmlElement tableNode = xdoc.CreateElement("AxisTable");
-                // After a single init, FeatureCount is 29.
+                // After a single init, FeatureCount is 32.
                 XMLUtilities.AddAttribute(xdoc, tableNode, "FeatureCount", _objList.Count, true);
                 root.AppendChild(tableNode);
                 //儲存所有類別
@@ -509,7 +531,7 @@ namespace NCLiteCore.ReportAxesManager
                 {
                     ReportAxisObject axisObj = enumerator.Current as ReportAxisObject;
                     // Element names carry a running index, so the first entry becomes
-                    // FeatureType_0 and, after one init, the last becomes FeatureType_28. A reader
+                    // FeatureType_0 and, after one init, the last becomes FeatureType_31. A reader
                     // has to match on this prefix and not on a single repeated name.
                     string key = string.Format("FeatureType_{0}", i);
                     i++;

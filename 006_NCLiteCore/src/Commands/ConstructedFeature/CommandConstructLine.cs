@@ -120,6 +120,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 {
                     m_nominal.Position = f0.NominalConstructionPoint;
                     m_nominal.Axis = vector;
+                    m_nominal.Angle = Nominal2DDirectionAngle;
                     m_nominalLength = NCMath.PointPointDistance(f0.NominalMeasurePoint, f1.NominalMeasurePoint);
                 }
                 // The nominal stage succeeds whether or not override is set.
@@ -138,6 +139,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                         //
                         m_actual.Position = f0.ActualConstructionPoint;
                         m_actual.Axis = vector;
+                        m_actual.Angle = Actual2DDirectionAngle;
 
                         // The actual length is computed the same way as the nominal length, from
                         // measure points.
@@ -213,6 +215,9 @@ namespace NCLiteCore.Commands.ConstructedFeature
 					//
 					m_actual.Position = f0.ActualConstructionPoint;
 					m_actual.Axis = vector ;
+					// The nominal angle is not saved: it is taken again from the nominal direction.
+					m_nominal.Angle = Nominal2DDirectionAngle;
+					m_actual.Angle = Actual2DDirectionAngle;
                     m_actualLength = NCMath.PointPointDistance(f0.ActualMeasurePoint, f1.ActualMeasurePoint);
 					//
 					m_status = CommandStatus.Done;
@@ -303,6 +308,9 @@ namespace NCLiteCore.Commands.ConstructedFeature
             EvaluateParameter(ref param, this.Nominal3DDirectionAngles[0], this.Actual3DDirectionAngles[0], true);
             param = this.m_report.getAngleToX();
             EvaluateParameter(ref param, this.Nominal3DDirectionAngles[1], this.Actual3DDirectionAngles[1], true);
+            // The angle in the work plane, as the XML output writes it.
+            param = this.m_report.getAngle();
+            EvaluateParameter(ref param, this.m_nominal.Angle, this.m_actual.Angle, true);
         }
         #endregion
 
