@@ -1,9 +1,9 @@
 /*
  * Constants shared by the core commands. UndefinedValue marks an axis value that is not given (for
- * example an axis a work-offset update did not measure); it is the machine interface's own "not
- * set" sentinel, MachineAxes.UNINIT, so the interfaces leave such axes untouched.
+ * example an axis a work-offset update did not measure); it is the "leave alone" value the angle
+ * work-offset update also sends, below both the -1e6 a control driver skips at and
+ * MachineAxes.UNINIT, so the interfaces leave such axes untouched.
  */
-using Utilities.Kinematics;
 
 namespace NCLiteCore
 {
@@ -13,8 +13,8 @@ namespace NCLiteCore
     public static class NCConstants
     {
         /// <summary>
-        /// Value of an axis that is not specified; equal to MachineAxes.UNINIT.
+        /// Value of an axis that is not specified (-1e+20, as CommandUpdateAngleWorkOffset has it).
         /// </summary>
-        public const double UndefinedValue = MachineAxes.UNINIT;
+        public const double UndefinedValue = -1e+20;
     }
 }

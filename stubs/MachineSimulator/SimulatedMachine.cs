@@ -272,12 +272,18 @@ namespace CtrlrInterface.Simulator
                     }
                 case CommFunc.updateWorkOffset:
                     {
-                        // code rz ry rx dz dy dx persistent
+                        // code rz ry rx dz dy dx persistent; a value at or below -1e6 leaves
+                        // its axis as it is, as the control driver does.
                         double[] ofs;
                         if (!m_workOffsets.TryGetValue(a[0], out ofs))
                             m_workOffsets[a[0]] = ofs = new double[9];
-                        ofs[8] = Num(a[1]); ofs[7] = Num(a[2]); ofs[6] = Num(a[3]);
-                        ofs[2] = Num(a[4]) * scale; ofs[1] = Num(a[5]) * scale; ofs[0] = Num(a[6]) * scale;
+                        int[] axis = { 8, 7, 6, 2, 1, 0 };
+                        for (int i = 0; i < axis.Length; i++)
+                        {
+                            double v = Num(a[i + 1]);
+                            if (v > -1e6)
+                                ofs[axis[i]] = axis[i] < 3 ? v * scale : v;
+                        }
                         break;
                     }
                 case CommFunc.activeWorkOffset:
