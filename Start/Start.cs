@@ -17,6 +17,7 @@ using NCLiteCore;
 using NCLiteCore.Commands;
 using NCLiteCore.Commands.CalibrationCommand;
 using NCLiteCore.Commands.ConstructedFeature;
+using NCLiteCore.Commands.SetMachine;
 using NCLiteCore.InterfaceObject;
 using NCLiteCore.Schema.Table;
 using Utilities;
@@ -381,10 +382,29 @@ namespace Start
             // The distance kind is the dialog's choice; the start takes the distance in space.
             if (cmd is CommandDistance)
                 ((CommandDistance)cmd).DistanceOption = TypeOfDistance.THREE_DIMENSIONAL;
+            SetUpdateWorkOffset(cmd, options);
             if (!cmd.Construct(true))
                 throw new InvalidOperationException("construction failed: " + cmd.CommandMessage + Errors());
             CoreProgram_Current().AddCommand(cmd);
             PrintReport(cmd);
+        }
+
+        /// <summary>
+        /// For an update of a work offset with features, the dialog's choices: WKO=NAME names the
+        /// offset, AXIS=FEATURE gives an axis its feature (X=CIR1_BORE).
+        /// </summary>
+        private static void SetUpdateWorkOffset(ConstructCommand cmd, Dictionary<string, string> options)
+        {
+            CommandUpdateWorkOffset update = cmd as CommandUpdateWorkOffset;
+            if (update == null)
+                return;
+            foreach (KeyValuePair<string, string> o in options)
+            {
+                if (string.Equals(o.Key, "WKO", StringComparison.OrdinalIgnoreCase))
+                    update.UpdatedWkoName = o.Value;
+                else
+                    update.SetFeature(update.AxisMap.IndexOf((MachineAxesEnum)Enum.Parse(typeof(MachineAxesEnum), o.Key, true)), o.Value);
+            }
         }
 
         /// <summary>
