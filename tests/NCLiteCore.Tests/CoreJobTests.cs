@@ -175,6 +175,7 @@ namespace NCLiteCore.Tests
             Assert.Same(loaded.GetCommand(3), line2.FirstCommand);
             Assert.Same(loaded.GetCommand(5), line2.SecondCommand);
             Assert.Equal(new double[] { 0, 1, 0 }, line2.NominalDirection);
+            Assert.Equal(90.0, line2.NominalAngle, 9);
         }
 
         [Fact]

@@ -215,8 +215,6 @@ namespace NCLiteCore.Commands.ConstructedFeature
 					//
 					m_actual.Position = f0.ActualConstructionPoint;
 					m_actual.Axis = vector ;
-					// The nominal angle is not saved: it is taken again from the nominal direction.
-					m_nominal.Angle = Nominal2DDirectionAngle;
 					m_actual.Angle = Actual2DDirectionAngle;
                     m_actualLength = NCMath.PointPointDistance(f0.ActualMeasurePoint, f1.ActualMeasurePoint);
 					//
@@ -404,6 +402,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 			if (XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Direction", "Nominal", ref vals))
 			{
                 NominalDirection = vals;
+                m_nominal.Angle = Nominal2DDirectionAngle;
 			}
 			// The nominal length is read straight into its field.
 			XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Grid", "Length", out m_nominalLength);
