@@ -61,22 +61,25 @@ namespace CtrlrInterface.Simulator
     }
 
     /// <summary>
-    /// One feature of the part: a plane (half-space), a bore (hole), a boss (solid cylinder) or a sphere.
+    /// One feature of the part: a plane (half-space), a bore (hole), a boss (solid cylinder), a
+    /// sphere, or a cone (solid) or cone bore (hole).
     /// </summary>
     public class PartFeature
     {
-        public string Kind;        // plane, bore, boss, sphere
-        public Vec3 Point;         // plane: a point on it; bore/boss: centre of the base; sphere: centre
-        public Vec3 Direction;     // plane: outward normal (unit); bore/boss: axis (unit)
-        public double Radius;
-        public double Length;      // bore/boss height along Direction from Point
+        public string Kind;        // plane, bore, boss, sphere, cone, conebore
+        public Vec3 Point;         // plane: a point on it; bore/boss/cone: centre of the base; sphere: centre
+        public Vec3 Direction;     // plane: outward normal (unit); bore/boss/cone: axis (unit)
+        public double Radius;      // cone: radius at the base
+        public double TopRadius;   // cone: radius at Length along Direction
+        public double Length;      // bore/boss/cone height along Direction from Point
+        public int Block;          // plane: the block it bounds (0 before the first "block" line)
         public int MountAxis = -1; // axis index it is mounted on, -1 when fixed
     }
 
     /// <summary>
     /// The part, the probe ball and the rotary axes read from the part file, and the touch search.
-    /// The solid is the block bounded by all planes (material behind each normal), joined with the
-    /// bosses and spheres, less the bores. Distances come from a signed distance that is exact on
+    /// The solid is the blocks, each bounded by its planes (material behind each normal), joined
+    /// with the bosses, cones and spheres, less the bores and cone bores. Distances come from a signed distance that is exact on
     /// faces and never larger than the true distance, so stepping by it can't pass a face.
     /// </summary>
     public class PartModel
@@ -88,6 +91,7 @@ namespace CtrlrInterface.Simulator
         private double m_ballRadius = 1.0;
         private Vec3 m_stylus = new Vec3(0, 0, 0);
         private double[] m_home = new double[9];
+        private int m_block = 0;
 
         /// <summary>Distance tolerance of a touch (mm).</summary>
         private const double TOUCH_TOL = 1e-9;
@@ -209,7 +213,18 @@ namespace CtrlrInterface.Simulator
                         break;
                     }
                 case "plane":
-                    m_features.Add(new PartFeature { Kind = key, Point = Point(f, 1, scale), Direction = Direction(f, 4), MountAxis = Mount(f, 7) });
+                    m_features.Add(new PartFeature { Kind = key, Point = Point(f, 1, scale), Direction = Direction(f, 4), MountAxis = Mount(f, 7), Block = m_block });
+                    break;
+                case "block":
+                    m_block++;
+                    break;
+                case "cone":
+                case "conebore":
+                    m_features.Add(new PartFeature
+                    {
+                        Kind = key, Point = Point(f, 1, scale), Direction = Direction(f, 4), Radius = Num(f, 7) * scale,
+                        TopRadius = Num(f, 8) * scale, Length = Num(f, 9) * scale, MountAxis = Mount(f, 10)
+                    });
                     break;
                 case "bore":
                 case "boss":
@@ -273,13 +288,33 @@ namespace CtrlrInterface.Simulator
         }
 
         /// <summary>
+        /// Signed distance of a solid cone frustum (exact): the nearer of its end discs and its
+        /// slanted side, in the plane of the axis and the point.
+        /// </summary>
+        private static double ConeDistance(PartFeature f, Vec3 q)
+        {
+            Vec3 v = q - f.Point;
+            double half = f.Length / 2;
+            double y = Vec3.Dot(v, f.Direction) - half;
+            double x = (v - f.Direction * (y + half)).Length;
+            double capX = x - Math.Min(x, y < 0 ? f.Radius : f.TopRadius);
+            double capY = Math.Abs(y) - half;
+            // Nearest point of the side, the segment from (Radius, -half) to (TopRadius, half).
+            double kx = f.TopRadius - f.Radius, ky = f.Length;
+            double t = Math.Max(0, Math.Min(1, ((f.TopRadius - x) * kx + (half - y) * ky) / (kx * kx + ky * ky)));
+            double sideX = x - f.TopRadius + kx * t, sideY = y - half + ky * t;
+            double sign = (sideX < 0 && capY < 0) ? -1 : 1;
+            return sign * Math.Sqrt(Math.Min(capX * capX + capY * capY, sideX * sideX + sideY * sideY));
+        }
+
+        /// <summary>
         /// Signed distance from p to the part with the machine at axes: positive outside. Infinity
         /// when the part is empty.
         /// </summary>
         public double Distance(Vec3 p, double[] axes)
         {
-            double block = double.NegativeInfinity;
-            bool anyPlane = false;
+            double[] block = new double[m_block + 1];
+            bool[] anyPlane = new bool[m_block + 1];
             double solid = double.PositiveInfinity;
             foreach (PartFeature f in m_features)
             {
@@ -287,8 +322,11 @@ namespace CtrlrInterface.Simulator
                 switch (f.Kind)
                 {
                     case "plane":
-                        anyPlane = true;
-                        block = Math.Max(block, Vec3.Dot(q - f.Point, f.Direction));
+                        block[f.Block] = anyPlane[f.Block] ? Math.Max(block[f.Block], Vec3.Dot(q - f.Point, f.Direction)) : Vec3.Dot(q - f.Point, f.Direction);
+                        anyPlane[f.Block] = true;
+                        break;
+                    case "cone":
+                        solid = Math.Min(solid, ConeDistance(f, q));
                         break;
                     case "boss":
                         solid = Math.Min(solid, CylinderDistance(f, q));
@@ -298,12 +336,17 @@ namespace CtrlrInterface.Simulator
                         break;
                 }
             }
-            if (anyPlane)
-                solid = Math.Min(solid, block);
+            for (int b = 0; b <= m_block; b++)
+            {
+                if (anyPlane[b])
+                    solid = Math.Min(solid, block[b]);
+            }
             foreach (PartFeature f in m_features)
             {
                 if (f.Kind == "bore")
                     solid = Math.Max(solid, -CylinderDistance(f, ToFeature(f, p, axes)));
+                else if (f.Kind == "conebore")
+                    solid = Math.Max(solid, -ConeDistance(f, ToFeature(f, p, axes)));
             }
             return solid;
         }

@@ -3,7 +3,8 @@
  * MachineAPI → BaseComm → FocasTest → TcpMachineClient, against the machine simulator
  * (stubs/MachineSimulator) started in-process on a free 127.0.0.1 port with the sample part: a
  * block 100 x 80 x 50 with its top face at Z 0 on rotary table C (centre X50 Y40), a bore D20 at
- * X30 Y40, probed with a ball of radius 2.5 whose centre is the machine point. The user machine
+ * X30 Y40, a cone, a countersink and a second block beside the first, probed with a ball of
+ * radius 2.5 whose centre is the machine point. The user machine
  * definition is the built-in one with that port and the table C added. Reads and writes use
  * MachineManager's own methods; moves and measures are queued with the ExecuteManager's Create*
  * requests and run with Execute, and their replies come back through the execute loop.
@@ -236,6 +237,42 @@ namespace CtrlrInterface.Tests
             double[] abc = new double[3];
             Assert.True(search.getABC(ref abc));
             Assert.Equal(9999, abc[0], 6);
+        }
+
+        /// <summary>
+        /// Measures along X or Y from start toward target and returns the ball centre at the touch.
+        /// </summary>
+        private static double[] Touch(double[] start, double[] target)
+        {
+            MoveTo(start[0], start[1], start[2]);
+            MeasureInterfaceObject measure;
+            Executer.CreateMeasureRequest(start, target, 500, out measure, Tip, Counters, Identity);
+            Assert.True(Run(measure));
+            double[] hit = new double[3];
+            Assert.True(measure.getPoint(ref hit));
+            return MachinePoint(hit);
+        }
+
+        [Fact]
+        public void Measure_TouchesConesAndTheInsideCorner()
+        {
+            TurnTable(0);
+            try
+            {
+                // The cone at X50 Y15 has radius 7 at Z 6; its side leans back by atan(0.5), so the
+                // ball stops 2.5 * sqrt(1.25) further out than the radius.
+                Assert.Equal(59.795085, Touch(new double[] { 70, 15, 6 }, new double[] { 50, 15, 6 })[0], 5);
+                // The countersink at X50 Y65 has radius 8 at Z -5, its wall slope 0.4.
+                Assert.Equal(55.307418, Touch(new double[] { 50, 65, -5 }, new double[] { 65, 65, -5 })[0], 5);
+                // In the inside corner of the two blocks at X100 Y20: the second block's face, then
+                // the first block's face.
+                Assert.Equal(22.5, Touch(new double[] { 110, 30, -10 }, new double[] { 110, 10, -10 })[1], 6);
+                Assert.Equal(102.5, Touch(new double[] { 110, 30, -10 }, new double[] { 90, 30, -10 })[0], 6);
+            }
+            finally
+            {
+                MoveTo(110, 30, 20);
+            }
         }
 
         [Fact]
