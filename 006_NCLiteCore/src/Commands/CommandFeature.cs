@@ -2241,8 +2241,8 @@ namespace NCLiteCore.Commands
             if (NCMath.ProjectedDistance2D(2, corner, line2Dir, origin, ref origin) < 0.0)
                 NCMath.dscale(3, -1.0, ref line2Dir);
             // In manual-points mode the measured probe vectors of points 0 and 2 set which side
-            // each normal faces. Otherwise the other line's direction does, reversed for INNER
-            // corners.
+            // each normal faces. Otherwise the other line's direction does (an inner corner's face
+            // looks toward the other line), reversed for OUTER corners.
             if (Core.ManualPoints())
             {
                 m_pointBuffer.GetVector(0, ref line1Normal);
@@ -2254,7 +2254,7 @@ namespace NCLiteCore.Commands
             {
                 line2Dir.CopyTo(line1Normal, 0);
                 line1Dir.CopyTo(line2Normal, 0);
-                if (m_IDOD == DiameterType.ID)
+                if (m_IDOD == DiameterType.OD)
                 {
                     NCMath.dscale(3, -1.0, ref line1Normal);
                     NCMath.dscale(3, -1.0, ref line2Normal);
