@@ -408,6 +408,8 @@ namespace Start
                 CommandExecutingArgs a = e as CommandExecutingArgs;
                 Say("progress", a != null ? a.CommandText + " " + a.ExecutingStatus + " " + a.MessageText : e.TextObject);
             };
+            // Requests a learn left queued (a last retract) are dropped with the machine's queue.
+            Core.Clear();
             PrepareMachine();
             prg.Execute(first, last);
             bool seen = WaitFor(() => prg.Executing, 5);

@@ -427,7 +427,7 @@ namespace NCLiteCore.Commands
 		public override bool Learn(int step)
 		{
 			m_learningStep = step;
-			m_status = Utilities.CommandStatus.Empty;
+			m_status = Utilities.CommandStatus.Learning;
 
 			double[] arrTarget = new double[3];
 			double[] xyTip = new double[3];
@@ -893,10 +893,10 @@ namespace NCLiteCore.Commands
 
 			// complete
 			bool bret = ComputeGeometry(learning);
-			// A New status means this fit ended a learn run. The fit becomes nominal, and in
+			// A Learning status means this fit ended a learn run. The fit becomes nominal, and in
 			// LearnAndExecute mode the nominal probing path is queued at once and the command
 			// waits as ReadyToExecute.
-			if (m_status == Utilities.CommandStatus.Empty) {
+			if (m_status == Utilities.CommandStatus.Learning) {
 				if (bret == false) {
 					m_status = Utilities.CommandStatus.Failure;
 				} else {
