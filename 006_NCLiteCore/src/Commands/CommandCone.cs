@@ -906,7 +906,7 @@ namespace NCLiteCore.Commands
 						BuildExecutionQueue(true, false);
 						m_status = Utilities.CommandStatus.Pending;
 					} else
-						m_status = Utilities.CommandStatus.CS_Measured;
+						m_status = Utilities.CommandStatus.Done;
 				}
 			} else {
 				if (bret == false) {
@@ -917,7 +917,7 @@ namespace NCLiteCore.Commands
 					if (m_measMode == Utilities.MeasurementMode.LearnThenMeasure)	// we previously learned,now executing, copy new values into nominal
 						CopyLearnedToNominal();
 
-					m_status = Utilities.CommandStatus.CS_Measured;
+					m_status = Utilities.CommandStatus.Done;
 				}
 			}
 
