@@ -65,6 +65,50 @@ namespace Start.Tests
         }
     }
 
+    public class CornerTests
+    {
+        [Fact]
+        public void LearnsCornersAndRunsStraightAfterLearning()
+        {
+            using (StartSession s = new StartSession())
+            {
+                s.LearnSetup();
+                // The block's corner at X0 Y0 and the inside corner of the two blocks at X100 Y20,
+                // taught with the ball touching each face.
+                string outside = s.Learn("learn Corner_Outside 10,-2.5,-10 30,-2.5,-10 -2.5,10,-10 -2.5,30,-10");
+                Assert.Matches("X +0\\.0000 +0\\.0000", outside);
+                Assert.Matches("Y +0\\.0000 +0\\.0000", outside);
+                string inside = s.Learn("learn Corner_Inside 110,22.5,-10 125,22.5,-10 102.5,30,-10 102.5,50,-10");
+                Assert.Matches("X +100\\.0000 +100\\.0000", inside);
+                Assert.Matches("Y +20\\.0000 +20\\.0000", inside);
+                // A boss learn ends with a retract still queued; the run right after must not wait on it.
+                s.Learn("learn Circle_Boss 80.5,40,8 70,40,20");
+                string run = s.Send("run");
+                Assert.Contains("CORNER2_IN PCD_Corner_Inside Done", run);
+                Assert.Contains("CIR1_BOSS PCD_Circle_Boss Done", run);
+                Assert.Matches("D +16\\.0000 +16\\.0000", run);
+            }
+        }
+    }
+
+    public class ConeTests
+    {
+        [Fact]
+        public void LearnsConesAndRunsThemAtTheBasicLevel()
+        {
+            using (StartSession s = new StartSession())
+            {
+                s.LearnSetup();
+                Assert.Contains("PCD_Cone_Inside Done", s.Learn("learn Cone_Inside 50,65,-12 50,65,-3"));
+                Assert.Contains("PCD_Cone_Outside Done", s.Learn("learn Cone_Outside 64,15,4 60,15,9 50,15,16"));
+                // Cones belong to a higher licence level than the basic one in force.
+                string run = s.Send("run");
+                Assert.Contains("CONE1_IN PCD_Cone_Inside CANCELLED", run);
+                Assert.Contains("CONE2_OUT PCD_Cone_Outside CANCELLED", run);
+            }
+        }
+    }
+
     public class WorkOffsetTests
     {
         [Fact]
