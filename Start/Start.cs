@@ -408,7 +408,8 @@ namespace Start
                 CommandExecutingArgs a = e as CommandExecutingArgs;
                 Say("progress", a != null ? a.CommandText + " " + a.ExecutingStatus + " " + a.MessageText : e.TextObject);
             };
-            // Requests a learn left queued (a last retract) are dropped with the machine's queue.
+            // A learn can leave a request queued (a boss learn's last retract); the machine's queue is
+            // cleaned below, so the commands' queues are cleared too, or the run would wait on it.
             Core.Clear();
             PrepareMachine();
             prg.Execute(first, last);
