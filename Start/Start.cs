@@ -319,7 +319,8 @@ namespace Start
             }
             ProgramsManager pm = Core.ProgramsManager;
             TipObject tip = Core.TipManager.GetCurrentOrientationTip();
-            if (!pm.CommandOKToLearn(type, tip))
+            // The teach-in sphere tools are created directly by their dialogs, without this check.
+            if (type != CommandType.PCD_TeachIn_SphereTool && type != CommandType.WristHeadTeachInTool && !pm.CommandOKToLearn(type, tip))
                 throw new InvalidOperationException(type + " cannot be learned now: it needs a calibrated probe, and measured features also a work offset and a clearance plane in the program" + Errors());
             CommandFeature cmd = pm.CreateCommand(type, false, false, tip) as CommandFeature;
             if (cmd == null)
@@ -329,6 +330,7 @@ namespace Start
             if (diameter > 0.0)
                 cmd.NominalDiameter = diameter;
             PrepareMachine();
+            ApplyLearnOptions(cmd, options);
             if (cmd is CommandPlane)
                 ((CommandPlane)cmd).SetLearningSteps();
             // Some commands start their own sequence in StartLearn from where the machine stands,
@@ -361,6 +363,68 @@ namespace Start
             CoreProgram_Current().AddCommand(cmd);
             PrintReport(cmd);
             SaveCalibration(cmd);
+        }
+
+        /// <summary>
+        /// Sets on a command about to be learned what its dialog would set, from the learn line's
+        /// options: wko=NAME (work offset), probe=FILE (probe file in the PROBE folder),
+        /// spindle=NAME, shape=web|pocket|step and axis=X|Y|Z (mid-point work offset),
+        /// findcenter=on|off (find-centre calibrations), file=NAME (3D curve path file in the data
+        /// folder's DATA EXCHANGE\IN). Probe and spindle selections have no learn step: they are
+        /// executed, as their dialogs do.
+        /// </summary>
+        private static void ApplyLearnOptions(CommandFeature cmd, Dictionary<string, string> options)
+        {
+            NCLiteCore.Commands.SetWorkOffsetCommand.CommandSetOneAxisToMidPoint mid = cmd as NCLiteCore.Commands.SetWorkOffsetCommand.CommandSetOneAxisToMidPoint;
+            NCLiteCore.Commands.External.Measure3DCurveCommand curve = cmd as NCLiteCore.Commands.External.Measure3DCurveCommand;
+            foreach (KeyValuePair<string, string> o in options)
+            {
+                string key = o.Key.ToLowerInvariant();
+                if (key == "wko" && cmd is CommandSelectWorkOffset)
+                    cmd.WorkOffset.gName = o.Value;
+                else if (key == "probe" && cmd is CommandSelectProbe)
+                {
+                    if (!Core.TipManager.LoadProbeFile(o.Value))
+                        throw new ArgumentException("probe file " + o.Value + " not loaded" + Errors());
+                }
+                else if (key == "spindle" && cmd is CommandSelectSpindle)
+                    cmd.SelectedSpindle = ParseEnum<eSpindleType>(o.Value);
+                else if (key == "shape" && mid != null)
+                    mid.MidPointShape = ParseEnum<eSetMidPointShape>("e" + o.Value);
+                else if (key == "axis" && mid != null)
+                    mid.AxisToSet = ParseEnum<MachineAxesEnum>(o.Value);
+                else if (key == "findcenter" && (cmd is CommandSphereFindCenter || cmd is CommandRingFindCenter) && (o.Value == "on" || o.Value == "off"))
+                    cmd.FindCenter = o.Value == "on";
+                else if (key == "file" && curve != null)
+                {
+                    if (!curve.LoadPathData(curve.SourceFilePath + o.Value))
+                        throw new ArgumentException("path file " + curve.SourceFilePath + o.Value + " not loaded" + Errors());
+                }
+                else
+                    throw new ArgumentException("option " + o.Key + "=" + o.Value + " does not apply to " + cmd.Type);
+            }
+            if (mid != null)
+                mid.ResetLearning();
+            if (cmd is CommandSelectProbe)
+            {
+                ((CommandSelectProbe)cmd).ProbeObject = Core.TipManager;
+                cmd.Execute(true);
+            }
+            else if (cmd is CommandSelectSpindle)
+            {
+                cmd.Execute(true);
+            }
+        }
+
+        /// <summary>
+        /// A member of an enumeration by its name or number (case ignored).
+        /// </summary>
+        private static T ParseEnum<T>(string text) where T : struct
+        {
+            T value;
+            if (!Enum.TryParse(text, true, out value) || !Enum.IsDefined(typeof(T), value))
+                throw new ArgumentException("'" + text + "' is not one of " + string.Join(", ", Enum.GetNames(typeof(T))));
+            return value;
         }
 
         /// <summary>

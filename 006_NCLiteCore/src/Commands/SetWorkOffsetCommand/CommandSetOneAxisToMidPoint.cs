@@ -702,8 +702,8 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 		}
 		
 		/// <summary>
-		/// Returns true even when the geometry fails; the outcome is carried in m_status (ack or
-		/// nak), which UpdateWorkOffset checks. The buffer is always emptied afterwards.
+		/// Returns true even when the geometry fails; the outcome is carried in m_status (Done or
+		/// Failure), which UpdateWorkOffset checks. The buffer is always emptied afterwards.
 		/// </summary>
 		public override bool Compute(bool learning)
 		{
@@ -718,11 +718,11 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			bool success = ComputeGeometry(learning);
 			if(!success)
 			{
-				m_status = CommandStatus.nak;
+				m_status = CommandStatus.Failure;
 			}
 			else
 			{
-				m_status = CommandStatus.ack;
+				m_status = CommandStatus.Done;
 			}
 			
 			// clean up buffer
@@ -738,7 +738,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 		{
 			// Only the chosen axis keeps its value; the other two get the myNull marker. Nothing
 			// is written unless the last Compute succeeded.
-			if(m_status == CommandStatus.ack)
+			if(m_status == CommandStatus.Done)
 			{
 				double myNull = -1.0e20; 
 				double [] wofOut = new double[3];
@@ -782,7 +782,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			}
 			// suspend to return to paused state
 			int suspend = CreateSuspendRequest();
-			ExecuteQueue(endIndex,suspend,CommandStatus.userInputRequired,true); 
+			ExecuteQueue(endIndex,suspend,CommandStatus.Measuring,true); 
 			return(true);
 		}
 
