@@ -185,11 +185,12 @@ namespace NCLiteCore.Commands.External
 
         /// <summary>
         /// Table-axis data, filled only on machines with more than three axes. Otherwise it keeps
-        /// its defaults: TableCenter null and both indices 0.
+        /// its defaults: TableCenter at the machine origin (StartLearn builds the feature origin
+        /// from it) and both indices 0.
         /// </summary>
         public class MachineData
         {
-            public double[] TableCenter { get; set; }
+            public double[] TableCenter { get; set; } = new double[3];
             public MachineAxesEnum AxisType { get; set; }
             public int WristIndex { get; set; }
             public int TableIndex { get; set; }
