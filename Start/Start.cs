@@ -57,6 +57,7 @@ namespace Start
 
         private const string HELP =
             "commands: probe DIAMETER LENGTH | load FILE | save FILE | learn TYPE [X,Y,Z ...] [nominal X,Y,Z [D]] | construct TYPE NAME [NAME ...] |\n" +
+            "          learn options: wko=NAME probe=FILE spindle=NAME shape=web|pocket|step axis=X|Y|Z findcenter=on|off file=NAME |\n" +
             "          run [FIRST LAST] | abort | report | xml FILE | csv FILE | dcm on|off | register | quit";
         #endregion
 

@@ -251,7 +251,7 @@ namespace NCLiteCore.Commands.FindSphereTool
             if (!ClearanceAndFaceOkay())
                 return false;
             m_learningStep = step;
-            m_status = CommandStatus.Measuring;
+            m_status = CommandStatus.Learning;
 
             double[] probeTipShank = new double[3];
             double[] moveVector = new double[3];
@@ -278,7 +278,7 @@ namespace NCLiteCore.Commands.FindSphereTool
                         // The return move closes the queue range, so the probe retracts to the
                         // start before Compute step 11 runs.
                         int tagEnd = CreateMoveRequest(probeTipShank, string.Empty, string.Empty);
-                        ExecuteQueue(tagStart, tagEnd, CommandStatus.Measuring, true);
+                        ExecuteQueue(tagStart, tagEnd, CommandStatus.Learning, true);
                         break;
                     }
                 case 12:       //4 point at wrist angle direction top, find circle center
@@ -600,7 +600,7 @@ namespace NCLiteCore.Commands.FindSphereTool
             // The suspend replaces tagEnd so execution pauses after the hits, letting Compute step
             // 12 run.
             tagEnd= CreateSuspendRequest();
-            ExecuteQueue(tagStart, tagEnd, CommandStatus.Measuring, false);
+            ExecuteQueue(tagStart, tagEnd, CommandStatus.Learning, false);
         }
 
         protected void MeasureOneLevelFindCenter(double[] sphereCenter, int numPointsInEquator, ref int tagStart, ref int tagEnd)
