@@ -78,6 +78,48 @@ namespace Start.Tests
         }
     }
 
+    public class LearnOptionsTests
+    {
+        /// <summary>
+        /// Learn options set what the dialogs would: the work offset's name, the probe and spindle
+        /// chosen, the mid-point shape and axis, and the 3D curve's path file (written into the
+        /// data folder's DATA EXCHANGE\IN as a user would); the wrist-head sphere teach-in is
+        /// created directly.
+        /// </summary>
+        [Fact]
+        public void LearnsWithTheDialogsChoices()
+        {
+            using (StartSession s = new StartSession())
+            {
+                s.LearnSetup();
+                s.Learn("learn Select_Work_Offset wko=G55");
+                Assert.Contains("PCD_Select_Probe Done", s.Learn("learn Select_Probe probe=1.CAL"));
+                Assert.Contains("PCD_Select_Spindle Done", s.Learn("learn Select_Spindle spindle=Main"));
+                s.Send("save opts.NCG");
+                Assert.Contains("name=\"G55\"", File.ReadAllText(Path.Combine(s.Home, "opts.NCG")));
+                Assert.Contains("PCD_Set_One_Axis_To_Mid_Point Done", s.Learn("learn Set_One_Axis_To_Mid_Point shape=pocket axis=X 23,40,-10 37,40,-10"));
+                Assert.Contains("WristHeadTeachInTool Done", s.Learn("learn WristHeadTeachInTool 20,-40,12.5 50,-40,40 nominal 50,-40,12.5 25"));
+
+                // A path probing the block's right side at X 100.
+                string exchange = Path.Combine(s.DocPath, "DATA EXCHANGE");
+                Directory.CreateDirectory(Path.Combine(exchange, "IN"));
+                File.WriteAllText(Path.Combine(exchange, "IN", "side.xml"),
+                    "<MeasurementDefinition><component Name=\"PART\" Type=\"Gear\"><Features><Feature Name=\"SIDE\">" +
+                    "<Path Prehit=\"5\" Search=\"10\" Retract=\"10\"><PathObject Id=\"M1\" ObjectType=\"Move\"><Point X=\"110\" Y=\"40\" Z=\"30\" /></PathObject>" +
+                    "<PathObject Id=\"P1\" ObjectType=\"Probe\"><Point X=\"100\" Y=\"40\" Z=\"-20\" /><Vector I=\"1\" J=\"0\" K=\"0\" /></PathObject>" +
+                    "</Path></Feature></Features></component></MeasurementDefinition>");
+                Assert.Contains("PCD_Curve3D Done", s.Learn("learn Curve3D file=side.xml"));
+                string[] results = new string[0];
+                for (int i = 0; i < 100 && results.Length == 0; i++, System.Threading.Thread.Sleep(100))
+                    results = Directory.GetFiles(Path.Combine(exchange, "OUT"), "side_*.XMRF");
+                Assert.Single(results);
+                Match measured = Regex.Match(File.ReadAllText(results[0]), "<Data DataID=\"P1\"[^>]*>\\s*<Point X=\"([-0-9.E]+)\"");
+                Assert.True(measured.Success);
+                Assert.InRange(double.Parse(measured.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 99.99, 100.01);
+            }
+        }
+    }
+
     public class DcmTests
     {
         [Fact]
