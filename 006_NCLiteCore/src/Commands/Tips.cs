@@ -123,7 +123,7 @@ namespace NCLiteCore.Commands
 				// this run.
 				m_selectProbeCompleted = false;
 
-				ExecuteQueue(firstCommand, currCommand, CommandStatus.Done, true);		// execute
+				ExecuteQueue(firstCommand, currCommand, CommandStatus.Measuring, true);		// execute
 
 				return true;
 			}
@@ -149,9 +149,9 @@ namespace NCLiteCore.Commands
 				}
 				else
 				{
-					// Only reached once the load has completed. The command becomes ready to
-					// accept, and the loaded probe's file name is stored as the default setting.
-					m_status = CommandStatus.CST_READY_TO_ACCEPT;
+					// Only reached once the load has completed. The command is done, and the
+					// loaded probe's file name is stored as the default setting.
+					m_status = CommandStatus.Done;
 
 					// save default probe name since it's used for saving recent used probe
 					Core.DefaultSetting.LastUsedProbeFileName = Core.TipManager.FileName;
