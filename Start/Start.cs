@@ -382,7 +382,14 @@ namespace Start
             {
                 string key = o.Key.ToLowerInvariant();
                 if (key == "wko" && cmd is CommandSelectWorkOffset)
-                    cmd.WorkOffset.gName = o.Value;
+                {
+                    // As in a run, the named offset (with the machine's values) becomes the active
+                    // one, which the commands learned after it inherit.
+                    WorkOffsets wo = cmd.WorkOffset;
+                    wo.gName = o.Value;
+                    Core.MachineManager.GetMachineWorkOffset(wo.gName, ref wo.gAxes);
+                    Core.GlobalManager.ActiveWorkOffset = wo;
+                }
                 else if (key == "probe" && cmd is CommandSelectProbe)
                 {
                     if (!Core.TipManager.LoadProbeFile(o.Value))
