@@ -81,10 +81,10 @@ namespace Start.Tests
     public class LearnOptionsTests
     {
         /// <summary>
-        /// Learn options set what the dialogs would: the work offset's name, the probe and spindle
-        /// chosen, the mid-point shape and axis, and the 3D curve's path file (written into the
-        /// data folder's DATA EXCHANGE\IN as a user would); the wrist-head sphere teach-in is
-        /// created directly.
+        /// Learn options set what the dialogs would: the ring's find-centre steps, the work offset's
+        /// name, the probe and spindle chosen, the mid-point shape and axis, and the 3D curve's path
+        /// file (written into the data folder's DATA EXCHANGE\IN as a user would); the wrist-head
+        /// sphere teach-in is created directly.
         /// </summary>
         [Fact]
         public void LearnsWithTheDialogsChoices()
@@ -92,6 +92,7 @@ namespace Start.Tests
             using (StartSession s = new StartSession())
             {
                 s.LearnSetup();
+                Assert.Contains("PCD_Ring_Calibration_FindCenter Done", s.Learn("learn Ring_Calibration_FindCenter findcenter=on 30,40,-10 nominal 30,40,-10 20"));
                 s.Learn("learn Select_Work_Offset wko=G55");
                 Assert.Contains("PCD_Select_Probe Done", s.Learn("learn Select_Probe probe=1.CAL"));
                 Assert.Contains("PCD_Select_Spindle Done", s.Learn("learn Select_Spindle spindle=Main"));

@@ -436,11 +436,11 @@ namespace NCLiteCore.Commands.CalibrationCommand
                         break;
 
                     case 120:
-                        // A successful fit leaves the command PENDING, with m_actual at the fitted
-                        // centre; a failed fit marks it FAILED and stops the sequence.
+                        // A successful fit ends the find-centre learn done, with m_actual at the
+                        // fitted centre; a failed fit marks it FAILED and stops the sequence.
                         if (ComputeCenter())
                         {
-                            m_status = CommandStatus.Pending;
+                            m_status = CommandStatus.Done;
                         }
                         else
                         {
