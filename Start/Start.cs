@@ -328,6 +328,7 @@ namespace Start
                 cmd.NominalMeasurePoint = nominal;
             if (diameter > 0.0)
                 cmd.NominalDiameter = diameter;
+            SetRotaryOptions(cmd, options);
             PrepareMachine();
             if (cmd is CommandPlane)
                 ((CommandPlane)cmd).SetLearningSteps();
@@ -447,6 +448,7 @@ namespace Start
         private static void MoveTo(double[] p, TipObject tip)
         {
             var em = Core.ExecuteManager;
+            TurnRotaryAxes(p, tip);
             MoveInterfaceObject obj;
             int tag = em.CreateMoveRequest(p, Core.GlobalManager.TraverseFeedRate, out obj, tip, Core.GlobalManager.ActiveWorkOffset, new NCLiteCore.MathRoutines.Transform());
             em.AddToList(obj);
@@ -457,6 +459,91 @@ namespace Start
                 throw new TimeoutException("move to " + string.Join(",", p) + " not completed");
             if (obj.Status == InterfaceObjectStatus.Error)
                 throw new InvalidOperationException("move to " + string.Join(",", p) + " failed: " + obj.ecd + Errors());
+        }
+
+        /// <summary>
+        /// For a point given as X,Y,Z,A,B,C: turns each rotary axis the machine definition declares
+        /// (table or wrist) to its angle through the core's own rotary move request, and waits for it.
+        /// </summary>
+        private static void TurnRotaryAxes(double[] p, TipObject tip)
+        {
+            if (p.Length < 6)
+                return;
+            var em = Core.ExecuteManager;
+            foreach (Utilities.Kinematics.AxisDef axis in Core.MachineManager.Axes)
+            {
+                int k = (int)axis.MaptoNCGAxisID - (int)MachineAxesEnum.A + 3;
+                if (!axis.AxisEnabled || k < 3 || k > 5)
+                    continue;
+                InterfaceObjectClass obj;
+                int tag;
+                if (axis.KinematicsType == AxisType.rotary_table)
+                {
+                    MoveRotaryTableInterfaceObject table;
+                    tag = em.CreateMoveRotaryTableRequest(axis.MaptoNCGAxisID, p[k], Core.GlobalManager.RotationSpeed, out table, tip, Core.GlobalManager.ActiveWorkOffset, new NCLiteCore.MathRoutines.Transform());
+                    obj = table;
+                }
+                else if (axis.KinematicsType == AxisType.wrist)
+                {
+                    MoveWristInterfaceObject wrist;
+                    tag = em.CreateMoveWristRequest(axis.MaptoNCGAxisID, p[k], MachineAxesEnum.NONE, 0.0, Core.GlobalManager.RotationSpeed, out wrist, tip, Core.GlobalManager.ActiveWorkOffset, new NCLiteCore.MathRoutines.Transform());
+                    obj = wrist;
+                }
+                else
+                    continue;
+                em.AddToList(obj);
+                ErrorCode rc = em.Execute(tag, tag);
+                if (rc != ErrorCode.ok && rc != ErrorCode.adding_to_queue)
+                    throw new InvalidOperationException("rotary move refused: " + rc + Errors());
+                if (!WaitFor(() => obj.Status != InterfaceObjectStatus.Pending, STEP_TIMEOUT))
+                    throw new TimeoutException(axis.MaptoNCGAxisID + " to " + p[k] + " not completed");
+                if (obj.Status == InterfaceObjectStatus.Error)
+                    throw new InvalidOperationException(axis.MaptoNCGAxisID + " to " + p[k] + " failed: " + obj.ecd + Errors());
+            }
+        }
+        #endregion
+
+        #region Rotary options
+        /// <summary>
+        /// Sets what the rotary dialogs would set: axis=A|B|C (the table or wrist axis), and the
+        /// sphere artifact center=X,Y,Z, vector=I,J,K, radius=R, and the wrist's angles=A1,A2,...
+        /// </summary>
+        private static void SetRotaryOptions(CommandFeature cmd, Dictionary<string, string> options)
+        {
+            string v;
+            MachineAxesEnum axis = MachineAxesEnum.NONE;
+            if (options.TryGetValue("axis", out v))
+                axis = (MachineAxesEnum)Enum.Parse(typeof(MachineAxesEnum), v, true);
+            CommandRotTableCalibration table = cmd as CommandRotTableCalibration;
+            CommandWristHeadCalibration wrist = cmd as CommandWristHeadCalibration;
+            if (table != null)
+            {
+                if (axis != MachineAxesEnum.NONE)
+                    table.AxisID = axis;
+                if (options.TryGetValue("center", out v))
+                    table.SphereToolCenter = ParsePoint(v);
+                if (options.TryGetValue("vector", out v))
+                    table.SphereToolVector = ParsePoint(v);
+                if (options.TryGetValue("radius", out v))
+                    table.SphereToolRadius = ParseNumber(v);
+            }
+            else if (wrist != null)
+            {
+                if (axis != MachineAxesEnum.NONE)
+                    wrist.AxisID = axis;
+                if (options.TryGetValue("center", out v))
+                    wrist.SphereToolCenter = ParsePoint(v);
+                if (options.TryGetValue("vector", out v))
+                    wrist.SphereToolVector = ParsePoint(v);
+                if (options.TryGetValue("radius", out v))
+                    wrist.SphereToolRadius = ParseNumber(v);
+                if (options.TryGetValue("angles", out v))
+                    wrist.WristAngleList = new List<double>(ParseNumbers(v));
+            }
+            else if (cmd is AbstractCommandRotaryMeasure && axis != MachineAxesEnum.NONE)
+            {
+                ((AbstractCommandRotaryMeasure)cmd).TargetRotaryAxis = axis;
+            }
         }
         #endregion
 
@@ -594,12 +681,26 @@ namespace Start
         private static double[] ParsePoint(string text)
         {
             string[] f = text.Split(',');
-            double[] p = new double[3];
-            if (f.Length != 3 || !double.TryParse(f[0], NumberStyles.Float, CultureInfo.InvariantCulture, out p[0])
+            double[] p = new double[f.Length == 6 ? 6 : 3];
+            if ((f.Length != 3 && f.Length != 6) || !double.TryParse(f[0], NumberStyles.Float, CultureInfo.InvariantCulture, out p[0])
                 || !double.TryParse(f[1], NumberStyles.Float, CultureInfo.InvariantCulture, out p[1])
                 || !double.TryParse(f[2], NumberStyles.Float, CultureInfo.InvariantCulture, out p[2]))
                 throw new ArgumentException("point '" + text + "' is not X,Y,Z");
+            for (int i = 3; i < p.Length; i++)
+                p[i] = ParseNumber(f[i]);
             return p;
+        }
+
+        /// <summary>
+        /// Numbers separated by commas ("1,2,3"), as the options give vectors and angle lists.
+        /// </summary>
+        private static double[] ParseNumbers(string text)
+        {
+            string[] f = text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            double[] v = new double[f.Length];
+            for (int i = 0; i < f.Length; i++)
+                v[i] = ParseNumber(f[i]);
+            return v;
         }
 
         private static bool WaitFor(Func<bool> done, int seconds)

@@ -551,7 +551,7 @@ namespace Utilities
         /// </summary>
         Ignore,
         // Spellings the core uses for this enumeration.
-        Busy,
+        Busy = Measuring,
         CANCELLED,
         CHECKING_FOR_EXECUTE_MODE,
         COMMAND_INCOMPLETE,

@@ -342,7 +342,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
         {
             if (suspendAfter)
                 InitializeLastPosition();
-            int firstMoveIndex = 0;
+            int firstMoveIndex = -1;
             int prevMoveIndex = 0;
             MachineManager mm = Core.MachineManager;
             int deg_index;
@@ -390,13 +390,13 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // the part.
             if (dirCoeff > 0 ? pos[2] >= m_clearancePlane.Height : pos[2] <= m_clearancePlane.Height)
             {
-                prevMoveIndex = RotTheOtherTable2SphereToolPosition(ref sphereCenter, ref stemVector);
+                firstMoveIndex = prevMoveIndex = RotTheOtherTable2SphereToolPosition(ref sphereCenter, ref stemVector);
             }
             else
             {
                 // Move the tip position to the clearance plane first if it hasn't reach the clearance plane.
                 clearanceplane.GetClearanceMovePoint(pos, ref pos);
-                prevMoveIndex = CreateMoveRequest(pos);
+                firstMoveIndex = prevMoveIndex = CreateMoveRequest(pos);
                 RotTheOtherTable2SphereToolPosition(ref sphereCenter, ref stemVector);
             }
 
@@ -527,7 +527,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 double distP2SphereCenter = NCMath.PointPointDistance2D((int)m_axisID - 6, sphereCenter, NominalMeasurePoint);
                 double maxDeltaZ = 0.0;
                 double[] sphereCenter2NomalPoint = new double[3];
-                NCMath.vminus(3, NominalMeasurePoint, sphereCenter, ref sphereCenter2NomalPoint);
+                NCMath.vminus(3, sphereCenter, NominalMeasurePoint, ref sphereCenter2NomalPoint);
                 double alpha = Math.Asin(sphereCenter2NomalPoint[2] / distP2SphereCenter);
                 // Sweep ends in radians, signed by rotation direction and offset by alpha.
                 double sweep1 = -1 * bigCoeff * Sweeps[0] * Math.PI / 180.0 + alpha;
