@@ -506,7 +506,8 @@ namespace Start
         #region Rotary options
         /// <summary>
         /// Sets what the rotary dialogs would set: axis=A|B|C (the table or wrist axis), and the
-        /// sphere artifact center=X,Y,Z, vector=I,J,K, radius=R, and the wrist's angles=A1,A2,...
+        /// sphere artifact center=X,Y,Z, vector=I,J,K, radius=R, points=N (touches per sphere), and
+        /// the wrist's angles=A1,A2,...
         /// </summary>
         private static void SetRotaryOptions(CommandFeature cmd, Dictionary<string, string> options)
         {
@@ -526,6 +527,8 @@ namespace Start
                     table.SphereToolVector = ParsePoint(v);
                 if (options.TryGetValue("radius", out v))
                     table.SphereToolRadius = ParseNumber(v);
+                if (options.TryGetValue("points", out v))
+                    table.NumSpherePoints = (int)ParseNumber(v);
             }
             else if (wrist != null)
             {
@@ -539,6 +542,8 @@ namespace Start
                     wrist.SphereToolRadius = ParseNumber(v);
                 if (options.TryGetValue("angles", out v))
                     wrist.WristAngleList = new List<double>(ParseNumbers(v));
+                if (options.TryGetValue("points", out v))
+                    wrist.NumPointsPerSphere = (int)ParseNumber(v);
             }
             else if (cmd is AbstractCommandRotaryMeasure && axis != MachineAxesEnum.NONE)
             {

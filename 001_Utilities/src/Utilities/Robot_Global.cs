@@ -588,7 +588,7 @@ namespace Utilities
         SelectSomethingToMeasure,
         SimulationFailed,
         Stopped,
-        Suspend,
+        Suspend = Measuring,
         Suspended,
         TrainingNeeded,
         ack,

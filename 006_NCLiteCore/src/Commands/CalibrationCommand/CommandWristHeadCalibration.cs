@@ -247,9 +247,9 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             int firstRequest = -1;
 
-            // Index of the wrist axis counted from C, used as the rotation axis index for
+            // Index of the wrist axis counted from A, used as the rotation axis index for
             // RotateVector2D.
-            int secondAxis = (int)m_axisID - (int)MachineAxesEnum.C;
+            int secondAxis = (int)m_axisID - (int)MachineAxesEnum.A;
             m_isClockwise = Core.MachineManager.IsRotInClockWise(m_axisID);
 
             // A clockwise wrist rotates the arm with negative angles; the same sign is used later
@@ -475,7 +475,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
         {
             // m_face is temporarily set from the wrist axis so DetermineAxes makes m_third the
             // wrist rotation axis for the fits below.
-            m_face = (MeasurementFace)((int)m_axisID - (int)MachineAxesEnum.C);
+            m_face = (MeasurementFace)((int)m_axisID - (int)MachineAxesEnum.A);
             DetermineAxes();
             double[] stationaryVector = new double[] { 0, 0, 0 };
 
