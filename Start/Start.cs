@@ -57,7 +57,8 @@ namespace Start
 
         private const string HELP =
             "commands: probe DIAMETER LENGTH | load FILE | save FILE | learn TYPE [X,Y,Z ...] [nominal X,Y,Z [D]] | construct TYPE NAME [NAME ...] |\n" +
-            "          run [FIRST LAST] | abort | report | xml FILE | csv FILE | dcm on|off | register | quit";
+            "          run [FIRST LAST] | abort | report | xml FILE | csv FILE | dcm on|off | register | quit\n" +
+            "points X,Y,Z or X,Y,Z,A,B,C (table/wrist turned first); rotary learn options: axis=A|B|C mode=Discrete|MM_FINDER center=X,Y,Z vector=I,J,K radius=R points=N angles=A1,A2,...";
         #endregion
 
         #region Start and stop
@@ -505,7 +506,8 @@ namespace Start
 
         #region Rotary options
         /// <summary>
-        /// Sets what the rotary dialogs would set: axis=A|B|C (the table or wrist axis), and the
+        /// Sets what the rotary dialogs would set: axis=A|B|C (the table or wrist axis), mode=NAME
+        /// (the measurement mode, e.g. Discrete: a learned rotary measure is measured too), and the
         /// sphere artifact center=X,Y,Z, vector=I,J,K, radius=R, points=N (touches per sphere), and
         /// the wrist's angles=A1,A2,...
         /// </summary>
@@ -515,6 +517,8 @@ namespace Start
             MachineAxesEnum axis = MachineAxesEnum.NONE;
             if (options.TryGetValue("axis", out v))
                 axis = (MachineAxesEnum)Enum.Parse(typeof(MachineAxesEnum), v, true);
+            if (options.TryGetValue("mode", out v))
+                cmd.MeasMode = (MeasurementMode)Enum.Parse(typeof(MeasurementMode), v, true);
             CommandRotTableCalibration table = cmd as CommandRotTableCalibration;
             CommandWristHeadCalibration wrist = cmd as CommandWristHeadCalibration;
             if (table != null)
@@ -563,6 +567,10 @@ namespace Start
                 if (!string.IsNullOrEmpty(li.LineText))
                     Console.WriteLine("  " + li.LineText.TrimEnd());
             }
+            // The rotary measures' report rows have no angle; their measured angle and width.
+            AbstractCommandRotaryMeasure rm = cmd as AbstractCommandRotaryMeasure;
+            if (rm != null && rm.IsMeasured)
+                Console.WriteLine("  ANGLE " + rm.ActualAngle.ToString("F4", CultureInfo.InvariantCulture) + " WIDTH " + rm.Width.ToString("F4", CultureInfo.InvariantCulture));
         }
 
         /// <summary>

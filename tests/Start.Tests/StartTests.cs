@@ -95,6 +95,32 @@ namespace Start.Tests
         }
     }
 
+    public class RotaryTests
+    {
+        /// <summary>
+        /// With the sample machine definition (table C, wrist A/B): the rotary table and wrist
+        /// calibrations write their files, and a flat on the block's Y+ face reads its angle.
+        /// </summary>
+        [Fact]
+        public void CalibratesTableAndWristAndMeasuresFlat()
+        {
+            using (StartSession s = new StartSession("", "sample-machine.xml"))
+            {
+                s.Send("probe 5 50");
+                s.Learn("learn Sphere_Calibration 50,-40,40 nominal 50,-40,12.5 25");
+                Assert.Contains("[calibration] rotary table file saved", s.Learn("learn RotTable_Calibration nominal 50,40,0 axis=C center=50,-40,12.5 vector=0,0,1 radius=12.5"));
+                Assert.Contains("<RotateRadius>80</RotateRadius>", File.ReadAllText(Path.Combine(s.DocPath, "RotaryTableCal.xml")));
+                s.Learn("learn WRIST_CALIBRATION axis=A center=50,-40,12.5 vector=0,0,1 radius=12.5 angles=90,60,30,0 points=5");
+                Assert.Contains("<RotateRadius>50</RotateRadius>", File.ReadAllText(Path.Combine(s.DocPath, "WristHeadCal.xml")));
+                Assert.NotEmpty(Directory.GetFiles(Path.Combine(s.DocPath, "STAT", "Calibration"), "WristHeadCal_*"));
+                s.Learn("learn Select_Work_Offset");
+                s.Learn("learn MOVE_ROTARY_AXES 50,40,30,0,0,0");
+                s.Learn("learn Clearance_Plane 30,40,30");
+                Assert.Matches("ANGLE (0|360)\\.0000 WIDTH 84\\.", s.Learn("learn Flat 50,100,-25,0,0,0 mode=Discrete"));
+            }
+        }
+    }
+
     public class WrongCommandTests
     {
         [Fact]
@@ -125,7 +151,7 @@ namespace Start.Tests
         public readonly string Home;
         public readonly string DocPath;
 
-        public StartSession(string simOptions = "")
+        public StartSession(string simOptions = "", string machineFile = null)
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "NCLite.sln")))
@@ -142,7 +168,8 @@ namespace Start.Tests
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            string dat = Encoding.UTF8.GetString(GlobalResource.StringRes.DEFAULT_NCGAGE_DAT);
+            string dat = machineFile == null ? Encoding.UTF8.GetString(GlobalResource.StringRes.DEFAULT_NCGAGE_DAT)
+                : File.ReadAllText(Path.Combine(root, "stubs", "MachineSimulator", machineFile));
             Assert.Contains("127.0.0.1:5800", dat);
             File.WriteAllText(Path.Combine(DocPath, GlobalResource.ConstantDef.CONFIG_CONTROLLER_SETTINGS), dat.Replace("127.0.0.1:5800", "127.0.0.1:" + port));
 

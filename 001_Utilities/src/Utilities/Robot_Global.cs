@@ -80,7 +80,7 @@ namespace Utilities
         LinearNoWork = 5,
         NoOp = 6,
         ROTARY = 7,
-        YawRoll = 10,
+        YawRoll = rotary_table,
     };
 
     #endregion
@@ -584,7 +584,7 @@ namespace Utilities
         REQUESTMEASURE,
         RESPONSE_PENDING,
         Repairable,
-        STATUS_STARTED,
+        STATUS_STARTED = Learning,
         SelectSomethingToMeasure,
         SimulationFailed,
         Stopped,

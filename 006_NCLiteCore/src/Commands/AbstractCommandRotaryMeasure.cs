@@ -604,11 +604,11 @@ namespace NCLiteCore.Commands
 		{
 			// Queues the motion for one step between tag_start and tag_end and runs it. Compute
 			// reads m_learningStep to choose the next step, so this assignment must come first.
-			// Executing status is what Compute uses to tell a learn or search apart from a
+			// The learning status is what Compute uses to tell a learn or search apart from a
 			// measuring run.
 			m_learningStep = step;
 
-			m_status = CommandStatus.Measuring;
+			m_status = CommandStatus.Learning;
 
 			int tag_start = 0, tag_end = 0;
 			double rotationSpeed;
@@ -995,9 +995,9 @@ namespace NCLiteCore.Commands
 				retval = ComputeGeometry(learning);
 			}
 
-			// Executing means a learn or a search; any other status means this is the result of a
+			// Learning means a learn or a search; any other status means this is the result of a
 			// measuring run.
-			if ( m_status == CommandStatus.Measuring )
+			if ( m_status == CommandStatus.Learning )
 			{
 				if ( !retval )
 				{

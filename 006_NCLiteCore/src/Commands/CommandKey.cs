@@ -475,7 +475,7 @@ namespace NCLiteCore.Commands
                     }
 					else
 					{
-						m_status = CommandStatus.Pending;
+						m_status = CommandStatus.Done;
 					}
 				}
 			}
@@ -493,7 +493,7 @@ namespace NCLiteCore.Commands
                     {
                         BackToActualCenterAngle();
                     }
-                    m_status = CommandStatus.Pending;
+                    m_status = CommandStatus.Done;
                 }
 			}
             // The buffer and the search flag are cleared whatever the result, so the next run
