@@ -88,11 +88,11 @@ namespace NCLiteCore.Commands.Move
 		public override bool Learn(int step)
 		{
 			m_learningStep = step;	// record the learning step
-			m_status = CommandStatus.Measuring;
+			m_status = CommandStatus.Learning;
 
 			DetermineAxes();
 			// DetermineAxes runs first, so ClearanceAndFaceOkay checks the current axes. If that
-			// check fails, nothing is queued, and false returns with the status already EXECUTING.
+			// check fails, nothing is queued, and false returns with the status already learning.
 			if (!ClearanceAndFaceOkay())
 				return false;
 
@@ -129,6 +129,7 @@ namespace NCLiteCore.Commands.Move
 				// before the buffer is emptied.
 				NominalMeasurePoint = pnt;
 				NominalABC = abc;
+				m_status = CommandStatus.Done;
 				CommandArgs args = new CommandArgs(CommandArgsType.COMMAND_FINISH_COMPUTING);
 				TriggerUIWithArgs(args);
 
