@@ -59,7 +59,8 @@ namespace Start
         private const string HELP =
             "commands: probe DIAMETER LENGTH | load FILE | save FILE | learn TYPE [X,Y,Z ...] [nominal X,Y,Z [D]] | construct TYPE NAME [NAME ...] |\n" +
             "          learn options: wko=NAME probe=FILE spindle=NAME shape=web|pocket|step axis=X|Y|Z findcenter=on|off file=NAME |\n" +
-            "          run [FIRST LAST] | abort | report | xml FILE | csv FILE | dcm on|off | register | quit";
+            "          run [FIRST LAST] | abort | report | xml FILE | csv FILE | dcm on|off | register | quit\n" +
+            "points X,Y,Z or X,Y,Z,A,B,C (table/wrist turned first); rotary learn options: axis=A|B|C mode=Discrete|MM_FINDER center=X,Y,Z vector=I,J,K radius=R points=N angles=A1,A2,...";
         #endregion
 
         #region Start and stop
@@ -331,6 +332,7 @@ namespace Start
                 cmd.NominalMeasurePoint = nominal;
             if (diameter > 0.0)
                 cmd.NominalDiameter = diameter;
+            SetRotaryOptions(cmd, options);
             PrepareMachine();
             ApplyLearnOptions(cmd, options);
             if (cmd is CommandPlane)
@@ -409,7 +411,7 @@ namespace Start
                     if (!curve.LoadPathData(curve.SourceFilePath + o.Value))
                         throw new ArgumentException("path file " + curve.SourceFilePath + o.Value + " not loaded" + Errors());
                 }
-                else
+                else if (Array.IndexOf(ROTARY_OPTIONS, key) < 0)
                     throw new ArgumentException("option " + o.Key + "=" + o.Value + " does not apply to " + cmd.Type);
             }
             if (mid != null)
@@ -542,6 +544,7 @@ namespace Start
         private static void MoveTo(double[] p, TipObject tip)
         {
             var em = Core.ExecuteManager;
+            TurnRotaryAxes(p, tip);
             MoveInterfaceObject obj;
             int tag = em.CreateMoveRequest(p, Core.GlobalManager.TraverseFeedRate, out obj, tip, Core.GlobalManager.ActiveWorkOffset, new NCLiteCore.MathRoutines.Transform());
             em.AddToList(obj);
@@ -552,6 +555,104 @@ namespace Start
                 throw new TimeoutException("move to " + string.Join(",", p) + " not completed");
             if (obj.Status == InterfaceObjectStatus.Error)
                 throw new InvalidOperationException("move to " + string.Join(",", p) + " failed: " + obj.ecd + Errors());
+        }
+
+        /// <summary>
+        /// For a point given as X,Y,Z,A,B,C: turns each rotary axis the machine definition declares
+        /// (table or wrist) to its angle through the core's own rotary move request, and waits for it.
+        /// </summary>
+        private static void TurnRotaryAxes(double[] p, TipObject tip)
+        {
+            if (p.Length < 6)
+                return;
+            var em = Core.ExecuteManager;
+            foreach (Utilities.Kinematics.AxisDef axis in Core.MachineManager.Axes)
+            {
+                int k = (int)axis.MaptoNCGAxisID - (int)MachineAxesEnum.A + 3;
+                if (!axis.AxisEnabled || k < 3 || k > 5)
+                    continue;
+                InterfaceObjectClass obj;
+                int tag;
+                if (axis.KinematicsType == AxisType.rotary_table)
+                {
+                    MoveRotaryTableInterfaceObject table;
+                    tag = em.CreateMoveRotaryTableRequest(axis.MaptoNCGAxisID, p[k], Core.GlobalManager.RotationSpeed, out table, tip, Core.GlobalManager.ActiveWorkOffset, new NCLiteCore.MathRoutines.Transform());
+                    obj = table;
+                }
+                else if (axis.KinematicsType == AxisType.wrist)
+                {
+                    MoveWristInterfaceObject wrist;
+                    tag = em.CreateMoveWristRequest(axis.MaptoNCGAxisID, p[k], MachineAxesEnum.NONE, 0.0, Core.GlobalManager.RotationSpeed, out wrist, tip, Core.GlobalManager.ActiveWorkOffset, new NCLiteCore.MathRoutines.Transform());
+                    obj = wrist;
+                }
+                else
+                    continue;
+                em.AddToList(obj);
+                ErrorCode rc = em.Execute(tag, tag);
+                if (rc != ErrorCode.ok && rc != ErrorCode.adding_to_queue)
+                    throw new InvalidOperationException("rotary move refused: " + rc + Errors());
+                if (!WaitFor(() => obj.Status != InterfaceObjectStatus.Pending, STEP_TIMEOUT))
+                    throw new TimeoutException(axis.MaptoNCGAxisID + " to " + p[k] + " not completed");
+                if (obj.Status == InterfaceObjectStatus.Error)
+                    throw new InvalidOperationException(axis.MaptoNCGAxisID + " to " + p[k] + " failed: " + obj.ecd + Errors());
+            }
+        }
+        #endregion
+
+        #region Rotary options
+        /// <summary>
+        /// The options SetRotaryOptions takes.
+        /// </summary>
+        private static readonly string[] ROTARY_OPTIONS = { "axis", "mode", "center", "vector", "radius", "points", "angles" };
+
+        /// <summary>
+        /// Sets what the rotary dialogs would set: axis=A|B|C (the table or wrist axis), mode=NAME
+        /// (the measurement mode, e.g. Discrete: a learned rotary measure is measured too), and the
+        /// sphere artifact center=X,Y,Z, vector=I,J,K, radius=R, points=N (touches per sphere), and
+        /// the wrist's angles=A1,A2,...
+        /// </summary>
+        private static void SetRotaryOptions(CommandFeature cmd, Dictionary<string, string> options)
+        {
+            string v;
+            MachineAxesEnum axis = MachineAxesEnum.NONE;
+            if (options.TryGetValue("axis", out v))
+                axis = (MachineAxesEnum)Enum.Parse(typeof(MachineAxesEnum), v, true);
+            if (options.TryGetValue("mode", out v))
+                cmd.MeasMode = (MeasurementMode)Enum.Parse(typeof(MeasurementMode), v, true);
+            CommandRotTableCalibration table = cmd as CommandRotTableCalibration;
+            CommandWristHeadCalibration wrist = cmd as CommandWristHeadCalibration;
+            if (table != null)
+            {
+                if (axis != MachineAxesEnum.NONE)
+                    table.AxisID = axis;
+                if (options.TryGetValue("center", out v))
+                    table.SphereToolCenter = ParsePoint(v);
+                if (options.TryGetValue("vector", out v))
+                    table.SphereToolVector = ParsePoint(v);
+                if (options.TryGetValue("radius", out v))
+                    table.SphereToolRadius = ParseNumber(v);
+                if (options.TryGetValue("points", out v))
+                    table.NumSpherePoints = (int)ParseNumber(v);
+            }
+            else if (wrist != null)
+            {
+                if (axis != MachineAxesEnum.NONE)
+                    wrist.AxisID = axis;
+                if (options.TryGetValue("center", out v))
+                    wrist.SphereToolCenter = ParsePoint(v);
+                if (options.TryGetValue("vector", out v))
+                    wrist.SphereToolVector = ParsePoint(v);
+                if (options.TryGetValue("radius", out v))
+                    wrist.SphereToolRadius = ParseNumber(v);
+                if (options.TryGetValue("angles", out v))
+                    wrist.WristAngleList = new List<double>(ParseNumbers(v));
+                if (options.TryGetValue("points", out v))
+                    wrist.NumPointsPerSphere = (int)ParseNumber(v);
+            }
+            else if (cmd is AbstractCommandRotaryMeasure && axis != MachineAxesEnum.NONE)
+            {
+                ((AbstractCommandRotaryMeasure)cmd).TargetRotaryAxis = axis;
+            }
         }
         #endregion
 
@@ -566,6 +667,10 @@ namespace Start
                 if (!string.IsNullOrEmpty(li.LineText))
                     Console.WriteLine("  " + li.LineText.TrimEnd());
             }
+            // The rotary measures' report rows have no angle; their measured angle and width.
+            AbstractCommandRotaryMeasure rm = cmd as AbstractCommandRotaryMeasure;
+            if (rm != null && rm.IsMeasured)
+                Console.WriteLine("  ANGLE " + rm.ActualAngle.ToString("F4", CultureInfo.InvariantCulture) + " WIDTH " + rm.Width.ToString("F4", CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -689,12 +794,26 @@ namespace Start
         private static double[] ParsePoint(string text)
         {
             string[] f = text.Split(',');
-            double[] p = new double[3];
-            if (f.Length != 3 || !double.TryParse(f[0], NumberStyles.Float, CultureInfo.InvariantCulture, out p[0])
+            double[] p = new double[f.Length == 6 ? 6 : 3];
+            if ((f.Length != 3 && f.Length != 6) || !double.TryParse(f[0], NumberStyles.Float, CultureInfo.InvariantCulture, out p[0])
                 || !double.TryParse(f[1], NumberStyles.Float, CultureInfo.InvariantCulture, out p[1])
                 || !double.TryParse(f[2], NumberStyles.Float, CultureInfo.InvariantCulture, out p[2]))
                 throw new ArgumentException("point '" + text + "' is not X,Y,Z");
+            for (int i = 3; i < p.Length; i++)
+                p[i] = ParseNumber(f[i]);
             return p;
+        }
+
+        /// <summary>
+        /// Numbers separated by commas ("1,2,3"), as the options give vectors and angle lists.
+        /// </summary>
+        private static double[] ParseNumbers(string text)
+        {
+            string[] f = text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            double[] v = new double[f.Length];
+            for (int i = 0; i < f.Length; i++)
+                v[i] = ParseNumber(f[i]);
+            return v;
         }
 
         private static bool WaitFor(Func<bool> done, int seconds)

@@ -80,7 +80,7 @@ namespace Utilities
         LinearNoWork = 5,
         NoOp = 6,
         ROTARY = 7,
-        YawRoll = 10,
+        YawRoll = rotary_table,
     };
 
     #endregion
@@ -551,7 +551,7 @@ namespace Utilities
         /// </summary>
         Ignore,
         // Spellings the core uses for this enumeration.
-        Busy,
+        Busy = Measuring,
         CANCELLED,
         CHECKING_FOR_EXECUTE_MODE,
         COMMAND_INCOMPLETE,
@@ -584,11 +584,11 @@ namespace Utilities
         REQUESTMEASURE,
         RESPONSE_PENDING,
         Repairable,
-        STATUS_STARTED,
+        STATUS_STARTED = Learning,
         SelectSomethingToMeasure,
         SimulationFailed,
         Stopped,
-        Suspend,
+        Suspend = Measuring,
         Suspended,
         TrainingNeeded,
         ack,
