@@ -6,6 +6,7 @@
  * own entry for that job, printing its result. "help" lists the commands.
  */
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -17,7 +18,10 @@ using NCLiteCore;
 using NCLiteCore.Commands;
 using NCLiteCore.Commands.CalibrationCommand;
 using NCLiteCore.Commands.ConstructedFeature;
+using NCLiteCore.Commands.SetMachine;
+using NCLiteCore.Commands.SetWorkOffsetCommand;
 using NCLiteCore.InterfaceObject;
+using NCLiteCore.ISO_TOL;
 using NCLiteCore.Schema.Table;
 using Utilities;
 using Utilities.EventArgs;
@@ -52,12 +56,34 @@ namespace Start
         private static readonly HashSet<CommandStatus> m_finished = new HashSet<CommandStatus>
         {
             CommandStatus.Done, CommandStatus.CST_READY_TO_ACCEPT, CommandStatus.Learned, CommandStatus.LEARN_SUCCEEDED,
-            CommandStatus.LEARNING_COMPLETE, CommandStatus.Repairable, CommandStatus.Failure, CommandStatus.CANCELLED
+            CommandStatus.LEARNING_COMPLETE, CommandStatus.Repairable, CommandStatus.Failure, CommandStatus.CANCELLED,
+            CommandStatus.Execute
         };
 
         private const string HELP =
             "commands: probe DIAMETER LENGTH | load FILE | save FILE | learn TYPE [X,Y,Z ...] [nominal X,Y,Z [D]] | construct TYPE NAME [NAME ...] |\n" +
-            "          run [FIRST LAST] | abort | report | xml FILE | csv FILE | dcm on|off | register | quit";
+            "          run [FIRST LAST] | abort | report | xml FILE | csv FILE | dcm on|off | register | quit" +
+            " | keycode | wko NAME | iso FEATURE CLASS GRADE\n" +
+            "construct options: Construct_Point kind=intersection|midpoint|perpendicular; Dimension_Parallelism,\n" +
+            "          Dimension_Perpendicularity length=L; G68_Rotate_Coordinate MAJOR MINOR ROTATION;\n" +
+            "          Update_Work_Offset_With_Features wko=NAME X=FEATURE Y=FEATURE ... (one per axis);\n" +
+            "          Write_Variable FEATURE type=D|X|Y|Z|... var=ADDRESS";
+
+        /// <summary>
+        /// Lines typed on standard input, read on their own thread so that a line (abort) can be
+        /// taken while a run goes on; lines other than abort typed during a run wait in m_deferred.
+        /// </summary>
+        private static readonly BlockingCollection<string> m_typed = new BlockingCollection<string>();
+        private static readonly Queue<string> m_deferred = new Queue<string>();
+        /// <summary>
+        /// Message of the last licence check, shown by the key-code dialog.
+        /// </summary>
+        private static string m_licenceMessage;
+        /// <summary>
+        /// The last learned command that sets a work offset outside a program (its own
+        /// UpdateWorkOffset), for "wko NAME".
+        /// </summary>
+        private static CommandFeature m_lastWorkOffsetCommand;
         #endregion
 
         #region Start and stop
@@ -80,8 +106,9 @@ namespace Start
             ProgramsManager.GetCurrentProgram();
             Say("ready", "machine " + (Core.MachineManager.IsConnected() ? "connected" : "not connected") + ", data folder " + NCGUtility.PublicDocPath + "; " + HELP);
 
+            new Thread(ReadTyped) { IsBackground = true }.Start();
             string line;
-            while ((line = Console.ReadLine()) != null)
+            while ((line = NextLine()) != null)
             {
                 line = line.Trim();
                 if (line.Length == 0)
@@ -116,6 +143,7 @@ namespace Start
             model.InitBaseModel();
             string msg;
             m_licenceValid = LicenseModel.ValidateLicense(out msg);
+            m_licenceMessage = msg;
             if (!m_licenceValid)
             {
                 model.InitBaseModel();
@@ -148,6 +176,7 @@ namespace Start
         private static void WireCallbacks()
         {
             MachineManager machine = Core.MachineManager;
+            machine.hMgr_ProbeLocation = a => Say("position", a.Axes.ToMachineAxes().XYZDisplayString);
             machine.hMgr_ErrorReport = a => Say("machine error", a.warningLevel + " " + a.Reason + " " + a.errmsg);
             Core.ErrorManager.err_mgr_passingerrorhandler = a => Say("error", a.warningLevel + " " + a.Reason + " " + a.errmsg);
             Core.GlobalManager.g_eventMessageDialog = a => Say("message", a.Message);
@@ -191,7 +220,7 @@ namespace Start
             {
                 case "load":
                     Need(w, 2, "load FILE");
-                    Say("load", pm.LoadProgram(Path.GetFullPath(w[1])) ? "loaded " + CoreProgram_Current().Name + ", " + CoreProgram_Current().CommandsCount + " commands" : "load failed" + Errors());
+                    Say("load", pm.LoadProgram(Path.GetFullPath(string.Join(" ", w, 1, w.Length - 1))) ? "loaded " + CoreProgram_Current().Name + ", " + CoreProgram_Current().CommandsCount + " commands" : "load failed" + Errors());
                     break;
                 case "save":
                     Need(w, 2, "save FILE");
@@ -249,6 +278,19 @@ namespace Start
                     model.InitRequestModel();
                     Say("register", model.StartLicensing().ToString());
                     CheckLicence();
+                    break;
+                case "keycode":
+                    string keyError;
+                    Say("keycode", LicenseModel.ShowKeyCodeDialog(m_licenceMessage, out keyError).ToString() + keyError);
+                    CheckLicence();
+                    break;
+                case "wko":
+                    Need(w, 2, "wko NAME");
+                    WriteWorkOffset(w[1]);
+                    break;
+                case "iso":
+                    Need(w, 4, "iso FEATURE CLASS GRADE");
+                    ApplyIso(w[1], w[2], w[3]);
                     break;
                 case "help":
                     Say("help", HELP);
@@ -359,6 +401,8 @@ namespace Start
             if (cmd.Status == CommandStatus.Failure || cmd.Status == CommandStatus.CANCELLED)
                 throw new InvalidOperationException(cmd.DisplayName + " failed: " + cmd.Reason + Errors());
             CoreProgram_Current().AddCommand(cmd);
+            if (cmd.GetType().GetMethod("UpdateWorkOffset", new[] { typeof(string), typeof(double[]) }).DeclaringType != typeof(CommandFeature))
+                m_lastWorkOffsetCommand = cmd;
             PrintReport(cmd);
             SaveCalibration(cmd);
         }
@@ -381,6 +425,7 @@ namespace Start
             // The distance kind is the dialog's choice; the start takes the distance in space.
             if (cmd is CommandDistance)
                 ((CommandDistance)cmd).DistanceOption = TypeOfDistance.THREE_DIMENSIONAL;
+            SetConstructOptions(cmd, w, options);
             if (!cmd.Construct(true))
                 throw new InvalidOperationException("construction failed: " + cmd.CommandMessage + Errors());
             CoreProgram_Current().AddCommand(cmd);
@@ -411,9 +456,90 @@ namespace Start
             PrepareMachine();
             prg.Execute(first, last);
             bool seen = WaitFor(() => prg.Executing, 5);
-            if (seen && !WaitFor(() => !prg.Executing, RUN_TIMEOUT))
+            if (seen && !WaitFor(() => !prg.Executing || AbortTyped(), RUN_TIMEOUT))
                 throw new TimeoutException("program still running");
             PrintProgramReport(first, last);
+        }
+
+        /// <summary>
+        /// The choices the construction dialogs make: the point kind, the evaluation length, the
+        /// G68 slots, the features and name of a work-offset update, what a write variable writes.
+        /// </summary>
+        private static void SetConstructOptions(ConstructCommand cmd, string[] w, Dictionary<string, string> options)
+        {
+            string value;
+            if (cmd is CommandConstructPoint && options.TryGetValue("kind", out value))
+                ((CommandConstructPoint)cmd).PointType = value.Equals("perpendicular", StringComparison.OrdinalIgnoreCase)
+                    ? TypeOfPointConstruction.PERPENDICULAR_POINT : ParseEnum<TypeOfPointConstruction>(value);
+            if (cmd is CommandParallelism && options.TryGetValue("length", out value))
+                ((CommandParallelism)cmd).EvaluateLength = ParseNumber(value);
+            if (cmd is CommandPerpendicularity && options.TryGetValue("length", out value))
+                ((CommandPerpendicularity)cmd).EvaluateLength = ParseNumber(value);
+            // The three G68 slots (major, minor, rotation) by position.
+            if (cmd is CommandG68)
+                ((CommandG68)cmd).AddTargetFeatures(w.Length > 2 ? w[2] : null, w.Length > 3 ? w[3] : null, w.Length > 4 ? w[4] : null);
+            CommandUpdateWorkOffset update = cmd as CommandUpdateWorkOffset;
+            if (update != null)
+            {
+                update.ClearFeatures();
+                for (int i = 0; i < update.AxisMap.Count; i++)
+                {
+                    if (options.TryGetValue(update.AxisMap[i].ToString(), out value))
+                        update.SetFeature(i, FeatureNamed(value).DisplayName);
+                }
+                if (options.TryGetValue("wko", out value))
+                    update.UpdatedWkoName = value;
+            }
+            CommandWriteVariable write = cmd as CommandWriteVariable;
+            if (write != null)
+            {
+                if (w.Length > 2)
+                    write.SelectedText = w[2];
+                if (options.TryGetValue("type", out value))
+                    write.DiemensionType = ParseEnum<ExpressionType>(value);
+                if (options.TryGetValue("var", out value))
+                    write.MacroVariableAddress = short.Parse(value, CultureInfo.InvariantCulture);
+            }
+        }
+
+        /// <summary>
+        /// Writes the result of the last learned work-offset command (point, or angles of the
+        /// rotary ones) to the named work offset through the command's own UpdateWorkOffset.
+        /// </summary>
+        private static void WriteWorkOffset(string name)
+        {
+            CommandFeature cmd = m_lastWorkOffsetCommand;
+            if (cmd == null)
+                throw new InvalidOperationException("no work-offset command learned yet");
+            double[] wof;
+            if (cmd is CommandSetAngleFromPlane)
+                wof = new[] { ((CommandSetAngleFromPlane)cmd).RotationAngle1, ((CommandSetAngleFromPlane)cmd).RotationAngle2, 0.0 };
+            else if (cmd is CommandSetAngleLineWorkOffset)
+                wof = new[] { cmd.Actual2DDirectionAngle, 0.0, 0.0 };
+            else if (cmd is AbstractCommandRotaryMeasure)
+                wof = new[] { cmd.ActualAngle, 0.0, 0.0 };
+            else
+                wof = cmd.ActualMeasurePoint;
+            bool ok = cmd.UpdateWorkOffset(name, wof);
+            Say("wko", (ok ? "written " : "not written ") + name + " from " + cmd.Type + " (" + string.Join(", ", wof) + ")" + Errors());
+        }
+
+        /// <summary>
+        /// Gives a feature's diameter the ISO 286 limits of a class and grade, as the tolerance
+        /// dialog does: an upper-case class (H) is a hole, a lower-case one (h) a shaft.
+        /// </summary>
+        private static void ApplyIso(string name, string isoClass, string grade)
+        {
+            Command cmd = FeatureNamed(name);
+            ReportParameters report = new ReportParameters();
+            report.Clone(cmd.ToleranceParameters);
+            report.useISOLimitsandFits = true;
+            report.isoClass = ParseEnum<ISO_TOL_CLASS>("ISO_TOL_CLASS_" + isoClass);
+            report.isoGrade = ParseEnum<ISO_TOL_GRADE>("ISO_TOL_GRADE_IT" + grade);
+            report.applyISOTolerance(char.IsUpper(isoClass[0]));
+            cmd.ToleranceParameters = report;
+            EvaluationStruct d = cmd.ToleranceParameters.getD();
+            Say("iso", cmd.DisplayName + " D " + d.m_nominal + " " + isoClass + grade + ": +" + d.m_plusTol + " / " + d.m_minusTol);
         }
 
         private static void PrintProgramReport(int first, int last)
@@ -539,6 +665,70 @@ namespace Start
         private static CoreProgram CoreProgram_Current()
         {
             return ProgramsManager.GetCurrentProgram();
+        }
+
+        /// <summary>
+        /// Reads standard input on its own thread until it ends.
+        /// </summary>
+        private static void ReadTyped()
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null)
+                m_typed.Add(line);
+            m_typed.CompleteAdding();
+        }
+
+        /// <summary>
+        /// The next typed line (those typed during a run first), null at the end of the input.
+        /// </summary>
+        private static string NextLine()
+        {
+            string line;
+            if (m_deferred.Count > 0)
+                return m_deferred.Dequeue();
+            return m_typed.TryTake(out line, Timeout.Infinite) ? line : null;
+        }
+
+        /// <summary>
+        /// Takes the lines typed while a run goes on: abort stops the run at once (the run's wait
+        /// then sees it end), the others are kept for after the run.
+        /// </summary>
+        private static bool AbortTyped()
+        {
+            string line;
+            while (m_typed.TryTake(out line))
+            {
+                if (line.Trim() != "abort")
+                {
+                    m_deferred.Enqueue(line);
+                    continue;
+                }
+                // The program screen's stop: Abort ends the queued motion, Stop the run's loop,
+                // which would otherwise keep waiting on a command held by the guide.
+                Core.Abort();
+                CoreProgram_Current().Stop();
+                Say("abort", "done");
+                Console.WriteLine("> done: abort");
+            }
+            return false;
+        }
+
+        private static Command FeatureNamed(string name)
+        {
+            Command cmd = CoreProgram_Current().GetCommand(name);
+            if (cmd == null)
+                throw new ArgumentException("no feature named " + name + " in the program");
+            return cmd;
+        }
+
+        private static T ParseEnum<T>(string name)
+        {
+            foreach (string n in Enum.GetNames(typeof(T)))
+            {
+                if (string.Equals(n, name, StringComparison.OrdinalIgnoreCase))
+                    return (T)Enum.Parse(typeof(T), n);
+            }
+            throw new ArgumentException("'" + name + "' is not one of " + string.Join(", ", Enum.GetNames(typeof(T))));
         }
 
         private static void Need(string[] w, int count, string usage)
