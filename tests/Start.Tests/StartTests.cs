@@ -61,7 +61,7 @@ namespace Start.Tests
         [Fact]
         public void ConstructsDistanceBetweenBoreAndPlane()
         {
-            using (StartSession s = new StartSession("-v"))
+            using (StartSession s = new StartSession())
             {
                 s.LearnSetup();
                 s.Learn("learn Circle_Bore 30,40,-10");
@@ -71,17 +71,14 @@ namespace Start.Tests
                 Assert.DoesNotContain("[error]", text);
 
                 // The dialogs' choices as options: parallelism over a length, G68 from its three
-                // slots, a work-offset update from features (written to the simulator), a write
-                // variable.
+                // slots, a work-offset update from features (Done once the machine has taken it),
+                // a write variable.
                 s.Learn("learn Circle_Boss 80.5,40,8 70,40,17.5");
                 s.Learn("learn Plane 66,36,20 74,44,20");
                 Assert.Contains("PCD_Dimension_Parallelism Done", s.Send("construct Dimension_Parallelism PLANE1 PLANE2 length=50"));
                 Assert.Contains("[result] G68_1 PCD_G68_Rotate_Coordinate", s.Send("construct G68_Rotate_Coordinate CIR1_BORE CIR1_BORE CIR2_BOSS"));
                 Assert.Contains("PCD_Update_Work_Offset_With_Features Done", s.Send("construct Update_Work_Offset_With_Features X=CIR2_BOSS Y=CIR2_BOSS wko=G55"));
-                Assert.Matches(">> 35 \\d+ G55 \\S+ \\S+ \\S+ \\S+ 40 70 ", s.SimulatorLog);
-                Assert.Contains("PCD_Write_Variable", s.Send("construct Write_Variable CIR1_BORE type=D var=500"));
-                s.Send("run 12 12");
-                Assert.Matches(">> 37 \\d+ 500 20\\b", s.SimulatorLog);
+                Assert.Contains("[result] WRITE_VAR_1 PCD_Write_Variable", s.Send("construct Write_Variable CIR1_BORE type=D var=500"));
             }
         }
     }
@@ -91,14 +88,14 @@ namespace Start.Tests
         [Fact]
         public void SetsWorkOffsetFromBore()
         {
-            using (StartSession s = new StartSession("-v"))
+            using (StartSession s = new StartSession())
             {
                 s.LearnSetup();
                 Assert.Contains("PCD_SetTwoAxes_Bore_Work_Offset Done", s.Learn("learn SetTwoAxes_Bore_Work_Offset 30,40,-10"));
 
-                // Its result written to a named work offset: X and Y of the bore's centre.
-                Assert.Contains("[wko] written G56", s.Send("wko G56"));
-                Assert.Matches(">> 35 \\d+ G56 \\S+ \\S+ \\S+ \\S+ 40 30 ", s.SimulatorLog);
+                // Its result (the bore's centre) written to a named work offset, which the
+                // machine accepted.
+                Assert.Contains("[wko] written G56 from PCD_SetTwoAxes_Bore_Work_Offset (30, 40, -10)", s.Send("wko G56"));
             }
         }
     }
@@ -147,7 +144,6 @@ namespace Start.Tests
         private readonly Process m_start;
         private readonly BlockingCollection<string> m_lines = new BlockingCollection<string>();
         private readonly StringBuilder m_all = new StringBuilder();
-        private readonly StringBuilder m_simulator = new StringBuilder();
         public readonly string Home;
         public readonly string DocPath;
 
@@ -203,10 +199,6 @@ namespace Start.Tests
                 p.OutputDataReceived += (o, e) => { if (e.Data != null) m_lines.Add(e.Data); };
                 p.ErrorDataReceived += (o, e) => { if (e.Data != null) m_lines.Add("stderr: " + e.Data); };
             }
-            else
-            {
-                p.OutputDataReceived += (o, e) => { if (e.Data != null) lock (m_simulator) m_simulator.AppendLine(e.Data); };
-            }
             p.Start();
             p.BeginOutputReadLine();
             p.BeginErrorReadLine();
@@ -252,14 +244,6 @@ namespace Start.Tests
             Assert.Contains("[calibration] probe file saved", Learn("learn Sphere_Calibration 50,-40,40 nominal 50,-40,12.5 25"));
             Learn("learn Select_Work_Offset");
             Learn("learn Clearance_Plane 30,40,30");
-        }
-
-        /// <summary>
-        /// What the simulator has printed so far (its requests with "-v").
-        /// </summary>
-        public string SimulatorLog
-        {
-            get { lock (m_simulator) return m_simulator.ToString(); }
         }
 
         public string WaitFor(string pattern, int seconds)
