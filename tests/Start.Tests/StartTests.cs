@@ -32,11 +32,19 @@ namespace Start.Tests
                 Assert.Matches("Z +0\\.0000 +0\\.0000", s.Learn("learn Plane 10,10,5 90,70,5"));
 
                 // Save, load and run the program: the bore is found where the part has it.
-                Assert.Contains("[save] saved", s.Send("save part.NCG"));
-                Assert.Contains("[load] loaded", s.Send("load part.NCG"));
+                Assert.Contains("[save] saved", s.Send("save my part.NCG"));
+                Assert.Contains("[load] loaded", s.Send("load my part.NCG"));
                 string run = s.Send("run 2 4");
                 Assert.Matches("X +30\\.0000 +30\\.0000", run);
                 Assert.Matches("Y +40\\.0000 +40\\.0000", run);
+
+                // ISO 286: the bore's D20 as H7 gets +0.021/0.
+                Assert.Contains("[iso] CIR1_BORE D 20 H7: +0.021 / 0", s.Send("iso CIR1_BORE H 7"));
+
+                // abort typed while a run goes on stops it before its end.
+                s.Type("run");
+                Assert.Contains("[abort] done", s.Send("abort"));
+                Assert.Contains("canceled", s.WaitFor("^> done: run$", 60));
 
                 // Report, results XML and CSV.
                 Assert.Contains("[report] written", s.Send("report"));
@@ -61,6 +69,16 @@ namespace Start.Tests
                 string text = s.Send("construct Dimension_Distance CIR1_BORE PLANE1");
                 Assert.Contains("PCD_Dimension_Distance", text);
                 Assert.DoesNotContain("[error]", text);
+
+                // The dialogs' choices as options: parallelism over a length, G68 from its three
+                // slots, a work-offset update from features (Done once the machine has taken it),
+                // a write variable.
+                s.Learn("learn Circle_Boss 80.5,40,8 70,40,17.5");
+                s.Learn("learn Plane 66,36,20 74,44,20");
+                Assert.Contains("PCD_Dimension_Parallelism Done", s.Send("construct Dimension_Parallelism PLANE1 PLANE2 length=50"));
+                Assert.Contains("[result] G68_1 PCD_G68_Rotate_Coordinate", s.Send("construct G68_Rotate_Coordinate CIR1_BORE CIR1_BORE CIR2_BOSS"));
+                Assert.Contains("PCD_Update_Work_Offset_With_Features Done", s.Send("construct Update_Work_Offset_With_Features X=CIR2_BOSS Y=CIR2_BOSS wko=G55"));
+                Assert.Contains("[result] WRITE_VAR_1 PCD_Write_Variable", s.Send("construct Write_Variable CIR1_BORE type=D var=500"));
             }
         }
     }
@@ -118,6 +136,10 @@ namespace Start.Tests
             {
                 s.LearnSetup();
                 Assert.Contains("PCD_SetTwoAxes_Bore_Work_Offset Done", s.Learn("learn SetTwoAxes_Bore_Work_Offset 30,40,-10"));
+
+                // Its result (the bore's centre) written to a named work offset, which the
+                // machine accepted.
+                Assert.Contains("[wko] written G56 from PCD_SetTwoAxes_Bore_Work_Offset (30, 40, -10)", s.Send("wko G56"));
             }
         }
     }
@@ -326,6 +348,14 @@ namespace Start.Tests
         {
             m_start.StandardInput.WriteLine(line);
             return WaitFor("^> done: " + Regex.Escape(line) + "$", seconds);
+        }
+
+        /// <summary>
+        /// Types one command line without waiting for its end.
+        /// </summary>
+        public void Type(string line)
+        {
+            m_start.StandardInput.WriteLine(line);
         }
 
         /// <summary>
