@@ -901,16 +901,6 @@ namespace Start
             return cmd;
         }
 
-        private static T ParseEnum<T>(string name)
-        {
-            foreach (string n in Enum.GetNames(typeof(T)))
-            {
-                if (string.Equals(n, name, StringComparison.OrdinalIgnoreCase))
-                    return (T)Enum.Parse(typeof(T), n);
-            }
-            throw new ArgumentException("'" + name + "' is not one of " + string.Join(", ", Enum.GetNames(typeof(T))));
-        }
-
         private static void Need(string[] w, int count, string usage)
         {
             if (w.Length < count)
