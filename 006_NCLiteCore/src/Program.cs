@@ -671,8 +671,8 @@ namespace NCLiteCore
                             // it, and features copy face, height and use flag from the latest one.
                             // In a run from 0, features before any clearance plane command receive
                             // the fields of the plane as first constructed.
-                            m_clearancePlane.Face = ((CommandClearancePlane)command).ClearancePlaneFace;
-                            m_clearancePlane.Height = ((CommandClearancePlane)command).ClearancePlaneHeight;
+                            m_clearancePlane.Face = command.ClearancePlaneFace;
+                            m_clearancePlane.Height = command.ClearancePlaneHeight;
 
                             m_clearancePlane.ClearancePlaneUse = true;
                         }

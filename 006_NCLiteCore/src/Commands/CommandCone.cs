@@ -427,7 +427,7 @@ namespace NCLiteCore.Commands
 		public override bool Learn(int step)
 		{
 			m_learningStep = step;
-			m_status = Utilities.CommandStatus.Empty;
+			m_status = Utilities.CommandStatus.Learning;
 
 			double[] arrTarget = new double[3];
 			double[] xyTip = new double[3];
@@ -896,7 +896,7 @@ namespace NCLiteCore.Commands
 			// A New status means this fit ended a learn run. The fit becomes nominal, and in
 			// LearnAndExecute mode the nominal probing path is queued at once and the command
 			// waits as ReadyToExecute.
-			if (m_status == Utilities.CommandStatus.Empty) {
+			if (m_status == Utilities.CommandStatus.Learning) {
 				if (bret == false) {
 					m_status = Utilities.CommandStatus.Failure;
 				} else {
@@ -906,7 +906,7 @@ namespace NCLiteCore.Commands
 						BuildExecutionQueue(true, false);
 						m_status = Utilities.CommandStatus.Pending;
 					} else
-						m_status = Utilities.CommandStatus.CS_Measured;
+						m_status = Utilities.CommandStatus.Done;
 				}
 			} else {
 				if (bret == false) {
@@ -917,7 +917,7 @@ namespace NCLiteCore.Commands
 					if (m_measMode == Utilities.MeasurementMode.LearnThenMeasure)	// we previously learned,now executing, copy new values into nominal
 						CopyLearnedToNominal();
 
-					m_status = Utilities.CommandStatus.CS_Measured;
+					m_status = Utilities.CommandStatus.Done;
 				}
 			}
 

@@ -83,7 +83,7 @@ namespace NCLiteCore.Commands
 			m_totalLearnPoints = 0;
 			// A cone always uses three array learn points. It also takes its search distance from
 			// the global setting, which LearnMeasure later uses as the learn radius.
-			if( m_commandType == CommandType.CT_Cone )
+			if( m_commandType == CommandType.PCD_Cylinder_Bore )
 			{
 				m_learningMessages = new String[3];
 				m_learnPointType = new LearnPointType[3];
@@ -131,7 +131,7 @@ namespace NCLiteCore.Commands
 			GetLearnOffset();
 			CommonStartLearn();
 
-			if( m_commandType == Utilities.CommandType.CT_Cone)
+			if( m_commandType == Utilities.CommandType.PCD_Cylinder_Bore)
 			{
 				m_currentLearnPoint = 0;
 				m_totalLearnPoints = 3;
@@ -161,7 +161,7 @@ namespace NCLiteCore.Commands
 		{
 			get
 			{
-				if( CommandType.CT_Cone == m_commandType )
+				if( CommandType.PCD_Cylinder_Bore == m_commandType )
 				{
 					// For a cone the start-measure button appears once the learn counter reaches
 					// 2. The operator may therefore finish after the top and bottom points, and
@@ -183,7 +183,7 @@ namespace NCLiteCore.Commands
 			bool isCylinderSlot = false;
 			if( m_currentLearnPoint == 3 )
 			{
-				if( m_commandType == Utilities.CommandType.CT_Cone )
+				if( m_commandType == Utilities.CommandType.PCD_Cylinder_Bore )
 				{
 					isCylinderSlot = true;
 				}
@@ -198,7 +198,7 @@ namespace NCLiteCore.Commands
 			// from machine to part coordinates to match the part-frame buffered points.
 			double[] normal = m_tip.NormalVector;
 			MachineToPart(false, normal, ref normal);
-			if( m_commandType == Utilities.CommandType.CT_Cone )
+			if( m_commandType == Utilities.CommandType.PCD_Cylinder_Bore )
 			{
 				// For a cone the first point is the upper level and the second is the lower level
 				// and the learn center. Example with normal (0,0,1): a first point at z 10 and a
@@ -304,7 +304,7 @@ namespace NCLiteCore.Commands
 			{
 				return CommandTestFailure.NotEnoughPoints;
 			}
-			if( m_commandType == CommandType.CT_Cone )
+			if( m_commandType == CommandType.PCD_Cylinder_Bore )
 			{
 				if( m_searchDistance <= 0.0 )
 				{
@@ -333,7 +333,7 @@ namespace NCLiteCore.Commands
 				// The cone stores its points in the opposite order, so m_levels[0] comes from the
 				// second point for a cone and from the first point otherwise, matching
 				// LearnMeasure.
-				if( m_commandType == Utilities.CommandType.CT_Cone )
+				if( m_commandType == Utilities.CommandType.PCD_Cylinder_Bore )
 				{
 					m_levels[0] = p2[2];
 					m_levels[1] = p1[2];
@@ -352,7 +352,7 @@ namespace NCLiteCore.Commands
 					return CommandTestFailure.CTF_BadPositions;
 				}
 
-				if( m_commandType == CommandType.CT_Cone )
+				if( m_commandType == CommandType.PCD_Cylinder_Bore )
 				{
 					// The top and bottom cone points must lie within a quarter of the search
 					// distance of each other in the plane. Example: a search distance of 8 allows
@@ -392,7 +392,7 @@ namespace NCLiteCore.Commands
 			}
 			if( stage == CommandTestStage.CTS_Learned || stage == CommandTestStage.CTS_Execution )
 			{
-				if( m_commandType == Utilities.CommandType.CT_Cone )
+				if( m_commandType == Utilities.CommandType.PCD_Cylinder_Bore )
 				{
 					// A cone's nominal diameter must exceed 1.2 times the measured tip diameter.
 					// Example: a tip of 2 requires more than 2.4. The other types only need a
@@ -505,7 +505,7 @@ namespace NCLiteCore.Commands
 			// The step is stored so that Compute knows which step to queue after this step's hit
 			// arrives. The status is set to preview so that Compute later does the learn fit.
 			m_learningStep = step;
-			m_status = CommandStatus.CS_Preview;
+			m_status = CommandStatus.Learning;
 			double[] point = new double[3];
 			double[] dir1 = new double[3];
 			double[] dirTo1 = new double[3];
@@ -532,7 +532,7 @@ namespace NCLiteCore.Commands
 
 				// A cone with a partial sweep and a local clearance plane fails before any move is
 				// queued.
-				if( m_commandType == Utilities.CommandType.CT_Cone && m_localClearancePlane )
+				if( m_commandType == Utilities.CommandType.PCD_Cylinder_Bore && m_localClearancePlane )
 				{
 					m_status = CommandStatus.Failure;
 					AddError( ErrorLevel.Fatal, FailureReason.FR_ConeLocalClearanceHeight );
@@ -924,7 +924,7 @@ namespace NCLiteCore.Commands
 				}
 			}
 			
-			if( m_status == CommandStatus.CS_Preview )
+			if( m_status == CommandStatus.Learning )
 			{
 				// The preview fit is a 2D circle on all buffered points, with its center at the
 				// feature origin plane. The probe vector becomes the normal, because this fit
@@ -964,15 +964,15 @@ namespace NCLiteCore.Commands
 				// queue is built straight away. Otherwise the learn result is final.
 				if( m_measMode == MeasurementMode.LearnThenMeasure )
 				{
-					m_status = CommandStatus.CS_PreExecution;
+					m_status = CommandStatus.Measuring;
 					BuildExecutionQueue( true, false );
 				}
 				else
 				{
-					m_status = CommandStatus.CS_Measured;
+					m_status = CommandStatus.Done;
 				}
 			}
-			else if( m_status == CommandStatus.CS_PreExecution )
+			else if( m_status == CommandStatus.Measuring )
 			{
 				// After execution the full cylinder fit runs. The nominal is overwritten only in
 				// learn-execute mode, and a failed fit marks the command failed.
@@ -981,7 +981,7 @@ namespace NCLiteCore.Commands
 				{
 					if( m_measMode == MeasurementMode.LearnThenMeasure )
 						CopyLearnedToNominal();
-					m_status = CommandStatus.CS_Measured;
+					m_status = CommandStatus.Done;
 				}
 				else
 				{
@@ -991,7 +991,7 @@ namespace NCLiteCore.Commands
 			// Whenever the command ends measured, including right after a preview, each hit's
 			// comped point is converted to part coordinates and stored as its UncompedPoint. The
 			// result is also logged.
-			if( m_status == CommandStatus.CS_Measured )
+			if( m_status == CommandStatus.Done )
 			{
 				LogFileOutput.Bugout.WriteFile( LogFileOutput.DebugLevels.Command,
 					"----------Output Measured positions of the command {0} --------------", new object[] { DisplayName } );
@@ -1059,7 +1059,7 @@ namespace NCLiteCore.Commands
 			{
 				lastPoint = CreateSuspendRequest();
 			}
-			ExecuteQueue( firstPoint, lastPoint, CommandStatus.CS_PreExecution, true );
+			ExecuteQueue( firstPoint, lastPoint, CommandStatus.Measuring, true );
 			return true;
 		}
 
@@ -1112,7 +1112,7 @@ namespace NCLiteCore.Commands
 			{
 				lastPoint = CreateSuspendRequest();
 			}
-			ExecuteQueue( firstPoint, lastPoint, CommandStatus.CS_PreExecution, true );
+			ExecuteQueue( firstPoint, lastPoint, CommandStatus.Measuring, true );
 			return true;
 		}
 
@@ -1311,7 +1311,7 @@ namespace NCLiteCore.Commands
                 Core.ProgramsManager.CreateCommand( this.Type, false, false, m_tip ) as CommandFeature;
             // make sure the type is set
             CloneCommand( retVal );
-            if( Type == Utilities.CommandType.CT_Cone )
+            if( Type == Utilities.CommandType.PCD_Cylinder_Bore )
             {
                 retVal.IDOD = Utilities.DiameterType.ID;
             }
@@ -1442,7 +1442,7 @@ namespace NCLiteCore.Commands
 				Utilities.XMLUtilities.AddAttribute( xmlDoc, axis, "minTol", m_report.getAngleToZ().m_minusTol, true );
 			}
 
-			if (Type == CommandType.CT_Cone && ProgramsManager.FileVersion>8)// add the cone search distance
+			if (Type == CommandType.PCD_Cylinder_Bore && ProgramsManager.FileVersion>8)// add the cone search distance
 			{
 				element = xmlDoc.CreateElement("Search");
 				// add the box
@@ -1507,7 +1507,7 @@ namespace NCLiteCore.Commands
 			Sweeps = angles;
 
             LoadReportParameters( xmlDoc, xmlParent );
-			if (Type == CommandType.CT_Cone && ProgramsManager.LoadedFileVersion>8)
+			if (Type == CommandType.PCD_Cylinder_Bore && ProgramsManager.LoadedFileVersion>8)
 			{
 				element = Utilities.XMLUtilities.GetElement(xmlDoc, xmlParent, "Search");
 				// The search distance is read only for a cone saved with a file version above 8.

@@ -94,7 +94,7 @@ namespace NCLiteCore.Commands
             // Clearing the flag keeps Compute from finishing the command on the teaching hit;
             // LearnMeasure sets it again.
             m_setStatusDone = false;
-            m_status = Utilities.CommandStatus.LEARNLEARN;
+            m_status = Utilities.CommandStatus.Learning;
             TriggerUI();
             return true;
         }
@@ -130,7 +130,7 @@ namespace NCLiteCore.Commands
                 m_pointBuffer.Reset();
                 m_learningStep = 1;
                 if (BuildExecutionQueue(true, false))
-                    m_status = Utilities.CommandStatus.LEARNLEARN;
+                    m_status = Utilities.CommandStatus.Learning;
                 else
                     return false;
             }
@@ -154,9 +154,9 @@ namespace NCLiteCore.Commands
                 // instead of the prehit search.
                 if (m_measMode != Utilities.MeasurementMode.LearnOnly)
                     findPoint = CreateSuspendRequest();
-                ExecuteQueue(gotoStartPoint, findPoint, Utilities.CommandStatus.LEARNMEASURE, true);
+                ExecuteQueue(gotoStartPoint, findPoint, Utilities.CommandStatus.Measuring, true);
                 m_learningStep = 1;
-                m_status = Utilities.CommandStatus.LEARNLEARN;
+                m_status = Utilities.CommandStatus.Learning;
             }
 
             TriggerUI();
@@ -302,20 +302,20 @@ namespace NCLiteCore.Commands
             // FAILED status.
             if (m_setStatusDone & ok)
             {
-                if (m_status == Utilities.CommandStatus.LEARNLEARN)
+                if (m_status == Utilities.CommandStatus.Learning)
                 {
                     CopyLearnedToNominal();
                     m_pointBuffer.Reset();
                     if (m_measMode == Utilities.MeasurementMode.LearnOnly)
                     {
-                        m_status = Utilities.CommandStatus.LEARNMEASURE;
+                        m_status = Utilities.CommandStatus.Measuring;
                         BuildExecutionQueue(true, false);
                     }
                     else
                         m_status = Utilities.CommandStatus.Done;
                 }
                 else
-                    if (m_status == Utilities.CommandStatus.LEARNMEASURE)
+                    if (m_status == Utilities.CommandStatus.Measuring)
                     {
                         if (m_measMode == Utilities.MeasurementMode.LearnOnly)
                             CopyLearnedToNominal();
@@ -371,7 +371,7 @@ namespace NCLiteCore.Commands
             if (suspendAfter)
                 findPoint = CreateSuspendRequest();
 
-            ExecuteQueue(gotoStart, findPoint, Utilities.CommandStatus.LEARNMEASURE, true);
+            ExecuteQueue(gotoStart, findPoint, Utilities.CommandStatus.Measuring, true);
             return true;
         }
 

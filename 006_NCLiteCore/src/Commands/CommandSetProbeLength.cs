@@ -290,7 +290,7 @@ namespace NCLiteCore.Commands
             // The queue runs from the start move to this suspend request, so the ID from the
             // measure request is replaced.
             lastId = CreateSuspendRequest();
-            ExecuteQueue(firstId, lastId, CommandStatus.REQUESTMEASURE, true);
+            ExecuteQueue(firstId, lastId, CommandStatus.Measuring, true);
 
             // From here on, computations subtract the tool work offset.
             m_setStatusDone = true;

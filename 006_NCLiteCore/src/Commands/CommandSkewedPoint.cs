@@ -150,7 +150,7 @@ namespace NCLiteCore.Commands
 			double[] learnedVector = new double[3];
 			// learnStart minus position2. For example, (0,0,10) and (0,0,0) give (0,0,1), so the
 			// probes below travel toward the second taught point along -z.
-			NCMath.vminus(3,learnStart,position2,ref learnedVector);
+			NCMath.vminus(3,position2,learnStart,ref learnedVector);
 			NCMath.normalize(3,ref learnedVector);
 			this.m_learnedVector = learnedVector;
 				
@@ -194,9 +194,9 @@ namespace NCLiteCore.Commands
 				// Scanning mode runs straight through; other modes end the queue with a suspend.
 				if (m_measMode != MeasurementMode.SCANNING)
 				{rID = CreateSuspendRequest();}
-				ExecuteQueue(moveID,rID,CommandStatus.PARTIAL,true);
+				ExecuteQueue(moveID,rID,CommandStatus.Measuring,true);
 				m_learningStep = 1;
-				m_status = CommandStatus.Measuring;
+				m_status = CommandStatus.Learning;
 			}
 			TriggerUI();
 			return true;
@@ -257,7 +257,7 @@ namespace NCLiteCore.Commands
 			m_currentLearnPoint = -1;
 			if (suspendAfter)
 			{rID = CreateSuspendRequest();}
-			ExecuteQueue(moveID,rID,CommandStatus.PARTIAL,true);
+			ExecuteQueue(moveID,rID,CommandStatus.Measuring,true);
 			return true;					
 		}
 

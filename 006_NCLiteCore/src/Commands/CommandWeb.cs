@@ -414,12 +414,13 @@ namespace NCLiteCore.Commands
                 NCMath.dscale(3, -1.0, ref wVector);
             }
 
-            // Only while learning are the width vector and first-side length stored and d
-            // normalized; during execution m_length keeps its learned value.
+            // d is normalized on every pass; only while learning are the width vector and
+            // first-side length stored, so during execution m_length keeps its learned value.
+            double length = NCMath.normalize(3, ref d);
             if (learning)
             {
                 wVector.CopyTo(m_widthVector, 0);
-                m_length = NCMath.normalize(3, ref d);
+                m_length = length;
             }
 
             // compensate the points
@@ -517,7 +518,7 @@ namespace NCLiteCore.Commands
                     if (m_measMode == MeasurementMode.HIGH_SPEED_MODE)
                     {
                         // if we do HSM and are in learn then we must do a measurement before execution (compute)
-                        m_status = CommandStatus.CHECKING_FOR_EXECUTE_MODE;
+                        m_status = CommandStatus.Pending;
                         // do not find
                         BuildExecutionQueue(true, false);
                     }
@@ -740,7 +741,7 @@ namespace NCLiteCore.Commands
                 // range.
                 lastMotionIndex = CreateSuspendRequest();
             }
-            ExecuteQueue(firstMotionIndex, lastMotionIndex, CommandStatus.CHECKING_FOR_EXECUTE_MODE, true);
+            ExecuteQueue(firstMotionIndex, lastMotionIndex, CommandStatus.Pending, true);
 
             return true;
         }

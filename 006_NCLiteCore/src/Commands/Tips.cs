@@ -633,7 +633,7 @@ namespace NCLiteCore.Commands
 	     bool Learn( int step )
          {  
 			m_learningStep = step;
-            m_status = CommandStatus.Measuring;
+            m_status = CommandStatus.Learning;
 
 			// A failed clearance or face check stops teaching before anything is queued.
 			if (!ClearanceAndFaceOkay()) return false;
@@ -824,7 +824,7 @@ namespace NCLiteCore.Commands
 			{			
 				currCommand = CreateSuspendRequest();
 			}
-			ExecuteQueue(firstCommand, currCommand, CommandStatus.Done, true);// execute
+			ExecuteQueue(firstCommand, currCommand, CommandStatus.Pending, true);// execute
 			return not_comped;
 		 }
 
@@ -876,7 +876,7 @@ namespace NCLiteCore.Commands
 		  bool measured_okay = ComputeGeometry(learning);
 		  // CST_EXECUTING is the status Learn sets, so this branch ends a teach run. A run started
 		  // through BuildExecutionQueue takes the else branch.
-		  if ( m_status == CommandStatus.Measuring )
+		  if ( m_status == CommandStatus.Learning )
 		  {
 			// check for clearance plane updates and whether learned position meets clearance
 			SetLearnClearancePlane();

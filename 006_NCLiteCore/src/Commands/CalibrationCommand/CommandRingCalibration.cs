@@ -658,7 +658,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             // The queue spans the first height move through the last request, which is the suspend
             // when suspendAfter is set.
-            ExecuteQueue(opIndex, opIndex2, CommandStatus.PENDING_COND, true);
+            ExecuteQueue(opIndex, opIndex2, CommandStatus.Pending, true);
             return true;
         }
         public override bool Execute(bool suspend)

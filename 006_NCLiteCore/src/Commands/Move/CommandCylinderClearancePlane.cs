@@ -82,7 +82,7 @@ namespace NCLiteCore.Commands.Move
 		public override bool Learn(int step)
 		{
 			m_learningStep = step;
-			m_status = CommandStatus.Measuring;
+			m_status = CommandStatus.Learning;
 
 			// Only step 0 starts a counter read, as a one-request queue. Other steps just return
 			// true.

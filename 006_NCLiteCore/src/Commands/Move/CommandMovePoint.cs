@@ -85,7 +85,7 @@ namespace NCLiteCore.Commands.Move
 				int cmdID = CreateReadCounterRequest(false);
 				m_executeManager.Execute(cmdID, cmdID);
 			}
-			m_status = CommandStatus.Measuring;
+			m_status = CommandStatus.Learning;
 			return true;
 		}
 
@@ -198,7 +198,7 @@ namespace NCLiteCore.Commands.Move
 			{
 				m_moveCompleted = false;
 				
-                m_status = CommandStatus.EXECUTING_NOTDONE;
+                m_status = CommandStatus.Measuring;
 				
                 m_executeManager.Execute(cmd1ID, cmd2ID);
 			}

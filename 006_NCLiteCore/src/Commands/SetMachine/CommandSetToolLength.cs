@@ -185,7 +185,7 @@ namespace NCLiteCore.Commands.SetMachine
             if (suspendAfter)
                 controllerItemID2 = CreateSuspendRequest();
 
-            CommandStatus vstat = finding ? CommandStatus.Find : CommandStatus.Learning;
+            CommandStatus vstat = finding ? CommandStatus.Learning : CommandStatus.Measuring;
             ExecuteQueue(controllerItemID1, controllerItemID2, vstat, true);
 
             return true;

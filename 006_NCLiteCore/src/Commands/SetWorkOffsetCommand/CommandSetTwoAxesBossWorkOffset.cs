@@ -189,7 +189,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 		public override bool Learn(int step)
 		{
 			m_learningStep = step;
-			m_status = CommandStatus.Measuring;
+			m_status = CommandStatus.Learning;
 
 			double[] pos = new double[3], prevPos = new double[3];
 			double[] meas_pos = new double[3], meas_data = new double[3];
@@ -402,7 +402,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 				// EXECUTING means the learning run has just finished. In single mode the nominal
 				// is refreshed and a suspended finding queue is built, which re-measures around
 				// the fitted center.
-				if (m_status == CommandStatus.Measuring)
+				if (m_status == CommandStatus.Learning)
 				{
 					if (!good)
 					{
@@ -413,7 +413,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 						this.CopyLearnedToNominal();
 						if (this.m_measMode == MeasurementMode.SINGLE)
 						{
-							m_status = CommandStatus.FINDING;
+							m_status = CommandStatus.Measuring;
 							this.BuildExecutionQueue(true, false);
 						}
 						else
@@ -483,7 +483,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			if (suspendAfter)
 				tag_end = this.CreateSuspendRequest();
 
-			this.ExecuteQueue(tag_start, tag_end, CommandStatus.FINDING, true);
+			this.ExecuteQueue(tag_start, tag_end, CommandStatus.Measuring, true);
 			return true;
 		}
 
