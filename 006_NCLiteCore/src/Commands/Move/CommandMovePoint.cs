@@ -78,8 +78,8 @@ namespace NCLiteCore.Commands.Move
 		{
 			m_learningStep = step;
 
-			// Only step 0 queues the counter read. For any step, the status becomes EXECUTING
-			// after that.
+			// Only step 0 queues the counter read. For any step, the status becomes Learning
+			// after that, so the read point is computed as a learn step.
 			if (step == 0)
 			{
 				int cmdID = CreateReadCounterRequest(false);
@@ -138,6 +138,7 @@ namespace NCLiteCore.Commands.Move
 
 		public override void CopyLearnedToNominal()
 		{
+			m_nominal.Position = m_actual.Position;
 		}
 
 		public override bool BuildExecutionQueue(bool suspendAfter, bool finding)
@@ -186,7 +187,7 @@ namespace NCLiteCore.Commands.Move
             m_pointBuffer.Reset();
 
 			// If the first request cannot be created, nothing is executed, and the step finishes
-			// at once with COMPLETED and the finish notice. Otherwise it stays EXECUTING_NOTDONE
+			// at once with COMPLETED and the finish notice. Otherwise it stays Measuring
 			// until Compute sees m_moveCompleted.
 			if (cmd1ID < 0) // there's a failure to create a request
 			{
