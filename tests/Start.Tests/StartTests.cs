@@ -48,6 +48,59 @@ namespace Start.Tests
         }
     }
 
+    /// <summary>
+    /// The other probed features learned once each on the sample part, their learned nominals
+    /// read back from the saved program, and a run of them after loading it; then the commands
+    /// that set the machine up (ring calibration, work offset on the boss and on the sphere,
+    /// probe length) at the end.
+    /// </summary>
+    public class FeatureJobsTests
+    {
+        [Fact]
+        public void LearnsEachFeatureToThePartAndRunsIt()
+        {
+            using (StartSession s = new StartSession())
+            {
+                s.LearnSetup();
+                Assert.Contains("PCD_Point Done", s.Learn("learn Point 10,10,5"));
+                Assert.Contains("PCD_Skewed_Point Done", s.Learn("learn Skewed_Point 20,20,6 20,20,3"));
+                s.Learn("learn Sphere_Outside 50,-40,30");
+                Assert.Contains("PCD_Cylinder_Bore Done", s.Learn("learn Cylinder_Bore 30,40,-5 30,40,-30"));
+                Assert.Contains("PCD_Cylinder_Boss Done", s.Learn("learn Cylinder_Boss 83,40,3 83,40,12 70,40,20"));
+                string web = s.Learn("learn Web 20,-2.5,-10 80,-2.5,-10 50,82.5,-10");
+                Assert.Matches("Y +40\\.0000 +40\\.0000", web);
+                Assert.Matches("Width +80\\.0000 +80\\.0000", web);
+                Assert.Contains("PCD_Move_Point Done", s.Learn("learn Move_Point 30,40,30"));
+                Assert.Contains("PCD_Set_Tool_Length Done", s.Learn("learn Set_Tool_Length 10,10,5"));
+                Assert.Contains("PCD_Cylinder_Clearance_Plane Done", s.Learn("learn Cylinder_Clearance_Plane 50,40,30 120,40,30"));
+
+                // The learned nominals are the part's: surface points at Z 0, the sphere, the bore
+                // and the boss with their diameters, the taught move position.
+                s.Send("save features.NCG");
+                string prg = File.ReadAllText(Path.Combine(s.Home, "features.NCG"));
+                Assert.Contains("<PointPosition Nominal=\"10.000 10.000 0.000\" />", prg);
+                Assert.Contains("<PointPosition Nominal=\"20.000 20.000 0.000\" />", prg);
+                Assert.Contains("<Center Nominal=\"50.000 -40.000 12.500\" /><Diameter Nominal=\"25\" />", prg);
+                Assert.Contains("<Center Nominal=\"30.000 40.000 -30.000\" /><Diameter Nominal=\"20\" />", prg);
+                Assert.Contains("<Center Nominal=\"70.000 40.000 3.000\" /><Diameter Nominal=\"16\" />", prg);
+                Assert.Contains("<Position value=\"30.000 40.000 30.000\" />", prg);
+
+                // A run measures the basic-level features again; the others are cancelled.
+                Assert.Contains("[load] loaded", s.Send("load features.NCG"));
+                string run = s.Send("run");
+                foreach (string done in new[] { "POINT1 PCD_Point", "WEB1 PCD_Web", "MOVE1 PCD_Move_Point", " PCD_Set_Tool_Length" })
+                    Assert.Contains(done + " Done", run);
+                foreach (string cancelled in new[] { "PCD_Skewed_Point", "PCD_Sphere_Outside", "PCD_Cylinder_Bore", "PCD_Cylinder_Boss", "PCD_Cylinder_Clearance_Plane" })
+                    Assert.Contains(cancelled + " CANCELLED", run);
+
+                Assert.Contains("[calibration] probe file saved", s.Learn("learn Ring_Calibration 30,40,-10 nominal 30,40,0 20"));
+                Assert.Contains("PCD_SetTwoAxes_Boss_Work_Offset Done", s.Learn("learn SetTwoAxes_Boss_Work_Offset 83,40,5 70,40,20"));
+                Assert.Contains("PCD_Set_Three_Axes_Sphere_WKO", s.Learn("learn Set_Three_Axes_Sphere_WKO 50,-40,30"));
+                Assert.Contains("PCD_Set_Probe_Length Done", s.Learn("learn Set_Probe_Length 10,10,5"));
+            }
+        }
+    }
+
     public class ConstructTests
     {
         [Fact]
