@@ -551,7 +551,6 @@ namespace Utilities
         /// </summary>
         Ignore,
         // Spellings the core uses for this enumeration.
-        Busy = Measuring,
         CANCELLED,
         CHECKING_FOR_EXECUTE_MODE,
         COMMAND_INCOMPLETE,
@@ -584,11 +583,9 @@ namespace Utilities
         REQUESTMEASURE,
         RESPONSE_PENDING,
         Repairable,
-        STATUS_STARTED = Learning,
         SelectSomethingToMeasure,
         SimulationFailed,
         Stopped,
-        Suspend = Measuring,
         Suspended,
         TrainingNeeded,
         ack,
@@ -598,6 +595,11 @@ namespace Utilities
         LEARNLEARN,
         LEARNMEASURE,
         WaitingDone,
+        // Aliases stand last: one in the middle would give the members after it the values of
+        // members above (CANCELLED the value of Ignore).
+        Busy = Measuring,
+        STATUS_STARTED = Learning,
+        Suspend = Measuring,
     }
     #endregion
 
