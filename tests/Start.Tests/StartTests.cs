@@ -204,6 +204,11 @@ namespace Start.Tests
                 s.Learn("learn MOVE_ROTARY_AXES 50,40,30,0,0,0");
                 s.Learn("learn Clearance_Plane 30,40,30");
                 Assert.Matches("ANGLE (0|360)\\.0000 WIDTH 84\\.", s.Learn("learn Flat 50,100,-25,0,0,0 mode=Discrete"));
+                // At the basic level a run marks the rotary commands CANCELLED and reaches the end.
+                string run = s.Send("run");
+                Assert.Contains("[result] MOVE ROTARY1 PCD_MOVE_ROTARY_AXES CANCELLED", run);
+                Assert.Contains("[result] FLAT1 PCD_Flat CANCELLED", run);
+                Assert.Contains("[xml] written", s.Send("xml out.xml"));
             }
         }
     }
