@@ -595,11 +595,6 @@ namespace Utilities
         LEARNLEARN,
         LEARNMEASURE,
         WaitingDone,
-        // Aliases stand last: one in the middle would give the members after it the values of
-        // members above (CANCELLED the value of Ignore).
-        Busy = Measuring,
-        STATUS_STARTED = Learning,
-        Suspend = Measuring,
     }
     #endregion
 

@@ -613,7 +613,7 @@ namespace NCLiteCore.Commands
 
             if (finding)
             {
-                m_status = CommandStatus.STATUS_STARTED;
+                m_status = CommandStatus.Learning;
             }
             else
             {

@@ -170,7 +170,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // While still busy and the buffer holds fewer than points-per-sphere times positions
             // (20 by default), this returns false and leaves the status unchanged.
             bool success = false;
-            if (m_status == CommandStatus.Busy && m_numPointsInBuffer < m_numPointsPerSphere * m_numPositions)
+            if (m_status == CommandStatus.Measuring && m_numPointsInBuffer < m_numPointsPerSphere * m_numPositions)
                 return false;
             success = ComputeGeometry(learning);
             if (!success)
@@ -496,8 +496,8 @@ namespace NCLiteCore.Commands.CalibrationCommand
             m_numPointsInBuffer = 0;
             m_pointBuffer.Reset();
 
-            m_status = CommandStatus.Busy;
-            ExecuteQueue(firstMoveIndex, prevMoveIndex, CommandStatus.Busy, true);
+            m_status = CommandStatus.Measuring;
+            ExecuteQueue(firstMoveIndex, prevMoveIndex, CommandStatus.Measuring, true);
             return true;
         }
 

@@ -185,7 +185,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
         {
             // While suspended, compute waits for a full buffer: with 5 points per sphere and 4
             // wrist angles, nothing is computed until 20 points are stored.
-            if ((m_status == CommandStatus.Suspend) && (m_numPointsInBuffer < m_numPointsPerSphere * m_wristCalAngleList.Count))
+            if ((m_status == CommandStatus.Measuring) && (m_numPointsInBuffer < m_numPointsPerSphere * m_wristCalAngleList.Count))
                 return false;                                   // not done collecting yet, so no computation
 
             bool ret = ComputeGeometry(learning);               // compute geometry
@@ -382,7 +382,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // One suspend ends the whole multi-angle sequence; Compute later checks the point
             // count against this suspended state.
             int suspendRequest = CreateSuspendRequest();
-            ExecuteQueue(firstRequest, suspendRequest, CommandStatus.Suspend, true);
+            ExecuteQueue(firstRequest, suspendRequest, CommandStatus.Measuring, true);
 
             return true;
         }
