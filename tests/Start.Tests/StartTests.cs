@@ -44,7 +44,8 @@ namespace Start.Tests
                 // abort typed while a run goes on stops it before its end.
                 s.Type("run");
                 Assert.Contains("[abort] done", s.Send("abort"));
-                Assert.Contains("canceled", s.WaitFor("^> done: run$", 60));
+                // The program's own message may come just after the run's end is printed.
+                s.WaitFor("Program execution was canceled", 60);
 
                 // Report, results XML and CSV.
                 Assert.Contains("[report] written", s.Send("report"));
