@@ -715,7 +715,7 @@ namespace Start
         /// Sets what the rotary dialogs would set: axis=A|B|C (the table or wrist axis), mode=NAME
         /// (the measurement mode, e.g. Discrete: a learned rotary measure is measured too), and the
         /// sphere artifact center=X,Y,Z, vector=I,J,K, radius=R, points=N (touches per sphere), and
-        /// the wrist's angles=A1,A2,...
+        /// the wrist's angles=A1,A2,...; axis= is also the angle-line work offset's rotary axis.
         /// </summary>
         private static void SetRotaryOptions(CommandFeature cmd, Dictionary<string, string> options)
         {
@@ -758,6 +758,14 @@ namespace Start
             else if (cmd is AbstractCommandRotaryMeasure && axis != MachineAxesEnum.NONE)
             {
                 ((AbstractCommandRotaryMeasure)cmd).TargetRotaryAxis = axis;
+            }
+            else if (cmd is CommandSetAngleLineWorkOffset)
+            {
+                // The rotary axis the angle is for, as its dialog would choose; left unset (X),
+                // computing the learned line reads a counter outside A, B and C.
+                if (axis == MachineAxesEnum.NONE)
+                    throw new ArgumentException("usage: learn Set_Angle_Axes_WKO axis=A|B|C EDGE-POINT EDGE-POINT [DIRECTION-POINT]");
+                ((CommandSetAngleLineWorkOffset)cmd).RotaryAxis = axis;
             }
         }
         #endregion

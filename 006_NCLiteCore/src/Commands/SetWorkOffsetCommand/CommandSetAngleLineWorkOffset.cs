@@ -252,7 +252,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             m_useClearancePlane = false;
             BuildExecutionQueue(suspendAfter, finding);
 
-            m_status = CommandStatus.LearnMeasureInProgress;
+            m_status = CommandStatus.Learning;
             TriggerUI();
             return true;
         }
@@ -312,7 +312,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             m_useClearancePlane = false;
             BuildExecutionQueue(suspendAfter, finding);
 
-            m_status = CommandStatus.LearnMeasureInProgress;
+            m_status = CommandStatus.Learning;
             TriggerUI();
             return true;
         }
@@ -777,7 +777,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 lclSuspendQueue = CreateSuspendRequest();
             }
 
-            ExecuteQueue(curQueueNumber, lclSuspendQueue, CommandStatus.LearnMeasured, true);
+            ExecuteQueue(curQueueNumber, lclSuspendQueue, CommandStatus.Measuring, true);
             return true;
         }
 
