@@ -194,6 +194,14 @@ namespace Start.Tests
                 // Its result (the bore's centre) written to a named work offset, which the
                 // machine accepted.
                 Assert.Contains("[wko] written G56 from PCD_SetTwoAxes_Bore_Work_Offset (30, 40, -10)", s.Send("wko G56"));
+
+                // The block's Y- face (Y 0) learned as an edge for the table's C axis: two points a
+                // little off the face and the side the probe comes from. The edge is parallel to X,
+                // so the angle written to G54's C is 0; at the basic level a run of it (the sixth
+                // command) cancels it.
+                Assert.Contains("PCD_Set_Angle_Axes_WKO Done", s.Learn("learn Set_Angle_Axes_WKO axis=C 80,-5,-10 20,-5,-10 20,-20,-10"));
+                Assert.Contains("[wko] written G54 from PCD_Set_Angle_Axes_WKO (0, 0, 0)", s.Send("wko G54"));
+                Assert.Contains("PCD_Set_Angle_Axes_WKO CANCELLED", s.Send("run 5 5"));
             }
         }
     }
