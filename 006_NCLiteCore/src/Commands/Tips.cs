@@ -365,7 +365,7 @@ namespace NCLiteCore.Commands
 				}
 				else
 				{
-					m_status = CommandStatus.CST_READY_TO_ACCEPT;
+					m_status = CommandStatus.Done;
 					return true;
 				}
             }
@@ -697,14 +697,14 @@ namespace NCLiteCore.Commands
                    m_executeManager.Execute(firstCommand, currCommand);
                    break;
                // No point is probed here. The probe moves to the 240 degree start position, and a
-               // suspend follows unless the mode is MM_AUTO_POINT.
+               // suspend follows unless the mode is LearnThenMeasure.
                case 5:
                    tptr[0] = 2.0 * ballRad * NCMath.DCos(240.0);
                    tptr[1] = 2.0 * ballRad * NCMath.DSin(240.0);
                    tptr[2] = 0.0;
 
 				   currCommand = firstCommand = CreateMoveRequest(tptr, "", "");
-                   if (m_measMode != MeasurementMode.MM_AUTO_POINT)
+                   if (m_measMode != MeasurementMode.LearnThenMeasure)
 				   {
 					   currCommand = CreateSuspendRequest();
 				   }
@@ -887,15 +887,15 @@ namespace NCLiteCore.Commands
             else
             {
 				CopyLearnedToNominal();
-				// In MM_AUTO_POINT mode, a good teach copies the result to nominal and at once
+				// In LearnThenMeasure mode, a good teach copies the result to nominal and at once
 				// queues an execution that ends in a suspend.
-				if (m_measMode == MeasurementMode.MM_AUTO_POINT)
+				if (m_measMode == MeasurementMode.LearnThenMeasure)
 				{
 					m_status = CommandStatus.Done;
 					BuildExecutionQueue(true, false);
 				}
 				else
-					m_status = CommandStatus.CST_READY_TO_ACCEPT;
+					m_status = CommandStatus.Done;
             }
           }
           else
@@ -906,11 +906,11 @@ namespace NCLiteCore.Commands
              }
              else
              {
-				// For an executed run, the nominal values are overwritten only in MM_AUTO_POINT
+				// For an executed run, the nominal values are overwritten only in LearnThenMeasure
 				// mode.
-				if (m_measMode == MeasurementMode.MM_AUTO_POINT)
+				if (m_measMode == MeasurementMode.LearnThenMeasure)
 					CopyLearnedToNominal();                
-				m_status  = CommandStatus.CST_READY_TO_ACCEPT;
+				m_status  = CommandStatus.Done;
              }
           }
           // The buffer is emptied on every path, so a second Compute call without new points
@@ -926,7 +926,7 @@ namespace NCLiteCore.Commands
 			// When it will suspend, GetLearnOffset runs before queueing.
 			if (suspend)
 				GetLearnOffset();
-            // Forcing MM_EXECUTE means a later Compute takes neither MM_AUTO_POINT branch for this
+            // Forcing MM_EXECUTE means a later Compute takes neither LearnThenMeasure branch for this
             // run.
             m_measMode = MeasurementMode.MeasureOnly;
             return BuildExecutionQueue(suspend, false);
