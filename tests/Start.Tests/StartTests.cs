@@ -74,7 +74,8 @@ namespace Start.Tests
                 Assert.Contains("PCD_Point Done", s.Learn("learn Point 10,10,5"));
                 Assert.Contains("PCD_Skewed_Point Done", s.Learn("learn Skewed_Point 20,20,6 20,20,3"));
                 s.Learn("learn Sphere_Outside 50,-40,30");
-                Assert.Contains("PCD_Cylinder_Bore Done", s.Learn("learn Cylinder_Bore 30,40,-5 30,40,-30"));
+                // Learned then measured at once, the bore prints its measured diameter.
+                Assert.Matches("D +20\\.0000 +20\\.0000", s.Learn("learn Cylinder_Bore 30,40,-5 30,40,-30 mode=LearnThenMeasure"));
                 Assert.Contains("PCD_Cylinder_Boss Done", s.Learn("learn Cylinder_Boss 83,40,3 83,40,12 70,40,20"));
                 string web = s.Learn("learn Web 20,-2.5,-10 80,-2.5,-10 50,82.5,-10");
                 Assert.Matches("Y +40\\.0000 +40\\.0000", web);
@@ -121,7 +122,7 @@ namespace Start.Tests
                 s.Learn("learn Circle_Bore 30,40,-10");
                 s.Learn("learn Plane 10,10,5 90,70,5");
                 string text = s.Send("construct Dimension_Distance CIR1_BORE PLANE1");
-                Assert.Contains("PCD_Dimension_Distance", text);
+                Assert.Matches("\\|3D\\| +10\\.0000 +10\\.0000", text);
                 Assert.DoesNotContain("[error]", text);
 
                 // The dialogs' choices as options: parallelism over a length, G68 from its three
@@ -172,7 +173,11 @@ namespace Start.Tests
             {
                 s.LearnSetup();
                 Assert.Contains("PCD_Cone_Inside Done", s.Learn("learn Cone_Inside 50,65,-12 50,65,-3"));
-                Assert.Contains("PCD_Cone_Outside Done", s.Learn("learn Cone_Outside 64,15,4 60,15,9 50,15,16"));
+                // Learned then measured at once: the measured half angle of the part's cone (atan 6/12).
+                Assert.Matches("Angle +26\\.6000 +26\\.5651", s.Learn("learn Cone_Outside 64,15,4 60,15,9 50,15,16 mode=LearnThenMeasure"));
+                // The sphere's measuring path needs a clearance plane above its top and prehit.
+                s.Learn("learn Clearance_Plane 30,40,40");
+                Assert.Matches("D +25\\.0000 +25\\.0000", s.Learn("learn Sphere_Outside 50,-40,30 mode=LearnThenMeasure"));
                 // Cones belong to a higher licence level than the basic one in force.
                 string run = s.Send("run");
                 Assert.Contains("CONE1_IN PCD_Cone_Inside CANCELLED", run);

@@ -891,7 +891,7 @@ namespace NCLiteCore.Commands
 				// queues an execution that ends in a suspend.
 				if (m_measMode == MeasurementMode.LearnThenMeasure)
 				{
-					m_status = CommandStatus.Done;
+					m_status = CommandStatus.Measuring;
 					BuildExecutionQueue(true, false);
 				}
 				else
