@@ -119,6 +119,9 @@ namespace NCLiteCore
             // Walks the chain from command 0 until NextCommand is null, each command appending its
             // own output under the root; if GetCommand(0) returns null, no command output is
             // written.
+            // An evaluation pass first builds every command's report settings, which each
+            // command's output reads.
+            Core.ProgramsManager.DoEvaluationWork(null);
             Command cmd = prg.GetCommand(0);
             for (; cmd != null; cmd = cmd.NextCommand)
             {

@@ -177,6 +177,15 @@ namespace Start.Tests
                 string run = s.Send("run");
                 Assert.Contains("CONE1_IN PCD_Cone_Inside CANCELLED", run);
                 Assert.Contains("CONE2_OUT PCD_Cone_Outside CANCELLED", run);
+
+                // The report after the run, and the results XML with the cones' learned measures:
+                // the outer cone's half angle 26.565 (radius 10 to 4 over 12), the countersink's
+                // 21.801 (4 to 10 over 15).
+                Assert.Contains("[report] written", s.Send("report"));
+                Assert.Contains("[xml] written", s.Send("xml cones.xml"));
+                string xml = File.ReadAllText(Path.Combine(s.Home, "cones.xml"));
+                Assert.Matches("\"CONE2_OUT\" /><Property Name=\"Axis\" Value=\"Angle\" /><Dimension Nominal=\"26.6\" Actual=\"26.565", xml);
+                Assert.Matches("\"CONE1_IN\" /><Property Name=\"Axis\" Value=\"Angle\" /><Dimension Nominal=\"21.8\" Actual=\"21.801", xml);
             }
         }
     }
