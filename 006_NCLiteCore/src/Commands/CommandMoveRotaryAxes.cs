@@ -271,7 +271,7 @@ namespace NCLiteCore.Commands
                 SetProbeTipInWristAngle();
                 var args = new CommandArgs(CommandArgsType.CommandCompleted);
                 TriggerUIWithArgs(args);
-                m_status = CommandStatus.Learned;
+                m_status = CommandStatus.Done;
                 m_numPointsInBuffer = 0;
                 m_pointBuffer.Reset();
                 return (true);
@@ -283,7 +283,7 @@ namespace NCLiteCore.Commands
                     return false;
                 }
                 if (m_status == CommandStatus.Measuring)
-                    m_status = CommandStatus.Learned;
+                    m_status = CommandStatus.Done;
 
                 return true;
             }

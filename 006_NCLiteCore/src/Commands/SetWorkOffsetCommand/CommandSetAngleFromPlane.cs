@@ -62,7 +62,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             KinematicsModel pActiveModel = mm.GetActiveModel();
 
             m_lowerAxis = mm.MachineDominantAxis;
-            pActiveModel.GetOtherTableAxis(m_lowerAxis, ref m_upperAxis);
+            mm.GetTheOtherTable(m_lowerAxis, out m_upperAxis);
             pActiveModel.GettRotaryAxisVector(m_lowerAxis, ref m_lowerVector);
             pActiveModel.GetRotaryAxisPivotXYZ(m_lowerAxis, ref m_lowerPoint);
 

@@ -172,7 +172,7 @@ namespace NCLiteCore.Commands.TeachIn
             // The suspend is appended only when asked, so the queue pauses at its end.
             if (suspendAfter)
                 tagEnd = CreateSuspendRequest();
-            ExecuteQueue(tagStart, tagEnd, CommandStatus.PoliteLearn, true);
+            ExecuteQueue(tagStart, tagEnd, CommandStatus.Pending, true);
 
             return ret;
         }
