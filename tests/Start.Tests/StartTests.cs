@@ -280,8 +280,18 @@ namespace Start.Tests
                 s.Learn("learn MOVE_ROTARY_AXES 50,40,30,0,0,0");
                 s.Learn("learn Clearance_Plane 30,40,30");
                 Assert.Matches("ANGLE (0|360)\\.0000 WIDTH 84\\.", s.Learn("learn Flat 50,100,-25,0,0,0 mode=Discrete"));
-                // At the basic level a run marks the rotary commands CANCELLED and reaches the end.
+                // The top face, square to the spindle with the table at C30: its angle is the
+                // table's (the sample machine has one table, so both angles are C).
+                Assert.Contains("PCD_MOVE_ROTARY_AXES Done", s.Learn("learn MOVE_ROTARY_AXES 50,40,30,0,0,30"));
+                Assert.Contains("PCD_Set_Rotation_Angle_From_Plane Done", s.Learn("learn Set_Rotation_Angle_From_Plane 45,38,5 55,46,5"));
+                Assert.Contains("[wko] written G54 from PCD_Set_Rotation_Angle_From_Plane (30, 30, 0)", s.Send("wko G54"));
+                s.Learn("learn MOVE_ROTARY_AXES 50,40,30,0,0,0");
+                s.Learn("learn TeachIn_SphereTool 50,-40,-20 50,-40,30 nominal 50,-40,12.5 25");
+                // At the basic level a run marks the rotary commands CANCELLED and reaches the end;
+                // the sphere teach-in is measured.
                 string run = s.Send("run");
+                Assert.Contains("PCD_Set_Rotation_Angle_From_Plane CANCELLED", run);
+                Assert.Contains("PCD_TeachIn_SphereTool Done", run);
                 Assert.Contains("[result] MOVE ROTARY1 PCD_MOVE_ROTARY_AXES CANCELLED", run);
                 Assert.Contains("[result] FLAT1 PCD_Flat CANCELLED", run);
                 Assert.Contains("[xml] written", s.Send("xml out.xml"));
