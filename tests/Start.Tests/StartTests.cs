@@ -13,7 +13,8 @@ namespace Start.Tests
     /// <summary>
     /// The jobs of one part program typed into the console start, with the machine stand-in
     /// serving the sample part on a free loopback port: probe calibration on the reference sphere,
-    /// learning a bore and a plane, save, load and run, then the report, XML and CSV outputs.
+    /// learning a bore, a plane and a ring calibration, save, load and run, then the report, XML and
+    /// CSV outputs.
     /// </summary>
     public class ProgramJobsTests
     {
@@ -30,13 +31,20 @@ namespace Start.Tests
                 // Learn and measure a bore and a plane.
                 Assert.Contains("PCD_Circle_Bore Done", s.Learn("learn Circle_Bore 30,40,-10"));
                 Assert.Matches("Z +0\\.0000 +0\\.0000", s.Learn("learn Plane 10,10,5 90,70,5"));
+                Assert.Contains("[calibration] probe file saved", s.Learn("learn Ring_Calibration 30,40,-10 nominal 30,40,0 20"));
 
-                // Save, load and run the program: the bore is found where the part has it.
+                // Save, load and run the program: the bore is found where the part has it, and the
+                // ring calibration keeps its ring, probes it and writes the probe file again.
                 Assert.Contains("[save] saved", s.Send("save my part.NCG"));
+                Assert.Contains("<Center Nominal=\"30.000 40.000 0.000\" Learned=\"30.000 40.000 -10.000\" /><Diameter Nominal=\"20\" />", File.ReadAllText(Path.Combine(s.Home, "my part.NCG")));
                 Assert.Contains("[load] loaded", s.Send("load my part.NCG"));
-                string run = s.Send("run 2 4");
+                string cal = Directory.GetFiles(Path.Combine(s.DocPath, "PROBE"), "*.CAL")[0];
+                DateTime calibrated = File.GetLastWriteTimeUtc(cal);
+                string run = s.Send("run 2 6");
                 Assert.Matches("X +30\\.0000 +30\\.0000", run);
                 Assert.Matches("Y +40\\.0000 +40\\.0000", run);
+                Assert.Contains("RING CALIBRATION PCD_Ring_Calibration Done", run);
+                Assert.True(File.GetLastWriteTimeUtc(cal) > calibrated);
 
                 // ISO 286: the bore's D20 as H7 gets +0.021/0.
                 Assert.Contains("[iso] CIR1_BORE D 20 H7: +0.021 / 0", s.Send("iso CIR1_BORE H 7"));
