@@ -461,7 +461,7 @@ namespace NCLiteCore.Commands {
       // The suspend request replaces the stop index, so the queue runs through the suspension.
       if (suspendAfter)
         qStop = CreateSuspendRequest();
-      this.ExecuteQueue(qStart, qStop, CommandStatus.Learned, true);
+      this.ExecuteQueue(qStart, qStop, CommandStatus.Pending, true);
       return true;
     }
     
