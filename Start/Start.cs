@@ -62,7 +62,7 @@ namespace Start
 
         private const string HELP =
             "commands: probe DIAMETER LENGTH | load FILE | save FILE | learn TYPE [X,Y,Z ...] [nominal X,Y,Z [D]] | construct TYPE NAME [NAME ...] |\n" +
-            "          learn options: wko=NAME probe=FILE spindle=NAME shape=web|pocket|step axis=X|Y|Z findcenter=on|off file=NAME |\n" +
+            "          learn options: wko=NAME probe=FILE spindle=NAME shape=web|pocket|step axis=X|Y|Z findcenter=on|off file=NAME method=WithRotation|WithOutRotation |\n" +
             "          run [FIRST LAST] | abort | report | xml FILE | csv FILE | dcm on|off | register | quit" +
             " | keycode | wko NAME | iso FEATURE CLASS GRADE\n" +
             "points X,Y,Z or X,Y,Z,A,B,C (table/wrist turned first); rotary learn options: axis=A|B|C mode=Discrete|MM_FINDER center=X,Y,Z vector=I,J,K radius=R points=N angles=A1,A2,...\n" +
@@ -417,7 +417,8 @@ namespace Start
         /// options: wko=NAME (work offset), probe=FILE (probe file in the PROBE folder),
         /// spindle=NAME, shape=web|pocket|step and axis=X|Y|Z (mid-point work offset),
         /// findcenter=on|off (find-centre calibrations), file=NAME (3D curve path file in the data
-        /// folder's DATA EXCHANGE\IN). Probe and spindle selections have no learn step: they are
+        /// folder's DATA EXCHANGE\IN), method=WithRotation|WithOutRotation (how a shaft is
+        /// touched). Probe and spindle selections have no learn step: they are
         /// executed, as their dialogs do.
         /// </summary>
         private static void ApplyLearnOptions(CommandFeature cmd, Dictionary<string, string> options)
@@ -449,6 +450,8 @@ namespace Start
                     mid.AxisToSet = ParseEnum<MachineAxesEnum>(o.Value);
                 else if (key == "findcenter" && (cmd is CommandSphereFindCenter || cmd is CommandRingFindCenter) && (o.Value == "on" || o.Value == "off"))
                     cmd.FindCenter = o.Value == "on";
+                else if (key == "method" && cmd is CommandShaft)
+                    ((CommandShaft)cmd).RotationMethod = ParseEnum<ShaftMeasureType>(o.Value);
                 else if (key == "file" && curve != null)
                 {
                     if (!curve.LoadPathData(curve.SourceFilePath + o.Value))

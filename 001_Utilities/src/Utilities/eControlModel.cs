@@ -43,9 +43,10 @@ namespace Utilities
     {
         WithRotation,
         WithOutRotation,
-        // Spellings the core uses for this enumeration.
-        Radial,
-        RotaryTable,
+        // Spellings the core uses for this enumeration: radial touches moving the linear axes,
+        // and one spot touched while the rotary table turns.
+        Radial = WithOutRotation,
+        RotaryTable = WithRotation,
     }
     
     public enum eOEMType

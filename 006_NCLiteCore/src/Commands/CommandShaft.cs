@@ -59,11 +59,11 @@ namespace NCLiteCore.Commands
         /// </summary>
         private double[] m_insertPoint = new double[3];
         /// <summary>
-        /// Index of the table axis among the machine axes. It also selects the measurement face and
-        /// the work-offset rotary angle, and stays 0 unless the constructor finds a machine with
-        /// more than three axes.
+        /// Index of the table axis among the rotary axes (A 0, B 1, C 2). It also selects the
+        /// measurement face and the work-offset rotary angle, and stays 2, the default table axis
+        /// C, unless the constructor finds a machine with more than three axes.
         /// </summary>
-        private int m_tableIndex = 0;
+        private int m_tableIndex = 2;
         /// <summary>
         /// Index of the wrist axis; a unit vector along it defines the insert-point line and the
         /// clearance-axis test.
@@ -140,7 +140,8 @@ namespace NCLiteCore.Commands
             MachineManager machineManager = Core.MachineManager;
             
             // Table and wrist data exist only on machines with more than three axes. Otherwise
-            // both indices stay 0, the axis stays C and the pivot stays at the origin.
+            // the axis stays C (table index 2: a shaft along Z), the wrist index 0 and the pivot
+            // at the origin.
             if (machineManager.IsAxesMoreThan3Machine)
             {
                machineManager.GetTableAxis(ref eRotTable);
@@ -369,10 +370,10 @@ namespace NCLiteCore.Commands
             FeaturePlane plane = new FeaturePlane();
             Core.ProgramsManager.ClearancePlaneForCommand(this, ref plane);
             // A safe height above the program's clearance plane fails the command with a severe
-            // error. The status becomes ExecuteFailure unless it is already ExecuteOneSegment.
+            // error. The status becomes Failure unless it is already Done.
             if (safeHeight > plane.Height)
             {
-                if (m_status != CommandStatus.ExecuteOneSegment)
+                if (m_status != CommandStatus.Done)
                 {
                     m_status = CommandStatus.Failure;
                 }
@@ -821,9 +822,9 @@ namespace NCLiteCore.Commands
 
             //determine the part transform
             bool succeeded = ComputeGeometry(learning);
-            // While Executing, success copies the results to the nominals. It then either queues
-            // the full measurement at once (measure mode, suspending after) or ends the segment.
-            if (m_status == CommandStatus.Measuring)
+            // After the finding (learn) pass, success copies the results to the nominals. It then
+            // either queues the full measurement at once (measure mode, suspending after) or ends.
+            if (m_status == CommandStatus.Learning)
             {
                 if (!succeeded)
                 {
@@ -835,12 +836,12 @@ namespace NCLiteCore.Commands
                     //the circle-shaft commands created by the auto learn process
                     if (m_measMode == MeasurementMode.MeasureOnly)
                     {
-                        m_status = CommandStatus.ExecuteContinueMeasure;
+                        m_status = CommandStatus.Pending;
                         BuildExecutionQueue(true, false);
                     }
                     else
                     {
-                        m_status =  CommandStatus.ExecuteOneSegment;
+                        m_status =  CommandStatus.Done;
                     }
                 }
             }
@@ -850,7 +851,7 @@ namespace NCLiteCore.Commands
             }
             else
             {
-                m_status =  CommandStatus.ExecuteOneSegment;
+                m_status =  CommandStatus.Done;
             }
            
 
@@ -931,7 +932,7 @@ namespace NCLiteCore.Commands
             m_numPointsToMeasure = 3;
             m_currentLearnPoint = -1;
 
-            CommandStatus nextStatus = CommandStatus.Measuring;
+            CommandStatus nextStatus = CommandStatus.Learning;
             int tag_start = 0;
             int tag_end = 0;
 
@@ -1001,7 +1002,7 @@ namespace NCLiteCore.Commands
             // at 13 and an end at 9.
             double fullD = m_nominal.Radius + m_motion.m_prehit + tipRadius;
             double emptyD = m_nominal.Radius - m_motion.m_prehit + tipRadius;
-            CommandStatus nextStatus = CommandStatus.ExecuteContinueMeasure;
+            CommandStatus nextStatus = CommandStatus.Pending;
             int numPoints = m_numPointsToMeasure;
 
             double[] p_center = new double[3];
@@ -1073,18 +1074,18 @@ namespace NCLiteCore.Commands
             double tipRadius = m_tip.Radius_Measured;
             double fullD = m_nominal.Radius + m_motion.m_prehit + tipRadius;
             double emptyD = m_nominal.Radius - m_motion.m_prehit + tipRadius;
-            CommandStatus nextStatus =CommandStatus.ExecuteContinueMeasure;
+            CommandStatus nextStatus =CommandStatus.Pending;
             int numPoints = m_numPointsToMeasure;
 
             m_currentLearnPoint = -1;
-            // Finding takes one hit with status Executing. It starts at nominal radius plus tip
+            // Finding takes one hit with status Learning. It starts at nominal radius plus tip
             // radius and searches all the way to the feature axis. Example: radius 10 and tip
             // radius 1 search from 11 toward 0.
             if (finding)
             {
                 m_learningStep = 1;
                 numPoints = 1;
-                nextStatus = CommandStatus.Measuring;
+                nextStatus = CommandStatus.Learning;
                 fullD = m_nominal.Radius + tipRadius;
                 emptyD = 0;
             }
