@@ -76,6 +76,11 @@ namespace Start.Tests
                 s.Learn("learn Sphere_Outside 50,-40,30");
                 Assert.Contains("PCD_Cylinder_Bore Done", s.Learn("learn Cylinder_Bore 30,40,-5 30,40,-30"));
                 Assert.Contains("PCD_Cylinder_Boss Done", s.Learn("learn Cylinder_Boss 83,40,3 83,40,12 70,40,20"));
+                // The boss as a shaft without rotation: jogged to its +Y side, its +X side and its -X
+                // side, then probed there toward its axis and measured again around it.
+                string shaft = s.Learn("learn Circle_Shaft 70,55,8 85,40,8 55,40,8 method=WithOutRotation mode=MeasureOnly");
+                Assert.Contains("CIR1_SHAFT PCD_Circle_Shaft Done", shaft);
+                Assert.Matches("D +16\\.0000 +16\\.0000", shaft);
                 string web = s.Learn("learn Web 20,-2.5,-10 80,-2.5,-10 50,82.5,-10");
                 Assert.Matches("Y +40\\.0000 +40\\.0000", web);
                 Assert.Matches("Width +80\\.0000 +80\\.0000", web);
@@ -92,6 +97,7 @@ namespace Start.Tests
                 Assert.Contains("<Center Nominal=\"50.000 -40.000 12.500\" /><Diameter Nominal=\"25\" />", prg);
                 Assert.Contains("<Center Nominal=\"30.000 40.000 -30.000\" /><Diameter Nominal=\"20\" />", prg);
                 Assert.Contains("<Center Nominal=\"70.000 40.000 3.000\" /><Diameter Nominal=\"16\" />", prg);
+                Assert.Contains("<Center Nominal=\"70.000 40.000 8.000\" /><Diameter Nominal=\"16\" />", prg);
                 Assert.Contains("<Position value=\"30.000 40.000 30.000\" />", prg);
 
                 // A run measures the basic-level features again; the others are cancelled.
@@ -99,7 +105,7 @@ namespace Start.Tests
                 string run = s.Send("run");
                 foreach (string done in new[] { "POINT1 PCD_Point", "WEB1 PCD_Web", "MOVE1 PCD_Move_Point", " PCD_Set_Tool_Length" })
                     Assert.Contains(done + " Done", run);
-                foreach (string cancelled in new[] { "PCD_Skewed_Point", "PCD_Sphere_Outside", "PCD_Cylinder_Bore", "PCD_Cylinder_Boss", "PCD_Cylinder_Clearance_Plane" })
+                foreach (string cancelled in new[] { "PCD_Skewed_Point", "PCD_Sphere_Outside", "PCD_Cylinder_Bore", "PCD_Cylinder_Boss", "PCD_Circle_Shaft", "PCD_Cylinder_Clearance_Plane" })
                     Assert.Contains(cancelled + " CANCELLED", run);
 
                 Assert.Contains("[calibration] probe file saved", s.Learn("learn Ring_Calibration 30,40,-10 nominal 30,40,0 20"));
