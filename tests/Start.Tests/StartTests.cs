@@ -197,11 +197,18 @@ namespace Start.Tests
 
                 // The block's Y- face (Y 0) learned as an edge for the table's C axis: two points a
                 // little off the face and the side the probe comes from. The edge is parallel to X,
-                // so the angle written to G54's C is 0; at the basic level a run of it (the sixth
-                // command) cancels it.
+                // so the angle written to G54's C is 0; at the basic level a run cancels it.
                 Assert.Contains("PCD_Set_Angle_Axes_WKO Done", s.Learn("learn Set_Angle_Axes_WKO axis=C 80,-5,-10 20,-5,-10 20,-20,-10"));
                 Assert.Contains("[wko] written G54 from PCD_Set_Angle_Axes_WKO (0, 0, 0)", s.Send("wko G54"));
-                Assert.Contains("PCD_Set_Angle_Axes_WKO CANCELLED", s.Send("run 5 5"));
+
+                // A run of the whole program measures the bore work offset again and goes on to
+                // the bore learned after it, found where the part has it.
+                s.Learn("learn Circle_Bore 30,40,-10");
+                string run = s.Send("run");
+                Assert.Contains("PCD_SetTwoAxes_Bore_Work_Offset Done", run);
+                Assert.Contains("PCD_Set_Angle_Axes_WKO CANCELLED", run);
+                Assert.Contains("[progress] CIR1_BORE Done", run);
+                Assert.Matches("X +30\\.0000 +30\\.0000", run);
             }
         }
     }
