@@ -317,6 +317,11 @@ namespace Start.Tests
                 Assert.Contains("[result] MOVE ROTARY1 PCD_MOVE_ROTARY_AXES CANCELLED", run);
                 Assert.Contains("[result] FLAT1 PCD_Flat CANCELLED", run);
                 Assert.Contains("[xml] written", s.Send("xml out.xml"));
+                // The Discrete flat's nominal snapped to 360 and its measured angle mapped to 0
+                // are one angle: its deviation is ~0, not -360.
+                Match flat = Regex.Match(File.ReadAllText(Path.Combine(s.Home, "out.xml")), "Value=\"FLAT1\" /><Property Name=\"Axis\" Value=\"Angle\" /><Dimension [^>]*Deviation=\"([^\"]+)\"");
+                Assert.True(flat.Success);
+                Assert.InRange(double.Parse(flat.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), -0.001, 0.001);
             }
         }
     }

@@ -401,7 +401,12 @@ namespace Utilities
             XmlElement dim = AddElement(xmlDoc, elem, "Dimension");
             AddAttribute(xmlDoc, dim, "Nominal", nominal, true);
             AddAttribute(xmlDoc, dim, "Actual", actual, true);
-            AddAttribute(xmlDoc, dim, "Deviation", actual - nominal, true);
+            // An angle deviation past a turn is folded back by 360, as GlobalUtility.getEvaluation
+            // folds an ANGLE entry: nominal 360 against actual 0 deviates by 0, not -360.
+            double deviation = actual - nominal;
+            if (axis == "Angle" && Math.Abs(deviation) > 359)
+                deviation -= Math.Sign(deviation) * 360.0;
+            AddAttribute(xmlDoc, dim, "Deviation", deviation, true);
             AddAttribute(xmlDoc, dim, "PlusTol", plusTol, true);
             AddAttribute(xmlDoc, dim, "MinusTol", minusTol, true);
             AddProperty(xmlDoc, elem, "Reference", reference);
