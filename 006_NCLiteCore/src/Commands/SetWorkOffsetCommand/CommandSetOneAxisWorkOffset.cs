@@ -204,7 +204,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             }
             else
             {                
-                m_status = CommandStatus.Empty;
+                m_status = CommandStatus.Done;
             }
 
             // The buffer is cleared whether or not the geometry succeeded. A failure shows only in
@@ -219,6 +219,16 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 		{
             return UpdateWorkOffset1D(gName, wof);
 	    }
+
+        /// <summary>
+        /// A run measures the surface again in the learn's (machine) offset, as the bore and boss
+        /// work offsets do.
+        /// </summary>
+        public override bool Execute(bool suspend)
+        {
+            GetLearnOffset();
+            return BuildExecutionQueue(suspend, false);
+        }
 
         public override void CopyLearnedToNominal()
         {
@@ -283,9 +293,9 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             m_currentLearnPoint = -1;
 
             id1 = CreateSuspendRequest(); 
-            // The queue runs from the start move onward and marks the command executed once it
-            // completes.
-            ExecuteQueue(id, id1, CommandStatus.Done, true);
+            // The queue runs from the start move onward in the measuring state, so Compute marks
+            // the command done once it completes.
+            ExecuteQueue(id, id1, CommandStatus.Measuring, true);
             return true;
         }
 
