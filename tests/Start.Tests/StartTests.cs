@@ -229,12 +229,17 @@ namespace Start.Tests
                 Assert.Contains("PCD_Set_Angle_Axes_WKO Done", s.Learn("learn Set_Angle_Axes_WKO axis=C 80,-5,-10 20,-5,-10 20,-20,-10"));
                 Assert.Contains("[wko] written G54 from PCD_Set_Angle_Axes_WKO (0, 0, 0)", s.Send("wko G54"));
 
-                // A run of the whole program measures the bore work offset again and goes on to
+                // One axis from the top face (Z 0) below the learn point, the ball's centre 5 above it.
+                Assert.Contains("PCD_SetOneAxis_Work_Offset Done", s.Learn("learn SetOneAxis_Work_Offset 10,10,5"));
+                Assert.Contains("[wko] written G57 from PCD_SetOneAxis_Work_Offset (10, 10, 0)", s.Send("wko G57"));
+
+                // A run of the whole program measures the bore and one-axis work offsets again and goes on to
                 // the bore learned after it, found where the part has it.
                 s.Learn("learn Circle_Bore 30,40,-10");
                 string run = s.Send("run");
                 Assert.Contains("PCD_SetTwoAxes_Bore_Work_Offset Done", run);
                 Assert.Contains("PCD_Set_Angle_Axes_WKO CANCELLED", run);
+                Assert.Contains("PCD_SetOneAxis_Work_Offset Done", run);
                 Assert.Contains("[progress] CIR1_BORE Done", run);
                 Assert.Matches("X +30\\.0000 +30\\.0000", run);
             }
