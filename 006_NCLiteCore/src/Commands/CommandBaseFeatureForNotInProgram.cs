@@ -2,8 +2,9 @@
  * Base for probing commands that act on the machine directly rather than on a program step. The
  * part transform is none, feature transforms use machine coordinates, and no clearance plane is
  * used while learning. The probe tip follows the current wrist angle when the command is
- * triggered, and also when learning starts with manual points. Execution, queue building,
- * computing and learning all return false here, and Clone returns null. UpdateWorkOffset1D and
+ * triggered, and also when learning starts with manual points. Execution builds the
+ * subclass's queue in the learn's offset; queue building, computing and learning all return false
+ * here, and Clone returns null. UpdateWorkOffset1D and
  * UpdateWorkOffset2D push a completed measurement to a named work offset and pick the axes to
  * write from the nominal normal. DetermineProbeAlongAxis reports which machine axis the probe
  * points along.
@@ -146,10 +147,14 @@ namespace NCLiteCore.Commands
             return (null);
         }
 
+        /// <summary>
+        /// A run measures the feature again in the learn's (machine) offset through the
+        /// subclass's queue; this base builds none, so here it returns false.
+        /// </summary>
         public override bool Execute(bool suspend)
         {
-            bool success = false;
-            return (success);
+            GetLearnOffset();
+            return BuildExecutionQueue(suspend, false);
         }
 
         public override bool BuildExecutionQueue(bool suspendAfter, bool finding)

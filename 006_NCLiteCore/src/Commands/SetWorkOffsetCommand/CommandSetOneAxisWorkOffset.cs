@@ -220,16 +220,6 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             return UpdateWorkOffset1D(gName, wof);
 	    }
 
-        /// <summary>
-        /// A run measures the surface again in the learn's (machine) offset, as the bore and boss
-        /// work offsets do.
-        /// </summary>
-        public override bool Execute(bool suspend)
-        {
-            GetLearnOffset();
-            return BuildExecutionQueue(suspend, false);
-        }
-
         public override void CopyLearnedToNominal()
         {
             m_nominal.Position = m_actual.Position;

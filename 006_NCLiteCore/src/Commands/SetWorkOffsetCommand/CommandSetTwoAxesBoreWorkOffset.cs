@@ -604,15 +604,6 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             return UpdateWorkOffset2D(gName, wof);
 	    }
 
-        /// <summary>
-        /// A run measures the bore again in the learn's (machine) offset, as the corner commands do.
-        /// </summary>
-        public override bool Execute(bool suspend)
-        {
-            GetLearnOffset();
-            return BuildExecutionQueue(suspend, false);
-        }
-
         public override string ExecuteMessage
         {
             get { return StringRes.MSG_EXECUTING; }
