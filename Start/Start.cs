@@ -641,6 +641,10 @@ namespace Start
         private static void PrepareMachine()
         {
             MachineManager mm = Core.MachineManager;
+            // As a user waits for the machine to stop first: a learned command is finished before
+            // its last moves (retract, suspend) are, and the clean drops them while their replies
+            // are still on the way, so each later move would be answered by the one before.
+            WaitFor(() => !mm.IsProbing, STEP_TIMEOUT);
             mm.CleanMachine();
             mm.InitMonitor();
             mm.SetUnit(Core.GlobalManager.MeasurementUnit);

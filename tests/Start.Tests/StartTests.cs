@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 namespace Start.Tests
@@ -452,15 +453,27 @@ namespace Start.Tests
             psi.RedirectStandardOutput = true;
             psi.RedirectStandardError = true;
             Process p = new Process { StartInfo = psi };
-            if (talk)
-            {
-                p.OutputDataReceived += (o, e) => { if (e.Data != null) m_lines.Add(e.Data); };
-                p.ErrorDataReceived += (o, e) => { if (e.Data != null) m_lines.Add("stderr: " + e.Data); };
-            }
             p.Start();
-            p.BeginOutputReadLine();
-            p.BeginErrorReadLine();
+            Read(p.StandardOutput, talk ? "" : null);
+            Read(p.StandardError, talk ? "stderr: " : null);
             return p;
+        }
+
+        /// <summary>
+        /// Reads a stream on a thread of its own: on a two-core machine the thread pool is too
+        /// small for four sessions' readers, and a start whose output is not read stops writing.
+        /// </summary>
+        private void Read(StreamReader r, string prefix)
+        {
+            Thread t = new Thread(() =>
+            {
+                string l;
+                while ((l = r.ReadLine()) != null)
+                    if (prefix != null)
+                        m_lines.Add(prefix + l);
+            });
+            t.IsBackground = true;
+            t.Start();
         }
 
         /// <summary>
