@@ -44,7 +44,7 @@ namespace Start
         /// Seconds to wait for a machine reply, a learn step or a whole run.
         /// </summary>
         private const int STEP_TIMEOUT = 60;
-        private const int LEARN_TIMEOUT = 180;
+        private const int LEARN_TIMEOUT = 600;
         private const int RUN_TIMEOUT = 900;
         /// <summary>
         /// Width handed to GenerateReportLines for console lines.
@@ -401,7 +401,10 @@ namespace Start
                 cmd.StartLearn();
             if (!cmd.LearnMeasure() && HasErrors())
                 throw new InvalidOperationException("learn measure failed" + Errors());
-            if (!WaitFor(() => m_finished.Contains(cmd.Status), LEARN_TIMEOUT))
+            // A learn pass may mark the command Done for an instant before it queues its measuring
+            // pass, so a finished status counts only when it still holds a moment later.
+            Func<bool> finished = () => m_finished.Contains(cmd.Status);
+            if (!WaitFor(() => finished() && !WaitFor(() => !finished(), 0.3), LEARN_TIMEOUT))
                 throw new TimeoutException(cmd.DisplayName + " did not complete (" + cmd.Status + ")");
             if (cmd.Status == CommandStatus.Failure || cmd.Status == CommandStatus.CANCELLED)
                 throw new InvalidOperationException(cmd.DisplayName + " failed: " + cmd.Reason + Errors());
@@ -532,6 +535,8 @@ namespace Start
             };
             // A learn can leave a request queued (a boss learn's last retract); the machine's queue is
             // cleaned below, so the commands' queues are cleared too, or the run would wait on it.
+            // The machine is let stop first, as in PrepareMachine.
+            WaitFor(() => !Core.MachineManager.IsProbing, STEP_TIMEOUT);
             Core.Clear();
             PrepareMachine();
             prg.Execute(first, last);
@@ -991,7 +996,7 @@ namespace Start
             return v;
         }
 
-        private static bool WaitFor(Func<bool> done, int seconds)
+        private static bool WaitFor(Func<bool> done, double seconds)
         {
             DateTime end = DateTime.Now.AddSeconds(seconds);
             while (!done())

@@ -479,7 +479,7 @@ namespace Start.Tests
         /// <summary>
         /// Types one command line and returns the output up to the start's "done" line.
         /// </summary>
-        public string Send(string line, int seconds = 300)
+        public string Send(string line, int seconds = 960)
         {
             m_start.StandardInput.WriteLine(line);
             return WaitFor("^> done: " + Regex.Escape(line) + "$", seconds);
