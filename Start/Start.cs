@@ -535,8 +535,7 @@ namespace Start
             };
             // A learn can leave a request queued (a boss learn's last retract); the machine's queue is
             // cleaned below, so the commands' queues are cleared too, or the run would wait on it.
-            // The machine is let stop first, as in PrepareMachine.
-            WaitFor(() => !Core.MachineManager.IsProbing, STEP_TIMEOUT);
+            WaitForMachineToStop();
             Core.Clear();
             PrepareMachine();
             prg.Execute(first, last);
@@ -646,14 +645,22 @@ namespace Start
         private static void PrepareMachine()
         {
             MachineManager mm = Core.MachineManager;
-            // As a user waits for the machine to stop first: a learned command is finished before
-            // its last moves (retract, suspend) are, and the clean drops them while their replies
-            // are still on the way, so each later move would be answered by the one before.
-            WaitFor(() => !mm.IsProbing, STEP_TIMEOUT);
+            WaitForMachineToStop();
             mm.CleanMachine();
             mm.InitMonitor();
             mm.SetUnit(Core.GlobalManager.MeasurementUnit);
             Core.GlobalManager.IsMonitorStart = true;
+        }
+
+        /// <summary>
+        /// Waits, as a user would, for the machine to stop before its queues are cleaned: a learned
+        /// command is finished before its last moves (retract, suspend) are, and a clean drops them
+        /// while their replies are still on the way, so each later move would be answered by the
+        /// one before.
+        /// </summary>
+        private static void WaitForMachineToStop()
+        {
+            WaitFor(() => !Core.MachineManager.IsProbing, STEP_TIMEOUT);
         }
 
         /// <summary>
