@@ -50,7 +50,7 @@ namespace CtrlrInterface.Tests
             // The sample part with a stylus of no length, so the XYZ point is the ball centre.
             string part = Path.Combine(data, "sample-part.txt");
             File.WriteAllText(part, System.Text.RegularExpressions.Regex.Replace(
-                File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample-part.txt")),
+                File.ReadAllText(Path.Combine(installed, "sample-part.txt")),
                 @"(?m)^stylus .*$", "stylus 0 0 0"));
             Server = new SimulatorServer(new SimulatedMachine(PartModel.Load(part)));
             Server.Start(0);

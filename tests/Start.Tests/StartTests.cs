@@ -407,7 +407,7 @@ namespace Start.Tests
 
         public StartSession(string simOptions = "", string startSwitches = "", string machineFile = null)
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
+            string root = Path.GetDirectoryName(new Uri(typeof(StartSession).Assembly.CodeBase).LocalPath);
             while (!File.Exists(Path.Combine(root, "NCLite.sln")))
                 root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
             Home = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
