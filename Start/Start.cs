@@ -395,6 +395,9 @@ namespace Start
                 cmd.Trigger();
                 if (!WaitFor(() => cmd.CurrentLearnPoint != before || cmd.Status == CommandStatus.Failure, STEP_TIMEOUT))
                     throw new TimeoutException("no learn point taken at " + string.Join(",", points[i]));
+                // The pointer steps before the core's loop computes the point in the same pass (a
+                // rotary measure takes its start position there), so that pass ends first.
+                Thread.Sleep(300);
                 Say("learn", "point " + cmd.CurrentLearnPoint + " of " + cmd.TotalLearnPoints);
             }
             if (points.Count == 0)
