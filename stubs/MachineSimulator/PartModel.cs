@@ -289,19 +289,20 @@ namespace CtrlrInterface.Simulator
 
         /// <summary>
         /// Signed distance of a solid cone frustum (exact): the nearer of its end discs and its
-        /// slanted side, in the plane of the axis and the point.
+        /// slanted side, in the plane of the axis and the point. Open at its top (a conical hole
+        /// cut from that face), it has no top disc and its side goes on past the top.
         /// </summary>
-        private static double ConeDistance(PartFeature f, Vec3 q)
+        private static double ConeDistance(PartFeature f, Vec3 q, bool openTop = false)
         {
             Vec3 v = q - f.Point;
             double half = f.Length / 2;
             double y = Vec3.Dot(v, f.Direction) - half;
             double x = (v - f.Direction * (y + half)).Length;
-            double capX = x - Math.Min(x, y < 0 ? f.Radius : f.TopRadius);
-            double capY = Math.Abs(y) - half;
+            double capX = x - Math.Min(x, y < 0 || openTop ? f.Radius : f.TopRadius);
+            double capY = openTop ? -y - half : Math.Abs(y) - half;
             // Nearest point of the side, the segment from (Radius, -half) to (TopRadius, half).
             double kx = f.TopRadius - f.Radius, ky = f.Length;
-            double t = Math.Max(0, Math.Min(1, ((f.TopRadius - x) * kx + (half - y) * ky) / (kx * kx + ky * ky)));
+            double t = Math.Max(openTop ? double.NegativeInfinity : 0, Math.Min(1, ((f.TopRadius - x) * kx + (half - y) * ky) / (kx * kx + ky * ky)));
             double sideX = x - f.TopRadius + kx * t, sideY = y - half + ky * t;
             double sign = (sideX < 0 && capY < 0) ? -1 : 1;
             return sign * Math.Sqrt(Math.Min(capX * capX + capY * capY, sideX * sideX + sideY * sideY));
@@ -346,7 +347,7 @@ namespace CtrlrInterface.Simulator
                 if (f.Kind == "bore")
                     solid = Math.Max(solid, -CylinderDistance(f, ToFeature(f, p, axes)));
                 else if (f.Kind == "conebore")
-                    solid = Math.Max(solid, -ConeDistance(f, ToFeature(f, p, axes)));
+                    solid = Math.Max(solid, -ConeDistance(f, ToFeature(f, p, axes), true));
             }
             return solid;
         }

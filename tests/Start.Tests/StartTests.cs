@@ -187,7 +187,12 @@ namespace Start.Tests
             using (StartSession s = new StartSession())
             {
                 s.LearnSetup();
-                Assert.Contains("PCD_Cone_Inside Done", s.Learn("learn Cone_Inside 50,65,-12 50,65,-3"));
+                // The countersink, open at the top face, learned then measured at once (atan 6/15).
+                string inside = s.Learn("learn Cone_Inside 50,65,-12 50,65,-3 mode=LearnThenMeasure");
+                Assert.Contains("CONE1_IN PCD_Cone_Inside Done", inside);
+                Assert.Matches("X +50\\.0000 +50\\.0000", inside);
+                Assert.Matches("Y +65\\.0000 +65\\.0000", inside);
+                Assert.Matches("Angle +21\\.8000 +21\\.8014", inside);
                 // Learned then measured at once: the measured half angle of the part's cone (atan 6/12).
                 Assert.Matches("Angle +26\\.6000 +26\\.5651", s.Learn("learn Cone_Outside 64,15,4 60,15,9 50,15,16 mode=LearnThenMeasure"));
                 // The sphere's measuring path needs a clearance plane above its top and prehit.
