@@ -84,7 +84,7 @@ namespace Utilities
         OffsetPoint,
         // Spellings the core uses for this enumeration.
         PERPENDICULAR_POINT = Projection,
-        TRUE_POSITION,
+        TRUE_POSITION = OffsetPoint + 1,
     }
 
     public enum TypeOfLineConstruction
