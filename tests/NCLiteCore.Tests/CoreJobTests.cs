@@ -1,6 +1,6 @@
 /*
- * One test per core job that needs no machine: part program save and load (with a construction),
- * command naming, a work-plane distance, a distance to a plane and a constructed cylinder, ISO 286
+ * One test per core job that needs no machine: part program save and load (with a construction;
+ * the report rows and the construct-point kind kept), command naming, a work-plane distance, a distance to a plane and a constructed cylinder, ISO 286
  * limits, default settings, global setup, probe file and tip lookup, report-axis defaults,
  * calibration statistics, XML results to CSV and the RTF report. Core is built and initialised
  * once for the class, in a fresh data folder holding the default machine definition; its
@@ -176,6 +176,40 @@ namespace NCLiteCore.Tests
             Assert.Same(loaded.GetCommand(5), line2.SecondCommand);
             Assert.Equal(new double[] { 0, 1, 0 }, line2.NominalDirection);
             Assert.Equal(90.0, line2.NominalAngle, 9);
+        }
+
+        /// <summary>
+        /// Load reads back the report rows Save wrote: a pocket's width and angle, a constructed
+        /// cylinder's cylindricity; a midpoint construction is saved under its own kind.
+        /// </summary>
+        [Fact]
+        public void PartProgram_SaveAndLoad_KeepsReportRowsAndPointKind()
+        {
+            ProgramsManager pm = Core.ProgramsManager;
+            pm.CreateProgram("ROWS", false);
+            Create<Command>(CommandType.PCD_Pocket);
+            Command upper = Measured(CommandType.PCD_Circle_Bore, new double[] { 10, 20, 0 }, new double[] { 10, 20, 0 });
+            Command lower = Measured(CommandType.PCD_Circle_Bore, new double[] { 10, 20, -20 }, new double[] { 10, 20, -20 });
+            ConstructCommand cyl = Create<ConstructCommand>(CommandType.PCD_Construct_Cylinder);
+            cyl.AddFeature(upper.DisplayName);
+            cyl.AddFeature(lower.DisplayName);
+            Assert.True(cyl.Construct(true));
+            Command point = Measured(CommandType.PCD_Point, new double[] { 50, 20, 0 }, new double[] { 50, 20, 0 });
+            CommandConstructPoint mid = Create<CommandConstructPoint>(CommandType.PCD_Construct_Point);
+            mid.PointType = TypeOfPointConstruction.Midpoint;
+            mid.AddFeature(upper.DisplayName);
+            mid.AddFeature(point.DisplayName);
+
+            string path = Path.Combine(TestEnvironment.NewFolder("rows"), "ROWS.NCG");
+            Assert.True(pm.SaveProgramAs(path, false));
+            Assert.Contains("ConstrutType=\"Midpoint\"", File.ReadAllText(path));
+            pm.CreateProgram("other", false);
+            Assert.True(pm.LoadProgram(path));
+
+            Program loaded = ProgramsManager.GetCurrentProgram();
+            Assert.True(loaded.GetCommand(0).ToleranceParameters.ReportAxis.ReportWIDTH);
+            Assert.True(loaded.GetCommand(0).ToleranceParameters.ReportAxis.ReportANGLE);
+            Assert.True(loaded.GetCommand(3).ToleranceParameters.ReportAxis.ReportCylindricity);
         }
 
         [Fact]

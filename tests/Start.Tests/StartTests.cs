@@ -115,6 +115,9 @@ namespace Start.Tests
                 string run = s.Send("run");
                 foreach (string done in new[] { "POINT1 PCD_Point", "WEB1 PCD_Web", "MOVE1 PCD_Move_Point", " PCD_Set_Tool_Length" })
                     Assert.Contains(done + " Done", run);
+                // The loaded web keeps its angle and width rows.
+                Assert.Matches("Angle +0\\.0000 +0\\.0000", run);
+                Assert.Matches("Width +80\\.0000 +80\\.0000", run);
                 foreach (string cancelled in new[] { "PCD_Skewed_Point", "PCD_Sphere_Outside", "PCD_Cylinder_Bore", "PCD_Cylinder_Boss", "PCD_Circle_Shaft", "PCD_Cylinder_Clearance_Plane" })
                     Assert.Contains(cancelled + " CANCELLED", run);
 

@@ -3507,7 +3507,7 @@ namespace NCLiteCore.Commands
 
                 // Angle tolerances cover element and angular categories plus the listed single
                 // types.
-                if (this.m_categoryType == CommandType.ELEMENT || this.m_categoryType == CommandType.ANGULAR || this.m_commandType == CommandType.WIDTH || this.m_commandType == CommandType.PCD_Dimension_Distance ||
+                if (this.m_categoryType == CommandType.ELEMENT || this.m_categoryType == CommandType.ANGULAR || this.m_commandType == CommandType.PCD_Web || this.m_commandType == CommandType.PCD_Pocket || this.m_commandType == CommandType.PCD_Dimension_Distance ||
                     this.m_commandType == CommandType.POSITION ||
                     this.m_commandType == CommandType.PCD_Dimension_Parallelism ||
                     this.m_commandType == CommandType.PCD_Dimension_Perpendicularity ||
@@ -3610,9 +3610,9 @@ namespace NCLiteCore.Commands
                     XMLUtilities.GetElementValue( xmlDoc, Report, "Position", "minTol", out this.m_report.getPosition().m_minusTol );
                 }
 
-                // Width applies to WIDTH and distance commands, and DistanceBetween, which only
+                // Width applies to web, pocket and distance commands, and DistanceBetween, which only
                 // CommandDistance writes, to distance commands.
-                if (this.m_commandType == CommandType.WIDTH || this.m_commandType == CommandType.PCD_Dimension_Distance)
+                if (this.m_commandType == CommandType.PCD_Web || this.m_commandType == CommandType.PCD_Pocket || this.m_commandType == CommandType.PCD_Dimension_Distance)
                 {
                     if (ProgramsManager.LoadedFileVersion > 214 && XMLUtilities.GetElementValue(xmlDoc, Report, "Width", "Enabled", out IsEnabled))
                     {
@@ -3675,7 +3675,7 @@ namespace NCLiteCore.Commands
                     XMLUtilities.GetElementValue( xmlDoc, Report, "RunoutCenterline", "minTol", out m_report.getRunoutCenterline().m_minusTol );
                 }
 
-                if ( this.m_commandType == CommandType.PCD_Constructed_Feature || this.m_commandType == CommandType.CONE )
+                if ( this.m_categoryType == CommandType.PCD_Constructed_Feature || this.m_commandType == CommandType.CONE )
                 {
                     if ( ProgramsManager.LoadedFileVersion > 240 )
                     {
