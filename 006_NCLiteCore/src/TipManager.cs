@@ -656,11 +656,15 @@ namespace NCLiteCore
                 retVal = File.Exists(strFile);
                 if (!retVal)
                 {
-                    // When the named file is missing, an empty 1.CAL is created in the folder and
-                    // false is returned; m_strFileName keeps its previous value.
+                    // When the named file is missing, an empty 1.CAL is created in the folder
+                    // unless one is there, and false is returned; m_strFileName keeps its previous
+                    // value.
                     strFile = _consFolderPath + "1.CAL";//common name for new Tip 
-                    FileStream fsWrite = File.Create(strFile);
-                    fsWrite.Close();
+                    if (!File.Exists(strFile))
+                    {
+                        FileStream fsWrite = File.Create(strFile);
+                        fsWrite.Close();
+                    }
                     return false;
                 }
                 m_strFileName = strName;
