@@ -533,15 +533,18 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			{
 				m_pointBuffer.CompensatePoint(0,m_normal1);
 				m_pointBuffer.CompensatePoint(1,m_normal2);
-				m_pointBuffer.GetCompedPoint(0,ref m_target1);
-				m_pointBuffer.GetCompedPoint(1,ref m_target2);
+				// The hits are kept apart from the learned targets, which the next run probes again.
+				double [] hit1 = new double[3];
+				double [] hit2 = new double[3];
+				m_pointBuffer.GetCompedPoint(0,ref hit1);
+				m_pointBuffer.GetCompedPoint(1,ref hit2);
 
 				double [] final = new double[3];
 				// The midpoint is a plain average of the two compensated hits. For example, hits
 				// at X=10 and X=30 give X=20, and the other coordinates average the same way.
-				final[0] = 0.5*(m_target1[0]+m_target2[0]);
-				final[1] = 0.5*(m_target1[1]+m_target2[1]);
-				final[2] = 0.5*(m_target1[2]+m_target2[2]);
+				final[0] = 0.5*(hit1[0]+hit2[0]);
+				final[1] = 0.5*(hit1[1]+hit2[1]);
+				final[2] = 0.5*(hit1[2]+hit2[2]);
 				FeatureToMachine(true,final,ref final);
 				ActualMeasurePoint = final;
 			}
