@@ -445,8 +445,14 @@ namespace Start
                 }
                 else if (key == "probe" && cmd is CommandSelectProbe)
                 {
-                    if (!Core.TipManager.LoadProbeFile(o.Value))
+                    // The chosen probe gets a probe manager of its own, which becomes the one in
+                    // use, as a loaded or run probe selection makes its own; the selections
+                    // before it keep theirs.
+                    TipManager probe = new TipManager();
+                    probe.init();
+                    if (!probe.LoadProbeFile(o.Value))
                         throw new ArgumentException("probe file " + o.Value + " not loaded" + Errors());
+                    Core.SetTipManager(probe);
                 }
                 else if (key == "spindle" && cmd is CommandSelectSpindle)
                     cmd.SelectedSpindle = ParseEnum<eSpindleType>(o.Value);

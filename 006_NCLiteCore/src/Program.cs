@@ -2631,8 +2631,9 @@ namespace NCLiteCore
                             else if (currentcommand.Type == CommandType.PCD_Select_Probe)
                             {
                                 // A loaded probe select replaces Core.TipManager with its
-                                // ProbeObject.
+                                // ProbeObject, whose tip the commands after it take.
                                 Core.SetTipManager((currentcommand as CommandSelectProbe).ProbeObject);
+                                tipMgr = Core.TipManager;
                             }
                             else if (currentcommand.Type == CommandType.PCD_Select_Spindle)
                             {

@@ -109,7 +109,9 @@ namespace NCLiteCore.Commands
 				int	currCommand		= 0;
 
 				// m_probeObj is dereferenced without a check, so ProbeObject or Load must have set
-				// it first. The load request is the first entry of the queue.
+				// it first. It becomes the probe in use, which the commands after this one measure
+				// with. The load request is the first entry of the queue.
+				Core.SetTipManager(m_probeObj);
 				currCommand = firstCommand = CreateLoadProbeRequest(m_probeObj.PocketNumber);
 
 				if (suspendAfter)
@@ -213,8 +215,10 @@ namespace NCLiteCore.Commands
 				if (!System.String.IsNullOrEmpty(probeFileName) && probeFileName.IndexOf(".prb") > 0)
 					probeFileName = probeFileName.Replace(".prb",".cal");
 
-				// load probe from DataFiles folder
-				m_probeObj = Core.TipManager;
+				// load probe from DataFiles folder into a probe manager of the command's own (the
+				// program's load makes it the one in use)
+				m_probeObj = new TipManager();
+				m_probeObj.init();
 
 				// A failed load only writes a message to the console. The command still keeps the
 				// probe manager and takes its default tip.
