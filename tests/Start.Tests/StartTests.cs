@@ -290,6 +290,46 @@ namespace Start.Tests
         }
     }
 
+    /// <summary>
+    /// Two probe files, the calibrated 1.CAL and a copy of it with a 3 mm ball (2.CAL): each probe
+    /// selection keeps its own probe through save, load and run, and a wrong probe name leaves 1.CAL
+    /// as it was; then a mid-point work offset runs to its end.
+    /// </summary>
+    public class ProbeSelectionTests
+    {
+        [Fact]
+        public void EachProbeSelectionRunsWithItsOwnProbe()
+        {
+            using (StartSession s = new StartSession())
+            {
+                s.LearnSetup();
+                string one = Path.Combine(s.DocPath, "PROBE", "1.CAL");
+                string cal = File.ReadAllText(one);
+                File.WriteAllText(Path.Combine(s.DocPath, "PROBE", "2.CAL"), cal.Replace("Radius>2.5<", "Radius>3<"));
+                // A wrong probe name is refused and leaves 1.CAL as it was.
+                Assert.Contains("probe file NOSUCH.CAL not loaded", s.Send("learn Select_Probe probe=NOSUCH.CAL"));
+                Assert.Equal(cal, File.ReadAllText(one));
+
+                // The bore D20 learned with the 3 mm ball is D21 to it, with the 2.5 mm ball D20.
+                s.Learn("learn Select_Probe probe=2.CAL");
+                s.Learn("learn Circle_Bore 30,40,-10");
+                s.Learn("learn Select_Probe probe=1.CAL");
+                s.Learn("learn Circle_Bore 30,40,-10");
+                s.Send("save probes.NCG");
+                Assert.Matches("\"PROBE1\".*\"1\\.CAL\".*\"PROBE2\".*\"2\\.CAL\".*\"PROBE3\".*\"1\\.CAL\"", File.ReadAllText(Path.Combine(s.Home, "probes.NCG")));
+                Assert.Contains("[load] loaded", s.Send("load probes.NCG"));
+                string run = s.Send("run");
+                Assert.Matches("CIR1_BORE PCD_Circle_Bore Done[^\\[]*D +21\\.0000 +21\\.0000", run);
+                Assert.Matches("CIR2_BORE PCD_Circle_Bore Done[^\\[]*D +20\\.0000 +20\\.0000", run);
+
+                // The web between the block's Y faces (Y 0 and 80), probed again by a run of it alone.
+                s.Learn("learn Set_One_Axis_To_Mid_Point shape=web axis=Y 50,-2.5,-10 50,82.5,-10 50,40,30");
+                Assert.Contains("PCD_Set_One_Axis_To_Mid_Point Done", s.Send("run 8 8"));
+                Assert.Contains("[wko] written G55 from PCD_Set_One_Axis_To_Mid_Point (50, 40, -10)", s.Send("wko G55"));
+            }
+        }
+    }
+
     public class DcmTests
     {
         [Fact]
