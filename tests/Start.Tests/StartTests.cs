@@ -149,6 +149,15 @@ namespace Start.Tests
                 Assert.Contains("[result] G68_1 PCD_G68_Rotate_Coordinate", s.Send("construct G68_Rotate_Coordinate CIR1_BORE CIR1_BORE CIR2_BOSS"));
                 Assert.Contains("PCD_Update_Work_Offset_With_Features Done", s.Send("construct Update_Work_Offset_With_Features X=CIR2_BOSS Y=CIR2_BOSS wko=G55"));
                 Assert.Contains("[result] WRITE_VAR_1 PCD_Write_Variable", s.Send("construct Write_Variable CIR1_BORE type=D var=500"));
+
+                // The planes are cancelled at the basic level, so a run cancels the dimensions of
+                // them too and goes on to measure the point after them.
+                s.Send("construct Dimension_Perpendicularity PLANE1 PLANE2 length=50");
+                s.Learn("learn Point 10,10,5");
+                string run = s.Send("run");
+                Assert.Contains("PARALLELISM1 PCD_Dimension_Parallelism CANCELLED", run);
+                Assert.Contains("PERPENDICULARITY1 PCD_Dimension_Perpendicularity CANCELLED", run);
+                Assert.Contains("[progress] POINT1 Done", run);
             }
         }
     }

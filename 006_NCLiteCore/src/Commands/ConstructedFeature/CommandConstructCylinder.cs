@@ -237,7 +237,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             }
 
             // Set to success before feature execution is checked. The loop below may lower it to
-            // eHIT_NEEDED.
+            // CANCELLED.
             m_status = bResults ? CommandStatus.Done : CommandStatus.Failure;
 
             if (bResults)
@@ -255,14 +255,14 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 {
                     this.AddError(ErrorLevel.Fatal, FailureReason.MathError);
                 }
-                // The first feature that has not executed successfully sets eHIT_NEEDED and skips
+                // The first feature that has not executed successfully sets CANCELLED and skips
                 // the hit-point pass, so the actual results stay cleared.
                 foreach (Command cmd in m_Features)
                 {
                     if (cmd.Status != CommandStatus.Done)
                     {
                         bNoError = false;
-                        this.m_status = CommandStatus.eHIT_NEEDED;
+                        this.m_status = CommandStatus.CANCELLED;
                         break;
                     }
                     

@@ -355,7 +355,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 
         public override bool Execute(bool suspendAfter)
         {
-            // A wrong count sets AlertingUser, while unmeasured features set DisabledbyGUIDE
+            // A wrong count sets Failure, while unmeasured features set CANCELLED
             // instead; both cases return false.
             if (m_Features.Count != 3)
             {
@@ -365,7 +365,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             Construct(false);
             if (!FeaturesMeasured())
             {
-                m_status = Utilities.CommandStatus.DisabledbyGUIDE;
+                m_status = Utilities.CommandStatus.CANCELLED;
                 return false;
             }
             // Example: a measured major coordinate of 50.0 with an offset of 10.0 gives x = 40.0.

@@ -250,7 +250,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 }
             }
             else
-                m_status = CommandStatus.DisabledbyGUIDE;
+                m_status = CommandStatus.CANCELLED;
 
             return true;
         }

@@ -289,7 +289,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             }
 
             // Checks Status rather than IsExecuted as Construct does. If either feature has not
-            // succeeded, status becomes eHIT_NEEDED and the earlier actuals are kept.
+            // succeeded, status becomes CANCELLED and the earlier actuals are kept.
             if (first.Status == Utilities.CommandStatus.Done &&
                 second.Status == Utilities.CommandStatus.Done)
             {
@@ -304,7 +304,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             }
             else
             {
-                m_status = Utilities.CommandStatus.eHIT_NEEDED;
+                m_status = Utilities.CommandStatus.CANCELLED;
             }
 
             return true;
