@@ -402,6 +402,10 @@ namespace Start
             }
             if (points.Count == 0)
                 cmd.StartLearn();
+            // The learn window shows its start button only once the type has enough points taught;
+            // with a learn point still pending and no start button, nothing is measured.
+            if (cmd.CurrentLearnPoint >= 0 && !cmd.ShowStartMeasureButton)
+                throw new InvalidOperationException("too few learn points for " + type + ": " + cmd.CurrentLearnPoint + " of its " + cmd.TotalLearnPoints + " taught; next: " + cmd.GuideMessage);
             if (!cmd.LearnMeasure() && HasErrors())
                 throw new InvalidOperationException("learn measure failed" + Errors());
             // A learn pass may mark the command Done for an instant before it queues its measuring

@@ -94,6 +94,11 @@ namespace Start.Tests
                 string web = s.Learn("learn Web 20,-2.5,-10 80,-2.5,-10 50,82.5,-10");
                 Assert.Matches("Y +40\\.0000 +40\\.0000", web);
                 Assert.Matches("Width +80\\.0000 +80\\.0000", web);
+                // With too few points taught the learn is refused, as the learn window shows no
+                // start button then, and the machine makes no measuring pass.
+                string few = s.Send("learn Web 20,-2.5,-10 80,-2.5,-10");
+                Assert.Contains("too few learn points for PCD_Web: 2 of its 3 taught", few);
+                Assert.DoesNotContain("PathObstructed", few);
                 Assert.Contains("PCD_Move_Point Done", s.Learn("learn Move_Point 30,40,30"));
                 Assert.Contains("PCD_Set_Tool_Length Done", s.Learn("learn Set_Tool_Length 10,10,5"));
                 Assert.Contains("PCD_Cylinder_Clearance_Plane Done", s.Learn("learn Cylinder_Clearance_Plane 50,40,30 120,40,30"));
