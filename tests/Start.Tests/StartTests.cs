@@ -94,6 +94,11 @@ namespace Start.Tests
                 string web = s.Learn("learn Web 20,-2.5,-10 80,-2.5,-10 50,82.5,-10");
                 Assert.Matches("Y +40\\.0000 +40\\.0000", web);
                 Assert.Matches("Width +80\\.0000 +80\\.0000", web);
+                // With too few points taught the learn is refused, as the learn window shows no
+                // start button then, and the machine makes no measuring pass.
+                string few = s.Send("learn Web 20,-2.5,-10 80,-2.5,-10");
+                Assert.Contains("too few learn points for PCD_Web: 2 of its 3 taught", few);
+                Assert.DoesNotContain("PathObstructed", few);
                 Assert.Contains("PCD_Move_Point Done", s.Learn("learn Move_Point 30,40,30"));
                 Assert.Contains("PCD_Set_Tool_Length Done", s.Learn("learn Set_Tool_Length 10,10,5"));
                 Assert.Contains("PCD_Cylinder_Clearance_Plane Done", s.Learn("learn Cylinder_Clearance_Plane 50,40,30 120,40,30"));
@@ -152,6 +157,15 @@ namespace Start.Tests
                 Assert.Contains("[result] G68_1 PCD_G68_Rotate_Coordinate", s.Send("construct G68_Rotate_Coordinate CIR1_BORE CIR1_BORE CIR2_BOSS"));
                 Assert.Contains("PCD_Update_Work_Offset_With_Features Done", s.Send("construct Update_Work_Offset_With_Features X=CIR2_BOSS Y=CIR2_BOSS wko=G55"));
                 Assert.Contains("[result] WRITE_VAR_1 PCD_Write_Variable", s.Send("construct Write_Variable CIR1_BORE type=D var=500"));
+
+                // The planes are cancelled at the basic level, so a run cancels the dimensions of
+                // them too and goes on to measure the point after them.
+                s.Send("construct Dimension_Perpendicularity PLANE1 PLANE2 length=50");
+                s.Learn("learn Point 10,10,5");
+                string run = s.Send("run");
+                Assert.Contains("PARALLELISM1 PCD_Dimension_Parallelism CANCELLED", run);
+                Assert.Contains("PERPENDICULARITY1 PCD_Dimension_Perpendicularity CANCELLED", run);
+                Assert.Contains("[progress] POINT1 Done", run);
             }
         }
     }
