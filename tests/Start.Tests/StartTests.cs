@@ -243,6 +243,23 @@ namespace Start.Tests
                 Assert.Contains("PCD_SetOneAxis_Work_Offset Done", run);
                 Assert.Contains("[progress] CIR1_BORE Done", run);
                 Assert.Matches("X +30\\.0000 +30\\.0000", run);
+
+                // The boss and the block's outside and inside corners as work offsets. The saved
+                // program keeps what their runs need (centre, search distance, diameter, the boss's
+                // safe height, the corners' sides), so a run of it loaded measures every work
+                // offset again where the part has it and reaches the bore.
+                s.Learn("learn SetTwoAxes_Boss_Work_Offset 83,40,5 70,40,20");
+                s.Learn("learn SetTwoAxes_ODCorner_Work_Offset 10,-2.5,-10 30,-2.5,-10 -2.5,10,-10 -2.5,30,-10");
+                s.Learn("learn SetTwoAxes_IDCorner_Work_Offset 110,22.5,-10 125,22.5,-10 102.5,30,-10 102.5,50,-10");
+                s.Send("save wko.NCG");
+                string prg = File.ReadAllText(Path.Combine(s.Home, "wko.NCG"));
+                Assert.Contains("<Center Nominal=\"70 40 5\" /><Search Distance=\"30\" /><Diameter Nominal=\"16\" /><Height Safe=\"15\" />", prg);
+                Assert.Contains("<Center Nominal=\"100 20 -10\" /><Search Distance=\"30\" /><FirstSideDir Vector=\"1 0 0\" />", prg);
+                Assert.Contains("[load] loaded", s.Send("load wko.NCG"));
+                run = s.Send("run");
+                foreach (string wko in new[] { "SetOneAxis", "SetTwoAxes_Bore", "SetTwoAxes_Boss", "SetTwoAxes_ODCorner", "SetTwoAxes_IDCorner" })
+                    Assert.Contains("PCD_" + wko + "_Work_Offset Done", run);
+                Assert.Contains("[progress] CIR1_BORE Done", run);
             }
         }
     }

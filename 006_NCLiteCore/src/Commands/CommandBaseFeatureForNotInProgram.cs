@@ -6,11 +6,12 @@
  * subclass's queue in the learn's offset; queue building, computing and learning all return false
  * here, and Clone returns null. UpdateWorkOffset1D and
  * UpdateWorkOffset2D push a completed measurement to a named work offset and pick the axes to
- * write from the nominal normal. DetermineProbeAlongAxis reports which machine axis the probe
- * points along.
+ * write from the nominal normal. Save and Load keep the learned geometry a run needs.
+ * DetermineProbeAlongAxis reports which machine axis the probe points along.
  */
 using System;
 using System.Collections.Generic;
+using System.Xml;
 using NCLiteCore.ExecuteManager;
 using NCLiteCore.MathRoutines;
 using Utilities;
@@ -160,6 +161,54 @@ namespace NCLiteCore.Commands
         public override bool BuildExecutionQueue(bool suspendAfter, bool finding)
         {
             return (false);
+        }
+
+        /// <summary>
+        /// Writes the learned geometry a run measures again from, under the names the circle and
+        /// corner commands use: the nominal centre, the search distance, a circle's diameter, and
+        /// a corner's sides, their normals and the touch offsets along them.
+        /// </summary>
+        public override void Save(XmlDocument xmlDoc, XmlNode xmlParent)
+        {
+            SaveCommons(xmlDoc, xmlParent);
+            XMLUtilities.CreateElement(xmlDoc, xmlParent, "Center", "Nominal", m_nominal.Position);
+            XMLUtilities.CreateElement(xmlDoc, xmlParent, "Search", "Distance", m_searchDistance);
+            if (m_nominal is Features.FeatureCircle)
+                XMLUtilities.CreateElement(xmlDoc, xmlParent, "Diameter", "Nominal", m_nominal.Diameter);
+            if (m_nominal is Features.FeatureCorner)
+            {
+                XMLUtilities.CreateElement(xmlDoc, xmlParent, "FirstSideDir", "Vector", m_firstLineDir);
+                XMLUtilities.CreateElement(xmlDoc, xmlParent, "SecondSideDir", "Vector", m_secondLineDir);
+                XMLUtilities.CreateElement(xmlDoc, xmlParent, "FirstSideNormal", "Vector", m_firstLineNormal);
+                XMLUtilities.CreateElement(xmlDoc, xmlParent, "SecondSideNormal", "Vector", m_secondLineNormal);
+                XmlElement lengths = XMLUtilities.CreateElement(xmlDoc, xmlParent, "Lengths", "Length1", m_offset[0, 0]);
+                XMLUtilities.AddAttribute(xmlDoc, lengths, "Length2", m_offset[0, 1]);
+                XMLUtilities.AddAttribute(xmlDoc, lengths, "Length3", m_offset[1, 0]);
+                XMLUtilities.AddAttribute(xmlDoc, lengths, "Length4", m_offset[1, 1]);
+            }
+        }
+
+        /// <summary>
+        /// Reads what Save writes; a missing element leaves the value as it is.
+        /// </summary>
+        public override void Load(XmlDocument xmlDoc, XmlElement xmlParent)
+        {
+            LoadCommons(xmlDoc, xmlParent);
+            double[] center = new double[3];
+            double diameter;
+            if (XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Center", "Nominal", ref center))
+                m_nominal.Position = center;
+            XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Search", "Distance", ref m_searchDistance);
+            if (XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Diameter", "Nominal", out diameter))
+                m_nominal.Diameter = diameter;
+            XMLUtilities.GetElementValue(xmlDoc, xmlParent, "FirstSideDir", "Vector", ref m_firstLineDir);
+            XMLUtilities.GetElementValue(xmlDoc, xmlParent, "SecondSideDir", "Vector", ref m_secondLineDir);
+            XMLUtilities.GetElementValue(xmlDoc, xmlParent, "FirstSideNormal", "Vector", ref m_firstLineNormal);
+            XMLUtilities.GetElementValue(xmlDoc, xmlParent, "SecondSideNormal", "Vector", ref m_secondLineNormal);
+            XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Lengths", "Length1", ref m_offset[0, 0]);
+            XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Lengths", "Length2", ref m_offset[0, 1]);
+            XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Lengths", "Length3", ref m_offset[1, 0]);
+            XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Lengths", "Length4", ref m_offset[1, 1]);
         }
 
         public override bool Compute(bool learning)

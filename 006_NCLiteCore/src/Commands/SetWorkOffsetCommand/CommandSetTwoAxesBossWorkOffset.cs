@@ -459,6 +459,21 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			return UpdateWorkOffset2D(gName, wof);
 		}
 
+		/// <summary>
+		/// The base's geometry and, as a boss saves it, the safe height the run's moves keep.
+		/// </summary>
+		public override void Save(System.Xml.XmlDocument xmlDoc, System.Xml.XmlNode xmlParent)
+		{
+			base.Save(xmlDoc, xmlParent);
+			XMLUtilities.CreateElement(xmlDoc, xmlParent, "Height", "Safe", m_safeHeight);
+		}
+
+		public override void Load(System.Xml.XmlDocument xmlDoc, System.Xml.XmlElement xmlParent)
+		{
+			base.Load(xmlDoc, xmlParent);
+			XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Height", "Safe", ref m_safeHeight);
+		}
+
 		public override string ExecuteMessage
 		{
 			get { return StringRes.MSG_EXECUTING; }
