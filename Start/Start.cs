@@ -86,6 +86,10 @@ namespace Start
         /// UpdateWorkOffset), for "wko NAME".
         /// </summary>
         private static CommandFeature m_lastWorkOffsetCommand;
+        /// <summary>
+        /// The machine error (a warning or worse) the core reported during the current run.
+        /// </summary>
+        private static volatile ErrorReportArgs m_runMachineError;
         #endregion
 
         #region Start and stop
@@ -179,7 +183,12 @@ namespace Start
         {
             MachineManager machine = Core.MachineManager;
             machine.hMgr_ProbeLocation = a => Say("position", a.Axes.ToMachineAxes().XYZDisplayString);
-            machine.hMgr_ErrorReport = a => Say("machine error", a.warningLevel + " " + a.Reason + " " + a.errmsg);
+            machine.hMgr_ErrorReport = a =>
+            {
+                Say("machine error", a.warningLevel + " " + a.Reason + " " + a.errmsg);
+                if (a.warningLevel != ErrorLevel.None && a.warningLevel != ErrorLevel.Info)
+                    m_runMachineError = a;
+            };
             Core.ErrorManager.err_mgr_passingerrorhandler = a => Say("error", a.warningLevel + " " + a.Reason + " " + a.errmsg);
             Core.GlobalManager.g_eventMessageDialog = a => Say("message", a.Message);
             DCMLoopSupervisor.DCMProgramLoaded = a => Say("dcm", "program loaded " + a.TextObject);
@@ -541,11 +550,25 @@ namespace Start
             WaitForMachineToStop();
             Core.Clear();
             PrepareMachine();
+            m_runMachineError = null;
+            int threads = NCGUtility.ThreadCount;
             prg.Execute(first, last);
             bool seen = WaitFor(() => prg.Executing, 5);
-            if (seen && !WaitFor(() => !prg.Executing || AbortTyped(), RUN_TIMEOUT))
+            if (seen && !WaitFor(() => !prg.Executing || AbortTyped() || m_runMachineError != null, RUN_TIMEOUT))
                 throw new TimeoutException("program still running");
+            ErrorReportArgs error = m_runMachineError;
+            if (error != null)
+            {
+                // As the program's window on a machine error: the run stops instead of waiting on
+                // the command that failed. Its thread suspends the monitor on its way out, which
+                // drops the replies then due, so the next job waits until that thread has ended.
+                Core.Abort();
+                prg.Stop();
+                WaitFor(() => NCGUtility.ThreadCount <= threads, STEP_TIMEOUT);
+            }
             PrintProgramReport(first, last);
+            if (error != null)
+                throw new InvalidOperationException("run ended by the machine error: " + error.warningLevel + " " + error.Reason + " " + error.errmsg);
         }
 
         /// <summary>

@@ -262,6 +262,28 @@ namespace Start.Tests
                 Assert.Contains("[progress] CIR1_BORE Done", run);
             }
         }
+
+        /// <summary>
+        /// A run whose move hits the part ends at once with the machine's error, and the start
+        /// goes on: the bore's centre (X30 Y40) written into G55 moves the bore learned in G55 to
+        /// the block's edge, where the probe going down touches the top face.
+        /// </summary>
+        [Fact]
+        public void RunEndsAtOnceOnMachineError()
+        {
+            using (StartSession s = new StartSession())
+            {
+                s.Send("probe 5 50");
+                s.Learn("learn Sphere_Calibration 50,-40,40 nominal 50,-40,12.5 25");
+                s.Learn("learn Select_Work_Offset wko=G55");
+                s.Learn("learn Clearance_Plane 30,40,30");
+                s.Learn("learn Circle_Bore 30,40,-10");
+                s.Learn("learn SetTwoAxes_Bore_Work_Offset 30,40,-10");
+                s.Send("wko G55");
+                Assert.Contains("[error] InvalidOperationException: run ended by the machine error: Warning PathObstructedError", s.Send("run 2 4", 120));
+                Assert.Contains("PCD_Point Done", s.Learn("learn Point 10,10,5"));
+            }
+        }
     }
 
     public class LearnOptionsTests
