@@ -420,11 +420,13 @@ namespace Start
                 throw new TimeoutException(cmd.DisplayName + " did not complete (" + cmd.Status + ")");
             if (cmd.Status == CommandStatus.Failure || cmd.Status == CommandStatus.CANCELLED)
                 throw new InvalidOperationException(cmd.DisplayName + " failed: " + cmd.Reason + Errors());
-            CoreProgram_Current().AddCommand(cmd);
+            bool added = CoreProgram_Current().AddCommand(cmd);
             if (cmd.GetType().GetMethod("UpdateWorkOffset", new[] { typeof(string), typeof(double[]) }).DeclaringType != typeof(CommandFeature))
                 m_lastWorkOffsetCommand = cmd;
             PrintReport(cmd);
             SaveCalibration(cmd);
+            if (!added)
+                throw new InvalidOperationException(cmd.Type + " is refused by the program: it holds a " + cmd.Type + " numbered " + cmd.FeatureTypeUsedIndex + " already");
         }
 
         /// <summary>

@@ -96,6 +96,9 @@ namespace Start.Tests
                 Assert.Matches("Width +80\\.0000 +80\\.0000", web);
                 Assert.Contains("PCD_Move_Point Done", s.Learn("learn Move_Point 30,40,30"));
                 Assert.Contains("PCD_Set_Tool_Length Done", s.Learn("learn Set_Tool_Length 10,10,5"));
+                // A second one has the first one's type and number: the program refuses it, and
+                // the start says so.
+                Assert.Contains("PCD_Set_Tool_Length is refused by the program", s.Send("learn Set_Tool_Length 10,10,5"));
                 Assert.Contains("PCD_Cylinder_Clearance_Plane Done", s.Learn("learn Cylinder_Clearance_Plane 50,40,30 120,40,30"));
 
                 // The learned nominals are the part's: surface points at Z 0, the sphere, the bore
