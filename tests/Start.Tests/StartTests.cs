@@ -101,6 +101,9 @@ namespace Start.Tests
                 Assert.DoesNotContain("PathObstructed", few);
                 Assert.Contains("PCD_Move_Point Done", s.Learn("learn Move_Point 30,40,30"));
                 Assert.Contains("PCD_Set_Tool_Length Done", s.Learn("learn Set_Tool_Length 10,10,5"));
+                // A second one has the first one's type and number: the program refuses it, and
+                // the start says so.
+                Assert.Contains("PCD_Set_Tool_Length is refused by the program", s.Send("learn Set_Tool_Length 10,10,5"));
                 Assert.Contains("PCD_Cylinder_Clearance_Plane Done", s.Learn("learn Cylinder_Clearance_Plane 50,40,30 120,40,30"));
 
                 // The learned nominals are the part's: surface points at Z 0, the sphere, the bore
@@ -265,6 +268,45 @@ namespace Start.Tests
                 Assert.Contains("PCD_SetOneAxis_Work_Offset Done", run);
                 Assert.Contains("[progress] CIR1_BORE Done", run);
                 Assert.Matches("X +30\\.0000 +30\\.0000", run);
+
+                // The boss and the block's outside and inside corners as work offsets. The saved
+                // program keeps what their runs need (centre, search distance, diameter, the boss's
+                // safe height, the corners' sides), so a run of it loaded measures every work
+                // offset again where the part has it and reaches the bore.
+                s.Learn("learn SetTwoAxes_Boss_Work_Offset 83,40,5 70,40,20");
+                s.Learn("learn SetTwoAxes_ODCorner_Work_Offset 10,-2.5,-10 30,-2.5,-10 -2.5,10,-10 -2.5,30,-10");
+                s.Learn("learn SetTwoAxes_IDCorner_Work_Offset 110,22.5,-10 125,22.5,-10 102.5,30,-10 102.5,50,-10");
+                s.Send("save wko.NCG");
+                string prg = File.ReadAllText(Path.Combine(s.Home, "wko.NCG"));
+                Assert.Contains("<Center Nominal=\"70 40 5\" /><Search Distance=\"30\" /><Diameter Nominal=\"16\" /><Height Safe=\"15\" />", prg);
+                Assert.Contains("<Center Nominal=\"100 20 -10\" /><Search Distance=\"30\" /><FirstSideDir Vector=\"1 0 0\" />", prg);
+                Assert.Contains("[load] loaded", s.Send("load wko.NCG"));
+                run = s.Send("run");
+                foreach (string wko in new[] { "SetOneAxis", "SetTwoAxes_Bore", "SetTwoAxes_Boss", "SetTwoAxes_ODCorner", "SetTwoAxes_IDCorner" })
+                    Assert.Contains("PCD_" + wko + "_Work_Offset Done", run);
+                Assert.Contains("[progress] CIR1_BORE Done", run);
+            }
+        }
+
+        /// <summary>
+        /// A run whose move hits the part ends at once with the machine's error, and the start
+        /// goes on: the bore's centre (X30 Y40) written into G55 moves the bore learned in G55 to
+        /// the block's edge, where the probe going down touches the top face.
+        /// </summary>
+        [Fact]
+        public void RunEndsAtOnceOnMachineError()
+        {
+            using (StartSession s = new StartSession())
+            {
+                s.Send("probe 5 50");
+                s.Learn("learn Sphere_Calibration 50,-40,40 nominal 50,-40,12.5 25");
+                s.Learn("learn Select_Work_Offset wko=G55");
+                s.Learn("learn Clearance_Plane 30,40,30");
+                s.Learn("learn Circle_Bore 30,40,-10");
+                s.Learn("learn SetTwoAxes_Bore_Work_Offset 30,40,-10");
+                s.Send("wko G55");
+                Assert.Contains("[error] InvalidOperationException: run ended by the machine error: Warning PathObstructedError", s.Send("run 2 4", 120));
+                Assert.Contains("PCD_Point Done", s.Learn("learn Point 10,10,5"));
             }
         }
     }
