@@ -823,6 +823,8 @@ namespace Start
             else if (cmd is CommandRotTableCalibration)
             {
                 CommandRotTableCalibration rt = (CommandRotTableCalibration)cmd;
+                // Its dialog stamps the calibration; an unstamped table counts as uncalibrated.
+                rt.CalibrateTime = DateTime.Now;
                 TableCalDataProvider table = new TableCalDataProvider();
                 table.LoadFile();
                 table.SetTableInfo(rt.AxisID, Core.GlobalManager.SaveSpindleType, rt);

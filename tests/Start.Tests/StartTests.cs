@@ -321,7 +321,10 @@ namespace Start.Tests
                 s.Send("probe 5 50");
                 s.Learn("learn Sphere_Calibration 50,-40,40 nominal 50,-40,12.5 25");
                 Assert.Contains("[calibration] rotary table file saved", s.Learn("learn RotTable_Calibration nominal 50,40,0 axis=C center=50,-40,12.5 vector=0,0,1 radius=12.5"));
-                Assert.Contains("<RotateRadius>80</RotateRadius>", File.ReadAllText(Path.Combine(s.DocPath, "RotaryTableCal.xml")));
+                string table = File.ReadAllText(Path.Combine(s.DocPath, "RotaryTableCal.xml"));
+                Assert.Contains("<RotateRadius>80</RotateRadius>", table);
+                // Saved as calibrated (an unstamped table is not, and its measured pivot goes unused).
+                Assert.Matches("<AxisID>C</AxisID>\\s*<CalibrationTime>(?!1900-01-01)", table);
                 s.Learn("learn WRIST_CALIBRATION axis=A center=50,-40,12.5 vector=0,0,1 radius=12.5 angles=90,60,30,0 points=5");
                 Assert.Contains("<RotateRadius>50</RotateRadius>", File.ReadAllText(Path.Combine(s.DocPath, "WristHeadCal.xml")));
                 Assert.NotEmpty(Directory.GetFiles(Path.Combine(s.DocPath, "STAT", "Calibration"), "WristHeadCal_*"));
