@@ -411,6 +411,7 @@ namespace Start
                 throw new TimeoutException(cmd.DisplayName + " did not complete (" + cmd.Status + ")");
             if (cmd.Status == CommandStatus.Failure || cmd.Status == CommandStatus.CANCELLED)
                 throw new InvalidOperationException(cmd.DisplayName + " failed: " + cmd.Reason + Errors());
+            SetRotaryTargets(cmd);
             CoreProgram_Current().AddCommand(cmd);
             if (cmd.GetType().GetMethod("UpdateWorkOffset", new[] { typeof(string), typeof(double[]) }).DeclaringType != typeof(CommandFeature))
                 m_lastWorkOffsetCommand = cmd;
@@ -789,6 +790,28 @@ namespace Start
                     throw new ArgumentException("usage: learn Set_Angle_Axes_WKO axis=A|B|C EDGE-POINT EDGE-POINT [DIRECTION-POINT]");
                 ((CommandSetAngleLineWorkOffset)cmd).RotaryAxis = axis;
             }
+        }
+
+        /// <summary>
+        /// After a learn, sets the rotary targets its dialog would: a rotate head (or table
+        /// rotation) its learned angles on the machine's wrist (or table) axes.
+        /// </summary>
+        private static void SetRotaryTargets(CommandFeature cmd)
+        {
+            NCLiteCore.Commands.Move.CommandMoveRotaryTable turn = cmd as NCLiteCore.Commands.Move.CommandMoveRotaryTable;
+            if (turn == null)
+                return;
+            List<RotaryAxisData> list;
+            Core.MachineManager.GetRotaryAxesFromMachine(out list);
+            double[] learned = cmd.NominalABC;
+            bool[] enable = new bool[3];
+            foreach (RotaryAxisData axis in list)
+            {
+                int i = (int)axis.AxisName - (int)MachineAxesEnum.A;
+                enable[i] = axis.AxisDef.KinematicsType == (cmd is CommandRotateHead ? AxisType.wrist : AxisType.rotary_table);
+            }
+            turn.RotAngles = learned;
+            turn.RotAxesEnable = enable;
         }
         #endregion
 

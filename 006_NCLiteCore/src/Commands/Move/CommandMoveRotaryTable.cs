@@ -142,7 +142,7 @@ namespace NCLiteCore.Commands.Move
 				if (m_RotTableCompleted == false)
 					return false;
 
-                if (m_status == CommandStatus.EXECUTING_NOTDONE)
+                if (m_status == CommandStatus.Measuring)
                 {
                     m_status = CommandStatus.Done;
                 }
@@ -274,7 +274,7 @@ namespace NCLiteCore.Commands.Move
 			// again.
 			m_RotTableCompleted = false;
 
-			ExecuteQueue(cmd1ID, cmd2ID, CommandStatus.EXECUTING_NOTDONE, true);
+			ExecuteQueue(cmd1ID, cmd2ID, CommandStatus.Measuring, true);
 
 			return true;
 		}
