@@ -793,13 +793,15 @@ namespace Start
         }
 
         /// <summary>
-        /// After a learn, sets the rotary targets its dialog would: a rotate head (or table
+        /// After a learn, sets the rotary targets its dialog would: a rotary-axes move gets each
+        /// rotary axis of the machine at its learned angle (UpdateAxesList), a rotate head (or table
         /// rotation) its learned angles on the machine's wrist (or table) axes.
         /// </summary>
         private static void SetRotaryTargets(CommandFeature cmd)
         {
+            CommandMoveRotaryAxes axes = cmd as CommandMoveRotaryAxes;
             NCLiteCore.Commands.Move.CommandMoveRotaryTable turn = cmd as NCLiteCore.Commands.Move.CommandMoveRotaryTable;
-            if (turn == null)
+            if (axes == null && turn == null)
                 return;
             List<RotaryAxisData> list;
             Core.MachineManager.GetRotaryAxesFromMachine(out list);
@@ -808,10 +810,18 @@ namespace Start
             foreach (RotaryAxisData axis in list)
             {
                 int i = (int)axis.AxisName - (int)MachineAxesEnum.A;
+                axis.TargetValue = learned[i];
                 enable[i] = axis.AxisDef.KinematicsType == (cmd is CommandRotateHead ? AxisType.wrist : AxisType.rotary_table);
             }
-            turn.RotAngles = learned;
-            turn.RotAxesEnable = enable;
+            if (axes != null)
+            {
+                axes.UpdateAxesList(list);
+            }
+            else
+            {
+                turn.RotAngles = learned;
+                turn.RotAxesEnable = enable;
+            }
         }
         #endregion
 
