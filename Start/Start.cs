@@ -674,6 +674,14 @@ namespace Start
         {
             var em = Core.ExecuteManager;
             TurnRotaryAxes(p, tip);
+            // With the axes turned, the point is reached with the tip of the turned wrist, taken
+            // at its machine angle as a learned rotary-axes move takes it.
+            MachineManager mm = Core.MachineManager;
+            if (p.Length == 6 && mm.NumWrists > 0)
+            {
+                int w = mm.GetWristAxisIndex();
+                tip = Core.TipManager.GetTip(p[3 + w] + Core.GlobalManager.ActiveWorkOffset.gAxes.ABC[w], true);
+            }
             MoveInterfaceObject obj;
             int tag = em.CreateMoveRequest(p, Core.GlobalManager.TraverseFeedRate, out obj, tip, Core.GlobalManager.ActiveWorkOffset, new NCLiteCore.MathRoutines.Transform());
             em.AddToList(obj);
