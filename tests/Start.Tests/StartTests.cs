@@ -352,6 +352,22 @@ namespace Start.Tests
                 Match flat = Regex.Match(File.ReadAllText(Path.Combine(s.Home, "out.xml")), "Value=\"FLAT1\" /><Property Name=\"Axis\" Value=\"Angle\" /><Dimension [^>]*Deviation=\"([^\"]+)\"");
                 Assert.True(flat.Success);
                 Assert.InRange(double.Parse(flat.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), -0.001, 0.001);
+
+                // A point with the wrist at A30 is reached with that wrist's tip, so the position
+                // read back with it is the typed one; the move keeps its axis list, as its dialog
+                // gives it. A head turned to A60 is turned by a run (which hung before).
+                s.Learn("learn MOVE_ROTARY_AXES 50,40,60,30,0,90");
+                s.Learn("learn ROTATE_HEAD 50,40,60,60,0,0");
+                Assert.Contains("[result] ROTATE HEAD1 PCD_ROTATE_HEAD Done", s.Send("run 13 13"));
+                s.Send("save rotary.NCG");
+                string prg = File.ReadAllText(Path.Combine(s.Home, "rotary.NCG"));
+                Match safe = Regex.Match(prg, "<SafePosition value=\"([^\"]+)\" />(?:(?!</Command>).)*<RotaryAxes Count=\"3\"><Axis_0 Type=\"rotary_table\" Name=\"C\" Angle=\"90\" /><Axis_1 Type=\"wrist\" Name=\"A\" Angle=\"30\" />");
+                Assert.True(safe.Success);
+                double[] expected = { 50, 40, 60 };
+                string[] got = safe.Groups[1].Value.Split(' ');
+                for (int i = 0; i < 3; i++)
+                    Assert.InRange(double.Parse(got[i], System.Globalization.CultureInfo.InvariantCulture), expected[i] - 0.01, expected[i] + 0.01);
+                Assert.Contains("<Rotation value=\"60.000 0.000 0.000\" Enable=\"true true false\" />", prg);
             }
         }
     }
