@@ -424,6 +424,7 @@ namespace Start
                 throw new TimeoutException(cmd.DisplayName + " did not complete (" + cmd.Status + ")");
             if (cmd.Status == CommandStatus.Failure || cmd.Status == CommandStatus.CANCELLED)
                 throw new InvalidOperationException(cmd.DisplayName + " failed: " + cmd.Reason + Errors());
+            SetRotaryTargets(cmd);
             bool added = CoreProgram_Current().AddCommand(cmd);
             if (cmd.GetType().GetMethod("UpdateWorkOffset", new[] { typeof(string), typeof(double[]) }).DeclaringType != typeof(CommandFeature))
                 m_lastWorkOffsetCommand = cmd;
@@ -708,6 +709,14 @@ namespace Start
         {
             var em = Core.ExecuteManager;
             TurnRotaryAxes(p, tip);
+            // With the axes turned, the point is reached with the tip of the turned wrist, taken
+            // at its machine angle as a learned rotary-axes move takes it.
+            MachineManager mm = Core.MachineManager;
+            if (p.Length == 6 && mm.NumWrists > 0)
+            {
+                int w = mm.GetWristAxisIndex();
+                tip = Core.TipManager.GetTip(p[3 + w] + Core.GlobalManager.ActiveWorkOffset.gAxes.ABC[w], true);
+            }
             MoveInterfaceObject obj;
             int tag = em.CreateMoveRequest(p, Core.GlobalManager.TraverseFeedRate, out obj, tip, Core.GlobalManager.ActiveWorkOffset, new NCLiteCore.MathRoutines.Transform());
             em.AddToList(obj);
@@ -825,6 +834,38 @@ namespace Start
                 ((CommandSetAngleLineWorkOffset)cmd).RotaryAxis = axis;
             }
         }
+
+        /// <summary>
+        /// After a learn, sets the rotary targets its dialog would: a rotary-axes move gets each
+        /// rotary axis of the machine at its learned angle (UpdateAxesList), a rotate head (or table
+        /// rotation) its learned angles on the machine's wrist (or table) axes.
+        /// </summary>
+        private static void SetRotaryTargets(CommandFeature cmd)
+        {
+            CommandMoveRotaryAxes axes = cmd as CommandMoveRotaryAxes;
+            NCLiteCore.Commands.Move.CommandMoveRotaryTable turn = cmd as NCLiteCore.Commands.Move.CommandMoveRotaryTable;
+            if (axes == null && turn == null)
+                return;
+            List<RotaryAxisData> list;
+            Core.MachineManager.GetRotaryAxesFromMachine(out list);
+            double[] learned = cmd.NominalABC;
+            bool[] enable = new bool[3];
+            foreach (RotaryAxisData axis in list)
+            {
+                int i = (int)axis.AxisName - (int)MachineAxesEnum.A;
+                axis.TargetValue = learned[i];
+                enable[i] = axis.AxisDef.KinematicsType == (cmd is CommandRotateHead ? AxisType.wrist : AxisType.rotary_table);
+            }
+            if (axes != null)
+            {
+                axes.UpdateAxesList(list);
+            }
+            else
+            {
+                turn.RotAngles = learned;
+                turn.RotAxesEnable = enable;
+            }
+        }
         #endregion
 
         #region Results
@@ -858,6 +899,8 @@ namespace Start
             else if (cmd is CommandRotTableCalibration)
             {
                 CommandRotTableCalibration rt = (CommandRotTableCalibration)cmd;
+                // Its dialog stamps the calibration; an unstamped table counts as uncalibrated.
+                rt.CalibrateTime = DateTime.Now;
                 TableCalDataProvider table = new TableCalDataProvider();
                 table.LoadFile();
                 table.SetTableInfo(rt.AxisID, Core.GlobalManager.SaveSpindleType, rt);

@@ -425,7 +425,10 @@ namespace Start.Tests
                 s.Send("probe 5 50");
                 s.Learn("learn Sphere_Calibration 50,-40,40 nominal 50,-40,12.5 25");
                 Assert.Contains("[calibration] rotary table file saved", s.Learn("learn RotTable_Calibration nominal 50,40,0 axis=C center=50,-40,12.5 vector=0,0,1 radius=12.5"));
-                Assert.Contains("<RotateRadius>80</RotateRadius>", File.ReadAllText(Path.Combine(s.DocPath, "RotaryTableCal.xml")));
+                string table = File.ReadAllText(Path.Combine(s.DocPath, "RotaryTableCal.xml"));
+                Assert.Contains("<RotateRadius>80</RotateRadius>", table);
+                // Saved as calibrated (an unstamped table is not, and its measured pivot goes unused).
+                Assert.Matches("<AxisID>C</AxisID>\\s*<CalibrationTime>(?!1900-01-01)", table);
                 s.Learn("learn WRIST_CALIBRATION axis=A center=50,-40,12.5 vector=0,0,1 radius=12.5 angles=90,60,30,0 points=5");
                 Assert.Contains("<RotateRadius>50</RotateRadius>", File.ReadAllText(Path.Combine(s.DocPath, "WristHeadCal.xml")));
                 Assert.NotEmpty(Directory.GetFiles(Path.Combine(s.DocPath, "STAT", "Calibration"), "WristHeadCal_*"));
@@ -453,6 +456,22 @@ namespace Start.Tests
                 Match flat = Regex.Match(File.ReadAllText(Path.Combine(s.Home, "out.xml")), "Value=\"FLAT1\" /><Property Name=\"Axis\" Value=\"Angle\" /><Dimension [^>]*Deviation=\"([^\"]+)\"");
                 Assert.True(flat.Success);
                 Assert.InRange(double.Parse(flat.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), -0.001, 0.001);
+
+                // A point with the wrist at A30 is reached with that wrist's tip, so the position
+                // read back with it is the typed one; the move keeps its axis list, as its dialog
+                // gives it. A head turned to A60 is turned by a run (which hung before).
+                s.Learn("learn MOVE_ROTARY_AXES 50,40,60,30,0,90");
+                s.Learn("learn ROTATE_HEAD 50,40,60,60,0,0");
+                Assert.Contains("[result] ROTATE HEAD1 PCD_ROTATE_HEAD Done", s.Send("run 13 13"));
+                s.Send("save rotary.NCG");
+                string prg = File.ReadAllText(Path.Combine(s.Home, "rotary.NCG"));
+                Match safe = Regex.Match(prg, "<SafePosition value=\"([^\"]+)\" />(?:(?!</Command>).)*<RotaryAxes Count=\"3\"><Axis_0 Type=\"rotary_table\" Name=\"C\" Angle=\"90\" /><Axis_1 Type=\"wrist\" Name=\"A\" Angle=\"30\" />");
+                Assert.True(safe.Success);
+                double[] expected = { 50, 40, 60 };
+                string[] got = safe.Groups[1].Value.Split(' ');
+                for (int i = 0; i < 3; i++)
+                    Assert.InRange(double.Parse(got[i], System.Globalization.CultureInfo.InvariantCulture), expected[i] - 0.01, expected[i] + 0.01);
+                Assert.Contains("<Rotation value=\"60.000 0.000 0.000\" Enable=\"true true false\" />", prg);
             }
         }
     }
