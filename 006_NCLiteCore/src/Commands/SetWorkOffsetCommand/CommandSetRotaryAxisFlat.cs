@@ -2,7 +2,7 @@
  * Sets the rotary-axis work offset from a measured flat, reusing CommandFlat's measuring in
  * machine coordinates with no part transform. Learning starts from an empty work offset and uses
  * no clearance plane, and after measuring the table returns to its start angle. Once the command
- * is idle, UpdateWorkOffset writes the measured angle into the rotary table axis of the named
+ * is done, UpdateWorkOffset writes the measured angle into the rotary table axis of the named
  * offset on the machine. It then copies the offset into the current program and, when the names
  * match, into the active offset.
  */
@@ -49,9 +49,9 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 
         public override bool UpdateWorkOffset(string gName, double[] wof)
         {			
-            // The offset is written only when a finished measurement has left the command idle.
+            // The offset is written only when a finished measurement has left the command done.
             // Any other status returns false and sends nothing to the machine.
-            if (m_status == CommandStatus.Empty)
+            if (m_status == CommandStatus.Done)
             {
                 var offset = wof[0];
                 // All nine axes start at -1E+20; only the rotary table axis is given a value

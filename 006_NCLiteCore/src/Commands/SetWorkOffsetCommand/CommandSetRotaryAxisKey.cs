@@ -113,9 +113,9 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 
         public override bool UpdateWorkOffset(string gName, double[] wof)
         {			
-            // The offset is written only when a finished measurement has left the command idle;
+            // The offset is written only when a finished measurement has left the command done;
             // otherwise false is returned.
-            if (m_status == CommandStatus.Empty)
+            if (m_status == CommandStatus.Done)
             {
                 var offset = wof[0];
                 // Every axis starts at -1E+20, and only the rotary table axis gets the measured

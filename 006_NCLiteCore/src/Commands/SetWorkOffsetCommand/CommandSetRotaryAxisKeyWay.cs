@@ -3,7 +3,7 @@
  * coordinates with no part transform. It behaves like the flat command: learning starts from an
  * empty work offset and uses no clearance plane, the clearance height comes from the start
  * position, and the table returns to its start angle. UpdateWorkOffset, only when the command is
- * idle, writes the measured angle to the rotary table axis of the named offset. It then updates
+ * done, writes the measured angle to the rotary table axis of the named offset. It then updates
  * the current program and, when the names match, the active offset.
  */
 using System;
@@ -54,9 +54,9 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 
         public override bool UpdateWorkOffset(string gName, double[] wof)
         {			
-            // Nothing is written unless the last measurement left the command idle; otherwise
+            // Nothing is written unless the last measurement left the command done; otherwise
             // false is returned.
-            if (m_status == CommandStatus.Empty)
+            if (m_status == CommandStatus.Done)
             {
                 var offset = wof[0];
                 // All nine axes start at -1E+20, and only the rotary table axis is filled in
