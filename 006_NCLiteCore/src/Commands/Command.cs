@@ -3947,8 +3947,8 @@ namespace NCLiteCore.Commands
                     }
                 case MeasurementFace.ZMinus:
                     {
-                        // Z_MINUS uses the X–Z angle alone, so a normal lying along Y snaps to 0.
-                        angleToXandY = Math.Atan2(outAnges.XYZ[2], outAnges.XYZ[0]) * 180 / Math.PI;
+                        // Z_MINUS is the X–Y plane a C table turns, so a normal lying along Y snaps to -90.
+                        angleToXandY = Math.Atan2(outAnges.XYZ[1], outAnges.XYZ[0]) * 180 / Math.PI;
 
                         if (angleToXandY > -45 && angleToXandY <= 45)
                         {

@@ -177,6 +177,7 @@ namespace NCLiteCore.Commands.SetMachine
                     axisMachValue = mValue;
                     axisPartValue = pValue;
                     rotaryMeasureCommand = true;
+                    result = true;
                 }
             }
             // Linear axes: one coordinate of the measure point becomes the part value, and the
@@ -641,6 +642,7 @@ namespace NCLiteCore.Commands.SetMachine
                 // machine-coordinate angle.
                 bool bResult = GetCommandValue(axisId, cmd, out mValue, out pValue);
                 int ind = AxisIDtoArrayIndex(axisId);
+                m_values[ind] = new defdouble(pValue);
                 m_values[ind].Used = bResult;
 
                 // Example: a machine angle of 92.0 with offset 2.0 stores 90.0.
