@@ -409,7 +409,9 @@ namespace Start
             Func<bool> finished = () => m_finished.Contains(cmd.Status);
             if (!WaitFor(() => finished() && !WaitFor(() => !finished(), 0.3), LEARN_TIMEOUT))
                 throw new TimeoutException(cmd.DisplayName + " did not complete (" + cmd.Status + ")");
-            if (cmd.Status == CommandStatus.Failure || cmd.Status == CommandStatus.CANCELLED)
+            // A calibration whose fit failed still ends Done; what it reported keeps it from being saved.
+            if (cmd.Status == CommandStatus.Failure || cmd.Status == CommandStatus.CANCELLED
+                || ((cmd is CommandCalibration || cmd is CommandRotTableCalibration || cmd is CommandWristHeadCalibration) && HasErrors()))
                 throw new InvalidOperationException(cmd.DisplayName + " failed: " + cmd.Reason + Errors());
             CoreProgram_Current().AddCommand(cmd);
             if (cmd.GetType().GetMethod("UpdateWorkOffset", new[] { typeof(string), typeof(double[]) }).DeclaringType != typeof(CommandFeature))
@@ -751,8 +753,10 @@ namespace Start
             CommandWristHeadCalibration wrist = cmd as CommandWristHeadCalibration;
             if (table != null)
             {
-                if (axis != MachineAxesEnum.NONE)
-                    table.AxisID = axis;
+                // Without the table axis its rotary moves go to axis NONE and are never answered.
+                if (axis == MachineAxesEnum.NONE)
+                    throw new ArgumentException("usage: learn RotTable_Calibration axis=A|B|C [nominal X,Y,Z] center=X,Y,Z vector=I,J,K radius=R [points=N]");
+                table.AxisID = axis;
                 if (options.TryGetValue("center", out v))
                     table.SphereToolCenter = ParsePoint(v);
                 if (options.TryGetValue("vector", out v))
