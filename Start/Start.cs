@@ -18,6 +18,7 @@ using NCLiteCore;
 using NCLiteCore.Commands;
 using NCLiteCore.Commands.CalibrationCommand;
 using NCLiteCore.Commands.ConstructedFeature;
+using NCLiteCore.Commands.FindSphereTool;
 using NCLiteCore.Commands.SetMachine;
 using NCLiteCore.Commands.SetWorkOffsetCommand;
 using NCLiteCore.InterfaceObject;
@@ -366,9 +367,20 @@ namespace Start
             // The teach-in sphere tools are created directly by their dialogs, without this check.
             if (type != CommandType.PCD_TeachIn_SphereTool && type != CommandType.WristHeadTeachInTool && !pm.CommandOKToLearn(type, tip))
                 throw new InvalidOperationException(type + " cannot be learned now: it needs a calibrated probe, and measured features also a work offset and a clearance plane in the program" + Errors());
-            CommandFeature cmd = pm.CreateCommand(type, false, false, tip) as CommandFeature;
+            // One point (the top at another wrist angle) adds a pass to the program's last wrist
+            // teach-in, as its dialog does between wrist angles; two (stem, top) begin a new one.
+            CommandFeature last = null;
+            for (int i = CoreProgram_Current().CommandsCount - 1; i >= 0 && last == null && type == CommandType.WristHeadTeachInTool && points.Count == 1; i--)
+                last = CoreProgram_Current().GetCommand(i) as CommandTeachIn3DSphereWithWristHead;
+            CommandFeature cmd = last ?? pm.CreateCommand(type, false, false, tip) as CommandFeature;
             if (cmd == null)
                 throw new ArgumentException(type + " is not a learned command");
+            // A further pass is the command being learned again, from its first learning step.
+            if (cmd == last)
+            {
+                cmd.Clear();
+                pm.LearningCommand = cmd;
+            }
             if (nominal != null)
                 cmd.NominalMeasurePoint = nominal;
             if (diameter > 0.0)
@@ -413,7 +425,8 @@ namespace Start
             if (cmd.Status == CommandStatus.Failure || cmd.Status == CommandStatus.CANCELLED
                 || ((cmd is CommandCalibration || cmd is CommandRotTableCalibration || cmd is CommandWristHeadCalibration) && HasErrors()))
                 throw new InvalidOperationException(cmd.DisplayName + " failed: " + cmd.Reason + Errors());
-            CoreProgram_Current().AddCommand(cmd);
+            if (cmd != last)
+                CoreProgram_Current().AddCommand(cmd);
             if (cmd.GetType().GetMethod("UpdateWorkOffset", new[] { typeof(string), typeof(double[]) }).DeclaringType != typeof(CommandFeature))
                 m_lastWorkOffsetCommand = cmd;
             PrintReport(cmd);
@@ -811,6 +824,9 @@ namespace Start
             AbstractCommandRotaryMeasure rm = cmd as AbstractCommandRotaryMeasure;
             if (rm != null && rm.IsMeasured)
                 Console.WriteLine("  ANGLE " + rm.ActualAngle.ToString("F4", CultureInfo.InvariantCulture) + " WIDTH " + rm.Width.ToString("F4", CultureInfo.InvariantCulture));
+            // The wrist teach-in's sphere centre has no rows either (-Infinity where one wrist angle leaves it open).
+            if (cmd is CommandTeachIn3DSphereWithWristHead)
+                Console.WriteLine("  CENTER " + string.Join(" ", Array.ConvertAll(cmd.ActualMeasurePoint, d => d.ToString("F4", CultureInfo.InvariantCulture))));
         }
 
         /// <summary>
