@@ -310,8 +310,12 @@ namespace Start.Tests
     public class RotaryTests
     {
         /// <summary>
-        /// With the sample machine definition (table C, wrist A/B): the rotary table and wrist
-        /// calibrations write their files, and a flat on the block's Y+ face reads its angle.
+        /// With the sample machine definition (table C, wrist A): a table calibration without its
+        /// axis and a wrist calibration whose fit fails are refused; the wrist and rotary table
+        /// calibrations write their files (the table's probed with the tip of the wrist left at
+        /// A-45); the wrist teach-in finds the sphere from two wrist angles; a flat on the block's
+        /// Y+ face reads its angle and writes it as a rotary-axis work offset; a work offset's C
+        /// from features is a key's angle, or a quarter turn for a line along Y.
         /// </summary>
         [Fact]
         public void CalibratesTableAndWristAndMeasuresFlat()
@@ -320,15 +324,26 @@ namespace Start.Tests
             {
                 s.Send("probe 5 50");
                 s.Learn("learn Sphere_Calibration 50,-40,40 nominal 50,-40,12.5 25");
+                Assert.Contains("usage: learn RotTable_Calibration axis=", s.Send("learn RotTable_Calibration nominal 50,40,0 center=50,-40,12.5 vector=0,0,1 radius=12.5"));
+                Assert.Contains("failed: MathError", s.Send("learn WRIST_CALIBRATION axis=A center=50,-40,12.5 vector=0,0,1 radius=12.5 angles=90,0 points=5"));
+                Assert.False(File.Exists(Path.Combine(s.DocPath, "WristHeadCal.xml")));
+                s.Learn("learn WRIST_CALIBRATION axis=A center=50,-40,12.5 vector=0,0,1 radius=12.5 angles=90,60,30,0,-45 points=5");
+                Assert.Matches("<RotateRadius>(50|49\\.99999)", File.ReadAllText(Path.Combine(s.DocPath, "WristHeadCal.xml")));
+                Assert.NotEmpty(Directory.GetFiles(Path.Combine(s.DocPath, "STAT", "Calibration"), "WristHeadCal_*"));
                 Assert.Contains("[calibration] rotary table file saved", s.Learn("learn RotTable_Calibration nominal 50,40,0 axis=C center=50,-40,12.5 vector=0,0,1 radius=12.5"));
                 Assert.Contains("<RotateRadius>80</RotateRadius>", File.ReadAllText(Path.Combine(s.DocPath, "RotaryTableCal.xml")));
-                s.Learn("learn WRIST_CALIBRATION axis=A center=50,-40,12.5 vector=0,0,1 radius=12.5 angles=90,60,30,0 points=5");
-                Assert.Contains("<RotateRadius>50</RotateRadius>", File.ReadAllText(Path.Combine(s.DocPath, "WristHeadCal.xml")));
-                Assert.NotEmpty(Directory.GetFiles(Path.Combine(s.DocPath, "STAT", "Calibration"), "WristHeadCal_*"));
                 s.Learn("learn Select_Work_Offset");
                 s.Learn("learn MOVE_ROTARY_AXES 50,40,30,0,0,0");
                 s.Learn("learn Clearance_Plane 30,40,30");
                 Assert.Matches("ANGLE (0|360)\\.0000 WIDTH 84\\.", s.Learn("learn Flat 50,100,-25,0,0,0 mode=Discrete"));
+                s.Learn("learn Set_Rotary_Axis_With_Flat 50,100,-25,0,0,0");
+                Assert.Contains("[wko] written G55 from PCD_Set_Rotary_Axis_With_Flat", s.Send("wko G55"));
+                s.Learn("learn Key 50,100,-25,0,0,46 50,100,-25,0,0,60 mode=MM_FINDER");
+                Assert.Contains("(index=3, value=52.97", s.Send("construct Update_Work_Offset_With_Features wko=G57 C=KEY1"));
+                s.Learn("learn MOVE_ROTARY_AXES -10,40,30,0,0,0");
+                s.Learn("learn Line -10,10,-10 -10,70,-10 -20,70,-10");
+                Assert.Contains("(index=3, value=-90)", s.Send("construct Update_Work_Offset_With_Features wko=G56 C=LINE1"));
+                s.Learn("learn MOVE_ROTARY_AXES -10,40,30,0,0,0");
                 // The top face, square to the spindle with the table at C30: its angle is the
                 // table's (the sample machine has one table, so both angles are C).
                 Assert.Contains("PCD_MOVE_ROTARY_AXES Done", s.Learn("learn MOVE_ROTARY_AXES 50,40,30,0,0,30"));
@@ -349,6 +364,12 @@ namespace Start.Tests
                 Match flat = Regex.Match(File.ReadAllText(Path.Combine(s.Home, "out.xml")), "Value=\"FLAT1\" /><Property Name=\"Axis\" Value=\"Angle\" /><Dimension [^>]*Deviation=\"([^\"]+)\"");
                 Assert.True(flat.Success);
                 Assert.InRange(double.Parse(flat.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), -0.001, 0.001);
+                // The wrist teach-in, after the run (a run holds it at Pending): stem beside the
+                // sphere, top above it with the wrist at A0; Z stays open until a pass at A90 from -Y.
+                s.Learn("learn MOVE_ROTARY_AXES 50,-40,60,0,0,0");
+                Assert.Contains("CENTER 50.0000 -40.0000 -Infinity", s.Learn("learn WristHeadTeachInTool 80,-40,12.5 50,-40,40 nominal 50,-40,12.5 25"));
+                s.Learn("learn MOVE_ROTARY_AXES 50,-40,60,90,0,0");
+                Assert.Contains("CENTER 50.0000 -40.0000 12.5000", s.Learn("learn WristHeadTeachInTool 50,-65,12.5"));
             }
         }
     }
