@@ -587,12 +587,13 @@ namespace Start
             if (error != null)
             {
                 // As the program's window on a machine error: the run stops instead of waiting on
-                // the command that failed. Its thread suspends the monitor on its way out, which
-                // drops the replies then due, so the next job waits until that thread has ended.
+                // the command that failed.
                 Core.Abort();
                 prg.Stop();
-                WaitFor(() => NCGUtility.ThreadCount <= threads, STEP_TIMEOUT);
             }
+            // The run's thread suspends the monitor on its way out (after an error or an abort
+            // too), which drops the replies then due, so the next job waits until it has ended.
+            WaitFor(() => NCGUtility.ThreadCount <= threads, STEP_TIMEOUT);
             PrintProgramReport(first, last);
             if (error != null)
                 throw new InvalidOperationException("run ended by the machine error: " + error.warningLevel + " " + error.Reason + " " + error.errmsg);

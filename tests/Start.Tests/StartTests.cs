@@ -53,8 +53,11 @@ namespace Start.Tests
                 // abort typed while a run goes on stops it before its end.
                 s.Type("run");
                 Assert.Contains("[abort] done", s.Send("abort"));
-                // The program's own message may come just after the run's end is printed.
-                s.WaitFor("Program execution was canceled", 60);
+                // A learn typed then waits for the run's end, and the machine answers its moves;
+                // the program's own message may come just after the run's end is printed.
+                string next = s.Learn("learn Point 10,10,5");
+                Assert.Contains("Program execution was canceled", next);
+                Assert.Contains("PCD_Point Done", next);
 
                 // Report, results XML and CSV.
                 Assert.Contains("[report] written", s.Send("report"));
