@@ -417,11 +417,11 @@ namespace Start.Tests
         /// With the sample machine definition (table C, wrist A): a table calibration without its
         /// axis and a wrist calibration whose fit fails are refused; the wrist and rotary table
         /// calibrations write their files (the table's probed with the tip of the wrist left at
-        /// A-45); the wrist teach-in finds the sphere from two wrist angles; a flat on the block's
-        /// Y+ face reads its angle and writes it as a rotary-axis work offset; a work offset's C
-        /// from features is a key's angle, or a quarter turn for a line along Y; a point with the
-        /// wrist turned is reached with its tip, and a rotate head learned from the start is
-        /// turned by a run.
+        /// A-45); the wrist teach-in finds the sphere from two wrist angles, and a run measures
+        /// it and goes on; a flat on the block's Y+ face reads its angle and writes it as a
+        /// rotary-axis work offset; a work offset's C from features is a key's angle, or a quarter
+        /// turn for a line along Y; a point with the wrist turned is reached with its tip, and a
+        /// rotate head learned from the start is turned by a run.
         /// </summary>
         [Fact]
         public void CalibratesTableAndWristAndMeasuresFlat()
@@ -458,13 +458,23 @@ namespace Start.Tests
                 Assert.Contains("PCD_MOVE_ROTARY_AXES Done", s.Learn("learn MOVE_ROTARY_AXES 50,40,30,0,0,30"));
                 Assert.Contains("PCD_Set_Rotation_Angle_From_Plane Done", s.Learn("learn Set_Rotation_Angle_From_Plane 45,38,5 55,46,5"));
                 Assert.Contains("[wko] written G54 from PCD_Set_Rotation_Angle_From_Plane (30, 30, 0)", s.Send("wko G54"));
+                // The wrist teach-in: stem beside the sphere, top above it with the wrist at A0; Z
+                // stays open until a pass at A90 from -Y. A run measures it as a sphere, so the
+                // clearance plane is above the sphere's top and prehit.
+                s.Learn("learn Clearance_Plane 30,40,40");
+                s.Learn("learn MOVE_ROTARY_AXES 50,-40,60,0,0,0");
+                Assert.Contains("CENTER 50.0000 -40.0000 -Infinity", s.Learn("learn WristHeadTeachInTool 80,-40,12.5 50,-40,40 nominal 50,-40,12.5 25"));
+                s.Learn("learn MOVE_ROTARY_AXES 50,-40,60,90,0,0");
+                Assert.Contains("CENTER 50.0000 -40.0000 12.5000", s.Learn("learn WristHeadTeachInTool 50,-65,12.5"));
                 s.Learn("learn MOVE_ROTARY_AXES 50,40,30,0,0,0");
                 s.Learn("learn TeachIn_SphereTool 50,-40,-20 50,-40,30 nominal 50,-40,12.5 25");
                 // At the basic level a run marks the rotary commands CANCELLED and reaches the end;
-                // the sphere teach-in is measured.
+                // the wrist teach-in (which held the run its whole time) and the sphere teach-in
+                // after it are measured (only a measured feature prints rows).
                 string run = s.Send("run");
                 Assert.Contains("PCD_Set_Rotation_Angle_From_Plane CANCELLED", run);
-                Assert.Contains("PCD_TeachIn_SphereTool Done", run);
+                Assert.Matches("WristHeadTeachInTool Done\\r?\\n  AXIS(?:(?!\\[result)[\\s\\S])*CENTER 50\\.0000 -40\\.0000 12\\.5000", run);
+                Assert.Matches("PCD_TeachIn_SphereTool Done\\r?\\n  AXIS", run);
                 Assert.Contains("[result] MOVE ROTARY1 PCD_MOVE_ROTARY_AXES CANCELLED", run);
                 Assert.Contains("[result] FLAT1 PCD_Flat CANCELLED", run);
                 Assert.Contains("[xml] written", s.Send("xml out.xml"));
@@ -490,13 +500,6 @@ namespace Start.Tests
                 for (int i = 0; i < 3; i++)
                     Assert.InRange(double.Parse(got[i], System.Globalization.CultureInfo.InvariantCulture), expected[i] - 0.01, expected[i] + 0.01);
                 Assert.Contains("<Rotation value=\"60.000 0.000 0.000\" Enable=\"true false false\" />", prg);
-
-                // The wrist teach-in, after the run (a run holds it at Pending): stem beside the
-                // sphere, top above it with the wrist at A0; Z stays open until a pass at A90 from -Y.
-                s.Learn("learn MOVE_ROTARY_AXES 50,-40,60,0,0,0");
-                Assert.Contains("CENTER 50.0000 -40.0000 -Infinity", s.Learn("learn WristHeadTeachInTool 80,-40,12.5 50,-40,40 nominal 50,-40,12.5 25"));
-                s.Learn("learn MOVE_ROTARY_AXES 50,-40,60,90,0,0");
-                Assert.Contains("CENTER 50.0000 -40.0000 12.5000", s.Learn("learn WristHeadTeachInTool 50,-65,12.5"));
             }
         }
     }

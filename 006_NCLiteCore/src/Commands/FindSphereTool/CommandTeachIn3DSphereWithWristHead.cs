@@ -5,7 +5,8 @@
  * prehit toward the sphere top. Compute with step 11 then calls Learn(12), which estimates the
  * center and queues four equator hits, and Compute with step 12 fits a circle to those hits,
  * stores a line through its center and intersects the two newest lines. m_lineRecords carries
- * lines from pass to pass, so the wrist must be turned between passes to get a 3D answer.
+ * lines from pass to pass, so the wrist must be turned between passes to get a 3D answer. A run
+ * measures the sphere as its base class does, around the nominal center.
  */
 using System;
 using System.Collections.Generic;
@@ -402,6 +403,11 @@ namespace NCLiteCore.Commands.FindSphereTool
                         }
                 }
                 ret = true;
+            }
+            else
+            {
+                // A run: the sphere fit of the points the base class's queue measured.
+                ret = base.Compute(learning);
             }
             return ret;
         }
