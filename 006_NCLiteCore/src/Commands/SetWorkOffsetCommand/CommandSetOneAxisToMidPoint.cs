@@ -752,6 +752,36 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			}
 			return false;
 		}
+
+		/// <summary>
+		/// The base's geometry and what the run's queue is built from: the shape, the axis to set,
+		/// the learned targets and their normals, in the frame LearnMeasure builds at the first
+		/// target, which Load builds again.
+		/// </summary>
+		public override void Save(System.Xml.XmlDocument xmlDoc, System.Xml.XmlNode xmlParent)
+		{
+			base.Save(xmlDoc, xmlParent);
+			XMLUtilities.CreateElement(xmlDoc, xmlParent, "MidPointShape", "Value", m_midPointShape);
+			XMLUtilities.CreateElement(xmlDoc, xmlParent, "AxisToSet", "Value", m_axisToSet);
+			XMLUtilities.CreateElement(xmlDoc, xmlParent, "FirstTarget", "Point", m_target1);
+			XMLUtilities.CreateElement(xmlDoc, xmlParent, "SecondTarget", "Point", m_target2);
+			XMLUtilities.CreateElement(xmlDoc, xmlParent, "ThirdTarget", "Point", m_target3);
+			XMLUtilities.CreateElement(xmlDoc, xmlParent, "FirstNormal", "Vector", m_normal1);
+			XMLUtilities.CreateElement(xmlDoc, xmlParent, "SecondNormal", "Vector", m_normal2);
+		}
+
+		public override void Load(System.Xml.XmlDocument xmlDoc, System.Xml.XmlElement xmlParent)
+		{
+			base.Load(xmlDoc, xmlParent);
+			XMLUtilities.GetElementValue(xmlDoc, xmlParent, "MidPointShape", "Value", out m_midPointShape);
+			XMLUtilities.GetElementValue(xmlDoc, xmlParent, "AxisToSet", "Value", out m_axisToSet);
+			XMLUtilities.GetElementValue(xmlDoc, xmlParent, "FirstTarget", "Point", ref m_target1);
+			XMLUtilities.GetElementValue(xmlDoc, xmlParent, "SecondTarget", "Point", ref m_target2);
+			XMLUtilities.GetElementValue(xmlDoc, xmlParent, "ThirdTarget", "Point", ref m_target3);
+			XMLUtilities.GetElementValue(xmlDoc, xmlParent, "FirstNormal", "Vector", ref m_normal1);
+			XMLUtilities.GetElementValue(xmlDoc, xmlParent, "SecondNormal", "Vector", ref m_normal2);
+			BuildFeatureTransform(m_target1);
+		}
 		
 		public override void CopyLearnedToNominal()
 		{
