@@ -503,6 +503,9 @@ namespace Start.Tests
                 for (int i = 0; i < 3; i++)
                     Assert.InRange(double.Parse(got[i], System.Globalization.CultureInfo.InvariantCulture), expected[i] - 0.01, expected[i] + 0.01);
                 Assert.Contains("<Rotation value=\"60.000 0.000 0.000\" Enable=\"true false false\" />", prg);
+                // A45 is not calibrated: its tip, made from the calibrated ones, brings the ball
+                // to the typed point (it threw before).
+                Assert.Matches("\\[position\\] \\(50 4\\.6446\\d* 95\\.3553", s.Learn("learn MOVE_ROTARY_AXES 50,40,60,45,0,0"));
             }
         }
     }

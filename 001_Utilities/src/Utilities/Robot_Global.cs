@@ -469,7 +469,7 @@ namespace Utilities
         max_axis = 9,
         // Spellings the core uses for this enumeration.
         AXIS_K = 10,
-        RAXIS = 14,
+        RAXIS = A,
         Table1 = 15,
     }
 
