@@ -900,6 +900,9 @@ namespace Start
             AbstractCommandRotaryMeasure rm = cmd as AbstractCommandRotaryMeasure;
             if (rm != null && rm.IsMeasured)
                 Console.WriteLine("  ANGLE " + rm.ActualAngle.ToString("F4", CultureInfo.InvariantCulture) + " WIDTH " + rm.Width.ToString("F4", CultureInfo.InvariantCulture));
+            // The probe length's measured point has no rows either.
+            if (cmd is CommandSetProbeLength)
+                Console.WriteLine("  POINT " + string.Join(" ", Array.ConvertAll(cmd.ActualMeasurePoint, d => d.ToString("F4", CultureInfo.InvariantCulture))));
             // The wrist teach-in's sphere centre has no rows either (-Infinity where one wrist angle leaves it open).
             if (cmd is CommandTeachIn3DSphereWithWristHead)
                 Console.WriteLine("  CENTER " + string.Join(" ", Array.ConvertAll(cmd.ActualMeasurePoint, d => d.ToString("F4", CultureInfo.InvariantCulture))));
