@@ -279,6 +279,7 @@ namespace Start.Tests
                 s.Learn("learn SetTwoAxes_Boss_Work_Offset 83,40,5 70,40,20");
                 s.Learn("learn SetTwoAxes_ODCorner_Work_Offset 10,-2.5,-10 30,-2.5,-10 -2.5,10,-10 -2.5,30,-10");
                 s.Learn("learn SetTwoAxes_IDCorner_Work_Offset 110,22.5,-10 125,22.5,-10 102.5,30,-10 102.5,50,-10");
+                s.Learn("learn Set_Probe_Length 10,10,5");
                 s.Send("save wko.NCG");
                 string prg = File.ReadAllText(Path.Combine(s.Home, "wko.NCG"));
                 Assert.Contains("<Center Nominal=\"70 40 5\" /><Search Distance=\"30\" /><Diameter Nominal=\"16\" /><Height Safe=\"15\" />", prg);
@@ -288,6 +289,8 @@ namespace Start.Tests
                 foreach (string wko in new[] { "SetOneAxis", "SetTwoAxes_Bore", "SetTwoAxes_Boss", "SetTwoAxes_ODCorner", "SetTwoAxes_IDCorner" })
                     Assert.Contains("PCD_" + wko + "_Work_Offset Done", run);
                 Assert.Contains("[progress] CIR1_BORE Done", run);
+                // The probe length keeps its point: it probes the top face at X10 Y10 again.
+                Assert.Contains("  POINT 10.0000 10.0000 0.0000", run);
             }
         }
 

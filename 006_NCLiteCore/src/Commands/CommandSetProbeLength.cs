@@ -5,10 +5,12 @@
  * moves to a start point beside the nominal point along the tip normal, probes toward it and
  * suspends, leaving the status at REQUESTMEASURE. Compute then turns the buffered hit into
  * m_actual. Once m_setStatusDone is set, it also subtracts the named tool work offset's value on
- * the measured axis.
+ * the measured axis. Save and Load keep the learned point and the search distance a run probes
+ * with.
  */
 using System;
 using System.Collections.Generic;
+using System.Xml;
 using NCLiteCore.ExecuteManager;
 using NCLiteCore.Features;
 using NCLiteCore.MathRoutines;
@@ -171,6 +173,28 @@ namespace NCLiteCore.Commands
         public override bool Learn(int step)
         {
             return true;
+        }
+
+        /// <summary>
+        /// Writes the learned point a run probes at and the search distance it probes over.
+        /// </summary>
+        public override void Save(XmlDocument xmlDoc, XmlNode xmlParent)
+        {
+            SaveCommons(xmlDoc, xmlParent);
+            XMLUtilities.CreateElement(xmlDoc, xmlParent, "PointPosition", "Nominal", m_nominal.Position);
+            XMLUtilities.CreateElement(xmlDoc, xmlParent, "Search", "Distance", m_searchDistance);
+        }
+
+        /// <summary>
+        /// Reads what Save writes; a missing element leaves the value as it is.
+        /// </summary>
+        public override void Load(XmlDocument xmlDoc, XmlElement xmlParent)
+        {
+            LoadCommons(xmlDoc, xmlParent);
+            double[] point = new double[3];
+            if (XMLUtilities.GetElementValue(xmlDoc, xmlParent, "PointPosition", "Nominal", ref point))
+                m_nominal.Position = point;
+            XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Search", "Distance", ref m_searchDistance);
         }
 
         public override bool ComputeGeometry(bool learning)
