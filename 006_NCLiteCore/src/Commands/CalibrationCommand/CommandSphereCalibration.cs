@@ -796,7 +796,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
         /// <summary>
         /// Fits a circle to the buffered ring points and places its two coordinates on the major
-        /// and minor axes from DetermineAxes; the third coordinate stays 0. It stores that centre
+        /// and minor axes from DetermineAxes and its third from the nominal centre. It stores that centre
         /// and the nominal radius on the tip, then queues a move to the clearance plane above it
         /// and a suspend, run in STATUS_WAITING.
         /// </summary>
@@ -824,6 +824,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             center[m_major] = centerMajor;
             center[m_minor] = centerMinor;
+            center[m_third] = m_nominal.Position[m_third];
 
             m_actual.Position = center;
 
