@@ -221,14 +221,15 @@ namespace Start.Tests
                 // The sphere's measuring path needs a clearance plane above its top and prehit.
                 s.Learn("learn Clearance_Plane 30,40,40");
                 Assert.Matches("D +25\\.0000 +25\\.0000", s.Learn("learn Sphere_Outside 50,-40,30 mode=LearnThenMeasure"));
-                // The sphere's centre found on a ring keeps the nominal's height, and its run probes about it.
+                // The sphere's centre found on a ring, at the height its first touch gives (12.4332
+                // from a touch 1.4 off the top); a run calibrates the tip about it, also after load.
                 s.Learn("learn Sphere_Calibration_FindCenter 51,-39,40 findcenter=on nominal 50,-40,12.5 25");
-                Assert.Contains("<Center>50 -40 12.433185</Center>", File.ReadAllText(Path.Combine(s.DocPath, "PROBE", "1.CAL")));
                 // Cones belong to a higher licence level than the basic one in force.
                 string run = s.Send("run");
                 Assert.Contains("CONE1_IN PCD_Cone_Inside CANCELLED", run);
                 Assert.Contains("CONE2_OUT PCD_Cone_Outside CANCELLED", run);
                 Assert.Contains("PCD_Sphere_Calibration_FindCenter Done", run);
+                Assert.Contains("<Center>50 -40 12.433185</Center>", File.ReadAllText(Path.Combine(s.DocPath, "PROBE", "1.CAL")));
 
                 // The report after the run, and the results XML with the cones' learned measures:
                 // the outer cone's half angle 26.565 (radius 10 to 4 over 12), the countersink's
@@ -238,6 +239,11 @@ namespace Start.Tests
                 string xml = File.ReadAllText(Path.Combine(s.Home, "cones.xml"));
                 Assert.Matches("\"CONE2_OUT\" /><Property Name=\"Axis\" Value=\"Angle\" /><Dimension Nominal=\"26.6\" Actual=\"26.565", xml);
                 Assert.Matches("\"CONE1_IN\" /><Property Name=\"Axis\" Value=\"Angle\" /><Dimension Nominal=\"21.8\" Actual=\"21.801", xml);
+                s.Send("save cones.NCG");
+                s.Send("load cones.NCG");
+                run = s.Send("run");
+                Assert.DoesNotContain("[error]", run);
+                Assert.Contains("PCD_Sphere_Calibration_FindCenter Done", run);
             }
         }
     }

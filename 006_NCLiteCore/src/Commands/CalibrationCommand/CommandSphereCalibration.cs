@@ -126,6 +126,35 @@ namespace NCLiteCore.Commands.CalibrationCommand
         {
             m_tip.Probe_Offset_Nominal = m_tip.Probe_Offset_Measured;
         }
+
+        /// <summary>
+        /// Writes the common settings, then the sphere's nominal centre and diameter, about which
+        /// a run calibrates, which Load reads back.
+        /// </summary>
+        public override void Save(System.Xml.XmlDocument xmlDoc, System.Xml.XmlNode xmlParent)
+        {
+            SaveCommons(xmlDoc, xmlParent);
+            XMLUtilities.CreateElement(xmlDoc, xmlParent, "Center", "Nominal", m_nominal.Position);
+            XMLUtilities.CreateElement(xmlDoc, xmlParent, "Diameter", "Nominal", m_nominal.Diameter);
+        }
+
+        /// <summary>
+        /// Reads what Save writes; a missing element leaves the current value.
+        /// </summary>
+        public override void Load(System.Xml.XmlDocument xmlDoc, System.Xml.XmlElement xmlParent)
+        {
+            LoadCommons(xmlDoc, xmlParent);
+            double[] pos = new double[3];
+            if (XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Center", "Nominal", ref pos))
+            {
+                m_nominal.Position = pos;
+            }
+            double diameter = 0.0;
+            if (XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Diameter", "Nominal", out diameter))
+            {
+                m_nominal.Diameter = diameter;
+            }
+        }
         #endregion 
         #region learn_methods
         /// <summary>
@@ -354,7 +383,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     }
 
                     // In find-center mode a circle fit replaces the sphere fit, and on success its
-                    // centre becomes the nominal position.
+                    // centre becomes the nominal position, about which later runs calibrate the tip.
                     if (m_findCenter)
                     {
                         bool result1 = ComputeFindSphereCenter();
@@ -367,6 +396,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                         else
                         {
                             m_nominal.Position = m_actual.Position;
+                            m_findCenter = false;
                             m_status = CommandStatus.Done;
                             return result1;
                         }
