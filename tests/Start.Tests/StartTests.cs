@@ -221,15 +221,15 @@ namespace Start.Tests
                 // The sphere's measuring path needs a clearance plane above its top and prehit.
                 s.Learn("learn Clearance_Plane 30,40,40");
                 Assert.Matches("D +25\\.0000 +25\\.0000", s.Learn("learn Sphere_Outside 50,-40,30 mode=LearnThenMeasure"));
-                // The sphere's centre found on a ring, at the height its first touch gives (12.4332
-                // from a touch 1.4 off the top); a run calibrates the tip about it, also after load.
+                // The sphere's centre found on a ring, its height from the first touch (1.4 off the
+                // top); a run calibrates the tip about it, also after load.
                 s.Learn("learn Sphere_Calibration_FindCenter 51,-39,40 findcenter=on nominal 50,-40,12.5 25");
                 // Cones belong to a higher licence level than the basic one in force.
                 string run = s.Send("run");
                 Assert.Contains("CONE1_IN PCD_Cone_Inside CANCELLED", run);
                 Assert.Contains("CONE2_OUT PCD_Cone_Outside CANCELLED", run);
                 Assert.Contains("PCD_Sphere_Calibration_FindCenter Done", run);
-                Assert.Contains("<Center>50 -40 12.433185</Center>", File.ReadAllText(Path.Combine(s.DocPath, "PROBE", "1.CAL")));
+                Assert.Contains("<Center>50 -40 12.5</Center>", File.ReadAllText(Path.Combine(s.DocPath, "PROBE", "1.CAL")));
 
                 // The report after the run, and the results XML with the cones' learned measures:
                 // the outer cone's half angle 26.565 (radius 10 to 4 over 12), the countersink's

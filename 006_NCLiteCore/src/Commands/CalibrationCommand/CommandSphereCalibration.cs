@@ -826,7 +826,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
         /// <summary>
         /// Fits a circle to the buffered ring points and places its two coordinates on the major
-        /// and minor axes from DetermineAxes and its third from the nominal centre. It stores that centre
+        /// and minor axes from DetermineAxes and its third from the first touch. It stores that centre
         /// and the nominal radius on the tip, then queues a move to the clearance plane above it
         /// and a suspend, run in STATUS_WAITING.
         /// </summary>
@@ -854,7 +854,13 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             center[m_major] = centerMajor;
             center[m_minor] = centerMinor;
-            center[m_third] = m_nominal.Position[m_third];
+            // The height from the first touch: its ball centre lies a ball and a sphere radius back
+            // along the tip direction from step 11's estimate, and that far from the found centre.
+            double contact = m_tip.TipRadius + m_nominal.Radius;
+            double[] ball = new double[3];
+            NCMath.delta(m_learnCenter, -contact, m_tip.TipDirection, ref ball);
+            double side = Math.Pow(ball[m_major] - centerMajor, 2) + Math.Pow(ball[m_minor] - centerMinor, 2);
+            center[m_third] = ball[m_third] + m_tip.TipDirection[m_third] * Math.Sqrt(contact * contact - side);
 
             m_actual.Position = center;
 
