@@ -900,12 +900,11 @@ namespace Start
             AbstractCommandRotaryMeasure rm = cmd as AbstractCommandRotaryMeasure;
             if (rm != null && rm.IsMeasured)
                 Console.WriteLine("  ANGLE " + rm.ActualAngle.ToString("F4", CultureInfo.InvariantCulture) + " WIDTH " + rm.Width.ToString("F4", CultureInfo.InvariantCulture));
-            // The probe length's measured point has no rows either.
-            if (cmd is CommandSetProbeLength)
-                Console.WriteLine("  POINT " + string.Join(" ", Array.ConvertAll(cmd.ActualMeasurePoint, d => d.ToString("F4", CultureInfo.InvariantCulture))));
-            // The wrist teach-in's sphere centre has no rows either (-Infinity where one wrist angle leaves it open).
-            if (cmd is CommandTeachIn3DSphereWithWristHead)
-                Console.WriteLine("  CENTER " + string.Join(" ", Array.ConvertAll(cmd.ActualMeasurePoint, d => d.ToString("F4", CultureInfo.InvariantCulture))));
+            // The probe length's measured point and the wrist teach-in's sphere centre have no rows
+            // either (-Infinity where one wrist angle leaves the centre open).
+            string point = cmd is CommandSetProbeLength ? "POINT" : cmd is CommandTeachIn3DSphereWithWristHead ? "CENTER" : null;
+            if (point != null)
+                Console.WriteLine("  " + point + " " + string.Join(" ", Array.ConvertAll(cmd.ActualMeasurePoint, d => d.ToString("F4", CultureInfo.InvariantCulture))));
         }
 
         /// <summary>

@@ -684,38 +684,6 @@ namespace NCLiteCore.Commands.CalibrationCommand
             return BuildExecutionQueue(suspend, false);
         }
 
-        /// <summary>
-        /// Writes the common settings, then the ring's nominal centre with the learned centre (whose
-        /// height BuildExecutionQueue scans at) and the nominal diameter, which Load reads back.
-        /// </summary>
-        public override void Save(System.Xml.XmlDocument xmlDoc, System.Xml.XmlNode xmlParent)
-        {
-            SaveCommons(xmlDoc, xmlParent);
-            System.Xml.XmlElement xmlChild = XMLUtilities.CreateElement(xmlDoc, xmlParent, "Center");
-            XMLUtilities.AddAttribute(xmlDoc, xmlChild, "Nominal", m_nominal.Position, true, 3);
-            XMLUtilities.AddAttribute(xmlDoc, xmlChild, "Learned", m_learnCenter, true, 3);
-            XMLUtilities.CreateElement(xmlDoc, xmlParent, "Diameter", "Nominal", m_nominal.Diameter);
-        }
-
-        /// <summary>
-        /// Reads what Save writes; a missing element leaves the current value.
-        /// </summary>
-        public override void Load(System.Xml.XmlDocument xmlDoc, System.Xml.XmlElement xmlParent)
-        {
-            LoadCommons(xmlDoc, xmlParent);
-            double[] pos = new double[3];
-            if (XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Center", "Nominal", ref pos))
-            {
-                m_nominal.Position = pos;
-            }
-            XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Center", "Learned", ref m_learnCenter);
-            double diameter = 0.0;
-            if (XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Diameter", "Nominal", out diameter))
-            {
-                m_nominal.Diameter = diameter;
-            }
-        }
-
         private bool ComputeCenter()
         {
             double xc;

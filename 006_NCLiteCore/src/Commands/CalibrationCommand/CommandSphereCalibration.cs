@@ -126,35 +126,6 @@ namespace NCLiteCore.Commands.CalibrationCommand
         {
             m_tip.Probe_Offset_Nominal = m_tip.Probe_Offset_Measured;
         }
-
-        /// <summary>
-        /// Writes the common settings, then the sphere's nominal centre and diameter, about which
-        /// a run calibrates, which Load reads back.
-        /// </summary>
-        public override void Save(System.Xml.XmlDocument xmlDoc, System.Xml.XmlNode xmlParent)
-        {
-            SaveCommons(xmlDoc, xmlParent);
-            XMLUtilities.CreateElement(xmlDoc, xmlParent, "Center", "Nominal", m_nominal.Position);
-            XMLUtilities.CreateElement(xmlDoc, xmlParent, "Diameter", "Nominal", m_nominal.Diameter);
-        }
-
-        /// <summary>
-        /// Reads what Save writes; a missing element leaves the current value.
-        /// </summary>
-        public override void Load(System.Xml.XmlDocument xmlDoc, System.Xml.XmlElement xmlParent)
-        {
-            LoadCommons(xmlDoc, xmlParent);
-            double[] pos = new double[3];
-            if (XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Center", "Nominal", ref pos))
-            {
-                m_nominal.Position = pos;
-            }
-            double diameter = 0.0;
-            if (XMLUtilities.GetElementValue(xmlDoc, xmlParent, "Diameter", "Nominal", out diameter))
-            {
-                m_nominal.Diameter = diameter;
-            }
-        }
         #endregion 
         #region learn_methods
         /// <summary>
