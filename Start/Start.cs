@@ -330,8 +330,8 @@ namespace Start
             Core.DefaultSetting.LastUsedProbeFileName = tm.FileName;
             Core.DefaultSetting.SaveDefaultProbe();
             Core.ProgramsManager.ResetCurrentProgram();
-            // Reloading the file gives an uncalibrated tip its nominal from the measured offset
-            // (none yet), so the nominal is set again on the tip now in use.
+            // Reloading the file gives the tip no nominal diameter, and a calibrated one its nominal
+            // offset from the measured one, so the nominal is set again on the tip now in use.
             SetNominalTip(Core.TipManager.GetDefaultTip(), diameter, length);
             Say("probe", "tip diameter " + diameter + ", length " + length + ", saved as " + tm.FileName + "; new program with this probe");
         }
@@ -343,6 +343,10 @@ namespace Start
             // length of 0 keeps the direction.
             tip.Probe_Offset_Nominal = new double[] { 0.0, 0.0, -1.0 };
             tip.NominalLength = length;
+            // A read of the probe file takes an uncalibrated tip's nominal from its measured
+            // offset, so that offset holds the nominal until a calibration measures it.
+            if (!tip.IsCalibrated)
+                tip.Probe_Offset_Measured = tip.Probe_Offset_Nominal;
         }
 
         /// <summary>

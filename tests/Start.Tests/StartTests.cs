@@ -67,6 +67,32 @@ namespace Start.Tests
                 Assert.True(File.Exists(Path.Combine(s.Home, "res.csv")));
             }
         }
+
+        [Fact]
+        public void NewProbeCalibratesOnALoadedCalibration()
+        {
+            string prg = Path.Combine(Path.GetTempPath(), "ring-" + Guid.NewGuid().ToString("N") + ".NCG");
+            using (StartSession s = new StartSession())
+            {
+                s.Send("probe 5 50");
+                s.Learn("learn Ring_Calibration 30,40,-10 nominal 30,40,0 20");
+                s.Send("save " + prg);
+            }
+            // A later start with its own data folder: the new, uncalibrated probe file read by
+            // the loaded program keeps the stylus straight down at its length.
+            using (StartSession s = new StartSession())
+            {
+                s.Send("probe 5 50");
+                s.Send("load " + prg);
+                string run = s.Send("run");
+                File.Delete(prg);
+                Assert.DoesNotContain("[error]", run);
+                Assert.Contains("PCD_Ring_Calibration Done", run);
+                string cal = File.ReadAllText(Path.Combine(s.DocPath, "PROBE", "1.CAL"));
+                Assert.Contains("<MeasuredRadius>2.5</MeasuredRadius>", cal);
+                Assert.Contains("<MeasuredLength>50</MeasuredLength>", cal);
+            }
+        }
     }
 
     /// <summary>
