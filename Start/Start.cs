@@ -372,6 +372,9 @@ namespace Start
                 break;
             }
             ProgramsManager pm = Core.ProgramsManager;
+            // The first point's axes are turned first, so the command learns with the turned wrist's tip.
+            if (points.Count > 0)
+                TurnRotaryAxes(points[0], Core.TipManager.GetCurrentOrientationTip());
             TipObject tip = Core.TipManager.GetCurrentOrientationTip();
             // The teach-in sphere tools are created directly by their dialogs, without this check.
             if (type != CommandType.PCD_TeachIn_SphereTool && type != CommandType.WristHeadTeachInTool && !pm.CommandOKToLearn(type, tip))

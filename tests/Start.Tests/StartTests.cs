@@ -440,7 +440,7 @@ namespace Start.Tests
         /// A-45); the wrist teach-in finds the sphere from two wrist angles, and a run measures
         /// it and goes on; a flat on the block's Y+ face reads its angle and writes it as a
         /// rotary-axis work offset; a work offset's C from features is a key's angle, or a quarter
-        /// turn for a line along Y; a point with the wrist turned is reached with its tip, and a
+        /// turn for a line along Y; a point with the wrist turned is reached and learned with its tip, and a
         /// rotate head learned from the start is turned by a run.
         /// </summary>
         [Fact]
@@ -523,6 +523,9 @@ namespace Start.Tests
                 // A45 is not calibrated: its tip, made from the calibrated ones, brings the ball
                 // to the typed point (it threw before).
                 Assert.Matches("\\[position\\] \\(50 4\\.6446\\d* 95\\.3553", s.Learn("learn MOVE_ROTARY_AXES 50,40,60,45,0,0"));
+                // A point with its wrist angle learns with the tip of the wrist it turns to, as
+                // after a move to A30 (it took the A45 tip before, and another point).
+                Assert.Matches("POINT\\d+ PCD_Point Done[\\s\\S]*\\n  Y +12\\.694", s.Learn("learn Point 10,10,5,30,0,0"));
             }
         }
     }
