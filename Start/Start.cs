@@ -84,7 +84,7 @@ namespace Start
         private static string m_licenceMessage;
         /// <summary>
         /// The last learned command that sets a work offset outside a program (its own
-        /// UpdateWorkOffset), for "wko NAME".
+        /// UpdateWorkOffset), or the loaded program's last one, for "wko NAME".
         /// </summary>
         private static CommandFeature m_lastWorkOffsetCommand;
         /// <summary>
@@ -232,7 +232,15 @@ namespace Start
             {
                 case "load":
                     Need(w, 2, "load FILE");
-                    Say("load", pm.LoadProgram(Path.GetFullPath(string.Join(" ", w, 1, w.Length - 1))) ? "loaded " + CoreProgram_Current().Name + ", " + CoreProgram_Current().CommandsCount + " commands" : "load failed" + Errors());
+                    bool loaded = pm.LoadProgram(Path.GetFullPath(string.Join(" ", w, 1, w.Length - 1)));
+                    // "wko NAME" then writes from the loaded program's last work-offset command (the
+                    // one its run measures), not from one learned before; with none it has none.
+                    if (loaded)
+                        m_lastWorkOffsetCommand = null;
+                    for (int i = 0; loaded && i < CoreProgram_Current().CommandsCount; i++)
+                        if (WritesWorkOffset(CoreProgram_Current().GetCommand(i)))
+                            m_lastWorkOffsetCommand = (CommandFeature)CoreProgram_Current().GetCommand(i);
+                    Say("load", loaded ? "loaded " + CoreProgram_Current().Name + ", " + CoreProgram_Current().CommandsCount + " commands" : "load failed" + Errors());
                     break;
                 case "save":
                     Need(w, 2, "save FILE");
@@ -440,7 +448,7 @@ namespace Start
                 throw new InvalidOperationException(cmd.DisplayName + " failed: " + cmd.Reason + Errors());
             SetRotaryTargets(cmd);
             bool added = cmd == last || CoreProgram_Current().AddCommand(cmd);
-            if (cmd.GetType().GetMethod("UpdateWorkOffset", new[] { typeof(string), typeof(double[]) }).DeclaringType != typeof(CommandFeature))
+            if (WritesWorkOffset(cmd))
                 m_lastWorkOffsetCommand = cmd;
             PrintReport(cmd);
             SaveCalibration(cmd);
@@ -641,14 +649,22 @@ namespace Start
         }
 
         /// <summary>
-        /// Writes the result of the last learned work-offset command (point, or angles of the
-        /// rotary ones) to the named work offset through the command's own UpdateWorkOffset.
+        /// Whether the command sets a work offset outside a program: it has its own UpdateWorkOffset.
+        /// </summary>
+        private static bool WritesWorkOffset(Command cmd)
+        {
+            return cmd is CommandFeature && cmd.GetType().GetMethod("UpdateWorkOffset", new[] { typeof(string), typeof(double[]) }).DeclaringType != typeof(CommandFeature);
+        }
+
+        /// <summary>
+        /// Writes the result of the last learned (or loaded) work-offset command (point, or angles of
+        /// the rotary ones) to the named work offset through the command's own UpdateWorkOffset.
         /// </summary>
         private static void WriteWorkOffset(string name)
         {
             CommandFeature cmd = m_lastWorkOffsetCommand;
             if (cmd == null)
-                throw new InvalidOperationException("no work-offset command learned yet");
+                throw new InvalidOperationException("no work-offset command learned or loaded");
             double[] wof;
             if (cmd is CommandSetAngleFromPlane)
                 wof = new[] { ((CommandSetAngleFromPlane)cmd).RotationAngle1, ((CommandSetAngleFromPlane)cmd).RotationAngle2, 0.0 };

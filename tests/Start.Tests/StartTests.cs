@@ -406,10 +406,13 @@ namespace Start.Tests
                 s.Learn("learn Set_One_Axis_To_Mid_Point shape=web axis=Y 50,-2.5,-10 50,82.5,-10 50,40,30");
                 Assert.Contains("PCD_Set_One_Axis_To_Mid_Point Done", s.Send("run 8 8"));
                 Assert.Contains("[wko] written G55 from PCD_Set_One_Axis_To_Mid_Point (50, 40, -10)", s.Send("wko G55"));
-                // Saved and loaded, it keeps its shape, targets and normals and measures again.
+                // Saved and loaded, it keeps its shape, targets and normals and measures again; wko
+                // then writes the loaded web's result, not the pocket's (X30) learned before the load.
                 s.Send("save mid.NCG");
+                s.Learn("learn Set_One_Axis_To_Mid_Point shape=pocket axis=X 23,40,-10 37,40,-10");
                 s.Send("load mid.NCG");
                 Assert.Contains("PCD_Set_One_Axis_To_Mid_Point Done", s.Send("run 8 8"));
+                Assert.Contains("[wko] written G56 from PCD_Set_One_Axis_To_Mid_Point (50, 40, -10)", s.Send("wko G56"));
             }
         }
     }
