@@ -176,6 +176,8 @@ namespace NCLiteCore.Commands
 			m_learningMessages = new string[1];
 			m_learnPointType = new LearnPointType[1];
 			m_learnPointType [0] = LearnPointType.AxisPosition;
+			// The prehit angle comes from the global settings, as the prehit distance does.
+			m_motion.m_prehitAngle = Core.GlobalManager.PreHitAngle;
 
 			MachineManager machMgr = Core.MachineManager;
 
