@@ -427,6 +427,10 @@ namespace Start
             // with a learn point still pending and no start button, nothing is measured.
             if (cmd.CurrentLearnPoint >= 0 && !cmd.ShowStartMeasureButton)
                 throw new InvalidOperationException("too few learn points for " + type + ": " + cmd.CurrentLearnPoint + " of its " + cmd.TotalLearnPoints + " taught; next: " + cmd.GuideMessage);
+            // As the learn window does, the command tests its taught points before they are measured.
+            CommandTestFailure test = cmd.TestParameters(CommandTestStage.preCompute);
+            if (test != CommandTestFailure.OK)
+                throw new InvalidOperationException(type + " refused: " + test + Errors());
             if (!cmd.LearnMeasure() && HasErrors())
                 throw new InvalidOperationException("learn measure failed" + Errors());
             // A learn pass may mark the command Done for an instant before it queues its measuring

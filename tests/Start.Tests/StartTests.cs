@@ -373,7 +373,7 @@ namespace Start.Tests
     /// <summary>
     /// Two probe files, the calibrated 1.CAL and a copy of it with a 3 mm ball (2.CAL): each probe
     /// selection keeps its own probe through save, load and run, and a wrong probe name leaves 1.CAL
-    /// as it was; then a mid-point work offset runs to its end.
+    /// as it was; then mistaken mid-point learns are refused and a good one runs to its end.
     /// </summary>
     public class ProbeSelectionTests
     {
@@ -402,6 +402,10 @@ namespace Start.Tests
                 Assert.Matches("CIR1_BORE PCD_Circle_Bore Done[^\\[]*D +21\\.0000 +21\\.0000", run);
                 Assert.Matches("CIR2_BORE PCD_Circle_Bore Done[^\\[]*D +20\\.0000 +20\\.0000", run);
 
+                // Refused before measuring: an axis along the probe, a safe point 2 above the faces, no axis.
+                Assert.Contains("refused: axisProbeDirectionMatch", s.Send("learn Set_One_Axis_To_Mid_Point shape=pocket axis=Z 23,40,-10 37,40,-10"));
+                Assert.Contains("refused: webTooThin", s.Send("learn Set_One_Axis_To_Mid_Point shape=web axis=Y 50,-2.5,-10 50,82.5,-10 50,40,-8"));
+                Assert.Contains("refused: measurmentsTooClose", s.Send("learn Set_One_Axis_To_Mid_Point shape=web 50,-2.5,-10 50,82.5,-10 50,40,30"));
                 // The web between the block's Y faces (Y 0 and 80), probed again by a run of it alone.
                 s.Learn("learn Set_One_Axis_To_Mid_Point shape=web axis=Y 50,-2.5,-10 50,82.5,-10 50,40,30");
                 Assert.Contains("PCD_Set_One_Axis_To_Mid_Point Done", s.Send("run 8 8"));
