@@ -384,8 +384,9 @@ namespace Start
                 break;
             }
             ProgramsManager pm = Core.ProgramsManager;
-            // The first point's axes are turned first, so the command learns with the turned wrist's tip.
-            if (points.Count > 0)
+            // The first point's axes are turned first, so the command learns with the turned wrist's tip;
+            // a command that turns the axes in its run learns with the tip in use before its turn.
+            if (points.Count > 0 && type != CommandType.PCD_ROTATE_HEAD && type != CommandType.PCD_Table_Rotation)
                 TurnRotaryAxes(points[0], Core.TipManager.GetCurrentOrientationTip());
             TipObject tip = Core.TipManager.GetCurrentOrientationTip();
             // The teach-in sphere tools are created directly by their dialogs, without this check.

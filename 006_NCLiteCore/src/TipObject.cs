@@ -1031,6 +1031,8 @@ namespace NCLiteCore
             m_tipCalType = tipParam.ProbeCalType;
             m_dAngleLocation = tipParam.PrimaryAxisAngle;
             m_dtCalTime = tipParam.CalibrationTime;
+            // The nominal radius is the probe definition's, read into the manager before the tips.
+            m_tipRadiusNominal = m_probeObject.DefinedTipRadius;
 
             // NCGT-8935 - Have to load the calibration results early to prevent a brand new tool setter from having an invalid calibration
             if (IsCalibrated)

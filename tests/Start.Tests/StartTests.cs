@@ -367,9 +367,11 @@ namespace Start.Tests
             using (StartSession s = new StartSession())
             {
                 s.LearnSetup();
-                Assert.Contains("PCD_Ring_Calibration_FindCenter Done", s.Learn("learn Ring_Calibration_FindCenter findcenter=on 30,40,-10 nominal 30,40,-10 20"));
-                s.Learn("learn Select_Work_Offset wko=G55");
+                // The probe read from its file keeps the definition's nominal radius, which the
+                // find-centre path is planned with.
                 Assert.Contains("PCD_Select_Probe Done", s.Learn("learn Select_Probe probe=1.CAL"));
+                Assert.Contains("PCD_Ring_Calibration_FindCenter Done", s.Learn("learn Ring_Calibration_FindCenter findcenter=on 33,37,-10 nominal 30,40,-10 20"));
+                s.Learn("learn Select_Work_Offset wko=G55");
                 Assert.Contains("PCD_Select_Spindle Done", s.Learn("learn Select_Spindle spindle=Main"));
                 s.Send("save opts.NCG");
                 Assert.Contains("name=\"G55\"", File.ReadAllText(Path.Combine(s.Home, "opts.NCG")));
@@ -539,13 +541,17 @@ namespace Start.Tests
 
                 // A point with the wrist at A30 is reached with that wrist's tip, so the position
                 // read back with it is the typed one; the move keeps its axis list, as its dialog
-                // gives it. A head turned to A60 is turned by a run (which hung before).
+                // gives it. A head turned to A60 is turned by a run (which hung before), from A0,
+                // to where its learn went.
                 s.Learn("learn MOVE_ROTARY_AXES 50,40,60,30,0,90");
-                s.Learn("learn ROTATE_HEAD 50,40,60,60,0,0");
+                Assert.Contains("[position] (50 -3.3012", s.Learn("learn ROTATE_HEAD 50,40,60,60,0,0"));
                 s.Send("save rotary.NCG");
                 string prg = File.ReadAllText(Path.Combine(s.Home, "rotary.NCG"));
                 int last = int.Parse(Regex.Match(prg, "CommandCount=\"(\\d+)\"").Groups[1].Value) - 1;
-                Assert.Contains("[result] ROTATE HEAD1 PCD_ROTATE_HEAD Done", s.Send("run " + last + " " + last));
+                s.Learn("learn MOVE_ROTARY_AXES 50,40,60,0,0,0");
+                string turn = s.Send("run " + last + " " + last);
+                Assert.Contains("[position] (50 -3.3012", turn);
+                Assert.Contains("[result] ROTATE HEAD1 PCD_ROTATE_HEAD Done", turn);
                 Match safe = Regex.Match(prg, "<SafePosition value=\"([^\"]+)\" />(?:(?!</Command>).)*<RotaryAxes Count=\"2\"><Axis_0 Type=\"rotary_table\" Name=\"C\" Angle=\"90\" /><Axis_1 Type=\"wrist\" Name=\"A\" Angle=\"30\" />");
                 Assert.True(safe.Success);
                 double[] expected = { 50, 40, 60 };
