@@ -338,8 +338,8 @@ namespace Start
             Core.DefaultSetting.LastUsedProbeFileName = tm.FileName;
             Core.DefaultSetting.SaveDefaultProbe();
             Core.ProgramsManager.ResetCurrentProgram();
-            // Reloading the file gives the tip no nominal diameter, and a calibrated one its nominal
-            // offset from the measured one, so the nominal is set again on the tip now in use.
+            // Reloading the file gives a calibrated tip its nominal offset from the measured one, so
+            // the nominal is set again on the tip now in use.
             SetNominalTip(Core.TipManager.GetDefaultTip(), diameter, length);
             Say("probe", "tip diameter " + diameter + ", length " + length + ", saved as " + tm.FileName + "; new program with this probe");
         }
