@@ -57,6 +57,7 @@ namespace Utilities.CommandDef
             bool bRet = pLocked.WaitOne(500, false);
             if (bRet)
             {
+                bRet = false;
                 if (pCommandList != null && cmd != null)
                 {
                     // Matching uses CmdMsg.Equals, so any queued message with the same command
@@ -258,8 +259,8 @@ namespace Utilities.CommandDef
             set
             {
                 // The setter copies the values into the message's own array instead of keeping
-                // value. It allocates that array only when none exists yet.
-                if (pParam == null) pParam = new object[value.Length];
+                // value. It allocates that array when none exists yet or its length differs.
+                if (pParam == null || pParam.Length != value.Length) pParam = new object[value.Length];
                 value.CopyTo(pParam, 0);
             }
         }
