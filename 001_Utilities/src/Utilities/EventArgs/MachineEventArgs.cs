@@ -142,7 +142,7 @@ namespace Utilities.EventArgs
         public override BaseMachineEventArgs Clone()
         {
             var retArgs = new WorkoffsetChangeArgs();
-            (retArgs as WorkoffsetChangeArgs).MachineWorkoffset = this.MachineWorkoffset;
+            (retArgs as WorkoffsetChangeArgs).MachineWorkoffset = this.MachineWorkoffset == null ? null : this.MachineWorkoffset.Clone();
             return retArgs;
         }
     }
