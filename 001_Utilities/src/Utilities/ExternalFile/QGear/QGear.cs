@@ -317,7 +317,7 @@ namespace Utilities.ExternalFile.QGear
             bool bget = this.GetComponentObjects(GearType, ref objFeatureList);
             if (!bget) return bRet;
             if (objFeatureList.Count == 0) return bRet;
-            for (int i = 0; i < objFeatureList.Count; i++)
+            for (int i = 0; i < objFeatureList.Count && i < gearPathList.Count; i++)
             {
                 Gear3DPath gPath = gearPathList[i];
                 MeasurementDefinitionComponentFeature feature = objFeatureList[i];
@@ -434,7 +434,8 @@ namespace Utilities.ExternalFile.QGear
             bool bRet = false;
             if (m_GearData != null)
             {
-                MeasurementDefinitionComponent comp = m_GearData.component[0];
+                MeasurementDefinitionComponent comp = null;
+                GetComponent(GearType, ref comp);
                 if (comp != null)
                 {
                     for (int i = 0; i < comp.Features.Length; i++)
