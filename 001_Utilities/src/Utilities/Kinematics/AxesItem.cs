@@ -45,7 +45,7 @@ namespace Utilities.Kinematics
 
         public override int GetHashCode()
         {
-            return Axis.GetHashCode() ^ Value.GetHashCode();
+            return Axis.GetHashCode();
         }
 
         #endregion
