@@ -30,11 +30,16 @@ namespace Utilities.Kinematics
             PivotXYZ = new double[3];
             RotationIJK = new double[3];
             DIAx = false;
+            ControlAxisIndex = -1;
 
         }
 
-        public AxisDef(bool bEnabled, AxisType type, MachineAxesEnum id, int offset)
+        public AxisDef(bool bEnabled, AxisType type, MachineAxesEnum id, int offset) : this()
         {
+            AxisEnabled = bEnabled;
+            KinematicsType = type;
+            MaptoNCGAxisID = id;
+            AddressOffset = offset;
             DIAx = false;
         }
 
@@ -55,6 +60,7 @@ namespace Utilities.Kinematics
             RotationIJK = new double[3];
             CalibratedTime = GlobalConstParameters.DateTime_InitCalibration;
             DIAx = dia;
+            ControlAxisIndex = -1;
 
             // A, B and C get a unit rotation vector along X, Y and Z; every other axis keeps the
             // zero vector.
