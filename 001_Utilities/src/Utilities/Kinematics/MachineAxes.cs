@@ -183,7 +183,8 @@ namespace Utilities.Kinematics
 
         public override bool Equals(object obj)
         {
-            MachineAxes m = (MachineAxes)obj;
+            MachineAxes m = obj as MachineAxes;
+            if (m == null) return false;
             // Exact comparison without tolerance, so two positions differing by 1e-12 on one axis
             // are not equal.
             if (X == m.X && Y == m.Y && Z == m.Z && U == m.U && V == m.V && W == m.W
