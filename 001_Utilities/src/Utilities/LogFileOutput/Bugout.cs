@@ -26,6 +26,7 @@ namespace Utilities.LogFileOutput
         /// Notes: The file handle for the debug output file.  
         /// </summary> 
         public static System.IO.StreamWriter m_sw = null;
+        private static readonly object m_logLock = new object();
         // It's a bit mask of debug level.  
         public static uint m_debugLevel = 0;
 
@@ -152,9 +153,9 @@ namespace Utilities.LogFileOutput
             string outContent = string.Empty;
             TimeSpan sp = DateTime.Now - m_startTime;
 
-            // TimeSpan.Seconds is only the seconds part (0–59), so an elapsed 1 min 5.250 s is
-            // written as 5.25.
-            System.Double tt = sp.Seconds + 0.001 * sp.Milliseconds;
+            // Whole elapsed seconds plus milliseconds, so an elapsed 1 min 5.250 s is written as
+            // 65.25.
+            System.Double tt = (long)sp.TotalSeconds + 0.001 * sp.Milliseconds;
 
             outContent += Environment.NewLine;
             outContent += outstr + " " + tt.ToString();
@@ -209,6 +210,8 @@ namespace Utilities.LogFileOutput
         /// </summary>
         private static void WriteLogMessage(string msg)
         {
+            lock (m_logLock)
+            {
             try
             {
                 // First call: CreateLogFile sets m_logFileName and clears any old file, then the
@@ -245,6 +248,7 @@ namespace Utilities.LogFileOutput
                 // the 100 ms pause slows repeated failures.
                 System.Console.WriteLine(ex.Message);
                 System.Threading.Thread.Sleep(100);
+            }
             }
         }
 
