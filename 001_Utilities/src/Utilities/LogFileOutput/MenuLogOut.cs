@@ -21,12 +21,13 @@ namespace Utilities.LogFileOutput
         public static string m_logFileName = "MenuLogFile1.txt";
 
         private static string m_outString = "";
+        private static readonly object m_outLock = new object();
         public static System.DateTime m_startTime;
 
         public static void WriteHeader(string outstr)
         {
             string timestr = "[" + DateTime.Now.ToLocalTime() + "]";
-            lock (m_outString)
+            lock (m_outLock)
             {
                 m_outString += Environment.NewLine;
                 m_outString += timestr + " " + outstr;
@@ -35,7 +36,7 @@ namespace Utilities.LogFileOutput
 
         public static void Write(string outstr)
         {
-            lock (m_outString)
+            lock (m_outLock)
             {
                 m_outString += Environment.NewLine;
                 m_outString += outstr;
@@ -77,7 +78,7 @@ namespace Utilities.LogFileOutput
                 // between flushes.
                 using (m_sw = File.AppendText(m_logFileName))
                 {
-                    lock (m_outString)
+                    lock (m_outLock)
                     {
                         m_sw.Write(m_outString);
                         m_outString = "";
