@@ -14,7 +14,7 @@ namespace Utilities.MachineDefinition
         /// </summary>
         public static string GetOKUMAEncryptionKey()
         {
-            StringBuilder buffer = new StringBuilder();
+            StringBuilder buffer = new StringBuilder(255);
             string pathToFile = NCGUtility.LocalUserPath + GlobalResource.ConstantDef.PCD_OKUMA_INI_FILE_NAME;
             Win32API.GetPrivateProfileString("RemoteAPI", "EncryptionKey", "", buffer, 255, pathToFile);
             string encryptionKey = buffer.ToString();
