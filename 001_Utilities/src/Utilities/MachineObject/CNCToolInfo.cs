@@ -62,6 +62,7 @@ namespace Utilities.MachineObject
         {
             CNCToolInfo R = new CNCToolInfo();
             R.ToolinSpindle = this.ToolinSpindle;
+            R.PocketNo = this.PocketNo;
             return R;
         }
     }
