@@ -17,9 +17,12 @@ namespace Utilities.MachineObject
         /// </summary>
         private string getJson(string html) {
         string res =string.Empty ;
-        WebClient wc =new WebClient ();
-        wc.Credentials = CredentialCache.DefaultCredentials ;
-        byte[]  mybyte =wc.DownloadData (html);
+        byte[]  mybyte;
+        using (WebClient wc =new WebClient ())
+        {
+            wc.Credentials = CredentialCache.DefaultCredentials ;
+            mybyte =wc.DownloadData (html);
+        }
         MemoryStream ms =new MemoryStream (mybyte );
         using ( StreamReader sr =new StreamReader (ms ,Encoding.GetEncoding ("GB2312")))
             {
