@@ -76,7 +76,7 @@ namespace Utilities
         /// m_decrMutex.
         /// </summary>
         private static Mutex m_incrMutex = new Mutex();
-        private static Mutex m_decrMutex = new Mutex();
+        private static Mutex m_decrMutex = m_incrMutex;
         /// <summary>
         /// Filled by DefineFunctionLevel during static construction. IsLicensedFunction and
         /// IsLicensedCommandType scan it in list order.
@@ -526,7 +526,8 @@ namespace Utilities
                         }
                 }
 
-                gThreadCount--;
+                if (index != -1)
+                    gThreadCount--;
                 m_decrMutex.ReleaseMutex();
             }
         }
@@ -685,10 +686,10 @@ namespace Utilities
             newThread = new Thread(method);
             newThread.CurrentCulture = Culture;
             newThread.CurrentUICulture = UICulture;
-            // With no name, Target.ToString() is called, so the delegate must be bound to an
-            // instance. A static method has a null Target and would throw here.
+            // With no name, the delegate's Target is used, or the declaring type when the method
+            // is static and Target is null.
             if (string.IsNullOrEmpty(name))
-                newThread.Name = string.Format("Module:{0}, Method:{1}", method.Target.ToString(), method.Method.Name);
+                newThread.Name = string.Format("Module:{0}, Method:{1}", method.Target ?? method.Method.DeclaringType, method.Method.Name);
             else
                 newThread.Name = name;
 
