@@ -68,7 +68,7 @@ namespace Utilities.OEMInstallation.RegistryInfo
         {
             mainHandle = 0;
 
-            mainHandle = (int)Registry.GetValue(@"HKEY_CURRENT_USER\Software\Metrology\NC Gage", "MainFormHandle", 0);
+            mainHandle = (Registry.GetValue(@"HKEY_CURRENT_USER\Software\Metrology\NC Gage", "MainFormHandle", 0) as int?) ?? 0;
             if (mainHandle == 0) return false;
 
             return true;
@@ -94,8 +94,8 @@ namespace Utilities.OEMInstallation.RegistryInfo
         {
             width = height = 0;
 
-            width = (int)Registry.GetValue(@"HKEY_CURRENT_USER\Software\Metrology\NC Gage", "Window Width", (int)-1);
-            height = (int)Registry.GetValue(@"HKEY_CURRENT_USER\Software\Metrology\NC Gage", "Window Height", (int)-1);
+            width = (Registry.GetValue(@"HKEY_CURRENT_USER\Software\Metrology\NC Gage", "Window Width", (int)-1) as int?) ?? -1;
+            height = (Registry.GetValue(@"HKEY_CURRENT_USER\Software\Metrology\NC Gage", "Window Height", (int)-1) as int?) ?? -1;
 
             if (width < 700 || height < 500) return false;
 
