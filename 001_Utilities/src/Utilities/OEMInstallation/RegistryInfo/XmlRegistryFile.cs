@@ -32,7 +32,7 @@ namespace Utilities.OEMInstallation.RegistryInfo
                     {
                         if (node.Attributes["Name"] != null && node.Attributes["Value"] != null)
                         {
-                            regValues.Add(node.Attributes["Name"].Value, node.Attributes["Value"].Value);
+                            regValues[node.Attributes["Name"].Value] = node.Attributes["Value"].Value;
                         }
                     }
                 }
