@@ -115,6 +115,8 @@ namespace Utilities.OEMInstallation.RegistryInfo
             {
                 height = Convert.ToInt32(_regValues["Window Height"]);
                 width  = Convert.ToInt32(_regValues["Window Width"]);
+
+                return true;
             }
 
             return false;
