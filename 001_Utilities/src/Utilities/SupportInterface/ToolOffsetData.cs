@@ -297,7 +297,6 @@ namespace Utilities.SupportInterface
             InchToMM(ref data.GeomOffsetX);
             InchToMM(ref data.GeomOffsetY);
             InchToMM(ref data.GeomOffsetZ);
-            InchToMM(ref data.GeomOffsetR);
             InchToMM(ref data.WearCompX);
             InchToMM(ref data.WearCompY);
             InchToMM(ref data.WearCompZ);
