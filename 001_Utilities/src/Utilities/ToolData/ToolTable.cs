@@ -44,6 +44,8 @@ namespace Utilities.ToolData
 				ToolID = tt.ToolID;
 				bChanged = true;
 			}
+			if (bChanged)
+				_stateUpdated = true;
 		}
 
 		public void StatusAcknowledged()
