@@ -84,8 +84,8 @@ namespace Utilities
             // Collects device IDs across every hub seen so far in this call; the list is not
             // cleared between hubs.
             List<string> devListID = new List<string>();
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * From Win32_USBHub");
-            ManagementObjectCollection collection = searcher.Get();
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * From Win32_USBHub"))
+            using (ManagementObjectCollection collection = searcher.Get())
             
            foreach(ManagementObject tempCollection in collection)
             {
@@ -95,11 +95,12 @@ namespace Utilities
                 if (PnpDeviceID.StartsWith(@"USB") && PnpDeviceID.Contains("VID"))
                 {                    
                     #region find all usb device id
-                    foreach (ManagementObject searchResult in tempCollection.GetRelated("Win32_USBController"))
+                    using (ManagementObjectCollection related = tempCollection.GetRelated("Win32_USBController"))
+                    foreach (ManagementObject searchResult in related)
                     {
-                        ManagementObjectSearcher searcher2 = new ManagementObjectSearcher("ASSOCIATORS OF {Win32_USBController.DeviceID='" + searchResult["PNPDeviceID"].ToString() + "'}");
+                        using (ManagementObjectSearcher searcher2 = new ManagementObjectSearcher("ASSOCIATORS OF {Win32_USBController.DeviceID='" + searchResult["PNPDeviceID"].ToString() + "'}"))
 
-                        ManagementObjectCollection collection2 = searcher2.Get();
+                        using (ManagementObjectCollection collection2 = searcher2.Get())
 
                         foreach (ManagementObject temp in collection2)
                         {
@@ -114,7 +115,7 @@ namespace Utilities
                     // The search for a storage device starts at this hub's own entry in the
                     // collected IDs.
                     int i = devListID.IndexOf(PnpDeviceID);
-                    for (int j = i; j < devListID.Count; j++)
+                    for (int j = i; i != -1 && j < devListID.Count; j++)
                     {
                         if (devListID[j].Contains("USBSTOR"))
                         {
