@@ -791,11 +791,13 @@ namespace CtrlrInterface.Focas
             int i = 0;
             for (; i < 9; i++)
             {
-                // Each value is scaled to an integer using that axis's decimal figures and rounded
-                // by adding 0.5 before truncation. For example, 12.3456 with 3 figures gives
-                // (int)(12345.6 + 0.5) = 12346. Negative values truncate toward zero after the 0.5
-                // is added.
-                zeroOffset.data[i] = (int)(values[i] * System.Math.Pow(10, m_Dec_Fig_In[i]) + 0.5);
+                // Each value is placed on its mapped controller axis, scaled to an integer using
+                // that axis's decimal figures and rounded to the nearest integer, halves away from
+                // zero. For example, 12.3456 with 3 figures gives 12346.
+                if (m_axesMap[i] != 0 && m_axesMap[i] <= m_sysInfoMaxAxis)
+                {
+                    zeroOffset.data[m_axesMap[i] - 1] = (int)System.Math.Round(values[i] * System.Math.Pow(10, m_Dec_Fig_In[(m_axesMap[i] - 1)]), MidpointRounding.AwayFromZero);
+                }
             }
 
             // If rv == -1, something error has occurred in the focas function call
@@ -847,9 +849,9 @@ namespace CtrlrInterface.Focas
                 for (short j = 1; j <= value.Length; j++)
                 {
                     rv = Focas1.cnc_rdparam(handle, addr, j, readOption, param);
-                    if (rv == -1) break;
-                    // The value is stored even when rv is a nonzero code other than -1, so entries
-                    // may be stale if a read fails.
+                    if (rv != 0) break;
+                    // The value is stored only when the read succeeds; any other code stops the
+                    // pass and is returned.
                     value[j-1] = param.rdata.prm_val;
                 }
 
