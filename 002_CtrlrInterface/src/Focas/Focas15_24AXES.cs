@@ -142,17 +142,16 @@ namespace CtrlrInterface.Focas
 
                 System.Threading.Thread.Sleep(100);
             }
-            // Failures are only logged. errorCode does not affect the return value.
+            // Failures are logged, and a nonzero errorCode makes the method return false.
             if (errorCode != 0)
             {
               Bugout.WriteFile(DebugLevels.AlgorithmData, "<cnc_wrmacro> is failed. Error Code: " + errorCode.ToString());
             }
             Bugout.WriteFile(DebugLevels.AlgorithmData, string.Format("  WriteMacroVariableDble({0},{1}), rv={2}",
               macNumber, dval, errorCode));
-            // The result reflects only the double-to-FANUC conversion. A write that the controller
-            // rejects, including one that stays busy on every attempt, still returns true. Callers
-            // must not treat true as proof that the controller accepted the write.
-            return ret;
+            // The result is true only when the conversion succeeded and the controller accepted
+            // the write. A write that is rejected, or stays busy on every attempt, returns false.
+            return ret && (errorCode == 0);
         }
 
         /// <summary>
@@ -780,10 +779,9 @@ namespace CtrlrInterface.Focas
             // the caller's array must hold at least nine values.
             for (ii = 0; ii < 9; ii++)
             {
-                // Adding 0.5 before the int cast rounds positive values to the nearest unit.
-                // Negative values are still truncated toward zero, so -1.2345 with 3 decimals
-                // becomes -1234.
-                data.data[ii] = (int)((values[ii] * Math.Pow(10.0, m_Dec_Fig_In[ii])) + 0.5);
+                // Values are rounded to the nearest unit, with halves rounded away from zero, so
+                // -1.2345 with 3 decimals becomes -1235.
+                data.data[ii] = (int)Math.Round(values[ii] * Math.Pow(10.0, m_Dec_Fig_In[ii]), MidpointRounding.AwayFromZero);
             }
 
             for (ii = 0; ii < 10; ++ii)
@@ -826,12 +824,12 @@ namespace CtrlrInterface.Focas
             {
                 // Axes are numbered from 1, and each axis value goes to value[axis - 1]. If the
                 // controller reports busy partway through, the whole set is read again from axis 1
-                // on the next pass. On errors other than busy, the entry is still overwritten from
-                // the buffer.
+                // on the next pass. On any other error the read stops at that axis and the error
+                // is returned.
                 for (short j = 1; j <= value.Length; ++j)
                 {
                   rv = Focas1.cnc_rdparam(ipHandle, addr, j, length, buf);
-                  if (rv == Focas1.EW_BUSY)
+                  if (rv != Focas1.EW_OK)
                       break;
 
                   value[j - 1] = buf.rdata.prm_val;
@@ -1215,7 +1213,7 @@ namespace CtrlrInterface.Focas
                 {
                     FocasODBST odb;
                     // Status is read through FocasCommon, not by calling CncStatinfo directly. A
-                    // failure is examined, and the loop continues with the default state in odb.
+                    // failure is examined, and the method returns false without changing state.
                     short retVal = FocasCommon.CncStatinfo(out odb);
                     if (retVal == FOCAS_OK)
                     {
@@ -1224,6 +1222,7 @@ namespace CtrlrInterface.Focas
                     else
                     {
                         ExamineFocasReturn(h, false, retVal, "cnc_statinfo");
+                        return false;
                     }
 
                     // Codes with no matching case leave operationMode unchanged. Code 3 maps to
@@ -1279,9 +1278,9 @@ namespace CtrlrInterface.Focas
                         state.machineState = eMachineState.Alarm;
                 }
 
-                // The method returns true whenever no exception occurs, even when there is no
-                // handle or the status read failed. Only an exception produces false.
-                rv = true;
+                // The method returns true only when a handle is available and the status read
+                // succeeded. No handle, a failed read or an exception produces false.
+                rv = (h != 0);
             }
             catch (Exception ex)
             {
