@@ -113,13 +113,14 @@ namespace CtrlrInterface.Focas
             }
             if (ret != 0)
             {
+                retVal = false;
                 Bugout.WriteFile(DebugLevels.Error, "<cnc_wrmacro> is failed. Error Code: " + ret.ToString(), false);
             }
             // This trace line is written at error level after every write, successful or not, and
             // includes the raw return code.
             Bugout.WriteFile(DebugLevels.Error, string.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, ret), false);
-            // The result reflects only the conversion; a failed cnc_wrmacro still returns true, so
-            // callers cannot learn of a controller error from this value.
+            // The result reflects both the conversion and the cnc_wrmacro return code, so a
+            // controller error returns false.
             return retVal;
         }
         public override bool ReadPMC(short adr_type, short data_type, short start_no, long count, ref int[] data)
@@ -774,10 +775,11 @@ namespace CtrlrInterface.Focas
             ODBALM buf = new ODBALM();
 
             short retVal = Focas1.cnc_alarm(LibHndl, buf);
-            // Only -8 causes a refresh and one retry, and the retry reuses the same handle value.
+            // Only -8 causes a refresh and one retry, and the retry uses the refreshed handle.
             if (retVal == -8) // not refresh in rspec
             {
                 RefreshHandle(LibHndl);
+                LibHndl = currentHandle();
                 retVal = Focas1.cnc_alarm(LibHndl, buf);
             }
 
