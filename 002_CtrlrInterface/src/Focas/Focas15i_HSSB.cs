@@ -98,9 +98,8 @@ namespace CtrlrInterface.Focas
         }
 
         /// <summary>
-        /// Writes a macro variable from a double. The return value only reflects whether
-        /// DoubleToFanuc succeeded. A controller error is logged but still returns true, so callers
-        /// that need the controller result must check the log.
+        /// Writes a macro variable from a double. Returns false when DoubleToFanuc fails or when
+        /// the controller reports an error, which is also logged.
         /// </summary>
         protected override bool WriteMacroVariableDbl(short macNumber, double dval)
         {
@@ -136,6 +135,7 @@ namespace CtrlrInterface.Focas
             if (rc != FocasAPI.Constants.FocasValues.EW_OK)
             {
                 Bugout.WriteFile(DebugLevels.GageLogFile, "<cnc_wrmacro> is failed. Error Code: " + rc.ToString(), false);
+                ok = false;
             }
 
             // This trace line is written on every attempt, success or not, with the final FOCAS
@@ -160,9 +160,10 @@ namespace CtrlrInterface.Focas
             currentHandle();
             bool ok = false;
 
-            // end_no is inclusive. For example, start_no 100 and count 4 read addresses 100 to
-            // 103. The ushort cast wraps if start_no is negative or the sum exceeds 65535.
-            ushort end_no = (ushort)(start_no + (count - 1));
+            // end_no is an inclusive byte address. For example, start_no 100 and count 4 of
+            // 2-byte items read addresses 100 to 107. The ushort cast wraps if start_no is
+            // negative or the sum exceeds 65535.
+            ushort end_no = (ushort)(start_no + PmcDataTypeSize[data_type] * count - 1);
             // The buffer length is an 8-byte header plus the item size times count. For example,
             // 4-byte items with count 10 give 8 + 40 = 48.
             ushort ln = (ushort)(8 + PmcDataTypeSize[data_type] * count);
@@ -647,10 +648,9 @@ namespace CtrlrInterface.Focas
 
             for (int idx = 0; idx < 9; idx++)
             {
-                // Adding 0.5 before the int cast rounds positive values to nearest, e.g. 1.2346 at
-                // 3 decimals gives 1235. Negative values are cut toward zero instead, e.g. -1.2346
-                // gives -1234.
-                zero_offset.data[idx] = (int)((values[idx] * Math.Pow(10, m_Dec_Fig_In[idx])) + 0.5);
+                // Values are rounded to nearest, e.g. 1.2346 at 3 decimals gives 1235 and -1.2346
+                // gives -1235.
+                zero_offset.data[idx] = (int)Math.Round(values[idx] * Math.Pow(10, m_Dec_Fig_In[idx]), MidpointRounding.AwayFromZero);
             }
 
             for (int idx = 0; idx < 10; idx++)
@@ -696,7 +696,7 @@ namespace CtrlrInterface.Focas
                     rv = FocasAPI.Fwlib32_15i_HSSB.Focas1.cnc_rdparam(libraryHandle, addr, axisNumber, length, iodbpsd_2);
                     // A -1 on any axis abandons this pass, and the whole set is reread on the next
                     // retry, so a partial read is never returned as complete.
-                    if (rv == -1)
+                    if (rv != FocasAPI.Constants.FocasValues.EW_OK)
                         break;
                     value[axisNumber - 1] = iodbpsd_2.rdata.prm_val;
                 }
