@@ -116,7 +116,7 @@ namespace CtrlrInterface.Focas
 
             // The logged rv here is the raw FOCAS code, not the method's bool result.
             Bugout.WriteFile(DebugLevels.Debug, string.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, focasReturn), false);
-            return rv;
+            return rv && focasReturn == FocasAPI.Fwlib32_16_18_e.Focas1.EW_OK;
         }
 
         #endregion
@@ -530,7 +530,7 @@ namespace CtrlrInterface.Focas
             int Dount = 0;
 
             for (Dount = 0; Dount < 9; Dount++)
-                wZofs.data[Dount] = (int)(values[Dount] * Math.Pow(10.0, (double)m_Dec_Fig_In[Dount]) + 0.5);
+                wZofs.data[Dount] = (int)Math.Round(values[Dount] * Math.Pow(10.0, (double)m_Dec_Fig_In[Dount]), MidpointRounding.AwayFromZero);
 
             for (Dount = 0; Dount < 10; Dount++)
             {
@@ -565,7 +565,7 @@ namespace CtrlrInterface.Focas
                     rv = FocasAPI.Fwlib32_16_18_e.Focas1.cnc_rdparam(handle, addr, Dount, length, rPsdP);
                     // A busy reply on any axis abandons the sweep, and the whole sweep restarts
                     // after 100 ms. Entries already written are overwritten on the next pass.
-                    if (rv == FocasAPI.Fwlib32_16_18_e.Focas1.EW_BUSY)
+                    if (rv != FocasAPI.Fwlib32_16_18_e.Focas1.EW_OK)
                         break;
                     value[Dount - 1] = rPsdP.rdata.prm_val;
                 }
@@ -674,11 +674,11 @@ namespace CtrlrInterface.Focas
             FocasAPI.Fwlib32_16_18_e.ODBALM alm = new FocasAPI.Fwlib32_16_18_e.ODBALM();
             short rv = FocasAPI.Fwlib32_16_18_e.Focas1.cnc_alarm(handle, alm);
             // A -8 result means the handle is no longer valid. The handle is refreshed and the
-            // call is repeated once. The retry passes the same handle value that was read before
-            // the refresh.
+            // call is repeated once. The retry uses the handle value read after the refresh.
             if (rv == -8)
             {
                 RefreshHandle(handle);
+                handle = currentHandle();
                 rv = FocasAPI.Fwlib32_16_18_e.Focas1.cnc_alarm(handle, alm);
             }
             // bufData is taken from the buffer even when both attempts fail, so it is only
