@@ -142,10 +142,9 @@ namespace CtrlrInterface.Focas
             // the log with its return code.
             Bugout.WriteFile(DebugLevels.Debug2, String.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, focas_ret), false);
 
-            // The result of the conversion is returned, not focas_ret, so a write the CNC rejects
-            // still returns true once the conversion has worked. Callers can see the CNC error
-            // only in the log.
-            return conversionResult;
+            // True is returned only when the conversion worked and the CNC accepted the write. The
+            // CNC error code itself appears only in the log.
+            return conversionResult && focas_ret == 0;
         }
 
         public override bool ReadPMC(Int16 adr_type, Int16 data_type, Int16 start_no, Int64 count, ref Int32[] data)
@@ -588,18 +587,18 @@ namespace CtrlrInterface.Focas
             // Type 9 with length 36 writes nine 4-byte axis values in one call.
             data.type = 9;
 
-            // Adding 0.5 before the int cast rounds positive values to the nearest unit, e.g.
-            // 1.23456 at 3 digits becomes 1235. Negative values do not round symmetrically this
-            // way. Each axis uses its own m_Dec_Fig_In entry, and values needs at least 9 entries.
-            data.data[0] = (int)(values[0] * Math.Pow(10, m_Dec_Fig_In[0]) + 0.5);
-            data.data[1] = (int)(values[1] * Math.Pow(10, m_Dec_Fig_In[1]) + 0.5);
-            data.data[2] = (int)(values[2] * Math.Pow(10, m_Dec_Fig_In[2]) + 0.5);
-            data.data[3] = (int)(values[3] * Math.Pow(10, m_Dec_Fig_In[3]) + 0.5);
-            data.data[4] = (int)(values[4] * Math.Pow(10, m_Dec_Fig_In[4]) + 0.5);
-            data.data[5] = (int)(values[5] * Math.Pow(10, m_Dec_Fig_In[5]) + 0.5);
-            data.data[6] = (int)(values[6] * Math.Pow(10, m_Dec_Fig_In[6]) + 0.5);
-            data.data[7] = (int)(values[7] * Math.Pow(10, m_Dec_Fig_In[7]) + 0.5);
-            data.data[8] = (int)(values[8] * Math.Pow(10, m_Dec_Fig_In[8]) + 0.5);
+            // Each scaled value is rounded to the nearest unit, halves away from zero, e.g.
+            // 1.23456 at 3 digits becomes 1235. Negative values round symmetrically. Each axis
+            // uses its own m_Dec_Fig_In entry, and values needs at least 9 entries.
+            data.data[0] = (int)Math.Round(values[0] * Math.Pow(10, m_Dec_Fig_In[0]), MidpointRounding.AwayFromZero);
+            data.data[1] = (int)Math.Round(values[1] * Math.Pow(10, m_Dec_Fig_In[1]), MidpointRounding.AwayFromZero);
+            data.data[2] = (int)Math.Round(values[2] * Math.Pow(10, m_Dec_Fig_In[2]), MidpointRounding.AwayFromZero);
+            data.data[3] = (int)Math.Round(values[3] * Math.Pow(10, m_Dec_Fig_In[3]), MidpointRounding.AwayFromZero);
+            data.data[4] = (int)Math.Round(values[4] * Math.Pow(10, m_Dec_Fig_In[4]), MidpointRounding.AwayFromZero);
+            data.data[5] = (int)Math.Round(values[5] * Math.Pow(10, m_Dec_Fig_In[5]), MidpointRounding.AwayFromZero);
+            data.data[6] = (int)Math.Round(values[6] * Math.Pow(10, m_Dec_Fig_In[6]), MidpointRounding.AwayFromZero);
+            data.data[7] = (int)Math.Round(values[7] * Math.Pow(10, m_Dec_Fig_In[7]), MidpointRounding.AwayFromZero);
+            data.data[8] = (int)Math.Round(values[8] * Math.Pow(10, m_Dec_Fig_In[8]), MidpointRounding.AwayFromZero);
 
             for (int retry = 0; retry < 10; retry++)
             {
@@ -632,12 +631,12 @@ namespace CtrlrInterface.Focas
             for (int retry = 0; retry < 10; retry++)
             {
                 // Parameter index counts from 1, and each element of value is read with its own
-                // call. A busy reply stops the pass, and the whole pass is then repeated from
-                // index 1.
+                // call. A busy or error reply stops the pass; after a busy one the whole pass is
+                // repeated from index 1.
                 for (Int16 index = 1; index <= value.Length; index++)
                 {
                     count = FocasAPI.Fwlib32_16_18_HSSB.Focas1.cnc_rdparam(cncHandle, addr, index, length, data);
-                    if (count == -1)
+                    if (count != 0)
                     {
                         break;
                     }
