@@ -131,7 +131,7 @@ namespace CtrlrInterface.Focas
 			// This line is logged on every call, whether the write succeeded or not.
 			Bugout.WriteFile(DebugLevels.Important,
                 string.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, rv));
-			return ret;
+			return ret && rv == FWLIB.EW_OK;
 		}
 
 		public override bool ReadPMC(short adr_type, short data_type, short start_no, long count, ref int[] data)
@@ -738,16 +738,18 @@ namespace CtrlrInterface.Focas
 			int n;
 
 			zdata.datano = offNum;
-			// The record is marked with type 9 and filled for slots 0 to 8 in order. Unlike the
-			// read, no axis mapping is applied here.
+			// The record is marked with type 9 and filled for slots 0 to 8 through m_axesMap,
+			// as the read does.
 			zdata.type = 9;
 
 			for (n = 0; n < 9; n++)
 			{
-				// Adding 0.5 before the int cast rounds positive values to the nearest unit. For
-				// example, 1.2345 with 3 places gives 1234.5 + 0.5, which is 1235. Because the
-				// cast truncates toward zero, -1.2345 gives -1234.
-				zdata.data[n] = ((int)(values[n] * Math.Pow(10.0d, (double)m_Dec_Fig_In[n]) + 0.5));
+				// Each value is rounded to the nearest unit, halves away from zero. For
+				// example, 1.2346 with 3 places gives 1235, and -1.2346 gives -1235.
+				if (m_axesMap[n] != 0 && m_axesMap[n] <= m_sysInfoMaxAxis)
+				{
+					zdata.data[m_axesMap[n] - 1] = ((int)Math.Round(values[n] * Math.Pow(10.0d, (double)m_Dec_Fig_In[(m_axesMap[n] - 1)]), MidpointRounding.AwayFromZero));
+				}
 			}
 
 			for (n = 0; n < 10; ++n)
@@ -798,7 +800,7 @@ namespace CtrlrInterface.Focas
 				for (short i = 1; i <= value.Length; i++)
 				{
 					rv = FocasAPI.Fwlib32_30i_HSSB.Focas1.cnc_rdparam(handle, addr, i, length, iodbpsd2);
-					if (rv == FWLIB.EW_BUSY)
+					if (rv != FWLIB.EW_OK)
 						break;
 					value[i - 1] = (int)iodbpsd2.rdata.prm_val;
 				}
@@ -967,10 +969,11 @@ namespace CtrlrInterface.Focas
 
 			short rv = FocasAPI.Fwlib32_30i_HSSB.Focas1.cnc_alarm(handle, odbALM);
 			// If the handle is rejected, RefreshHandle is called and cnc_alarm is tried once more
-			// with the same handle variable.
+			// with the handle read again after the refresh.
 			if (rv == FWLIB.EW_HANDLE)
 			{
 				RefreshHandle(handle);
+				handle = currentHandle();
 				rv = FocasAPI.Fwlib32_30i_HSSB.Focas1.cnc_alarm(handle, odbALM);
 			}
 
