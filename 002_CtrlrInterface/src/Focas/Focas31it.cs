@@ -163,10 +163,10 @@ namespace CtrlrInterface.Focas
 
             if (axes.X > -1000000 && this.m_axesMap[(int)MachineAxesEnum.X] > 0)
             {
-                // Inverse of the read path: half the shift is removed and the remainder is doubled
-                // before unit conversion. Example: axes.X of 10.0 with an offset of 4.0 gives (10
-                // - 2) * 2 = 16.0, which then goes through MMToUnits.
-                double xvalue = (axes.X - (offset / 2.0)) * 2.0;
+                // Inverse of the read path: the value is doubled before unit conversion, and the
+                // shift is not applied. Example: axes.X of 10.0 gives 10 * 2 = 20.0, which then
+                // goes through MMToUnits.
+                double xvalue = axes.X * 2.0;
                 MMToUnits(ref xvalue);
                 if (!WriteMacroVariableDbl((short)(offsetNumber + this.m_axesMap[(int)MachineAxesEnum.X]), xvalue))
                     return false;
@@ -383,9 +383,8 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.X] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.X]), ref xValue);
-                // Both reads share ret, so only the outcome of this second read decides whether
-                // the axis is stored.
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.X]), ref mValue);
+                // Both reads share ret, so the axis is stored only when both reads succeed.
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.X]), ref mValue);
 
                 // Both readings are converted to millimetres before the subtraction.
                 UnitsToMM(ref xValue);
@@ -401,7 +400,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.Y] != 0 && ret)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.Y]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.Y]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.Y]), ref mValue);
 
                 UnitsToMM(ref xValue);
                 UnitsToMM(ref mValue);
@@ -412,7 +411,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.Z] != 0 && ret)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.Z]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.Z]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.Z]), ref mValue);
 
                 UnitsToMM(ref xValue);
                 UnitsToMM(ref mValue);
@@ -429,7 +428,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.A] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.A]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.A]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.A]), ref mValue);
 
                 if (ret == true)
                     axes.A = xValue - mValue;
@@ -437,7 +436,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.B] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.B]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.B]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.B]), ref mValue);
 
                 if (ret == true)
                     axes.B = xValue - mValue;
@@ -445,7 +444,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.C] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.C]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.C]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.C]), ref mValue);
 
                 if (ret == true)
                     axes.C = xValue - mValue;
@@ -456,7 +455,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.U] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.U]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.U]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.U]), ref mValue);
 
                 UnitsToMM(ref xValue);
                 UnitsToMM(ref mValue);
@@ -467,7 +466,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.V] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.V]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.V]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.V]), ref mValue);
 
                 UnitsToMM(ref xValue);
                 UnitsToMM(ref mValue);
@@ -478,7 +477,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.W] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.W]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.W]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.W]), ref mValue);
 
                 UnitsToMM(ref xValue);
                 UnitsToMM(ref mValue);
