@@ -14,7 +14,7 @@ namespace CtrlrInterface.Focas
     /// <summary>
     /// Extends Focas30i_HSSB with single-axis moves, position reads and work-offset reads and
     /// writes that treat X as a doubled axis without any configured shift. X readings from the
-    /// controller's macro variables are halved, and work-offset X values are halved before they are
+    /// controller's macro variables are halved, and work-offset X values are doubled before they are
     /// written. Current coordinates come from FocasUtility.MacCoordAddress plus each axis's entry
     /// in m_axesMap, and stored work offsets come from banks chosen by the G-code's offset index.
     /// Linear values go through MMToUnits on the way out and UnitsToMM on the way in, while A, B
@@ -142,9 +142,9 @@ namespace CtrlrInterface.Focas
 
             if (axes.X > -1000000 && this.m_axesMap[(int)MachineAxesEnum.X] > 0)
             {
-                // X is halved before unit conversion. Example: axes.X of 20.0 is written as 10.0,
+                // X is doubled before unit conversion. Example: axes.X of 20.0 is written as 40.0,
                 // which then goes through MMToUnits.
-                double xvalue = axes.X / 2.0;
+                double xvalue = axes.X * 2.0;
                 MMToUnits(ref xvalue);
                 if (!WriteMacroVariableDbl((short)(offsetNumber + this.m_axesMap[(int)MachineAxesEnum.X]), xvalue))
                     return false;
@@ -267,10 +267,11 @@ namespace CtrlrInterface.Focas
                 Bugout.WriteFile(DebugLevels.Command, "Z after UnitsToMM is " + workZoffset.ToString());
                 axes = new MachineAxes(workXoffset, workYoffset, workZoffset);
             }
+            bool linearRet = ret;
 
-            // These reads run regardless of ret, and each overwrites it, so the returned value is
-            // that of the last mapped axis read. workXoffset is reused as scratch. U, V and W are
-            // converted to millimetres; A, B and C are not.
+            // These reads run regardless of ret, and each overwrites it; the returned value needs
+            // both X, Y and Z and the last mapped axis read to succeed. workXoffset is reused as
+            // scratch. U, V and W are converted to millimetres; A, B and C are not.
             if(this.m_axesMap[(int)MachineAxesEnum.U]!=0)
             {
                 ret=ReadMacroVariableDbl((short)(memoryAddress+this.m_axesMap[(int)MachineAxesEnum.U]),ref workXoffset);
@@ -326,7 +327,7 @@ namespace CtrlrInterface.Focas
 
             Bugout.WriteFile(DebugLevels.Command, string.Format("WorkOffset {0} ret {1} WorkOffset {2} {3} {4}",
                 gcode, ret, workXoffset, workYoffset, workZoffset));
-            return ret;
+            return ret && linearRet;
         }
         /// <summary>
         /// Computes each mapped axis as its current coordinate at MacCoordAddress minus the active
@@ -352,9 +353,9 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.X] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.X]), ref xValue);
-                // The first read's result is overwritten here, so only the work-offset read
-                // decides whether the axis is stored.
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.X]), ref mValue);
+                // The work-offset read runs only after a successful coordinate read, so both
+                // decide whether the axis is stored.
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.X]), ref mValue);
 
                 UnitsToMM(ref xValue);
                 UnitsToMM(ref mValue);
@@ -367,7 +368,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.Y] != 0 && ret)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.Y]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.Y]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.Y]), ref mValue);
 
                 UnitsToMM(ref xValue);
                 UnitsToMM(ref mValue);
@@ -378,7 +379,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.Z] != 0 && ret)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.Z]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.Z]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.Z]), ref mValue);
 
                 UnitsToMM(ref xValue);
                 UnitsToMM(ref mValue);
@@ -395,7 +396,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.A] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.A]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.A]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.A]), ref mValue);
 
                 if (ret == true)
                     axes.A = xValue - mValue;
@@ -403,7 +404,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.B] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.B]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.B]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.B]), ref mValue);
 
                 if (ret == true)
                     axes.B = xValue - mValue;
@@ -411,7 +412,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.C] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.C]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.C]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.C]), ref mValue);
 
                 if (ret == true)
                     axes.C = xValue - mValue;
@@ -421,7 +422,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.U] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.U]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.U]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.U]), ref mValue);
 
                 UnitsToMM(ref xValue);
                 UnitsToMM(ref mValue);
@@ -432,7 +433,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.V] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.V]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.V]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.V]), ref mValue);
 
                 UnitsToMM(ref xValue);
                 UnitsToMM(ref mValue);
@@ -443,7 +444,7 @@ namespace CtrlrInterface.Focas
             if (this.m_axesMap[(int)MachineAxesEnum.W] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(macroCoordAddress + this.m_axesMap[(int)MachineAxesEnum.W]), ref xValue);
-                ret = ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.W]), ref mValue);
+                ret = ret && ReadMacroVariableDbl((short)(iCurrentWorkOffset + this.m_axesMap[(int)MachineAxesEnum.W]), ref mValue);
 
                 UnitsToMM(ref xValue);
                 UnitsToMM(ref mValue);
