@@ -244,9 +244,9 @@ namespace CtrlrInterface.Focas
         {
             bool retval = false;
 
-            // Recorded as 22 here, but commFuncToOpcode reports CommFunc.searchMeasure as 61 when
-            // the response arrives.
-            m_lastOP = 22;
+            // Recorded as 61 here, matching what commFuncToOpcode reports for
+            // CommFunc.searchMeasure when the response arrives.
+            m_lastOP = 61;
             m_probeDone = false;
 
             double measurespeed = m_measurespeed;
