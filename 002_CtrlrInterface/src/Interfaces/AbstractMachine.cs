@@ -258,6 +258,10 @@ namespace CtrlrInterface.Interfaces
 					index = (short)i;							
 					IsExtended = true;
 				}
+				else
+				{
+					bInteger = false;
+				}
 			}
 			else if (gcode.ToUpper() == GlobalConstParameters.CounterName.ToUpper())
 			{
