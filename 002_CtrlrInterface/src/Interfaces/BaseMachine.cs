@@ -908,6 +908,7 @@ namespace CtrlrInterface.Interfaces
             if (this.ReadPosition(ref machineAxes))
             {
                 axes.SetValue(machineAxes);
+                return true;
             }
 
             return false;
@@ -1731,7 +1732,9 @@ namespace CtrlrInterface.Interfaces
 
             // Old samples are dropped so a trigger can only be found among samples taken after
             // arming.
+            gMutex.WaitOne();
             m_DroPoints.Clear();
+            gMutex.ReleaseMutex();
 
             return retValue;
         }
@@ -1863,7 +1866,7 @@ namespace CtrlrInterface.Interfaces
             DroNProbe current = new DroNProbe();
 
             MachineAxes position = new MachineAxes();
-            this.ReadPosition(ref position);
+            bool positionRead = this.ReadPosition(ref position);
             position.CopyTo(ref current.axes);
 
             // PR766SW - Read and check our sentry value to see if the monitor's been restarted...
@@ -1877,6 +1880,8 @@ namespace CtrlrInterface.Interfaces
                 Bugout.WriteFile(DebugLevels.Information, "Sentry Check Value changed, setting sentry error flag", false);
                 this.m_sentryError = true;
             }
+
+            if (!positionRead) return false;
 
             // With no probe status bits set, the probe input is not read. Samples are queued with
             // their default seated flag and only serve as positions.
@@ -2230,6 +2235,7 @@ namespace CtrlrInterface.Interfaces
 
             short element = 0;
             bool bRet = GetOffsetNumber(gcode, ref addElement, ref element);
+            if (!bRet) return false;
             // Extended offsets are sent as G54.1 with the P number. Standard ones send the G
             // number with P 0, e.g. "G55" gives G55 P0.
             double rvg = 54.1;
@@ -2244,9 +2250,9 @@ namespace CtrlrInterface.Interfaces
                 rvg = element;
             }
 
-            // The write result is not used. The return value reflects only whether the offset name
-            // was decoded.
-            WriteSetActiveWorkOffsetValues(rvg, rvp);
+            // The return value reflects whether the offset name was decoded and the request was
+            // written.
+            bRet = WriteSetActiveWorkOffsetValues(rvg, rvp);
 
             Bugout.WriteFile(DebugLevels.Information,
                 string.Format("Active Work offset Request: G{0} P{1}", rvg, rvp), false);
