@@ -195,10 +195,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                 int ArrLen = axes.GetAxisIndexes().Length;
 				double[] dists = new double[ArrLen];
                 double[] tmp = new double[ArrLen];
-				// The lock is released while waiting; the read goes ahead only if another caller
-				// pulses within 200 ms, and otherwise the method returns false with axes left
-				// unchanged.
-				if (Monitor.Wait(_lockReadRemainDist,200))
+				// The lock keeps the reads going one at a time.
 				{
 					bRet = ((this.m_ctrlr as NTIF).ReadPosition(this.m_axesMap, tmp, tmp, tmp, dists));
 					if (bRet)
@@ -207,7 +204,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
 					}
 					UnitsToMM(axes);
 
-					// This wakes the next waiting reader so that the reads go one at a time.
+					// This wakes any thread waiting on the lock.
 					Monitor.PulseAll(_lockReadRemainDist);
 				}
 			}
@@ -624,14 +621,12 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 		protected override bool WriteMacroVariableDbl(short macNumber, double dval)
 		{
 			Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "[PelvavelInterface] WriteMacroVariableDbl - macNumber: {0}, dval: {1}", macNumber, dval);
-			controller.WriteMacroVariableDbl(macNumber, dval);
-			return true;
+			return controller.WriteMacroVariableDbl(macNumber, dval);
 		}
 
 		public override bool ReadMacroVariableBlock(int startAddress, int endAddress, ref double[] values)
 		{
-			controller.ReadMacroVariableDbl((short) startAddress, (short) endAddress, values);
-			return true;
+			return controller.ReadMacroVariableDbl((short) startAddress, (short) endAddress, values);
 		}
 		
 		public override bool ReadMacroVariableSingle(int startAddress, ref double value)
