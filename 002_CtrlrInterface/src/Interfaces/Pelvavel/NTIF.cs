@@ -342,15 +342,13 @@ namespace CtrlrInterface.Interfaces.Pelvavel
             {
                 int minLimit = interval;
                 DateTime end = DateTime.Now;
-                // Only the millisecond component of the elapsed time is read, not the total, so an
-                // elapsed 1.003 s gives 3 and still triggers a wait of interval minus 3 ms.
-                int diffMilli = end.Subtract(lastTime).Milliseconds;
+                // The total elapsed time is read, so an elapsed 1.003 s gives 1003 and needs no wait.
+                double diffMilli = end.Subtract(lastTime).TotalMilliseconds;
                 if (diffMilli < minLimit)
                 {
-                    // Monitor.Wait releases the lock while waiting, so another caller can enter
-                    // and take its own turn during this pause; nothing pulses this object, so the
-                    // wait always runs for its full timeout.
-                    Monitor.Wait(lockObj, (minLimit - diffMilli));
+                    // The lock is held while sleeping, so other callers of the same kind wait
+                    // for their own turn after this pause.
+                    Thread.Sleep((int)(minLimit - diffMilli));
                 }
                 //update the time
                 lastTime = end = DateTime.Now;
@@ -1417,9 +1415,8 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                 Bugout.WriteFile(DebugLevels.CtrlrInterfaceLevel1, "Pelvavel Set work offset Value: WKO[{0}]- {1}", i, workvals[i]);
             }
 
-            // This reads indexes 0 to 2 directly, so workvals needs at least three entries or this
-            // line throws.
-            Console.WriteLine("Pelvavel Set work offset Value: ({0}, {1}, {2})", workvals[0], workvals[1], workvals[2]);
+            // This prints every entry of workvals, however many there are.
+            Console.WriteLine("Pelvavel Set work offset Value: ({0})", string.Join(", ", Array.ConvertAll(workvals, v => v.ToString())));
             int retVal = Set_Work_Offset(hPelvavelApi, m_unit, axesMap.Length, axesMap, IsExtended, wofsNum, dest);
             // A return of -90 gets exactly one more attempt and no others; the second result is
             // the one reported.
@@ -1686,9 +1683,9 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                 "[Pelvavel GetAxisLimits] Get_Ranged_Param - return {0}, Out-dtype={1}, inputType={2}, byteData={3}", retVal1.ToString(), dtype, inputType, byteData);
             if (retVal1)
             {
-                // The division is integer division before the result is stored as a double, so the
-                // fraction is dropped: a raw value of 12345678 gives 1234, not 1234.5678.
-                high = ((int)byteData) / 10000;
+                // The division is done in double, so the fraction is kept: a raw value of 12345678
+                // gives 1234.5678.
+                high = ((int)byteData) / 10000.0;
                 // A magnitude of 9999 after scaling is reported as a limit of 0.0; both sides of
                 // the condition test the same thing.
                 if ((((int)9999) == System.Math.Abs((int)high))||((int)9999 == Math.Abs((int)high)))
@@ -1708,7 +1705,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                 "[Pelvavel GetAxisLimits] Get_Ranged_Param - return {0}, Out-dtype={1}, inputType={2}, byteData={3}", retVal2.ToString(), dtype, inputType, byteData);
             if (retVal2)
             {
-                low = ((int)byteData) / 10000;
+                low = ((int)byteData) / 10000.0;
                 if ((((int)9999) == System.Math.Abs((int)low)) || ((int)9999 == Math.Abs((int)low)))
                 {
                     low = 0.0;
