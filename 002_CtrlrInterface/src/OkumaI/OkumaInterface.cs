@@ -880,7 +880,7 @@ namespace CtrlrInterface.OkumaI
             string stgU = stg.ToUpper();
             if (stgU.Length > 0)
             {
-                stgU.TrimStart((char[])null);
+                stgU = stgU.TrimStart((char[])null);
                 switch (stgU.Substring(0, 2))
                 {
                     case "QX":
@@ -909,6 +909,7 @@ namespace CtrlrInterface.OkumaI
                     addr = NCConvert.StringToShort(parts[0], ref success);
                     if (!success)
                         return false;
+                    success = false;
                     string part2 = parts[1];
                     if ((part2[0] >= '0') && (part2[0] < '8'))
                     {
@@ -952,26 +953,32 @@ namespace CtrlrInterface.OkumaI
             if (ProbeBitString != null && ProbeBitString.Length >= 7)
             {
                 gMutex.WaitOne();
-                if (DecodePMC(ProbeBitString, ref type, ref addr, ref bitnum, ref hilo))
+                try
                 {
-                    short val16 = 0;
-                    success = ReadPMCBit(type, addr, bitnum, ref val16);
-                    if (success)
+                    if (DecodePMC(ProbeBitString, ref type, ref addr, ref bitnum, ref hilo))
                     {
-                        // With H the probe counts as seated when the bit is off. With L the result
-                        // is inverted, so it counts as seated when the bit is on.
-                        if ((val16 & 0x01) == 1)
-                            bSeatedState = false;
-                        else
-                            bSeatedState = true;
-                        if (!hilo)
-                            bSeatedState = !bSeatedState;
-                        // seated is assigned only after a successful read. Otherwise the caller's
-                        // value is left as it was.
-                        seated = bSeatedState;
+                        short val16 = 0;
+                        success = ReadPMCBit(type, addr, bitnum, ref val16);
+                        if (success)
+                        {
+                            // With H the probe counts as seated when the bit is off. With L the result
+                            // is inverted, so it counts as seated when the bit is on.
+                            if ((val16 & 0x01) == 1)
+                                bSeatedState = false;
+                            else
+                                bSeatedState = true;
+                            if (!hilo)
+                                bSeatedState = !bSeatedState;
+                            // seated is assigned only after a successful read. Otherwise the caller's
+                            // value is left as it was.
+                            seated = bSeatedState;
+                        }
                     }
                 }
-                gMutex.ReleaseMutex();
+                finally
+                {
+                    gMutex.ReleaseMutex();
+                }
             }
             return success;
         }
