@@ -7,6 +7,7 @@ using Utilities.Kinematics;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -320,9 +321,9 @@ namespace CtrlrInterface.OkumaI
 
         protected override bool WriteMacroVariableDbl(short macNumber, double dval)
         {
-            // The double is written through the string path using the current culture's ToString.
-            // With a comma decimal separator, 1.5 is written as "1,5".
-            return WriteMacroVariableString(macNumber, dval.ToString());
+            // The double is written through the string path using the invariant culture's ToString.
+            // The decimal separator is always a point, so 1.5 is written as "1.5".
+            return WriteMacroVariableString(macNumber, dval.ToString(CultureInfo.InvariantCulture));
         }
 
         protected override bool ReadMacroVariableDbl(short macNumber, ref double val)
