@@ -491,9 +491,9 @@ namespace CtrlrInterface.OkumaI
         /// <returns></returns>
         protected override bool WriteMacroVariableDbl(short macNumber, double dval)
         {
-            // The value is formatted with the current culture's ToString. The reader parses it
+            // The value is formatted with the invariant culture. The reader parses it
             // back with NCConvert.StringToDouble.
-            string strVal = dval.ToString();
+            string strVal = dval.ToString(System.Globalization.CultureInfo.InvariantCulture);
             return WriteMacroVariableString(macNumber, strVal);
         }
 
@@ -608,7 +608,7 @@ namespace CtrlrInterface.OkumaI
             // fails.
             ret = ReadPosition_XYZBC(ref axes);
             if (ret == false)
-                ReadPosition_XZBC(ref axes);
+                ret = ReadPosition_XZBC(ref axes);
 
             Bugout.WriteFile(DebugLevels.Record_Interface, string.Format("Get Position succeed: {0} and returning {1}", ret, axes.AxesString), false);
             return ret;
@@ -1681,7 +1681,7 @@ namespace CtrlrInterface.OkumaI
         {
             limit = new double[2];
             m_strokeVerticalLimit.CopyTo(limit, 0);
-            return false;
+            return true;
         }
 
         /// <summary>
