@@ -713,12 +713,14 @@ namespace CtrlrInterface.OkumaI
 
                     addr = NCConvert.StringToShort(arr[0], ref b);
                     if (!b) return false;
+                    b = false;
                     string temp = arr[1];
                     // the bit number is just one character
                     if ('0' <= temp[0] && temp[0] < '8')
                     {
                         bitnum = NCConvert.StringToShort(temp[0].ToString(), ref b);
                         if (!b) return false;
+                        b = false;
                         temp = temp.Remove(0, 1).TrimStart();
                         if (temp[0] == 'H')
                         {
@@ -748,11 +750,13 @@ namespace CtrlrInterface.OkumaI
             bool bhilo = false, seatedVal = true;
 
             // need at least "QX0.1L" or "IX0.1H" to check
-            if (ProbeBitString != null && ProbeBitString.Length >= 7)
+            if (ProbeBitString != null && ProbeBitString.Length >= 6)
             {
                 // The mutex is held across both decoding and reading the bit, so other users of
                 // gMutex never run in between.
                 gMutex.WaitOne();
+                try
+                {
                 if (DecodePMC(ProbeBitString, ref type, ref addr, ref bitnum, ref bhilo))
                 {
                     bRet = ReadPMCBit(type, addr, bitnum, ref bit);
@@ -773,7 +777,11 @@ namespace CtrlrInterface.OkumaI
                         seated = seatedVal;
                     }
                 }
-                gMutex.ReleaseMutex();
+                }
+                finally
+                {
+                    gMutex.ReleaseMutex();
+                }
             }
             return bRet;
         }
