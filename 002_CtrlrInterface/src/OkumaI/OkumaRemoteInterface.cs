@@ -232,6 +232,13 @@ namespace CtrlrInterface.OkumaI
             {
                 this.m_toolsObj.Dispose();
             }
+            IDisposable disposable = (object)this.m_OptionalParameter as IDisposable;
+            if (disposable != null) { disposable.Dispose(); }
+            disposable = (object)this.m_spec as IDisposable;
+            if (disposable != null) { disposable.Dispose(); }
+            disposable = (object)this.m_connection as IDisposable;
+            if (disposable != null) { disposable.Dispose(); }
+            this.m_connection = null;
             return true;
         }
 
@@ -368,10 +375,14 @@ namespace CtrlrInterface.OkumaI
             Bugout.WriteFile(DebugLevels.OEM, string.Format("Active Work offset {0}", gcode), false);
             bool bok;
             int num = NCConvert.StringToInt(gcode.Replace("H", "").Trim(), out bok);
+            if (!bok)
+            {
+                return false;
+            }
             Bugout.WriteFile(DebugLevels.OEM, string.Format("Active Work offset {0}", num), false);
             // The offset number goes into base plus 8 first, then command code 30 goes into base
-            // plus 7. The command is only written if the number was stored. If parsing fails, num
-            // is whatever StringToInt returns on failure, and that value is still sent.
+            // plus 7. The command is only written if the number was stored. If parsing fails,
+            // nothing is sent.
             flag = WriteMacroVariableDbl((short)(this.m_InteractiveVariablesBase + 8), (double)num);
             if (flag)
             {
@@ -948,6 +959,10 @@ namespace CtrlrInterface.OkumaI
                             // false.
                             if (split2.Length > 0 && split2[0] == 'H') {   bhilo = true; result = true;}
                             else if(split2.Length > 0 && split2[0]=='L') { bhilo = false; result = true;}
+                        }
+                        else
+                        {
+                            return false;
                         }
                     }
                     
