@@ -29,12 +29,20 @@ namespace CtrlrInterface.Simulator
 
         #region Public Methods
         /// <summary>
-        /// Clears without taking the mutex, unlike the other methods, and always returns 0.
+        /// Clears while holding the mutex, waiting without a timeout, and always returns 0.
         /// </summary>
         public int Clear()
         {
-            m_Q.Clear();
-            return m_Q.Count;
+            pLocked.WaitOne();
+            try
+            {
+                m_Q.Clear();
+                return m_Q.Count;
+            }
+            finally
+            {
+                pLocked.ReleaseMutex();
+            }
         }
         public int Add(MachineMsg msg)
         {
