@@ -54,7 +54,7 @@ namespace CtrlrInterface.Simulator
             int iter = 0, fldcnt = 0;
 
             bool space = true;
-            if (input[0] != ' ') space = false;
+            if (input[0] != ' ') space = false; else fldcnt = -1;
             while (iter < input.Length)
             {
                 char val = input[iter];
