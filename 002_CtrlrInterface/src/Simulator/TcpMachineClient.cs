@@ -422,9 +422,9 @@ namespace CtrlrInterface.Simulator
             // -1 fills the entry-number field for tables that have no entries. Only the Mazatrol
             // update sends a real entry number.
             int entryNum = -1;
-            // The value is formatted with the current culture, not m_provider. Under a
-            // comma-decimal locale the number can arrive split or misread.
-            string args = String.Format("{0} {1} {2} {3} {4}", toolOffsetType, toolNum, type.ToString(), value, entryNum);
+            // The value is formatted with m_provider, so the decimal point stays "." under any
+            // locale.
+            string args = String.Format(m_provider, "{0} {1} {2} {3} {4}", toolOffsetType, toolNum, type.ToString(), value, entryNum);
             
             MachineMsg msg = new MachineMsg(CommFunc.updateToolOffset, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
@@ -440,7 +440,7 @@ namespace CtrlrInterface.Simulator
             CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
             int toolOffsetType = (int)MultiToolType.PelvavelEIA;
             int entryNum = -1;
-            string args = String.Format("{0} {1} {2} {3} {4}", toolOffsetType, toolNum, type.ToString(), value, entryNum);
+            string args = String.Format(m_provider, "{0} {1} {2} {3} {4}", toolOffsetType, toolNum, type.ToString(), value, entryNum);
             
             MachineMsg msg = new MachineMsg(CommFunc.updateToolOffset, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
@@ -453,7 +453,7 @@ namespace CtrlrInterface.Simulator
         {
             CommonTypes.ErrorCode r = CommonTypes.ErrorCode.Failed_to_execute_command;
              int toolOffsetType = (int)MultiToolType.MazatrolSmooth;           
-            string args = String.Format("{0} {1} {2} {3} {4}", toolOffsetType, toolNum, type.ToString(), value, entryNum);
+            string args = String.Format(m_provider, "{0} {1} {2} {3} {4}", toolOffsetType, toolNum, type.ToString(), value, entryNum);
            
             MachineMsg msg = new MachineMsg(CommFunc.updateToolOffset, tag, args);
             if (m_pSocket.SendLine(msg.Encode()))
