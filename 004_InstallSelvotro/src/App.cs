@@ -88,8 +88,8 @@ namespace InstallSelvotro
 
         /// <summary>
         /// All paths are relative and resolve against the current directory, the same folder
-        /// InstallWorker searches for the package. Any exception skips the remaining steps,
-        /// including DeleteFiles.
+        /// InstallWorker searches for the package. An exception in one step is logged and the
+        /// remaining steps, including DeleteFiles, still run.
         /// </summary>
         protected override void OnExit(ExitEventArgs e)
         {
@@ -97,21 +97,34 @@ namespace InstallSelvotro
             try 
             {
                 
-                File.Delete("Microsoft.Expression.Drawing.dll");
-                File.Delete("NCGageSelvotroArchive.7z");
-                File.Delete("7z.dll");
-                File.Delete("Registry.xml");
+                TryRun(() => File.Delete("Microsoft.Expression.Drawing.dll"));
+                TryRun(() => File.Delete("NCGageSelvotroArchive.7z"));
+                TryRun(() => File.Delete("7z.dll"));
+                TryRun(() => File.Delete("Registry.xml"));
 
                 if (Directory.Exists("Metrology"))
                 {
-                    Directory.Delete("Metrology",true);
+                    TryRun(() => Directory.Delete("Metrology",true));
                 }
-                DeleteFiles();
+                TryRun(DeleteFiles);
         }
 	    catch(Exception ex)
 	    {
+                Debug.WriteLine(ex);
 	    }
             
+        }
+
+        private static void TryRun(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception ex)
+            {
+                Debug.WriteLine(ex);
+            }
         }
         // delete ncexain dlls
         public void DeleteFiles()
