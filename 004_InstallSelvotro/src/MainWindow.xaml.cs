@@ -272,6 +272,10 @@ namespace InstallSelvotro
         private void FinishButton_Click(object sender, RoutedEventArgs e)
         {
             
+            if (ThrdInstall != null)
+            {
+                ThrdInstall.Join();
+            }
             if (StartApplicationEnabled)
             {
                 
