@@ -814,7 +814,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
         /// <summary>
         /// Writes the raw points to a file in special debug mode. Failures in either step are
-        /// reported through AddError, and this method returns true.
+        /// reported through AddError, and this method then returns false.
         /// </summary>
         public override bool ComputeGeometry(bool learning)
         {
@@ -823,9 +823,11 @@ namespace NCLiteCore.Commands.CalibrationCommand
 
             DetermineAxes();
             CommandPointBuffer centerPointBuffer = new CommandPointBuffer();
-            ComputeSphereCenters(ref centerPointBuffer);
+            if (!ComputeSphereCenters(ref centerPointBuffer))
+                return false;
 
-            ComputeTableVectorAndCenter(centerPointBuffer);
+            if (!ComputeTableVectorAndCenter(centerPointBuffer))
+                return false;
             
             return true;
 
