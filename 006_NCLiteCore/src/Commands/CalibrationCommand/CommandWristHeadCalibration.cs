@@ -652,10 +652,12 @@ namespace NCLiteCore.Commands.CalibrationCommand
             }
 
             // The sphere centres are fitted first, then the wrist plane, circle and errors from
-            // them; ComputeGeometry always returns true and sets DataReady.
+            // them; ComputeGeometry returns false when a fit fails, otherwise it sets DataReady.
             CommandPointBuffer sphenteroftool = new CommandPointBuffer();
-            ComputeSphereCenters(ref sphenteroftool);
-            ComputeWristVectorAndCenter(sphenteroftool);
+            if (!ComputeSphereCenters(ref sphenteroftool))
+                return false;
+            if (!ComputeWristVectorAndCenter(sphenteroftool))
+                return false;
             DataReady = true;
             return true;
         }
@@ -831,8 +833,8 @@ namespace NCLiteCore.Commands.CalibrationCommand
         public double[] m_otherCenter = new double[3];
 
         /// <summary>
-        /// Read once when the command is created; SaveCalibrationData keys the file entry on this
-        /// value, while LoadCalibrationData reads the current setting.
+        /// Read once when the command is created; SaveCalibrationData and LoadCalibrationData
+        /// both key the file entry on the current setting.
         /// </summary>
         Utilities.eSpindleType spindleType = Core.GlobalManager.SaveSpindleType;
 
@@ -929,7 +931,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                 // The existing file is loaded first and this wrist's settings and results are then
                 // written into it.
                 wristCalDataProvider.LoadFile();
-                wristCalDataProvider.SetTableInfo(m_axisID, spindleType, this);                 //read info and calibration settings and write into data reader
+                wristCalDataProvider.SetTableInfo(m_axisID, Core.GlobalManager.SaveSpindleType, this);                 //read info and calibration settings and write into data reader
                 // The file lives under the public documents path, and its statistics go to the
                 // report manager's statistics path for the same file name.
                 string filePath = NCGUtility.PublicDocPath + GlobalResource.ConstantDef.PCD_CALIBRATION_WRIST_FILE;
@@ -1091,6 +1093,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
             // Copies the tip's stored results back into a record; MeasuredLength comes from the
             // tip's centre length.
             data.NumberOfMeasuredPoints = tip.NumberOfMeasuredPoints;
+            data.MeasuredTipRadius = tip.Radius_Measured;
             data.formError = tip.FormError;
             data.axialError = tip.Axial_Error;
             data.radialError = tip.Radial_Error;
@@ -1221,7 +1224,7 @@ namespace NCLiteCore.Commands.CalibrationCommand
                     realAngle = NCMath.MapAngleMinus180To180(realAngle);
                     // The difference is multiplied by direction, so both rotation senses give the
                     // same sign; a measured 90.02 against an expected 90 gives 0.02.
-                    data.tangentialError = (realAngle - scanAngle) * direction;
+                    data.tangentialError = NCMath.MapAngleMinus180To180(realAngle - scanAngle) * direction;
                 }
                 Bugout.WriteFile(DebugLevels.Debug2, "Tangential Error From Transformed 2D Vector: {0}", data.tangentialError);
             }
