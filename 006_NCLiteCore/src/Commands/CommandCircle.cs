@@ -393,6 +393,7 @@ namespace NCLiteCore.Commands
             if (m_clearancePlane.ClearancePlaneUse == false)
             {
                 double[] normalv = m_tip.NormalVector;
+                MachineToPart(false, normalv, ref normalv);
                 // A bore's plane sits three prehit distances above its center, and a boss's plane
                 // one prehit distance above its top. A top at 30 with prehit 1 and normal (0,0,1)
                 // gives 31.
