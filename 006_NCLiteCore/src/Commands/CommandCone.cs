@@ -1087,7 +1087,7 @@ namespace NCLiteCore.Commands
 			double dradLoose = radLoose - drad0;
 
 			double zStart = center[2] + m_thirdAxis[2] * dradLoose * NCMath.DTan(m_nominal.Angle);
-			double zStop = center[2] - m_thirdAxis[2] * drad0 * NCMath.DTan(m_nominal.Angle);
+			double zStop = center[2] - m_thirdAxis[2] * (drad0 - radTight) * NCMath.DTan(m_nominal.Angle);
 
 			//  Fast Points
 			int nFastPoints = 0;
