@@ -412,7 +412,6 @@ public class CommandCorner:CommandFeature
             m_nominal.Position = getSnapValue(m_actual.Position);
 			m_nominal.Angle = getSnapAngleValue(m_actual.Angle);
 			
-			m_nominal.Angle = m_actual.Angle;
 			m_nominal.Axis = m_actual.Axis;
 			m_nominal.Normal = m_actual.Normal;
 
