@@ -559,7 +559,7 @@ namespace NCLiteCore.Commands
         }
 
         /// <summary>
-        /// The setter copies move, rotation and finding speed and prehit into the existing m_motion
+        /// The setter copies move, rotation, finding and rotary measure speed and prehit into the existing m_motion
         /// object, so references already handed out see the new values. The getter returns that
         /// same live object.
         /// </summary>
@@ -570,6 +570,7 @@ namespace NCLiteCore.Commands
                 m_motion.m_moveSpeed = value.m_moveSpeed;
                 m_motion.m_rotationSpeed = value.m_rotationSpeed;
                 m_motion.m_findingSpeed = value.m_findingSpeed;
+                m_motion.m_RotaryMeasureSpeed = value.m_RotaryMeasureSpeed;
                 m_motion.m_prehit = value.m_prehit;
             }
 
@@ -1573,9 +1574,10 @@ namespace NCLiteCore.Commands
                 }
                 if (objType == ObjectType.MoveRotaryTable 
                     || objType == ObjectType.SearchMoveRotaryTable  
-                    || objType == ObjectType.MoveWrist)
+                    || objType == ObjectType.MoveWrist
+                    || objType == ObjectType.MeasureRotary)
                 {
-                   // Each rotary-table, search-rotary or wrist request raised m_RotTableMoveNumber
+                   // Each rotary-table, search-rotary, measure-rotary or wrist request raised m_RotTableMoveNumber
                    // when it was created. The completion flag goes up when the count returns to
                    // zero. Example: three queued rotary moves set m_RotTableCompleted on the third
                    // completion.
@@ -3081,7 +3083,7 @@ namespace NCLiteCore.Commands
             }
             double radius,endRadius;
             radius = sphereRadius + m_motion.m_prehit + tipRadius;
-            endRadius = m_nominal.Radius - m_motion.m_prehit + tipRadius;
+            endRadius = sphereRadius - m_motion.m_prehit + tipRadius;
             center.CopyTo(p1, 0);
             p1[2] += 2.0 * sphereRadius;
             ang[0] = phis[0];
