@@ -56,7 +56,8 @@ namespace NCLiteCore.Commands
 		public override bool ComputeGeometry(bool learning)
 		{
             // inherited from AbstractRotaryMeasure
-			base.ComputeGeometry(learning);
+			if (!base.ComputeGeometry(learning))
+				return false;
 
             // The base call has set the angle and width. The first buffered point's uncompensated
             // position is converted from feature to part coordinates in place and stored as the
