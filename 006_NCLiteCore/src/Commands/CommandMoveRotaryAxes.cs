@@ -111,7 +111,7 @@ namespace NCLiteCore.Commands
         {
             bool moveWrist = false;
             wristAngle = 0.0;
-            foreach (RotaryAxisData rtObj in new List<RotaryAxisData>(m_MoveRotAxesList))
+            foreach (RotaryAxisData rtObj in new List<RotaryAxisData>(m_MoveRotAxesList ?? new List<RotaryAxisData>()))
             {
                 if (rtObj.AxisDef.KinematicsType == AxisType.wrist)
                 {
@@ -143,7 +143,7 @@ namespace NCLiteCore.Commands
         /// </summary>
         public void GetAxesList(out List<RotaryAxisData> axesList)
         {
-            axesList = new List<RotaryAxisData>(m_MoveRotAxesList);
+            axesList = new List<RotaryAxisData>(m_MoveRotAxesList ?? new List<RotaryAxisData>());
             MachineManager rtMgr = Core.MachineManager;
             if (rtMgr != null)
             {
@@ -557,6 +557,10 @@ namespace NCLiteCore.Commands
             CommandMoveRotaryAxes newMoveRot = Core.ProgramsManager.CreateCommand(this.Type, false, false, m_tip) as CommandMoveRotaryAxes;
             CloneCommand(newMoveRot);
             newMoveRot.NominalMeasurePoint = this.NominalMeasurePoint;
+            newMoveRot.StrokeEndPosition = this.StrokeEndPosition;
+            newMoveRot.PrimaryDirection = this.PrimaryDirection;
+            this.m_rotAngles.CopyTo(newMoveRot.m_rotAngles, 0);
+            newMoveRot.NominalABC = (double[])this.NominalABC.Clone();
             if (m_MoveRotAxesList != null)
             {
                 if (m_MoveRotAxesList.Count > 0)
