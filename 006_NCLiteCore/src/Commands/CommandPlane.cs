@@ -242,8 +242,8 @@ namespace NCLiteCore.Commands
 
         /// <summary>
         /// Fits a plane to the raw, uncompensated learned points in feature coordinates. A fit
-        /// failure is only written to the console, and whatever the fit left in the normal is
-        /// returned. The normal is flipped so its Z component is never negative.
+        /// failure is written to the console, and the current nominal normal in feature coordinates
+        /// is returned instead. The normal is flipped so its Z component is never negative.
         /// </summary>
         double[] ComputeNormalForSkewedFaceInFeature()
         {
@@ -256,6 +256,7 @@ namespace NCLiteCore.Commands
             if (NCMath.FitPlane(ref pos, ref normal, out error) != 0)
             {
                 Console.WriteLine("Compute Normal error in NCLiteCore.Commands.CommandPlane.ComputeNormalForSkewedFace()");
+                this.PartToFeature(false, NominalNormal, ref normal);
             }
 
             if (normal[2] < 0.0)
@@ -1087,7 +1088,7 @@ namespace NCLiteCore.Commands
             actualVector[first] = this.ActualVectorAngles[1];
             es = m_report.getAngleToX();
             actualVector[0] = NCConvert.ConvertReportAngleClose(newVector[0], actualVector[0]);
-            this.EvaluateParameter(ref es, newVector[0], actualVector[0], second == 0);
+            this.EvaluateParameter(ref es, newVector[0], actualVector[0], 0 != second);
             es = m_report.getAngleToY();
             actualVector[1] = NCConvert.ConvertReportAngleClose(newVector[1], actualVector[1]);
             this.EvaluateParameter(ref es, newVector[1], actualVector[1], 1 != second);
