@@ -4,7 +4,7 @@
  * width. StartLearn and LearnMeasure turn the three learned points into a nominal position, width
  * and axis, then plan the probe moves. Compute then calls ComputeGeometry to get the actual
  * values, and while learning it copies them back into the nominal. BuildExecutionQueue relies on
- * m_widthVector, m_length and m_length2, which only LearnMeasure or Load set. Save and Load keep
+ * m_widthVector, m_length and m_length2, which only LearnMeasure, Load or Clone set. Save and Load keep
  * these values and the report tolerances in XML, and XmlOutput writes nominal-versus-actual
  * results.
  */
@@ -499,6 +499,12 @@ namespace NCLiteCore.Commands {
       c.NominalMeasurePoint = this.NominalMeasurePoint;
       c.NominalWidth = this.NominalWidth;
       c.NominalDirection = this.NominalDirection;
+      CommandPocket pocket = c as CommandPocket;
+      if (pocket != null) {
+        pocket.m_length = this.m_length;
+        pocket.m_length2 = this.m_length2;
+        pocket.m_widthVector = (double[])this.m_widthVector.Clone();
+      }
       if (IsExecuted) {
         c.ActualMeasurePoint = this.ActualMeasurePoint;
         c.ActualWidth = this.ActualWidth;
