@@ -73,6 +73,7 @@ namespace NCLiteCore.Commands
         {
             // Same as the constructor above, but without a UVW array.
             m_isComped = false;
+            m_uvw = new double[3];
             m_uncompedXYZ = new double[3];
             m_compedXYZ = new double[3];
             m_abc = new double[3];
@@ -92,9 +93,9 @@ namespace NCLiteCore.Commands
             // The clone takes either the compensated or the raw coordinates as its new raw point,
             // so the clone itself starts uncompensated.
             if (bComp)
-                return new MeasuredPoint(CompedPoint, ABC, Vector, Tip);
+                return new MeasuredPoint(CompedPoint, ABC, Vector, UVW, Tip);
             else
-                return new MeasuredPoint(UncompedPoint, ABC, Vector, Tip);
+                return new MeasuredPoint(UncompedPoint, ABC, Vector, UVW, Tip);
         }
         public void Compensate(double[] ijkFeature, double[] ijkMachine)
         {
