@@ -811,10 +811,11 @@ namespace NCLiteCore.Commands
                 return true;
             }
           
-            // A learn pass needs one buffered hit and a measurement needs the programmed count.
+            // A learn pass needs one buffered hit for the table method and three for the radial
+            // method, and a measurement needs the programmed count.
             // Until then the hit stays buffered and the method returns true without doing any
             // work.
-            int nrOfPoints = learning ? 1 : m_numPointsToMeasure;
+            int nrOfPoints = learning ? (RotationMethod == ShaftMeasureType.RotaryTable ? 1 : 3) : m_numPointsToMeasure;
             if (m_numPointsInBuffer < nrOfPoints)
             {
                 return true;
