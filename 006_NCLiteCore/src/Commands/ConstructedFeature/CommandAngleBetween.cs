@@ -174,6 +174,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 // option.
                 m_NominalangleBetween = m_Supplement ? 180 - m_NominalangleBetween : m_NominalangleBetween;
                 feature1.NominalMeasurePoint.CopyTo(m_insertPoint, 0);
+                m_hasInsertPoint = true;
 
                 isOK = true;
                 m_isCreationCompleted = true;
@@ -194,7 +195,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 this.TriggerUI();
             }
 
-            base.BuildReportParameters();
+            BuildReportParameters();
 
             return isOK;
         }
