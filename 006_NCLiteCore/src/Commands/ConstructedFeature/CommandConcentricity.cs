@@ -156,7 +156,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             }
 
             // Refreshes the report parameters after the values above are set.
-            base.BuildReportParameters();
+            BuildReportParameters();
             return retVal;
         }
 
