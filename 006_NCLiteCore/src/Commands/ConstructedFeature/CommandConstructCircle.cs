@@ -141,9 +141,10 @@ namespace NCLiteCore.Commands.ConstructedFeature
 		/// </summary>
         public override void ClearConstructionResults()
         {
-            // Only the actual circle is cleared, so a failed construction leaves the last nominal
-            // in place.
+            // Only the actual circle and its form error are cleared, so a failed construction
+            // leaves the last nominal in place.
             m_actual.Position = new double[3];
+            m_formError = 0.0;
             m_actual.Radius = 0.0;
             m_actual.Normal = new double[3];
         }
@@ -264,11 +265,15 @@ namespace NCLiteCore.Commands.ConstructedFeature
                     if (pBuf.NumberPoints > 2)
     					pBuf.getPoints(true, out m_hitPoints);
 					// Flatten out the points
-					BuildPlaneTransform(ref planeTransform);
+					bool planeOk = BuildPlaneTransform(ref planeTransform);
 					m_pointBuffer.TransferPoints(planeTransform);
 					m_pointBuffer.GetUncompedPoint(0, ref planePoint);
 					m_pointBuffer.TransferBuffer2D(false, 0, 1, 2);
-					if (NCMath.FitCircle(out actualCenter[0], out actualCenter[1], out radius, out formError) != 0)
+					if (!planeOk)
+					{
+						m_status = CommandStatus.Failure;
+					}
+					else if (NCMath.FitCircle(out actualCenter[0], out actualCenter[1], out radius, out formError) != 0)
 					{
                         this.AddError(ErrorLevel.Fatal, FailureReason.InternalErrorType);
                         m_status = CommandStatus.Failure;
