@@ -148,7 +148,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 				TriggerUI();
 			
             // Report parameters are refreshed after the distance values are set.
-            base.BuildReportParameters();
+            BuildReportParameters();
 			return retVal;
 		}
 
