@@ -404,6 +404,13 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 cmdDistance.CloneReport(m_report);
                 base.CopyTo(ref featCmd);
             }
+            else if (featCmd != null && featCmd as CommandG68 != null)
+            {
+                CommandG68 cmdTarget = featCmd as CommandG68;
+                if (m_report != null)
+                    cmdTarget.CloneReport(m_report);
+                base.CopyTo(ref featCmd);
+            }
         }
 
         public override Command Clone()
@@ -416,8 +423,9 @@ namespace NCLiteCore.Commands.ConstructedFeature
             string minor = (MinorCommand != null) ? this.MinorCommand.DisplayName : string.Empty;
             string r = (RotateCommand != null) ? this.RotateCommand.DisplayName : string.Empty;
             cmdG68.AddTargetFeatures(major, minor, r);
-            // The OffsetValues setter copies the elements into the clone's own array.
-            cmdG68.OffsetValues = this.m_offsetValue;
+            // The offset values are copied into the clone's own elements.
+            for (int i = 0; i < 3; i++)
+                cmdG68.m_offsetValue[i].Val = this.m_offsetValue[i].Val;
             cmdG68.G68WorkPlane = this.m_workPlane;
 
             cmdG68.Comment = this.Comment;
