@@ -193,7 +193,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
             }
             // Report parameters are rebuilt on every path that gets this far, including the
             // failure path.
-            base.BuildReportParameters();
+            BuildReportParameters();
             return res;
         }
 
