@@ -238,7 +238,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 this.TriggerUI();
             }
       
-            base.BuildReportParameters();
+            BuildReportParameters();
 
             return bResults;
         }
