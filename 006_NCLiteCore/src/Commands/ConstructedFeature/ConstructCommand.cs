@@ -47,8 +47,8 @@ namespace NCLiteCore.Commands.ConstructedFeature
 
         /// <summary>
         /// Returns true and uses the rotary-axes command found for targetCmd when there is one.
-        /// Otherwise it adds the program work offset to each coordinate and returns false, even
-        /// when isPoint is false, e.g. (1,2,3) with offset (100,0,-50) gives (101,2,-47). inPoint
+        /// Otherwise it adds the program work offset to each coordinate only when isPoint is true
+        /// and returns false, e.g. (1,2,3) with offset (100,0,-50) gives (101,2,-47). inPoint
         /// and outPoint may be the same array, since each index is read before it is written.
         /// </summary>
         protected bool Transform2Machine(ref Command targetCmd, bool isPoint, double[] inPoint, ref double[] outPoint)
@@ -69,7 +69,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 WorkOffsets workOffset = ProgramsManager.GetCurrentProgram().ProgramWorkOffset;
                 for (int i = 0; i < 3; i++)
                 {
-                    outPoint[i] = inPoint[i] + workOffset.gAxes.XYZ[i];
+                    outPoint[i] = inPoint[i] + (isPoint ? workOffset.gAxes.XYZ[i] : 0.0);
                 }
             }
 
