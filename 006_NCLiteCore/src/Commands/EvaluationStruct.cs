@@ -439,7 +439,9 @@ namespace NCLiteCore.Commands
                     m_reportaxis.ReportPOSITION == true ||
                     m_reportaxis.ReportPARALLELISM == true ||
                     m_reportaxis.ReportPERPENDICULARITY == true ||
-                    m_reportaxis.ReportCONCENTRICITY == true)
+                    m_reportaxis.ReportCONCENTRICITY == true ||
+                    m_reportaxis.ReportCylindricity == true ||
+                    m_reportaxis.ReportRunoutCenterline == true)
                 {
                     return (true);
                 }
