@@ -370,7 +370,8 @@ namespace NCLiteCore.Commands.FindSphereTool
                             m_pointBuffer.RemovePoint(0);
 
                             // calculate 2 cahed point on the circle arc being fitted
-                            ComputeCenter2DCircleWith4PointsProbing(ref centerPt, ref lineVect);
+                            if (!ComputeCenter2DCircleWith4PointsProbing(ref centerPt, ref lineVect))
+                                return false;
 
                             // this code caches different wrist angles, but overwrites the probed same wrist values
                             for (int j = 0; j < m_lineRecords.Count; j++)
