@@ -47,7 +47,7 @@ namespace NCLiteCore.Commands.Move
 		/// </summary>
 		public override double GetSafeHeight()
 		{
-			return (m_clearancePlane.Height);
+			return (m_cylinderClearancePlane.Height);
 		}
 
 		public override bool StartLearn()
