@@ -311,7 +311,7 @@ namespace NCLiteCore.Commands.SetMachine
             MachineManager manager = Core.MachineManager;
             MachineAxes axes = new MachineAxes();
             // The snapshot taken here is what Abort writes back.
-            manager.GetMachineWorkOffset(WorkOffset.gName, ref _recoveryWko.gAxes);
+            manager.GetMachineWorkOffset(_updatedWko.gName, ref _recoveryWko.gAxes);
 
             // An axis whose slot is null keeps a default defdouble.
             m_values = new defdouble[] { new defdouble(), new defdouble(), new defdouble() };
