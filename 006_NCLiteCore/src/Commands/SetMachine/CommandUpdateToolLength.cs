@@ -377,7 +377,10 @@ namespace NCLiteCore.Commands.SetMachine
                 base.CopyTo(ref featCmd);
 
                 tool.ClearFeatures();
-                tool.AddFeature(SelectedCommand.DisplayName);
+                if (SelectedCommand != null)
+                {
+                    tool.AddFeature(SelectedCommand.DisplayName);
+                }
 
                 tool.CloneReport(m_report);
 
@@ -436,7 +439,10 @@ namespace NCLiteCore.Commands.SetMachine
         {
             this.SaveCommons(xmlDoc, xmlParent);
 
-            XMLUtilities.CreateElement(xmlDoc, xmlParent, "TargetCommand", "Value", this.SelectedCommand.DisplayName);
+            if (this.SelectedCommand != null)
+            {
+                XMLUtilities.CreateElement(xmlDoc, xmlParent, "TargetCommand", "Value", this.SelectedCommand.DisplayName);
+            }
 
             XmlElement toolInfo = XMLUtilities.CreateElement(xmlDoc, xmlParent, "ToolInfo");
             XMLUtilities.CreateElement(xmlDoc, toolInfo, "ToolNumber", "Value", this.ToolNumber);
