@@ -314,9 +314,11 @@ namespace NCLiteCore.Commands.SetMachine
         /// <param name="wof">The values to update (X, Y, Z, and possibly A and B)</param>
         public bool UpdateWorkOffset(string gName, defdouble[] wof)
         {
-            // All five slots start undefined, and only slots whose entry is Used get a value, so
+            // All slots start undefined, and only slots whose entry is Used get a value, so
             // unmeasured axes stay undefined.
-            double[] valueIn = { (double)NCConstants.UndefinedValue, (double)NCConstants.UndefinedValue, (double)NCConstants.UndefinedValue, (double)NCConstants.UndefinedValue, (double)NCConstants.UndefinedValue };
+            double[] valueIn = new double[System.Math.Max(wof.Length, m_numAxes)];
+            for (int jj = 0; jj < valueIn.Length; jj++)
+                valueIn[jj] = (double)NCConstants.UndefinedValue;
 
             for (int ii = 0; ii < wof.Length; ii++)
             {
@@ -486,10 +488,11 @@ namespace NCLiteCore.Commands.SetMachine
                 CommandUpdateWorkOffset dest = featCmd as CommandUpdateWorkOffset;
                 dest.ClearFeatures();
                 dest.UpdatedWkoName = this._updatedWko.gName;
+                dest.Features.Clear();
                 System.Collections.IEnumerator myEnum = m_Features.GetEnumerator();
                 while (myEnum.MoveNext())
                 {
-                    Command thisObj = myEnum as Command;
+                    Command thisObj = myEnum.Current as Command;
                     dest.Features.Add(thisObj);
                 }
                 // Offset's setter copies element by element into dest's array, so dest needs at
