@@ -262,7 +262,8 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 }
                 else if (dominantAxis.MaptoNCGAxisID == MachineAxesEnum.B)
                 {
-                    // With B dominant, both branches rotate about Z (index 2), and the lower angle
+                    // With B dominant, the normal is rotated about Z (index 2) when C is the upper
+                    // axis and about X (index 0) when A is, and the lower angle
                     // is the rotated normal's direction in the X-Z plane.
                     if (upTableAxisName == MachineAxesEnum.C)
                     {
@@ -270,7 +271,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                     }
                     else if (upTableAxisName == MachineAxesEnum.A)
                     {
-                        NCMath.RotateVector2D(2, curPosCNCSrc.XYZ, upAxisDirection * dispUpAngle, ref upVector);
+                        NCMath.RotateVector2D(0, curPosCNCSrc.XYZ, upAxisDirection * dispUpAngle, ref upVector);
                     }
                     upAngle = NCMath.DAtan2(upVector[0], upVector[2]);
                 }
