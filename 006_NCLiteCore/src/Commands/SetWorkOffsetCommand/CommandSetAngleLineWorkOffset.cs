@@ -459,7 +459,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                 double perp = 100;
                 if (!NCLiteCore.Core.ManualPoints())
                 {
-                    m_pointBuffer.GetUncompedPoint(3, ref p1p);
+                    m_pointBuffer.GetUncompedPoint(2, ref p1p);
                     p1p[m_third] = 0.0;
                     perp = NCMath.PointLineDistance2D(m_third, p1, ptd, p1p, ref p2);
                 }
