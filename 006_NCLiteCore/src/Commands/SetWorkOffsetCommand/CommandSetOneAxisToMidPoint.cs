@@ -461,7 +461,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 					}
 					// check that point 3 is in the right quadrant
 					
-					if(m_axisToSet != MachineAxesEnum.Z)
+					if(m_axisToSet != MachineAxesEnum.Z && !Core.ManualPoints())
 					{
 						m_pointBuffer.GetUncompedPoint(2,ref p3);
 						if(m_axisToSet == MachineAxesEnum.X)
