@@ -60,7 +60,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             point.CopyTo(m_safepositionMCS, 0);
             FeatureToMachine(true, m_safepositionMCS, ref m_safepositionMCS);
             double[] thirdAxis = m_tip.NormalVector;
-            MachineToFeature(true, thirdAxis, ref thirdAxis);
+            MachineToFeature(false, thirdAxis, ref thirdAxis);
             NCMath.normalize(3, ref thirdAxis);
             // The plane height is the current position projected onto the tip normal, after that
             // normal is converted to feature coordinates and normalised. Example: normal (0,0,1)
