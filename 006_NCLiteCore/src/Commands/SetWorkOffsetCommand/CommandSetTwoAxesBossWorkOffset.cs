@@ -199,8 +199,8 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 			int tag_move =0, tag_msr = 0;
 			double r = this.m_tip.Radius_Measured;
 
-			// The sweep fields give the start angle; step_angle stays 0 unless the sweep is empty
-			// or a full turn, which leaves every touch at the start angle.
+			// The sweep fields give the start and end angles; a partial arc spreads the touches
+			// evenly from the start angle to the end angle.
 			double curr_angle = m_sweeps[0];
 			double end_angle = m_sweeps[1];
 			double step_angle = 0.0;
@@ -214,6 +214,8 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
 				step_angle = 360.0 / span_points;
 				end_angle = curr_angle + (span_points - 1) * step_angle;
 			}
+			else
+				step_angle = (end_angle - curr_angle) / (span_points - 1);
 
 			switch (step)
 			{
