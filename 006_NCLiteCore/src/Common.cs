@@ -158,11 +158,12 @@ namespace NCLiteCore
             int NUM_CHARS = 7;
 
 
-            // Integer division makes dExtent 14, so cell n marks a percentage in (14n, 14(n+1)]. A
+            // Floating-point division makes dExtent 100/7, so cell n marks a percentage in
+            // (n * dExtent, (n+1) * dExtent]. A
             // percentage of 75 lands in cell 5 and yields " -----#-", eight characters with the
             // leading space.
             if (NUM_CHARS > 0)
-                dExtent = 100 / NUM_CHARS;
+                dExtent = 100.0 / NUM_CHARS;
             else
                 dExtent = 0;
             dPercent = GetDimensionPercentage(dev, ptol, mtol);
