@@ -702,7 +702,8 @@ namespace NCLiteCore
                 _executeManager.Abort();
                 _executeManager.StopThread();
             }
-            _machineManager.EndExecutionThread();
+            if (_machineManager != null)
+                _machineManager.EndExecutionThread();
 
             if (_machineManager != null)
                 _machineManager.Destroy();
