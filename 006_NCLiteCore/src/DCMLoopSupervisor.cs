@@ -314,6 +314,7 @@ namespace NCLiteCore
                 // only after another full interval.
                 prevDateTime = DateTime.Now;
                 Bugout.WriteException(ex);
+                PostErrorMessageEvent(ex.Message);
             }
             return bStillExecuting;
         }
@@ -413,6 +414,7 @@ namespace NCLiteCore
                             errMsg.Append(err.ToString());
                         }
                     }
+                    PostErrorMessageEvent(errMsg.ToString());
                 }
 
                 // Loading succeeds only when the decoder returns true and logged no errors. A true
