@@ -319,10 +319,12 @@ namespace NCLiteCore
                 {
                     return false;   // if file doesn't exist.
                 }
-                FileStream fileStream = new FileStream(m_fileFullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                xmlDoc = new XmlDocument();
-                xmlDoc.Load(fileStream);
-                fileStream.Close();
+                using (FileStream fileStream = new FileStream(m_fileFullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    xmlDoc = new XmlDocument();
+                    xmlDoc.Load(fileStream);
+                    fileStream.Close();
+                }
 
                 rootElem = xmlDoc.GetRootElement("DefaultSettings");
 
@@ -851,10 +853,12 @@ namespace NCLiteCore
                 if (!File.Exists(fileFullName))           //if file doesn't exist.
                     return false;
 
-                FileStream fileStream = new FileStream(fileFullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 XmlDocument xmlDoc = new XmlDocument();
-                xmlDoc.Load(fileStream);
-                fileStream.Close();
+                using (FileStream fileStream = new FileStream(fileFullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    xmlDoc.Load(fileStream);
+                    fileStream.Close();
+                }
 
                 // Takes the first DefaultSettings element anywhere in the document.
                 XmlElement rootElem = (XmlElement)xmlDoc.GetElementsByTagName("DefaultSettings")[0];
