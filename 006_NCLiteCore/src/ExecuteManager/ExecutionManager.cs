@@ -40,6 +40,7 @@ namespace NCLiteCore.ExecuteManager
 		private DateTime m_lastTime;
 
 		List<InterfaceObjectClass> theList = new List<InterfaceObjectClass>();
+		private readonly object m_listLock = new object();
 
 		public ExecuteList(int timeout)
 		{
@@ -69,13 +70,15 @@ namespace NCLiteCore.ExecuteManager
 
 		public void AddToList(InterfaceObjectClass interObj)
 		{
-			theList.Add(interObj);
+			lock (m_listLock)
+				theList.Add(interObj);
 		}
 
 		public void ClearQueue()
 		{
 			Bugout.WriteFile(DebugLevels.ProgramDebug, String.Format("execution Queue ClearQueue:"));
-			theList.Clear();
+			lock (m_listLock)
+				theList.Clear();
 		}
 
 		public int Count
@@ -98,9 +101,12 @@ namespace NCLiteCore.ExecuteManager
 				Bugout.WriteFile(DebugLevels.ProgramDebug, String.Format("GetFromList: the List is NULL "));
 				return null ;
 			}
-			foreach (InterfaceObjectClass obj in theList)
-				if (obj.Tag == tag)
-					return obj;
+			lock (m_listLock)
+			{
+				foreach (InterfaceObjectClass obj in theList)
+					if (obj.Tag == tag)
+						return obj;
+			}
 			return null;
 		}
 
@@ -138,7 +144,8 @@ namespace NCLiteCore.ExecuteManager
 
 		public bool Remove(InterfaceObjectClass obj)
 		{
-			return theList.Remove(obj);
+			lock (m_listLock)
+				return theList.Remove(obj);
 		}
 
 		/// <summary>
@@ -147,11 +154,14 @@ namespace NCLiteCore.ExecuteManager
 		public InterfaceObjectClass GetItem(int index)
 		{
 			InterfaceObjectClass obj = null;
-			if (theList.Count > 0)
+			lock (m_listLock)
 			{
-				if (index < theList.Count)
+				if (theList.Count > 0)
 				{
-                    obj = (InterfaceObjectClass)theList[index];
+					if (index < theList.Count)
+					{
+						obj = (InterfaceObjectClass)theList[index];
+					}
 				}
 			}
 			return obj;
