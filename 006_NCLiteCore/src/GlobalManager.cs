@@ -633,7 +633,7 @@ namespace NCLiteCore {
         /// </summary>
         private void SwitchUnits() {
             if (this._measurementUnit != this._lastMeasurementUnit) {
-                double fa = 25.0 / NCGUtility.INCHTOMM;
+                double fa = NCGUtility.INCHTOMM;
                 if (this._lastMeasurementUnit == MeasurementUnits.mm) {
                     fa = 1.0 / fa;
                 }
@@ -1647,11 +1647,12 @@ namespace NCLiteCore {
         /// </summary>
         public bool LoadSetup(string setupFile) {
             bool bRet = false;
+            FileStream fileStream = null;
             try {
                 if (!File.Exists(setupFile)) {
                     return bRet;
                 }
-                FileStream fileStream = new FileStream(setupFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                fileStream = new FileStream(setupFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 XmlDocument xmlDoc = new XmlDocument();
 
                 xmlDoc.Load(fileStream);
@@ -1888,6 +1889,10 @@ namespace NCLiteCore {
                 Bugout.WriteException(ex);
                 Bugout.CreateException(ex);
                 bRet = false;
+            } finally {
+                if (fileStream != null) {
+                    fileStream.Close();
+                }
             }
 
             return bRet;
