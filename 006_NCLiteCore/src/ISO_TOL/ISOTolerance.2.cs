@@ -943,7 +943,7 @@ namespace NCLiteCore.ISO_TOL
                     break;
                 // Step 8 changes A to -0.32, B to -0.18 and C to -0.13, and keeps step 7's values
                 // for D through S. On the positive side the first class to differ is T, at 0.054
-                // against step 7's 0.048, and ZC reaches 0.352.
+                // against step 7's 0.048, and ZC reaches 0.325.
                 case 8:
                     switch (iso_class)
                     {
@@ -1042,7 +1042,7 @@ namespace NCLiteCore.ISO_TOL
                             num = 0.242;
                             break;
                         case ISO_TOL_CLASS.ISO_TOL_CLASS_ZC:
-                            num = 0.352;
+                            num = 0.325;
                             break;
                     }
                     break;
