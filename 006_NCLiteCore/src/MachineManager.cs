@@ -279,10 +279,12 @@ namespace NCLiteCore
             {
                 foreach (Utilities.Kinematics.AxisDef axis in rotaryAxises)
                 {
-                    // The load result is not checked. When no wrist entry exists, rotaryVector
-                    // keeps its previous contents and the model is updated with them anyway.
-                    LoadWristCenterAndVector(axis.MaptoNCGAxisID, ref rotaryVector);
-                    activeModel.UpdateRotaryPivot(axis.MaptoNCGAxisID, pivotXYZ, rotaryVector);
+                    // The wrist pivot is changed only when a wrist entry exists for this axis
+                    // and the saved spindle.
+                    if (LoadWristCenterAndVector(axis.MaptoNCGAxisID, ref rotaryVector))
+                    {
+                        activeModel.UpdateRotaryPivot(axis.MaptoNCGAxisID, pivotXYZ, rotaryVector);
+                    }
                 }
             }
 
@@ -342,8 +344,8 @@ namespace NCLiteCore
         }
 
         /// <summary>
-        /// The return value stays false on every path. The only output is vector, which is
-        /// overwritten when a wrist entry exists for the saved spindle.
+        /// Returns true only when a wrist entry exists for the saved spindle. The only output is
+        /// vector, which is overwritten in that case.
         /// </summary>
         private bool LoadWristCenterAndVector(MachineAxesEnum eAxis, ref double[] vector)
         {
@@ -360,6 +362,7 @@ namespace NCLiteCore
                 {
                     CalibrationResults results = new CalibrationResults(wsheadwrist);
                     results.RotateVector.CopyTo(vector, 0);
+                    status = true;
                 }
             }
 
@@ -2734,29 +2737,33 @@ namespace NCLiteCore
                                 data.AxisDef.MaptoNCGAxisID.ToString(), saveSpindle.ToString(), String.Format("({0},{1},{2})", center[0], center[1], center[2]));
 
                             isAllSuccess &= tableCalData.GetRotateVector(data.AxisDef.MaptoNCGAxisID, saveSpindle, ref vector);
-                            // The table branch writes the loaded pivot and vector into the axis
-                            // data, the active model, the matching m_axisFieldList entry (same
-                            // group and ID) and MachineActiveModel. Calling this method therefore
-                            // changes model geometry as well as reporting times.
-                            calData._axisData.AxisDef.PivotXYZ = center;
-                            calData._axisData.AxisDef.RotationIJK = vector;
-
-                            //update myAxis using the tip type when loading rotary axis cal data
-                            GetActiveModel().UpdateRotaryPivot(data.AxisDef.MaptoNCGAxisID, center, vector);
-
-
-                            foreach (AxisDef axis in m_axisFieldList)
+                            // When both reads succeed, the table branch writes the loaded pivot
+                            // and vector into the axis data, the active model, the matching
+                            // m_axisFieldList entry (same group and ID) and MachineActiveModel.
+                            // Calling this method therefore changes model geometry as well as
+                            // reporting times.
+                            if (isAllSuccess)
                             {
-                                if (data.AxisDef.GroupedPart == axis.GroupedPart &&
-                                    axis.MaptoNCGAxisID == data.AxisDef.MaptoNCGAxisID)
-                                {
-                                    axis.PivotXYZ = center;
-                                    axis.RotationIJK = vector;
-                                    break;
-                                }
-                            }
+                                calData._axisData.AxisDef.PivotXYZ = center;
+                                calData._axisData.AxisDef.RotationIJK = vector;
 
-                            MachineActiveModel.UpdateModel(data.AxisDef);
+                                //update myAxis using the tip type when loading rotary axis cal data
+                                GetActiveModel().UpdateRotaryPivot(data.AxisDef.MaptoNCGAxisID, center, vector);
+
+
+                                foreach (AxisDef axis in m_axisFieldList)
+                                {
+                                    if (data.AxisDef.GroupedPart == axis.GroupedPart &&
+                                        axis.MaptoNCGAxisID == data.AxisDef.MaptoNCGAxisID)
+                                    {
+                                        axis.PivotXYZ = center;
+                                        axis.RotationIJK = vector;
+                                        break;
+                                    }
+                                }
+
+                                MachineActiveModel.UpdateModel(data.AxisDef);
+                            }
 
                         }
                     }
