@@ -406,7 +406,7 @@ namespace NCLiteCore
 
         /// <summary>
         /// Stores the range for the worker thread and starts a thread only when no run is flagged;
-        /// during an active run the call does nothing more and still returns true. A thread that is
+        /// during an active run the range is kept and the call still returns true. A thread that is
         /// alive but unflagged is aborted and given up to 100 ms to end. CreateThread then receives
         /// ThreadExecuteCommands and the caller's current UI culture and culture.
         /// </summary>
@@ -416,11 +416,11 @@ namespace NCLiteCore
             // the run.
             ClearGlobalReportFF();
 
-            this.m_iStart = iStart;
-            this.m_iEnd = iEnd;
             GlobalManager globalMgr = Core.GlobalManager;
             if (!Executing)
             {
+                this.m_iStart = iStart;
+                this.m_iEnd = iEnd;
                 #region ">>> 4.0 Release - thread needs to be shutdown if not running."
                 //stop the thread in case it is running
                 if (procThread != null && procThread.IsAlive)
@@ -2680,6 +2680,10 @@ namespace NCLiteCore
                 errMgr.AddError(ErrorLevel.Fatal, FailureReason.SerializationError, msg);
                 Console.WriteLine(msg);
                 result = false;
+            }
+            finally
+            {
+                m_isLoadingProgram = false;
             }
             #endregion
             m_isLoadingProgram = false;
