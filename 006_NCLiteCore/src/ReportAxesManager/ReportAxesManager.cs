@@ -488,10 +488,11 @@ namespace NCLiteCore.ReportAxesManager
                 {
                     axisObj = enumerator.Current as ReportAxisObject;
                     if (axisObj.featureType == cmdType)
-                        break;
+                        return true;
                 }
-                return true;
             }
+            // A type without an entry gets an empty one with no axes, not another type's entry.
+            axisObj = new ReportAxisObject(cmdType);
             return false;
         }
 
@@ -561,9 +562,11 @@ namespace NCLiteCore.ReportAxesManager
                 File.Delete(fullName);
                 // FileShare.ReadWrite lets other handles open the file for reading or writing
                 // while this stream writes it.
-                var fileStream = new FileStream(fullName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-                xdoc.Save(fileStream);
-                fileStream.Close();
+                using (var fileStream = new FileStream(fullName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+                {
+                    xdoc.Save(fileStream);
+                    fileStream.Close();
+                }
                 return true;
             }
             catch (Exception ex)
