@@ -70,14 +70,14 @@ namespace NCLiteCore
         private const int cons_borderWidth = 1;
 
         /// <summary>
-        /// Printable area filled by PageSize only while _pd is still null, either from the default
-        /// printer or from the 827 by 1169 fallback. PageSizePercent also assigns _pd, so whether
-        /// this is ever filled depends on which of the two properties is read first.
+        /// Printable area filled by PageSize while _pd is still null or this size is still empty,
+        /// either from the default printer or from the 827 by 1169 fallback. PageSizePercent also
+        /// assigns _pd, which does not keep PageSize from filling this.
         /// </summary>
         Size _ConsPaperSize;
         /// <summary>
         /// Default printer page settings, assigned by both PageSize and PageSizePercent; a null
-        /// value here is what makes PageSize query the printer.
+        /// value here, or an empty _ConsPaperSize, makes PageSize query the printer.
         /// </summary>
         System.Drawing.Printing.PageSettings _pd;
         /// <summary>
@@ -305,7 +305,12 @@ namespace NCLiteCore
                         // Fixed merge width in bitmap pixels; when the two logos together are
                         // wider, MergeImage keeps only the file logo.
                         headerWidth = (595);
-                        logoImg = MergeImage(logoImg, this.OEMReportLogo, headerWidth);
+                        Image mergedImg = MergeImage(logoImg, this.OEMReportLogo, headerWidth);
+                        if (mergedImg != logoImg)
+                        {
+                            logoImg.Dispose();
+                            logoImg = mergedImg;
+                        }
                     }
                 }
                 else
@@ -330,9 +335,15 @@ namespace NCLiteCore
                 // drive is missing, and that exception lands in the catch below, so no file is
                 // written.
                 rb = new RTFBuilder();
+                int failedCount = m_numberFeatureOutOfTolerance;
                 BuildTextReport(rb, font, fsize, logoImg);
+                m_numberFeatureOutOfTolerance = failedCount;
                 fileName = GetCurrentReportName();
                 result = rb.WritetoRTF(fileName);
+                if (logoImg != null && logoImg != this.OEMReportLogo)
+                {
+                    logoImg.Dispose();
+                }
 
             }
             catch (Exception e)
@@ -558,6 +569,7 @@ namespace NCLiteCore
 
                 int rowHeight = 0;
                 List<Utilities.ReportLine> rpList = new List<Utilities.ReportLine>();
+                cmd.Report(out rpList);
 
 
                 // Only commands that map to a template node are counted as out of tolerance here,
@@ -626,6 +638,7 @@ namespace NCLiteCore
             List<Utilities.ReportLine> rpList = new List<Utilities.ReportLine>();
 
             getFeatureNode(cmd.Type);
+            cmd.Report(out rpList);
 
             if (rpList.Count > 0)
                 cmdHeight = AddCommandBlock(rb, rpList, nWidth, font, fontsize);
@@ -640,9 +653,10 @@ namespace NCLiteCore
         /// </summary>
         private int DefineRowHeight(RTFFont font, float size)
         {
-            Font fontStyle = new Font(font.ToString(), size, FontStyle.Regular);
-
-            return ConvertToTWIPS(TextRenderer.MeasureText(" ", fontStyle).Height * .7);
+            using (Font fontStyle = new Font(font.ToString(), size, FontStyle.Regular))
+            {
+                return ConvertToTWIPS(TextRenderer.MeasureText(" ", fontStyle).Height * .7);
+            }
 
         }
 
@@ -1064,13 +1078,15 @@ namespace NCLiteCore
         /// <param name="fileName">file path</param>  
         public void LoadTemplate(string fileName)
         {
-            FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-            m_templateDoc = new XmlDocument();
-            // With a null resolver, external resources referenced by the template, such as a DTD,
-            // are not fetched while it loads.
-            m_templateDoc.XmlResolver = null;
-            m_templateDoc.Load(fs);
-            fs.Close();
+            using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                m_templateDoc = new XmlDocument();
+                // With a null resolver, external resources referenced by the template, such as a DTD,
+                // are not fetched while it loads.
+                m_templateDoc.XmlResolver = null;
+                m_templateDoc.Load(fs);
+                fs.Close();
+            }
         }
 
         /// <summary>  
@@ -1636,7 +1652,7 @@ namespace NCLiteCore
             get
             {
                 
-                if (_pd == null)
+                if (_pd == null || _ConsPaperSize.IsEmpty)
                 {
                     try
                     {
@@ -1676,8 +1692,7 @@ namespace NCLiteCore
                 try
                 {
                     PrintDialog MainInstruction = new PrintDialog();
-                    // Assigning _pd here also stops a later PageSize read from querying the
-                    // printer.
+                    // PageSize still queries the printer itself while its own size is unset.
                     _pd = MainInstruction.PrinterSettings.DefaultPageSettings;
 
                     width = (_pd.PaperSize.Width - _pd.Margins.Left - _pd.Margins.Right) * 100 / _pd.PaperSize.Width;
