@@ -267,9 +267,9 @@ namespace NCLiteCore.Schema.Table
 			for (int i = 0; i < npos; ++i) {
 				double angle = startAngle + interval * i;
 				strPositions += angle.ToString();
-				// No space is added after an angle equal to endAngle, so in the examples above the
+				// No space is added after the last angle, so in the examples above the
 				// list ends without a separator.
-				if (angle != endAngle) {
+				if (i < npos - 1) {
 					strPositions += " ";
 				}
 			} // for i
