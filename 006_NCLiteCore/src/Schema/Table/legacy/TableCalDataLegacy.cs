@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace NCLiteCore.Schema.Table.legacy
@@ -457,17 +458,17 @@ namespace NCLiteCore.Schema.Table.legacy
 			table.CalibrationTime = Utilities.NCConvert.CSVToDateTime(axis.CalibratedTime);
 			table.Reporting.AxisInfo.CircleCenter = axis.Table.Center;
 			table.Reporting.AxisInfo.RotateCenter = axis.Table.ActualPoint;
-			table.Reporting.AxisInfo.RotateRadius = double.Parse(axis.Table.ActualRadius);
+			table.Reporting.AxisInfo.RotateRadius = double.Parse(axis.Table.ActualRadius, CultureInfo.InvariantCulture);
 			table.Reporting.AxisInfo.RotateVector = axis.Table.ActualNormal;
 			table.Reporting.Spheres = new Schema.Table.Sphere[axis.SphereData.NumOfSpheres];
 			Sphere[] spheres = GetSpheres(axis.SphereData);
 			for (int i = 0; i < axis.SphereData.NumOfSpheres; ++i) {
 				string[] values = spheres[i].value.Split(' ');
 				table.Reporting.Spheres[i] = new Schema.Table.Sphere();
-				table.Reporting.Spheres[i].Angle = double.Parse(values[0]);
+				table.Reporting.Spheres[i].Angle = double.Parse(values[0], CultureInfo.InvariantCulture);
 				table.Reporting.Spheres[i].Center = String.Join(" ", values, 1, 3); // join x, y, z into one value, the token.
-				table.Reporting.Spheres[i].Radius = double.Parse(values[4]);
-				table.Reporting.Spheres[i].FormError = double.Parse(values[5]);
+				table.Reporting.Spheres[i].Radius = double.Parse(values[4], CultureInfo.InvariantCulture);
+				table.Reporting.Spheres[i].FormError = double.Parse(values[5], CultureInfo.InvariantCulture);
 			}
 			return table;
 		}
