@@ -176,20 +176,20 @@ namespace NCLiteCore.Tolerance
             return valueStr;
         }
 
-        // Tolerance is mapped to the width, so that if we have -1.0 to +1.0 => -1.0/(1.0-(-1.0)) * 10 = -5.0 -> -5
+        // Tolerance is mapped to the width, so that if we have -1.0 to +1.0 => (-1.0-(-1.0))/(1.0-(-1.0)) * 10 = 0.0 -> 0
         // Max dim = (*)
         // Min dim = (-----*----)
         private string MapTolerance()
         {
-            // The position is width × deviation / (upper - lower), truncated toward zero and
+            // The position is width × (deviation - lower) / (upper - lower), truncated toward zero and
             // clamped to 0 through width - 1. With width 10, tolerances -0.01/+0.02 and deviation
-            // 0.012 it is 4, giving "----*-----". When upper is not above lower, the star stays at
+            // 0.012 it is 7, giving "-------*--". When upper is not above lower, the star stays at
             // position 0.
             int pos = 0;
 
             if ((m_upperTol > m_lowerTol) && (m_totalWidth > 1))
             {
-                pos = (int)(m_totalWidth * (Deviation / (m_upperTol - m_lowerTol)));
+                pos = (int)(m_totalWidth * ((Deviation - m_lowerTol) / (m_upperTol - m_lowerTol)));
 
                 if (pos < 0)
                     pos = 0;
