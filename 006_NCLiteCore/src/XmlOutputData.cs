@@ -129,9 +129,11 @@ namespace NCLiteCore
             }
             // FileMode.Create replaces an existing file, and ReadWrite sharing lets other
             // processes open it while it is being written.
-            FileStream xmlSteam = new FileStream(filename, FileMode.Create, FileAccess.Write,FileShare.ReadWrite);
-            tempDoc.Save(xmlSteam);
-            xmlSteam.Close();
+            using (FileStream xmlSteam = new FileStream(filename, FileMode.Create, FileAccess.Write,FileShare.ReadWrite))
+            {
+                tempDoc.Save(xmlSteam);
+                xmlSteam.Close();
+            }
 
         }
 
@@ -177,11 +179,12 @@ namespace NCLiteCore
                 XslCompiledTransform initial = new XslCompiledTransform();
                 initial.Load(csvXsltPath);
 
-                XmlTextWriter csvFile = new XmlTextWriter(csvFilePath, Encoding.UTF8);
+                using (XmlTextWriter csvFile = new XmlTextWriter(csvFilePath, Encoding.UTF8))
+                {
+                    initial.Transform(starting, null, csvFile);
 
-                initial.Transform(starting, null, csvFile);
-
-                csvFile.Close();
+                    csvFile.Close();
+                }
 
                 // Deletion is the last step in the try, so if any earlier step fails the XML file
                 // stays and the exception is passed to Bugout.
