@@ -291,11 +291,12 @@ namespace CtrlrInterface.Focas
                 Bugout.WriteFile(DebugLevels.Command, "Z after UnitsToMM is " + workZoffset.ToString());
                 axes = new MachineAxes(workXoffset, workYoffset, workZoffset);
             }
+            bool linearRet = ret;
 
             // The remaining axes are read whether or not X, Y and Z succeeded. Each read reuses
-            // workXoffset as scratch and overwrites ret, so the method's result is that of the
-            // last mapped axis read. U, V and W are converted to millimetres; A, B and C below are
-            // not.
+            // workXoffset as scratch and overwrites ret; the method's result needs both X, Y and Z
+            // and the last mapped axis read to succeed. U, V and W are converted to millimetres;
+            // A, B and C below are not.
             if (this.m_axesMap[(int)MachineAxesEnum.U] != 0)
             {
                 ret = ReadMacroVariableDbl((short)(memoryAddress + this.m_axesMap[(int)MachineAxesEnum.U]), ref workXoffset);
@@ -351,7 +352,7 @@ namespace CtrlrInterface.Focas
 
             Bugout.WriteFile(DebugLevels.Command, string.Format("WorkOffset {0} ret {1} WorkOffset {2} {3} {4}",
                 gcode, ret, workXoffset, workYoffset, workZoffset));
-            return ret;
+            return ret && linearRet;
         }
         /// <summary>
         /// Derives the active work position of each mapped axis as its current coordinate at
