@@ -147,9 +147,9 @@ namespace CtrlrInterface.Focas
             // some approved code doesn't always ignore the return value - to determine the source of the errors, this error is logged
             Bugout.WriteFile(DebugLevels.PersonalUse, String.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, rv), false);
 
-            // The result reflects only the conversion. A controller error in rv is logged but
-            // still returns true.
-            return ret;
+            // The result is true only when the conversion worked and the controller accepted
+            // the write; a controller error in rv is logged and returns false.
+            return ret && rv == 0;
         }
 
         /// <summary>
@@ -168,9 +168,10 @@ namespace CtrlrInterface.Focas
             currentHandle();
 
             bool ret = false;
-            // The range end is inclusive, so count items starting at start_no end at start_no +
-            // count - 1. For example, start 100 with count 4 reads addresses 100 to 103.
-            ushort end = (ushort)(start_no + (count - 1));
+            // The range end is an inclusive byte address, so count items starting at start_no
+            // end at start_no + size * count - 1. For example, start 100 with count 4 of 2-byte
+            // items reads addresses 100 to 107.
+            ushort end = (ushort)(start_no + PmcDataTypeSize[data_type] * count - 1);
             // The FOCAS range reply has an 8-byte header ahead of the data, so the requested
             // length is 8 plus element size times count. For example, 4 long values need 8 + 4*4 =
             // 24 bytes.
