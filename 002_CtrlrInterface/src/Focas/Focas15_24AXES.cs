@@ -170,8 +170,9 @@ namespace CtrlrInterface.Focas
           currentHandle(); // done for thread safety
 
           bool bRet = false;
-          // Inclusive end address: reading 4 items from start 100 gives end_no 103 (100 + 4 - 1).
-          ushort end_no = (ushort)(start_no + (count - 1));
+          // Inclusive end byte address: reading 4 2-byte items from start 100 gives end_no 107
+          // (100 + 2 * 4 - 1).
+          ushort end_no = (ushort)(start_no + PmcDataTypeSize[data_type] * count - 1);
           // Request length is the 8-byte header (four shorts) plus one item size per requested
           // item. With 4-byte items and count 4 the length is 8 + 16 = 24. Both this value and
           // end_no are cast to ushort, so a large count wraps around without any error.
@@ -775,13 +776,16 @@ namespace CtrlrInterface.Focas
             // axis slots are written.
             data.type = 9;//WCS Common Offset , G92 Shift 
             int ii;
-            // Axes are written by logical index with no m_axesMap lookup, unlike in CncRdzofs, so
-            // the caller's array must hold at least nine values.
+            // Axes are written through m_axesMap, as in CncRdzofs, so the caller's array must hold
+            // at least nine values.
             for (ii = 0; ii < 9; ii++)
             {
                 // Values are rounded to the nearest unit, with halves rounded away from zero, so
                 // -1.2345 with 3 decimals becomes -1235.
-                data.data[ii] = (int)Math.Round(values[ii] * Math.Pow(10.0, m_Dec_Fig_In[ii]), MidpointRounding.AwayFromZero);
+                if ((m_axesMap[ii] != 0) && (m_axesMap[ii] <= m_sysInfoMaxAxis))
+                {
+                    data.data[m_axesMap[ii] - 1] = (int)Math.Round(values[ii] * Math.Pow(10.0, m_Dec_Fig_In[m_axesMap[ii] - 1]), MidpointRounding.AwayFromZero);
+                }
             }
 
             for (ii = 0; ii < 10; ++ii)
