@@ -128,9 +128,9 @@ namespace CtrlrInterface.Focas
             currentHandle();
             bool returnValue = false;
 
-            // Addresses are inclusive, so start 100 with count 4 gives end 103; values beyond the
-            // ushort range wrap when cast.
-            ushort end_no = (ushort)(start_no + (count - 1));
+            // Byte addresses are inclusive, so start 100 with count 4 of 2-byte items gives end
+            // 107; values beyond the ushort range wrap when cast.
+            ushort end_no = (ushort)(start_no + PmcDataTypeSize[data_type] * count - 1);
             // Length is an 8-byte header plus element size times count, for example 8 + 4 * 4 = 24
             // for four 4-byte items; count must fit the fixed buffer.
             ushort length = (ushort)(8 + PmcDataTypeSize[data_type] * count);//fixed size though output data size=(input size, actual size)
@@ -587,15 +587,16 @@ namespace CtrlrInterface.Focas
             short ret = -1;
 
             buf.datano = offNum;
-            // Type 9 is written as given here; the data slots are filled in controller axis order,
-            // not through m_axesMap as the read path uses.
+            // Type 9 is written as given here; the data slots are filled through m_axesMap, as the
+            // read path does.
             buf.type = 9;//set order invalid
 
             for (int i = 0; i < 9; i++)
             {
                 // Values are scaled to integers rounding half away from zero, so 1.0005 at 3
                 // decimals becomes 1001.
-                buf.data[i] = (Int32)Math.Round(values[i] * Math.Pow(10, m_Dec_Fig_In[i]), MidpointRounding.AwayFromZero);
+                if (m_axesMap[i] != 0 && m_axesMap[i] <= m_sysInfoMaxAxis)
+                    buf.data[m_axesMap[i] - 1] = (Int32)Math.Round(values[i] * Math.Pow(10, m_Dec_Fig_In[m_axesMap[i] - 1]), MidpointRounding.AwayFromZero);
             }
 
             //Attempt 10 times to write to CNC then we refresh the handle
@@ -638,9 +639,9 @@ namespace CtrlrInterface.Focas
                 for (short j = 1; j <= value.Length; j++)
                 {
                     ret = Focas1.cnc_rdparam(lib_handle, addr, j, buflen, buf);
-                    // A -1 stops the inner loop and the whole set is read again from the first
-                    // axis after the pause; elements read before the failure stay overwritten.
-                    if (ret == -1)
+                    // Any error stops the inner loop; after a -1 the whole set is read again from
+                    // the first axis after the pause, and any other code is returned.
+                    if (ret != 0)
                     {
                         // we may need to refresh the handle, so exit this for loop
                         // otherwise attempt 10 times
