@@ -633,8 +633,8 @@ namespace CtrlrInterface.Focas
         }
 
         /// <summary>
-        /// Writes all 9 slots by direct index, without the axis map that CncRdzofs uses, so values
-        /// must be in controller axis order.
+        /// Writes all 9 slots through the axis map that CncRdzofs uses, so values are in the same
+        /// order as the read returns them.
         /// </summary>
         public short CncWrzofs(short offNum, double[] values)
         {
@@ -650,7 +650,10 @@ namespace CtrlrInterface.Focas
             {
                 // Values are rounded to nearest, e.g. 1.2346 at 3 decimals gives 1235 and -1.2346
                 // gives -1235.
-                zero_offset.data[idx] = (int)Math.Round(values[idx] * Math.Pow(10, m_Dec_Fig_In[idx]), MidpointRounding.AwayFromZero);
+                if (m_axesMap[idx] != 0 && m_axesMap[idx] <= m_sysInfoMaxAxis)
+                {
+                    zero_offset.data[m_axesMap[idx] - 1] = (int)Math.Round(values[idx] * Math.Pow(10, m_Dec_Fig_In[m_axesMap[idx] - 1]), MidpointRounding.AwayFromZero);
+                }
             }
 
             for (int idx = 0; idx < 10; idx++)
