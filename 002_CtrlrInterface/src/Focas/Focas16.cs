@@ -132,9 +132,9 @@ namespace CtrlrInterface.Focas
         {
             currentHandle();
             bool bRv = false;
-            // The end address is inclusive. For example, start_no 100 with count 4 reads addresses
-            // 100 to 103.
-            ushort tEnd = (ushort)(start_no + (count - 1));
+            // The end byte address is inclusive. For example, start_no 100 with count 4 of 2-byte
+            // items reads addresses 100 to 107.
+            ushort tEnd = (ushort)(start_no + PmcDataTypeSize[data_type] * count - 1);
             // The buffer length is an 8-byte header plus count items of the data type's size. For
             // example, 4 items of 4 bytes give 8 + 16 = 24.
             ushort length = (ushort)(8 + (PmcDataTypeSize[data_type] * count));
@@ -516,8 +516,8 @@ namespace CtrlrInterface.Focas
             return rv;
         }
         /// <summary>
-        /// values must hold at least 9 entries. Unlike the read, index i is written straight to
-        /// controller slot i, without going through m_axesMap.
+        /// values must hold at least 9 entries. As in the read, index i is written to its
+        /// controller slot through m_axesMap.
         /// </summary>
         public short CncWrzofs(short offNum, double[] values)
         {
@@ -530,7 +530,8 @@ namespace CtrlrInterface.Focas
             int Dount = 0;
 
             for (Dount = 0; Dount < 9; Dount++)
-                wZofs.data[Dount] = (int)Math.Round(values[Dount] * Math.Pow(10.0, (double)m_Dec_Fig_In[Dount]), MidpointRounding.AwayFromZero);
+                if (m_axesMap[Dount] != 0 && m_axesMap[Dount] <= m_sysInfoMaxAxis)
+                    wZofs.data[((int)m_axesMap[Dount] - 1)] = (int)Math.Round(values[Dount] * Math.Pow(10.0, (double)m_Dec_Fig_In[((int)m_axesMap[Dount] - 1)]), MidpointRounding.AwayFromZero);
 
             for (Dount = 0; Dount < 10; Dount++)
             {
