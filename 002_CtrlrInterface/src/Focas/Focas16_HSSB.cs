@@ -152,9 +152,9 @@ namespace CtrlrInterface.Focas
             currentHandle();
 
             bool rtnValue = false;
-            // The range is inclusive, so count addresses starting at start_no end at start_no +
-            // count - 1; e.g. start 100, count 4 reads 100 through 103.
-            ushort end_no = (ushort)(start_no + (count - 1));
+            // The byte range is inclusive, so count items starting at start_no end at start_no +
+            // size * count - 1; e.g. start 100, count 4 of 2-byte items reads 100 through 107.
+            ushort end_no = (ushort)(start_no + PmcDataTypeSize[data_type] * count - 1);
             // Buffer size is an 8-byte header plus one element per address; e.g. count 4 with
             // 4-byte elements gives 8 + 16 = 24 bytes. The element width comes from
             // PmcDataTypeSize indexed by data_type.
@@ -588,17 +588,16 @@ namespace CtrlrInterface.Focas
             data.type = 9;
 
             // Each scaled value is rounded to the nearest unit, halves away from zero, e.g.
-            // 1.23456 at 3 digits becomes 1235. Negative values round symmetrically. Each axis
-            // uses its own m_Dec_Fig_In entry, and values needs at least 9 entries.
-            data.data[0] = (int)Math.Round(values[0] * Math.Pow(10, m_Dec_Fig_In[0]), MidpointRounding.AwayFromZero);
-            data.data[1] = (int)Math.Round(values[1] * Math.Pow(10, m_Dec_Fig_In[1]), MidpointRounding.AwayFromZero);
-            data.data[2] = (int)Math.Round(values[2] * Math.Pow(10, m_Dec_Fig_In[2]), MidpointRounding.AwayFromZero);
-            data.data[3] = (int)Math.Round(values[3] * Math.Pow(10, m_Dec_Fig_In[3]), MidpointRounding.AwayFromZero);
-            data.data[4] = (int)Math.Round(values[4] * Math.Pow(10, m_Dec_Fig_In[4]), MidpointRounding.AwayFromZero);
-            data.data[5] = (int)Math.Round(values[5] * Math.Pow(10, m_Dec_Fig_In[5]), MidpointRounding.AwayFromZero);
-            data.data[6] = (int)Math.Round(values[6] * Math.Pow(10, m_Dec_Fig_In[6]), MidpointRounding.AwayFromZero);
-            data.data[7] = (int)Math.Round(values[7] * Math.Pow(10, m_Dec_Fig_In[7]), MidpointRounding.AwayFromZero);
-            data.data[8] = (int)Math.Round(values[8] * Math.Pow(10, m_Dec_Fig_In[8]), MidpointRounding.AwayFromZero);
+            // 1.23456 at 3 digits becomes 1235. Negative values round symmetrically. Each value
+            // goes to its CNC axis through m_axesMap, as in the read, scaled by that axis's
+            // m_Dec_Fig_In entry, and values needs at least 9 entries.
+            for (int i = 0; i < 9; i++)
+            {
+                if (m_axesMap[i] != 0 && m_axesMap[i] <= m_sysInfoMaxAxis)
+                {
+                    data.data[m_axesMap[i] - 1] = (int)Math.Round(values[i] * Math.Pow(10, m_Dec_Fig_In[m_axesMap[i] - 1]), MidpointRounding.AwayFromZero);
+                }
+            }
 
             for (int retry = 0; retry < 10; retry++)
             {
