@@ -142,7 +142,7 @@ namespace CtrlrInterface.Focas
 			bool ret = false;
 
 			//start_no and end_no are (2byte)(0 ~ 65535)
-			ushort end_no = (ushort)(start_no + (count-1));
+			ushort end_no = (ushort)(start_no + PmcDataTypeSize[data_type] * count - 1);
 			//Buffer maximum size is 8+count data size.
 			ushort read_size = (ushort)((8) + PmcDataTypeSize[data_type] * count);
 
