@@ -146,9 +146,9 @@ namespace CtrlrInterface.Focas
             // This trace line is written on every call, success or not, at the Error level.
             Bugout.WriteFile(DebugLevels.Error, string.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, focasReturn), false);
 
-            // The result reflects only the conversion step; the caller sees true even when
-            // cnc_wrmacro itself did not return FocasOk.
-            return success;
+            // The result is true only when the conversion worked and cnc_wrmacro returned
+            // FocasOk.
+            return success && focasReturn == FocasOk;
         }
 
 
@@ -159,10 +159,10 @@ namespace CtrlrInterface.Focas
             currentHandle();
             bool rtv = false;
 
-            // The range is inclusive, so end_no is start_no + count - 1; start 100 with count 4
-            // reads 100 through 103. Both bounds are cast to ushort, so a negative start or a sum
-            // above 65535 wraps.
-            ushort end_no = (ushort)(start_no + (count - 1));
+            // The byte range is inclusive, so end_no is start_no + size * count - 1; start 100
+            // with count 4 of 2-byte items reads 100 through 107. Both bounds are cast to ushort,
+            // so a negative start or a sum above 65535 wraps.
+            ushort end_no = (ushort)(start_no + PmcDataTypeSize[data_type] * count - 1);
             // The 8 bytes cover the header ahead of the data area, then one element size per item;
             // four items of a 4-byte type give 8 + 16 = 24.
             ushort length = (ushort)(8 + PmcDataTypeSize[data_type] * count);
@@ -769,12 +769,13 @@ namespace CtrlrInterface.Focas
             short focasReturn = -1;
 
             zOfs.datano = offNum;
-            // Writes go out positionally for all nine axes, without the axis map used when
-            // reading.
+            // Writes go out for all nine axes through the axis map used when reading, rounded
+            // to nearest with halves away from zero.
             zOfs.type = 9; // 9 axes
             int i = 0;
             for (i = 0; i < 9; i++)
-                zOfs.data[i] = (int)(values[i] * Math.Pow(10, m_Dec_Fig_In[i]) + 0.5);
+                if ((m_axesMap[i] != 0)  && (m_axesMap[i] <= m_sysInfoMaxAxis))
+                    zOfs.data[m_axesMap[i] - 1] = (int)Math.Round(values[i] * Math.Pow(10, m_Dec_Fig_In[m_axesMap[i] - 1]), MidpointRounding.AwayFromZero);
 
             for (i = 0; i < 10; i++)
             {
@@ -827,16 +828,15 @@ namespace CtrlrInterface.Focas
                 for (short j = 1; j <= value.Length; j++)
                 {
                     focasReturn = FocasAPI.Fwlib32_15i.Focas1.cnc_rdparam(handle, addr, j, dataSize, rdParam);
-                    // A -1 on any axis drops out of the inner loop and the whole set is read again
+                    // Any error drops out of the inner loop; after a -1 the whole set is read again
                     // from axis 1 on the next try.
-                    if (focasReturn == -1)
+                    if (focasReturn != FocasOk)
                         break;
 
                     value[j - 1] = rdParam.rdata.prm_val;
                 }
 
-                // Only the last axis's return code is kept, so an earlier axis failing with
-                // another code is not reported.
+                // A failing axis stops the pass, so its return code is the one kept.
                 if (focasReturn != -1)
                 {
                     ExamineFocasReturn(handle, false, focasReturn, "cnc_rdparam");
@@ -1169,7 +1169,10 @@ namespace CtrlrInterface.Focas
                     if (focasReturn == FocasOk)
                         success = true;
                     else
+                    {
                         ExamineFocasReturn(focasHandle, false, focasReturn, "cnc_statinfo");
+                        return false;
+                    }
 
                     //Determine Machine Operation Mode
                     switch (statInfo.aut)
@@ -1198,9 +1201,8 @@ namespace CtrlrInterface.Focas
                     if (alarmInfo == 1)
                         state.machineState = eMachineState.Alarm;                 
                 }
-                // success becomes true here whenever no exception is thrown, even when the handle
-                // is 0 or the status read failed.
-                success = true;
+                // success is true only when a handle is available and the status read succeeded.
+                success = (focasHandle != 0);
              }
             catch (Exception ex)
             {
