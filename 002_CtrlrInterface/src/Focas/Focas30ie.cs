@@ -123,9 +123,9 @@ namespace CtrlrInterface.Focas
                 DebugLevels.Warning, 
                 string.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, rv));
 
-            // The result reflects only the double conversion, not rv. A write the controller
-            // rejected still returns true.
-            return ret;
+            // The result is true only when the double conversion worked and rv is EW_OK. A write
+            // the controller rejected returns false.
+            return ret && rv == FocasAPI.Fwlib32_30ie.FWLIB.EW_OK;
         }
 
         public override bool ReadPMC(
@@ -137,9 +137,9 @@ namespace CtrlrInterface.Focas
         {
             currentHandle();
             bool ret = false;
-            // Inclusive end address of the range. For example, start_no 100 with count 4 gives
-            // end_no 103.
-            ushort end_no = (ushort)(start_no + (count - 1));
+            // Inclusive end byte address of the range. For example, start_no 100 with count 4 of
+            // 2-byte items gives end_no 107.
+            ushort end_no = (ushort)(start_no + PmcDataTypeSize[data_type] * count - 1);
             // Buffer length is an 8-byte header plus count elements of the data type's size. For
             // example, 4-byte data with count 4 gives 8 + 16 = 24.
             ushort length = (ushort)(8 + PmcDataTypeSize[data_type] * count);
@@ -809,10 +809,12 @@ namespace CtrlrInterface.Focas
             wzd.type = 9;
 
             int i = 0;
-            // Nine values are scaled to integers with a +0.5 offset. For example, 1.2345 with 3
-            // decimals gives 1234.5 + 0.5, truncated to 1235. values must hold at least nine
-            // entries.
-            for (; i < 9; i++) wzd.data[i] = (int)(values[i] * Math.Pow(10, m_Dec_Fig_In[i]) + 0.5);
+            // Nine values are scaled to integers through the axis map, as in the read, rounded
+            // to nearest with halves away from zero. For example, 1.2345 with 3 decimals gives
+            // 1235 and -1.2345 gives -1235. values must hold at least nine entries.
+            for (; i < 9; i++)
+                if (this.m_axesMap[i] != 0 && this.m_axesMap[i] <= this.m_sysInfoMaxAxis)
+                    wzd.data[this.m_axesMap[i] - 1] = (int)Math.Round(values[i] * Math.Pow(10, this.m_Dec_Fig_In[this.m_axesMap[i] - 1]), MidpointRounding.AwayFromZero);
 
             for (i = 0; i < 10; i++)
             {
@@ -856,12 +858,13 @@ namespace CtrlrInterface.Focas
 
             for (int i = 0; i < 10; i++)
             {
-                // Each element is read with a separate call, using 1-based axis offsets. A busy
-                // reply breaks out and the whole pass starts again from offset 1 after 100 ms.
+                // Each element is read with a separate call, using 1-based axis offsets. Any error
+                // breaks out; after a busy reply the whole pass starts again from offset 1 after
+                // 100 ms.
                 for (short offset = 1; offset <= (short)value.Length; offset++)
                 {
                     rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_rdparam(h, addr, offset, length, param);
-                    if (rv == -1)
+                    if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
                     {
                         break;
                     }
