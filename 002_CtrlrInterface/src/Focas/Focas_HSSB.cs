@@ -99,20 +99,21 @@ namespace CtrlrInterface.Focas {
 
             Bugout.WriteFile(DebugLevels.Debug2, String.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, rv));
 
-            // This returns the conversion result, not the write result, so true can come back even
-            // when rv is not 0; rv is only logged.
-            return ret;
+            // This returns true only when the conversion worked and the write returned 0; rv is
+            // also logged.
+            return ret && rv == 0;
         }
 
         /// <summary>
-        /// data must hold at least count elements; the controller range is start_no through
-        /// start_no + count - 1.
+        /// data must hold at least count elements; the controller byte range is start_no through
+        /// start_no + item size * count - 1.
         /// </summary>
         public override bool ReadPMC(short adr_type, short data_type, short start_no, long count, ref int[] data) {
             currentHandle();
             bool ret = false;
-            // With start_no 100 and count 4 the range ends at 103.
-            ushort end_no = (ushort)(start_no + count - 1);
+            // The end is a byte address: with start_no 100 and count 4 of 2-byte items the range
+            // ends at 107.
+            ushort end_no = (ushort)(start_no + PmcDataTypeSize[data_type] * count - 1);
             // The buffer length is an 8-byte header plus element size times count; for 4-byte data
             // and count 4 that is 8 + 16 = 24.
             ushort length = (ushort)(8 + PmcDataTypeSize[data_type] * count);
@@ -495,8 +496,8 @@ namespace CtrlrInterface.Focas {
         }
 
         /// <summary>
-        /// values must hold at least 9 elements; axis i is scaled by its own decimal setting, with
-        /// no axis mapping as the read uses.
+        /// values must hold at least 9 elements; each goes to its axis through the axis mapping
+        /// the read uses, scaled by that axis's decimal setting.
         /// </summary>
         public short CncWrzofs(short offNum, double[] values) {
             ushort callHandle = currentHandle();
@@ -511,9 +512,11 @@ namespace CtrlrInterface.Focas {
             zOfsVals.type = 9;
             int i = 0;
             for (; i < 9; i++) {
-                // Adding 0.5 before the cast rounds up positive values only; 1.2345 with 3
-                // decimals becomes 1235, while negative values are cut toward zero.
-                zOfsVals.data[i] = (int)(values[i] * Math.Pow(10.0, m_Dec_Fig_In[i]) + 0.5);
+                // Values are rounded to nearest, halves away from zero; 1.2345 with 3 decimals
+                // becomes 1235 and -1.2345 becomes -1235.
+                if (m_axesMap[i] != 0 && m_axesMap[i] <= m_sysInfoMaxAxis) {
+                    zOfsVals.data[m_axesMap[i] - 1] = (int)Math.Round(values[i] * Math.Pow(10.0, m_Dec_Fig_In[m_axesMap[i] - 1]), MidpointRounding.AwayFromZero);
+                }
             }
             for (i = 0; i < 10; i++) {
                 rv = Focas1.cnc_wrzofs(callHandle, type, zOfsVals);
@@ -544,9 +547,9 @@ namespace CtrlrInterface.Focas {
             for (int j = 0; j < 10; j++) {
                 for (short i = 1; i <= value.Length; i++) {
                     rv = Focas1.cnc_rdparam(callHandle, addr, i, type, param);
-                    // A -1 on any axis restarts the whole pass, so earlier elements are read
-                    // again.
-                    if (rv == -1) {
+                    // Any error stops the pass; a -1 restarts the whole pass, so earlier elements
+                    // are read again.
+                    if (rv != 0) {
                         break;
                     }
                     value[i - 1] = param.rdata.prm_val;
