@@ -2590,10 +2590,10 @@ namespace CtrlrInterface.Focas
                     else
                     {
                         ExamineFocasReturn(h, false, rv, "cnc_statinfo");
+                        return false;
                     }
 
-                    // The mode and run fields are mapped even when cnc_statinfo failed, and the
-                    // method still returns true because bres is set after the block.
+                    // The mode and run fields are mapped only when cnc_statinfo succeeded.
                     switch (sts.aut)
                     {
                         case 0: 
@@ -2637,7 +2637,7 @@ namespace CtrlrInterface.Focas
                     state.DetermineMachineState();
                 }
 
-                bres = true;
+                bres = (h > 0);
             }
             catch (Exception exception)
             {
