@@ -311,6 +311,10 @@ namespace CtrlrInterface.OkumaI
             bool convert;
             // Strips every "H" before parsing, so "H3" and "3" both give 3.
             int workNumber = NCConvert.StringToInt(gcode.Replace("H", "").Trim(), out convert);
+            if (!convert)
+            {
+                return false;
+            }
             Bugout.WriteFile(DebugLevels.Important, String.Format("Active Work offset {0}", workNumber));
             success = WriteMacroVariableDbl((short)(m_InteractiveVariablesBase + 8), (double)workNumber);
             if (success)
@@ -916,6 +920,7 @@ namespace CtrlrInterface.OkumaI
                         bitnum = NCConvert.StringToShort(part2[0].ToString(), ref success);
                         if (!success)
                             return false;
+                        success = false;
                         part2 = part2.Remove(0, 1).TrimStart((char[])null);
 
                         if (part2[0] == 'H')
@@ -936,7 +941,7 @@ namespace CtrlrInterface.OkumaI
         }
 
         /// <summary>
-        /// Only strings of at least 7 characters are decoded, for example "IX12.3H". The mutex
+        /// Only strings of at least 6 characters are decoded, for example "IX12.3H". The mutex
         /// covers both decoding and the bit read, so reads do not interleave with other holders of
         /// gMutex.
         /// </summary>
@@ -950,7 +955,7 @@ namespace CtrlrInterface.OkumaI
             bool hilo = false;
             bool bSeatedState = true;
 
-            if (ProbeBitString != null && ProbeBitString.Length >= 7)
+            if (ProbeBitString != null && ProbeBitString.Length >= 6)
             {
                 gMutex.WaitOne();
                 try
