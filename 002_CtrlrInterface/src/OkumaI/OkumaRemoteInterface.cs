@@ -905,12 +905,12 @@ namespace CtrlrInterface.OkumaI
             string stg2 = stg.ToUpper();
             if (stg2.Length != 0)
             {
-                stg2.TrimStart(new char[0]);
+                stg2 = stg2.TrimStart(new char[0]);
 
                 {
                     // Substring(0, 2) throws if the upper-cased string has one character. Only
                     // callers that guarantee at least 2 characters avoid that, as CheckProbeSeated
-                    // does with its minimum length of 7.
+                    // does with its minimum length of 6.
                     switch (stg2.Substring(0, 2))
                     {
                         case "QX":////String started with QX
@@ -982,11 +982,11 @@ namespace CtrlrInterface.OkumaI
             string stg2 = ProbeBitString;
             if (stg2 != null)
             {
-                if(stg2.Length>=7)
+                if(stg2.Length>=6)
                 {
                     // The shared mutex is held across both the decode and the I/O read, so the
                     // read cannot interleave with other users of the lock. It is released on every
-                    // path that reaches line 912. A string shorter than 7 characters, or a null
+                    // path that reaches line 912. A string shorter than 6 characters, or a null
                     // string, never takes the lock and returns false with seated unchanged.
                     Interfaces.BaseMachine.gMutex.WaitOne();
                  if (DecodePMC(ProbeBitString, ref ptype, ref addr, ref bitnum, ref hi))
