@@ -338,6 +338,7 @@ namespace CtrlrInterface.OkumaI
             bool bConv;
             // The leading "H" is stripped before conversion. For example "H03" becomes 3.
             int gnum = NCConvert.StringToInt(gcode.Replace("H", "").Trim(), out bConv);
+            if (!bConv) return false;
             Bugout.WriteFile(DebugLevels.Debug, string.Format("Active Work offset {0}", gnum), false);
             // The offset number goes into base+8 first. The value 30.0 is written to base+7 only
             // after that write succeeds, so base+7 never signals a request without its number in
