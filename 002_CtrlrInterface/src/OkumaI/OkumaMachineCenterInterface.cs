@@ -716,9 +716,12 @@ namespace CtrlrInterface.OkumaI
             Bugout.WriteFile(DebugLevels.test, string.Format("Active Work offset {0}", gcode));
 
             bool bResult;
-            // A leading "H" is removed. If parsing fails, bResult is ignored and istart keeps
-            // whatever StringToInt returns.
+            // A leading "H" is removed. If parsing fails, nothing is sent and false is returned.
             int istart = NCConvert.StringToInt(gcode.Replace("H", "").Trim(), out bResult);
+            if (!bResult)
+            {
+                return false;
+            }
             Bugout.WriteFile(DebugLevels.test, string.Format("Active Work offset {0}", istart));
             // The offset number must be written before the request code 30. Writing the code first
             // could let the macro act on a stale number.
