@@ -904,6 +904,10 @@ namespace CtrlrInterface.OkumaI
             bool validFormat;
             // Any "H" is stripped before parsing. Both "H5" and "5" give 5.
             int offset = Utilities.NCConvert.StringToInt(gcode.Replace("H", "").Trim(), out validFormat);
+            if (!validFormat)
+            {
+                return false;
+            }
 
             Bugout.WriteFile(DebugLevels.Record_Interface, string.Format("Active Work offset {0}", offset), false);
             // The offset number is written first. The request code 30 is written only after that
