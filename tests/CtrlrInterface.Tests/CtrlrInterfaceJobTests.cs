@@ -153,7 +153,11 @@ namespace CtrlrInterface.Tests
             Assert.Equal(CommFunc.measure, failed.Command);
             Assert.Equal(ErrorCode.point_not_found, failed.GetResponseCode());
 
-            Assert.False(new MachineMsg().Decode(" 3 17 x"));
+            MachineMsg spaced = new MachineMsg();
+            Assert.True(spaced.Decode(" 3 17 x"));
+            Assert.Equal((CommFunc)3, spaced.Command);
+            Assert.Equal(17, spaced.Tag);
+            Assert.Equal("x", spaced.Text);
         }
     }
 }
