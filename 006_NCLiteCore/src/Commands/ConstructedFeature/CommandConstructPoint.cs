@@ -274,9 +274,9 @@ namespace NCLiteCore.Commands.ConstructedFeature
                 TriggerUI();
             }
 
-            // This calls the inherited BuildReportParameters, not this class's override, so the
-            // per-axis X, Y and Z evaluation below is not run from here.
-            base.BuildReportParameters();
+            // This class's BuildReportParameters also runs the per-axis X, Y and Z evaluation
+            // below.
+            BuildReportParameters();
             return result;
         }
         /// <summary>
