@@ -156,7 +156,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 			}
 			//
 			base.TriggerUI();
-            base.BuildReportParameters();
+            BuildReportParameters();
 			return construction;
 		}
 		#endregion
