@@ -330,7 +330,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 
             this.TriggerUI();
 
-            base.BuildReportParameters();
+            BuildReportParameters();
 
             return bResults;
         }
