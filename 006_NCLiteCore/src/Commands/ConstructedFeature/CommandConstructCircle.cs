@@ -304,7 +304,7 @@ namespace NCLiteCore.Commands.ConstructedFeature
 			// The UI refresh and report evaluation run after every pass that got past the feature
 			// check, including failed and inhibited ones.
 			base.TriggerUI();
-            base.BuildReportParameters();
+            BuildReportParameters();
             return bIsOk;
 		}
 		/// <summary>
