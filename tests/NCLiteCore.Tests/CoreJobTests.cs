@@ -288,6 +288,24 @@ namespace NCLiteCore.Tests
             Assert.Equal(12, cyl.NominalDiameter, 6);
         }
 
+        /// <summary>
+        /// G68's rotation from a line along Y is 90 degrees also under a work offset of X100 Z-50:
+        /// the offset moves points, not directions.
+        /// </summary>
+        [Fact]
+        public void G68_RotationOfALine_NotMovedByTheWorkOffset()
+        {
+            Core.ProgramsManager.CreateProgram("PART11", false);
+            Create<Command>(CommandType.PCD_Select_Work_Offset).WorkOffset.gAxes.XYZ = new double[] { 100, 0, -50 };
+            Command bore = Create<Command>(CommandType.PCD_Circle_Bore);
+            Command line = Create<Command>(CommandType.PCD_Line);
+            line.Nominal2DVector = new double[] { 0, 1, 0 };
+            CommandG68 g68 = Create<CommandG68>(CommandType.PCD_G68_Rotate_Coordinate);
+            g68.AddTargetFeatures(bore.DisplayName, bore.DisplayName, line.DisplayName);
+            Assert.True(g68.Construct(true));
+            Assert.Equal(90.0, g68.MMRValues[2].Val, 6);
+        }
+
         [Theory]
         [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_H, ISO_TOL_GRADE.ISO_TOL_GRADE_IT7, 25.0, true, 0.021, 0.0)]
         [InlineData(ISO_TOL_CLASS.ISO_TOL_CLASS_G, ISO_TOL_GRADE.ISO_TOL_GRADE_IT6, 25.0, false, -0.007, -0.020)]
