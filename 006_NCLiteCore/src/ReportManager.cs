@@ -666,8 +666,10 @@ namespace NCLiteCore
         /// </summary>
         private int GetRowTextWidth(RTFFont font, float size, string text)
         {
-            Font fontStyle = new Font(font.ToString(), size, FontStyle.Regular);
-            return TextRenderer.MeasureText(text, fontStyle).Width;
+            using (Font fontStyle = new Font(font.ToString(), size, FontStyle.Regular))
+            {
+                return TextRenderer.MeasureText(text, fontStyle).Width;
+            }
         }
 
         /// <summary>
