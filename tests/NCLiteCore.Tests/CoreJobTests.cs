@@ -388,6 +388,15 @@ namespace NCLiteCore.Tests
             gm.PreHit = 1;
             Assert.True(gm.LoadLastSetup());
             Assert.Equal(4.5, gm.PreHit, 9);
+
+            // A setup saved in inches is read into the machine's millimetres.
+            XmlDocument inch = new XmlDocument();
+            inch.Load(file);
+            ((XmlElement)inch.SelectSingleNode("/Setup/Settings")).SetAttribute("MeasurementUnit", "Inch");
+            inch.Save(file);
+            Assert.True(gm.LoadSetup(file));
+            Assert.Equal(4.5 * 25.4, gm.PreHit, 6);
+            Assert.True(gm.LoadLastSetup());
         }
 
         [Fact]
