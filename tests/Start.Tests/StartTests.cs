@@ -502,7 +502,8 @@ namespace Start.Tests
                 Assert.Matches("ANGLE (0|360)\\.0000 WIDTH 84\\.", s.Learn("learn Flat 50,100,-25,0,0,0 mode=Discrete"));
                 s.Learn("learn Set_Rotary_Axis_With_Flat 50,100,-25,0,0,0");
                 Assert.Contains("[wko] written G55 from PCD_Set_Rotary_Axis_With_Flat", s.Send("wko G55"));
-                s.Learn("learn Key 50,100,-25,0,0,46 50,100,-25,0,0,60 mode=MM_FINDER");
+                // A key's rows are its own type's: none taken from the concentricity entry.
+                Assert.DoesNotContain("Concentricity", s.Learn("learn Key 50,100,-25,0,0,46 50,100,-25,0,0,60 mode=MM_FINDER"));
                 Assert.Contains("(index=3, value=52.97", s.Send("construct Update_Work_Offset_With_Features wko=G57 C=KEY1"));
                 s.Learn("learn MOVE_ROTARY_AXES -10,40,30,0,0,0");
                 s.Learn("learn Line -10,10,-10 -10,70,-10 -20,70,-10");
