@@ -203,7 +203,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
             if (m_currentLearnPoint >= 0)
                 return true;//too early for this Compute
 
-            if (m_numPointsInBuffer >= 1)
+            if (m_numPointsInBuffer >= m_numPointsToMeasure)
             {
                 bool good = ComputeGeometry(learning);
                 if (!good)
