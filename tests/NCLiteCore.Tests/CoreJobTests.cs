@@ -199,6 +199,8 @@ namespace NCLiteCore.Tests
             mid.PointType = TypeOfPointConstruction.Midpoint;
             mid.AddFeature(upper.DisplayName);
             mid.AddFeature(point.DisplayName);
+            // An update-tool-length step whose target is not chosen yet saves too.
+            Create<CommandUpdateToolLength>(CommandType.PCD_Update_Tool_Length);
 
             string path = Path.Combine(TestEnvironment.NewFolder("rows"), "ROWS.NCG");
             Assert.True(pm.SaveProgramAs(path, false));
@@ -210,6 +212,7 @@ namespace NCLiteCore.Tests
             Assert.True(loaded.GetCommand(0).ToleranceParameters.ReportAxis.ReportWIDTH);
             Assert.True(loaded.GetCommand(0).ToleranceParameters.ReportAxis.ReportANGLE);
             Assert.True(loaded.GetCommand(3).ToleranceParameters.ReportAxis.ReportCylindricity);
+            Assert.Null(Assert.IsType<CommandUpdateToolLength>(loaded.GetCommand(6)).SelectedCommand);
         }
 
         [Fact]
