@@ -785,6 +785,13 @@ namespace NCLiteCore.Commands
             retVal.NominalMeasurePoint = NominalMeasurePoint;
             retVal.NominalWidth = NominalWidth;
             retVal.NominalDirection = NominalDirection;
+            CommandWeb web = retVal as CommandWeb;
+            if (web != null)
+            {
+                web.m_length = m_length;
+                web.m_length2 = m_length2;
+                web.m_widthVector = (double[])m_widthVector.Clone();
+            }
 
             // set the actuals, if it has been executed.
             if (IsExecuted)
