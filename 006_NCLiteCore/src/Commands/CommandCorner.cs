@@ -376,11 +376,12 @@ public class CommandCorner:CommandFeature
 
 			// When no configured plane is in use, one is derived: the measured corner projected on
 			// the tip normal, plus three prehits. For example, normal (0,0,1), corner Z 5 and
-			// prehit 2 give 11. Unlike ClearanceHeightOkay, this normal is not converted from
-			// machine to part.
+			// prehit 2 give 11. As in ClearanceHeightOkay, the normal is converted from machine to
+			// part.
 			if (m_clearancePlane.ClearancePlaneUse == false)
             {
 				double[] normalTipVector = m_tip.NormalVector; //in part
+				MachineToPart(false, normalTipVector, ref normalTipVector);
                 m_clearancePlane.Height = NCMath.dot(3, normalTipVector, m_actual.Position) 
                                         + 3*m_motion.m_prehit;
 			}
