@@ -199,6 +199,8 @@ namespace NCLiteCore.Tests
             mid.PointType = TypeOfPointConstruction.Midpoint;
             mid.AddFeature(upper.DisplayName);
             mid.AddFeature(point.DisplayName);
+            // An update-tool-length step whose target is not chosen yet saves too.
+            Create<CommandUpdateToolLength>(CommandType.PCD_Update_Tool_Length);
 
             string path = Path.Combine(TestEnvironment.NewFolder("rows"), "ROWS.NCG");
             Assert.True(pm.SaveProgramAs(path, false));
@@ -210,6 +212,7 @@ namespace NCLiteCore.Tests
             Assert.True(loaded.GetCommand(0).ToleranceParameters.ReportAxis.ReportWIDTH);
             Assert.True(loaded.GetCommand(0).ToleranceParameters.ReportAxis.ReportANGLE);
             Assert.True(loaded.GetCommand(3).ToleranceParameters.ReportAxis.ReportCylindricity);
+            Assert.Null(Assert.IsType<CommandUpdateToolLength>(loaded.GetCommand(6)).SelectedCommand);
         }
 
         [Fact]
@@ -286,6 +289,24 @@ namespace NCLiteCore.Tests
             cyl.AddFeature(lower.DisplayName);
             Assert.True(cyl.Construct(true));
             Assert.Equal(12, cyl.NominalDiameter, 6);
+        }
+
+        /// <summary>
+        /// G68's rotation from a line along Y is 90 degrees also under a work offset of X100 Z-50:
+        /// the offset moves points, not directions.
+        /// </summary>
+        [Fact]
+        public void G68_RotationOfALine_NotMovedByTheWorkOffset()
+        {
+            Core.ProgramsManager.CreateProgram("PART11", false);
+            Create<Command>(CommandType.PCD_Select_Work_Offset).WorkOffset.gAxes.XYZ = new double[] { 100, 0, -50 };
+            Command bore = Create<Command>(CommandType.PCD_Circle_Bore);
+            Command line = Create<Command>(CommandType.PCD_Line);
+            line.Nominal2DVector = new double[] { 0, 1, 0 };
+            CommandG68 g68 = Create<CommandG68>(CommandType.PCD_G68_Rotate_Coordinate);
+            g68.AddTargetFeatures(bore.DisplayName, bore.DisplayName, line.DisplayName);
+            Assert.True(g68.Construct(true));
+            Assert.Equal(90.0, g68.MMRValues[2].Val, 6);
         }
 
         [Theory]
@@ -370,6 +391,15 @@ namespace NCLiteCore.Tests
             gm.PreHit = 1;
             Assert.True(gm.LoadLastSetup());
             Assert.Equal(4.5, gm.PreHit, 9);
+
+            // A setup saved in inches is read into the machine's millimetres.
+            XmlDocument inch = new XmlDocument();
+            inch.Load(file);
+            ((XmlElement)inch.SelectSingleNode("/Setup/Settings")).SetAttribute("MeasurementUnit", "Inch");
+            inch.Save(file);
+            Assert.True(gm.LoadSetup(file));
+            Assert.Equal(4.5 * 25.4, gm.PreHit, 6);
+            Assert.True(gm.LoadLastSetup());
         }
 
         [Fact]

@@ -147,9 +147,9 @@ namespace CtrlrInterface.Focas
             // some approved code doesn't always ignore the return value - to determine the source of the errors, this error is logged
             Bugout.WriteFile(DebugLevels.PersonalUse, String.Format("  WriteMacroVariableDble({0},{1}), rv={2}", macNumber, dval, rv), false);
 
-            // The result reflects only the conversion. A controller error in rv is logged but
-            // still returns true.
-            return ret;
+            // The result is true only when the conversion worked and the controller accepted
+            // the write; a controller error in rv is logged and returns false.
+            return ret && rv == 0;
         }
 
         /// <summary>
@@ -168,9 +168,10 @@ namespace CtrlrInterface.Focas
             currentHandle();
 
             bool ret = false;
-            // The range end is inclusive, so count items starting at start_no end at start_no +
-            // count - 1. For example, start 100 with count 4 reads addresses 100 to 103.
-            ushort end = (ushort)(start_no + (count - 1));
+            // The range end is an inclusive byte address, so count items starting at start_no
+            // end at start_no + size * count - 1. For example, start 100 with count 4 of 2-byte
+            // items reads addresses 100 to 107.
+            ushort end = (ushort)(start_no + PmcDataTypeSize[data_type] * count - 1);
             // The FOCAS range reply has an 8-byte header ahead of the data, so the requested
             // length is 8 plus element size times count. For example, 4 long values need 8 + 4*4 =
             // 24 bytes.
@@ -791,11 +792,13 @@ namespace CtrlrInterface.Focas
             int i = 0;
             for (; i < 9; i++)
             {
-                // Each value is scaled to an integer using that axis's decimal figures and rounded
-                // by adding 0.5 before truncation. For example, 12.3456 with 3 figures gives
-                // (int)(12345.6 + 0.5) = 12346. Negative values truncate toward zero after the 0.5
-                // is added.
-                zeroOffset.data[i] = (int)(values[i] * System.Math.Pow(10, m_Dec_Fig_In[i]) + 0.5);
+                // Each value is placed on its mapped controller axis, scaled to an integer using
+                // that axis's decimal figures and rounded to the nearest integer, halves away from
+                // zero. For example, 12.3456 with 3 figures gives 12346.
+                if (m_axesMap[i] != 0 && m_axesMap[i] <= m_sysInfoMaxAxis)
+                {
+                    zeroOffset.data[m_axesMap[i] - 1] = (int)System.Math.Round(values[i] * System.Math.Pow(10, m_Dec_Fig_In[(m_axesMap[i] - 1)]), MidpointRounding.AwayFromZero);
+                }
             }
 
             // If rv == -1, something error has occurred in the focas function call
@@ -847,9 +850,9 @@ namespace CtrlrInterface.Focas
                 for (short j = 1; j <= value.Length; j++)
                 {
                     rv = Focas1.cnc_rdparam(handle, addr, j, readOption, param);
-                    if (rv == -1) break;
-                    // The value is stored even when rv is a nonzero code other than -1, so entries
-                    // may be stale if a read fails.
+                    if (rv != 0) break;
+                    // The value is stored only when the read succeeds; any other code stops the
+                    // pass and is returned.
                     value[j-1] = param.rdata.prm_val;
                 }
 

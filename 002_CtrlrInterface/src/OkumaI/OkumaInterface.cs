@@ -311,6 +311,10 @@ namespace CtrlrInterface.OkumaI
             bool convert;
             // Strips every "H" before parsing, so "H3" and "3" both give 3.
             int workNumber = NCConvert.StringToInt(gcode.Replace("H", "").Trim(), out convert);
+            if (!convert)
+            {
+                return false;
+            }
             Bugout.WriteFile(DebugLevels.Important, String.Format("Active Work offset {0}", workNumber));
             success = WriteMacroVariableDbl((short)(m_InteractiveVariablesBase + 8), (double)workNumber);
             if (success)
@@ -880,7 +884,7 @@ namespace CtrlrInterface.OkumaI
             string stgU = stg.ToUpper();
             if (stgU.Length > 0)
             {
-                stgU.TrimStart((char[])null);
+                stgU = stgU.TrimStart((char[])null);
                 switch (stgU.Substring(0, 2))
                 {
                     case "QX":
@@ -909,12 +913,14 @@ namespace CtrlrInterface.OkumaI
                     addr = NCConvert.StringToShort(parts[0], ref success);
                     if (!success)
                         return false;
+                    success = false;
                     string part2 = parts[1];
                     if ((part2[0] >= '0') && (part2[0] < '8'))
                     {
                         bitnum = NCConvert.StringToShort(part2[0].ToString(), ref success);
                         if (!success)
                             return false;
+                        success = false;
                         part2 = part2.Remove(0, 1).TrimStart((char[])null);
 
                         if (part2[0] == 'H')
@@ -935,7 +941,7 @@ namespace CtrlrInterface.OkumaI
         }
 
         /// <summary>
-        /// Only strings of at least 7 characters are decoded, for example "IX12.3H". The mutex
+        /// Only strings of at least 6 characters are decoded, for example "IX12.3H". The mutex
         /// covers both decoding and the bit read, so reads do not interleave with other holders of
         /// gMutex.
         /// </summary>
@@ -949,29 +955,35 @@ namespace CtrlrInterface.OkumaI
             bool hilo = false;
             bool bSeatedState = true;
 
-            if (ProbeBitString != null && ProbeBitString.Length >= 7)
+            if (ProbeBitString != null && ProbeBitString.Length >= 6)
             {
                 gMutex.WaitOne();
-                if (DecodePMC(ProbeBitString, ref type, ref addr, ref bitnum, ref hilo))
+                try
                 {
-                    short val16 = 0;
-                    success = ReadPMCBit(type, addr, bitnum, ref val16);
-                    if (success)
+                    if (DecodePMC(ProbeBitString, ref type, ref addr, ref bitnum, ref hilo))
                     {
-                        // With H the probe counts as seated when the bit is off. With L the result
-                        // is inverted, so it counts as seated when the bit is on.
-                        if ((val16 & 0x01) == 1)
-                            bSeatedState = false;
-                        else
-                            bSeatedState = true;
-                        if (!hilo)
-                            bSeatedState = !bSeatedState;
-                        // seated is assigned only after a successful read. Otherwise the caller's
-                        // value is left as it was.
-                        seated = bSeatedState;
+                        short val16 = 0;
+                        success = ReadPMCBit(type, addr, bitnum, ref val16);
+                        if (success)
+                        {
+                            // With H the probe counts as seated when the bit is off. With L the result
+                            // is inverted, so it counts as seated when the bit is on.
+                            if ((val16 & 0x01) == 1)
+                                bSeatedState = false;
+                            else
+                                bSeatedState = true;
+                            if (!hilo)
+                                bSeatedState = !bSeatedState;
+                            // seated is assigned only after a successful read. Otherwise the caller's
+                            // value is left as it was.
+                            seated = bSeatedState;
+                        }
                     }
                 }
-                gMutex.ReleaseMutex();
+                finally
+                {
+                    gMutex.ReleaseMutex();
+                }
             }
             return success;
         }

@@ -7,6 +7,7 @@ using Utilities.Kinematics;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -320,9 +321,9 @@ namespace CtrlrInterface.OkumaI
 
         protected override bool WriteMacroVariableDbl(short macNumber, double dval)
         {
-            // The double is written through the string path using the current culture's ToString.
-            // With a comma decimal separator, 1.5 is written as "1,5".
-            return WriteMacroVariableString(macNumber, dval.ToString());
+            // The double is written through the string path using the invariant culture's ToString.
+            // The decimal separator is always a point, so 1.5 is written as "1.5".
+            return WriteMacroVariableString(macNumber, dval.ToString(CultureInfo.InvariantCulture));
         }
 
         protected override bool ReadMacroVariableDbl(short macNumber, ref double val)
@@ -715,9 +716,12 @@ namespace CtrlrInterface.OkumaI
             Bugout.WriteFile(DebugLevels.test, string.Format("Active Work offset {0}", gcode));
 
             bool bResult;
-            // A leading "H" is removed. If parsing fails, bResult is ignored and istart keeps
-            // whatever StringToInt returns.
+            // A leading "H" is removed. If parsing fails, nothing is sent and false is returned.
             int istart = NCConvert.StringToInt(gcode.Replace("H", "").Trim(), out bResult);
+            if (!bResult)
+            {
+                return false;
+            }
             Bugout.WriteFile(DebugLevels.test, string.Format("Active Work offset {0}", istart));
             // The offset number must be written before the request code 30. Writing the code first
             // could let the macro act on a stale number.

@@ -232,6 +232,13 @@ namespace CtrlrInterface.OkumaI
             {
                 this.m_toolsObj.Dispose();
             }
+            IDisposable disposable = (object)this.m_OptionalParameter as IDisposable;
+            if (disposable != null) { disposable.Dispose(); }
+            disposable = (object)this.m_spec as IDisposable;
+            if (disposable != null) { disposable.Dispose(); }
+            disposable = (object)this.m_connection as IDisposable;
+            if (disposable != null) { disposable.Dispose(); }
+            this.m_connection = null;
             return true;
         }
 
@@ -368,10 +375,14 @@ namespace CtrlrInterface.OkumaI
             Bugout.WriteFile(DebugLevels.OEM, string.Format("Active Work offset {0}", gcode), false);
             bool bok;
             int num = NCConvert.StringToInt(gcode.Replace("H", "").Trim(), out bok);
+            if (!bok)
+            {
+                return false;
+            }
             Bugout.WriteFile(DebugLevels.OEM, string.Format("Active Work offset {0}", num), false);
             // The offset number goes into base plus 8 first, then command code 30 goes into base
-            // plus 7. The command is only written if the number was stored. If parsing fails, num
-            // is whatever StringToInt returns on failure, and that value is still sent.
+            // plus 7. The command is only written if the number was stored. If parsing fails,
+            // nothing is sent.
             flag = WriteMacroVariableDbl((short)(this.m_InteractiveVariablesBase + 8), (double)num);
             if (flag)
             {
@@ -894,12 +905,12 @@ namespace CtrlrInterface.OkumaI
             string stg2 = stg.ToUpper();
             if (stg2.Length != 0)
             {
-                stg2.TrimStart(new char[0]);
+                stg2 = stg2.TrimStart(new char[0]);
 
                 {
                     // Substring(0, 2) throws if the upper-cased string has one character. Only
                     // callers that guarantee at least 2 characters avoid that, as CheckProbeSeated
-                    // does with its minimum length of 7.
+                    // does with its minimum length of 6.
                     switch (stg2.Substring(0, 2))
                     {
                         case "QX":////String started with QX
@@ -949,6 +960,10 @@ namespace CtrlrInterface.OkumaI
                             if (split2.Length > 0 && split2[0] == 'H') {   bhilo = true; result = true;}
                             else if(split2.Length > 0 && split2[0]=='L') { bhilo = false; result = true;}
                         }
+                        else
+                        {
+                            return false;
+                        }
                     }
                     
                 }
@@ -967,11 +982,11 @@ namespace CtrlrInterface.OkumaI
             string stg2 = ProbeBitString;
             if (stg2 != null)
             {
-                if(stg2.Length>=7)
+                if(stg2.Length>=6)
                 {
                     // The shared mutex is held across both the decode and the I/O read, so the
                     // read cannot interleave with other users of the lock. It is released on every
-                    // path that reaches line 912. A string shorter than 7 characters, or a null
+                    // path that reaches line 912. A string shorter than 6 characters, or a null
                     // string, never takes the lock and returns false with seated unchanged.
                     Interfaces.BaseMachine.gMutex.WaitOne();
                  if (DecodePMC(ProbeBitString, ref ptype, ref addr, ref bitnum, ref hi))
