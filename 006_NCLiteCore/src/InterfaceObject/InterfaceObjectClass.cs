@@ -1,571 +1,602 @@
 /*
- * Wraps each machine command as an object. The constructor fixes the command's targets, Execute
- * sends it once, and ProcessResponse finishes it from the controller's reply message. Execute
- * passes the stored values to the matching m_machineapi call and keeps the answer in m_Ecd. An
- * Accepted answer sets the status to Pending (Complete for the suspend command); anything else
- * sets Error. Where ProcessResponse is overridden, it copies the reply's axes into m_returnPoint
- * and m_returnABC, converts the point with AdjustReturnPoint and marks the object Complete. The
- * rotary, manual and wrist commands also write the global LastCommandedAngles, so later commands
- * share the angles this one reported or commanded.
+ * Holds the shared state and coordinate conversion for a single controller request such as a move,
+ * measure, rotation or counter read. A subclass constructor converts its target from workpiece to
+ * machine coordinates with AdjustTarget, Execute sends the request through the machine API, and
+ * ProcessResponse or Execute stores the machine reply in the return arrays and converts it back
+ * with AdjustReturnPoint. Callers read the results through getPoint, getVector, getABC and getUVW,
+ * which only hand out values once the status is Complete. The last commanded rotary angles are
+ * kept in the global manager and shared between objects, since AdjustTarget reads them.
  */
-using System;
-using System.Collections.Generic;
-
-using Utilities;
-using Utilities.Kinematics;
-using Utilities.CommandDef;
-using Utilities.MachineDefinition;
-using NCLiteCore.MathRoutines;
-using Utilities.LogFileOutput;
-
-
 namespace NCLiteCore.InterfaceObject
 {
-    /// <summary>
-    /// Sends a G-code string naming the work offset to activate. It has no ProcessResponse
-    /// override, so the reply is handled by the base class.
-    /// </summary>
-    public class ActiveWorkOffsetInterfaceObject : InterfaceObjectClass
-    {
-        private string m_gcode;
-
-        public ActiveWorkOffsetInterfaceObject(int tagNum,string gcode,
-            TipObject tip, WorkOffsets workoffset, Transform xform)
-            : base(tagNum, ObjectType.ActiveWorkOffset, tip, workoffset, xform)
-        {
-            m_gcode = gcode;
-        }
-
-        public override ErrorCode Execute()
-        {
-            Bugout.WriteFile(DebugLevels.Command, "Execute Active Work Offset Object "
-                + m_gcode + " / " + m_tagNumber.ToString());
-
-            // Only Accepted counts as taken by the controller. The object then waits as Pending;
-            // any other code marks it Error straight away and is returned to the caller.
-            m_Ecd = m_machineapi.ActiveWorkOffset(m_tagNumber, m_gcode);
-
-            if (m_Ecd == ErrorCode.adding_to_queue)
-                m_objectStatus = InterfaceObjectStatus.Pending;
-            else
-                m_objectStatus = InterfaceObjectStatus.Error;
-
-            return m_Ecd;
-        }
-    }
+    using System;
+    using NCLiteCore.MathRoutines;
+    using Utilities;
+    using Utilities.CommandDef;
+    using Utilities.LogFileOutput;
+    using Utilities.Kinematics;
+    using CtrlrInterface;
 
     /// <summary>
-    /// Probe search from a pre-hit point toward a target. Both points are passed through
-    /// AdjustTarget in the constructor, and the unit direction between them is stored in
-    /// m_returnVector.
+    /// Represents a machine interface object.
     /// </summary>
-    public class SearchMeasureInterfaceObject : InterfaceObjectClass
+    public class InterfaceObjectClass
     {
         /// <summary>
-        /// These are copies of the caller's arrays, so changes the caller makes to its own arrays
-        /// later do not alter this command.
+        /// A unique tag number.
         /// </summary>
-        private double[] m_target = new double[3];
-        private double[] m_prehit = new double[3];
-
-        public SearchMeasureInterfaceObject(int tagNum, double moveSpeed, double[] prehit, double[] target, 
-            TipObject tip, WorkOffsets workoffset, Transform xform)
-            : base(tagNum, ObjectType.SearchMeasure, tip, workoffset, xform)
-        {
-            // CopyTo throws if the source array has more than three elements. A shorter array
-            // leaves the remaining entries at 0.
-            target.CopyTo(m_target, 0);
-            AdjustTarget(ref m_target);
-
-            prehit.CopyTo(m_prehit, 0);
-            AdjustTarget(ref m_prehit);
-
-            // The direction is target minus prehit, taken after both have been adjusted. Example:
-            // prehit (0,0,5) and target (0,0,-5) give (0,0,-10), which normalizes to (0,0,-1).
-            NCMath.vminus(3, m_target, m_prehit, ref m_returnVector);
-            NCMath.normalize(3, ref m_returnVector);
-
-            m_moveSpeed = moveSpeed;
-        }
-
-        public override ErrorCode Execute()
-        {
-            MachineAxes target = new MachineAxes();
-            MachineAxes prehit = new MachineAxes();
-
-            // Only the XYZ part of each MachineAxes is set; the rotary components keep the values
-            // of a new MachineAxes.
-            target.XYZ = m_target;
-            prehit.XYZ = m_prehit;
-
-            m_Ecd = m_machineapi.SearchMeasure(m_tagNumber, prehit, target, m_moveSpeed);
-
-            if (m_Ecd == ErrorCode.adding_to_queue)
-                m_objectStatus = InterfaceObjectStatus.Pending;
-            else
-                m_objectStatus = InterfaceObjectStatus.Error;
-
-            return m_Ecd;
-        }
+        protected int m_tagNumber;
 
         /// <summary>
-        /// Any result other than Success sets Error and keeps the returned code in m_Ecd.
+        /// Formerly partimaging tool class.
         /// </summary>
-        public override ErrorCode ProcessResponse(CmdMsg msg)
-        {
-            ErrorCode retEcd = msg.Result;
+        protected TipObject m_tip;
 
-            if (retEcd != ErrorCode.ok)
+        /// <summary>
+        /// Set local coordinate system orientation and position.
+        /// </summary>
+        protected Transform m_transform;
+
+        /// <summary>
+        /// Type of object.
+        /// </summary>
+        protected ObjectType m_objectType;
+
+        /// <summary>
+        /// Object status.
+        /// </summary>
+        protected InterfaceObjectStatus m_objectStatus;
+
+        // return values
+        protected double[] m_returnPoint; // holds XYZ position
+        protected double[] m_returnABC;   // holds Euler angle
+        protected double[] m_returnVector;// holds IJK vector
+        protected double[] m_returnUVW;  // holds XYZ position for temp stored counter
+
+        /// <summary>
+        /// Last error code from the controller, set by Execute or by a failed ProcessResponse.
+        /// </summary>
+        protected ErrorCode m_Ecd;
+        /// <summary>
+        /// Feed rate passed to the controller; subclass constructors set it, and it stays 0.0
+        /// otherwise.
+        /// </summary>
+        protected double m_moveSpeed;
+        /// <summary>
+        /// When true, AdjustReturnPoint skips the tip position step, so the returned point stays at
+        /// the connection position.
+        /// </summary>
+        protected bool m_calibrating;
+        protected string m_gName;
+
+        /// <summary>
+        /// Work offset angles A, B and C are subtracted from returned angles and added to rotary
+        /// targets, so rotary values are relative to this offset.
+        /// </summary>
+        protected Utilities.Kinematics.MachineAxes m_workOffsetAxes;
+
+        // API reference
+        protected CtrlrInterface.MachineAPI m_machineapi; //MachineAPI
+
+        // For work offset name in user macro.
+        protected string m_wkoName;
+
+        /// <summary>
+        /// Both flags are read from Core in InitDependentSettings and switch on the fixed shift and
+        /// the random noise in the point conversions.
+        /// </summary>
+        protected bool m_movePointsSimulation;
+        protected bool m_randomNoiseSimulation;
+
+        /// <summary>
+        /// Command, sub-feature and unit ids start empty and are packed into a CommandInformation
+        /// for the controller calls that accept one.
+        /// </summary>
+        private string m_belongedCommandId;
+
+        private string m_subFeatureId;
+
+        private string m_unitId;
+
+        public string BelongedCommandId
+        {
+            get
             {
-                m_objectStatus = InterfaceObjectStatus.Error;
-                m_Ecd = retEcd;
+                return m_belongedCommandId;
             }
-            else if (msg.Result == ErrorCode.ok)
+
+            set
             {
-                MachineAxes result_axes = new MachineAxes();
+                m_belongedCommandId = value;
+            }
+        }
 
-                msg.RetAxes.CopyTo(ref result_axes);
+        /// <summary>
+        /// This variation for part inspection kit.
+        /// </summary>
+        public string SubFeatureId
+        {
+            get
+            {
+                return m_subFeatureId;
+            }
 
-                // When A equals 9999, only A is stored. The point, B and C are not copied and
-                // AdjustReturnPoint is not called, so m_returnPoint keeps whatever it held before.
-                if (result_axes.A == 9999)
-                {
-                    m_returnABC[0] = result_axes.A;
-                }
-                else
-                {
-                    m_returnPoint[0] = result_axes.X;
-                    m_returnPoint[1] = result_axes.Y;
-                    m_returnPoint[2] = result_axes.Z;
+            set
+            {
+                m_subFeatureId = value;
+            }
+        }
 
-                    m_returnABC[0] = result_axes.A;
-                    m_returnABC[1] = result_axes.B;
-                    m_returnABC[2] = result_axes.C;
-                    AdjustReturnPoint();
-                }
+        public string UnitId
+        {
+            get
+            {
+                return m_unitId;
+            }
 
-                // The object is marked Complete in both the 9999 case and the normal case.
+            set
+            {
+                m_unitId = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the calibrating.
+        /// </summary>
+        /// <value>The calibrating.</value>
+        public bool Calibrating
+        {
+            get { return m_calibrating; }
+            set { m_calibrating = value; }
+        }
+
+        /// <summary>
+        /// Gets or Sets the IObject tag number.
+        /// </summary>
+        public int Tag
+        {
+            get { return m_tagNumber; }
+            set { m_tagNumber = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the work offset axes.
+        /// </summary>
+        public Utilities.Kinematics.MachineAxes WorkOffsetAxes
+        {
+            get { return m_workOffsetAxes; }
+            // Copies the axes into the existing instance instead of keeping the caller's object,
+            // so later changes by the caller have no effect here.
+            set { value.CopyTo(ref m_workOffsetAxes); }
+        }
+
+        /// <summary>
+        /// Gets or Sets the type of object.
+        /// </summary>
+        public ObjectType Type
+        {
+            get { return m_objectType; }
+            set { m_objectType = value; }
+        }
+
+        /// <summary>
+        /// Gets or Sets the interface object status.
+        /// </summary>
+        public InterfaceObjectStatus Status
+        {
+            get { return m_objectStatus; }
+            set { m_objectStatus = value; }
+        }
+
+        /// <summary>
+        /// Gets or Sets the return xyz position array.
+        /// </summary>
+        public double[] Point
+        {
+            get
+            {
+                // Returns a fresh three-element copy so callers cannot change the stored result;
+                // the setter copies into the stored array, so a value longer than three elements
+                // throws and a shorter one leaves the remaining entries unchanged.
+                double[] ret = new double[3];
+                m_returnPoint.CopyTo(ret, 0);
+                return ret;
+            }
+
+            set { value.CopyTo(m_returnPoint, 0); }
+        }
+
+        /// <summary>
+        /// Gets or Sets the return ABC position array.
+        /// </summary>
+        public double[] ABC
+        {
+            get
+            {
+                double[] ret = new double[3];
+                m_returnABC.CopyTo(ret, 0);
+                return ret;
+            }
+
+            set { value.CopyTo(m_returnABC, 0); }
+        }
+
+        /// <summary>
+        /// Gets or sets the vector.
+        /// </summary>
+        /// <value>The vector.</value>
+        public double[] Vector
+        {
+            get
+            {
+                double[] ret = new double[3];
+                m_returnVector.CopyTo(ret, 0);
+                return ret;
+            }
+
+            set { value.CopyTo(m_returnVector, 0); }
+        }
+
+        /// <summary>
+        /// Gets or Sets the UVW position array.
+        /// </summary>
+        public double[] UVW
+        {
+            get
+            {
+                double[] ret = new double[3];
+                m_returnUVW.CopyTo(ret, 0);
+                return ret;
+            }
+
+            set { value.CopyTo(m_returnUVW, 0); }
+        }
+
+        /// <summary>
+        /// Gets the tool.
+        /// </summary>
+        /// <value>The tool.</value>
+        public TipObject Tip
+        {
+            get { return m_tip; }
+        }
+
+        /// <summary>
+        /// Gets or Sets the Ecd.
+        /// </summary>
+        public ErrorCode ecd
+        {
+            get { return m_Ecd; }
+            set { m_Ecd = value; }
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the InterfaceObjectClass class
+        /// </summary>
+        /// <param name="tagNumber">Unique tag defining this object.</param>
+        /// <param name="objtype">Points stored in machine or cache.</param>
+        /// <param name="tip">Tool inforamtion passed in.</param>
+        /// <param name="workoffset">The work offset.</param>
+        /// <param name="xform">The xform.</param>
+        public InterfaceObjectClass(int tagNumber, ObjectType objtype, TipObject tip, WorkOffsets workoffset, Transform xform)
+        {
+            // The four result arrays are allocated before anything else, because the getters and
+            // the conversion methods index them directly.
+            m_returnPoint = new double[3];
+            m_returnABC = new double[3];
+            m_returnVector = new double[3];
+            m_returnUVW = new double[3];
+            m_workOffsetAxes = new Utilities.Kinematics.MachineAxes();
+
+            m_belongedCommandId = string.Empty;
+            m_subFeatureId = string.Empty;
+            m_unitId = string.Empty;
+
+            m_tagNumber = tagNumber;
+            m_objectType = objtype;
+            m_tip = tip;
+            m_objectStatus = InterfaceObjectStatus.Pending;
+            m_calibrating = false;
+            m_moveSpeed = 0.0;
+
+            // initialize these anyway
+            m_returnVector[0] = m_returnVector[1] = m_returnVector[2] = 0.0;
+            m_returnABC[0] = m_returnABC[1] = m_returnABC[2] = 0.0;
+
+            // The work offset name is compared with the counter constant in both conversion
+            // methods to decide whether the axis offset is applied to X.
+            workoffset.gAxes.CopyTo(ref m_workOffsetAxes);
+            m_wkoName = workoffset.gName;
+
+            // sets to non-null values for production
+            m_transform = new Transform();
+
+            // set from inputs for when available
+            xform.CopyTo(ref m_transform);
+            // Runs last so the simulation flags and the machine API are ready before subclass
+            // constructors call AdjustTarget.
+            InitDependentSettings();
+        }
+
+        protected virtual void InitDependentSettings()
+        {
+            // Simulation flags and the machine API are read once here and kept for the life of the
+            // object.
+            m_movePointsSimulation = Core.MovePointsSimulation();
+            m_randomNoiseSimulation = Core.RandomNoiseSimulation();
+            MachineManager mgr = Core.MachineManager;
+            m_machineapi = mgr.GetMachineAPI();
+        }
+
+        /// <summary>
+        /// Default request sends nothing and reports success; each command subclass overrides it to
+        /// call the controller.
+        /// </summary>
+        public virtual ErrorCode Execute()
+        {
+            return ErrorCode.ok;
+        }
+
+        /// <summary>
+        /// Processes the response owner msg.
+        /// </summary>
+        /// <param name="msg">The CmdMsg to process.</param>
+        /// <returns>ErrorCode</returns>
+        public virtual ErrorCode ProcessResponse(CmdMsg msg)
+        {
+            // Any result other than kOk marks the object as Error and keeps that code in m_Ecd; on
+            // kOk only the status changes and the return arrays are left untouched.
+            ErrorCode ecode = msg.Result;
+            if (ecode != ErrorCode.ok)
+            {
+                m_objectStatus = InterfaceObjectStatus.Error;
+                m_Ecd = ecode;
+            }
+            else
+            {
                 m_objectStatus = InterfaceObjectStatus.Complete;
             }
-            else
-            {
-                retEcd = ErrorCode.Fail;
 
-                m_objectStatus = InterfaceObjectStatus.Error;
-            }
-
-            return retEcd;
-        }
-    }
-
-    /// <summary>
-    /// Moves one axis to a target angle while measuring, optionally as a search. The angle is
-    /// adjusted once, in the constructor.
-    /// </summary>
-    public class MeasureRotaryInterfaceObject : InterfaceObjectClass
-    {
-        private double m_targetAngle;
-        private MachineAxesEnum m_axis;
-        private double m_angularSpeed;
-        private bool m_bSearch;
-
-        public MeasureRotaryInterfaceObject(int tagNum, double speed, MachineAxesEnum axis, double targetAngle, 
-            bool bSearch, TipObject tip, WorkOffsets workoffset, Transform xform)
-            : base(tagNum, ObjectType.MeasureRotary, tip, workoffset, xform)
-        {
-            m_axis = axis;
-            m_targetAngle = targetAngle;
-            m_angularSpeed = speed;
-            m_bSearch = bSearch;
-
-            // AdjustTargetRotAngle rewrites m_targetAngle in place. Execute and its log line
-            // therefore use the adjusted angle, not the value the caller passed.
-            AdjustTargetRotAngle(axis, ref m_targetAngle);
-        }
-
-        public override ErrorCode Execute()
-        {
-            Bugout.WriteFile(DebugLevels.Command, "Execute Table Rotation Object " + m_axis.ToString()
-                + " / " + m_targetAngle.ToString() + " / " + m_angularSpeed.ToString() + " / " + m_tagNumber.ToString());
-
-            m_Ecd = m_machineapi.MeasureRotary(m_tagNumber, m_axis, m_targetAngle, m_angularSpeed, m_bSearch);
-
-            if (m_Ecd == ErrorCode.adding_to_queue)
-                m_objectStatus = InterfaceObjectStatus.Pending;
-            else
-                m_objectStatus = InterfaceObjectStatus.Error;
-
-            return m_Ecd;
-        }
-
-        public override ErrorCode ProcessResponse(CmdMsg msg)
-        {
-            ErrorCode retEcd=msg.Result;
-
-            if (retEcd != ErrorCode.ok)
-            {
-                m_objectStatus = InterfaceObjectStatus.Error;
-                m_Ecd = retEcd;
-            }
-            else if (msg.Result == ErrorCode.ok)
-            {
-                MachineAxes result_axes = new MachineAxes();
-                msg.RetAxes.CopyTo(ref result_axes);
-
-                m_returnPoint[0] = result_axes.X;
-                m_returnPoint[1] = result_axes.Y;
-                m_returnPoint[2] = result_axes.Z;
-
-                m_returnABC[0] = result_axes.A;
-                m_returnABC[1] = result_axes.B;
-                m_returnABC[2] = result_axes.C;
-
-                // This stores the reported angles as it read them, before AdjustReturnPoint runs.
-                // A later MoveWristInterfaceObject starts from these values.
-                Core.GlobalManager.LastCommandedAngles=result_axes.ABC;
-
-                AdjustReturnPoint();
-
-                m_objectStatus = InterfaceObjectStatus.Complete;
-            }
-            else
-            {
-                retEcd = ErrorCode.Fail;
-                m_objectStatus = InterfaceObjectStatus.Error;
-            }
-            
-            return retEcd;
-        }
-    }
-
-    /// <summary>
-    /// Asks the controller to load the probe kept in the given pocket.
-    /// </summary>
-    public class LoadProbeInterfaceObject : InterfaceObjectClass
-    {
-        private int m_tipPocket;
-
-        public LoadProbeInterfaceObject(int tagNum, TipObject tip, WorkOffsets workoffset, Transform xform, 
-            int pocketNumber) :
-            base(tagNum, ObjectType.LoadProbe, tip, workoffset, xform)
-        {
-            m_tipPocket = pocketNumber;
-        }
-
-        public override ErrorCode Execute()
-        {
-            // The pocket number is narrowed to ushort for the call. It is stored as an int until
-            // this point.
-            m_Ecd = m_machineapi.LoadProbe(m_tagNumber, (ushort)m_tipPocket);
-
-            if (m_Ecd == ErrorCode.adding_to_queue)
-                m_objectStatus = InterfaceObjectStatus.Pending;
-            else
-                m_objectStatus = InterfaceObjectStatus.Error;
-
-            return m_Ecd;
-        }
-    }
-
-    /// <summary>
-    /// Waits for a hand-driven probe hit and rejects the hit if the wrist angle differs from the
-    /// one recorded when the object was built.
-    /// </summary>
-    public class ManualMeasureInterfaceObject : InterfaceObjectClass
-    {
-        private MachineAxes result = new MachineAxes();
-
-        private double m_wristAngle;
-        private int m_wristIndex;
-
-        public ManualMeasureInterfaceObject(int tagNum, TipObject tip, 
-            WorkOffsets workoffset, Transform xform) :
-            base(tagNum, ObjectType.ManualMeasure, tip, workoffset, xform)
-        {
-            // The angle is captured in the constructor. The later check compares against the wrist
-            // position at creation time, not at execution time.
-            m_wristAngle = tip.AngleLocation;
-            // A negative index means there is no wrist axis, and CheckWristAngleChanged then
-            // always reports no change.
-            m_wristIndex = Core.MachineManager.GetWristAxisIndex(); 
-        }
-
-        public override ErrorCode Execute()
-        {
-            m_Ecd = m_machineapi.ManualMeasure(m_tagNumber);
-
-            if (m_Ecd == ErrorCode.adding_to_queue)
-                m_objectStatus = InterfaceObjectStatus.Pending;
-            else
-                m_objectStatus = InterfaceObjectStatus.Error;
-
-            return m_Ecd;
+            return ecode;
         }
 
         /// <summary>
-        /// Reads the live counters and compares the wrist entry of ABC with the stored angle using
-        /// exact equality. Any difference counts as moved: stored 45.0 against a counter of 45.0001
-        /// returns true.
+        /// Converts the machine reply in m_returnPoint and m_returnABC to workpiece coordinates in
+        /// place, undoing the steps of AdjustTarget in reverse order. It applies the simulation
+        /// shift, the noise, the CNC-to-pivot step, the counter offset, the tip position, the work
+        /// offset angles and the forward transform. The order matters because the pivot step needs
+        /// the raw machine angles, before the work offset is subtracted from them.
         /// </summary>
-        private bool CheckWristAngleChanged()
+        protected void AdjustReturnPoint()
         {
-            if (m_wristIndex < 0)
-                return false;
+            // XYZ-point(Local coordinate system) => XYZ-point(Workpiece coordinate system)
+            double angleC;
 
-            MachineAxes axes = new MachineAxes();
-            Core.MachineManager.GetCounters(ref axes);
+            // The fixed shift mirrors the subtraction in AdjustTarget; for example, a target X of
+            // 10 becomes 10 - 100 = -90 for the machine, and a reply of -90 returns as 10.
+            if (m_movePointsSimulation == true)
+            {
+                // workspace coordinate system
+                m_returnPoint[0] = m_returnPoint[0] + 100.0;
+                m_returnPoint[1] = m_returnPoint[1] + 200.0;
+                m_returnPoint[2] = m_returnPoint[2] + 300.0;
+            }
 
-            double newAngle = axes.ABC[m_wristIndex];
+            // add random offset on the noised machine.
+            if (m_randomNoiseSimulation == true)
+            {
+                // Each axis gets (0.5 - NextDouble()) * 0.1, a value in the range -0.05 to just
+                // under +0.05, added on its own.
+                System.Random ran = new System.Random();
+                m_returnPoint[0] = m_returnPoint[0] + (0.5 - ran.NextDouble()) * 0.1;
+                m_returnPoint[1] = m_returnPoint[1] + (0.5 - ran.NextDouble()) * 0.1;
+                m_returnPoint[2] = m_returnPoint[2] + (0.5 - ran.NextDouble()) * 0.1;
+            }
 
-            if (newAngle != m_wristAngle)
+            if (this.m_objectType == ObjectType.Measure)
+            {
+                Bugout.WriteFile(DebugLevels.Debug2, "UNCOMPED "+m_returnPoint[0].ToString()+" "+ m_returnPoint[1].ToString()+" "+ m_returnPoint[2].ToString());
+            }
+
+            MachineManager mgr = Core.MachineManager;
+            // Uses the machine ABC angles of this reply, and writes the pivot result back into the
+            // same array.
+            mgr.AdjustPointCncToPivot(m_returnABC, m_returnPoint, ref m_returnPoint);
+
+            if (m_wkoName == Utilities.GlobalConstParameters.ConstCounter)
+            {
+              // For the counter work offset, the axis offset is added to X here and subtracted in
+              // AdjustTarget, so a round trip leaves X unchanged.
+              mgr.GetAxisOffset(out angleC);
+              m_returnPoint[0] = m_returnPoint[0] + angleC;       
+              Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "Machine Coords: offset = {0}, InPoint: ({1}, {2}, {3})",
+                                                       angleC, m_returnPoint[0], m_returnPoint[1], m_returnPoint[2]);
+            }
+
+            if ( (!m_calibrating)&&(m_tip != null) )
+            {
+              // Converts the connection position into the tip position; this step is skipped while
+              // calibrating or when there is no tip.
+              m_tip.GetTipPosition(m_returnPoint, ref m_returnPoint);
+            }
+
+            // Makes the returned angles relative to the work offset; for example, a machine B of
+            // 45 with an offset B of 15 is reported as 30.
+            m_returnABC[0] = m_returnABC[0] - m_workOffsetAxes.A;
+            m_returnABC[1] = m_returnABC[1] - m_workOffsetAxes.B;
+            m_returnABC[2] = m_returnABC[2] - m_workOffsetAxes.C;
+
+            // do final coordinate system transformation
+            if (m_transform != null)
+            {
+                // Applies the forward local transform last, so the stored point is in the object's
+                // local coordinate system.
+                m_transform.aaforw(true, m_returnPoint, ref m_returnPoint);
+            }
+
+            if (this.m_objectType == ObjectType.Measure)
+            {
+              Bugout.WriteFile(DebugLevels.Debug2, "COMPED " + m_returnPoint[0].ToString() + " " + m_returnPoint[1].ToString() + " " + m_returnPoint[2].ToString());
+            }
+        }
+
+        /// <summary>
+        /// Turns a work-offset-relative rotary target into a machine angle. The work offset axis is
+        /// picked by the axis's distance from kRotA, so kRotA reads index 0. For example, a target
+        /// of 30 with an offset of 15 is sent as 45.
+        /// </summary>
+        protected void AdjustTargetRotAngle(MachineAxesEnum axis, ref double angle)
+        {
+            double angleD = 0.0;
+
+            m_workOffsetAxes.GetAxis(((int)axis - (int)MachineAxesEnum.A), ref angleD);
+            angle = angle + angleD;
+        }
+
+        /// <summary>
+        /// Adjusts the  target from the local coord system to the machine coord system.
+        /// </summary>
+        protected void AdjustTarget(ref double[] xyz)
+        {
+            // XYZ-point(Local coordinate system) => XYZ-point(Workpiece coordinate system)
+            Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "Object: {0}, AdjustTarget>OutPoint({1}, {2}, {3})", ToString(), xyz[0], xyz[1], xyz[2]);
+
+            // do final coordinate system transformation
+            if (m_transform != null)
+            {
+                // The backward transform runs first so the following steps work on workpiece
+                // coordinates.
+                m_transform.aaback(true, xyz, ref xyz);
+            }
+
+            if (m_tip != null)
+            {
+                // Converts the tip target into the position of the probe connection that the
+                // machine moves.
+                m_tip.GetConnectionPosition(xyz, ref xyz);
+            }
+
+            // XYZ-point(Workpiece coordinate system) => XYZ-point(Local coordinate system)
+            if (m_movePointsSimulation == true)
+            {
+                xyz[0] = xyz[0] - 100.0;
+                xyz[1] = xyz[1] - 200.0;
+                xyz[2] = xyz[2] - 300.0;
+            }
+
+            MachineManager mgr = Core.MachineManager;
+            GlobalManager gmgr = Core.GlobalManager;
+            double angleC;
+            double[] angleAC = new double[3];
+            angleAC = gmgr.LastCommandedAngles;
+            // The pivot-to-CNC step uses the last angles cached in the global manager, not this
+            // object's ABC, so a rotary move or counter read done before this object is built
+            // changes its target.
+            mgr.AdjustPointPivotToCnc(angleAC, xyz, ref xyz);
+
+            if (m_wkoName == Utilities.GlobalConstParameters.ConstCounter)
+            {
+                // Subtracts the counter axis offset from X, the reverse of the addition in
+                // AdjustReturnPoint.
+                mgr.GetAxisOffset(out angleC);
+                xyz[0] = xyz[0] - angleC;
+                Utilities.LogFileOutput.Bugout.WriteFile(Utilities.LogFileOutput.DebugLevels.Debug, "Machine Coords: Offset ={0}, OutPoint: ({1}, {2},{3})", angleC, xyz[0], xyz[1], xyz[2]);
+            }
+        }
+
+        /// <summary>
+        /// Method for return the Point array.
+        /// </summary>
+        /// <param name="point">
+        /// An array containing the Point value if the InterfaceObject 
+        /// has completed, otherwise it is returned with the same values it was passed.
+        /// </param>
+        /// <returns>
+        /// True if the object is complete. False if the InterfaceObject has not completed.
+        /// </returns>
+        public bool getPoint(ref double[] point)
+        {
+            // The caller's array must hold at least three elements; when the status is not
+            // Complete it is left as passed and false is returned.
+            if (m_objectStatus == InterfaceObjectStatus.Complete)
+            {
+                point[0] = m_returnPoint[0];
+                point[1] = m_returnPoint[1];
+                point[2] = m_returnPoint[2];
                 return true;
-
+            }
             return false;
         }
 
-        public override ErrorCode ProcessResponse(CmdMsg msg)
+        /// <summary>
+        /// Method for return the Vector array.
+        /// </summary>
+        /// <param name="vector">
+        /// An array containing the Vector value if the InterfaceObject 
+        /// has completed, otherwise it is returned with the same values it was passed.
+        /// </param>
+        /// <returns>
+        /// True if the object is complete. False if the InterfaceObject has not completed.
+        /// </returns>
+        public bool getVector(ref double[] vector)
         {
-            ErrorCode retEcd = msg.Result;
-
-            if (retEcd != ErrorCode.ok)
+            // Holds the normalized probe direction for prehit measures, or zeros otherwise; it is
+            // only copied out once the status is Complete.
+            if (m_objectStatus == InterfaceObjectStatus.Complete)
             {
-                m_objectStatus = InterfaceObjectStatus.Error;
-                m_Ecd = retEcd;
+                vector[0] = m_returnVector[0];
+                vector[1] = m_returnVector[1];
+                vector[2] = m_returnVector[2];
+                return true;
             }
-            else if (msg.Result == ErrorCode.ok)
+            return false;
+        }
+
+        /// <summary>
+        /// Method for return the Angular position array.
+        /// </summary>
+        /// <param name="abc">
+        /// An array containing the Euler angles if the InterfaceObject 
+        /// has completed, otherwise it is returned with the same values it was passed.
+        /// </param>
+        /// <returns>
+        /// True if the object is complete. False if the InterfaceObject has not completed.
+        /// </returns>
+        public bool getABC(ref double[] abc)
+        {
+            // Angles were made relative to the work offset by AdjustReturnPoint; the array is only
+            // copied out once the status is Complete.
+            if (m_objectStatus == InterfaceObjectStatus.Complete)
             {
-                MachineAxes result_axes = new MachineAxes();
-                msg.RetAxes.CopyTo(ref result_axes);
-
-                MachineVector result_vector = new MachineVector();
-                msg.RetVector.CopyTo(ref result_vector);
-
-                m_returnPoint[0] = result_axes.X;
-                m_returnPoint[1] = result_axes.Y;
-                m_returnPoint[2] = result_axes.Z;
-
-                m_returnABC[0] = result_axes.A;
-                m_returnABC[1] = result_axes.B;
-                m_returnABC[2] = result_axes.C;
-
-                // Unlike the other commands, this reply also carries a vector, which is copied
-                // into m_returnVector.
-                m_returnVector[0] = result_vector.I;
-                m_returnVector[1] = result_vector.J;
-                m_returnVector[2] = result_vector.K;
-
-                // The check runs after the return fields are filled. On ProbeAngleMoved those
-                // fields hold the rejected hit, but LastCommandedAngles is not updated and
-                // AdjustReturnPoint is not called.
-                if (CheckWristAngleChanged())
-                {
-                    retEcd = ErrorCode.ProbeAngleMoved;
-                    m_Ecd = retEcd;
-                    m_objectStatus = InterfaceObjectStatus.Error;
-                    return retEcd;
-                }
-
-                Core.GlobalManager.LastCommandedAngles = result_axes.ABC;
-
-                AdjustReturnPoint();
-                m_objectStatus = InterfaceObjectStatus.Complete;
+                abc[0] = m_returnABC[0];
+                abc[1] = m_returnABC[1];
+                abc[2] = m_returnABC[2];
+                return true;
             }
-            else
+            return false;
+        }
+
+        /// <summary>
+        /// Method for return the UVW position array.
+        /// </summary>
+        /// <param name="uvw">
+        /// An array containing the UVW value if the InterfaceObject 
+        /// has completed, otherwise it is returned with the same values it was passed.
+        /// </param>
+        /// <returns>
+        /// True if the object is complete. False if the InterfaceObject has not completed.
+        /// </returns>
+        public bool getUVW(ref double[] uvw)
+        {
+            // UVW is filled only by a counter read and gets no coordinate conversion.
+            if (m_objectStatus == InterfaceObjectStatus.Complete)
             {
-                retEcd = ErrorCode.Fail;
-                m_objectStatus = InterfaceObjectStatus.Error;
+                uvw[0] = m_returnUVW[0];
+                uvw[1] = m_returnUVW[1];
+                uvw[2] = m_returnUVW[2];
+                return true;
             }
-
-            return retEcd;
-        }
-    }
-
-    /// <summary>
-    /// Moves up to two axes to target angles in one command at a shared angular speed.
-    /// </summary>
-    public class MoveWristInterfaceObject : InterfaceObjectClass
-    {
-        private double m_targetAngle1;
-        private double m_targetAngle2;
-        private MachineAxesEnum m_axis1;
-        private MachineAxesEnum m_axis2;
-        private double m_angularSpeed;
-
-        public MoveWristInterfaceObject(int tagNum, double speed, MachineAxesEnum axis1, double targetAngle1, 
-            MachineAxesEnum axis2, double targetAngle2,
-            TipObject tip, WorkOffsets workoffset, Transform xform)
-            : base(tagNum, ObjectType.MoveWrist, tip, workoffset, xform)
-        {
-            m_axis1 = axis1;
-            m_targetAngle1 = targetAngle1;
-
-            m_axis2 = axis2;
-            m_targetAngle2 = targetAngle2;
-            
-            m_angularSpeed = speed;
-
-            // Only axes from A_INDEX to C_INDEX get the rotary adjustment. Any other axis keeps
-            // the caller's target unchanged.
-            if ((m_axis1 >= MachineAxesEnum.A) && 
-                (m_axis1 <= MachineAxesEnum.C))
-                AdjustTargetRotAngle(m_axis1, ref m_targetAngle1);
-
-            if ((m_axis2 >= MachineAxesEnum.A) &&
-                (m_axis2 <= MachineAxesEnum.C))
-                AdjustTargetRotAngle(m_axis2, ref m_targetAngle2);
-        }
-
-        public override ErrorCode Execute()
-        {
-            Bugout.WriteFile(DebugLevels.Command, "Execute Move Wrist Object " + m_axis1.ToString()
-                            + " / " + m_targetAngle1.ToString() + " / " + 
-                            m_axis2.ToString() + " / " + m_targetAngle2.ToString() + " / " +
-                            m_angularSpeed.ToString() + " / " + m_tagNumber.ToString());
-
-            m_Ecd = m_machineapi.MoveWrist(m_tagNumber, m_axis1, m_targetAngle1, m_axis2, m_targetAngle2, m_angularSpeed);
-
-            if (m_Ecd == ErrorCode.adding_to_queue)
-                m_objectStatus = InterfaceObjectStatus.Pending;
-            else
-                m_objectStatus = InterfaceObjectStatus.Error;
-
-            return m_Ecd;
-        }
-
-        public override ErrorCode ProcessResponse(CmdMsg msg)
-        {
-            // The base class sets the status and result. The angle bookkeeping below runs only
-            // when that result is Success.
-            ErrorCode retEcd = base.ProcessResponse(msg);  
-
-            if (retEcd == ErrorCode.ok)
-            {
-                double[] axes = new double[3];
-                GlobalManager gblMgr = Core.GlobalManager;
-                
-                axes = gblMgr.LastCommandedAngles;
-
-                // The slot is the axis's offset from A_INDEX, so A_INDEX lands in slot 0 and
-                // A_INDEX plus 2 in slot 2. An axis outside those three slots is skipped and
-                // leaves the stored angles alone.
-                int iIndex = (int)m_axis1 - (int)MachineAxesEnum.A;
-                if ((iIndex >= 0) && (iIndex < 3))
-                    axes[iIndex] = m_targetAngle1;
-
-                iIndex = (int)m_axis2 - (int)MachineAxesEnum.A;
-                if ((iIndex >= 0) && (iIndex < 3))
-                    axes[iIndex] = m_targetAngle2;
-
-                // Stores the commanded targets, not measured angles. An axis not named in this
-                // command keeps its previous value.
-                gblMgr.LastCommandedAngles = axes;
-            }
-
-            return retEcd;
-        }
-    }
-
-    /// <summary>
-    /// Inherits the axis, angle and speed fields from MoveRotaryTableInterfaceObject. It changes
-    /// only the object type and the machine call made in Execute.
-    /// </summary>
-    public class SearchMoveRotaryTableInterfaceObject : MoveRotaryTableInterfaceObject
-    {
-
-        public SearchMoveRotaryTableInterfaceObject(int tagNum,double speed,MachineAxesEnum axis,
-            double targetAngle, TipObject tip, WorkOffsets workoffset, Transform xform)
-            : base(tagNum, speed, axis, targetAngle, tip, workoffset, xform)
-        {
-            // Overwrites the type that the base constructor set, so this object reports itself as
-            // a search move.
-            m_objectType = ObjectType.SearchMoveRotaryTable;
-        }
-  
-        public override ErrorCode Execute()
-        {
-            Bugout.WriteFile(DebugLevels.Command, "Execute Table Rotation Object " + m_axis.ToString()
-                + " / " + m_targetAngle.ToString() + " / " + m_angularSpeed.ToString() + " / " + m_tagNumber.ToString());
-
-            m_Ecd = m_machineapi.SearchMoveRotaryTable(m_tagNumber, m_axis, m_targetAngle, m_angularSpeed);
-
-            if (m_Ecd == ErrorCode.adding_to_queue)
-                m_objectStatus = InterfaceObjectStatus.Pending;
-            else
-                m_objectStatus = InterfaceObjectStatus.Error;
-
-            return m_Ecd;
-        }
-    }
-
-    /// <summary>
-    /// Pauses monitoring on the controller with a single call.
-    /// </summary>
-    public class SuspendInterfaceObject : InterfaceObjectClass
-    {
-        public SuspendInterfaceObject(int tagNum, TipObject tip, WorkOffsets workoffset, Transform xform)
-            : base(tagNum, ObjectType.Suspend, tip, workoffset, xform)
-		{
-        }
-
-        public override ErrorCode Execute()
-        {
-            m_Ecd = m_machineapi.SuspendMonitor(m_tagNumber);
-
-            // Accepted goes straight to Complete, unlike the other commands, so this object never
-            // waits in Pending.
-            if (m_Ecd == ErrorCode.adding_to_queue)
-                m_objectStatus = InterfaceObjectStatus.Complete;
-            else
-                m_objectStatus = InterfaceObjectStatus.Error;
-
-            return m_Ecd;
-        }
-    }
-
-    /// <summary>
-    /// Moves a single linear axis to a value after converting that value through AdjustTarget.
-    /// </summary>
-    public class MoveOneAxisInterfaceObject : InterfaceObjectClass
-    {
-        private double m_target;
-        private MachineAxesEnum m_axis;
-        private MachineAxes axes = new MachineAxes();
-
-        public MoveOneAxisInterfaceObject(int tagNum, double speed, MachineAxesEnum axis, double value,
-            TipObject tip, WorkOffsets workoffset, Transform xform)
-            : base(tagNum, ObjectType.Move, tip, workoffset, xform)
-        {
-            m_target = value;
-
-            // The value is placed in a three-element vector at the axis slot so AdjustTarget can
-            // convert it, and then that slot is read back. The axis enum value is used directly as
-            // the index, so it must be 0, 1 or 2.
-            double[] values = new double[3] { 0.0, 0.0, 0.0 };
-            values[(int)axis] = value;
-
-            AdjustTarget(ref values);
-
-            m_target = values[(int)axis];
-
-            m_moveSpeed = speed;
-            m_axis = axis;
-        }
-
-        public override ErrorCode Execute()
-        {
-            Bugout.WriteFile(DebugLevels.Command, "Execute Move One Axis Object " + m_target.ToString()
-                            + " / " + m_tagNumber.ToString());
-
-            // Sends the converted target, not the caller's value. The log line above also shows
-            // the converted value.
-            m_Ecd = m_machineapi.MoveAxis(m_tagNumber, m_axis, m_target, m_moveSpeed);
-
-            if (m_Ecd == ErrorCode.adding_to_queue)
-                m_objectStatus = InterfaceObjectStatus.Pending;
-            else
-                m_objectStatus = InterfaceObjectStatus.Error;
-
-            return m_Ecd;
+            return false;
         }
     }
 }
