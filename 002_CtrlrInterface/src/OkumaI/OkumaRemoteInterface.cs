@@ -77,9 +77,9 @@ namespace CtrlrInterface.OkumaI
             if (num > 0)
             {
                 this.m_ipaddr = cstr.Substring(0, num);
-                bool flag2;
-                this.m_iport = NCConvert.StringToInt(cstr.Substring(num + 1), out flag2);
-                if (!flag2)
+                bool portOk;
+                this.m_iport = NCConvert.StringToInt(cstr.Substring(num + 1), out portOk);
+                if (!portOk)
                 {
                     return false;
 
@@ -788,9 +788,9 @@ namespace CtrlrInterface.OkumaI
             {
                 return false;
             }
-            double num = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
+            double x = 0.0;
+            double y = 0.0;
+            double z = 0.0;
             MachineAxes machineAxes = new MachineAxes();
             flag = GetPosition(ref machineAxes);
             if (!flag)
@@ -798,22 +798,22 @@ namespace CtrlrInterface.OkumaI
                 return false;
             }
             MMToUnits(ref machineAxes);
-            num = machineAxes.X;
-            num2 = machineAxes.Y;
-            num3 = machineAxes.Z;
+            x = machineAxes.X;
+            y = machineAxes.Y;
+            z = machineAxes.Z;
             if (axisId == MachineAxesEnum.X)
             {
-                num = value;
+                x = value;
                 flag = true;
             }
             else if (axisId == MachineAxesEnum.Y)
             {
-                num2 = value;
+                y = value;
                 flag = true;
             }
             else if (axisId == MachineAxesEnum.Z)
             {
-                num3 = value;
+                z = value;
                 flag = true;
             }
             else
@@ -828,16 +828,16 @@ namespace CtrlrInterface.OkumaI
 
             Bugout.WriteFile(DebugLevels.OEM, string.Format("MoveAxis {0},{1},{2} one m_axisObj {3}", new object[]
 			{
-				num,
-				num2,
-				num3,
+				x,
+				y,
+				z,
 				axisId.ToString()
 			}), false);
             // The target coordinates go into the interactive base plus 8, 9 and 10 before the
             // command code 26 goes into base plus 7. The command is written last so the monitor
             // program only sees it once the targets are in place. The && chain stops at the first
             // failed write, so no command is issued after a partial write.
-            if (WriteMacroVariableDbl((short)(this.m_InteractiveVariablesBase + 8), num) && WriteMacroVariableDbl((short)(this.m_InteractiveVariablesBase + 9), num2) && WriteMacroVariableDbl((short)(this.m_InteractiveVariablesBase + 10), num3) && WriteMacroVariable((short)(this.m_InteractiveVariablesBase + 7), 26))
+            if (WriteMacroVariableDbl((short)(this.m_InteractiveVariablesBase + 8), x) && WriteMacroVariableDbl((short)(this.m_InteractiveVariablesBase + 9), y) && WriteMacroVariableDbl((short)(this.m_InteractiveVariablesBase + 10), z) && WriteMacroVariable((short)(this.m_InteractiveVariablesBase + 7), 26))
             {
                 flag = true;
             }
