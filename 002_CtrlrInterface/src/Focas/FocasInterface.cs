@@ -2801,7 +2801,7 @@ namespace CtrlrInterface.Focas
             string path = System.IO.Path.Combine(filepath, filename);
 
             List<string> list = System.IO.File.ReadAllLines(path).Select(c => c.Trim()).ToList();
-            List<int> list2 = new List<int>();
+            List<int> programNumbers = new List<int>();
 
             try
             {
@@ -2812,7 +2812,7 @@ namespace CtrlrInterface.Focas
                         // Collects the number after each "O". A line that does not parse stops the
                         // scan, and the numbers already found are kept.
                         int value = Convert.ToInt32(TrimComment(item.Substring(1)));
-                        list2.Add(value);
+                        programNumbers.Add(value);
                     }
                 }
             }
@@ -2822,7 +2822,7 @@ namespace CtrlrInterface.Focas
                 Bugout.WriteFile(DebugLevels.Debug2, ex.Message, true);
             }
 
-            if (list2.Count == 0)
+            if (programNumbers.Count == 0)
             {
                 return R.Fail("ERROR:UploadMacroProgram. There are no program in " + path);
             }
@@ -2834,16 +2834,16 @@ namespace CtrlrInterface.Focas
             // When the running main program is being replaced, or none is selected, the temporary
             // program 7999 is loaded and selected first. The old programs can then be deleted, and
             // the temporary program is removed afterwards.
-            if (list2.Any(c => c == mainProgramNum) || mainProgramNum == 0)
+            if (programNumbers.Any(c => c == mainProgramNum) || mainProgramNum == 0)
             {
-                mainProgramNum = mainProgramNum > 0 ? mainProgramNum : list2[0];
+                mainProgramNum = mainProgramNum > 0 ? mainProgramNum : programNumbers[0];
                 rese = CheckAndDeleteProgNum(DummyProg, mainProgramNum);
                 Bugout.WriteFile(DebugLevels.Debug2, string.Format("UploadMacroProgram Delete Dummy {0} {1}", rese.IsSuccess, rese.ErrorMessage), false);
 
                 rese = UploadMacroProgram(dummyProg(), controlPath, isUseDownLoad2);
                 Bugout.WriteFile(DebugLevels.Debug2, string.Format("UploadMacroProgram Dummy {0} {1}", rese.IsSuccess, rese.ErrorMessage), false);
 
-                list2.ForEach(p =>
+                programNumbers.ForEach(p =>
                 {
                     // Each delete searches the temporary program again afterwards, so the control
                     // never ends up on a program that has just been deleted.
@@ -2861,7 +2861,7 @@ namespace CtrlrInterface.Focas
             }
             else
             {
-                list2.ForEach(p =>
+                programNumbers.ForEach(p =>
                 {
                     rese = CheckAndDeleteProgNum(p, mainProgramNum);
                     Bugout.WriteFile(DebugLevels.Debug2, string.Format("CheckAndDeleteProgNum MainProgram {0} {1}", rese.IsSuccess, rese.ErrorMessage), true);
