@@ -319,35 +319,35 @@ namespace NCLiteCore {
             obj.dispMode = CounterDisplayMode.WorkOffset;
             this.m_counterSetup[2] = obj;
 
-            Utilities.structCounterView obj2 = new Utilities.structCounterView();
-            obj2.counterView = eView.VIEW_MACHINE;
+            Utilities.structCounterView view = new Utilities.structCounterView();
+            view.counterView = eView.VIEW_MACHINE;
             if (GlobalUtility.IsTwoByTwoCoordinateCounterSupported()) {
-                obj2.leftCoord = eCoordinateType.DUAL_LEFT_TOP;
-                obj2.rightCoord = eCoordinateType.DUAL_RIGHT_TOP;
-                obj2.bottomleftCoord = eCoordinateType.Machine; ;
-                obj2.bottomrightCoord = eCoordinateType.WPS;
+                view.leftCoord = eCoordinateType.DUAL_LEFT_TOP;
+                view.rightCoord = eCoordinateType.DUAL_RIGHT_TOP;
+                view.bottomleftCoord = eCoordinateType.Machine; ;
+                view.bottomrightCoord = eCoordinateType.WPS;
             } else {
-                obj2.leftCoord = eCoordinateType.WorkOffset;
-                obj2.rightCoord = eCoordinateType.Machine;
+                view.leftCoord = eCoordinateType.WorkOffset;
+                view.rightCoord = eCoordinateType.Machine;
             }
-            m_counterView[0] = obj2;
-            obj2 = new Utilities.structCounterView();
-            obj2.counterView = eView.VIEW_WORKOFFSET;
+            m_counterView[0] = view;
+            view = new Utilities.structCounterView();
+            view.counterView = eView.VIEW_WORKOFFSET;
             if (GlobalUtility.IsTwoByTwoCoordinateCounterSupported()) {
-                obj2.leftCoord = eCoordinateType.DUAL_LEFT_TOP;
-                obj2.rightCoord = eCoordinateType.DUAL_RIGHT_TOP;
-                obj2.bottomleftCoord = eCoordinateType.Machine;
-                obj2.bottomrightCoord = eCoordinateType.WPS;
+                view.leftCoord = eCoordinateType.DUAL_LEFT_TOP;
+                view.rightCoord = eCoordinateType.DUAL_RIGHT_TOP;
+                view.bottomleftCoord = eCoordinateType.Machine;
+                view.bottomrightCoord = eCoordinateType.WPS;
             } else {
-                obj2.leftCoord = eCoordinateType.WorkOffset;
-                obj2.rightCoord = eCoordinateType.Machine;
+                view.leftCoord = eCoordinateType.WorkOffset;
+                view.rightCoord = eCoordinateType.Machine;
             }
-            m_counterView[1] = obj2;
-            obj2 = new Utilities.structCounterView();
-            obj2.counterView = eView.VIEW_DUAL;
-            obj2.leftCoord = eCoordinateType.WorkOffset;
-            obj2.rightCoord = eCoordinateType.Machine;
-            m_counterView[2] = obj2;
+            m_counterView[1] = view;
+            view = new Utilities.structCounterView();
+            view.counterView = eView.VIEW_DUAL;
+            view.leftCoord = eCoordinateType.WorkOffset;
+            view.rightCoord = eCoordinateType.Machine;
+            m_counterView[2] = view;
         }
 
         /// <summary>
@@ -1742,35 +1742,35 @@ namespace NCLiteCore {
                     List<Utilities.structCounterView> v_list = new List<Utilities.structCounterView>();
                     for (int i = 0; i < count; i++) {
                         try {
-                            Utilities.structCounterView obj2 = new Utilities.structCounterView();
+                            Utilities.structCounterView view = new Utilities.structCounterView();
                             string str = string.Format("CounterView_{0}", i);
                             XmlElement node1 = XMLUtilities.GetElement(xmlDoc, node, str);
                             XMLUtilities.GetAttribute(xmlDoc, node1, "Value", out strWindowState);
-                            obj2.counterView = (Utilities.eView)Enum.Parse(typeof(Utilities.eView), strWindowState);
+                            view.counterView = (Utilities.eView)Enum.Parse(typeof(Utilities.eView), strWindowState);
                             XMLUtilities.GetAttribute(xmlDoc, node1, "LeftCoordinate", out strWindowState);
-                            obj2.leftCoord = (Utilities.eCoordinateType)Enum.Parse(typeof(Utilities.eCoordinateType), strWindowState);
+                            view.leftCoord = (Utilities.eCoordinateType)Enum.Parse(typeof(Utilities.eCoordinateType), strWindowState);
                             XMLUtilities.GetAttribute(xmlDoc, node1, "RightCoordinate", out strWindowState);
-                            obj2.rightCoord = (Utilities.eCoordinateType)Enum.Parse(typeof(Utilities.eCoordinateType), strWindowState);
+                            view.rightCoord = (Utilities.eCoordinateType)Enum.Parse(typeof(Utilities.eCoordinateType), strWindowState);
                             // Each bottom coordinate defaults when its attribute is empty: MCS on
                             // the left and WPS on the right.
                             if (GlobalUtility.IsTwoByTwoCoordinateCounterSupported() && ProgramsManager.FileVersion > 237) {
-                                if ((obj2.counterView == Utilities.eView.VIEW_MACHINE) || (obj2.counterView == Utilities.eView.VIEW_WORKOFFSET)) {
+                                if ((view.counterView == Utilities.eView.VIEW_MACHINE) || (view.counterView == Utilities.eView.VIEW_WORKOFFSET)) {
                                     XMLUtilities.GetAttribute(xmlDoc, node1, "BottomLeftCoordinate", out strWindowState);
                                     if (string.IsNullOrEmpty(strWindowState)) {
-                                        obj2.bottomleftCoord = Utilities.eCoordinateType.Machine;
+                                        view.bottomleftCoord = Utilities.eCoordinateType.Machine;
                                     } else {
-                                        obj2.bottomleftCoord = (Utilities.eCoordinateType)Enum.Parse(typeof(Utilities.eCoordinateType), strWindowState);
+                                        view.bottomleftCoord = (Utilities.eCoordinateType)Enum.Parse(typeof(Utilities.eCoordinateType), strWindowState);
                                     }
                                     XMLUtilities.GetAttribute(xmlDoc, node1, "BottomRightCoordinate", out strWindowState);
                                     if (string.IsNullOrEmpty(strWindowState)) {
-                                        obj2.bottomrightCoord = Utilities.eCoordinateType.WPS;
+                                        view.bottomrightCoord = Utilities.eCoordinateType.WPS;
                                     } else {
-                                        obj2.bottomrightCoord = (Utilities.eCoordinateType)Enum.Parse(typeof(Utilities.eCoordinateType), strWindowState);
+                                        view.bottomrightCoord = (Utilities.eCoordinateType)Enum.Parse(typeof(Utilities.eCoordinateType), strWindowState);
                                     }
                                 }
                             }
                             #region convert legacy setting
-                            AddToList(v_list, obj2);
+                            AddToList(v_list, view);
                             #endregion
                         } catch (Exception ex) {
                             Bugout.CreateException(ex);
@@ -1784,41 +1784,41 @@ namespace NCLiteCore {
                         // AddToList never adds a view that is already present. Without 2x2
                         // support, a padded machine or work-offset view shows MCS on the left and
                         // WCS on the right.
-                        structCounterView obj2 = null;
+                        structCounterView view = null;
                         if (!ContainCounterView(v_list, eView.VIEW_DUAL)) {
-                            obj2 = new structCounterView();
-                            obj2.counterView = eView.VIEW_DUAL;
-                            obj2.leftCoord = eCoordinateType.WorkOffset;
-                            obj2.rightCoord = eCoordinateType.Machine;
-                            AddToList(v_list, obj2);
+                            view = new structCounterView();
+                            view.counterView = eView.VIEW_DUAL;
+                            view.leftCoord = eCoordinateType.WorkOffset;
+                            view.rightCoord = eCoordinateType.Machine;
+                            AddToList(v_list, view);
                         }
                         if (!ContainCounterView(v_list, eView.VIEW_MACHINE)) {
-                            obj2 = new structCounterView();
-                            obj2.counterView = eView.VIEW_MACHINE;
+                            view = new structCounterView();
+                            view.counterView = eView.VIEW_MACHINE;
                             if (GlobalUtility.IsTwoByTwoCoordinateCounterSupported()) {
-                                obj2.leftCoord = eCoordinateType.DUAL_LEFT_TOP;
-                                obj2.rightCoord = eCoordinateType.DUAL_RIGHT_TOP;
-                                obj2.bottomleftCoord = Utilities.eCoordinateType.Machine;
-                                obj2.bottomrightCoord = Utilities.eCoordinateType.WPS;
+                                view.leftCoord = eCoordinateType.DUAL_LEFT_TOP;
+                                view.rightCoord = eCoordinateType.DUAL_RIGHT_TOP;
+                                view.bottomleftCoord = Utilities.eCoordinateType.Machine;
+                                view.bottomrightCoord = Utilities.eCoordinateType.WPS;
                             } else {
-                                obj2.leftCoord = eCoordinateType.Machine;
-                                obj2.rightCoord = eCoordinateType.WorkOffset;
+                                view.leftCoord = eCoordinateType.Machine;
+                                view.rightCoord = eCoordinateType.WorkOffset;
                             }
-                            AddToList(v_list, obj2);
+                            AddToList(v_list, view);
                         }
                         if (!ContainCounterView(v_list, eView.VIEW_WORKOFFSET)) {
-                            obj2 = new structCounterView();
-                            obj2.counterView = eView.VIEW_WORKOFFSET;
+                            view = new structCounterView();
+                            view.counterView = eView.VIEW_WORKOFFSET;
                             if (GlobalUtility.IsTwoByTwoCoordinateCounterSupported()) {
-                                obj2.leftCoord = eCoordinateType.DUAL_LEFT_TOP;
-                                obj2.rightCoord = eCoordinateType.DUAL_RIGHT_TOP;
-                                obj2.bottomleftCoord = Utilities.eCoordinateType.Machine;
-                                obj2.bottomrightCoord = Utilities.eCoordinateType.WPS;
+                                view.leftCoord = eCoordinateType.DUAL_LEFT_TOP;
+                                view.rightCoord = eCoordinateType.DUAL_RIGHT_TOP;
+                                view.bottomleftCoord = Utilities.eCoordinateType.Machine;
+                                view.bottomrightCoord = Utilities.eCoordinateType.WPS;
                             } else {
-                                obj2.leftCoord = eCoordinateType.Machine;
-                                obj2.rightCoord = eCoordinateType.WorkOffset;
+                                view.leftCoord = eCoordinateType.Machine;
+                                view.rightCoord = eCoordinateType.WorkOffset;
                             }
-                            AddToList(v_list, obj2);
+                            AddToList(v_list, view);
                         }
                     }
                     #endregion
