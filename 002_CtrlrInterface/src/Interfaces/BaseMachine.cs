@@ -1689,7 +1689,6 @@ namespace CtrlrInterface.Interfaces
             return bRet;
         }
 
-        // PR766SW
         protected bool m_sentryError = false;  // indicates to DRO thread that monitor was restarted unexpectedly...
         protected int m_sentryValue = 0;
         public virtual bool SentryError()
@@ -1869,7 +1868,7 @@ namespace CtrlrInterface.Interfaces
             bool positionRead = this.ReadPosition(ref position);
             position.CopyTo(ref current.axes);
 
-            // PR766SW - Read and check our sentry value to see if the monitor's been restarted...
+            // Read and check our sentry value to see if the monitor's been restarted...
             int sentryVal = 0;
             // The check only runs once a sentry value has been written (above 0). A different
             // value read back means the monitor's persisted memory was rewritten, which is taken
@@ -2118,7 +2117,7 @@ namespace CtrlrInterface.Interfaces
 
         #region Tool Offset
 
-        // MachineErrors - PR511SW
+        // MachineErrors
         protected Utilities.ErrorCode m_machineError = Utilities.ErrorCode.ok;
         public Utilities.ErrorCode MachineError { get { return m_machineError; } set { m_machineError = value; } }
 
