@@ -1688,7 +1688,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
                 high = ((int)byteData) / 10000.0;
                 // A magnitude of 9999 after scaling is reported as a limit of 0.0; both sides of
                 // the condition test the same thing.
-                if ((((int)9999) == System.Math.Abs((int)high))||((int)9999 == Math.Abs((int)high)))
+                if ((9999 == System.Math.Abs((int)high))||(9999 == Math.Abs((int)high)))
                 {
                     high = 0.0;
                 }
@@ -1706,7 +1706,7 @@ namespace CtrlrInterface.Interfaces.Pelvavel
             if (retVal2)
             {
                 low = ((int)byteData) / 10000.0;
-                if ((((int)9999) == System.Math.Abs((int)low)) || ((int)9999 == Math.Abs((int)low)))
+                if ((9999 == System.Math.Abs((int)low)) || (9999 == Math.Abs((int)low)))
                 {
                     low = 0.0;
                 }

@@ -94,8 +94,8 @@ namespace Utilities.OEMInstallation.RegistryInfo
         {
             width = height = 0;
 
-            width = (Registry.GetValue(@"HKEY_CURRENT_USER\Software\Metrology\NC Gage", "Window Width", (int)-1) as int?) ?? -1;
-            height = (Registry.GetValue(@"HKEY_CURRENT_USER\Software\Metrology\NC Gage", "Window Height", (int)-1) as int?) ?? -1;
+            width = (Registry.GetValue(@"HKEY_CURRENT_USER\Software\Metrology\NC Gage", "Window Width", -1) as int?) ?? -1;
+            height = (Registry.GetValue(@"HKEY_CURRENT_USER\Software\Metrology\NC Gage", "Window Height", -1) as int?) ?? -1;
 
             if (width < 700 || height < 500) return false;
 
