@@ -650,9 +650,9 @@ namespace CtrlrInterface.Interfaces
 
         public virtual bool SetUnit(MeasurementUnits unit)
         {
-            // Metric is stored as code 20 and anything else as 21. That code, not the enum, goes
-            // to the persisted unit variable.
-            m_lastUnit = (uint)(unit == MeasurementUnits.mm ? 20 : 21);
+            // Metric is stored as code 21 (G21) and anything else as 20 (G20). That code, not the
+            // enum, goes to the persisted unit variable.
+            m_lastUnit = (uint)(unit == MeasurementUnits.mm ? 21 : 20);
 
             bool bRet = WriteMacroVariableDbl(
                 (short)(this.m_PersistedSettingsBase + (int)NTIFOffset.UNIT_CODE),
