@@ -1276,7 +1276,7 @@ namespace CtrlrInterface
             set
             {
                 m_ncdata.MachineDef[m_activeMachineIdx].Config[m_activeConfigIdx].Keyboard.FontColor = value;
-                m_ncdata.MachineDef[m_activeMachineIdx].Config[m_activeConfigIdx].Keyboard.FontSizeSpecified = true;
+                m_ncdata.MachineDef[m_activeMachineIdx].Config[m_activeConfigIdx].Keyboard.FontColorSpecified = true;
             }
         }
 
@@ -1617,9 +1617,9 @@ namespace CtrlrInterface
                     }
                 }
                 
-                // The deserialized or migrated object is a new instance. PCDSettings still points
-                // at the old graph until it is handed this one.
-                m_pcdSettings.SetNCData(ref m_ncdata);
+                // The deserialized or migrated object is a new instance, and the active indices may
+                // have changed, so PCDSettings is made again for this graph and these indices.
+                m_pcdSettings = new PCDSettings(ref m_ncdata, m_activeConfigIdx, m_activeMachineIdx);
 
                 fsNcGageDat.Close();
             }
