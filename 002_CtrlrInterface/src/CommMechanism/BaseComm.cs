@@ -1221,6 +1221,7 @@ namespace CtrlrInterface.CommMechanism
                 if (m_control.Connect(m_machinedef.CnnString, m_machinedef.VenderCode, m_machinedef.NCGagePwd))
                 {
                     b_isthreadconnected = true;
+                    controllerTypeAndDriverTypeAreMatch = true;
                     ReportMessage(ErrorLevel.Info, FailureReason.None, StringRes.MSG_CONNECTED);
                     // The position and state polling threads start only after a successful
                     // connect.
@@ -1259,8 +1260,8 @@ namespace CtrlrInterface.CommMechanism
                     else
                         ReportMessage(ErrorLevel.Error, FailureReason.CtrlrConnectionFailed, StringRes.ERROR_FAILE_CONNECTED + count.ToString());
 
-                    // The return value is false if any attempt failed, even if a later retry
-                    // connected.
+                    // The return value is false while the attempts fail; a later retry that
+                    // connects sets it back to true.
                     controllerTypeAndDriverTypeAreMatch = false;
                 }
             }
