@@ -4,11 +4,17 @@
  * simulator client's line encoding. The machine definition lives in static state (MachineAPI, the
  * data folder of NCGUtility), so the tests run one after another.
  */
+extern alias simulator;
 using System;
+using System.Drawing;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using CtrlrInterface.CommMechanism;
 using CtrlrInterface.Focas;
+using CtrlrInterface.Interfaces;
 using CtrlrInterface.Interfaces.Mitsubishi;
 using CtrlrInterface.Interfaces.Pelvavel;
 using CtrlrInterface.OkumaI;
@@ -87,6 +93,36 @@ namespace CtrlrInterface.Tests
         }
 
         [Fact]
+        public void UserDefinition_KeepsTheKeyboardFontColour()
+        {
+            MachineDef def = new MachineDef();
+            def.FontColor = Color.Red.ToArgb();
+            def.SaveMachineDef();
+            MachineDef reloaded = new MachineDef();
+            Assert.Equal(FailureReason.None, reloaded.LoadActiveMachineDef());
+            Assert.Equal(Color.Red.ToArgb(), reloaded.FontColor);
+        }
+
+        [Fact]
+        public void UserDefinition_PcdSettingsAreTheActiveMachines()
+        {
+            // A second machine, made active, with the PCD monitor enabled; the first has it off.
+            string text = MachineDefinitionFiles.CurrentFormat("fanucTest", "127.0.0.1:5800")
+                .Replace("<Machine>Default Machine</Machine>", "<Machine>Second</Machine>");
+            int start = text.IndexOf("<Machine>", text.IndexOf("<MachineDef>"));
+            int end = text.LastIndexOf("</Machine>") + "</Machine>".Length;
+            string second = text.Substring(start, end - start)
+                .Replace("<Name>Default Machine</Name>", "<Name>Second</Name>")
+                .Replace("<EnablePCD>false</EnablePCD>", "<EnablePCD>true</EnablePCD>");
+            WriteUserDefinition(text.Insert(end, second));
+
+            MachineDef def = new MachineDef();
+            Assert.Equal(FailureReason.None, def.LoadActiveMachineDef());
+            Assert.Equal(1, def.ActiveMachineIndex);
+            Assert.True(def.PCDMonitorSettings.EnablePCDMonitor);
+        }
+
+        [Fact]
         public void LegacyDefinition_IsMigratedOnLoad()
         {
             WriteUserDefinition(MachineDefinitionFiles.Legacy30);
@@ -128,6 +164,56 @@ namespace CtrlrInterface.Tests
             Assert.Equal(comm, commObject.GetType().Name);
             object control = typeof(BaseComm).GetField("m_control", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(commObject);
             Assert.IsType(driver, control);
+        }
+
+        [Fact]
+        public void Connect_MachineUpAfterAFailedTry_InitialisesTheComm()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            WriteUserDefinition(MachineDefinitionFiles.CurrentFormat("fanucTest", "127.0.0.1:" + port));
+
+            MachineAPI api = new MachineAPI();
+            Assert.True(api.InitMachineComm());
+            object commObject = typeof(MachineAPI).GetField("m_Comm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
+            FieldInfo initialised = typeof(BaseComm).GetField("IsInitialized", BindingFlags.Instance | BindingFlags.NonPublic);
+            Assert.Equal(ErrorCode.ok, api.CreateMachineAPI());
+            // The first try finds no machine; the machine comes up before the next one.
+            Thread.Sleep(2000);
+            string installed = Path.GetDirectoryName(new Uri(typeof(MachineDef).Assembly.CodeBase).LocalPath);
+            var server = new simulator::CtrlrInterface.Simulator.SimulatorServer(new simulator::CtrlrInterface.Simulator.SimulatedMachine(
+                simulator::CtrlrInterface.Simulator.PartModel.Load(Path.Combine(installed, "sample-part.txt"))));
+            server.Start(port);
+            try
+            {
+                DateTime until = DateTime.Now.AddSeconds(20);
+                while (!(bool)initialised.GetValue(commObject) && DateTime.Now < until)
+                    Thread.Sleep(100);
+                Assert.True((bool)initialised.GetValue(commObject));
+            }
+            finally
+            {
+                api.DestroyMachineObject();
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void SetUnit_WritesTheUnitsGCode()
+        {
+            MitsubishiEthernet machine = new MitsubishiEthernet();
+            Assert.True(machine.Connect("127.0.0.1:5800"));
+            int settingsBase = (int)typeof(BaseMachine).GetField("m_PersistedSettingsBase", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
+            double code = 0;
+            Assert.True(machine.SetUnit(MeasurementUnits.mm));
+            Assert.True(machine.controller.ReadVariable(settingsBase + (int)NTIFOffset.UNIT_CODE, ref code));
+            Assert.Equal(21, code);
+            Assert.True(machine.SetUnit(MeasurementUnits.Inch));
+            Assert.True(machine.controller.ReadVariable(settingsBase + (int)NTIFOffset.UNIT_CODE, ref code));
+            Assert.Equal(20, code);
+            machine.Disconnect();
         }
 
         [Fact]
