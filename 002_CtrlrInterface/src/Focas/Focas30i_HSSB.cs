@@ -1114,7 +1114,7 @@ namespace CtrlrInterface.Focas
 			ushort handle = currentHandle();
 
 			// Make structure for current directory.
-			object buf = null;
+			char[] buf = new char[256];
 
 			short rv = FocasAPI.Fwlib32_30i_HSSB.Focas1.cnc_rdpdf_curdir(handle, dir_kind, buf);
 
@@ -1123,9 +1123,8 @@ namespace CtrlrInterface.Focas
 				Bugout.WriteFile(DebugLevels.Important, "<cnc_rdpdf_curdir> is failed. Error Code: " + rv.ToString());
 			}
 
-			// buf is passed to the library by value, so this cast turns whatever buf holds
-			// afterwards into the returned directory name.
-			currentDirectory = (string)buf;
+			// The library fills buf with the NUL-terminated directory name.
+			currentDirectory = new string(buf).TrimEnd('\0');
 
 			return rv;
 		}	
