@@ -1344,8 +1344,8 @@ namespace CtrlrInterface.Focas
         public short CncRdpdfcurdir(short dir_kind, ref String currentDirectory)
         {
             ushort h = currentHandle();
-            Object a = null;
-            // a is passed as null, so currentDirectory is set from that object after the call.
+            Char[] a = new Char[256];
+            // The library fills a with the NUL-terminated directory name.
             short rv = FocasAPI.Fwlib32_30ie.Focas1.cnc_rdpdf_curdir(h, dir_kind, a);
             if (rv != FocasAPI.Fwlib32_30ie.FWLIB.EW_OK)
             {
@@ -1354,7 +1354,7 @@ namespace CtrlrInterface.Focas
                     "<cnc_rdpdf_curdir> is failed. Error Code: " + rv.ToString());
             }
 
-            currentDirectory = (String)a;
+            currentDirectory = new String(a).TrimEnd('\0');
             return rv;
         }
         #endregion End Of [FOCAS BASIC FUNCTIONS]
