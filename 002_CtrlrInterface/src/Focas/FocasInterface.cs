@@ -2597,7 +2597,7 @@ namespace CtrlrInterface.Focas
                     switch (sts.aut)
                     {
                         case 0: 
-                            state.operationMode = eMachineOperationMode.Edit;
+                            state.operationMode = eMachineOperationMode.MDI;
                             break;
                         case 1: 
                             state.operationMode = eMachineOperationMode.Automatic;
@@ -2622,13 +2622,13 @@ namespace CtrlrInterface.Focas
                             state.runningStatus = eRunningStatus.NoStart;
                             break;
                         case 1: 
-                            state.runningStatus = eRunningStatus.AutoRun;
+                            state.runningStatus = eRunningStatus.Stop;
                             break;
                         case 2: 
                             state.runningStatus = eRunningStatus.Hold;
                             break;
                         case 3: 
-                            state.runningStatus = eRunningStatus.Stop;
+                            state.runningStatus = eRunningStatus.AutoRun;
                             break;
                         case 4:
                             state.runningStatus = eRunningStatus.MSTR;
