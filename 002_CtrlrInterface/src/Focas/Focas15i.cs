@@ -1178,7 +1178,7 @@ namespace CtrlrInterface.Focas
                     switch (statInfo.aut)
                     {
                         case 0: state.operationMode = eMachineOperationMode.MDI;                break;  //MDI
-                        case 1: state.operationMode = eMachineOperationMode.Edit;        break;  //EDIT
+                        case 1: state.operationMode = eMachineOperationMode.MDI;         break;  //MDI
                         case 2: state.operationMode = eMachineOperationMode.Jog;             break;  //Manual
                         case 3: state.operationMode = eMachineOperationMode.Automatic;               break;  //Auto Mode: Memory
                         case 4: state.operationMode = eMachineOperationMode.MDI;    break;  //MDI
