@@ -427,8 +427,9 @@ namespace CtrlrInterface.Focas
             int curtool = -1;
             // The simulated machine always reports 60 tool offsets and 48 extended work offsets.
             m_toolMaxNumber = 60;
-            // Reads the unit first so that sysInfo.unit below reflects the machine, not a default.
-            this.GetUnit(ref m_unit);
+            // Reads the unit first so that sysInfo.unit below reflects the machine, not a default;
+            // the settings are reported as failed when the unit cannot be read.
+            retval = this.GetUnit(ref m_unit);
             this.GetCurrentTool(ref curtool);
             sysInfo.exgNumber = (ushort)48;
             sysInfo.toolOffsetnumber = (ushort)m_toolMaxNumber;
@@ -447,10 +448,14 @@ namespace CtrlrInterface.Focas
         {
             Bugout.WriteFile(DebugLevels.Debug2, "GetUnit");
             MeasurementUnits measure_unit = MeasurementUnits.mm;
-            // Blocks until the simulator answers successfully, retrying every 10 ms; there is no
-            // timeout, so a machine that never replies hangs the caller here.
+            // Retries every 10 ms until the simulator answers successfully, and gives up with
+            // false after ten failed reads, so a machine that never replies does not hang the
+            // caller.
+            int attempts = 0;
             while (m_tcpMachine.GetUnit(-1, ref measure_unit) != ErrorCode.ok)
             {
+                if (++attempts == 10)
+                    return false;
                 System.Threading.Thread.Sleep(0x0A);
             }
             // The simulator reports only the unit kind; the scale factor is fixed at 1.0.
