@@ -130,6 +130,98 @@ namespace CtrlrInterface.Tests
             Assert.IsType(driver, control);
         }
 
+        /// <summary>
+        /// A FOCAS driver whose status read returns the given mode and run codes, with a library
+        /// handle already held for the calling thread.
+        /// </summary>
+        private class StatusFocas : Focas16, IFocasCommonFunctions
+        {
+            private readonly short m_aut, m_run;
+
+            public StatusFocas(short aut, short run)
+            {
+                m_aut = aut;
+                m_run = run;
+                m_threadID[0] = System.Threading.Thread.CurrentThread.ManagedThreadId;
+                m_handle[0] = 1;
+                m_numHandles = 1;
+                GC.SuppressFinalize(this);
+            }
+
+            public new short CncStatinfo(out FocasODBST state)
+            {
+                state = new FocasODBST { aut = m_aut, run = m_run };
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// The same for the driver of the series whose MDI mode is code 1.
+        /// </summary>
+        private class StatusFocas15i : Focas15i, IFocasCommonFunctions
+        {
+            private readonly short m_aut;
+
+            public StatusFocas15i(short aut)
+            {
+                m_aut = aut;
+                m_threadID[0] = System.Threading.Thread.CurrentThread.ManagedThreadId;
+                m_handle[0] = 1;
+                m_numHandles = 1;
+                GC.SuppressFinalize(this);
+            }
+
+            public new short CncStatinfo(out FocasODBST state)
+            {
+                state = new FocasODBST { aut = m_aut };
+                return 0;
+            }
+        }
+
+        [Fact]
+        public void FocasMachineState_FollowsTheStatusCodes()
+        {
+            Utilities.MachineObject.MachineState state = new Utilities.MachineObject.MachineState();
+            Assert.True(new StatusFocas(0, 1).GetMachineState(ref state));
+            Assert.Equal(eMachineOperationMode.MDI, state.operationMode);
+            Assert.Equal(eRunningStatus.Stop, state.runningStatus);
+            Assert.Equal(eMachineState.idle, state.machineState);
+
+            Assert.True(new StatusFocas(1, 3).GetMachineState(ref state));
+            Assert.Equal(eMachineOperationMode.Automatic, state.operationMode);
+            Assert.Equal(eMachineState.Running, state.machineState);
+
+            Assert.True(new StatusFocas15i(1).GetMachineState(ref state));
+            Assert.Equal(eMachineOperationMode.MDI, state.operationMode);
+        }
+
+        [Fact]
+        public void FocasTest_UnitReadFailsWithoutTheSimulator()
+        {
+            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+
+            FocasTest driver = new FocasTest(tagControllerType.fanucTest);
+            try
+            {
+                Assert.False(driver.Connect("127.0.0.1:" + port));
+                System.Threading.Tasks.Task<bool> read = System.Threading.Tasks.Task.Run(() =>
+                {
+                    MeasurementUnit unit = new MeasurementUnit();
+                    Utilities.EventArgs.MachineSysInfo info = new Utilities.EventArgs.MachineSysInfo();
+                    return driver.GetUnit(ref unit) || driver.GetMachineSettings(ref info);
+                });
+                Assert.True(read.Wait(TimeSpan.FromSeconds(30)));
+                Assert.False(read.Result);
+            }
+            finally
+            {
+                driver.Disconnect();
+            }
+        }
+
         [Fact]
         public void MachineMsg_EncodesAndDecodesLines()
         {
