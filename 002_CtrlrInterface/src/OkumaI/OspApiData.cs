@@ -73,9 +73,9 @@ namespace CtrlrInterface.OkumaI
         // add to handle regional separatores
         public double GetByStringToDouble(short SubSystem, short MajorIndex, short SubScript, short MinorIndex, short Style)
         {
-            // For example, under a UI culture whose decimal separator is a comma, a read of "12.5"
-            // becomes "12,5" before NCConvert.StringToDouble receives it. Under a period culture
-            // the string passes unchanged.
+            // For example, under a regional culture whose decimal separator is a comma, a read of
+            // "12.5" becomes "12,5" before NCConvert.StringToDouble receives it, which then parses
+            // it in that culture. Under a period culture the string passes unchanged.
             string str = GetByString(SubSystem, MajorIndex, SubScript, MinorIndex, Style);
             HandleCommaSeparator(ref str);
             return Utilities.NCConvert.StringToDouble(str);
@@ -85,24 +85,24 @@ namespace CtrlrInterface.OkumaI
         private void HandleCommaSeparator(ref string valstr)
         {
             string origStr = string.Empty;
-            // Only the current UI culture's separator is consulted. When it is a period nothing
-            // changes; otherwise every period in the string is replaced, not only the first.
-            if (!CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator.Equals("."))
+            // The current (regional) culture's separator is consulted, the one that
+            // NCConvert.StringToDouble falls back to. When it is a period nothing changes;
+            // otherwise every period in the string is replaced, not only the first.
+            if (!CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.Equals("."))
             {
                 if (valstr.Contains("."))
                 {
                     origStr = valstr;
-                    valstr = origStr.Replace(".", CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator);
+                    valstr = origStr.Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                 }
             }
         }
 
         public int SetByStringByDouble(short SubSystem, short MajorIndex, short SubScript, short MinorIndex, short Style, double data)
         {
-            // data.ToString() formats with the thread's current culture. SetByString then replaces
-            // the UI culture's decimal separator with a period before sending, so both cultures
-            // decide the text that reaches the controller.
-            return SetByString(SubSystem, MajorIndex, SubScript, MinorIndex, Style, data.ToString());
+            // The double is formatted with the invariant culture, so it always reaches the
+            // controller with a period, whatever the regional and UI cultures are.
+            return SetByString(SubSystem, MajorIndex, SubScript, MinorIndex, Style, data.ToString(CultureInfo.InvariantCulture));
         }
 
         public string GetByString(short SubSystem, short MajorIndex, short SubScript, short MinorIndex, short Style)
