@@ -205,9 +205,8 @@ namespace CtrlrInterface.Simulator
                 if (IsMonitorOn)
                 {
                     // Several tools arrive in one text, separated by '#'. Each tool needs at least
-                    // 10 space-separated fields, and entries with fewer are skipped. These fields
-                    // are parsed with the current culture, unlike the invariant culture used in
-                    // GetToolOffset.
+                    // 10 space-separated fields, and entries with fewer are skipped. The values are
+                    // parsed with the invariant culture, as in GetToolOffset.
                     string[] toollines = m_toolOffset.Split('#');
                     for (int count = 0; count < toollines.Length; count++)
                     {
@@ -232,14 +231,14 @@ namespace CtrlrInterface.Simulator
                                 }
                                 toolval.m_PartType = MAZ_TD_PART.SHAFT;
                                 toolval.m_Suffix = MAZ_TD_SUFFIX._001;
-                                toolval.WearCompX = Convert.ToDouble(toolOffsetLine[2]);
-                                toolval.WearCompY = Convert.ToDouble(toolOffsetLine[3]);
-                                toolval.WearCompZ = Convert.ToDouble(toolOffsetLine[4]);
-                                toolval.ToolLength = Convert.ToDouble(toolOffsetLine[5]);
-                                toolval.ToolLengthB = Convert.ToDouble(toolOffsetLine[6]);
-                                toolval.Diameter = Convert.ToDouble(toolOffsetLine[7]);
-                                toolval.ToolSetX = Convert.ToDouble(toolOffsetLine[8]);
-                                toolval.ToolSetZ = Convert.ToDouble(toolOffsetLine[9]);
+                                toolval.WearCompX = Convert.ToDouble(toolOffsetLine[2], CultureInfo.InvariantCulture);
+                                toolval.WearCompY = Convert.ToDouble(toolOffsetLine[3], CultureInfo.InvariantCulture);
+                                toolval.WearCompZ = Convert.ToDouble(toolOffsetLine[4], CultureInfo.InvariantCulture);
+                                toolval.ToolLength = Convert.ToDouble(toolOffsetLine[5], CultureInfo.InvariantCulture);
+                                toolval.ToolLengthB = Convert.ToDouble(toolOffsetLine[6], CultureInfo.InvariantCulture);
+                                toolval.Diameter = Convert.ToDouble(toolOffsetLine[7], CultureInfo.InvariantCulture);
+                                toolval.ToolSetX = Convert.ToDouble(toolOffsetLine[8], CultureInfo.InvariantCulture);
+                                toolval.ToolSetZ = Convert.ToDouble(toolOffsetLine[9], CultureInfo.InvariantCulture);
                                 items.Add(toolval);
                             }
                         }
@@ -429,7 +428,6 @@ namespace CtrlrInterface.Simulator
 
         private MachineAxes m_savedAxes = new MachineAxes();
         private Mutex writerMutex = new Mutex();
-        Mutex gMutex = new Mutex();
        
         public bool isRunClientWorking;
 
@@ -636,14 +634,14 @@ namespace CtrlrInterface.Simulator
                                             this.m_counters.CopyTo(ref this.m_savedAxes);
                                         }
                                         // Answers areYouThere by sending the same command back
-                                        // with its text cleared. This write uses gMutex, not
-                                        // writerMutex, so it is not serialized with SendLine. If
-                                        // gMutex is not free within 100 ms, the reply is skipped.
+                                        // with its text cleared. This write takes writerMutex, as
+                                        // SendLine does, so the two never interleave. If the
+                                        // mutex is not free within 100 ms, the reply is skipped.
                                         msg.Text = "";
-                                        if (!gMutex.WaitOne(100, false))
+                                        if (!writerMutex.WaitOne(100, false))
                                         { break;}
-                                        this.writer.Write(msg.Encode().ToCharArray());
-                                        gMutex.ReleaseMutex();
+                                        try { this.writer.Write(msg.Encode().ToCharArray()); }
+                                        finally { writerMutex.ReleaseMutex(); }
                                         break;
                                     }
                                 case CommFunc.disconnectServer:
