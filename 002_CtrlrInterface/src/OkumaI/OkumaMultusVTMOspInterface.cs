@@ -1005,8 +1005,8 @@ namespace CtrlrInterface.OkumaI
                 if (axes.B > -1e+06 && m_axesMap[7] > 0)
                 {
                     var tempB = axes.B;
-                    // B is written to item 7, but GetWorkOffset reads B from item 18.
-                    m_ospApiData.SetByStringByDouble((short)tmpFlag, majorIndex, subIndex, 7, style, tempB);
+                    // B is written to item 18 (BA axis), the item GetWorkOffset reads it from.
+                    m_ospApiData.SetByStringByDouble((short)tmpFlag, majorIndex, subIndex, 18, style, tempB);
                 }
                 if (axes.C > -1e+06 && m_axesMap[8] > 0)
                 {
