@@ -120,10 +120,10 @@ namespace CtrlrInterface.Simulator
         }
 
         /// <summary>
-        /// pMsg is passed by value, so assigning it here never reaches the caller; only the count
-        /// is useful.
+        /// Returns the count and sets pMsg to the front entry without removing it. If the queue is
+        /// empty, pMsg is left as it was.
         /// </summary>
-        public int Peek(MachineMsg pMsg)
+        public int Peek(ref MachineMsg pMsg)
         {
             int rtn = 0;
             if (pLocked.WaitOne(500, false))
@@ -145,10 +145,9 @@ namespace CtrlrInterface.Simulator
         }
 
         /// <summary>
-        /// Matches on Tag only and stops at the first match. As with Peek, pfound is not passed by
-        /// ref, so the caller sees only the bool.
+        /// Matches on Tag only and stops at the first match, which is returned in pfound.
         /// </summary>
-        public bool Find(MachineMsg reference, MachineMsg pfound)
+        public bool Find(MachineMsg reference, ref MachineMsg pfound)
         {
             bool found = false;
 
