@@ -885,6 +885,10 @@ public override bool WriteMacroVariableBlock(System.Collections.ArrayList varLis
 					tmpPosVal = kaxes.AxesItems[i].Value;
 					if (tmpPosVal > MachineAxes.UNINIT)
 					{
+						// The routine on the machine takes five slots; more axes than that cannot
+						// be passed, so the update fails before the slots are written.
+						if (wVarCnt == wVar.Length)
+							return false;
 						var okumaAxis = kaxes.AxesItems[i].Axis;
 						variableAdd = workOffsetAddress + okumaAxis.AddressOffset;
 						
