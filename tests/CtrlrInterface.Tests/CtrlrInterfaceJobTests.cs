@@ -1,12 +1,20 @@
 /*
  * One test per job of the controller layer: loading the built-in and a user machine definition,
- * migrating a definition in an older format, choosing the driver for the controller model, and the
- * simulator client's line encoding. The machine definition lives in static state (MachineAPI, the
+ * migrating a definition in an older format, choosing the driver for the controller model, the
+ * simulator client's line encoding, queue and link, and the OSP lathe driver's data path over the
+ * in-memory stand-in. The machine definition lives in static state (MachineAPI, the
  * data folder of NCGUtility), so the tests run one after another.
  */
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using CtrlrInterface.CommMechanism;
 using CtrlrInterface.Focas;
 using CtrlrInterface.Interfaces.Mitsubishi;
@@ -158,6 +166,159 @@ namespace CtrlrInterface.Tests
             Assert.Equal((CommFunc)3, spaced.Command);
             Assert.Equal(17, spaced.Tag);
             Assert.Equal("x", spaced.Text);
+        }
+
+        [Fact]
+        public void MachineMessageQueue_PeekAndFind_HandBackTheQueuedMessage()
+        {
+            MachineMessageQueue queue = new MachineMessageQueue();
+            MachineMsg first = new MachineMsg(CommFunc.getPosition, 17, "X");
+            queue.Add(first);
+            queue.Add(new MachineMsg(CommFunc.status, 18, ""));
+
+            MachineMsg front = null;
+            Assert.Equal(2, queue.Peek(ref front));
+            Assert.Same(first, front);
+            MachineMsg found = null;
+            Assert.True(queue.Find(new MachineMsg(CommFunc.status, 18, ""), ref found));
+            Assert.Equal(18, found.Tag);
+        }
+
+        /// <summary>
+        /// The simulator client (MySocket) connected to a listener on a free loopback port; the
+        /// server end of the link is returned in server.
+        /// </summary>
+        private static object ConnectSimulatorClient(out TcpClient server)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Type type = typeof(MachineMsg).Assembly.GetType("CtrlrInterface.Simulator.MySocket");
+            object client = Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
+                null, new object[] { "127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port }, null);
+            server = listener.AcceptTcpClient();
+            listener.Stop();
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!(bool)type.GetProperty("Connected").GetValue(client) && DateTime.Now < end)
+                Thread.Sleep(10);
+            return client;
+        }
+
+        private static object CallMember(object target, string name, params object[] args)
+        {
+            return target.GetType().GetMethod(name).Invoke(target, args);
+        }
+
+        [Fact]
+        public void SimulatorClient_KeepAliveReply_WaitsForTheLineBeingSent()
+        {
+            TcpClient server;
+            object client = ConnectSimulatorClient(out server);
+            try
+            {
+                // A caller inside SendLine holds the writer's mutex while its line goes out, here
+                // in two pieces; the control's keep-alive arrives in between.
+                Mutex writerMutex = (Mutex)client.GetType().GetField("writerMutex", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(client);
+                writerMutex.WaitOne();
+                Assert.True((bool)CallMember(client, "SendLine", "11 1 "));
+                byte[] keepAlive = Encoding.ASCII.GetBytes(new MachineMsg(CommFunc.areYouThere, 2, "0 0 0").Encode());
+                server.GetStream().Write(keepAlive, 0, keepAlive.Length);
+                Thread.Sleep(50);
+                Assert.True((bool)CallMember(client, "SendLine", "X\n"));
+                writerMutex.ReleaseMutex();
+
+                string sent = "";
+                server.ReceiveTimeout = 2000;
+                byte[] buffer = new byte[256];
+                while (sent.Split('\n').Length < 3)
+                    sent += Encoding.ASCII.GetString(buffer, 0, server.GetStream().Read(buffer, 0, buffer.Length));
+                Assert.Equal("11 1 X\n" + new MachineMsg(CommFunc.areYouThere, 2, "").Encode(), sent);
+            }
+            finally
+            {
+                CallMember(client, "Disconnect");
+                server.Close();
+            }
+        }
+
+        [Fact]
+        public void SimulatorClient_MazatrolToolData_IsReadUnderACommaCulture()
+        {
+            TcpClient server;
+            object client = ConnectSimulatorClient(out server);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                byte[] reply = Encoding.ASCII.GetBytes(new MachineMsg(CommFunc.toolOffset, 3, "0 1 0.5 0 0 100.25 0 10 0 0").Encode());
+                Task send = Task.Run(() => { Thread.Sleep(300); server.GetStream().Write(reply, 0, reply.Length); });
+                object[] args = { null };
+                Assert.True((bool)client.GetType().GetMethod("GetMazatrolToolOffset").Invoke(client, args));
+                send.Wait();
+                Utilities.SupportInterface.MazatrolToolDataItem item = Assert.Single((List<Utilities.SupportInterface.MazatrolToolDataItem>)args[0]);
+                Assert.Equal(0.5, item.WearCompX);
+                Assert.Equal(100.25, item.ToolLength);
+                Assert.Equal(10, item.Diameter);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                CallMember(client, "Disconnect");
+                server.Close();
+            }
+        }
+
+        /// <summary>
+        /// The OSP data wrapper over the in-memory lathe data object of the stand-in.
+        /// </summary>
+        private static object NewOspData()
+        {
+            Type type = typeof(OkumaMultusVTMOspInterface).Assembly.GetType("CtrlrInterface.OkumaI.OspApiData");
+            object data = Activator.CreateInstance(type, true);
+            type.BaseType.GetField("m_obj", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(data, new RXOSPAPILib.DataL());
+            FieldInfo ncType = type.BaseType.GetField("m_NcType", BindingFlags.Instance | BindingFlags.NonPublic);
+            ncType.SetValue(data, Enum.Parse(ncType.FieldType, "TYPE_LATHE"));
+            return data;
+        }
+
+        [Fact]
+        public void OspData_DoublesCrossWithAPeriodUnderMixedCultures()
+        {
+            object data = NewOspData();
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture, uiCulture = Thread.CurrentThread.CurrentUICulture;
+            try
+            {
+                // Regional culture with a comma, UI culture with a period: the written text.
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+                CallMember(data, "SetByStringByDouble", (short)22, (short)3468, (short)0, (short)0, (short)3, 12.5);
+                Assert.Equal("12.5", CallMember(data, "GetByString", (short)22, (short)3468, (short)0, (short)0, (short)3));
+
+                // The other way round: the value read.
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("de-DE");
+                Assert.Equal(12.5, CallMember(data, "GetByStringToDouble", (short)22, (short)3468, (short)0, (short)0, (short)3));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Thread.CurrentThread.CurrentUICulture = uiCulture;
+            }
+        }
+
+        [Fact]
+        public void OspLathe_WorkOffsetB_ReadsBackWhatWasSet()
+        {
+            OkumaMultusVTMOspInterface lathe = new OkumaMultusVTMOspInterface();
+            typeof(OkumaMultusVTMOspInterface).GetField("m_ospApiData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(lathe, NewOspData());
+            typeof(CtrlrInterface.Interfaces.AbstractMachine).GetField("m_bConnected", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(lathe, true);
+            ((short[])typeof(CtrlrInterface.Interfaces.AbstractMachine).GetField("m_axesMap", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lathe))[(int)MachineAxesEnum.B] = 8;
+
+            MachineAxes offset = new MachineAxes();
+            offset.B = 12.5;
+            Assert.True(lathe.SetWorkOffset("H1", offset));
+            MachineAxes read = new MachineAxes();
+            Assert.True(lathe.GetWorkOffset("H1", ref read));
+            Assert.Equal(12.5, read.B);
         }
     }
 }
