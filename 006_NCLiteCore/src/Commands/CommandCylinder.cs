@@ -343,11 +343,12 @@ namespace NCLiteCore.Commands
 					m_levels[0] = p1[2];
 					m_levels[1] = p2[2];
 				}
-				// Because && binds tighter than ||, the test reads as two separate cases. When
-				// dirfactor is 1 the level difference must be at least 0.5, so 0 to 0.3 fails.
-				// When it is -1 only a difference below -0.5 fails, so -0.2 passes and -1 fails.
+				// Because && binds tighter than ||, the test reads as two separate cases. The
+				// temporary frame's Z is the probe vector, so the levels are heights along the tip
+				// normal for either tip direction: in both cases the level difference must be at
+				// least 0.5, so 0 to 0.3 fails and -1 fails.
 				int dirfactor = m_tip.TipDirection[m_third] < 0.0 ? 1 : -1;// meaning: Z is positive in Cone or bore
-				if( dirfactor > 0 && m_levels[1] - m_levels[0] < 0.5 || dirfactor < 0 && m_levels[1] - m_levels[0] < -0.5 )
+				if( dirfactor > 0 && m_levels[1] - m_levels[0] < 0.5 || dirfactor < 0 && m_levels[1] - m_levels[0] < 0.5 )
 				{
 					return CommandTestFailure.CTF_BadPositions;
 				}
@@ -479,6 +480,7 @@ namespace NCLiteCore.Commands
 			if( !m_clearancePlane.ClearancePlaneUse )
 			{
 				double[] machineDir = m_tip.NormalVector;
+				MachineToPart(false, machineDir, ref machineDir);
 				if( m_IDOD == DiameterType.ID )
 				{
 					m_clearancePlane.Height = NCMath.dot( 3, machineDir, m_learnCenter ) + 
