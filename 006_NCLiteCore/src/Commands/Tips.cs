@@ -617,12 +617,13 @@ namespace NCLiteCore.Commands
             Core.ProgramsManager.ClearancePlaneForCommand(this, ref m_clearancePlane);
             
 			// When the program plane is not in use, the height is the top point projected on the
-			// tip normal plus the prehit. Example: normal (0,0,1), top z 40 and prehit 2 give 42.
+			// tip normal in part coordinates plus the prehit. Example: normal (0,0,1), top z 40 and prehit 2 give 42.
 			// Either way, clearance checking is turned on.
 			if (!m_clearancePlane.ClearancePlaneUse)
             {
 				double[]	basis = new double[3];
 				m_tip.NormalVector.CopyTo(basis, 0);
+				MachineToPart(false, basis, ref basis);
 				m_clearancePlane.Height = MathRoutines.NCMath.dot(3, basis, m_topCenterPt) + m_motion.m_prehit;
             }
             m_useClearancePlane = true;
@@ -1146,7 +1147,7 @@ namespace NCLiteCore.Commands
             // Writes one feature element with the theoretical centroid, theoretical vector and
             // measured centroid, converting positions to inch units. It then adds location outputs
             // for each usable axis, the diameter, and the form error against a nominal of 0.
-            System.Xml.XmlElement xmlEle = Utilities.XMLUtilities.CreateElement(xmlDoc,xmlNode, "FeatureCmd", "Type", PCDObjectTypes.CIRCLE);
+            System.Xml.XmlElement xmlEle = Utilities.XMLUtilities.CreateElement(xmlDoc,xmlNode, "FeatureCmd", "Type", PCDObjectTypes.MEASURED_SPHERE);
             Utilities.XMLUtilities.AddProperty(xmlDoc, xmlEle, "ID", DisplayName);
 
             Utilities.XMLUtilities.CreateElementXYZ(xmlDoc, xmlEle, "TheoCentroid", GlobalUtility.ArrayToInchUnit(m_nominal.Position));
