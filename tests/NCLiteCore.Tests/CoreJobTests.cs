@@ -1,6 +1,7 @@
 /*
  * One test per core job that needs no machine: part program save and load (with a construction;
- * the report rows and the construct-point kind kept), command naming, a work-plane distance, a distance to a plane and a constructed cylinder, ISO 286
+ * the report rows and the construct-point kind kept), command naming, a work-plane distance, a distance to a plane and a constructed cylinder,
+ * a cylinder's learn levels, learn clearance planes on a turned part frame, a sphere's XML tag, ISO 286
  * limits, default settings, global setup, probe file and tip lookup, report-axis defaults,
  * calibration statistics, XML results to CSV and the RTF report. Core is built and initialised
  * once for the class, in a fresh data folder holding the default machine definition; its
@@ -10,6 +11,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
 using GlobalResource;
 using NCLiteCore.Commands;
@@ -289,6 +291,86 @@ namespace NCLiteCore.Tests
             cyl.AddFeature(lower.DisplayName);
             Assert.True(cyl.Construct(true));
             Assert.Equal(12, cyl.NominalDiameter, 6);
+        }
+
+        /// <summary>
+        /// A tip pointing along (0,0,dz), uncalibrated, in a command of the given type added to the
+        /// current program.
+        /// </summary>
+        static T CreateWithTip<T>(CommandType type, double dz) where T : Command
+        {
+            TipObject tip = new TipObject(new TipManager(), 0, false);
+            tip.Probe_Offset_Nominal = new double[] { 0, 0, dz };
+            T cmd = (T)Core.ProgramsManager.CreateCommand(type, false, false, tip);
+            ProgramsManager.GetCurrentProgram().AddCommand(cmd);
+            return cmd;
+        }
+
+        static object Field(Command cmd, Type owner, string name)
+        {
+            return owner.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(cmd);
+        }
+
+        /// <summary>
+        /// While a cylinder is learned its two levels are compared along the tip normal, so with a
+        /// tip pointing up (+Z) levels 0.1 apart are refused as with a tip pointing down, and a
+        /// top level 10 nearer the probe passes.
+        /// </summary>
+        [Fact]
+        public void Cylinder_LearnLevels_ComparedAlongTheTipNormal()
+        {
+            Core.ProgramsManager.CreateProgram("CYLUP", false);
+            Func<double, CommandTestFailure> test = topZ =>
+            {
+                CommandCylinder cyl = CreateWithTip<CommandCylinder>(CommandType.PCD_Cylinder_Boss, 1);
+                CommandPointBuffer points = (CommandPointBuffer)Field(cyl, typeof(CommandFeature), "m_pointBuffer");
+                foreach (double[] p in new[] { new double[] { 10, 0, 20 }, new double[] { 10, 0, topZ }, new double[] { 0, 0, 5 } })
+                    points.AddPoint(p, new double[3], new double[3], Tip);
+                return cyl.TestParameters(CommandTestStage.CTS_Learning);
+            };
+            Assert.Equal(CommandTestFailure.CTF_BadPositions, test(19.9));
+            Assert.NotEqual(CommandTestFailure.CTF_BadPositions, test(10));
+        }
+
+        /// <summary>
+        /// With no clearance plane in the program, the learn clearance height of a boss cylinder
+        /// and of a sphere is their top along the tip normal taken into the part frame: here the
+        /// part frame is turned a quarter turn about X, so machine Z is the part's Y.
+        /// </summary>
+        [Fact]
+        public void LearnClearancePlane_OnATurnedPartFrame_AlongThePartNormal()
+        {
+            Core.ProgramsManager.CreateProgram("TURNED", false);
+            CommandCylinder cyl = CreateWithTip<CommandCylinder>(CommandType.PCD_Cylinder_Boss, -1);
+            CommandSphere sphere = CreateWithTip<CommandSphere>(CommandType.PCD_Sphere_Outside, -1);
+            foreach (CommandFeature cmd in new CommandFeature[] { cyl, sphere })
+            {
+                cmd.m_partTransform.Set(new double[3], new double[] { 1, 0, 0 }, new double[] { 0, 0, 1 }, new double[] { 0, -1, 0 });
+                cmd.PrehitDistance = 2;
+            }
+            cyl.IDOD = DiameterType.OD;
+            ((double[])Field(cyl, typeof(CommandCylinder), "m_bossTop"))[1] = 30;
+            ((double[])Field(sphere, typeof(CommandSphere), "m_topCenterPt"))[1] = 30;
+            cyl.SetLearnClearancePlane();
+            sphere.SetLearnClearancePlane();
+            Assert.Equal(32.0, cyl.ClearancePlaneHeight, 9);
+            Assert.Equal(32.0, sphere.ClearancePlaneHeight, 9);
+        }
+
+        /// <summary>
+        /// A sphere's XML output tags its feature element as a measured sphere, not a circle.
+        /// </summary>
+        [Fact]
+        public void Sphere_XmlOutput_TaggedAsSphere()
+        {
+            Core.ProgramsManager.CreateProgram("SPHXML", false);
+            Command sphere = Measured(CommandType.PCD_Sphere_Outside, new double[] { 50, -40, 12.5 }, new double[] { 50, -40, 12.5 });
+            string xmlPath = Path.Combine(TestEnvironment.NewFolder("xmlsphere"), "results.xml");
+            new XmlOutputData().ExportToXML(xmlPath);
+            XmlDocument doc = new XmlDocument();
+            doc.Load(xmlPath);
+            XmlElement feature = (XmlElement)doc.SelectSingleNode("/ExecutionTransaction/FeatureCmd[Property[@Name='ID']/@Value='" + sphere.DisplayName + "']");
+            Assert.Equal(PCDObjectTypes.MEASURED_SPHERE.ToString(), feature.GetAttribute("Type"));
         }
 
         /// <summary>
