@@ -179,9 +179,8 @@ namespace NCLiteCore.Commands.SetMachine
 			
 			bResult = manager.WriteMacroVariable(m_macVariableAddress, value);
 			
-			// Status becomes Success whatever WriteMacroVariable returns, so the write outcome is
-			// visible only through the return value.
-			m_status = CommandStatus.Done;
+			// A write the machine manager refuses leaves the command failed.
+			m_status = bResult ? CommandStatus.Done : CommandStatus.Failure;
 			return bResult;
 		}
 		
