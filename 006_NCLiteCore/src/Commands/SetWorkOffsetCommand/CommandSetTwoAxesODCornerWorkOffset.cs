@@ -71,7 +71,7 @@ namespace NCLiteCore.Commands.SetWorkOffsetCommand
                     wristCenter[0] = wristCenter[1] = wristCenter[2] = 0.0;
                     this.BuildFeatureTransform(wristCenter);
 
-                    this.TriggerUIWithArgs(new Utilities.EventArgs.CommandArgs(Utilities.EventArgs.CommandArgsType.LEARNING_ABORTED));
+                    this.TriggerUI();
                 }
                 this.ReadPoint(false);
                 return;
