@@ -352,16 +352,25 @@ namespace NCLiteCore
                     {
                         bool parseFInished = false;
                         // An exception from the rewrite, such as a file still held open by its
-                        // writer, is retried every 500 ms until the rewrite succeeds.
+                        // writer, is retried every 500 ms, at most 10 times; a file that still
+                        // fails is logged and left in place, not uploaded.
+                        int tries = 0;
                         while (!parseFInished)
                         {
                             try
                             {
                                 parseFInished = this.ConvertMacroVariables(item);
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
                                 parseFInished = false;
+                                if (++tries >= 10)
+                                {
+                                    LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important,
+                                        "[PC-DMIS NC]Can't convert the program <{0}>, Ex-Message: {1}", item, ex.Message);
+                                    LogFileOutput.Bugout.WriteException(ex);
+                                    break;
+                                }
                                 Thread.Sleep(500);
                             }
                         }
