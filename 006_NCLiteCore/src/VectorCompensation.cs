@@ -235,6 +235,7 @@ namespace NCLiteCore
         public void SetupErrorMap(KeyValuePair<double[], double>[] errList)
         {
             m_vectormap = new VectorError[errList.Length];
+            m_mapSize = errList.Length;
             for (int i = 0; i < errList.Length; i++)
             {
                 VectorError vectorError = new VectorError();
