@@ -723,6 +723,7 @@ namespace NCLiteCore
                         fs.Close();
 
                         Bugout.CreateException(e1);
+                        return result;
                     }
                 }
                 //load file completed, close stream
