@@ -7,9 +7,12 @@
  * controller is not running.
  */
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
 using System.Xml;
 using GlobalResource;
 using NCLiteCore.Commands;
@@ -521,6 +524,27 @@ namespace NCLiteCore.Tests
         }
 
         [Fact]
+        public void VectorCompensation_TableFromPairs_SavedAndLoaded()
+        {
+            VectorCompensation written = new VectorCompensation(false);
+            written.SetupErrorMap(new[]
+            {
+                new KeyValuePair<double[], double>(new double[] { 0, 0, 1 }, 0.01),
+                new KeyValuePair<double[], double>(new double[] { 1, 0, 0 }, 0.02),
+            });
+            XmlDocument doc = new XmlDocument();
+            XmlElement elem = doc.CreateElement("Tip");
+            doc.AppendChild(elem);
+            written.Save(doc, elem);
+
+            VectorCompensation read = new VectorCompensation(false);
+            read.Load(doc, elem, 0);
+            Assert.Equal(2, read.ErrorMap.Length);
+            Assert.Equal(1, read.ErrorMap[1].I, 9);
+            Assert.Equal(0.02, read.ErrorMap[1].Error, 9);
+        }
+
+        [Fact]
         public void XmlResults_ExportedThenTurnedIntoCsv()
         {
             CommandDistance d = ProgramWithDistance();
@@ -563,6 +587,23 @@ namespace NCLiteCore.Tests
             string line = rtf.Split('\n').SelectMany(l => l.Split(new[] { "\\line" }, StringSplitOptions.None)).First(l => l.Contains("40.0500"));
             Assert.Contains("\\cf1", line);
             Assert.Matches("40\\.0000 +40\\.0500 +0\\.0200 +-0\\.0200 +0\\.0500 +0\\.0300", line);
+        }
+
+        [Fact]
+        public void PcdMonitor_LockedProgram_LeftInPlaceAndPassEnds()
+        {
+            string folder = TestEnvironment.NewFolder("ncprogram");
+            string program = Path.Combine(folder, "P1.EIA");
+            File.WriteAllText(program, "#1133=1\n");
+            MethodInfo changed = typeof(PCDMonitor).GetMethod("ProgramFolder_Changed", BindingFlags.NonPublic | BindingFlags.Instance);
+            // The program stays locked by its writer for the whole pass.
+            using (new FileStream(program, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            using (FileSystemWatcher watcher = new FileSystemWatcher(folder))
+            {
+                Task pass = Task.Run(() => changed.Invoke(new PCDMonitor(), new object[] { watcher, new FileSystemEventArgs(WatcherChangeTypes.Created, folder, "P1.EIA") }));
+                Assert.True(pass.Wait(TimeSpan.FromSeconds(30)));
+            }
+            Assert.Equal("#1133=1\n", File.ReadAllText(program));
         }
     }
 }
