@@ -367,7 +367,7 @@ namespace NCLiteCore
                                 if (++tries >= 10)
                                 {
                                     LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important,
-                                        "[PC-DMIS NC]Can't convert the program <{0}>, Ex-Message: {1}", item, ex.Message);
+                                        "Can't convert the program <{0}>, Ex-Message: {1}", item, ex.Message);
                                     LogFileOutput.Bugout.WriteException(ex);
                                     break;
                                 }
