@@ -155,10 +155,10 @@ namespace NCLiteCore.Commands
             // X3' = X3 - (0,0,1) * [(X1-X3) . (lineVector X (0,0,1))]
             // if (((X1 - X3) dot widthVector) < 0)  then  widthVector = -widthVector
             NCMath.vminus(3, P3, P1, ref widthVector);
-            // The sign is flipped so the width vector points from P1 towards P3. Example:
-            // P1=(10,0,0) and P2=(0,0,0) give lineVector (1,0,0); with m_thirdAxis (0,0,1) the
-            // cross product is (0,-1,0); P3=(5,8,0) gives P3-P1=(-5,8,0) and a dot of -8, so the
-            // vector becomes (0,1,0).
+            // The sign is flipped so the width vector points from P3 towards P1 (vminus gives
+            // P1-P3). Example: P1=(10,0,0) and P2=(0,0,0) give lineVector (1,0,0); with
+            // m_thirdAxis (0,0,1) the cross product is (0,-1,0); P3=(5,8,0) gives P1-P3=(5,-8,0)
+            // and a dot of 8, so the vector stays (0,-1,0).
             if (NCMath.dot(3, widthVector, m_widthVector) < 0)
             {
                 NCMath.dscale(3, -1.0, ref m_widthVector);
