@@ -343,12 +343,10 @@ namespace NCLiteCore.Commands
 					m_levels[0] = p1[2];
 					m_levels[1] = p2[2];
 				}
-				// Because && binds tighter than ||, the test reads as two separate cases. The
-				// temporary frame's Z is the probe vector, so the levels are heights along the tip
-				// normal for either tip direction: in both cases the level difference must be at
-				// least 0.5, so 0 to 0.3 fails and -1 fails.
-				int dirfactor = m_tip.TipDirection[m_third] < 0.0 ? 1 : -1;// meaning: Z is positive in Cone or bore
-				if( dirfactor > 0 && m_levels[1] - m_levels[0] < 0.5 || dirfactor < 0 && m_levels[1] - m_levels[0] < 0.5 )
+				// The temporary frame's Z is the probe vector, so the levels are heights along the
+				// tip normal for either tip direction: the level difference must be at least 0.5,
+				// as in CommandCone, so 0 to 0.3 fails and -1 fails.
+				if( m_levels[1] - m_levels[0] < 0.5 )
 				{
 					return CommandTestFailure.CTF_BadPositions;
 				}
