@@ -236,14 +236,22 @@ namespace CtrlrInterface.Tests
             Assert.Equal(eMachineOperationMode.MDI, state.operationMode);
         }
 
+        /// <summary>
+        /// A loopback port that nothing listens on.
+        /// </summary>
+        private static int FreeLoopbackPort()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return port;
+        }
+
         [Fact]
         public void FocasTest_UnitReadFailsWithoutTheSimulator()
         {
-            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-
+            int port = FreeLoopbackPort();
             FocasTest driver = new FocasTest(tagControllerType.fanucTest);
             try
             {
@@ -266,10 +274,7 @@ namespace CtrlrInterface.Tests
         [Fact]
         public void Connect_MachineUpAfterAFailedTry_InitialisesTheComm()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreeLoopbackPort();
             WriteUserDefinition(MachineDefinitionFiles.CurrentFormat("fanucTest", "127.0.0.1:" + port));
 
             MachineAPI api = new MachineAPI();
@@ -279,9 +284,8 @@ namespace CtrlrInterface.Tests
             Assert.Equal(ErrorCode.ok, api.CreateMachineAPI());
             // The first try finds no machine; the machine comes up before the next one.
             Thread.Sleep(2000);
-            string installed = Path.GetDirectoryName(new Uri(typeof(MachineDef).Assembly.CodeBase).LocalPath);
             var server = new simulator::CtrlrInterface.Simulator.SimulatorServer(new simulator::CtrlrInterface.Simulator.SimulatedMachine(
-                simulator::CtrlrInterface.Simulator.PartModel.Load(Path.Combine(installed, "sample-part.txt"))));
+                simulator::CtrlrInterface.Simulator.PartModel.Load(NCGUtility.AppInstalledFolder + "sample-part.txt")));
             server.Start(port);
             try
             {

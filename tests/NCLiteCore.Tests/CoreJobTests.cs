@@ -71,9 +71,9 @@ namespace NCLiteCore.Tests
             get { return Core.TipManager.GetDefaultTip(); }
         }
 
-        static T Create<T>(CommandType type) where T : Command
+        static T Create<T>(CommandType type, TipObject tip = null) where T : Command
         {
-            T cmd = (T)Core.ProgramsManager.CreateCommand(type, false, false, Tip);
+            T cmd = (T)Core.ProgramsManager.CreateCommand(type, false, false, tip ?? Tip);
             ProgramsManager.GetCurrentProgram().AddCommand(cmd);
             return cmd;
         }
@@ -303,9 +303,7 @@ namespace NCLiteCore.Tests
         {
             TipObject tip = new TipObject(new TipManager(), 0, false);
             tip.Probe_Offset_Nominal = new double[] { 0, 0, dz };
-            T cmd = (T)Core.ProgramsManager.CreateCommand(type, false, false, tip);
-            ProgramsManager.GetCurrentProgram().AddCommand(cmd);
-            return cmd;
+            return Create<T>(type, tip);
         }
 
         static object Field(Command cmd, Type owner, string name)
