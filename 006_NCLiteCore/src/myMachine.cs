@@ -698,41 +698,46 @@ namespace NCLiteCore
                     // journal was produced.
                     if (_MeasurementIsRunning)
                     {
-                        #region Write Journal file
-
-                        string srcFile = _SourceDataDirectory + _SourceFileName;
-                        // The journal name is a timestamp with the .cna extension, placed in the
-                        // journal folder.
-                        string journalFile = _JournalSubDirectory + CreateTimeStampFileName() + ".cna";
-
-                        if (File.Exists(srcFile))
+                        try
                         {
-                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Measurement is complete. Processing journal file.");
-                            string tempFile;
-                            // The journal is built from a temporary copy, falling back to the
-                            // print file itself when the copy fails. The print file is deleted
-                            // afterwards in the background.
-                            if (this.CopyFile(srcFile, out tempFile))
-                            {
-                                this.ProcessJournalFile(tempFile, journalFile);
+                            #region Write Journal file
 
-                                this.DeleteTempFile();
-                            }
-                            else
-                            {
-                                this.ProcessJournalFile(srcFile, journalFile);
-                            }
+                            string srcFile = _SourceDataDirectory + _SourceFileName;
+                            // The journal name is a timestamp with the .cna extension, placed in the
+                            // journal folder.
+                            string journalFile = _JournalSubDirectory + CreateTimeStampFileName() + ".cna";
 
-                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC]Journal file has been created at <{0}>", journalFile);
-                            this.StartDeleteFile();
+                            if (File.Exists(srcFile))
+                            {
+                                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Measurement is complete. Processing journal file.");
+                                string tempFile;
+                                // The journal is built from a temporary copy, falling back to the
+                                // print file itself when the copy fails. The print file is deleted
+                                // afterwards in the background.
+                                if (this.CopyFile(srcFile, out tempFile))
+                                {
+                                    this.ProcessJournalFile(tempFile, journalFile);
+
+                                    this.DeleteTempFile();
+                                }
+                                else
+                                {
+                                    this.ProcessJournalFile(srcFile, journalFile);
+                                }
+
+                                LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC]Journal file has been created at <{0}>", journalFile);
+                                this.StartDeleteFile();
+                            }
+                            #endregion
                         }
-                        #endregion
+                        finally
+                        {
+                            mManager.WriteMacroVariable((short)_collectStatusVariable, 0d);
 
-                        mManager.WriteMacroVariable((short)_collectStatusVariable, 0d);
+                            LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Measurement is complete. Collect Status [#{0}] is set to 0.", _collectStatusVariable);
 
-                        LogFileOutput.Bugout.WriteFile(LogFileOutput.DebugLevels.Important, "[PC-DMIS NC] Measurement is complete. Collect Status [#{0}] is set to 0.", _collectStatusVariable);
-
-                        _MeasurementIsRunning = false;
+                            _MeasurementIsRunning = false;
+                        }
                     }
                 }
             }

@@ -684,5 +684,18 @@ namespace NCLiteCore.Tests
             }
             Assert.Equal("#1133=1\n", File.ReadAllText(program));
         }
+
+        [Fact]
+        public void PcdMonitor_JournalNotWritten_MeasurementStillEnds()
+        {
+            string folder = TestEnvironment.NewFolder("print") + Path.DirectorySeparatorChar;
+            File.WriteAllText(folder + "Print.txt", "01 X10\n");
+            // The journal folder is gone, so writing the journal throws.
+            PCDMonitor monitor = new PCDMonitor(folder, "Print.txt") { JournalPath = folder + "gone" + Path.DirectorySeparatorChar };
+            MethodInfo changed = typeof(PCDMonitor).GetMethod("OnWatchingVariableChanged", BindingFlags.NonPublic | BindingFlags.Instance);
+            changed.Invoke(monitor, new object[] { monitor, 500, 1d });
+            changed.Invoke(monitor, new object[] { monitor, 500, 0d });
+            Assert.False((bool)typeof(PCDMonitor).GetField("_MeasurementIsRunning", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(monitor));
+        }
     }
 }
