@@ -1,6 +1,6 @@
 /*
  * One test per core job that needs no machine: part program save and load (with a construction;
- * the report rows and the construct-point kind kept), command naming, a work-plane distance, a distance to a plane and a constructed cylinder,
+ * the report rows and the construct-point kind kept), command naming, a work-plane distance, a distance to a plane, an axis measurement whose reference is gone and a constructed cylinder,
  * a cylinder's learn levels, learn clearance planes on a turned part frame, a sphere's XML tag, ISO 286
  * limits, default settings, global setup, probe file and tip lookup, report-axis defaults,
  * calibration statistics, XML results to CSV and the RTF report. Core is built and initialised
@@ -279,6 +279,20 @@ namespace NCLiteCore.Tests
             Assert.True(d.Construct(true));
             Assert.Equal(10.0, d.NominalDistanceBetween, 9);
             Assert.Equal(10.02, d.ActualDistanceBetween, 9);
+        }
+
+        /// <summary>
+        /// A point whose axis measurement names a feature no longer in the program keeps its
+        /// measured position when the measured surface is updated.
+        /// </summary>
+        [Fact]
+        public void AxisMeasurement_ReferencedFeatureGone_PositionKept()
+        {
+            Core.ProgramsManager.CreateProgram("PART12", false);
+            Command point = Measured(CommandType.PCD_Point, new double[] { 50, 20, 7 }, new double[] { 50, 20, 7.03 });
+            point.FeatureIsReferencedForAxisMeasurement = true;
+            point.ReferencedFeatureForAxisMeasurement = "PLANE9";
+            Assert.Equal(new double[] { 50, 20, 7.03 }, point.UpdateMeasuredSurface());
         }
 
         [Fact]

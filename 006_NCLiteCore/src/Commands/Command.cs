@@ -797,11 +797,11 @@ namespace NCLiteCore.Commands
 
             if (m_useFeatureForAxisMeasurement)
             {
-                // The reference is found by display name in the current program; if it has not
-                // executed, the measured position is kept unchanged.
+                // The reference is found by display name in the current program; if it is not
+                // there or has not executed, the measured position is kept unchanged.
                 Command referencedCmd = ProgramsManager.GetCurrentProgram().GetCommand(m_dependentFeature);
 
-                if (referencedCmd.IsExecuted)
+                if (referencedCmd != null && referencedCmd.IsExecuted)
                 {
                   
                     NCMath.PlaneLineIntersection(probeVec_Part, m_actual.Position, referencedCmd.ActualNormal, referencedCmd.ActualMeasurePoint, ref measurePoint);
