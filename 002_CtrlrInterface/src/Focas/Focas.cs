@@ -189,10 +189,9 @@ namespace CtrlrInterface.Focas
             {
                 for (int i = 0; i < count; ++i)
                 {
-                    // Only ldata is copied, so the results are read as 32-bit values whatever
-                    // data_type was requested. The caller's array must hold at least count
-                    // elements.
-                    data[i] = pmc_buf.ldata[i];
+                    // Each item is taken out of ldata at its data_type's size. The caller's array
+                    // must hold at least count elements.
+                    data[i] = PmcRangeItem(pmc_buf.ldata, data_type, i);
                 }
 
                 ret = true;

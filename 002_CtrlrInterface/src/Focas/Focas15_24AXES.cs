@@ -189,11 +189,10 @@ namespace CtrlrInterface.Focas
             data_type, use_no, end_no, lenght, buf);
           if (rv == 0)
           {
-            // The caller's array must hold at least count entries. Items are copied from ldata
-            // whatever data_type was requested, so the copy assumes the library fills that member
-            // for the type used.
+            // The caller's array must hold at least count entries. Items are taken out of ldata
+            // at the requested data_type's size.
             for (int i = 0; i < count; i++)
-              data[i] = buf.ldata[i];
+              data[i] = PmcRangeItem(buf.ldata, data_type, i);
 
             bRet = true;
           }

@@ -148,11 +148,11 @@ namespace CtrlrInterface.Focas
             short ret = Focas1.pmc_rdpmcrng(LibHndl, adr_type, data_type, startNo, end_no, length, buf);
             if (ret == 0)
             {
-                // Results are always copied from ldata whatever data_type asked for, and data must
-                // hold at least count elements.
+                // Results are taken out of ldata at data_type's size, and data must hold at least
+                // count elements.
                 for (int i = 0; i < count; i++)
                 {
-                    data[i] = buf.ldata[i];
+                    data[i] = PmcRangeItem(buf.ldata, data_type, i);
                 }
                 returnValue = true;
             }

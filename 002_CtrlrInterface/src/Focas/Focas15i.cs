@@ -177,11 +177,11 @@ namespace CtrlrInterface.Focas
             short ret = FocasAPI.Fwlib32_15i.Focas1.pmc_rdpmcrng(handle, adr_type, data_type, uStart_no, end_no, length, buf);
             if (ret == FocasOk)
             {
-                // Values are always copied from ldata, whatever data_type was asked for, and data
-                // must hold at least count elements or the copy throws.
+                // Values are taken out of ldata at data_type's size, and data must hold at least
+                // count elements or the copy throws.
                 for (int i = 0; i < count; i++)
                 {
-                    data[i] = buf.ldata[i];
+                    data[i] = PmcRangeItem(buf.ldata, data_type, i);
                 }
                 rtv = true;
             }

@@ -151,7 +151,7 @@ namespace CtrlrInterface.Focas
 
         /// <summary>
         /// Reads count consecutive PMC items starting at start_no into data, which must hold at
-        /// least count entries. Every item is copied out of ldata as an int, whatever data_type is.
+        /// least count entries. Every item is taken out of ldata at data_type's size.
         /// </summary>
         public override bool ReadPMC(short adr_type, short data_type, short start_no, long count, ref int[] data)
         {
@@ -180,7 +180,7 @@ namespace CtrlrInterface.Focas
             {
                 for (int n = 0; n < count; n++)
                 {
-                    data[n] = (int)iodbpmc2.ldata[n];
+                    data[n] = PmcRangeItem(iodbpmc2.ldata, data_type, n);
                 }
                 ok = true;
             }

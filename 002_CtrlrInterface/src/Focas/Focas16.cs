@@ -148,7 +148,7 @@ namespace CtrlrInterface.Focas
             if (rv == FocasAPI.Fwlib32_16_18_e.Focas1.EW_OK)
             {
                 for (int Count = 0; Count < count; Count++)
-                    data[Count] = tIodbpmc.ldata[Count];
+                    data[Count] = PmcRangeItem(tIodbpmc.ldata, data_type, Count);
                 bRv = true;
             }
             else

@@ -173,9 +173,9 @@ namespace CtrlrInterface.Focas
             {                
                 for (int i = 0; i < count; i++)
                 {
-                    // Values are always copied from ldata, whatever data_type was asked for, and
-                    // data must hold at least count elements.
-                    data[i] = temp_pmc.ldata[i];
+                    // Values are taken out of ldata at data_type's size, and data must hold at
+                    // least count elements.
+                    data[i] = PmcRangeItem(temp_pmc.ldata, data_type, i);
                 }
                 rtnValue = true;
             }

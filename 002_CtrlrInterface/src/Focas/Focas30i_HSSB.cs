@@ -163,10 +163,10 @@ namespace CtrlrInterface.Focas
 			if (rv == FWLIB.EW_OK)
 			{
 				// The caller's data array must hold at least count elements. Each value is taken
-				// from the ldata view of the buffer.
+				// from the ldata view of the buffer at data_type's size.
 				for (int i = 0; i < count; i++)
 				{
-					data[i] = (int)pmcData.ldata[i];
+					data[i] = PmcRangeItem(pmcData.ldata, data_type, i);
 				}
 				ret = true;
 			}

@@ -156,11 +156,11 @@ namespace CtrlrInterface.Focas
             short rv = FocasAPI.Fwlib32_30ie.Focas1.pmc_rdpmcrng(h, adr_type, data_type, _start_no, end_no, length, pmc);
             if (rv == 0)
             {
-                // data must already hold at least count elements. It is filled from ldata whatever
-                // data_type was requested.
+                // data must already hold at least count elements. It is filled from ldata at
+                // data_type's size.
                 for (int i = 0; i < count; i++)
                 {
-                    data[i] = pmc.ldata[i];
+                    data[i] = PmcRangeItem(pmc.ldata, data_type, i);
                 }
                 ret = true;
             }

@@ -2262,6 +2262,18 @@ namespace CtrlrInterface.Focas
             return success;
         }
 
+        /// <summary>
+        /// Item i of a PMC range reply, whose data area holds the items of data_type packed back to
+        /// back (1, 2 or 4 bytes each) under the reply's 32-bit view ldata. For example, byte items 0
+        /// to 3 all lie in ldata[0], lowest byte first. Bytes read unsigned, words and longs signed.
+        /// </summary>
+        protected int PmcRangeItem(int[] ldata, short data_type, int i)
+        {
+            int size = (int)PmcDataTypeSize[data_type];
+            int item = ldata[i * size / 4] >> (8 * (i * size % 4));
+            return size == 1 ? (byte)item : size == 2 ? (short)item : item;
+        }
+
         protected bool DecodePMC(string stg, ref Int16 id, ref Int16 addr, ref Int16 bitnum, ref bool bhilo)
         {
             bool bres = false;

@@ -128,8 +128,8 @@ namespace CtrlrInterface.Focas {
             short rv = Focas1.pmc_rdpmcrng(callHandle, adr_type, data_type, no, end_no, length, pmc);
             if (rv == 0) {
                 for (int i = 0; i < count; i++) {
-                    // Values are always copied from ldata, whatever data_type was requested.
-                    data[i] = pmc.ldata[i];
+                    // Values are taken out of ldata at data_type's size.
+                    data[i] = PmcRangeItem(pmc.ldata, data_type, i);
                 }
                 ret = true;
             }
