@@ -2077,11 +2077,15 @@ namespace CtrlrInterface.Focas
                 ExamineFocasReturn(h, false, rv, "cnc_rdprgnum");
                 bres = false;
             }
+            if (!bres)
+            {
+                return bres;
+            }
 
 
 
 
-            // The state check runs even after the program check has failed. Memory or MDI mode in
+            // The state check runs only once the program check has passed. Memory or MDI mode in
             // start, hold or stop then returns true.
             FocasODBST statinfo;
             if ((rv = FocasCommon.CncStatinfo(out statinfo)) == EW_OK)
