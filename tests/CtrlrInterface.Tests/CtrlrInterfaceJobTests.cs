@@ -171,6 +171,18 @@ namespace CtrlrInterface.Tests
             Assert.IsType(driver, control);
         }
 
+        [Fact]
+        public void Comm_FinalizedWithoutAHandle_DoesNotThrow()
+        {
+            // The Ethernet fanuc15m model has no driver, so its comm holds no handle.
+            WriteUserDefinition(MachineDefinitionFiles.CurrentFormat("fanuc15m", "127.0.0.1:5800"));
+            MachineAPI api = new MachineAPI();
+            Assert.True(api.InitMachineComm());
+            object comm = typeof(MachineAPI).GetField("m_Comm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
+            GC.SuppressFinalize(comm);
+            typeof(BaseComm).GetMethod("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(comm, null);
+        }
+
         /// <summary>
         /// A FOCAS driver whose status read returns the given mode and run codes, with a library
         /// handle already held for the calling thread.
@@ -293,6 +305,42 @@ namespace CtrlrInterface.Tests
                 while (!(bool)initialised.GetValue(commObject) && DateTime.Now < until)
                     Thread.Sleep(100);
                 Assert.True((bool)initialised.GetValue(commObject));
+            }
+            finally
+            {
+                api.DestroyMachineObject();
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void Reconnect_KeepsOnePositionPollingThread()
+        {
+            int port = FreeLoopbackPort();
+            WriteUserDefinition(MachineDefinitionFiles.CurrentFormat("fanucTest", "127.0.0.1:" + port));
+            var server = new simulator::CtrlrInterface.Simulator.SimulatorServer(new simulator::CtrlrInterface.Simulator.SimulatedMachine(
+                simulator::CtrlrInterface.Simulator.PartModel.Load(NCGUtility.AppInstalledFolder + "sample-part.txt")));
+            server.Start(port);
+            MachineAPI api = new MachineAPI();
+            Assert.True(api.InitMachineComm());
+            BaseComm comm = (BaseComm)typeof(MachineAPI).GetField("m_Comm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
+            FieldInfo polling = typeof(BaseComm).GetField("m_LocationRequest", BindingFlags.Instance | BindingFlags.NonPublic);
+            Assert.Equal(ErrorCode.ok, api.CreateMachineAPI());
+            try
+            {
+                DateTime until = DateTime.Now.AddSeconds(20);
+                while (polling.GetValue(comm) == null && DateTime.Now < until)
+                    Thread.Sleep(100);
+                Thread first = (Thread)polling.GetValue(comm);
+                // The link drops; the worker sees it and connects again.
+                ((IMachine)typeof(BaseComm).GetField("m_control", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(comm)).Disconnect();
+                while (comm.GetCnnStatus() && DateTime.Now < until)
+                    Thread.Sleep(10);
+                while (!comm.GetCnnStatus() && DateTime.Now < until)
+                    Thread.Sleep(10);
+                Thread.Sleep(500);
+                Assert.True(comm.GetCnnStatus());
+                Assert.True(polling.GetValue(comm) == first || !first.IsAlive);
             }
             finally
             {

@@ -246,8 +246,10 @@ namespace CtrlrInterface.CommMechanism
         /// </summary>
         ~BaseComm()
         {
-            // The finalizer disconnects first. DisconnectMachine throws when the handle is null.
-            DisconnectMachine();
+            // The finalizer disconnects first, only when a handle exists: DisconnectMachine
+            // throws when the handle is null, which would end the process on this thread.
+            if (m_control != null)
+                DisconnectMachine();
             ReleaseCtrlrLibHandle();
 
             if (thread_ProcessCommandList != null && thread_ProcessCommandList.IsAlive)
@@ -1685,8 +1687,8 @@ namespace CtrlrInterface.CommMechanism
 
         /// <summary>
         /// Starts or stops the position-polling and state-listening threads together. Stopping
-        /// waits up to 500 ms for each thread. Starting again without stopping first creates new
-        /// threads while the old ones are still running.
+        /// waits up to 500 ms for each thread. Starting again, as each reconnect does, keeps a
+        /// thread that is still running and starts a new one only in place of one that has ended.
         /// </summary>
         protected void RaiseTimer(bool bOn)
         {
@@ -1694,9 +1696,11 @@ namespace CtrlrInterface.CommMechanism
             {
                 m_bLocationRequest = true;
                 m_bRunningEventPool = true;
-                NCGUtility.CreateThread(ref m_LocationRequest, Timer_LocationRequest, "BaseComm Timer_LocationRequest", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
+                if (m_LocationRequest == null || !m_LocationRequest.IsAlive)
+                    NCGUtility.CreateThread(ref m_LocationRequest, Timer_LocationRequest, "BaseComm Timer_LocationRequest", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
 
-                NCGUtility.CreateThread(ref m_RunningEventPoolThread, StartRunningEventPool, "BaseComm StartRunningEventPool", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
+                if (m_RunningEventPoolThread == null || !m_RunningEventPoolThread.IsAlive)
+                    NCGUtility.CreateThread(ref m_RunningEventPoolThread, StartRunningEventPool, "BaseComm StartRunningEventPool", CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture);
 
             }
             else // end the probe location polling thread:
