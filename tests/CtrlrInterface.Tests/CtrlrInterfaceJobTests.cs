@@ -547,5 +547,17 @@ namespace CtrlrInterface.Tests
             Assert.True(lathe.GetWorkOffset("H1", ref read));
             Assert.Equal(12.5, read.B);
         }
+
+        [Fact]
+        public void OspMachineCenter_FailedRotaryCenterRead_IsNotMarkedRead()
+        {
+            OkumaMachineCenterInterface center = new OkumaMachineCenterInterface();
+            // A data object without its controller object: every read throws.
+            object data = Activator.CreateInstance(typeof(OkumaMultusVTMOspInterface).Assembly.GetType("CtrlrInterface.OkumaI.OspApiData"), true);
+            typeof(OkumaMachineCenterInterface).GetField("m_ospApiData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(center, data);
+            object[] args = { new Utilities.EventArgs.MachineSysInfo() };
+            typeof(OkumaMachineCenterInterface).GetMethod("ReadRotTableCenter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(center, args);
+            Assert.False(((Utilities.EventArgs.MachineSysInfo)args[0]).RotationSettings.ReadOKFromController);
+        }
     }
 }

@@ -477,7 +477,8 @@ namespace CtrlrInterface.OkumaI
         }
 
         /// <summary>
-        /// This always returns true. Read failures only leave zeros in RotationSettings.
+        /// This always returns true. A read failure leaves RotationSettings as it was, not marked
+        /// as read from the controller.
         /// </summary>
         protected override bool ReadRotTableCenter(ref MachineSysInfo sysInfo)
         {
@@ -530,9 +531,10 @@ namespace CtrlrInterface.OkumaI
             catch (Exception ex)
             {
                 Bugout.WriteFile(DebugLevels.test, "ReadRotTableCenterVertical Read First/Second Rotary Axis Fail : " + ex.Message);
+                return false;
             }
 
-            // RotationSettings is set even after a failure. Any values not read stay 0.
+            // RotationSettings is set only when every value was read.
             sysInfo.RotationSettings = new RotationSettings(true, rotCenter, rotCenterOffset);
             return true;
         }
@@ -557,6 +559,7 @@ namespace CtrlrInterface.OkumaI
             catch (Exception ex)
             {
                 Bugout.WriteFile(DebugLevels.test, "ReadRotTableCenterHorizontal Read First/Second Rotary Axis Fail : " + ex.Message);
+                return false;
             }
 
             // On horizontal machines only the center is read, so the offset is always all zeros.
