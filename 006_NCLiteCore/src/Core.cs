@@ -146,10 +146,8 @@ namespace NCLiteCore
         private void ProcessCommandLine()
         {
             // Every flag is reset to its default before parsing, so a switch absent from this
-            // run's command line leaves the default value. This includes manual-points mode, which
-            // Init restored just before this call, so it ends up false unless -m is given.
-            // _DisableWndProc and the language code are not reset here.
-            _manualPoints = false;
+            // run's command line leaves the default value. Manual-points mode, which Init restored
+            // just before this call, _DisableWndProc and the language code are not reset here.
             _specialDebug = false;
             _movePointsSimulation = false;
             _randomNoiseSimulation = false;

@@ -625,8 +625,9 @@ namespace NCLiteCore
                 this.SaveProgramAs(m_CurrentProgram.FullPath, false);
             }
             // The reload replaces the current program object; references held to the old Program
-            // or its commands no longer point at the current program.
-            return LoadProgram(m_CurrentProgram.FullPath);
+            // or its commands no longer point at the current program. Without a current program
+            // nothing is reloaded and false is returned.
+            return m_CurrentProgram != null && LoadProgram(m_CurrentProgram.FullPath);
         }
         /// <summary>
         /// Loads in a program.
@@ -1548,11 +1549,11 @@ namespace NCLiteCore
         /// </summary>
         public bool IsWorkOffsetRequired()
         {
-            // An empty program requires a work offset. Otherwise the second command, at index 1,
-            // is checked; for example [SelectProbe, SetWorkOffsetToCenter, ...] gives false, and
-            // any other second command gives true.
+            // A program without a second command requires a work offset. Otherwise the second
+            // command, at index 1, is checked; for example [SelectProbe, SetWorkOffsetToCenter, ...]
+            // gives false, and any other second command gives true.
             bool result = false;
-            if (m_CurrentProgram.CommandsCount > 0)
+            if (m_CurrentProgram.CommandsCount > 1)
             {
                 if (m_CurrentProgram.GetCommand(1).Type != CommandType.PCD_Select_Work_Offset)
                 {
@@ -1765,8 +1766,7 @@ namespace NCLiteCore
             // from the end of the program.
             if (ffcmd == null)
             {
-                GetMoveRotaryAxesCommand(out ffcmd);
-                found = true;
+                found = GetMoveRotaryAxesCommand(out ffcmd);
             }
 
             return found;
