@@ -978,8 +978,9 @@ namespace NCLiteCore
             if ((retObject == null) & createIfNull)
             {
                 // Interpolation is tried only with at least two tips and a valid wrist
-                // calibration. When it finds no wrist tip at the first calibration position it
-                // fails, and the first stored tip is rotated instead.
+                // calibration. When it finds no bracketing pair, no calibrated tip for the radius
+                // or no wrist tip at the first calibration position it fails, and the first stored
+                // tip is rotated instead.
                 if (this.m_TipObjects.Count > 1 && isWristCalibrated)
                 {
                     if (!CreateVirtualTip(i_RotateAngle, ref retObject))
@@ -1164,7 +1165,8 @@ namespace NCLiteCore
 
 	        /// <summary>
 	        /// Prefers the ProbeRadCal tip with UseVectorComp, then the ArtifactCal one, and
-	        /// returns null when neither exists; CreateVirtualTip reads its measured radius.
+	        /// returns null when neither exists; CreateVirtualTip reads its measured radius, and
+	        /// fails on null.
 	        /// </summary>
 	        public TipObject GetCalibratedTip()
 	        {
@@ -1307,7 +1309,8 @@ namespace NCLiteCore
             }
         }
         /// <summary>
-        /// Picks two calibrated tips without UseVectorComp to interpolate or extrapolate from.
+        /// Picks two calibrated tips without UseVectorComp to interpolate or extrapolate from, and
+        /// returns false when fewer than two such tips exist.
         /// Example with tips at 0, 90 and 180: angle 120 gives 90 and 180; angle -10 gives 0 and
         /// 90; angle 200 gives 180 and then 90, so tip1 is always the end nearest the angle.
         /// </summary>
@@ -1329,6 +1332,10 @@ namespace NCLiteCore
             }
             tips.Sort(CompareByWristAngle);
             int nUsedTipCount = tips.Count;
+            if (nUsedTipCount < 2)
+            {
+                return false;
+            }
             if (wristAngle <= tips[0].AngleLocation)
             {
                 tip1 = tips[0];
@@ -1365,14 +1372,18 @@ namespace NCLiteCore
         /// Builds a tip for an unmeasured wrist angle. Errors are interpolated between bracketing
         /// tips, the nominal offset is tip1's rotated about the wrist axis, and the measured offset
         /// is rebuilt from the wrist rotate center, rotate radius and the tip at the first
-        /// calibration position. It returns false when that reference tip is absent.
+        /// calibration position. It returns false when that reference tip, a bracketing pair or
+        /// a GetCalibratedTip tip for the measured radius is absent.
         /// </summary>
         private bool CreateVirtualTip(double wristAngle, ref TipObject newTip)
         {
             bool retVal = true;
             TipObject tip1 = new TipObject(this);
             TipObject tip2 = new TipObject(this);
-            GetBracketingTips(wristAngle, ref tip1, ref tip2);
+            if (!GetBracketingTips(wristAngle, ref tip1, ref tip2))
+            {
+                return false;
+            }
             // When the angle equals tip1's, the stored tip itself is returned, not a copy.
             if (wristAngle == tip1.AngleLocation)
             {
@@ -1398,7 +1409,12 @@ namespace NCLiteCore
                 newTip.Radius_Nominal = tip1.Radius_Nominal;
 
                 //measurement radius is independent of angle
-                newTip.Radius_Measured = GetCalibratedTip().Radius_Measured;
+                TipObject calibratedTip = GetCalibratedTip();
+                if (calibratedTip == null)
+                {
+                    return false;
+                }
+                newTip.Radius_Measured = calibratedTip.Radius_Measured;
                 // Axial, radial and tangential errors each come from LinearInerpolate over the two
                 // bracketing angles and their values.
                 newTip.Axial_Error = MathRoutines.NCMath.LinearInerpolate(wristAngle, tip1.AngleLocation, tip2.AngleLocation, tip1.Axial_Error, tip2.Axial_Error);

@@ -2,7 +2,7 @@
  * One test per core job that needs no machine: part program save and load (with a construction;
  * the report rows and the construct-point kind kept), command naming, a work-plane distance, a distance to a plane, an axis measurement whose reference is gone and a constructed cylinder,
  * a cylinder's learn levels, learn clearance planes on a turned part frame, a sphere's XML tag, ISO 286
- * limits, default settings, global setup, probe file and tip lookup, report-axis defaults,
+ * limits, default settings, global setup, probe file and tip lookup, a wrist tip without interpolation data, report-axis defaults,
  * calibration statistics, XML results to CSV and the RTF report. Core is built and initialised
  * once for the class, in a fresh data folder holding the default machine definition; its
  * controller is not running.
@@ -545,6 +545,30 @@ namespace NCLiteCore.Tests
 
             Assert.False(read.LoadProbeFile("MISSING.CAL"));
             Assert.True(File.Exists(NCGUtility.PublicDocPath + ConstantDef.PCD_PROBE_FOLDER + "1.CAL"));
+        }
+
+        [Fact]
+        public void WristTip_NoTipPairOrCalibratedRadius_FallsBackToFirstTip()
+        {
+            // A wrist calibration kept in memory for the unset axis of a TipManager without init.
+            Command cal = Core.ProgramsManager.CreateCommand(CommandType.PCD_WRIST_CALIBRATION, false, false, Tip);
+            NCLiteCore.Schema.Wrist.WristCalDataProvider provider = new NCLiteCore.Schema.Wrist.WristCalDataProvider();
+            provider.SetTableInfo(MachineAxesEnum.NONE, Core.GlobalManager.SaveSpindleType, (NCLiteCore.Commands.CalibrationCommand.CommandWristHeadCalibration)cal);
+            TipManager tm = new TipManager();
+            tm.WristProvider = provider;
+            TipObject t0 = new TipObject(tm, 0, false);
+            t0.TipCalType = CalType.WristHead;
+            t0.CalibrationTime = new DateTime(2024, 5, 6);
+            TipObject t90 = new TipObject(tm, 90, false);
+            t90.TipCalType = CalType.WristHead;
+            tm.AddTipObject(t0);
+            tm.AddTipObject(t90);
+            Assert.True(tm.isWristCalibrated);
+            // One calibrated tip gives no pair to interpolate between.
+            Assert.Same(t0, tm.GetTip(45, true));
+            // A pair, but no ProbeRadCal or ArtifactCal tip to give the measured radius.
+            t90.CalibrationTime = t0.CalibrationTime;
+            Assert.Same(t0, tm.GetTip(45, true));
         }
 
         [Fact]
