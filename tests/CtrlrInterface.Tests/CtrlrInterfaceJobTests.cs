@@ -206,6 +206,29 @@ namespace CtrlrInterface.Tests
                 state = new FocasODBST { aut = m_aut, run = m_run };
                 return 0;
             }
+
+            public new short CncFreelibhndl(ushort h) { return 0; }
+
+            public int HandleCount { get { return m_numHandles; } }
+
+            public void HoldHandleFor(int threadId)
+            {
+                m_threadID[m_numHandles] = threadId;
+                m_handle[m_numHandles] = (ushort)(m_numHandles + 1);
+                m_numHandles++;
+            }
+
+            /// <summary>
+            /// Whether another thread can take the shared PMC mutex now.
+            /// </summary>
+            public static bool MutexFreeElsewhere()
+            {
+                bool free = false;
+                Thread other = new Thread(() => { if (free = gMutex.WaitOne(0)) gMutex.ReleaseMutex(); });
+                other.Start();
+                other.Join();
+                return free;
+            }
         }
 
         /// <summary>
@@ -246,6 +269,24 @@ namespace CtrlrInterface.Tests
 
             Assert.True(new StatusFocas15i(1).GetMachineState(ref state));
             Assert.Equal(eMachineOperationMode.MDI, state.operationMode);
+        }
+
+        [Fact]
+        public void FocasDisconnect_FreesTheHandlesOfEveryThread()
+        {
+            StatusFocas driver = new StatusFocas(0, 0);
+            driver.HoldHandleFor(Thread.CurrentThread.ManagedThreadId + 1000);
+            Assert.True(driver.Disconnect());
+            Assert.Equal(0, driver.HandleCount);
+        }
+
+        [Fact]
+        public void FocasProbeSeated_MalformedBitStringReleasesThePmcMutex()
+        {
+            // Seven characters, so it is decoded, but with no H or L after the bit.
+            bool seated = false;
+            Assert.ThrowsAny<Exception>(() => new StatusFocas(0, 0).CheckProbeSeated("G1234.5", ref seated));
+            Assert.True(StatusFocas.MutexFreeElsewhere());
         }
 
         /// <summary>

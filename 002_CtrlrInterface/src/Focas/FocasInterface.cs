@@ -1884,7 +1884,10 @@ namespace CtrlrInterface.Focas
         {
             bool bres = true;
 
-            ReleaseCtrlrLibHandleForCurrentThread();
+            // Frees every thread's handle, including the aborted DRO thread's. A copy is walked
+            // because ReleaseCtrlrLibHandle removes the entry and shifts the table.
+            foreach (UInt16 h in m_handle.Take(m_numHandles).ToArray())
+                ReleaseCtrlrLibHandle(h);
             m_bConnected = false;
 
             return bres;
@@ -2365,7 +2368,8 @@ namespace CtrlrInterface.Focas
                 // The PMC read runs under the shared mutex. Strings shorter than 7 characters are
                 // ignored without taking it.
                 CtrlrInterface.Interfaces.BaseMachine.gMutex.WaitOne();
-
+                try
+                {
                 if (DecodePMC(ProbeBitString, ref id, ref addr, ref bitnum, ref bhilo))
                 {
                     int[] data = new int[5];
@@ -2392,8 +2396,11 @@ namespace CtrlrInterface.Focas
                         seated = bval;
                     }
                 }
-
-                CtrlrInterface.Interfaces.BaseMachine.gMutex.ReleaseMutex();
+                }
+                finally
+                {
+                    CtrlrInterface.Interfaces.BaseMachine.gMutex.ReleaseMutex();
+                }
             }
 
             return res;
@@ -2503,6 +2510,8 @@ namespace CtrlrInterface.Focas
             if (_p.Length >= 7)
             {
                 CtrlrInterface.Interfaces.BaseMachine.gMutex.WaitOne();
+                try
+                {
                 if (DecodePMC(_p, ref id, ref addr, ref bitnum, ref bhilo))
                 {
                     int[] data = new int[5];
@@ -2528,7 +2537,11 @@ namespace CtrlrInterface.Focas
                         pbDone = bval;
                     }
                 }
-                CtrlrInterface.Interfaces.BaseMachine.gMutex.ReleaseMutex();
+                }
+                finally
+                {
+                    CtrlrInterface.Interfaces.BaseMachine.gMutex.ReleaseMutex();
+                }
             }
 
             return bres;
