@@ -559,5 +559,43 @@ namespace CtrlrInterface.Tests
             typeof(OkumaMachineCenterInterface).GetMethod("ReadRotTableCenter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(center, args);
             Assert.False(((Utilities.EventArgs.MachineSysInfo)args[0]).RotationSettings.ReadOKFromController);
         }
+
+        /// <summary>
+        /// A Mitsubishi driver on the in-memory stand-in whose last-hit read always fails.
+        /// </summary>
+        private class NoHitMitsubishi : MitsubishiEthernet
+        {
+            public override bool GetLastHitPosition(ref MachineAxes axes)
+            {
+                return false;
+            }
+        }
+
+        [Fact]
+        public void ReceiveQueue_FailedLastHitRead_DoesNotCompleteTheNextCommand()
+        {
+            WriteUserDefinition(MachineDefinitionFiles.CurrentFormat("mitsubishiM700", "127.0.0.1:5800"));
+            MachineAPI api = new MachineAPI();
+            Assert.True(api.InitMachineComm());
+            object comm = typeof(MachineAPI).GetField("m_Comm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
+            NoHitMitsubishi machine = new NoHitMitsubishi();
+            Assert.True(machine.Connect("127.0.0.1:5800"));
+            typeof(BaseComm).GetField("m_control", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(comm, machine);
+            Utilities.CommandDef.CmdList received = (Utilities.CommandDef.CmdList)typeof(BaseComm).GetField("m_receiveList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(comm);
+            Utilities.CommandDef.CmdMsg measure = new Utilities.CommandDef.CmdMsg(1, eCommand.measure, null) { Status = eExecuteStatus.executing };
+            Utilities.CommandDef.CmdMsg move = new Utilities.CommandDef.CmdMsg(2, eCommand.move, null) { Status = eExecuteStatus.executing };
+            received.Add(measure);
+            received.Add(move);
+            // The controller reports the measure done; the move has not run yet.
+            Assert.True(machine.PutLastOp((long)eCommand.measure));
+            MethodInfo process = typeof(BaseComm).GetMethod("ProcessReceiveCommand", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            Assert.False((bool)process.Invoke(comm, new object[] { true }));
+            Assert.Equal(eExecuteStatus.error, measure.Status);
+            process.Invoke(comm, new object[] { true });
+            process.Invoke(comm, new object[] { true });
+            Assert.Equal(eExecuteStatus.executing, move.Status);
+            machine.Disconnect();
+        }
     }
 }

@@ -1483,7 +1483,7 @@ namespace CtrlrInterface.CommMechanism
                             }
                             // Only the probing commands carry a hit position back. A failed read
                             // aborts the message here and leaves it in the receive queue, and the
-                            // flow returns before the last-op is cleared.
+                            // last-op is cleared before the flow returns.
                             if (msg.Type == eCommand.measure || msg.Type == eCommand.searchMeasure ||
                                 msg.Type == eCommand.prehitmeasure || msg.Type == eCommand.measureRotary)
                             {
@@ -1501,6 +1501,8 @@ namespace CtrlrInterface.CommMechanism
                                     msg.Result = ErrorCode.Failed_to_get_last_hit_position;
                                     SendResponse(msg);
                                     ReportMessage(ErrorLevel.Warning, FailureReason.GetLastHitPositionFailed, StringRes.ERROR_FAILE_GET_LAST_HIT_POSITION);
+                                    if (lastMonitorOperation != 0)
+                                        m_control.PutLastOp(0);
                                     ret = false;
                                     return ret;
                                 }
