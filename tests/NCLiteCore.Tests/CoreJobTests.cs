@@ -1,6 +1,6 @@
 /*
  * One test per core job that needs no machine: part program save and load (with a construction;
- * the report rows and the construct-point kind kept), command naming, a work-plane distance, a distance to a plane, an axis measurement whose reference is gone and a constructed cylinder,
+ * the report rows and the construct-point kind kept), command naming, a work-plane distance, a distance to a plane, an axis measurement whose reference is gone, a work-offset angle on stacked C and A tables and a constructed cylinder,
  * a cylinder's learn levels, learn clearance planes on a turned part frame, a sphere's XML tag, ISO 286
  * limits, default settings, global setup, probe file and tip lookup, a wrist tip without interpolation data, report-axis defaults,
  * calibration statistics, XML results to CSV and the RTF report. Core is built and initialised
@@ -293,6 +293,36 @@ namespace NCLiteCore.Tests
             point.FeatureIsReferencedForAxisMeasurement = true;
             point.ReferencedFeatureForAxisMeasurement = "PLANE9";
             Assert.Equal(new double[] { 50, 20, 7.03 }, point.UpdateMeasuredSurface());
+        }
+
+        /// <summary>
+        /// Stacked tables, C carrying A, both anti-clockwise, A commanded to 90 and C to 0: the
+        /// work-offset C angle of a plane normal (sin30, 0, cos30) turns the normal back about X by
+        /// A, so it is read off the measured normal itself, 30 in X-Z, negated for an anti-clockwise
+        /// axis (turned about Z it read 90).
+        /// </summary>
+        [Fact]
+        public void WorkOffsetAngle_StackedCAndATables_OtherTableTurnedAboutX()
+        {
+            Core.ProgramsManager.CreateProgram("STACK", false);
+            CommandMoveRotaryAxes move = Create<CommandMoveRotaryAxes>(CommandType.PCD_MOVE_ROTARY_AXES);
+            ((double[])Field(move, typeof(Command), "m_rotAngles"))[0] = 90;
+            Func<MachineAxesEnum, eTablePosition, Utilities.Kinematics.AxisDef> table = (id, pos) =>
+                new Utilities.Kinematics.AxisDef(true, id.ToString(), AxisType.rotary_table, id, 0, eConnectType.Table)
+                { TablePosition = pos, RotateDirection = RotaryDirection.AntiClockWise, NegtiveLimit = -360, PlusLimit = 360 };
+            FieldInfo model = typeof(MachineManager).GetField("MachineActiveModel", BindingFlags.Instance | BindingFlags.NonPublic);
+            object saved = model.GetValue(Core.MachineManager);
+            model.SetValue(Core.MachineManager, new MachineObject(new[] { table(MachineAxesEnum.C, eTablePosition.Lower), table(MachineAxesEnum.A, eTablePosition.Upper) }));
+            try
+            {
+                object[] args = { MachineAxesEnum.C, move, false, new double[] { 0.5, 0, Math.Sqrt(0.75) }, 0.0 };
+                typeof(Command).GetMethod("GetWorkOffsetRotaryUpdateAngleByStackedAxes", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(move, args);
+                Assert.Equal(-30, (double)args[4], 6);
+            }
+            finally
+            {
+                model.SetValue(Core.MachineManager, saved);
+            }
         }
 
         [Fact]

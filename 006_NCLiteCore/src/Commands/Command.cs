@@ -4140,7 +4140,7 @@ namespace NCLiteCore.Commands
                     {
                         tempVect = new double[] { 1.0, 0.0, 0.0 };
                         isZeroVecInTable = NCMath.IsParallel( 3, tempVect, vecInMachine );
-                        NCMath.RotateVector2D( 2, outAnges.XYZ, p * themachAngles, ref target );
+                        NCMath.RotateVector2D( 0, outAnges.XYZ, p * themachAngles, ref target );
                     }
                     // With a dominant Cx table the angle comes from the X and Z components, and a
                     // normal parallel to machine Y gives 0.
