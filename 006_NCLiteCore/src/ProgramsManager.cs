@@ -620,8 +620,8 @@ namespace NCLiteCore
             if (m_CurrentProgram != null)
             {
                 // Writes the current program to its own path as a normal save, which also clears
-                // the dirty flag, so the reload below rebuilds the program from what was just
-                // written.
+                // the dirty flag when it succeeds, so the reload below rebuilds the program from
+                // what was just written.
                 this.SaveProgramAs(m_CurrentProgram.FullPath, false);
             }
             // The reload replaces the current program object; references held to the old Program
@@ -830,16 +830,16 @@ namespace NCLiteCore
                         XMLUtilities.AddAttribute(xmlDoc, (XmlElement)(theRoot), "FileVersion", ProgramsManager.FileVersion, true);
 
                         // The document is written below even when Program.Save returns false; the
-                        // return value only reaches the caller.
+                        // return value reaches the caller and keeps the program marked changed.
                         rv = m_CurrentProgram.Save(xmlDoc, theRoot);
 
                         xmlDoc.Save(fs);
                     }
                 }
 
-                // Temporary saves leave the dirty flag as it was, so the program still counts as
-                // changed.
-                if (bTempSave == false)
+                // Temporary and failed saves leave the dirty flag as it was, so the program still
+                // counts as changed.
+                if (bTempSave == false && rv)
                 {
                     GlobalManager globalManager = Core.GlobalManager;
                     globalManager._isDirty = false;

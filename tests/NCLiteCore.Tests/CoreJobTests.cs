@@ -1,6 +1,6 @@
 /*
  * One test per core job that needs no machine: part program save and load (with a construction;
- * the report rows and the construct-point kind kept), command naming, a work-plane distance, a distance to a plane, an axis measurement whose reference is gone and a constructed cylinder,
+ * the report rows and the construct-point kind kept), a failed save keeping the program changed, command naming, a work-plane distance, a distance to a plane, an axis measurement whose reference is gone and a constructed cylinder,
  * a cylinder's learn levels, learn clearance planes on a turned part frame, a sphere's XML tag, ISO 286
  * limits, default settings, global setup, probe file and tip lookup, a wrist tip without interpolation data, report-axis defaults,
  * calibration statistics, XML results to CSV and the RTF report. Core is built and initialised
@@ -217,6 +217,21 @@ namespace NCLiteCore.Tests
             Assert.True(loaded.GetCommand(0).ToleranceParameters.ReportAxis.ReportANGLE);
             Assert.True(loaded.GetCommand(3).ToleranceParameters.ReportAxis.ReportCylindricity);
             Assert.Null(Assert.IsType<CommandUpdateToolLength>(loaded.GetCommand(6)).SelectedCommand);
+        }
+
+        /// <summary>
+        /// A save that fails (a construct line whose features are not chosen yet) leaves the
+        /// program marked changed.
+        /// </summary>
+        [Fact]
+        public void PartProgram_FailedSave_KeepsProgramDirty()
+        {
+            ProgramsManager pm = Core.ProgramsManager;
+            pm.CreateProgram("FAIL", false);
+            Create<ConstructCommand>(CommandType.PCD_Construct_Line);
+
+            Assert.False(pm.SaveProgramAs(Path.Combine(TestEnvironment.NewFolder("fail"), "FAIL.NCG"), false));
+            Assert.True(Core.GlobalManager.IsDirtyFile);
         }
 
         [Fact]
