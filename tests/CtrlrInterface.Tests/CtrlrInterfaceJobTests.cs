@@ -53,6 +53,15 @@ namespace CtrlrInterface.Tests
             File.WriteAllText(Path.Combine(m_dataFolder, ConstantDef.CONFIG_CONTROLLER_SETTINGS), content);
         }
 
+        /// <summary>
+        /// Initialises the API's comm for the written definition and returns it.
+        /// </summary>
+        private static BaseComm InitComm(MachineAPI api)
+        {
+            Assert.True(api.InitMachineComm());
+            return (BaseComm)typeof(MachineAPI).GetField("m_Comm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
+        }
+
         [Fact]
         public void DefaultDefinition_IsValidAndDescribesTheTestMachine()
         {
@@ -162,10 +171,8 @@ namespace CtrlrInterface.Tests
             WriteUserDefinition(MachineDefinitionFiles.CurrentFormat(model, "127.0.0.1:5800"));
 
             MachineAPI api = new MachineAPI();
-            Assert.True(api.InitMachineComm());
+            BaseComm commObject = InitComm(api);
             Assert.Equal(model, MachineAPI.MachineDef.CtrlrType.ToString());
-
-            object commObject = typeof(MachineAPI).GetField("m_Comm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
             Assert.Equal(comm, commObject.GetType().Name);
             object control = typeof(BaseComm).GetField("m_control", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(commObject);
             Assert.IsType(driver, control);
@@ -177,8 +184,7 @@ namespace CtrlrInterface.Tests
             // The Ethernet fanuc15m model has no driver, so its comm holds no handle.
             WriteUserDefinition(MachineDefinitionFiles.CurrentFormat("fanuc15m", "127.0.0.1:5800"));
             MachineAPI api = new MachineAPI();
-            Assert.True(api.InitMachineComm());
-            object comm = typeof(MachineAPI).GetField("m_Comm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
+            BaseComm comm = InitComm(api);
             GC.SuppressFinalize(comm);
             typeof(BaseComm).GetMethod("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(comm, null);
         }
@@ -331,8 +337,7 @@ namespace CtrlrInterface.Tests
             WriteUserDefinition(MachineDefinitionFiles.CurrentFormat("fanucTest", "127.0.0.1:" + port));
 
             MachineAPI api = new MachineAPI();
-            Assert.True(api.InitMachineComm());
-            object commObject = typeof(MachineAPI).GetField("m_Comm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
+            BaseComm commObject = InitComm(api);
             FieldInfo initialised = typeof(BaseComm).GetField("IsInitialized", BindingFlags.Instance | BindingFlags.NonPublic);
             Assert.Equal(ErrorCode.ok, api.CreateMachineAPI());
             // The first try finds no machine; the machine comes up before the next one.
@@ -363,8 +368,7 @@ namespace CtrlrInterface.Tests
                 simulator::CtrlrInterface.Simulator.PartModel.Load(NCGUtility.AppInstalledFolder + "sample-part.txt")));
             server.Start(port);
             MachineAPI api = new MachineAPI();
-            Assert.True(api.InitMachineComm());
-            BaseComm comm = (BaseComm)typeof(MachineAPI).GetField("m_Comm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
+            BaseComm comm = InitComm(api);
             FieldInfo polling = typeof(BaseComm).GetField("m_LocationRequest", BindingFlags.Instance | BindingFlags.NonPublic);
             Assert.Equal(ErrorCode.ok, api.CreateMachineAPI());
             try
@@ -617,8 +621,7 @@ namespace CtrlrInterface.Tests
         {
             WriteUserDefinition(MachineDefinitionFiles.CurrentFormat("mitsubishiM700", "127.0.0.1:5800"));
             MachineAPI api = new MachineAPI();
-            Assert.True(api.InitMachineComm());
-            object comm = typeof(MachineAPI).GetField("m_Comm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
+            BaseComm comm = InitComm(api);
             NoHitMitsubishi machine = new NoHitMitsubishi();
             Assert.True(machine.Connect("127.0.0.1:5800"));
             typeof(BaseComm).GetField("m_control", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(comm, machine);
